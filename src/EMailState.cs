@@ -1,0 +1,5 @@
+public enum EMAILSTATE
+{
+	MAILSTATE_NEW = 1,
+	MAILSTATE_READ
+}

@@ -1,0 +1,10 @@
+public enum EMainUIType
+{
+	Unknow,
+	UIRoleProperty,
+	UIFashion,
+	UIRide,
+	UIMedel,
+	UIShengHen,
+	UIShengwu
+}

@@ -1,0 +1,30 @@
+using System;
+
+public enum EMsgpackType
+{
+	PositiveFixNum = 0,
+	FixMap = 0x80,
+	FixArray = 0x90,
+	FixRaw = 0xA0,
+	nil = 0xC0,
+	reserved = 0xC1,
+	False = 0xC2,
+	True = 0xC3,
+	Float = 0xCA,
+	Double = 0xCB,
+	Uint8 = 0xCC,
+	Uint16 = 0xCD,
+	Uint32 = 0xCE,
+	Uint64 = 0xCF,
+	Int8 = 0xD0,
+	Int16 = 0xD1,
+	Int32 = 0xD2,
+	Int64 = 0xD3,
+	Raw16 = 0xDA,
+	Raw32 = 0xDB,
+	Array16 = 0xDC,
+	Array32 = 0xDD,
+	Map16 = 0xDE,
+	Map32 = 0xDF,
+	NegativeFixNum = 0xE0
+}

@@ -1,0 +1,6 @@
+public enum EOtherRoleType
+{
+	Unknow,
+	Role,
+	Pet
+}

@@ -1,0 +1,6 @@
+public enum EPlayerState
+{
+	NPCTalk,
+	Peace,
+	Fight
+}

@@ -1,0 +1,17 @@
+public enum EQUIP_POS
+{
+    EPOS_UNKNOW = 0,
+    EPOS_WEAPON = 1,
+    EPOS_RING = 2,
+    EPOS_CUIRASS = 3,
+    EPOS_HELM = 4,
+    EPOS_NECKLACE = 5,
+    EPOS_GLOVE = 6,
+    EPOS_LEGGING = 7,
+    EPOS_BOOT = 8,
+    EPOS_EARRING1 = 9,
+    EPOS_EARRING2 = 10,
+    EPOS_WINGS = 11,
+    EPOS_FLY = 12,
+    EPOS_MAXPOS = 13
+}

@@ -1,0 +1,5 @@
+public enum ERideModeState
+{
+    Ride_First = 11,
+    Ride_Call = 12
+}

@@ -1,0 +1,5 @@
+public enum ERoleModeState
+{
+    Equip_First = 1,
+    Equip_Update = 2
+}

@@ -1,0 +1,8 @@
+public enum ESERVERSTATE
+{
+    ESERVER_CLOSE = 0,
+    ESERVER_GOOD = 1,
+    ESERVER_IDLE = 2,
+    ESERVER_CON = 3,
+    ESERVER_FULL = 4
+}

@@ -1,0 +1,7 @@
+public enum ESceneType
+{
+	Unknow,
+	Loading,
+	Start,
+	Fight,
+}

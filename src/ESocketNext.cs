@@ -1,0 +1,7 @@
+public enum ESocketNext
+{
+	NULL,
+	_Login,
+	_Resiter,
+	
+}

@@ -1,0 +1,6 @@
+public enum EUIMapType
+{
+	NONE,
+	CurMap,
+	WorldMap,
+}

@@ -1,0 +1,5 @@
+public enum EUIShowType
+{
+	TopLayer = 1,
+	OnlyThis = 2,
+}

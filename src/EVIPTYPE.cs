@@ -1,0 +1,14 @@
+public enum EVIPTYPE
+{
+    ALCHEMY = 0,
+    RABATE = 1,
+    PSTRENGTHADDNUM = 2,
+    TREATURENUM = 3,
+    SKYFIGHT = 4,
+    GEMOFFERREWARD = 5,
+    EXPRESSNUM = 6,
+    RELIVENUM = 7,
+    MAGICSOUL = 8,
+    MAPTRANNUM = 9,
+    EXPRESSREFRESHNUM = 10
+}

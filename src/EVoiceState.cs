@@ -1,0 +1,7 @@
+public enum EVoiceState
+{
+	Voice_NUll,
+	Voice_Loading,
+	Voice_Recording,
+	Voice_Cancel,
+}

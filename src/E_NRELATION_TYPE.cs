@@ -1,0 +1,6 @@
+public enum E_NRELATION_TYPE
+{
+    NRELATION_FRIEND = 1,
+    NRELATION_BLACK = 2,
+    NRELATION_ENEMY = 3
+}

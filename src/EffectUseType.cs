@@ -1,0 +1,4 @@
+public enum EffectUseType
+{
+    NormlSkillEffect = 1
+}

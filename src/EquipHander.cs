@@ -1,0 +1,4 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public delegate void EquipHander(List<AssetBundle> bundles);

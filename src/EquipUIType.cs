@@ -1,0 +1,10 @@
+public enum EquipUIType
+{
+    NULL,
+    Upgrade,
+    Inlay,
+    Suit,
+    UIRefine,
+    UIJL,
+    UIZJ
+}

@@ -1,0 +1,6 @@
+public enum FlySate
+{
+	NONE,
+	IDLE,
+	Run,
+}

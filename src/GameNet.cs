@@ -1,0 +1,6 @@
+public class GameNet : BaseNet
+{
+    public GameNet() : base()
+    {
+    }
+}

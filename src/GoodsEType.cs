@@ -1,0 +1,5 @@
+public enum GoodsEType
+{
+	NULL,
+	Inherit_Upgrade,
+}

@@ -1,0 +1,5 @@
+public enum GuideType
+{
+	Force = 1,
+	NoneForce = 2
+};

@@ -1,0 +1,4 @@
+public interface IManager
+{
+    bool Init();
+}

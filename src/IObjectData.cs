@@ -1,0 +1,9 @@
+public interface IObjectData {
+
+    string DisName { get; }
+    int DataIndex { get; }
+
+    byte[] GetData();
+    int GetQuality();
+    void SetBaseInfo(BinarySerializer bin);
+}

@@ -1,0 +1,13 @@
+interface ITask
+{
+    int TaskID
+    {
+        get;
+        set;
+    }
+    string TaskName
+    {
+        get;
+        set;
+    }
+}

@@ -1,0 +1,5 @@
+public interface IUIWindow
+{
+    void Hide();
+    void Show();
+}

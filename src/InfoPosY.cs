@@ -1,0 +1,5 @@
+public struct InfoPosY
+{
+    public float y;
+    public bool used;
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty reward row class.
+/// </summary>
+public class ItemBossReward : UIController
+{
+
+}

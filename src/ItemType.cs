@@ -1,0 +1,6 @@
+public enum ItemType
+{
+    Goods,
+    Pet,
+    Moling
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty component attached to compose slots.
+/// </summary>
+public class Item_Compose : MonoBehaviour {
+}

@@ -1,0 +1,6 @@
+internal enum KfqyActivityState
+{
+    Inactive,
+    Active,
+    End
+}

@@ -1,0 +1,6 @@
+internal enum KfqyAnswerState
+{
+    CantChange,
+    OnlyOnceTime,
+    Unlimited
+}

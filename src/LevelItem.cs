@@ -1,0 +1,9 @@
+using UnityEngine;
+using FastBuf;
+
+/// <summary>
+/// Empty window class.
+/// </summary>
+public class LevelItem : UIWindow {
+
+}

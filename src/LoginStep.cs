@@ -1,0 +1,9 @@
+public enum LoginStep
+{
+    LOGIN_GATEWAY,
+    LOGIN_SESSION,
+    LOGIN_SUPER,
+    LOGIN_RECORD,
+    LOGIN_SCENE,
+    LOGIN_DONE
+}

@@ -1,0 +1,13 @@
+/// <summary>
+/// Buff purchase result, misc sub-type 4.
+/// </summary>
+public class MSGS2C_MISCGODCENETERYBUFFBUY : MSGS2C_MISC
+{
+	[Member(0)]
+	public int nRet;
+
+	public MSGS2C_MISCGODCENETERYBUFFBUY() : base(4)
+	{
+		this.nRet = 0;
+	}
+}

@@ -1,0 +1,17 @@
+/// <summary>
+/// HP of the statue at index, misc sub-type 60.
+/// </summary>
+public class MSGS2C_MISC_DEVILLACEY_STATUEHP : MSGS2C_MISC
+{
+	[Member(0)]
+	public uint index;
+
+	[Member(1)]
+	public ulong hp;
+
+	public MSGS2C_MISC_DEVILLACEY_STATUEHP() : base(60)
+	{
+		this.index = 0u;
+		this.hp = 0uL;
+	}
+}

@@ -1,0 +1,17 @@
+/// <summary>
+/// Timed notice, misc sub-type 116; nTime is read according to nType.
+/// </summary>
+public class MSGS2C_MISC_DEVILLACEY_TIME_NOTIFY : MSGS2C_MISC
+{
+	[Member(0)]
+	public uint nType;
+
+	[Member(1)]
+	public uint nTime;
+
+	public MSGS2C_MISC_DEVILLACEY_TIME_NOTIFY() : base(116)
+	{
+		this.nType = 0u;
+		this.nTime = 0u;
+	}
+}

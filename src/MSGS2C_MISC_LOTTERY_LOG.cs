@@ -1,0 +1,18 @@
+using new_lcw;
+
+/// <summary>
+/// Lottery history, misc sub-type 22; num counts the records.
+/// </summary>
+public class MSGS2C_MISC_LOTTERY_LOG : MSGS2C_MISC
+{
+	[Member(0, "data")]
+	public int num;
+
+	[Member(1)]
+	public LotteryRecord[] data;
+
+	public MSGS2C_MISC_LOTTERY_LOG() : base(22)
+	{
+		this.num = 0;
+	}
+}

@@ -1,0 +1,13 @@
+/// <summary>
+/// New feature achieved notice, misc sub-type 64.
+/// </summary>
+public class MSGS2C_MISC_NEWFUNC_ACHIEVE : MSGS2C_MISC
+{
+	[Member(0)]
+	public uint nID;
+
+	public MSGS2C_MISC_NEWFUNC_ACHIEVE() : base(64)
+	{
+		this.nID = 0u;
+	}
+}

@@ -1,0 +1,13 @@
+/// <summary>
+/// Refine level up result, misc sub-type 109.
+/// </summary>
+public class MSGS2C_MISC_REFINE_LEVEL_UP : MSGS2C_MISC
+{
+	[Member(0)]
+	public int nResult;
+
+	public MSGS2C_MISC_REFINE_LEVEL_UP() : base(109)
+	{
+		this.nResult = 0;
+	}
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Webview notice with no payload, misc sub-type 121.
+/// </summary>
+public class MSGS2C_MISC_WEBVIEW_NOTIFY : MSGS2C_MISC
+{
+	public MSGS2C_MISC_WEBVIEW_NOTIFY() : base(121)
+	{
+	}
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// An empty controller with no behaviour beyond UIController.
+/// </summary>
+public class MovieScreen : UIController
+{
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+///传送门
+public class Portal : BaseObject
+{
+    public Portal() : base()
+    {
+    }
+}

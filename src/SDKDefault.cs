@@ -1,0 +1,8 @@
+using UnityEngine;
+
+
+
+public class SDKDefault : BaseSDK
+{
+    public SDKDefault(){ }
+}

@@ -1,0 +1,4 @@
+public class TWIOSSDK : IOSSDK
+{
+	public TWIOSSDK(){}
+}

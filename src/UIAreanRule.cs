@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Screen with no members of its own; behaviour comes from UIController.
+/// </summary>
+public class UIAreanRule : UIController
+{
+}

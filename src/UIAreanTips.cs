@@ -1,0 +1,6 @@
+/// <summary>
+/// Plain class with no members and no base type.
+/// </summary>
+public class UIAreanTips
+{
+}

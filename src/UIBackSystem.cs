@@ -1,0 +1,13 @@
+using CSProtocol;
+using GCGame;
+using GCGame.Table;
+using Protocol;
+using UnityEngine;
+
+/// <summary>
+/// Has no members.
+/// </summary>
+public class UIBackSystem : MonoBehaviour
+{
+    
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty component that declares only a public constructor.
+/// </summary>
+public class UIBless : MonoBehaviour {
+
+    public UIBless() { }
+
+}

@@ -1,0 +1,4 @@
+public class UICampWar : UIWindow
+{
+
+}

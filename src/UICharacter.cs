@@ -1,0 +1,13 @@
+using LM;
+using LOOM.uGUIAnimationWrapTemplates;
+using System.Runtime.CompilerServices;
+using UnityEngine;
+using Multimedia;
+using ProtoBuf;
+
+/// <summary>
+/// Window type with no members of its own here; behaviour comes from UIWindow.
+/// </summary>
+public class UICharacter : UIWindow
+{
+}

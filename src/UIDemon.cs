@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class UIDemon : UIWindow
+{
+
+
+
+}
+
+public class UIDemonGoods : MonoBehaviour
+{
+
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Window with no members of its own; behaviour comes from UIWindow.
+/// </summary>
+public class UILoginController : UIWindow
+{
+}

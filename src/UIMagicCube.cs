@@ -1,0 +1,10 @@
+using UnityEngine;
+
+
+/// <summary>
+/// Window type with no behaviour of its own beyond UIWindow.
+/// </summary>
+public class UIMagicCube : UIWindow {
+
+
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+//地图传送
+public class UIMapTransmit : UIWindow
+{
+
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Window type with no members of its own here; behaviour comes from UIWindow.
+/// </summary>
+public class UIMiniMap : UIWindow
+{
+}

@@ -1,0 +1,59 @@
+using UnityEngine;
+
+/// <summary>
+/// Sub-panel with a scrollable "Panel" child; Init runs once and caches the panel components before
+/// any Show or Hide uses them.
+/// </summary>
+public class UIMoyinQHJD : MonoBehaviour
+{
+    bool bInit = false;
+    UIPanel uiPanel;
+    SpringPanel springP;
+    UIScrollView panelView;
+
+    private void Init()
+    {
+        if (bInit == true)
+        {
+            return;
+        }
+
+        bInit = true;
+
+        uiPanel = transform.FindChild("Panel").GetComponent<UIPanel>();
+        springP = transform.FindChild("Panel").GetComponent<SpringPanel>();
+        panelView = transform.FindChild("Panel").GetComponent<UIScrollView>();
+    }
+
+    public void Show()
+    {
+        Init();
+        // The spring is turned off first so it cannot pull the panel away from the reset position
+        // set below.
+        springP.enabled = false;
+        // Moving the panel back and zeroing the clip offset undoes any earlier scrolling, so every
+        // Show starts at the top.
+        uiPanel.transform.localPosition = new Vector3(-213, 166, 0);
+        uiPanel.clipOffset = Vector2.zero;
+        panelView.ResetPosition();
+        gameObject.SetActive(true);
+    }
+
+    /// <summary>
+    /// 非窗口模式隐藏界面
+    /// </summary>
+    public void Hide()
+    {
+        Init();
+        gameObject.SetActive(false);
+    }
+
+    /// <summary>
+    /// 按钮点击方法回调
+    /// </summary>
+    /// <param name="btnName">按钮名-点击事件触发后占位符会替换为按钮名称</param>
+    public void _OnClick(string btnName)
+    {
+
+    }
+}

@@ -1,0 +1,11 @@
+using LM;
+using LOOM.uGUIAnimationWrapTemplates;
+using System.Runtime.CompilerServices;
+using UnityEngine;
+
+/// <summary>
+/// Window type with no members of its own here; behaviour comes from UIWindow.
+/// </summary>
+public class UIProgressBarWindow : UIWindow
+{
+}

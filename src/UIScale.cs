@@ -1,0 +1,9 @@
+using TableTool;
+using UnityEngine;
+
+/// <summary>
+/// Component with no members of its own.
+/// </summary>
+public class UIScale : MonoBehaviour
+{
+}

@@ -1,0 +1,9 @@
+using Msg.ClientMessage;
+using UnityEngine;
+
+/// <summary>
+/// Empty component with no fields or methods.
+/// </summary>
+public class UITotemLR : MonoBehaviour
+{
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Window type with no behaviour of its own beyond UIWindow.
+/// </summary>
+public class UIUseGoods : UIWindow {
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+
+
+public class UI_HelpDesc : UIWindow
+{
+
+
+}

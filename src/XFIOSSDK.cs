@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class XFIOSSDK : IOSSDK
+{
+    public XFIOSSDK() { }
+}
