@@ -1,6 +1,3 @@
-using GCGame;
-using GCGame.Table;
-using Protocol;
 using UnityEngine;
 
 public class AndroidYNRecharge : UIWindow

@@ -1,4 +1,3 @@
-using new_lcw;
 
 /// <summary>
 /// Blessing entry with two reward index and count pairs.

@@ -1,4 +1,3 @@
-using new_lcw;
 
 /// <summary>
 /// Reward arrays have a fixed length of 5, matched by index.

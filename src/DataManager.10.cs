@@ -1,8 +1,6 @@
 using System;
 using UnityEngine;
 using System.Collections.Generic;//不要改数据结构库,用我们的
-using Games.GlobeDefine;
-using Games.LogicObj;
 using System.Xml;//用于vip配置表
 //----
 // 数据管理器，加载所有的表

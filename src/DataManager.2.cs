@@ -1,8 +1,5 @@
-using GameStruct;
-using Networking;
 using System;
 using System.Collections.Generic;
-using Tools.CSV;
 using UnityEngine;
 
 public partial class DataManager : UnitySingleton<DataManager>, IManager

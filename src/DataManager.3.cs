@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using MELNOTIX.FWWSDK.Log;
-using MELNOTIX.FWWSDK.ABManager;
 public partial class DataManager :UnitySingleton<DataManager>, IManager
 {
     /// <summary>

@@ -3,8 +3,6 @@ using System.IO;
 using System.Xml.Serialization;
 using System.Collections.Generic;
 using UnityEngine;
-using ProtoBuf;
-using ProtoBuf.Meta;
 
 /// <summary>
 /// 游戏中所有的信息管理器

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using System.Xml.Serialization;
-using Games.Item;
 
 /// <summary>
 ///  数据解析管理器

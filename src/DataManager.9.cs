@@ -1,4 +1,3 @@
-using GAMEAPI;
 using System;
 using System.Collections.Generic;
 using System.Linq;

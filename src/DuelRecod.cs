@@ -1,4 +1,3 @@
-using ProtoBuf;
 
 /// <summary>
 /// 竞技记录

@@ -6,7 +6,6 @@ using System.Text.RegularExpressions;
 using System.Text;
 using System.Net.Sockets;
 using System.Net.NetworkInformation;
-using EProtocol;
 using System.Security.Cryptography;
 
 

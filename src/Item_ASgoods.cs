@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using CSProtocol;
 /// <summary>
 /// One list row holding two goods cells; the child names Item_MallGoods1 and Item_MallGoods2 must
 /// exist.

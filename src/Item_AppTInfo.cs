@@ -1,5 +1,3 @@
-using Games.LogicObj;
-using GameStruct;
 using UnityEngine;
 
 /// <summary>

@@ -1,7 +1,3 @@
-using CSProtocol;
-using GCGame;
-using GCGame.Table;
-using Protocol;
 using UnityEngine;
 
 /// <summary>

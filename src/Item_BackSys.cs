@@ -1,8 +1,4 @@
 using System.Collections.Generic;
-using CSProtocol;
-using GCGame;
-using GCGame.Table;
-using Protocol;
 using UnityEngine;
 
 /// <summary>

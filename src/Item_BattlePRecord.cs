@@ -1,5 +1,4 @@
 using UnityEngine;
-using Games.Robot;
 /// <summary>
 /// One player row in the battle record. Every child lookup runs on each call.
 /// </summary>

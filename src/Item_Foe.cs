@@ -1,5 +1,4 @@
 using UnityEngine;
-using NetProto;
 
 //================================Item_Foe
 //类型：UI控件

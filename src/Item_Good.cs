@@ -1,8 +1,6 @@
 using UnityEngine;
 using System;
 
-using Game;
-using ObveBex;
 /// <summary>
 /// item_good为通用格子脚本
 /// </summary>

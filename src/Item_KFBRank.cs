@@ -1,5 +1,4 @@
 using UnityEngine;
-using Logic;
 
 /// <summary>
 /// One row of a cross-server ranking. Rows on the player's own server are drawn in green.

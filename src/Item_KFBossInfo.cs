@@ -1,5 +1,4 @@
 using UnityEngine;
-using Logic;
 
 /// <summary>
 /// Boss timer row. It counts down either until the next activity window or until the boss respawns.

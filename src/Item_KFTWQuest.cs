@@ -1,4 +1,3 @@
-using UI_ActivityCenter;
 using UnityEngine;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Logic;
 
 /// <summary>
 /// League war ranking row. The player's own league is shown in green.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Games.GlobeDefine;
 
 /// <summary>
 /// One row of the ranking list; Show fills it from a TradeLeagueSkillRank entry.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Object = UnityEngine.Object;
-using msg;
 
 /// <summary>
 /// One prize pool entry with an optional tag, an item icon and count, and a display name.

@@ -1,9 +1,4 @@
-using Protocol;
 using UnityEngine;
-using JaldeLio.Table;
-using JaldeLio;
-using Packet;
-using Protocol.Utility;
 
 /// <summary>
 /// Item_RideFashion的显示

@@ -1,5 +1,4 @@
 using UnityEngine;
-using msg;
 using System.Collections.Generic;
 
 /// <summary>

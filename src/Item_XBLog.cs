@@ -1,5 +1,4 @@
 using UnityEngine;
-using msg;
 
 /// <summary>
 /// One draw log line: time, player name, draw kind, then the item and its count, in the layout

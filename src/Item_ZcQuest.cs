@@ -1,5 +1,4 @@
 using UnityEngine;
-using ProtoBuf;
 
 /// <summary>
 /// One row of the daily-goals list: shows a goal, its progress bar and which of the claim, claimed

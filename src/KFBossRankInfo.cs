@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using ProtoBuf;
-using UnityEngine.SocialPlatforms;
 
 /// <summary>
 /// Static cache of the cross-server ranking reply, cleared when the boss window hides.

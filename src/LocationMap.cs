@@ -1,7 +1,4 @@
 using UnityEngine;
-using Games.MiniMap;
-using GCGame.Table;
-using CSProtocol;
 /// <summary>
 /// Has no members.
 /// </summary>

@@ -1,4 +1,3 @@
-using new_lcw;
 
 /// <summary>
 /// One drawn item with its slot position and count.

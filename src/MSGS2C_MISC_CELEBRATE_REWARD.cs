@@ -1,4 +1,3 @@
-using new_lcw;
 
 /// <summary>
 /// Blessed rewards, misc sub-type 55; num counts the data entries.

@@ -1,4 +1,3 @@
-using new_lcw;
 
 /// <summary>
 /// Lottery result, misc sub-type 21; num counts the data entries.

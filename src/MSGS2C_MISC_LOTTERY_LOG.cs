@@ -1,4 +1,3 @@
-using new_lcw;
 
 /// <summary>
 /// Lottery history, misc sub-type 22; num counts the records.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Module.Log;
 
 public class ShowMsgBoxPar
 {

@@ -1,5 +1,3 @@
-using LitJson;
-using ProtoBuf;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,5 +1,4 @@
 #define LOG_NET
-using LitJson;
 using UnityEngine;
 /// <summary>
 /// 网络收包差异处理

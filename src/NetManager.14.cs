@@ -1,4 +1,3 @@
-using Multiplayer;
 using System;
 using System.Text;
 using UnityEngine;

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System;
-using MSGPACKAGE;
 using System.Text;
 
 public partial class NetManager : UnitySingleton<NetManager>, IManager

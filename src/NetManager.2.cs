@@ -3,9 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Net.Sockets;
 using System;
-using NetSerializer;
 using System.Text;
-using cmd;
 
 public partial class NetManager : UnitySingleton<NetManager>, IManager
 {

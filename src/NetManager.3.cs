@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Text;
-using com.game.module.core;
 public partial class NetManager : UnitySingleton<NetManager>,IManager
 {
     void OnUpgrade(CmdInfo cmd)

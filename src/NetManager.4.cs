@@ -1,4 +1,3 @@
-using protocol;
 using UnityEngine;
 
 public partial class NetManager : UnitySingleton<NetManager>, IManager

@@ -1,8 +1,4 @@
-using Msg;
-using Network;
 using UnityEngine;
-using Module.Log;
-using ProtoBuf;
 
 public partial class NetManager : UnitySingleton<NetManager>, IManager
 {

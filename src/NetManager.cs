@@ -1,9 +1,7 @@
 using System.Collections;
-using SEngine;
 using System;
 using System.Collections.Generic;
 using System.Security.Cryptography;
-using Protocol;
 using UnityEngine;
 using Object = UnityEngine.Object;
 

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using System.Collections.Generic;
-using proto;
 
 /// <summary>
 /// 负责激活和删除对象

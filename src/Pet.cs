@@ -1,6 +1,4 @@
 using System;
-using Assets.Scripts.UI;
-using protocol;
 using UnityEngine;
 
 /// <summary>

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.IO;
 using System.Collections.Generic;
-using protocol;
-using data.kit;
 using System;
 
 public class PetData : IObjectData

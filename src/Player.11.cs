@@ -1,9 +1,5 @@
-using Games.GlobeDefine;
-using Games.LogicObj;
 using System.Collections.Generic;
 using UnityEngine;
-using GLOBEDEFINE;
-using MapManageric;
 using System.Collections;
 
 /// <summary>

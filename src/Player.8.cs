@@ -1,18 +1,5 @@
 using UnityEngine;
-using Net;
-using Games.UI;
 using System.Collections.Generic;
-using Games.Scene;
-using Games.RegionAi;
-using Net.Data;
-using Games.Event;
-using Manager;
-using Games.GlobeDefine;
-using Games.Item;
-using Games.Role;
-using Games.GameModes;
-using Net.ProtoData;
-using Net.BaseData;
 
 
 public partial class Player : Role

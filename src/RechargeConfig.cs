@@ -11,7 +11,6 @@ using System;
 using System.Xml;
 using System.Xml.Serialization;
 using System.Collections.Generic;
-using ProtoBuf;
 using UnityEngine;
 
 #endregion

@@ -9,7 +9,6 @@ using System;
 using System.Xml;
 using System.Xml.Serialization;
 using System.Collections.Generic;
-using ProtoBuf;
 using UnityEngine;
 
 #endregion

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Games.GlobeDefine;
 
 /// <summary>
 /// One talent row for a talent the pet already owns: current and next level text, point cost,

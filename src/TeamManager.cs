@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using proto;
 
 public class TeamManager : UnitySingleton<TeamManager>, IManager
 {

@@ -1,4 +1,3 @@
-using ProtoBuf;
 
 /// <summary>
 /// 守护季候-记录

@@ -1,9 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-using CSProtocol;
-using GCGame;
-using GCGame.Table;
 /// <summary>
 /// Purchase confirmation; prices are multiplied by the chosen amount and checked against the
 /// player's holdings.

@@ -1,8 +1,4 @@
 using System.Collections.Generic;
-using GCGame.Table;
-using GCGame;
-using CSProtocol;
-using Protocol;
 using UnityEngine;
 
 /// <summary>

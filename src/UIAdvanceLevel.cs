@@ -1,5 +1,4 @@
 using UnityEngine;
-using FastBuf;
 
 /// <summary>
 /// Empty window class.

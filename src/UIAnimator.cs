@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Utility;
 
 /// <summary>
 /// Idle cycle for a preview model. It waits 4 s plus a random delay, cross-fades to action 1203,

@@ -1,4 +1,3 @@
-using Proto;
 using UnityEngine;
 
 /// <summary>

@@ -1,7 +1,4 @@
 using System;
-using Common.UI;
-using Common.DataMgr;
-using Common.Data;
 using UnityEngine;
 
 /// <summary>

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using SG;
-using CG.Unility;
 
 
 public class UIBeginRank : MonoBehaviour

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using ProtoBuf;
 
 /// <summary>
 /// Blocked-player list. Rows are pooled and reused, named "black_" plus the player id, and that

@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Timers;
-using Proto;
 using System;
 using UnityEngine;
 

@@ -1,9 +1,5 @@
-using LM;
-using LOOM.uGUIAnimationWrapTemplates;
 using System.Runtime.CompilerServices;
 using UnityEngine;
-using Multimedia;
-using ProtoBuf;
 
 /// <summary>
 /// Window type with no members of its own here; behaviour comes from UIWindow.

@@ -1,5 +1,3 @@
-using LM;
-using LOOM.uGUIAnimationWrapTemplates;
 using System.Runtime.CompilerServices;
 using UnityEngine;
 

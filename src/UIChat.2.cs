@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using ProtoBuf;
 using System.Text;
 /// <summary>
 /// 用于聊天的总类，包含所有的聊天内容

@@ -1,4 +1,3 @@
-using LM;
 using System.Runtime.CompilerServices;
 using UnityEngine;
 

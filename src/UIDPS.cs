@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Games.LogicObj;
 
 public class UIDPS : UIWindow
 {

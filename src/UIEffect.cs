@@ -1,5 +1,4 @@
 using UnityEngine;
-using Games.GlobeDefine;
 
 /// <summary>
 /// Overlay window for timed effects, tip labels, the find-way and auto-fight panels and the

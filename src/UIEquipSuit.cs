@@ -1,4 +1,3 @@
-using JaldeLio.Table;
 using UnityEngine;
 using System.Collections.Generic;
 

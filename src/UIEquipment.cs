@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using Obnotro.GameCore.GP;
-using ProtoBuf;
 
 //打开窗口类型
 public enum EquipUIType

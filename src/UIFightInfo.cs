@@ -1,6 +1,5 @@
 using System.Runtime.CompilerServices;
 using UnityEngine;
-using DragonSys;
 
 /// <summary>
 /// Window type with no members of its own here; behaviour comes from UIWindow.

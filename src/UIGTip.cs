@@ -1,5 +1,4 @@
 using UnityEngine;
-using ObveBex;
 //说明： 物品tip类
 
 public class UIGTip : UIWindow

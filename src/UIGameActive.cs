@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Logic;
 
 /// <summary>
 /// Tab identifiers for the activity panel. NULL means no tab is requested or open; the others map

@@ -1,9 +1,4 @@
 using UnityEngine;
-using Games.GlobalDefine;
-using Games.GameModes;
-using Games.PlayTypes;
-using GCGame.Table;
-using GCGame;
 
 /// <summary>
 /// Island reward window: shows accumulated experience, gold and training points and counts each one

@@ -1,7 +1,4 @@
 using UnityEngine;
-using Games.GlobeDefine;
-using Games.Item;
-using Games.Therion;
 
 public class UIGoodsTipTherion : UIGoodsTipBase
 {

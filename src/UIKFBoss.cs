@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
-using ProtoBuf;
 using System.Security.Cryptography;
 using System.Text;
 

@@ -1,4 +1,3 @@
-using proto;
 using UnityEngine;
 using System.Text;
 

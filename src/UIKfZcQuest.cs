@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using proto;
 
 /// <summary>
 /// Daily-goals window: a wrapped list of up to five reusable rows over the server's goal list held

@@ -1,4 +1,3 @@
-using UI_Common;
 using UnityEngine;
 
 /// <summary>

@@ -1,5 +1,4 @@
 //续抽提醒界面
-using Msg.ClientMessage;
 using UnityEngine;
 
 public class LotteryTipData { public bool isEnough; public string costGoodsName; public int costGoodsNeed; public int GemNeed; }

@@ -1,8 +1,3 @@
-using CodeStage.AntiCheat.ObscuredTypes;
-using DG.Tweening;
-using DragonSys;
-using Multimedia;
-using ProtoBuf;
 using System.Runtime.CompilerServices;
 using UnityEngine;
 

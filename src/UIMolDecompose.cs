@@ -2,8 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using System.Text;
-using ProtoBuf;
-using ProtoTable;
 
 /// <summary>
 /// Bulk-break panel: lists pieces that can be broken, filtered by quality, and sends the chosen IDs

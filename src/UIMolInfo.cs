@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using ProtoTable;
 
 /// <summary>
 /// Main gear screen: equip slots, owned-piece grid, currencies and total stats. Static flags let

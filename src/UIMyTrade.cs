@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Text;
-using NetProto;
 
 /// <summary>
 /// Member-side guild window. Other code raises the static b* flags from anywhere, and FixedUpdate

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Games.GlobeDefine;
 
 /// <summary>
 /// Shows the icon for the highest penalty tier the main player's kill-penalty value has reached,

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using Module.Log;
 /// <summary>
 /// Result window shown after a tower fight; fills either the win or the loss panel from a server
 /// result message.

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using ProtoBuf;
-using DataTable;
 
 public class UIPeiShiAdd : UIWindow
 {

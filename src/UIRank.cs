@@ -1,5 +1,3 @@
-using Proto;
-using ProtoBuf;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Msg.ClientMessage;
 
 /// <summary>
 /// Dialog to buy an item back for gems.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Text;
-using ProtoBuf;
 
 /// <summary>
 /// Character screen showing equipped gear, level, VIP badge, combat power and a 3D preview clone;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ProtoBuf;
 
 //----------------- 神兽栏位开启
 public class UISSAdd : MonoBehaviour {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-using Stage;
 
 /// <summary>
 /// Recycled list of at most five rows for picking gear; the rows are reused as the list scrolls

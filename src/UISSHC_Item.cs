@@ -1,5 +1,4 @@
 using UnityEngine;
-using Stage;
 
 /// <summary>
 /// Base for the rows of the category and recipe lists; value holds the id the row shows, and 0 or

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Stage;
 /// <summary>
 /// Combine screen. Static flags set from other places are only acted on in FixedUpdate, so outside
 /// callers never touch the widgets directly.

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System;
-using Common.ExcelHelper;
 using System.Collections.Generic;
-using ProtoBuf;
 
 public class UISagecraft : MonoBehaviour
 {

@@ -1,4 +1,3 @@
-using TableTool;
 using UnityEngine;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using msg;
 
 /// <summary>
 /// Server picker with three linked lists: zones across the top, pages of ten servers down the side,

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using ProtoBuf;
 
 /// <summary>
 /// Breakdown screen. The selection and the totals are static so item cells can add or remove ids

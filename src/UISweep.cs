@@ -1,6 +1,3 @@
-using Games.GlobeDefine;
-using Games.LogicObj;
-using GCGame.Table;
 using UnityEngine;
 
 /// <summary>

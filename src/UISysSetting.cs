@@ -1,6 +1,3 @@
-using Games.GlobeDefine;
-using Games.LogicObj;
-using GameStruct;
 using UnityEngine;
 
 /// <summary>

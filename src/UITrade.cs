@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Text;
-using NetProto;
 
 /// <summary>
 /// Root guild window. It shows either the guild list (no guild) or the member view, depending on

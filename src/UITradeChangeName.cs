@@ -1,5 +1,4 @@
 using UnityEngine;
-using NetProto;
 
 public class UITradeChangeName : UIWindow 
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ProtoBuf;
 /// <summary>
 /// Battle result window; the static ShowDataMsg must be set before Show, and the player leaves the
 /// room by click or after the countdown.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ProtoBuf;
 
 /// <summary>
 /// Guild browse panel: shows up to eight recommended or searched guilds, lets the player pick one,

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using ProtoBuf;
 /// <summary>
 /// Lists up to four event maps and shows the selected map's entry level, time, rewards and owner;
 /// OnJoin requests a teleport only when ErrorType is 0.

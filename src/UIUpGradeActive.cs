@@ -1,6 +1,4 @@
-using Engine;
 using UnityEngine;
-using Release;
 
 /// <summary>
 /// Upgrade window with no behaviour beyond UIWindow.

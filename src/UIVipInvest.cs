@@ -1,10 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Protocol;
-using JaldeLio;
-using Protocol.Utility;
-using Packet;
-using JaldeLio.Table;
 
 public class Item_VipInvest : MonoBehaviour
 {

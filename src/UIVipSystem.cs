@@ -1,9 +1,5 @@
 using UnityEngine;
-using JaldeLio.Table;
 using System.Collections.Generic;
-using Protocol;
-using Protocol.Utility;
-using Packet;
 
 public class UIVipSystem : MonoBehaviour 
 {

@@ -1,11 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Games.WorldBoss;
-using Games.Item;
-using Games.SpecialScene;
-using Games.Country;
-using Games.Core;
 
 public class UIWorldBoss : UIWindow
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-using NetProto;
 
 /// <summary>
 /// Breakdown panel: builds the selection from the player's rune bag using star and quality upper

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using NetProto;
 
 /// <summary>
 /// Rune bag view: lists the player's runes with optional exact-match filters on star and quality.

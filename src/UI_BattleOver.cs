@@ -1,6 +1,4 @@
 using UnityEngine;
-using stCheckValue;
-using GameCmd;
 
 public class UI_BattleOver : GameUI
 {

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using ProtoBuf;
-using DataTable;
 
 /// <summary>
 /// One entry in the deity list. SetData must run first, because it stores the index and name that

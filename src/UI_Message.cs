@@ -1,8 +1,4 @@
-using PROTOCMD;
-using PROTOCOL;
-using PROTOCOL.CLIENT;
 using UnityEngine;
-using Utility;
 
 /// <summary>
 /// Modal prompt window. It shows queued MyMessageInfo entries one at a time, can count down to an

@@ -1,4 +1,3 @@
-using Proto;
 using System;
 using System.Collections.Generic;
 using System.Text;

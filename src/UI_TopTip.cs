@@ -1,6 +1,4 @@
-using PROTOCOL.CLIENT;
 using UnityEngine;
-using Utility;
 
 /// <summary>
 /// Top banner with two modes. Type 0 shows plain text and hides after 3 ticks. Type 1 shows a
