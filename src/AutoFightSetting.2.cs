@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Auto-battle options. Only team agreement starts out enabled.
 /// </summary>
-public class AutoFightSetting
+public partial class AutoFightSetting
 {
     public bool AutoReborn = false;
     public bool UseGem = false;

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class AutoFightSetting
+public partial class AutoFightSetting
 {
     public bool bSkillPrior = false;  //技能优先
     /// <summary>

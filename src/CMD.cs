@@ -336,6 +336,12 @@ public class CMD
     public const byte REQUESTUSERGAMETIME_TIMER_USERCMD_PARA = 2;
     public const byte USERGAMETIME_TIMER_USERCMD_PARA = 3;
     public const byte PING_TIMER_USERCMD_PARA = 4;
+    public enum TIME0_TIMER_USERCMD_PARA : byte
+    {
+        GAMETIME_TIMER = GAMETIME_TIMER_USERCMD_PARA,
+        REQ_GAMETIME_TIMER = REQUESTUSERGAMETIME_TIMER_USERCMD_PARA,
+        PING_TIME = PING_TIMER_USERCMD_PARA,
+    }
     public const byte EVENTLOG_SUGGEST = 3;
     public const byte EVENTLOG_SUGGEST_RESULT = 4;
     /// <summary>

@@ -134,6 +134,8 @@ public class CONST
 
     public const string KEY_NOTENTER_THOUSAND = "KEY_Not_EnterThousand";
 	
+	public const int USER_NAME_LENGTH = 32;
+
 	public static readonly System.Text.Encoding MyEncoding = System.Text.Encoding.UTF8;
 	public const string AssetBundlesOutputPath = "myassets";
 	public const string AssetBundleUpdateFilePath = "GameUpdate";

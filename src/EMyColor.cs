@@ -15,6 +15,7 @@ public enum EMyColor
 	DarkGold = 7,
 	_E5CC80 = 7,
 	YELLOW = 8,
+	Yellow = YELLOW,
 	_FFFF00 = 8,
 	GRAY = 9,
 	_767676 = 8

@@ -27,6 +27,7 @@ public enum EAssetPathInfo
 {
     StreamingPath,
     PersistenPath,
+    LocalAsset,
 }
 public enum EBTN_TYPE
 {

@@ -452,12 +452,6 @@ public enum REGTYPE
     EREGISTER_RESULT_SUCESS = 3,
 }
 
-public enum ReNameType
-{
-    PlayerName = 1,
-    TradeNmae = 2,
-}
-
 public enum RechargeActiveType
 {
     MonthCard = 1,
@@ -838,15 +832,6 @@ public enum UIFriendType
     FRIEND_CENCER = 3,
 }
 
-public enum UIGACITVE_TYPE
-{
-    NULL = 0,
-    DAYACTIVE = 1,
-    TIMEACTIVE = 2,
-    BACKSYSTEM = 3,
-    THESAURUS = 4,
-}
-
 public enum UIKFZC_TYPE
 {
     NULL = 0,
@@ -922,15 +907,6 @@ public enum UIStrongerType
     NULL = 0,
     Stronger = 1,
     Material = 2,
-}
-
-public enum UITuJian_Type
-{
-    NULL = 0,
-    TUJIAN = 1,
-    JIBAN = 2,
-    DUIHUAN = 3,
-    FENGJIE = 4,
 }
 
 public enum UIWelfare_Type

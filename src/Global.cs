@@ -2,12 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-public enum EGAMETYPE
-{
-    Beta,
-    Release,
-}
-
 public class Global
     {
         public static int LifeTime = 0;

@@ -53,7 +53,7 @@ public class _BackSInfo
     }
 }
 
-public class Item_BackSys : MonoBehaviour
+public class Item_ActBack : MonoBehaviour
 {
     
 }

@@ -4,7 +4,7 @@ using UnityEngine;
 /// Activity-point stage reward. state -1 means only a goods tip is shown, 0 means the reward can be
 /// claimed, 1 means it is already claimed.
 /// </summary>
-public class Item_VitalityReward : MonoBehaviour
+public class Item_NextVitality : MonoBehaviour
 {
     GoodsData gD;
     int stageIndex;

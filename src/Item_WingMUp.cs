@@ -108,7 +108,7 @@ public class Item_WingMUp : MonoBehaviour
         sprIcon.enabled = sprQuan.enabled = true;
         SetTLStar(goodData.StarLv);
         // The bind badge shows only when the bind add-on value is positive.
-        objBind.SetActive(gs.GetAddValue(Protocol.EGOODS_ADDON_PRO.EGAP_BIND_STATE)>0);
+        objBind.SetActive(gs.GetAddValue(EGOODS_ADDON_PRO.EGAP_BIND_STATE)>0);
         btnPutOut.SetActive(true);
         sprIcon.spriteName = goodData.IconName;
         Helper.SetGoodQualityName(sprQuan, goodData.Quality);

@@ -59,7 +59,7 @@ public class Item_WingRefine : MonoBehaviour
             sprIcon.spriteName = goodData.IconName;
             // A quality add-on of 0 means none was rolled, so the frame uses the base quality from
             // the goods data.
-            int goodq = gs.GetAddValue(Protocol.EGOODS_ADDON_PRO.EGAP_QUALITY);
+            int goodq = gs.GetAddValue(EGOODS_ADDON_PRO.EGAP_QUALITY);
             if (goodq == 0)
             {
                 goodq = goodData.Quality;

@@ -25,4 +25,12 @@ public class MemberAttribute : System.Attribute
         this.Length = 0;
         this.IsArrayLength = true;
     }
+    public MemberAttribute(int order, int Length, INTERNALTYPE type)
+        : this(order, Length)
+    {
+    }
+    public MemberAttribute(int order, int Length, INTERNALTYPE type, string array)
+        : this(order, Length)
+    {
+    }
 }

@@ -5,7 +5,7 @@ using UnityEngine;
 /// windows are not redrawn here: handlers set flags such as bRefresh or bRefreshRed, and the
 /// windows act on them later.
 /// </summary>
-public class NetManager : UnitySingleton<NetManager>, IManager
+public partial class NetManager : UnitySingleton<NetManager>, IManager
 {
     #region Notice
     void OnGetMonthCardRe()

@@ -413,7 +413,7 @@ public class Pet : Role
         DestroyEffect();   
         base.Death();
         ResValue();
-        if (IsModelState(RenderCharacter.ModelState.Creating))
+        if (IsModelState(ModelState.Creating))
         {
             Destroy(gameObject, 1);
         }

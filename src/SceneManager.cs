@@ -913,28 +913,3 @@ public class SceneManager : UnitySingleton<SceneManager>, IManager
         if (LOG.Log) Debug.Log("quit scene " + CurClientSceneType);
     }
 }
-
-public class AudioChipDelIfno
-{
-    private AudioClip myChip;
-    private string chipName = string.Empty;
-    /// <summary>
-    /// The constructor sets five again, so every instance starts at five whatever this initializer
-    /// holds.
-    /// </summary>
-    public float DelDlayTime = 5;
-    public AudioChipDelIfno(string strName, AudioClip mChip)
-    {
-        chipName = strName;
-        myChip = mChip;
-        DelDlayTime = 5;
-    }
-    public AudioClip GetClip()
-    {
-        return myChip;
-    }
-    public string GetClipName()
-    {
-        return chipName;
-    }
-}

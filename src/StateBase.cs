@@ -1,34 +1,5 @@
 using System.Collections.Generic;
 
-public delegate void StateEventHandler(params object[] info);
-
-public interface IState
-{
-    int CurrentState { get; }
-    int PreState { get; }
-}
-
-public enum EPlayerState
-{
-    Normal,
-    Fight
-}
-
-public enum EAppState
-{
-    Init,
-    NetworkReady,
-    Logic
-}
-
-public enum ELoginState
-{
-    ELS_1,
-    ELS_2,
-    ELS_3,
-    ELS_End
-}
-
 public abstract class StateBase : IState
 {
     private Dictionary<int, List<StateEventHandler>> StateEvents = new Dictionary<int, List<StateEventHandler>>();

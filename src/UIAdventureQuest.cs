@@ -56,14 +56,14 @@ public class UIAdventureQuest : UIWindow
     void InitData()
     {
         curPage = 1;
-        dataList = Common.DataMgr.DataManager.Instance.adventureConfig.NpcList;
+        dataList = DataManager.Instance.adventureConfig.NpcList;
         // Ceiling division with at least one page: 7 characters give (6/3)+1 = 3 pages; an empty
         // list gives 0/3+1 = 1.
         maxPage = (dataList.Count - 1) / maxNum + 1;
         objArrow.SetActive(maxPage > 1);
         // Remaining attempts are the configured total minus the count the player holds under the
         // config's script key.
-        labNum.text = (Common.DataMgr.DataManager.Instance.adventureConfig.totalcount - Common.Data.PlayerManager.Instance.MainPlayer.GetIntData(Common.DataMgr.DataManager.Instance.adventureConfig.script)) + string.Empty;
+        labNum.text = (DataManager.Instance.adventureConfig.totalcount - PlayerManager.Instance.MainPlayer.GetIntData(DataManager.Instance.adventureConfig.script)) + string.Empty;
         // Each page dot is 27 units wide; the offset centres the row, so 3 pages start at -27 and
         // the marker sits at -27, 0 or 27.
         sprPage_.width = 27 * maxPage;
@@ -122,10 +122,10 @@ public class UIAdventureQuest : UIWindow
         switch (name)
         {
             case "Btn_Help":
-                Common.UI.UIManager.Instance.ShowHelp(150784, 100242, NGUIText.Alignment.Left);
+                UIManager.Instance.ShowHelp(150784, 100242, NGUIText.Alignment.Left);
                 break;
             case "Btn_Reward":
-                Common.UI.UIManager.Instance.Open(UI_ID_NAME.UIAdventureReward);
+                UIManager.Instance.Open(UI_ID_NAME.UIAdventureReward);
                 break;
         }
     }
@@ -136,9 +136,9 @@ public class UIAdventureQuest : UIWindow
     public static void CheckRedTip()
     {
         RedTip = false;
-        for (int i = 0; i < Common.Data.QuestManager.Instance.adventureList.Count; i++)
+        for (int i = 0; i < QuestManager.Instance.adventureList.Count; i++)
         {
-            if (Common.Data.QuestManager.Instance.adventureList[i].rewardList.Count > 0)
+            if (QuestManager.Instance.adventureList[i].rewardList.Count > 0)
             {
                 RedTip = true;
                 return;

@@ -46,7 +46,7 @@ public class UIAdventureReward : UIWindow
     void InitData()
     {
         redTip.SetActive(UIAdventureQuest.RedTip);
-        AdventureConfig config = Common.DataMgr.DataManager.Instance.adventureConfig;
+        AdventureConfig config = DataManager.Instance.adventureConfig;
         if (config == null)
         {
             base.Hide();
@@ -62,9 +62,9 @@ public class UIAdventureReward : UIWindow
             go.transform.localScale = Vector3.one;
             // The button name carries the character id, which _OnClick parses back out.
             go.name = "Btn_NPC" + config.NpcList[i].id;
-            go.transform.FindChild("Label_Name").GetComponent<UILabel>().text = Common.DataMgr.DataManager.Instance.GetString(config.NpcList[i].nameIndex);
+            go.transform.FindChild("Label_Name").GetComponent<UILabel>().text = DataManager.Instance.GetString(config.NpcList[i].nameIndex);
             go.SetActive(true);
-            go.transform.FindChild("RedTip").gameObject.SetActive(Common.Data.QuestManager.Instance.GetAdventReward(config.NpcList[i].id));
+            go.transform.FindChild("RedTip").gameObject.SetActive(QuestManager.Instance.GetAdventReward(config.NpcList[i].id));
             redTipList.Add(go.transform.FindChild("RedTip").gameObject);
             // Only the first button with a given name is kept for the check mark.
             if (!checkList.ContainsKey(go.name))
@@ -83,7 +83,7 @@ public class UIAdventureReward : UIWindow
     void SetReward(int id)
     {
         curID = id;
-        AdventureNPC npc = Common.DataMgr.DataManager.Instance.GetAdventureNPC(id);
+        AdventureNPC npc = DataManager.Instance.GetAdventureNPC(id);
         if (npc == null)
             return;
 
@@ -134,10 +134,10 @@ public class UIAdventureReward : UIWindow
         // Claim-all is only sent while some reward is pending; otherwise a system tip is shown.
         if (!UIAdventureQuest.RedTip)
         {
-            Common.UI.UIManager.Instance.ShowTip(TIPS_TYPE._System, Common.DataMgr.DataManager.Instance.GetString(150794));
+            UIManager.Instance.ShowTip(TIPS_TYPE._System, DataManager.Instance.GetString(150794));
             return;
         }
-        Common.Data.NetManager.Instance.SendMsg<MSGC2S_MISC_ADVENTURE_GETREWARD>();
+        NetManager.Instance.SendMsg<MSGC2S_MISC_ADVENTURE_GETREWARD>();
     }
 
     /// <summary>
@@ -145,7 +145,7 @@ public class UIAdventureReward : UIWindow
     /// </summary>
     public override void Hide()
     {
-        Common.UI.UIManager.Instance.Open(UI_ID_NAME.UIAdventureQuest);
+        UIManager.Instance.Open(UI_ID_NAME.UIAdventureQuest);
         base.Hide();
     }
 
@@ -157,7 +157,7 @@ public class UIAdventureReward : UIWindow
             SetReward(curID);
             // Assumes character ids run 1, 2, 3… in the same order as the config list, so id - 1
             // is the button position.
-            redTipList[curID - 1].SetActive(Common.Data.QuestManager.Instance.GetAdventReward(curID));
+            redTipList[curID - 1].SetActive(QuestManager.Instance.GetAdventReward(curID));
             UIAdventureQuest.CheckRedTip();
             redTip.SetActive(UIAdventureQuest.RedTip);
         }

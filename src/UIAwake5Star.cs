@@ -51,7 +51,7 @@ public class UIAwake5Star : MonoBehaviour
         {
             if (!string.IsNullOrEmpty(strshowAdd))
                 strshowAdd += "\n";
-            strshowAdd += string.Format("{0}＋{1}" , Common.DataMgr.DataManager.Instance.GetAddtionProName(stage.PropList[i].proIndex) , stage.PropList[i].Value);
+            strshowAdd += string.Format("{0}＋{1}" , DataManager.Instance.GetAddtionProName(stage.PropList[i].proIndex) , stage.PropList[i].Value);
         }
         lab_Add.text = strshowAdd;
         GoodsData goods = GoodsManager.Instance.GetGoods( stage.goodsID );

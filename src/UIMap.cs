@@ -661,7 +661,7 @@ public class UIMap : UIWindow
         // Both the map and region fields are filled from nMapID.
         msg.nMapid = SceneManager.msgRgnenter.nMapID;
         msg.nRegionid = SceneManager.msgRgnenter.nMapID;
-        UnitySingleton<NetManager>.Instance.GetGameNet().Send(ProtoBuf.MySerializer.Serialize(msg));
+        UnitySingleton<NetManager>.Instance.GetGameNet().Send(MySerializer.Serialize(msg));
     }
 
     public override void Hide()
@@ -1585,7 +1585,7 @@ public class UIMap : UIWindow
         msg.nMapid = SceneManager.msgRgnenter.nMapID;
         msg.nRegionid = SceneManager.msgRgnenter.nMapID;
         msg.nRoomid = itemLines[GoItemN].nRoomid;
-        UnitySingleton<NetManager>.Instance.GetGameNet().Send(ProtoBuf.MySerializer.Serialize(msg));
+        UnitySingleton<NetManager>.Instance.GetGameNet().Send(MySerializer.Serialize(msg));
     }
 
 

@@ -3,25 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Values are sent to the server as nType and double as the suffix of the "BtnList/LBtn_" toggle
-/// names, so renumbering breaks both the request and the tab lookup.
-/// </summary>
-public enum ERANKLIST
-{
-	RANK_USER_LEVEL = 1,
-	RANK_USER_FIGHTPOWER,
-	RANK_USER_GAMECOIN,
-	RANK_FAMILY_POWER,
-	RANK_USER_RIDE,
-	RANK_USER_ACHIEVEMENT,
-	RANK_USER_ARENA,
-	RANK_USER_PET,
-	RANK_USER_THOUSANDTOWER,
-	RANK_USER_PVP,
-	RANK_USER_CHARM_VALUE
-}
-
-/// <summary>
 /// One of seven recycled rows in the wrap list; the same object is reused for many ranks as the
 /// list scrolls.
 /// </summary>

@@ -67,7 +67,7 @@ public class UIReName : UIWindow
 		}
 		else
 		{
-			Proto.SelectChangeName selectChangeName = new Proto.SelectChangeName();
+			SelectChangeName selectChangeName = new SelectChangeName();
 			// checkID must be set by the caller before this window opens.
 			selectChangeName.id = UIReName.checkID;
 			selectChangeName.name = this.inputName.value;

@@ -1,15 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public enum UIRecAcitve_Type
-{
-    Null,
-    DayCumulative,
-    CumulativeRecharge,
-    DayCost,
-    TotalCost
-}
-
 public class UIRecActives : MonoBehaviour
 {
     const int MaxItemNum = 5;
@@ -29,7 +20,7 @@ public class UIRecActives : MonoBehaviour
     //开服活动时间
     private UILabel labActiveTime;
     private uint curAcitveNum = 0;
-    private UIRecAcitve_Type curShowType = UIRecAcitve_Type.Null;
+    private UIRecAcitve_Type curShowType = UIRecAcitve_Type.NULL;
 
     private List<AccumulateInfo> showList = new List<AccumulateInfo>();
 
@@ -185,7 +176,7 @@ public class UIRecActives : MonoBehaviour
         switch (curShowType)
         {
             // Null shows no list and no countdown, but any running countdown is not stopped here.
-            case UIRecAcitve_Type.Null:
+            case UIRecAcitve_Type.NULL:
                 panelView.gameObject.SetActive(false);
                 labActiveTime.text = string.Empty;
                 break;

@@ -1,16 +1,6 @@
 using UnityEngine;
 using System;
 
-public enum RechargeActiveType
-{
-	none,
-	lvFund,
-	RechargeRebate,
-	RechargeRebate_Day,
-	ConsumeRebate,
-	ConsumeRebate_Day
-}
-
 /// <summary>
 /// One row of a recharge activity reward list; its text depends on the static
 /// UIRechargeActivity.openType, so that must be set before SetData is called.

@@ -2,13 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public enum UIRecAcitve_Type
-{
-	UIRA_Max,
-	UIRA_Award,
-	UIRA_Active,
-}
-
 public class UIRevelry : MonoBehaviour
 {
 	private bool bInit;

@@ -506,7 +506,7 @@ public class UITalkMovie : UIWindow
 			{
 				case 4:
 				{
-					var msg = new C2S.MSGC2S_ACCEPTQUEST();
+					var msg = new MSGC2S_ACCEPTQUEST();
 					msg.groupID = (uint)curgID;
 					msg.questID = (uint)curqID;
 					msg.npcID = (uint)curNPCid;
@@ -534,7 +534,7 @@ public class UITalkMovie : UIWindow
 
 	private void SendGetReward()
 	{
-		var msg = new C2S.MSGC2S_SHELLOUTQUEST();
+		var msg = new MSGC2S_SHELLOUTQUEST();
 		msg.groupID = (uint)curgID;
 		msg.questID = (uint)curqID;
 		msg.npcID = (uint)curNPCid;
@@ -544,9 +544,9 @@ public class UITalkMovie : UIWindow
 		UnitySingleton<NetManager>.Instance.GetGameNet().Send(MySerializer.Serialize(msg));
 	}
 
-	 void OnMessageEvent(MessageDisposType messageType, bool bCheck, MessageTip.EBtnType Event)
+	 void OnMessageEvent(MessageDisposType messageType, bool bCheck, EBtnType Event)
 	{
-		if (Event == MessageTip.EBtnType.OK)
+		if (Event == EBtnType.OK)
 		{
 			switch (messageType)
 			{

@@ -362,7 +362,7 @@ public class YAYAVoiceSDK : VoiceBaseSDK
         }
         // Messages are keyed by a hash of attach, so the sender must put the same attach value on
         // the message for the match to work.
-        AddVoice(root.attach.GetHash64(), root.messageBody);
+        AddVoice(Helper.GetHash64(root.attach), root.messageBody);
     }
 
     //2.1.3	单聊（好友聊天）消息通知
@@ -392,7 +392,7 @@ public class YAYAVoiceSDK : VoiceBaseSDK
             Debug.LogWarning(str);
         }
 
-        AddVoice(root.chatMsg.attach.GetHash64(), root.chatMsg.data);
+        AddVoice(Helper.GetHash64(root.chatMsg.attach), root.chatMsg.data);
     }
 
     //频道云端消息超上限通知

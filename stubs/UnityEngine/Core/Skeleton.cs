@@ -1,14 +1,5 @@
-// Stand-in for the Unity engine (UnityEngine): skeleton of the object model, fleshed out in the other Core files.
+// Stand-in for the Unity engine (UnityEngine): ScriptableObject's place in the object model (its loading is in IO/).
 namespace UnityEngine
 {
-    public partial class Object { }
-    public partial class Component : Object { }
-    public partial class Behaviour : Component { }
-    public partial class MonoBehaviour : Behaviour { }
-    public partial class GameObject : Object { }
-    public partial class Transform : Component, System.Collections.IEnumerable
-    {
-        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() { return GetChildEnumerator(); }
-    }
     public partial class ScriptableObject : Object { }
 }

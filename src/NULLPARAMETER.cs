@@ -1,0 +1,10 @@
+/// <summary>
+/// SERVER_PARA_NULL, CLIENT_PARA_NULL, ZIP_CMD_PACK_PARA_NULL and CHECKNAME_SELECT_USERCMD_PARA of CMD.cs.
+/// </summary>
+public enum NULLPARAMETER : byte
+{
+    NULL_PARA = 0,
+    CLIENT_PARA = 1,
+    ZIPCMDPACK_PARA = 2,
+    USERDATA_CHECKNAME = 6,
+}

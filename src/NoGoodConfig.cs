@@ -1,0 +1,28 @@
+using System.Collections.Generic;
+using System.Xml.Serialization;
+using UnityEngine;
+
+/// <summary>
+/// Prices of the goods a player lacks, for the "not enough" tip ("NoGoodConfig" in the "other"
+/// bundle): by goods index or by original name.
+/// </summary>
+[XmlRoot("NoGoodConfig")]
+[System.Serializable]
+public class NoGoodConfig : ScriptableObject
+{
+    [XmlElement("NoGood")]
+    public List<NoGoodInfo> nogoods = new List<NoGoodInfo>();
+}
+
+[System.Serializable]
+public class NoGoodInfo
+{
+    [XmlAttribute("GoodIndex")]
+    public int GoodIndex;
+
+    [XmlAttribute("GoodOrc")]
+    public string GoodOrc = string.Empty;
+
+    [XmlAttribute("Price")]
+    public uint Price;
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Role-select sub-commands: USERINFO_SELECT_USERCMD_PARA and CREATE_SELECT_USERCMD_PARA.
+/// </summary>
+public enum SERVERRETURNINFO_SELECTPARA : byte
+{
+    SERVERRETURNINFO_SELECTPARA = 1,
+    CREATE_SELECT_PARA = 2,
+}

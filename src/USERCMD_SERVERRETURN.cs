@@ -1,0 +1,14 @@
+/// <summary>
+/// Login-server replies (byParam under LOGON_PROTOCMD) that LS_OnLoginMessage switches on; the same numbers as
+/// the LOGONPROTOCOLPARAMETER / LINKCLIENT2GATESTATE values of the reply classes.
+/// </summary>
+public enum USERCMD_SERVERRETURN : byte
+{
+    USER_SERVERRETURN_LOGONFAIL = 3,
+    USER_SERVERRETURN_RETURNCLIENTIP = 16,
+    USER_SERVERRETURN_GATEWAYOK = 24,
+    USER_SERVERRETURN_SERVERLIST = 31,
+    USER_SERVERRETURN_SERVERINFO = 33,
+    USER_SERVERRETURN_INFOUSER = 34,
+    USER_SERVERRETURN_REGISTER = 38,
+}

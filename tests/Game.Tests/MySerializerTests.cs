@@ -1,0 +1,55 @@
+using System;
+using System.Text;
+using Xunit;
+
+public class MySerializerTests
+{
+    [Fact]
+    public void LoginMessageHasTheCStructLayoutAndRoundTrips()
+    {
+        UserLoginInLoginCmd msg = new UserLoginInLoginCmd();
+        msg.pstrName = "player1\0";
+        msg.pstrPassword = "secret\0";
+        msg.gmaetype = 3;
+        msg.mac = new byte[64];
+        msg.mac[0] = 0xAB;
+        msg.nettype = 1;
+
+        byte[] bytes = MySerializer.Serialize(msg);
+
+        Assert.Equal(142, bytes.Length);
+        Assert.Equal(104, bytes[0]);
+        Assert.Equal(30, bytes[1]);
+        Assert.Equal("player1", Encoding.UTF8.GetString(bytes, 6, 7));
+        Assert.Equal(0, bytes[6 + 7]);
+        Assert.Equal(3, BitConverter.ToInt32(bytes, 70));
+        Assert.Equal(1, BitConverter.ToInt32(bytes, 138));
+
+        UserLoginInLoginCmd back = MySerializer.Deserialize<UserLoginInLoginCmd>(bytes);
+        Assert.Equal("player1", back.pstrName);
+        Assert.Equal("secret", back.pstrPassword);
+        Assert.Equal(3, back.gmaetype);
+        Assert.Equal(64, back.mac.Length);
+        Assert.Equal(0xAB, back.mac[0]);
+        Assert.Equal(1, back.nettype);
+    }
+
+    [Fact]
+    public void CountedArrayRoundTripsThroughAPaddedBody()
+    {
+        MSGS2C_PLAYERDATAANSWER msg = (MSGS2C_PLAYERDATAANSWER)Activator.CreateInstance(typeof(MSGS2C_PLAYERDATAANSWER), true);
+        msg.dwCharID = 77;
+        msg.num = 3;
+        msg.data = new byte[] { 9, 8, 7 };
+
+        byte[] bytes = MySerializer.Serialize(msg);
+        Assert.Equal(6 + 1 + 4 + 4 + 3, bytes.Length);
+        byte[] padded = new byte[(bytes.Length + 7) & ~7];
+        bytes.CopyTo(padded, 0);
+
+        MSGS2C_PLAYERDATAANSWER back = MySerializer.Deserialize<MSGS2C_PLAYERDATAANSWER>(padded);
+        Assert.Equal(77u, back.dwCharID);
+        Assert.Equal(3, back.num);
+        Assert.Equal(new byte[] { 9, 8, 7 }, back.data);
+    }
+}
