@@ -1045,7 +1045,7 @@ public class BaseObject : MonoBehaviour
                 ((Player)this).CheckShadowShow(BindDown);
                 ((Player)this).ReShowEffect();
 
-                UnitySingleton<EffectManager>.Instance.PlaySimpleOnRole(2017, (Role)this, (int)ESocketType.ESOCK_FEET, 2f);
+                UnitySingleton<EffectManager>.Instance.PlaySimpleOnRole(2017, (Role)this, (int)EBodyPart.EBIND_ROOT, 2f);
             }
             if (gameObject.layer == LayerMask.NameToLayer("HidePlayer"))
             {
@@ -1159,7 +1159,7 @@ public class BaseObject : MonoBehaviour
                 UnitySingleton<PlayerManager>.Instance.MainPlayer != null && UnitySingleton<PlayerManager>.Instance.MainPlayer.CarriageID != 0
                 && UnitySingleton<PlayerManager>.Instance.MainPlayer.CarriageID == this.ID)
             {
-                UnitySingleton<EffectManager>.Instance.PlaySimpleOnRole(2018, (Role)this, (int)ESocketType.ESOCK_FEET, -1f, true,1,true);
+                UnitySingleton<EffectManager>.Instance.PlaySimpleOnRole(2018, (Role)this, (int)EBodyPart.EBIND_ROOT, -1f, true,1,true);
             }
         }
 
@@ -1867,7 +1867,7 @@ public class BaseObject : MonoBehaviour
                     if (this is Player && GraphicsID == 0)
                     {
                         rate = ((Player)this).byStature / 100.0f;
-                        extra = ((Player)(object)this).byGender == (int)PlayerGender.PLAYERGENDER_MALE ? 0.1f : 0f;
+                        extra = ((Player)(object)this).byGender == (int)EGENDER.GENDER_MALE ? 0.1f : 0f;
                         NamePosYOffset *= rate;
 
                         if (rideState == RideState.OnRide)

@@ -873,7 +873,7 @@ public class OtherSetting
         public uint GoodsIndex = 0;
         public uint Count = 0;
     }
-    public static ChatSpeaker chatSpeaker = new ChatSpeaker();
+    public static global::ChatSpeaker chatSpeaker = new global::ChatSpeaker();
 
     public static bool IsCollectGoods(uint gIndex)
     {
@@ -890,7 +890,7 @@ public class OtherSetting
         public string SkillPosType ="";
         public string SkillPosValue = "";
     }
-    public static SkillGuide skillGuide = new SkillGuide();
+    public static global::SkillGuide skillGuide = new global::SkillGuide();
 
     public static StatuePos StatuePos = new StatuePos();
 }

@@ -387,7 +387,7 @@ public partial class Building : Role
 			{
 				// The not-full effect plays only on a normal model in ride state with an empty
 				// seat and no effect already showing.
-				UnitySingleton<EffectManager>.Instance.StartCoroutine(UnitySingleton<EffectManager>.Instance.PlayerEffect(276, base.GetBindPos(BindPos.Hand_Right), -1f, true, Quaternion.identity, 0, 0.1f, this, 8, 0, 1f, 0, null));
+				UnitySingleton<EffectManager>.Instance.StartCoroutine(UnitySingleton<EffectManager>.Instance.PlayerEffect(276, base.GetBindPos((int)EBodyPart.EBIND_HAND_R), -1f, true, Quaternion.identity, 0, 0.1f, this, 8, 0, 1f, 0, null));
 			}
 		}
 	}
@@ -420,7 +420,7 @@ public partial class Building : Role
 			float cameraRotateY = buildingSeatInfo.CameraRY;
 			if (buildingSeatInfo.EffectID != 0)
 			{
-				base.StartCoroutine(UnitySingleton<EffectManager>.Instance.PlayerEffect(buildingSeatInfo.EffectID, base.GetBindPos(BindPos.Foot_Right), -1f, true, Quaternion.identity, 0, 0f, this, 7, 0, 1f, 0, null));
+				base.StartCoroutine(UnitySingleton<EffectManager>.Instance.PlayerEffect(buildingSeatInfo.EffectID, base.GetBindPos((int)EBodyPart.EBIND_ROOT), -1f, true, Quaternion.identity, 0, 0f, this, 7, 0, 1f, 0, null));
 			}
 			if (this.canChangeVisualAngle)
 			{

@@ -916,7 +916,7 @@ public partial class DataManager : UnitySingleton<DataManager>, IManager
                     {
                         if (m.checkShowByVar != null && m.checkShowByVar.questvar.groupid != 0 && m.checkShowByVar.questvar.questid != 0)
 						{
-							if(UnitySingleton<QuestManager>.Instance.GetQuestState(m.checkShowByVar.questvar.questid,m.checkShowByVar.questvar.groupid) == (E_QUESTSTATE)m.checkShowByVar.questvar.var)
+							if(UnitySingleton<QuestManager>.Instance.GetQuestState(m.checkShowByVar.questvar.questid,m.checkShowByVar.questvar.groupid) == (EQuestState)m.checkShowByVar.questvar.var)
 							{
 								distribute.Add(MonsterDistributeInfo[mapId][i]);
 							}

@@ -78,7 +78,7 @@ public class Global
     {
         for(int i = 0; i < messageList.Count; i ++)
         {
-            if (messageList[i].dpType == info.dpType && info.dpType != DpMegType.Dp_NULL)
+            if (messageList[i].dpType == info.dpType && info.dpType != MessageDisposType.NULL)
             {
                 UnitySingleton<UIManager>.Instance.TryToShowMessageTip(false);
                 return;
@@ -128,7 +128,7 @@ public class Global
     {
         for (int i = 0; i < messageNeedGoodsList.Count; i++)
         {
-            if (messageNeedGoodsList[i].dpType == info.dpType && info.dpType != DpMegType.Dp_NULL)
+            if (messageNeedGoodsList[i].dpType == info.dpType && info.dpType != MessageNeedGoodsType.NULL)
             {
                 UnitySingleton<UIManager>.Instance.Open(UI_ID_NAME.UITipNeedGoods);
                 return;

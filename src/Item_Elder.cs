@@ -58,7 +58,7 @@ public class Item_Elder : MonoBehaviour {
         else
         {
             //探索中
-            if(UnitySingleton<QuestManager>.Instance.GetQuestState(ei.BookDoingQID , ei.BookDoingQGID) == QuestState.QSTATE_ACTING)
+            if(UnitySingleton<QuestManager>.Instance.GetQuestState(ei.BookDoingQID , ei.BookDoingQGID) == EQuestState.QUEST_STATE_DOING)
             {
                 nState = 1;
             }

@@ -98,7 +98,7 @@ public class Item_MolInfo : MonoBehaviour {
 			{
 				ShowEmpty();
 
-                UIMolData.EMolTYPE etype = UnitySingleton<DataManager>.Instance.GetMolPosETypeByPos(pos);
+                int etype = UnitySingleton<DataManager>.Instance.GetMolPosETypeByPos(pos);
                 // On an empty slot the red tip means the player owns something that fits this slot
                 // type.
                 objRed.SetActive(UnitySingleton<PlayerManager>.Instance.MainPlayer.GetHavePosToEquip(etype));

@@ -162,7 +162,7 @@ public class Item_WingMUp : MonoBehaviour
         if (isLock) { return; }
         if (gs == null)
         {
-            UIWingSystem.ShowOperate(UIWingOper.opType.WingMake_Up, UnitySingleton<PlayerManager>.Instance.MainPlayer.GetWingUpEquipList(UIWingMake.UpGoodList), itemPos);
+            UIWingSystem.ShowOperate(UIWingOpera.opType.WingMake_Up, UnitySingleton<PlayerManager>.Instance.MainPlayer.GetWingUpEquipList(UIWingMake.UpGoodList), itemPos);
         }
         else
         {

@@ -223,7 +223,7 @@ public class Item_WingMake : MonoBehaviour
             }
             else if (wingIndex != null)
             {
-                UIWingSystem.ShowOperate(UIWingOper.opType.WingMake_Material, UnitySingleton<PlayerManager>.Instance.MainPlayer.GetWingMakeNeedW(wingIndex), itemPos);
+                UIWingSystem.ShowOperate(UIWingOpera.opType.WingMake_Material, UnitySingleton<PlayerManager>.Instance.MainPlayer.GetWingMakeNeedW(wingIndex), itemPos);
             }
         }
     }

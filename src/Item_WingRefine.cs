@@ -86,7 +86,7 @@ public class Item_WingRefine : MonoBehaviour
         }
         else
         {
-            UIWingSystem.ShowOperate(UIWingOper.opType.WingRefine, UnitySingleton<PlayerManager>.Instance.MainPlayer.GetMyWingToRefine(), 0);
+            UIWingSystem.ShowOperate(UIWingOpera.opType.WingRefine, UnitySingleton<PlayerManager>.Instance.MainPlayer.GetMyWingToRefine(), 0);
         }
     }
 }

@@ -145,7 +145,7 @@ public class MonsterBaseProperty
 
 /// <summary>
 /// When the monster is shown: a player variable with a value, or a quest (group, id) in a
-/// state (E_QUESTSTATE).
+/// state (EQuestState).
 /// </summary>
 [Serializable]
 public class MonsterCheckShow

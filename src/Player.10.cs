@@ -148,6 +148,14 @@ public partial class Player : Role
         }
     }
 
+    /// <summary>
+    /// Whether something is worn in that equipment slot.
+    /// </summary>
+    public bool HaveEquipByPos(EQUIP_POS pos)
+    {
+        return PlayerEquipment.ContainsKey(pos) && PlayerEquipment[pos] != null;
+    }
+
     private void AutoFightAI()
     {
 

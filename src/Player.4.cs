@@ -1188,6 +1188,23 @@ public partial class Player : Role
 		return num;
 	}
 
+	/// <summary>
+	/// The stacks of this goods in the normal bag from slot startPos on, past the slots of the first
+	/// pack, so the goods of the first pack are not counted.
+	/// </summary>
+	public List<Goods> GetSameGoodsInTure(string orgname, int startPos)
+	{
+		List<Goods> list = new List<Goods>();
+		for (int i = 0; i < PackegGoods.Count; i++)
+		{
+			if (PackegGoods[i].PackegPos >= startPos && orgname.Equals(PackegGoods[i].OrgName))
+			{
+				list.Add(PackegGoods[i]);
+			}
+		}
+		return list;
+	}
+
 	public string GetGoodsOrgName(int goodsid)
 	{
 		string result = string.Empty;

@@ -116,6 +116,104 @@ public partial class Player : Role
             objWings = null;
         }
     }
+    /// <summary>
+    /// 加载武器: the shown fashion weapon, else the equipped weapon (the quick equip table on the
+    /// choose screen), else on the create screen the character table's weapon. No weapon clears it.
+    /// </summary>
+    void CreateWeapon()
+    {
+        if (objMainModel == null)
+        {
+            return;
+        }
+        int itemid = 0;
+        int modelid = 0;
+        if (HasFashionShow(EFashionPos.Weapon))
+        {
+            itemid = fashionData.GetFashionGoods(EFashionPos.Weapon);
+        }
+        if (itemid <= 0)
+        {
+            if (Global.MainCreateType == CreateType.NormalUse)
+            {
+                itemid = GetEquipIndex(EQUIP_POS.EPOS_WEAPON);
+            }
+            else if (Global.MainCreateType == CreateType.ChoosePlayer)
+            {
+                itemid = EquipQuick.CharEuipID[(int)EQUIP_POS.EPOS_WEAPON];
+            }
+        }
+        if (itemid > 0)
+        {
+            modelid = UnitySingleton<GoodsManager>.Instance.GetModelIDBySex(itemid, byGender);
+        }
+        else if (Global.MainCreateType == CreateType.CreatePlayer)
+        {
+            modelid = UnitySingleton<DataManager>.Instance.GetChaModelID(byGender, byOccupation, (int)EQUIP_POS.EPOS_WEAPON, false);
+        }
+        if (modelid > 0)
+        {
+            string path = UnitySingleton<DataManager>.Instance.GetModelName(modelid);
+            UnitySingleton<App>.Instance.StartCoroutine(AssetBundleManager.loader.LoadCommon(Helper.GetAssetBundleName(AssetType.Model, path), path, typeof(GameObject), OnWeaponLoaded));
+        }
+        else
+        {
+            DestroyWpn();
+        }
+    }
+    /// <summary>
+    /// On showing the player again, a built model that lost its weapon gets it back.
+    /// </summary>
+    void CheckWeapon()
+    {
+        if (objWeapon == null && GraphicsID <= 0 && IsModelState(ModelState.Normal))
+        {
+            CreateWeapon();
+        }
+    }
+    bool bUpdateModel = false;
+    bool bUpdateEquipEffect = false;
+    /// <summary>
+    /// Asks for the body (clothes, head) to be rebuilt from the shown equipment and fashion; done
+    /// by UpdateModelShow once the model is built.
+    /// </summary>
+    public void SetUpdateModel()
+    {
+        bUpdateModel = true;
+    }
+    /// <summary>
+    /// Asks for the equipment light effects to be refreshed (an equipped item's level or data
+    /// changed); done by UpdateModelShow once the model is built.
+    /// </summary>
+    public void SetUpdateEquipEffect()
+    {
+        bUpdateEquipEffect = true;
+    }
+    /// <summary>
+    /// Runs every frame: applies the pending model and effect refreshes, waiting while the model is
+    /// still being built. A transformed model (GraphicsID) shows no equipment.
+    /// </summary>
+    void UpdateModelShow()
+    {
+        if (!IsModelState(ModelState.Normal))
+        {
+            return;
+        }
+        if (bUpdateModel)
+        {
+            bUpdateModel = false;
+            if (GraphicsID <= 0)
+            {
+                UpdateEquip();
+            }
+        }
+        if (bUpdateEquipEffect)
+        {
+            bUpdateEquipEffect = false;
+            UpdateEquipEffect(false, false);
+            UpdateEquipEffect(true, false);
+        }
+    }
     IEnumerator PlayChooseAction()
     {
         PlayAction(1299, true, 0.0f);
@@ -207,6 +305,11 @@ public partial class Player : Role
         }
         // Returns 0 when the slot is empty or the goods are unknown; callers treat 0 as no item.
         return 0;
+    }
+    public Goods GetEquipment(EQUIP_POS ePos)
+    {
+        Goods equip;
+        return PlayerEquipment.TryGetValue(ePos, out equip) ? equip : null;
     }
     public void GetMyEquipUpGradeInfo(out int upTLevel,out int upFP)
     {
@@ -462,6 +565,175 @@ public partial class Player : Role
         // The generation level is set only when the goods data resolves; upFP is already set by
         // then.
         upTLevel = upTLevel + gData.WingGenerationByStepLv();
+    }
+
+    /// <summary>
+    /// 添加装备
+    /// </summary>
+    /// <param name="pos"></param>
+    /// <param name="item"></param>
+    public void AddEquipment(EQUIP_POS pos, Goods item)
+    {
+        if (!PlayerEquipment.ContainsKey(pos))
+        {
+            PlayerEquipment.Add(pos, item);
+        }
+        else
+        {
+            PlayerEquipment[pos] = item;
+        }
+        // The enchant skill of the slot follows the goods now in it.
+        UpdateEquipEnchantSkill(pos);
+        if (ID == UnitySingleton<PlayerManager>.Instance.MainPlayerID)//更新玩家身上的装备
+        {
+            UnitySingleton<UIManager>.Instance.EquipEquipment(pos);
+        }
+    }
+
+    /// <summary>
+    /// 去除装备
+    /// </summary>
+    /// <param name="pos"></param>
+    public void DeleteEquip(EQUIP_POS pos)
+    {
+        if (PlayerEquipment.ContainsKey(pos))
+        {
+            Goods goods = PlayerEquipment[pos];
+            PlayerEquipment.Remove(pos);
+            UpdateEquipEnchantSkill(pos, goods, true);
+        }
+        else
+        {
+            if (LOG.Log)
+            {
+                Debug.LogWarning("卸载装备出错 " + pos);
+            }
+        }
+        if (ID == UnitySingleton<PlayerManager>.Instance.MainPlayerID)
+        {
+            UnitySingleton<UIManager>.Instance.EquipEquipment(pos);
+        }
+    }
+
+    /// <summary>
+    /// 这件物品是否在身上装备
+    /// </summary>
+    /// <param name="goodsid"></param>
+    /// <returns></returns>
+    public bool BInEquip(uint goodsid)
+    {
+        foreach (Goods good in PlayerEquipment.Values)
+        {
+            if (good.ID == goodsid)
+            {
+                return true;
+            }
+        }
+        return false;
+    }
+
+    /// <summary>
+    /// 通过goodsid获取装备
+    /// </summary>
+    /// <param name="goodsid"></param>
+    public Goods GetEquipmentByID(uint goodsid)
+    {
+        foreach (Goods good in PlayerEquipment.Values)
+        {
+            if (good.ID == goodsid)
+            {
+                return good;
+            }
+        }
+        return null;
+    }
+
+    /// <summary>
+    /// 这件物品是否在身上装备
+    /// </summary>
+    /// <param name="gOrcName"></param>
+    /// <returns></returns>
+    public bool BInEquip(string gOrcName)
+    {
+        foreach (Goods good in PlayerEquipment.Values)
+        {
+            if (good.OrgName.Equals(gOrcName))
+            {
+                return true;
+            }
+        }
+        return false;
+    }
+
+    public EQUIP_POS GetEquipPos(uint goodsid)
+    {
+        // Returns EPOS_UNKNOW when the ID is not equipped.
+        foreach (EQUIP_POS pos in PlayerEquipment.Keys)
+        {
+            if (PlayerEquipment[pos].ID == goodsid)
+            {
+                return pos;
+            }
+        }
+        return EQUIP_POS.EPOS_UNKNOW;
+    }
+
+    public void ChangeEquipment(MSGS2C_EQUIP msg)
+    {
+        Goods good = GetGoods((uint)msg.nEquipID);
+        // Status 2 swaps: the old item goes back to the equip bag at nAddBackPackPosIndex. Status 1
+        // equips into an empty slot.
+        if (msg.nStatus == 2)
+        {
+            Goods good1 = GetEquipment((EQUIP_POS)msg.nEquipPosType);
+            if (good1 != null && good != null)
+            {
+                good1.PackegPos = msg.nAddBackPackPosIndex;
+                AddEquipment((EQUIP_POS)msg.nEquipPosType, good);
+                DeletePackegGoods((uint)msg.nEquipID, PackageTYPE.P_Equip);
+                AddPackegGoods(good1, PackageTYPE.P_Equip);
+            }
+        }
+        else if (msg.nStatus == 1 && good != null)
+        {
+            AddEquipment((EQUIP_POS)msg.nEquipPosType, good);
+            DeletePackegGoods((uint)msg.nEquipID, PackageTYPE.P_Equip);
+        }
+        good = null;
+    }
+
+    public void UnEquip(MSGS2C_UNEQUIP msg)
+    {
+        Goods good = GetEquipment((EQUIP_POS)msg.nPos);
+        if (good != null && good.ID == (uint)msg.nID)
+        {
+            DeleteEquip((EQUIP_POS)msg.nPos);
+            // An index of -1 removes the item without returning it to the bag.
+            if (msg.nBackPackIndex != -1)
+            {
+                good.PackegPos = msg.nBackPackIndex;
+                AddPackegGoods(good, PackageTYPE.P_Equip);
+            }
+            good = null;
+        }
+    }
+
+    public void DeserializeEquipment(byte[] data)
+    {
+        BinarySerializer stream = new BinarySerializer(data, 0);
+        int ilen = stream.ReadInt();
+        // Cleared before reading so the server list fully replaces the local one; each entry is an
+        // int slot followed by goods base info.
+        PlayerEquipment.Clear();
+        for (int i = 0; i < ilen; i++)
+        {
+            int index = stream.ReadInt();
+            Goods gd = new Goods();
+            gd.SetBaseInfo(stream);
+            AddEquipment((EQUIP_POS)index, gd);
+            gd = null;
+        }
+        stream = null;
     }
 
     /// <summary>

@@ -357,6 +357,27 @@ public partial class Player : Role
         }
     }
 
+    /// <summary>
+    /// Shows a changed equipment or fashion slot on the model: the weapon is rebuilt on its bone, any
+    /// other slot rebuilds the whole model, whose AfterModelCreaete adds weapon and wings again. Nothing
+    /// is done before the model exists or while it loads, nor for a transformed model (GraphicsID).
+    /// </summary>
+    public void SetModelShowUpdate(EQUIP_POS pos)
+    {
+        if (objMainModel == null || IsModelState(ModelState.Creating) || GraphicsID > 0)
+            return;
+        if (pos == EQUIP_POS.EPOS_WEAPON)
+        {
+            CreateWeapon();
+        }
+        else
+        {
+            DestroyWpn();
+            DestroyMainModel();
+            _CreateModel();
+        }
+    }
+
     public void AddScripData(string key, string strvalue)
     {
         // The add and change paths call each other only in the branch where the other's own check
@@ -601,7 +622,7 @@ public partial class Player : Role
             return;
         }
         // Goods without a cooldown addon never get an entry.
-        AddonPropertyBase addon = goodsdata.GetAddon(EGOODS_ADDON_PRO.EGAP_COOLDOWN);
+        PropertyBase addon = goodsdata.GetAddon(EGOODS_ADDON_PRO.EGAP_COOLDOWN);
         if (addon == null)
         {
             return;

@@ -1149,7 +1149,7 @@ public partial class Player : Role
     //玩家更新
     void FixedUpdate()
     {
-        if (specialType != SpecialType.ST_NONE)
+        if (specialType != ModelSpecialType.None)
         {
             UpdateSpecialType();
         }

@@ -222,7 +222,7 @@ public partial class Player : Role
 
     void UpdateAutoHP_MP()
     {
-        if (!IsMain || specialType != Special.special_ordinary)
+        if (!IsMain || specialType != ModelSpecialType.None)
             return;
 
         // Checks HP and MP every 2.6 s of fixed time, not every frame.

@@ -5,32 +5,6 @@ using System;
 
 public partial class Player : Role
 {
-    public struct TragetFindWay
-    {
-        public bool CanJump; // 对话跳转
-        public uint NpcID; //任务目标NpcID
-        public int QuestID; //任务目标QuestId 
-        public bool IsFindQuestNpc; //寻找Npc是否完成
-        public int AreaID;  //玩家当前区域ID
-        public int TargetAreaID; //目标区域ID
-    }
-
-    public class CDGoods
-    {
-        public int CDID = 0;
-        public uint Goodsid = 0;
-        public float CDEndTime = 0;
-        public float GoodsCDTime = 0;
-
-        public CDGoods(int CDID, uint Goodsid, float GoodsCDTime, float CDEndTime)
-        {
-            this.CDID = CDID;
-            this.Goodsid = Goodsid;
-            this.GoodsCDTime = GoodsCDTime;
-            this.CDEndTime = CDEndTime;
-        }
-    }
-
     private const string LightName = "Light";
     private const float max_d = 12f;
     private const float max_h = 11f;
@@ -161,6 +135,14 @@ public partial class Player : Role
         {
             return 0;
         }
+    }
+
+    /// <summary>
+    /// The same lookup for an id given as an unsigned number (an enum value cast to uint or ulong).
+    /// </summary>
+    public ulong GetPlayerFightProperty(ulong pID)
+    {
+        return GetPlayerFightProperty((int)pID);
     }
 
     public void SetPlayerFightProperty(int pID, ulong uValue)

@@ -585,7 +585,7 @@ public class UIGoodsTips : UIWindow
     {
         // Orange or higher molings that are not gemstones ask for confirmation before being
         // returned.
-        if (myMolInfo.Quality >= (int)GOODS_QUALITY.GQ_ORANGE && myMolInfo.MolingType != (int)WhetherGemstone.gemstone)
+        if (myMolInfo.Quality >= (int)GOODS_QUALITY.GQ_ORANGE && myMolInfo.MolingType != (int)MolingType.Mon)
         {
             UnitySingleton<UIManager>.Instance.ShowMyMessageTip(
               MessageTipType.MessageCanel,
@@ -1283,7 +1283,7 @@ public class UIGoodsTips : UIWindow
         int btnOffset = 0;
 
         // Gemstone-type molings never get an Equip button.
-        btnMolEQ.SetActive(!IsEquip && (myMolInfo.MolingType != (int)WhetherGemstone.gemstone));
+        btnMolEQ.SetActive(!IsEquip && (myMolInfo.MolingType != (int)MolingType.Mon));
         btnMolUnEQ.SetActive(IsEquip);
         btnMolMake.SetActive(bShowMake);
         // Upgrade is hidden once the level is at its maximum.

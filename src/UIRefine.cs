@@ -74,7 +74,7 @@ public class UIRefine : MonoBehaviour {
     public static void CheckEquipCanRefine()
     {
         RedTip = false;
-        if (!UnitySingleton<DataManager>.Instance.FunctionCanUse((int)FunctionId.eEquipRefine))
+        if (!UnitySingleton<DataManager>.Instance.FunctionCanUse((int)FunctionID.eEquipRefine))
             return;
 
         Player player = PlayerManager.Instance.MainPlayer;

@@ -552,7 +552,7 @@ public class UIRideIllusion : MonoBehaviour
                 else
                 {
                     // Not enough Gem opens the missing-goods tip for the Cash currency item.
-                    UnitySingleton<UIManager>.Instance.ShowNoGoodTip(GameCurrency.GetCurrencyGoodsIndex(GameCurrency.CurrencyType.Cash));
+                    UnitySingleton<UIManager>.Instance.ShowNoGoodTip(GameCurrency.GetCurrencyGoodsIndex(CurrencyType.Cash));
                 }
             }
             else

@@ -21,6 +21,16 @@ public class UIWingOpera : MonoBehaviour
     /// serves.
     /// </summary>
     public static int curShowType;//1合成 2淬炼
+    /// <summary>
+    /// Chooser types (UIWingSystem.ShowOperate), handed back to UIWingSystem.GoodOperate: 1 puts a
+    /// wing into the make tab, 2 an equipment item, 3 equips and shows refining.
+    /// </summary>
+    public static class opType
+    {
+        public const int WingMake_Material = 1;
+        public const int WingMake_Up = 2;
+        public const int WingRefine = 3;
+    }
     public static void SetShowlist(List<Goods> gs, int pos = 0)
     {
         // The caller's list is stored by reference, not copied; Hide nulls it, so SetShowlist must

@@ -225,7 +225,7 @@ namespace UnityEngine
 
         public static bool CanStreamedLevelBeLoaded(string levelName)
         {
-            return SceneLoading.IsInBuild(levelName);
+            return SceneLoading.IsInBuild(levelName) || SceneLoading.SceneFile(levelName) != null;
         }
 
         public static bool CanStreamedLevelBeLoaded(int levelIndex)
@@ -255,8 +255,9 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Scenes are not written: loading one destroys every root that DontDestroyOnLoad does not
-    /// keep (an additive load destroys nothing) and leaves an empty scene of that name. The loads
+    /// Loading a scene destroys every root that DontDestroyOnLoad does not keep (an additive load
+    /// destroys nothing), then builds the roots of its scene file when a loaded scene bundle holds
+    /// one ("s.name.unity3d/name.scene", see PrefabText); otherwise the scene is empty. The loads
     /// run in the order asked; each one activates on a frame after the one it was asked in, once
     /// its allowSceneActivation is true.
     /// </summary>
@@ -264,6 +265,8 @@ namespace UnityEngine
     {
         private static readonly List<string> buildScenes = new List<string>();
         private static readonly List<SceneLoadOperation> pending = new List<SceneLoadOperation>();
+        /// <summary>The scene files of the loaded bundles: scene name, its file and the bundle holding it.</summary>
+        private static readonly Dictionary<string, KeyValuePair<string, AssetBundle>> bundleScenes = new Dictionary<string, KeyValuePair<string, AssetBundle>>(StringComparer.OrdinalIgnoreCase);
 
         internal static string loadedLevelName = string.Empty;
         internal static int loadedLevel;
@@ -280,6 +283,29 @@ namespace UnityEngine
                 loadedLevelName = buildScenes[0];
                 loadedLevel = 0;
             }
+        }
+
+        internal static void AddBundleScene(string name, string file, AssetBundle bundle)
+        {
+            bundleScenes[name] = new KeyValuePair<string, AssetBundle>(file, bundle);
+        }
+
+        internal static void RemoveBundleScenes(AssetBundle bundle)
+        {
+            foreach (string name in new List<string>(bundleScenes.Keys))
+            {
+                if (ReferenceEquals(bundleScenes[name].Value, bundle))
+                {
+                    bundleScenes.Remove(name);
+                }
+            }
+        }
+
+        /// <summary>The scene file of a loaded scene bundle, or null.</summary>
+        internal static string SceneFile(string name)
+        {
+            KeyValuePair<string, AssetBundle> entry;
+            return name != null && bundleScenes.TryGetValue(name, out entry) ? entry.Key : null;
         }
 
         internal static bool IsInBuild(string name)
@@ -306,7 +332,7 @@ namespace UnityEngine
 
         internal static AsyncOperation Start(string name, bool additive)
         {
-            SceneLoadOperation op = new SceneLoadOperation(name, additive);
+            SceneLoadOperation op = new SceneLoadOperation(name, additive, SceneFile(name));
             pending.Add(op);
             return op;
         }
@@ -329,6 +355,10 @@ namespace UnityEngine
                     int index = IndexOf(op.sceneName);
                     loadedLevel = index;
                 }
+                if (op.sceneFile != null)
+                {
+                    PrefabText.BuildScene(op.sceneFile);
+                }
                 op.activated = true;
             }
         }
@@ -338,12 +368,14 @@ namespace UnityEngine
     {
         internal readonly string sceneName;
         internal readonly bool additive;
+        internal readonly string sceneFile;
         internal bool activated;
 
-        internal SceneLoadOperation(string sceneName, bool additive)
+        internal SceneLoadOperation(string sceneName, bool additive, string sceneFile)
         {
             this.sceneName = sceneName;
             this.additive = additive;
+            this.sceneFile = sceneFile;
         }
 
         internal bool ReadyToActivate

@@ -7,6 +7,9 @@
 //                                            found: <?unity-class ClassName?> names it when the
 //                                            root element alone does not)
 //   <name>.unity3d/<asset>.txt | .bytes ...  a TextAsset
+//   <name>.unity3d/<asset>.prefab            a prefab: a placeholder carrying components (PrefabText)
+//   s.<scene>.unity3d/<scene>.scene          a scene: while the bundle is loaded, <scene> can be
+//                                            loaded by Application.LoadLevelAsync (PrefabText)
 //   <name>.unity3d/<asset>.<anything else>   art: a blank placeholder GameObject named <asset>
 // A bundle that is missing (or is a plain file, like the DES-encrypted BaseConfig.unity3d) still
 // opens: asked for a GameObject (or a component, or any Object), it gives a blank placeholder
@@ -37,6 +40,13 @@ namespace UnityEngine
             this.bundlePath = bundlePath;
             folder = Directory.Exists(bundlePath) ? bundlePath : null;
             name = Path.GetFileName(bundlePath.TrimEnd('/', '\\'));
+            if (folder != null)
+            {
+                foreach (string scene in Directory.EnumerateFiles(folder, "*.scene"))
+                {
+                    SceneLoading.AddBundleScene(Path.GetFileNameWithoutExtension(scene), scene, this);
+                }
+            }
         }
 
         /// <summary>Opens the bundle at a path (a folder, or missing: see the layout above).</summary>
@@ -213,6 +223,7 @@ namespace UnityEngine
             }
             loaded.Clear();
             unloaded = true;
+            SceneLoading.RemoveBundleScenes(this);
         }
     }
 

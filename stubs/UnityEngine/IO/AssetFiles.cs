@@ -19,6 +19,10 @@ namespace UnityEngine
     ///   the class named like the asset (any case). Asked for as a TextAsset, or when no class
     ///   fits, the file is a TextAsset; asked for as another type, it is null.
     /// - <c>.txt .bytes .json .csv .htm .html .yaml .fnt</c>: a TextAsset.
+    /// - <c>.prefab</c>: a prefab, one line per component ("&lt;path&gt; &lt;ComponentType&gt;
+    ///   [field=value ...]", path "." for the root): a placeholder GameObject named after the asset
+    ///   that carries those components. <c>.scene</c>: a scene of a scene bundle, not an asset
+    ///   (Application.LoadLevelAsync builds it). Both formats: see PrefabText.
     /// - anything else: art, which is not written: a blank placeholder GameObject named after
     ///   the asset (or, asked for as a component, that component of the placeholder).
     /// The asset's name is the file name without its extension.
@@ -123,6 +127,14 @@ namespace UnityEngine
             if (Array.IndexOf(TextExtensions, ext) >= 0)
             {
                 return WantsText(type) ? new TextAsset(name, File.ReadAllBytes(file)) : null;
+            }
+            if (ext == ".prefab")
+            {
+                return PrefabText.LoadPrefab(file, name, type);
+            }
+            if (ext == ".scene")
+            {
+                return null;
             }
             return Placeholder(name, type);
         }

@@ -1,0 +1,8 @@
+/// <summary>
+/// msgtype of the property-point messages (MSGS2C_PROPERTY), CMD.cs MSG_LOGIC2C_PROPERTY_UPDATESURPLUSPOINT(_EQUIPTIP).
+/// </summary>
+public enum EMMSGPOINTCMD : byte
+{
+    MSGPOINT_UPDATESURPLUSPOINT = 1,
+    MSGPOINT_UPDATESURPLUSPOINT_EQUIPTIP = 2,
+}

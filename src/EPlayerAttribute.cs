@@ -1,0 +1,7 @@
+/// <summary>
+/// Player attributes that are currencies, by their EMoneyList value.
+/// </summary>
+public enum EPlayerAttribute
+{
+    ECOIN_POKEDEX = (int)EMoneyList.ECOIN_POKEDEX,
+}

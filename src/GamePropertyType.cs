@@ -1,0 +1,7 @@
+/// <summary>
+/// Base property addon ids (GameBasePropertyInfo.AddId, the EGOODS_ADDON_PRO base values).
+/// </summary>
+public enum GamePropertyType
+{
+    ATK = (int)EGOODS_ADDON_PRO.EGAP_BASE_ATK,
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Phase of the cross-server guild league war (TradeManager.GetCurrTimeLeagueState): attacking is
+/// the fight phase.
+/// </summary>
+public enum KFGHZZState
+{
+    Attacking = (int)ETradeLeagueTimeState.ETLTState_BeginFight,
+}

@@ -1,0 +1,16 @@
+/// <summary>
+/// msgtype of the league-war requests, CMD.cs MSG_C2LOGIC_LEAGUE_WAR_* and LEAGUE_MOVE_TO_NPC / LEAGUE_USE_SKILL.
+/// </summary>
+public enum LEAGUE_WAR : byte
+{
+    LEAGUE_WAR_SCREEN = 1,
+    LEAGUE_WAR_UNION = 2,
+    LEAGUE_WAR_UNION_OPERATE = 3,
+    LEAGUE_WAR_UNION_CANCEL = 4,
+    LEAGUE_WAR_MESSAGE = 5,
+    LEAGUE_WAR_DELETE_MESSAGE = 6,
+    LEAGUE_WAR_DECLARATION = 7,
+    LEAGUE_WAR_ENTER = 8,
+    LEAGUE_WAR_MOVE_TO_NPC = 9,
+    LEAGUE_WAR_MOVE_USE_SKILL = 10,
+}

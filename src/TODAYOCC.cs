@@ -1,0 +1,7 @@
+/// <summary>
+/// Occupation ids (Player.byOccupation), as EOCCUPATION: the mage is 3.
+/// </summary>
+public enum TODAYOCC
+{
+    TY_MAGESOLDIER = (int)EOCCUPATION.OC_MAGE,
+}

@@ -1,0 +1,14 @@
+/// <summary>
+/// msgtype of the reward-quest messages (MSGS2C_REWARDQUEST) that OnXuanShang switches on, CMD.cs
+/// MSG_LOGIC2C_ACCEPTREWARDQUEST 1 to AUTO_UPDATE_STAR_FAIL 7.
+/// </summary>
+public enum XUANSHANG
+{
+    SC_NEWDAYQUEST = 1,
+    SC_QUERYREWARDQUESTDETAIL = 2,
+    SC_ON_REFRESHSTARREWARDQUEST = 3,
+    SC_QUESTFINISHED = 4,
+    SC_ON_COMPLETEREWARDTURNTABLE = 5,
+    SC_AUTO_UPDATE_STAR = 6,
+    SC_REJECT_AUTO_GOLD_UPDATE = 7,
+}

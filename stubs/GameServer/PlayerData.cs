@@ -1,0 +1,159 @@
+// Stand-in for the game's login server and gateway: the player-data payload (records read by NetManager.DeserializeData) and the role-list entry.
+using System;
+using System.IO;
+using System.Text;
+
+namespace ServerStandIn
+{
+    /// <summary>
+    /// Writes numbers and strings the way the game's BinarySerializer reads them: little-endian,
+    /// a string as an i32 byte length and its CONST.MyEncoding bytes.
+    /// </summary>
+    public class RecordWriter
+    {
+        private readonly MemoryStream ms = new MemoryStream();
+        private readonly BinaryWriter w;
+
+        public RecordWriter()
+        {
+            w = new BinaryWriter(ms, Encoding.UTF8, true);
+        }
+
+        public void Byte(byte v) { w.Write(v); }
+        public void Short(short v) { w.Write(v); }
+        public void Int(int v) { w.Write(v); }
+        public void UInt(uint v) { w.Write(v); }
+        public void ULong(ulong v) { w.Write(v); }
+        public void Float(float v) { w.Write(v); }
+
+        public void String(string s)
+        {
+            byte[] b = CONST.MyEncoding.GetBytes(s ?? string.Empty);
+            w.Write(b.Length);
+            w.Write(b);
+        }
+
+        public byte[] ToArray()
+        {
+            w.Flush();
+            return ms.ToArray();
+        }
+    }
+
+    public static class PlayerData
+    {
+        /// <summary>Record type that ends the list (NetManager+Server.DeserializeData).</summary>
+        public const uint EndRecord = 1000;
+
+        /// <summary>
+        /// The decoded player data: u32 record count (the client skips this word), u32 end offset
+        /// (absolute, header included), then records {u32 type, u32 size, bytes}, closed by an
+        /// empty record of type 1000. Only the BASEPROPERTY record is written: it is the one the
+        /// client needs to make the main player.
+        /// </summary>
+        public static byte[] Decoded(RoleRecord role)
+        {
+            byte[] baseProperty = BaseProperty(role);
+            RecordWriter w = new RecordWriter();
+            int end = 8 + (8 + baseProperty.Length) + 8;
+            w.UInt(1);
+            w.UInt((uint)end);
+            w.UInt((uint)ECBINARYDATAWITHCLIENT.ECB_BASEPROPERTY);
+            w.UInt((uint)baseProperty.Length);
+            byte[] head = w.ToArray();
+            RecordWriter tail = new RecordWriter();
+            tail.UInt(EndRecord);
+            tail.UInt(0);
+            byte[] t = tail.ToArray();
+            byte[] all = new byte[head.Length + baseProperty.Length + t.Length];
+            head.CopyTo(all, 0);
+            baseProperty.CopyTo(all, head.Length);
+            t.CopyTo(all, head.Length + baseProperty.Length);
+            return all;
+        }
+
+        /// <summary>The 20/1 type 0 answer: the decoded data LZW-encoded with the game's own LZW.</summary>
+        public static MSGS2C_PLAYERDATAANSWER Answer(RoleRecord role)
+        {
+            byte[] decoded = Decoded(role);
+            MSGS2C_PLAYERDATAANSWER msg = (MSGS2C_PLAYERDATAANSWER)Activator.CreateInstance(typeof(MSGS2C_PLAYERDATAANSWER), true);
+            msg.dwCharID = role.CharId;
+            msg.data = LZW.lzw_encode(decoded, decoded.Length);
+            msg.num = msg.data.Length;
+            return msg;
+        }
+
+        /// <summary>
+        /// The BASEPROPERTY record in the order Role.SetBaseInfo (Role.cs) and then
+        /// Player.SerializerData (Player.6.cs) read it.
+        /// </summary>
+        public static byte[] BaseProperty(RoleRecord r)
+        {
+            RecordWriter w = new RecordWriter();
+            // Role.SetBaseInfo
+            w.Int((int)ObjectType.NTYPE_PLAYER);
+            w.UInt(r.CharId);
+            w.Int(0);                       // GraphicsID: 0 = the role's own body, not a transform model
+            w.String(r.Name);
+            w.Int(r.MapId);
+            w.Int(r.RegionId);
+            w.Float(r.X);
+            w.Float(r.Z);
+            w.Float(r.Dir);
+            w.Int(0);                       // nPos
+            w.Float(r.Speed);
+            w.Short((short)RoleState.STATE_PEACE);
+            w.Short(0);                     // action
+            // Player.SerializerData
+            w.Int(r.Level);
+            w.ULong(r.Exp);
+            w.Byte(r.Occupation);
+            w.Byte(r.OccStage);
+            w.Byte(r.Gender);
+            w.Byte(r.Country);
+            w.Byte(r.Camp);
+            w.Byte(r.Head);
+            w.Byte(r.Stature);
+            w.ULong(r.Hp);
+            w.UInt(r.Mp);
+            w.ULong(r.MaxHp);
+            w.UInt(r.MaxMp);
+            w.Int(r.Vip);
+            w.Byte(32);
+            for (int i = 0; i < 32; i++)
+                w.UInt(r.HotKeys != null && i < r.HotKeys.Length ? r.HotKeys[i] : 0);
+            w.Int(r.Power);
+            w.Float(r.ActionSpeed);
+            w.UInt(r.VipTime);
+            return w.ToArray();
+        }
+
+        /// <summary>A role-list slot (SelectUserInfo); null gives the empty slot (CharID 0).</summary>
+        public static SelectUserInfo Slot(RoleRecord r)
+        {
+            SelectUserInfo s = new SelectUserInfo();
+            s.CharEquip = new Equipment();
+            s.new_fashion = new uint[3];
+            s.CharName = string.Empty;
+            if (r == null)
+                return s;
+            s.CharID = r.CharId;
+            s.Level = (uint)r.Level;
+            s.Occupation = r.Occupation;
+            s.Gender = r.Gender;
+            s.Country = r.Country;
+            s.RegionID = (uint)r.RegionId;
+            s.MapID = (uint)r.MapId;
+            s.X = (uint)r.X;
+            s.Z = (uint)r.Z;
+            s.nHead = r.Head;
+            s.nStature = r.Stature;
+            s.nConstellation = r.Constellation;
+            s.createzoneid = (uint)r.ZoneId;
+            s.petScale = 1f;
+            s.Createtime = r.CreateTime;
+            s.CharName = r.Name;
+            return s;
+        }
+    }
+}

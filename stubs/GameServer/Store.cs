@@ -1,0 +1,226 @@
+// Stand-in for the game's login server and gateway: the accounts and roles it keeps (in memory, optionally saved as JSON).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.Json;
+
+namespace ServerStandIn
+{
+    public class Account
+    {
+        public uint Id { get; set; }
+        public string Name { get; set; } = string.Empty;
+        public string Password { get; set; } = string.Empty;
+        public List<RoleRecord> Roles { get; set; } = new List<RoleRecord>();
+    }
+
+    /// <summary>What the server keeps of a role: what the role list (SelectUserInfo), the player
+    /// data (BASEPROPERTY record) and the region-enter message are built from.</summary>
+    public class RoleRecord
+    {
+        public uint CharId { get; set; }
+        public string Name { get; set; } = string.Empty;
+        public byte Occupation { get; set; }
+        public byte OccStage { get; set; }
+        public byte Gender { get; set; }
+        public byte Head { get; set; }
+        public byte Stature { get; set; }
+        public byte Constellation { get; set; }
+        public byte Country { get; set; }
+        public byte Camp { get; set; }
+        public int Level { get; set; }
+        public ulong Exp { get; set; }
+        public int ZoneId { get; set; }
+        public int MapId { get; set; }
+        public int MapResId { get; set; }
+        public int RegionId { get; set; }
+        public float X { get; set; }
+        public float Z { get; set; }
+        public float Dir { get; set; }
+        public float Speed { get; set; }
+        public float ActionSpeed { get; set; }
+        public ulong Hp { get; set; }
+        public ulong MaxHp { get; set; }
+        public uint Mp { get; set; }
+        public uint MaxMp { get; set; }
+        public int Vip { get; set; }
+        public uint VipTime { get; set; }
+        public int Power { get; set; }
+        public uint[] HotKeys { get; set; } = new uint[32];
+        public uint CreateTime { get; set; }
+    }
+
+    public class StoreData
+    {
+        public uint NextAccountId { get; set; } = 1001;
+        /// <summary>Role ids start high so they never meet the client's own preview ids (8888, 9999).</summary>
+        public uint NextCharId { get; set; } = 100001;
+        public List<Account> Accounts { get; set; } = new List<Account>();
+    }
+
+    /// <summary>
+    /// Accounts and their roles. Every method locks, so the login and gateway sockets can share
+    /// it. When a state file is given, it is read at start and rewritten after each change.
+    /// </summary>
+    public class Store
+    {
+        public const int MaxRoles = 3;
+
+        private readonly object sync = new object();
+        private readonly string path;
+        private StoreData data = new StoreData();
+        // Names a name check has handed out and that are not created yet: name -> role id.
+        private readonly Dictionary<string, uint> reserved = new Dictionary<string, uint>(StringComparer.Ordinal);
+
+        private static readonly JsonSerializerOptions json = new JsonSerializerOptions { WriteIndented = true };
+
+        public Store(string path)
+        {
+            this.path = path;
+            if (!string.IsNullOrEmpty(path) && File.Exists(path))
+            {
+                data = JsonSerializer.Deserialize<StoreData>(File.ReadAllText(path), json) ?? new StoreData();
+                Log.Info("store", "read " + data.Accounts.Count + " accounts from " + path);
+            }
+        }
+
+        public Account FindAccount(string name)
+        {
+            lock (sync)
+                return data.Accounts.FirstOrDefault(a => a.Name == name);
+        }
+
+        public Account GetAccount(uint id)
+        {
+            lock (sync)
+                return data.Accounts.FirstOrDefault(a => a.Id == id);
+        }
+
+        /// <summary>Adds an account; null when the name is taken.</summary>
+        public Account AddAccount(string name, string password)
+        {
+            lock (sync)
+            {
+                if (data.Accounts.Any(a => a.Name == name))
+                    return null;
+                Account acc = new Account { Id = data.NextAccountId++, Name = name, Password = password };
+                data.Accounts.Add(acc);
+                Save();
+                return acc;
+            }
+        }
+
+        public List<RoleRecord> GetRoles(uint accountId)
+        {
+            lock (sync)
+            {
+                Account acc = data.Accounts.FirstOrDefault(a => a.Id == accountId);
+                return acc == null ? new List<RoleRecord>() : acc.Roles.ToList();
+            }
+        }
+
+        public int RoleCount(uint accountId)
+        {
+            lock (sync)
+            {
+                Account acc = data.Accounts.FirstOrDefault(a => a.Id == accountId);
+                return acc == null ? 0 : acc.Roles.Count;
+            }
+        }
+
+        public bool NameTaken(string name)
+        {
+            lock (sync)
+                return reserved.ContainsKey(name) || data.Accounts.Any(a => a.Roles.Any(r => r.Name == name));
+        }
+
+        /// <summary>Hands out a new role id for a free name and keeps the name for it until the
+        /// role is created or the reservation is dropped; 0 when the name is taken.</summary>
+        public uint ReserveName(string name)
+        {
+            lock (sync)
+            {
+                if (NameTaken(name))
+                    return 0;
+                uint id = data.NextCharId++;
+                reserved[name] = id;
+                Save();
+                return id;
+            }
+        }
+
+        public void DropReservation(string name, uint id)
+        {
+            lock (sync)
+            {
+                uint have;
+                if (name != null && reserved.TryGetValue(name, out have) && have == id)
+                    reserved.Remove(name);
+            }
+        }
+
+        /// <summary>
+        /// Adds a role to an account. The role takes the id reserved for its name when there is one
+        /// (else a new id). Returns null when the name belongs to another role or another
+        /// reservation, or when the account has no free slot.
+        /// </summary>
+        public RoleRecord AddRole(uint accountId, RoleRecord role)
+        {
+            lock (sync)
+            {
+                Account acc = data.Accounts.FirstOrDefault(a => a.Id == accountId);
+                if (acc == null || acc.Roles.Count >= MaxRoles)
+                    return null;
+                if (data.Accounts.Any(a => a.Roles.Any(r => r.Name == role.Name)))
+                    return null;
+                uint id;
+                if (reserved.TryGetValue(role.Name, out id))
+                {
+                    if (role.CharId != 0 && role.CharId != id)
+                        return null;
+                    reserved.Remove(role.Name);
+                }
+                else
+                    id = data.NextCharId++;
+                role.CharId = id;
+                acc.Roles.Add(role);
+                Save();
+                return role;
+            }
+        }
+
+        public bool DeleteRole(uint accountId, uint charId)
+        {
+            lock (sync)
+            {
+                Account acc = data.Accounts.FirstOrDefault(a => a.Id == accountId);
+                if (acc == null || acc.Roles.RemoveAll(r => r.CharId == charId) == 0)
+                    return false;
+                Save();
+                return true;
+            }
+        }
+
+        public RoleRecord GetRole(uint accountId, uint charId)
+        {
+            lock (sync)
+            {
+                Account acc = data.Accounts.FirstOrDefault(a => a.Id == accountId);
+                return acc == null ? null : acc.Roles.FirstOrDefault(r => r.CharId == charId);
+            }
+        }
+
+        private void Save()
+        {
+            if (string.IsNullOrEmpty(path))
+                return;
+            string dir = Path.GetDirectoryName(Path.GetFullPath(path));
+            if (!string.IsNullOrEmpty(dir))
+                Directory.CreateDirectory(dir);
+            string tmp = path + ".tmp";
+            File.WriteAllText(tmp, JsonSerializer.Serialize(data, json));
+            File.Move(tmp, path, true);
+        }
+    }
+}
