@@ -7,6 +7,15 @@ using System;
 /// </summary>
 public class ActiveManager : UnitySingleton<ActiveManager>, IManager
 {
+    /// <summary>
+    /// Values of ActiveInfo.ActiveState that GetActiveState returns: SetActiveInfo sets 1 when no
+    /// slot is open today or today's slot has run its LastTime (4 is open, 2 and 3 still to come).
+    /// </summary>
+    public static class EState
+    {
+        public const int ST_END = 1;
+    }
+
     //活动时间间隔
     private float LoopTime = 1f;
 

@@ -3,6 +3,15 @@ using System.Collections.Generic;
 [System.Serializable]
 public class BuffData
 {
+	// BaseType values: the list of the buff config each buff came from, in the file's order.
+	public static class BUFF_TYPE
+	{
+		public const int BUFF_TYPE_PRO = 100;
+		public const int BUFF_TYPE_DOT = 200;
+		public const int BUFF_TYPE_ROT = 300;
+		public const int BUFF_TYPE_STATE = 400;
+		public const int BUFF_TYPE_TRIGGER = 500;
+	}
 	public int BaseType;
 	[System.Xml.Serialization.XmlAttribute("Id")]
 	public int ID;

@@ -1707,7 +1707,7 @@ public partial class Building : Role
 		}
 	}
 
-	public void MoveTo(Vector3 pos, bool bface)
+	public void MoveTo(Vector3 pos, bool bface = false)
 	{
 		Vector3 dir = pos - base.transform.position;
 		if (!bface)
@@ -1794,6 +1794,21 @@ public partial class Building : Role
 	{
 		Vector3 vector = Vector3.zero;
 		this.FindRole(oldName, out vector);
+	}
+
+	/// <summary>
+	/// A search by target name alone, with no quest; tragetpos is the target's listed position
+	/// (zero when the name is not listed).
+	/// </summary>
+	public void FindRole(string oldName, out Vector3 tragetpos)
+	{
+		tragetpos = Vector3.zero;
+		PosItem monsterPosInfo = UnitySingleton<DataManager>.Instance.GetMonsterPosInfo(oldName);
+		if (monsterPosInfo != null)
+		{
+			tragetpos = new Vector3(monsterPosInfo.posx, 1f, monsterPosInfo.posz);
+		}
+		this.FindRole(oldName, 0, 0, 0);
 	}
 
 	public void FindMap(uint mapid)

@@ -708,7 +708,7 @@ public partial class DataManager : UnitySingleton<DataManager>, IManager
         }
         return string.Empty;
     }
-    public string GetAddtionProValue(int addType, int addValue, int ValueType)
+    public string GetAddtionProValue(int addType, int addValue, int ValueType = 1)
     {
         string str = string.Empty;
         if (addtionIndex.ContainsKey(addType))

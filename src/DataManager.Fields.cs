@@ -41,7 +41,7 @@ public partial class DataManager : UnitySingleton<DataManager>, IManager
     public Dictionary<int, string> LanguageData = new Dictionary<int, string>();
     int languageCount = 0;
     int tempNum = 0;
-    MyWords words = null;
+    public MyWords words = null;
     #endregion
 
     #region data loading
@@ -159,7 +159,7 @@ public partial class DataManager : UnitySingleton<DataManager>, IManager
     Dictionary<uint, ulong> SelectBuildTime = new Dictionary<uint, ulong>();
     Dictionary<uint, ulong> SelectPlayerTime = new Dictionary<uint, ulong>();
     List<TradeOccupiedInfo> TradeOccupiedIC = new List<TradeOccupiedInfo>();
-    List<UserXYInfo> userXYList = null;
+    public List<UserXYInfo> userXYList = null;
     #endregion
 
     #region legend, additions, VIP, cloud buy, world boss (DataManager.2.cs)
@@ -238,8 +238,8 @@ public partial class DataManager : UnitySingleton<DataManager>, IManager
     Dictionary<string, MonsterMInfo> DicMonsterMInfo = new Dictionary<string, MonsterMInfo>();
     List<GameCanDoInfo> GameCanDoList = null;
     List<GameCanDoInfo> nowCanDoList = new List<GameCanDoInfo>();
-    List<MineServerActiveList> mineActList = new List<MineServerActiveList>();
-    List<MineServerAwardList> mineAwardList = new List<MineServerAwardList>();
+    public List<MineServerActiveList> mineActList = new List<MineServerActiveList>();
+    public List<MineServerAwardList> mineAwardList = new List<MineServerAwardList>();
     PackageConfig pakageC = null;
     public MSGS2C_MISC_LVFUND_STATUS serverGrandInfo = null;
     public MyShopTagM shopTagConfig = null;
@@ -285,7 +285,7 @@ public partial class DataManager : UnitySingleton<DataManager>, IManager
     Dictionary<int, BuffData> BuffDatas = new Dictionary<int, BuffData>();
     public List<int> AutoUseSkillList = new List<int>();
     public List<int> mainPlayerSkillList = new List<int>();
-    Dictionary<int, SkillInfo> mianPlayerSkillIndex = new Dictionary<int, SkillInfo>();
+    public Dictionary<int, SkillInfo> mianPlayerSkillIndex = new Dictionary<int, SkillInfo>();
     List<int> SkillListByMain = new List<int>();
     public Dictionary<uint, Dictionary<int, List<AreaItem>>> MapAreaInfo = new Dictionary<uint, Dictionary<int, List<AreaItem>>>();
     public MatchState matchState = MatchState.MatchState_Free;

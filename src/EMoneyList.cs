@@ -27,5 +27,17 @@ public enum EMoneyList
 	EML_GOLD = 51,
 	EML_GEM = 52,
 	EML_COUPONS = 53,
-	EML_EXP = 100
+	EML_EXP = 100,
+	EML_CASH = EML_GOLD,
+	EML_BIND_GOLD = EML_COUPONS,
+	EML_ShengWu1 = 17,
+	EML_ShengWu2 = 18,
+	EML_ShengWu3 = 19,
+	eMONEY_GOLD = 51,
+	EM_COINS = 51,
+	Drawing = 52,
+	EMONEY_COUPON = 53,
+	EMONEY_ONLY_XIAOFEI = 53,
+	ScoreCoupons = 53,
+	GameHXB = 53
 }

@@ -18,5 +18,11 @@ public enum EMyColor
 	Yellow = YELLOW,
 	_FFFF00 = 8,
 	GRAY = 9,
-	_767676 = 8
+	_767676 = 8,
+	WHITE = White,
+	GREEN = Green,
+	BLUE = Blue,
+	PURPLE = Purple,
+	ORANGE = Orange,
+	RED = Red
 }

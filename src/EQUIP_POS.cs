@@ -13,5 +13,9 @@ public enum EQUIP_POS
     EPOS_EARRING2 = 10,
     EPOS_WINGS = 11,
     EPOS_FLY = 12,
-    EPOS_MAXPOS = 13
+    EPOS_MAXPOS = 13,
+    EPOS_COUNT = EPOS_MAXPOS,
+    Pos_Null = EPOS_UNKNOW,
+    EPOS_WEAPON3 = 2,
+    EQUIP_FASHION_FEET = 14
 }

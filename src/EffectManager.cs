@@ -272,7 +272,7 @@ public class EffectManager : UnitySingleton<EffectManager>,IManager
     {
         StartCoroutine(PlayerEffect(EffectID, Point, lastT, loop, Quaternion.identity, 0, 0.0f, 1.0f, scriptEffect, null));
     }
-    public void PlaySimplePoint(int EffectID, Vector3 Point, float lastT, bool loop)
+    public void PlaySimplePoint(int EffectID, Vector3 Point, float lastT, bool loop = false)
     {
         StartCoroutine(PlayerEffect(EffectID, Point, lastT, loop, Quaternion.identity, 0, 0.0f, 1.0f, false, null));
     }
@@ -527,7 +527,7 @@ public class EffectManager : UnitySingleton<EffectManager>,IManager
         StartCoroutine(PlayerEffect(effectID, rol.GetBindPos(bindPos), LastT, loop, Quaternion.identity, 0, 0.0f, rol, useType, buffID, fScale));
     }
 
-	public void PlaySimpleOnRole(int effectID, Role rol, int bindPos, float LastT, bool loop, int useType)
+	public void PlaySimpleOnRole(int effectID, Role rol, int bindPos, float LastT = 1f, bool loop = false, int useType = 1)
 	{
 		int effectLv = LocalSetting.SysSetting.EffectQuality;
 		// useType 2 bypasses the quality check, so that kind of effect always plays.

@@ -42,5 +42,6 @@ public enum FightShapePropType
     FSPT_DOUBLEHITRATE = 0x2e,
     FSPT_SKILLREDUCERATE = 0x2f,
     FSPT_CURHP = 60,
-    FSPT_CURMP = 0x3d
+    FSPT_CURMP = 0x3d,
+    FSPT_OHP = 0x3e
 }

@@ -10,5 +10,6 @@ public enum GOODS_TYPE
     GT_ORNAMENT = 7,
     GT_MOYING = 8,
     GT_FUSHI = 9,
-    GT_MAXTYPE = 10
+    GT_MAXTYPE = 10,
+    GT_UNKNOWN = 11
 }

@@ -2,6 +2,14 @@ using UnityEngine;
 using System.Collections.Generic;
 
 public class GameCurrency  {
+    /// <summary>
+    /// Currency types, as GetCurrencyIcon takes them (the EMoneyList values).
+    /// </summary>
+    public static class EGameCurrency
+    {
+        public const int EGC_EXP = (int)EMoneyList.EML_EXP;
+        public const int EGC_GOLD = (int)EMoneyList.EML_GOLD;
+    }
     static Dictionary<int, CurrencyInfo> CurrencySet = new Dictionary<int, CurrencyInfo>();
     public static List<int> currencyList = new List<int>();
     // 货币

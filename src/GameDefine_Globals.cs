@@ -37,6 +37,11 @@ public enum EBTN_TYPE
 	BTN_GREEN = 1,		// 绿色，!!!点击之后不做任何事情!!!
 	BTN_RED,		// 红色
 	BTN_GREY,		// 灰色
+	BTN_YELLOW,
+	BTN_1,
+	BTN_JY,
+	BLUE,
+	GRAY = BTN_GREY,
 };
 public enum EBUILDINGCOMMAND
 {
@@ -135,6 +140,7 @@ public enum ECBINARYDATAWITHCLIENT
     ECB_POKEDEX,  //圣物图鉴
     ECB_WINGJINGLIAN,
     ECB_ELESKILL,  //遗物技能
+    ECB_END = 1000,  // ends a part list (the id of ECB_SERIALIZE_MAX)
 
 
     /// <summary>

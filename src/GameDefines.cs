@@ -185,6 +185,7 @@ public enum ModelSpecialType
     Type_UIRole = 1,
     Type_Diaoxiang = 2,
     Type_Movie = 3,
+    Type_Normal = None,
 }
 
 public enum ModelState
@@ -347,6 +348,11 @@ public enum ObjectType
     /// NTYPE_AI_PLAYER is 200, declared last but lower in value than most entries.
     /// </summary>
     NTYPE_AI_PLAYER = 200,
+    OBJECT_PLAYER = NTYPE_PLAYER,
+    NTYPE_HUMAN = NTYPE_AI_PLAYER,
+    NTYPE_ITEM = NTYPE_GOODS,
+    NTYPE_BUILDING = NTYPE_BUILD,
+    NTYPE_SUMMON = TYPE_SUMMON,
 }
 
 public delegate void OnChangeNoticationTime(int Hour, int Minite, int type);
@@ -400,6 +406,10 @@ public enum PLAYER_EXTEND_ID
     PEI_ORNAMENTEQUIP = 20,
     PEI_MOYINPACKET = 21,
     PEI_MOYINEQUIP = 22,
+    PE_PACKAGE = PEI_PACKET,
+    PE_STORE = PEI_DEPOT,
+    PE_PET_PACKAGE = 23,
+    PE_CULTURE = 24,
     PEI_END = 1000,
 }
 
@@ -412,6 +422,7 @@ public enum PackageTYPE
     P_Depot = 4,
     P_Peishi = 5,
     P_MoYin = 6,
+    PT_BAG = P_Normal,
 }
 
 public enum PayType
@@ -492,12 +503,15 @@ public enum RideState
 {
     OffRide = 0,
     OnRide = 1,
+    NoRide = OffRide,
+    NotRide = OffRide,
 }
 
 public enum RoleState
 {
     STATE_NULL = 0,
     STATE_PEACE = 1,
+    STATE_IDEL = STATE_PEACE,
     STATE_FIGHT = 2,
     STATE_GUAGE = 3,
     STATE_HIDE = 4,
@@ -505,6 +519,8 @@ public enum RoleState
     STATE_OUTBREAKEP = 6,
     STATE_RIDEBUILDING = 7,
     STATE_NEWGUAGE = 8,
+    NORMAL = STATE_PEACE,
+    RIDE = 9,
 }
 
 public enum S2C_RequestMsg
@@ -603,6 +619,8 @@ public struct ScenePortalInfo
 public enum ServerSceneType
 {
     EMPTY = 0,
+    MisType_MainCity = 0,
+    REGIONAI_TYPE_NORMAL = 0,
     REGIONAI_TYPE_NORMALCOPY = 101,
     REGIONAI_TYPE_NEWARENA = 102,
     REGIONAI_TYPE_CRYSTALMARK = 103,
@@ -626,6 +644,7 @@ public enum ServerSceneType
     REGIONAI_TYPE_MSERVER_ISLAND = 120,
     REGIONAI_TYPE_MSERVER_ANSWER = 121,
     REGIONAI_TYPE_MSERVER_LEAGUE_WAR = 122,
+    REGIONAI_TYPE_ELDERSCROLLS = 123,
     REGIONAI_TYPE_NORMALBATTLE = 201,
 }
 
@@ -769,6 +788,7 @@ public enum TradeSocialType
     NEUTRAL_TRADE = 0,
     ALLIANCE_TRADE = 1,
     ENEMY_TRADE = 2,
+    CURRENT_TRADE = 3,
 }
 
 public enum TradeUIType

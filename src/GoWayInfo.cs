@@ -67,11 +67,11 @@ public class GoWayInfo {
         if (UIID == (int)UI_ID_NAME.UI_RESOURCE) {
             hasUI = false;
         }
-        if (UIID == (int)UI_ID_NAME.UI_RECHARGE) {
+        if (UIID == (int)UI_ID_NAME.UIRecharge) {
             hasUI = false;
         }
         // A SpecialType of 0 defaults to 1 for every UI except the mall, which keeps 0.
-        if (SpecialType == 0 && UIID != (int)UI_ID_NAME.UI_MALL_ID) {
+        if (SpecialType == 0 && UIID != (int)UI_ID_NAME.UIMall) {
             SpecialType = 1;
         }
         if (UIID == (int)UI_ID_NAME.UI_ARENABORDER) {

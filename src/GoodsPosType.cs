@@ -35,5 +35,6 @@ public enum GoodsPosType
     UIYsSkillFJ = 0x21,
     UIYsSkillBBLittle = 0x22,
     UIYsSkillBBPlayer = 0x23,
+    SSDefault = 0x24,
     OtherDefault = 99
 }

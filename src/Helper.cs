@@ -12,6 +12,22 @@ using System.Security.Cryptography;
 
 public class Helper : MySingleton<Helper>
 {
+    /// <summary>
+    /// flag of SetLastTimeShow: 2 drops a zero hour; BY_DAY is the full h:m:s of the one-argument
+    /// overload, for limits that run for days.
+    /// </summary>
+    public enum TimerMode
+    {
+        BY_DAY = 3,
+    }
+
+    /// <summary>
+    /// type of GetNumShowString (a byte): Minus is its default form, whole thousands/millions.
+    /// </summary>
+    public static class eMyNumFormat
+    {
+        public const byte Minus = 0;
+    }
        
     #region 类型转换 
     static Dictionary<int, long> times = new Dictionary<int,long>();
@@ -1869,7 +1885,7 @@ public class Helper : MySingleton<Helper>
     /// <param name="source"></param>
     /// <param name="length"></param>
     /// <returns></returns>
-    public static string IntToString(int source, int length)
+    public static string IntToString(int source, int length = 2)
     {
         string cLength = string.Empty;
         for (int i = 0; i < length; i++)
@@ -3269,7 +3285,7 @@ public class Helper : MySingleton<Helper>
         UISprite spr = tranPro.FindChild("IconLv").GetComponent<UISprite>();
         
         UILabel lab = tranPro.FindChild("Label_LV").GetComponent<UILabel>();
-        Helper.ShowSupremeLvIcon(p.byLevel, lab, spr, new Vector3(-64, 228.5f, 0f), new Vector3(-29, 228.5f, 0f), string.Empty);
+        Helper.ShowSupremeLvIcon((uint)p.byLevel, lab, spr, new Vector3(-64, 228.5f, 0f), new Vector3(-29, 228.5f, 0f), string.Empty);
 
         
         tranPro.FindChild("Label_Occ").GetComponent<UILabel>().text = Occupation.GetOccName(p.byOccupation, p.OccStage);

@@ -7,7 +7,7 @@ public class Item_GXLP : MonoBehaviour {
 	/// Only addon types 6150 to 6200 are recast properties; the section stays hidden when none are
 	/// present.
 	/// </summary>
-	public void SetData(Goods gs,bool bShowRecast){
+	public void SetData(Goods gs,bool bShowRecast = true){
 		if(!bShowRecast){
 			Hide();
 			return;
@@ -38,7 +38,7 @@ public class Item_GXLP : MonoBehaviour {
 	/// <summary>
 	/// Same as the Goods overload, but reads the recast list of GoodsData.
 	/// </summary>
-	public void SetData(GoodsData gs,bool bShowRecast){
+	public void SetData(GoodsData gs,bool bShowRecast = true){
 		if(!bShowRecast){
 			Hide();
 			return;

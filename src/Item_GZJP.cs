@@ -15,7 +15,7 @@ public class Item_GZJP : MonoBehaviour {
 	/// Only shown for an item the main player has equipped that has a specialisation type and a
 	/// level above 0.
 	/// </summary>
-	public void SetData(Goods gs,List<PropertyBase> addInfo,bool bShow){
+	public void SetData(Goods gs,List<PropertyBase> addInfo,bool bShow = true){
 		if(!bShow||gs==null){
 			Hide();
 			return ;

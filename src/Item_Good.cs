@@ -46,7 +46,7 @@ public class Item_Good : MonoBehaviour
 
     bool CanClick = true;//不可点击是做装备摆放动画时使用的
     bool canMove = true;
-    public void InitEvent(_Event_PageChage _event1, _Event_OnClick _event2)
+    public void InitEvent(_Event_PageChage _event1, _Event_OnClick _event2 = null)
     {
         EventPageChage = _event1;
         EventOnClick = _event2;

@@ -25,7 +25,7 @@ public class ItemPricedUI : MonoBehaviour
 	public void OnClick()
 	{
 		if (goodIndex > 0) {
-			Goods good = GoodsManager.Instance.GetGoods(goodIndex);
+			GoodsData good = GoodsManager.Instance.GetGoods(goodIndex);
 			UIManager.Instance.ShowGoodsTip(good, GoodsPosType.OtherDefault);
 		}
 	}

@@ -49,6 +49,14 @@ public class MSGS2C_MALL_OPEN : MSGS2C_MALL
 /// </summary>
 public class MallGoods
 {
+    /// <summary>
+    /// Values of lFlag above 0 (a discount is shown otherwise).
+    /// </summary>
+    public enum Flag
+    {
+        SUPPLYING = 1,
+    }
+
     [Member(0)] 
     public byte lSrc;
     [Member(1)] 

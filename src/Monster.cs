@@ -14,6 +14,8 @@ public class Monster : Role
         EEMTYPE_ENVOBJECT = 4,
         Other = 5,
         EEMTYPE_FAMILY = 6,
+        EEMTYPE_MONSTER = NEMTYPE_MONSERT,
+        EEMTYPE_GUARD = 7,
     }
     public UInt32 m_MonsterType;
     public Byte canAttactBySelf;

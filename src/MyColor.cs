@@ -6,7 +6,7 @@ using System.Reflection;
 /// Value = hex code) fills them through Init; a colour it does not list falls back to the hex code
 /// that names it in EMyColor (_96FF00 for Green...).
 /// </summary>
-public class MyColor
+public static class MyColor
 {
     static Dictionary<int, string> colors = new Dictionary<int, string>();
 
@@ -48,7 +48,15 @@ public class MyColor
         return Helper.SetColor(str, color);
     }
 
-    public static string SetColor(string str, EMyColor c)
+    /// <summary>
+    /// The string of id strID (DataManager.GetString) wrapped in the colour code of c.
+    /// </summary>
+    public static string GetColor(int strID, EMyColor c)
+    {
+        return GetColor(UnitySingleton<DataManager>.Instance.GetString(strID), c);
+    }
+
+    public static string SetColor(this string str, EMyColor c)
     {
         return GetColor(str, c);
     }

@@ -3,7 +3,8 @@ using System.Xml.Serialization;
 using UnityEngine;
 
 /// <summary>
-/// The parts of random role names (the "words" bundle): surnames, male and female given names.
+/// The parts of random role names (the "words" bundle): surnames, male and female given names;
+/// and the banned words masked in chat and names.
 /// </summary>
 [XmlRoot("Words")]
 [System.Serializable]
@@ -18,10 +19,15 @@ public class MyWords : ScriptableObject
     [XmlElement("female")]
     public List<string> female = new List<string>();
 
+    // The words Helper.CheckWords masks in what players type.
+    [XmlElement("badwords")]
+    public List<string> badwords = new List<string>();
+
     public void Clear()
     {
         surname.Clear();
         male.Clear();
         female.Clear();
+        badwords.Clear();
     }
 }

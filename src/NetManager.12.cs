@@ -220,12 +220,12 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
 				// also counted as new, so a repeated activation does not reopen the new-title
 				// popup.
 				if (UnitySingleton<PlayerManager>.Instance.MainPlayer.activationTitleList.ContainsKey (msg.nTitleID))
-						UnitySingleton<PlayerManager>.Instance.MainPlayer.activationTitleList [(uint)msg.nTitleID] = msg.nDueTime;
+						UnitySingleton<PlayerManager>.Instance.MainPlayer.activationTitleList [(int)msg.nTitleID] = msg.nDueTime;
 		
 				if (!UnitySingleton<PlayerManager>.Instance.MainPlayer.activationTitleList.ContainsKey (msg.nTitleID)) {
-						UnitySingleton<PlayerManager>.Instance.MainPlayer.activationTitleList.Add ((uint)msg.nTitleID, msg.nDueTime);
+						UnitySingleton<PlayerManager>.Instance.MainPlayer.activationTitleList.Add ((int)msg.nTitleID, msg.nDueTime);
 						UnitySingleton<DataManager>.Instance.GetNewTitle.Add ((uint)msg.nTitleID);
-						UITitleSystem.NewTitleList.Add ((uint)msg.nTitleID);
+						UITitleSystem.NewTitleList.Add ((int)msg.nTitleID);
 						
 						// The popup is opened only if it is not already up, so several activations
 						// in a row share one window.
@@ -244,8 +244,8 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
 		{
 				MSGS2C_TITLE_DELETE msg = MySerializer.Deserialize<MSGS2C_TITLE_DELETE> (cmd.body);
 		
-				if (UnitySingleton<PlayerManager>.Instance.MainPlayer.activationTitleList.ContainsKey ((uint)msg.nTitleID))
-						UnitySingleton<PlayerManager>.Instance.MainPlayer.activationTitleList.Remove ((uint)msg.nTitleID);
+				if (UnitySingleton<PlayerManager>.Instance.MainPlayer.activationTitleList.ContainsKey ((int)msg.nTitleID))
+						UnitySingleton<PlayerManager>.Instance.MainPlayer.activationTitleList.Remove ((int)msg.nTitleID);
 		  		
 				// Deleting the title currently shown resets the shown id to 0, the same value used
 				// for no title.

@@ -775,7 +775,7 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
     public void OnAddShapeAround(CmdInfo cmd)
     {
         MSGS2C_ADDSHAPEINDEXARROUND msg = MySerializer.Deserialize<MSGS2C_ADDSHAPEINDEXARROUND>(cmd.body);
-        MySingleton<ObjectManager>.Instance.ClearRoleListByType((int)msg.type);
+        MySingleton<ObjectManager>.Instance.ClearRoleListByType((sbyte)msg.type);
         if (msg.data == null)
         {
             return;
@@ -790,7 +790,7 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
             {
                 continue;
             }
-            MySingleton<ObjectManager>.Instance.AddInRoleListByType((int)msg.type, msg.data[i]);
+            MySingleton<ObjectManager>.Instance.AddInRoleListByType((sbyte)msg.type, msg.data[i]);
             MySingleton<ObjectManager>.Instance.AddInQuestRoleList(msg.data[i]);
         }
     }

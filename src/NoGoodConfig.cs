@@ -25,4 +25,26 @@ public class NoGoodInfo
 
     [XmlAttribute("Price")]
     public uint Price;
+
+    /// <summary>
+    /// Ways of getting the goods, shown in the tip's four way slots (extra entries are ignored).
+    /// </summary>
+    [XmlElement("Way")]
+    public List<NoGoodWay> Ways = new List<NoGoodWay>();
+}
+
+/// <summary>
+/// One way of getting a missing goods: its icon, its name string id and where the button leads.
+/// </summary>
+[System.Serializable]
+public class NoGoodWay
+{
+    [XmlAttribute("IconName")]
+    public string IconName = string.Empty;
+
+    [XmlAttribute("WayName")]
+    public int WayName;
+
+    [XmlElement("GOWAY")]
+    public GoWayInfo goWay;
 }

@@ -354,7 +354,7 @@ public class ObjectManager : MySingleton<ObjectManager>
                 continue;
 			}
 
-			if (PlayerList[i].specialType != Role.SPECIAL_TYPE.NOT_SPECIAL)
+			if (PlayerList[i].specialType != ModelSpecialType.None)
 			{
                 continue;
 			}
@@ -545,7 +545,7 @@ public class ObjectManager : MySingleton<ObjectManager>
 						continue;
 					}
 					
-					if (PlayerList2[i].specialType != Role.SPECIAL_TYPE.NOT_SPECIAL)
+					if (PlayerList2[i].specialType != ModelSpecialType.None)
 					{
 						continue;
 					}

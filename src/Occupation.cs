@@ -151,6 +151,12 @@ public class Occupation
         }
     }
 
+    // The GetOccupationType groups, as Helper.GetFightPower weighs them: 1 counts by MathFA.
+    public enum EOccupationType
+    {
+        PhysicalAttack = 1,
+    }
+
     /// <summary>
     /// Unlike the other lookups, unknown classes return 0 without logging, and the gunner is the
     /// only class in group 2.

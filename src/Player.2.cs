@@ -281,6 +281,41 @@ public partial class Player : Role
         return result;
     }
 
+    /// <summary>
+    /// Bag equipment the foundry's current recipe (CurrSetting) takes, leaving out the goods ids
+    /// already put in (withoutList) and worn gear. A 0 star, colour, step, occupation or slot in the
+    /// setting takes any value; bAngelArms 1 takes only angel arms. A null setting gives an empty list.
+    /// </summary>
+    public List<Goods> GetEqueFoundryList(List<uint> withoutList, UISettingChild CurrSetting)
+    {
+        List<Goods> result = new List<Goods>();
+        if (CurrSetting == null)
+            return result;
+        List<Goods> bagList = GetBagEquipList();
+        for (int i = 0; i < bagList.Count; i++)
+        {
+            if (withoutList.Contains(bagList[i].ID) || BInEquip(bagList[i].ID))
+                continue;
+            GoodsData equipBase = UnitySingleton<GoodsManager>.Instance.GetGoods(bagList[i].OrgName);
+            if (equipBase == null)
+                continue;
+            if (CurrSetting.equipStar != 0 && equipBase.StarLv != CurrSetting.equipStar)
+                continue;
+            if (CurrSetting.equipColor != 0 && equipBase.Quality != CurrSetting.equipColor)
+                continue;
+            if (CurrSetting.equipStep != 0 && equipBase.StepLv != CurrSetting.equipStep)
+                continue;
+            if (CurrSetting.equipOcc != 0 && equipBase.OccLimit != CurrSetting.equipOcc)
+                continue;
+            if (CurrSetting.equipPosition != 0 && (int)equipBase.EquipPos != CurrSetting.equipPosition)
+                continue;
+            if (CurrSetting.bAngelArms != 0 && equipBase.IsAngelArms == 0)
+                continue;
+            result.Add(bagList[i]);
+        }
+        return result;
+    }
+
     public SSEquipServer GetEqServerByID(uint id)
     {
         for (int i = 0; i < SSBagEquipList.Count; i++)

@@ -1315,6 +1315,38 @@ public partial class Player : Role
     /// 自己所有的精炼翅膀信息
     /// </summary>
     /// <param name="id"></param>
+    /// <summary>
+    /// Wings in the bags whose goods index is one of wingIndex (the wings a wing make takes).
+    /// </summary>
+    public List<Goods> GetWingMakeNeedW(List<int> wingIndex)
+    {
+        List<Goods> list = new List<Goods>();
+        List<Goods> bagList = GetBagEquipList();
+        for (int i = 0; i < bagList.Count; i++)
+        {
+            if (wingIndex.Contains(bagList[i].GoodIndex))
+                list.Add(bagList[i]);
+        }
+        return list;
+    }
+
+    /// <summary>
+    /// Wings in the bags that the refine table lists (GetWingRefineInfo by goods index); picking one
+    /// equips it for refining.
+    /// </summary>
+    public List<Goods> GetMyWingToRefine()
+    {
+        List<Goods> list = new List<Goods>();
+        List<Goods> bagList = GetBagEquipList();
+        for (int i = 0; i < bagList.Count; i++)
+        {
+            GoodsData gData = UnitySingleton<GoodsManager>.Instance.GetGoods(bagList[i].OrgName);
+            if (gData != null && gData.EquipPos == EQUIP_POS.EPOS_WINGS && UnitySingleton<DataManager>.Instance.GetWingRefineInfo(gData.GoodIndex) != null)
+                list.Add(bagList[i]);
+        }
+        return list;
+    }
+
     public ServerWingInfo GetOneSWIByListID(int id)
     {
         if (mySerWIList.Count == 0)

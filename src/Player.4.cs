@@ -282,6 +282,44 @@ public partial class Player : Role
 		return list;
 	}
 
+	/// <summary>
+	/// Bag goods that the relic dismantle table lists (they can be broken down into relic currency).
+	/// </summary>
+	public List<Goods> GetShengWuGoodsList()
+	{
+		List<Goods> list = new List<Goods>();
+		for (int i = 0; i < PackegGoods.Count; i++)
+		{
+			if (UnitySingleton<DataManager>.Instance.GetSWFJInfoByID(PackegGoods[i].GoodIndex) != null)
+			{
+				list.Add(PackegGoods[i]);
+			}
+		}
+		return list;
+	}
+
+	/// <summary>
+	/// Bag equipment that can go into the wing make's rate-up slots: gear of the normal slots (not
+	/// wings or fly, which the make itself uses), leaving out the goods ids already put in (exceptIDs).
+	/// </summary>
+	public List<Goods> GetWingUpEquipList(List<uint> exceptIDs)
+	{
+		List<Goods> list = new List<Goods>();
+		for (int i = 0; i < PackegGoods.Count; i++)
+		{
+			if (PackegGoods[i].GoodsType != GOODS_TYPE.GT_EQUIPMENT || exceptIDs.Contains(PackegGoods[i].ID))
+			{
+				continue;
+			}
+			GoodsData gd = UnitySingleton<GoodsManager>.Instance.GetGoods(PackegGoods[i].OrgName);
+			if (gd != null && gd.EquipPos != EQUIP_POS.EPOS_WINGS && gd.EquipPos != EQUIP_POS.EPOS_FLY)
+			{
+				list.Add(PackegGoods[i]);
+			}
+		}
+		return list;
+	}
+
 	public List<Goods> GetCanDonorGoods()
 	{
 		List<Goods> list = new List<Goods>();
@@ -772,7 +810,7 @@ public partial class Player : Role
 		return false;
 	}
 
-	public void UseGoods(int goodsindex, int num, bool btips)
+	public void UseGoods(int goodsindex, int num = 1, bool btips = false)
 	{
 		Goods goodsbyIndex = GetGoodsbyIndex(goodsindex);
 		if (goodsbyIndex != null)

@@ -284,6 +284,83 @@ public partial class Player : Role
             objWeapon = null;
         }
     }
+    /// <summary>
+    /// Moves the weapon to the bone of the given state (hand in combat, back otherwise, see
+    /// GetWeaponBind). The weapon effect bind is looked up again on its next use.
+    /// </summary>
+    public void SetWeaponPos(RoleState state)
+    {
+        if (objWeapon == null)
+            return;
+        Transform bind = GetWeaponBind(state, byOccupation);
+        if (bind == null || objWeapon.transform.parent == bind)
+            return;
+        Helper.SetTransform(objWeapon.transform, bind, "MyWeapon");
+        BindWeapon = null;
+    }
+    /// <summary>
+    /// The model the combined body is built from: the body from the shown clothes fashion, else
+    /// the worn cuirass, else the character table; the head from the head fashion, else the worn
+    /// helm, else the head chosen at creation, else the character table.
+    /// </summary>
+    public EquipInfo GetShowEquip()
+    {
+        EquipInfo equip = new EquipInfo();
+        int itemid = GetShowItem(EFashionPos.Clothes, EQUIP_POS.EPOS_CUIRASS);
+        equip.TrySetModel(itemid > 0 ? UnitySingleton<GoodsManager>.Instance.GetModelIDBySex(itemid, byGender)
+            : GetChaPartModel(EQUIP_POS.EPOS_CUIRASS));
+        itemid = GetShowItem(EFashionPos.Head, EQUIP_POS.EPOS_HELM);
+        int head = itemid > 0 ? UnitySingleton<GoodsManager>.Instance.GetModelIDBySex(itemid, byGender) : 0;
+        if (head <= 0)
+            head = UnitySingleton<DataManager>.Instance.GetHead(byGender, byOccupation, byHead);
+        if (head <= 0)
+            head = GetChaPartModel(EQUIP_POS.EPOS_HELM);
+        equip.TrySetOtherModel(EQUIP_POS.EPOS_HELM, head);
+        return equip;
+    }
+    /// <summary>
+    /// The goods shown in a slot, found as CreateWeapon finds the weapon: the shown fashion, else
+    /// the worn item (the quick equip table on the choose screen). 0 when nothing is shown.
+    /// </summary>
+    int GetShowItem(EFashionPos fashionPos, EQUIP_POS pos)
+    {
+        int itemid = 0;
+        if (HasFashionShow(fashionPos))
+        {
+            itemid = fashionData.GetFashionGoods(fashionPos);
+        }
+        if (itemid <= 0)
+        {
+            if (Global.MainCreateType == CreateType.NormalUse)
+            {
+                itemid = GetEquipIndex(pos);
+            }
+            else if (Global.MainCreateType == CreateType.ChoosePlayer)
+            {
+                itemid = EquipQuick.CharEuipID[(int)pos];
+            }
+        }
+        return itemid;
+    }
+    /// <summary>
+    /// The character table's model for a part: the top model on the create screen (as its weapon),
+    /// the default one elsewhere.
+    /// </summary>
+    int GetChaPartModel(EQUIP_POS pos)
+    {
+        return UnitySingleton<DataManager>.Instance.GetChaModelID(byGender, byOccupation, (int)pos, Global.MainCreateType != CreateType.CreatePlayer);
+    }
+    /// <summary>
+    /// The model of the worn fly sprite, 0 for none. An expired one (not effective) shows none.
+    /// </summary>
+    public int GetFlyModel()
+    {
+        Goods fly = GetEquipment(EQUIP_POS.EPOS_FLY);
+        if (fly != null && !fly.GoodsIsEffective)
+            return 0;
+        int itemid = GetEquipIndex(EQUIP_POS.EPOS_FLY);
+        return itemid > 0 ? UnitySingleton<GoodsManager>.Instance.GetModelIDBySex(itemid, byGender) : 0;
+    }
     int GetEquipIndex(EQUIP_POS eType)
     {
         // The main player and inspected players resolve goods from PlayerEquipment; others use the
@@ -543,6 +620,97 @@ public partial class Player : Role
         }
         return CurNum;
     }
+    /// <summary>
+    /// How many worn pieces (weapon to the slot before the wings) carry suit id suitID, the count
+    /// the suit's bonus rows are judged by.
+    /// </summary>
+    public int GetSameSuitCount(int suitID)
+    {
+        int CurNum = 0;
+        if (suitID == 0)
+            return CurNum;
+        for (EQUIP_POS tmpPos = EQUIP_POS.EPOS_WEAPON; tmpPos < EQUIP_POS.EPOS_WINGS; tmpPos++)
+        {
+            Goods goods = GetEquipment(tmpPos);
+            if (goods != null && goods.GetAddValue(EGOODS_ADDON_PRO.EGAP_SUITID) == suitID)
+                CurNum++;
+        }
+        return CurNum;
+    }
+
+    /// <summary>
+    /// Equipment in the bags (equipment bag, then the normal bag), in bag order.
+    /// </summary>
+    List<Goods> GetBagEquipList()
+    {
+        List<Goods> list = new List<Goods>();
+        for (int i = 0; i < PackageEquip.Count; i++)
+        {
+            if (PackageEquip[i].GoodsType == GOODS_TYPE.GT_EQUIPMENT)
+                list.Add(PackageEquip[i]);
+        }
+        for (int i = 0; i < PackegGoods.Count; i++)
+        {
+            if (PackegGoods[i].GoodsType == GOODS_TYPE.GT_EQUIPMENT)
+                list.Add(PackegGoods[i]);
+        }
+        return list;
+    }
+
+    /// <summary>
+    /// True when gs, a bag equipment, scores higher (GoodsManager.IsBetter) than what is worn in its
+    /// slot, or the slot is empty; the bag's "better" arrow.
+    /// </summary>
+    public bool BetterGoods(Goods gs)
+    {
+        if (gs == null || gs.GoodsType != GOODS_TYPE.GT_EQUIPMENT)
+            return false;
+        GoodsData gData = UnitySingleton<GoodsManager>.Instance.GetGoods(gs.OrgName);
+        if (gData == null || gData.EquipPos == EQUIP_POS.EPOS_UNKNOW)
+            return false;
+        return UnitySingleton<GoodsManager>.Instance.IsBetter(gs, GetEquipment(gData.EquipPos));
+    }
+
+    /// <summary>
+    /// The goods a guide step points at: the first piece for slot pos, worn first (iRet 1) then in
+    /// the bags (iRet 2), that has needLevel (GoodsData.LevelLimit), upgrade level upLevel and
+    /// quality; a 0 condition takes any value. Returns its goods id, or 0 with iRet 0.
+    /// </summary>
+    public uint GetGoodsToGuide(out int iRet, EQUIP_POS pos, int needLevel, int upLevel, int quality)
+    {
+        Goods goods = GetEquipment(pos);
+        if (goods != null && IsGuideGoods(goods, pos, needLevel, upLevel, quality))
+        {
+            iRet = 1;
+            return goods.ID;
+        }
+        List<Goods> bagList = GetBagEquipList();
+        for (int i = 0; i < bagList.Count; i++)
+        {
+            if (IsGuideGoods(bagList[i], pos, needLevel, upLevel, quality))
+            {
+                iRet = 2;
+                return bagList[i].ID;
+            }
+        }
+        iRet = 0;
+        return 0;
+    }
+
+    bool IsGuideGoods(Goods goods, EQUIP_POS pos, int needLevel, int upLevel, int quality)
+    {
+        GoodsData gData = UnitySingleton<GoodsManager>.Instance.GetGoods(goods.OrgName);
+        if (gData == null || gData.EquipPos != pos)
+            return false;
+        if (needLevel != 0 && gData.LevelLimit != needLevel)
+            return false;
+        if (upLevel != 0 && goods.GetAddValue(EGOODS_ADDON_PRO.EGAP_UPGRADE_LEVEL) != upLevel)
+            return false;
+        if (quality != 0 && gData.Quality != quality)
+            return false;
+        return true;
+    }
+
     public void GetMyEquipWingInfo(out int upTLevel, out int upFP)
     {
         upTLevel = 0;
@@ -676,6 +844,21 @@ public partial class Player : Role
             }
         }
         return EQUIP_POS.EPOS_UNKNOW;
+    }
+
+    /// <summary>
+    /// Whether a new piece of equipment is worth the equip tip: this player can wear it (level and
+    /// attribute limits, occupation limit 0 meaning any) and it beats the BaseScore of what the slot
+    /// of its EquipType holds, an empty slot always being beaten (as UIGtip_BR compares them).
+    /// </summary>
+    public bool TipBetterGoods(Goods goods)
+    {
+        GoodsData gData = UnitySingleton<GoodsManager>.Instance.GetGoods(goods.OrgName);
+        if (gData == null || !gData.EquipmentCanEquip())
+            return false;
+        if (gData.OccLimit != 0 && gData.OccLimit != byOccupation)
+            return false;
+        return UnitySingleton<GoodsManager>.Instance.IsBetter(goods, GetEquipment((EQUIP_POS)gData.EquipType));
     }
 
     public void ChangeEquipment(MSGS2C_EQUIP msg)

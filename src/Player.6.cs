@@ -378,6 +378,17 @@ public partial class Player : Role
         }
     }
 
+    /// <summary>
+    /// Shows an equipment change on a model whose EquipQuick already holds the new gear (the role
+    /// screen's clone): the slot is rebuilt only when the change gives it another model id.
+    /// </summary>
+    public void SetModelChange(int preModelID, int curModelID, EQUIP_POS pos)
+    {
+        if (preModelID == curModelID)
+            return;
+        SetModelShowUpdate(pos);
+    }
+
     public void AddScripData(string key, string strvalue)
     {
         // The add and change paths call each other only in the branch where the other's own check

@@ -19,7 +19,7 @@ public partial class Player : Role
     /// <param name="bRide"></param>
     /// <param name="_bSkillMove"></param>
     /// <returns></returns>
-    public bool SetMoveEndPoint(Vector3 v, string OrgName, bool bRide = false, bool _bSkillMove = false)
+    public bool SetMoveEndPoint(Vector3 v, string OrgName = "", bool bRide = false, bool _bSkillMove = false)
     {
         if (!bCanAutoMove)
         {
@@ -893,7 +893,7 @@ public partial class Player : Role
     /// 强制移动到某点
     /// </summary>
     /// <param name="pos"></param>
-    public void MoveTo(Vector3 pos,bool bface)
+    public void MoveTo(Vector3 pos,bool bface = false)
     {
         Vector3 mdir = pos - this.transform.position;
         if (!bface)
@@ -1007,6 +1007,22 @@ public partial class Player : Role
 
         Vector3 tragetpos = Vector3.zero;     
         FindRole(oldName, out tragetpos, forceFight);
+    }
+
+    /// <summary>
+    /// A search by target name alone, with no quest. tragetpos is the target's listed position
+    /// (zero when the name is not listed). With forceFight, reaching a monster target starts
+    /// auto-fight, as a quest target with a kill count does.
+    /// </summary>
+    public void FindRole(string oldName, out Vector3 tragetpos, bool forceFight)
+    {
+        tragetpos = Vector3.zero;
+        PosItem info = UnitySingleton<DataManager>.Instance.GetMonsterPosInfo(oldName);
+        if (info != null)
+        {
+            tragetpos = new Vector3(info.posx, 1f, info.posz);
+        }
+        FindRole(oldName, forceFight ? 1 : 0, 0, 0);
     }
 
     public void FindMap(uint mapid)

@@ -27,7 +27,7 @@ public class PoolManager : UnitySingleton<PoolManager>, IManager
 	/// <summary>
 	/// 创建内存池
 	/// </summary>
-	public bool CreatePool(string name, GameObject o, int count, bool bDestroyOnLoad)
+	public bool CreatePool(string name, GameObject o, int count, bool bDestroyOnLoad = true)
 	{
 		if (this.poolList == null)
 		{

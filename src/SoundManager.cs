@@ -332,13 +332,13 @@ public class SoundManager : UnitySingleton<SoundManager>, IManager
     /// <summary>
     /// Sound id 0 means no sound, so it is rejected before any name lookup.
     /// </summary>
-    public bool PlaySound(int soundID, bool bLoop)
+    public bool PlaySound(int soundID, bool bLoop = false)
     {
         if (soundID == 0)
             return false;
         return this.PlaySound(soundID, bLoop, false);
     }
-    public bool PlaySoundForce(int soundID, bool bLoop)
+    public bool PlaySoundForce(int soundID, bool bLoop = false)
     {
         if (soundID == 0)
             return false;

@@ -247,7 +247,7 @@ public class TTSDK : BaseSDK
 	}
 	
 	
-	public static void GetMobileCode(string phoneNum,int type,string Acc){
+	public static void GetMobileCode(string phoneNum,int type,string Acc = ""){
 		WWWForm rform = new WWWForm ();
 		string sign = Helper.MD5 (phoneNum + Helper.GetUTCTime ().ToString () + gID + uaid + uwid + SDKManager.MyMac + strTTKey);
 		rform.AddField ("phone", phoneNum);

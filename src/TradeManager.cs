@@ -291,6 +291,33 @@ public class TradeManager : UnitySingleton<TradeManager>,IManager
     public List<MyDayActiveInfo> CurVitalityInfo = new List<MyDayActiveInfo>();
 
     /// <summary>
+    /// MyDayActiveInfo.state of a guild daily target: 0 while it is being done, then complete.
+    /// </summary>
+    public enum EDayActiveState
+    {
+        Going = 0,
+        Complete = 1,
+    }
+
+    /// <summary>
+    /// CurVitalityStage value of a reward stage: 0 not yet claimed, 1 claimed.
+    /// </summary>
+    public enum EStageState
+    {
+        NoReward = 0,
+        GetComplete = 1,
+    }
+
+    /// <summary>
+    /// nType of MSGC2S_FAMILY_VITALITYREWARD: claims a stage not yet taken (1, as the personal
+    /// activity's reward request sends).
+    /// </summary>
+    public enum EMSG_GethyjlType
+    {
+        EM_GethyjlType_NoGet = 1,
+    }
+
+    /// <summary>
     /// Reads fields in this exact order: an int count, then three ints per entry (scriptidx,
     /// curval, state); then an int count, then id/value int pairs; then one final int for the
     /// current vitality. Any change to the sender's layout must be mirrored here.

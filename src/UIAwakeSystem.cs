@@ -866,7 +866,7 @@ public class UIAwakeSystem : UIWindow
         string strR = string.Empty;
         strL = string.Format(UnitySingleton<DataManager>.Instance.GetString(530838), CurrFourCompleted);
         strL = (CurrFourCompleted >= 12) ? MyColor.GetColor(strL, EMyColor.Green) : MyColor.GetColor(strL, EMyColor.Red);
-        strR = string.Format(UnitySingleton<DataManager>.Instance.GetString(530839), Helper.SupremeLvOtherNum((uint)CurrFourInfo.TargetLv), Helper.SupremeLvOtherNum(UnitySingleton<PlayerManager>.Instance.MainPlayer.byLevel), Helper.SupremeLvOtherNum((uint)CurrFourInfo.TargetLv));
+        strR = string.Format(UnitySingleton<DataManager>.Instance.GetString(530839), Helper.SupremeLvOtherNum((uint)CurrFourInfo.TargetLv), Helper.SupremeLvOtherNum((uint)UnitySingleton<PlayerManager>.Instance.MainPlayer.byLevel), Helper.SupremeLvOtherNum((uint)CurrFourInfo.TargetLv));
         strR = (UnitySingleton<PlayerManager>.Instance.MainPlayer.byLevel >= CurrFourInfo.TargetLv) ? MyColor.GetColor(strR, EMyColor.Green) : MyColor.GetColor(strR, EMyColor.Red);
         labCOdds.text = strR + " " + strL;
         ShowAllStarInfo();
@@ -960,7 +960,7 @@ public class UIAwakeSystem : UIWindow
         if (CurrConstellationInfo == null) return;
         // Enough items or enough experience each satisfy the cost. The missing-item tip refers
         // only to the item.
-        bool bEnough = ((ulong)(UnitySingleton<PlayerManager>.Instance.MainPlayer.GetSameGoodsNum(CurrConstellationInfo.UpCostGoodsIndex)) >= CurrConstellationInfo.UpCostGoodsCount);
+        bool bEnough = ((long)(UnitySingleton<PlayerManager>.Instance.MainPlayer.GetSameGoodsNum(CurrConstellationInfo.UpCostGoodsIndex)) >= CurrConstellationInfo.UpCostGoodsCount);
         if (!bEnough) bEnough = (UnitySingleton<PlayerManager>.Instance.MainPlayer.GetCurExp() >= CurrConstellationInfo.UpCostExp);
         if (bEnough)
         {
@@ -1006,7 +1006,7 @@ public class UIAwakeSystem : UIWindow
         if (CurrFiveInfo == null) return;
         string strL = string.Empty;
         string strR = string.Empty;
-        strL = string.Format(UnitySingleton<DataManager>.Instance.GetString(530839), Helper.SupremeLvOtherNum((uint)CurrFiveInfo.TargetLv), Helper.SupremeLvOtherNum(UnitySingleton<PlayerManager>.Instance.MainPlayer.byLevel), Helper.SupremeLvOtherNum((uint)CurrFiveInfo.TargetLv));
+        strL = string.Format(UnitySingleton<DataManager>.Instance.GetString(530839), Helper.SupremeLvOtherNum((uint)CurrFiveInfo.TargetLv), Helper.SupremeLvOtherNum((uint)UnitySingleton<PlayerManager>.Instance.MainPlayer.byLevel), Helper.SupremeLvOtherNum((uint)CurrFiveInfo.TargetLv));
         strL = (UnitySingleton<PlayerManager>.Instance.MainPlayer.byLevel >= CurrFiveInfo.TargetLv) ? MyColor.GetColor(strL, EMyColor.Green) : MyColor.GetColor(strL, EMyColor.Red);
         
         int index = 0;

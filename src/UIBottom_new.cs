@@ -72,7 +72,7 @@ public class UIBottom_new : UIWindow
         bInit = true;
         uiChat = transform.Find("UIChat").gameObject;
         uiChatVoice = uiChat.transform.Find("BtnVoice").GetComponent<UIChatVoice>();
-        uiChatVoice.SetVoice(UIChatVoice.VoiceButtonType.Kuaijie);
+        uiChatVoice.SetVoice(VoiceButtonType.Kuaijie);
         // Defers uiChatVoice.Show to the next Update.
         bUpdateVoiceShow = true;
         uiSpeaker = transform.Find("UISpeaker").GetComponent<UISpeaker>();

@@ -341,7 +341,7 @@ public class UIChatItem : MonoBehaviour
     /// The first call fixes which child objects are found. Init runs only once, so an item first
     /// set up as MiniChat never gets its name and link colliders.
     /// </summary>
-    public void SetData(ChatInfo info, Transform parent,  ChatItemType type = ChatItemType.Normal)
+    public void SetData(ChatInfo info, Transform parent = null,  ChatItemType type = ChatItemType.Normal)
     {
         chatItemtype = type;
         this.info = info;

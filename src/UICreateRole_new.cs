@@ -22,6 +22,8 @@ public class UICreateRole_new : MonoBehaviour
     /// any other positive value disables it, then it is reset to 0.
     /// </summary>
     public static int ColliderType;
+    // The ColliderType values: the rotate collider off while the entrance bursts, on again when normal.
+    public enum EMouseEvType { EM_MET_Bursting = 1, EM_MET_Normal = 2 }
     private UILabel labOccName;
     private GameObject objOccInfo;
     private UILabel labOccDesc;

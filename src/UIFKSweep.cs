@@ -119,7 +119,7 @@ public class UIFKSweep : MonoBehaviour {
         goodList[0].SetData(gdHB, 0, false);
         goodList[1].SetData(gdExp, 0, false);
 
-        labVaule1.text = Helper.GetNumShowString(fsinfo.hbValue);
+        labVaule1.text = Helper.GetNumShowString((ulong)fsinfo.hbValue);
 
         labVaule2.text = Helper.GetNumShowString(fsinfo.expValue);
 

@@ -84,7 +84,7 @@ public class UIGameConnet : UIWindow
         UnitySingleton<UIManager>.Instance.ShowBottomRight_Skill();
         if (PlayerManager.Instance.MainPlayer != null)
         {
-            UnitySingleton<PlayerManager>.Instance.MainPlayer.ChangeState(RoleState.STATE_IDEL);
+            UnitySingleton<PlayerManager>.Instance.MainPlayer.ChangeState((int)RoleState.STATE_IDEL);
         }
         
         UnitySingleton<UIManager>.Instance.UpdateNeedShowBuild();

@@ -51,7 +51,7 @@ public class UIGetNewTitle : UIWindow
             base.Hide();
             return;
         }
-        this.ShowTitleInfo(UnitySingleton<DataManager>.Instance.GetNewTitle[0]);
+        this.ShowTitleInfo((int)UnitySingleton<DataManager>.Instance.GetNewTitle[0]);
         base.Show();
     }
     /// <summary>
@@ -157,7 +157,7 @@ public class UIGetNewTitle : UIWindow
                 break;
             }
         }
-        this.ShowTitleInfo(UnitySingleton<DataManager>.Instance.GetNewTitle[0]);
+        this.ShowTitleInfo((int)UnitySingleton<DataManager>.Instance.GetNewTitle[0]);
     }
     /// <summary>
     /// Marks the head title for the title system, drops the rest of the queue and opens that window
@@ -165,7 +165,7 @@ public class UIGetNewTitle : UIWindow
     /// </summary>
     private void ViewTitle()
     {
-        UITitleSystem.newTitleID = UnitySingleton<DataManager>.Instance.GetNewTitle[0];
+        UITitleSystem.newTitleID = (int)UnitySingleton<DataManager>.Instance.GetNewTitle[0];
         for (int i = 0; i < UITitleSystem.NewTitleList.Count; i++)
         {
             if (UITitleSystem.NewTitleList[i] == UnitySingleton<DataManager>.Instance.GetNewTitle[0])
@@ -195,7 +195,7 @@ public class UIGetNewTitle : UIWindow
             // that is with two or more titles queued.
             case "Btn_LookNext":
                 UnitySingleton<DataManager>.Instance.GetNewTitle.RemoveAt(0);
-                this.ShowTitleInfo(UnitySingleton<DataManager>.Instance.GetNewTitle[0]);
+                this.ShowTitleInfo((int)UnitySingleton<DataManager>.Instance.GetNewTitle[0]);
                 break;
         }
     }

@@ -332,7 +332,7 @@ public class Item_GIP : MonoBehaviour
         gameObject.SetActive(false);
     }
 
-    public void SetData(bool bShowInlay, Goods gs, int InlayEPos, int stepLv, int starLv)
+    public void SetData(bool bShowInlay, Goods gs, int InlayEPos, int stepLv = 0, int starLv = 0)
     {
         if (!bShowInlay)
         {
@@ -602,7 +602,7 @@ public class Item_GJLP : MonoBehaviour
         co = GetComponent<BoxCollider>();
     }
 
-    public void SetData(Goods gs, bool bShow)
+    public void SetData(Goods gs, bool bShow = true)
     {
         if (!bShow)
         {

@@ -9,9 +9,9 @@ public class UIKorBindTip : UIWindow
     public void GoBindUI()
     {
         GoWayInfo goWayInfo = new GoWayInfo();
-        goWayInfo.OpenType = eOpenType.JumpUI;
-        goWayInfo.UIID = UI_ID_NAME.UILianJie;
-        goWayInfo.SpecialType = eSpecialType.KorBind;
+        goWayInfo.OpenType = (int)eOpenType.JumpUI;
+        goWayInfo.UIID = (int)UI_ID_NAME.UIKorBindAcc;
+        goWayInfo.SpecialType = (int)eSpecialType.KorBind;
         goWayInfo.GoWay();
         base.Hide();
     }

@@ -191,7 +191,7 @@ public class UIMall : UIWindow
             // the two formats must match.
             item.name = "Item_Btn" + mallTypeList[i];
             item.SetActive(true);
-            item.transform.FindChild("_Lab").GetComponent<UILabel>().text = UnitySingleton<DataManager>.Instance.GetString(UnitySingleton<DataManager>.Instance.GetMallTypeStringID((int)mallTypeList[i]));
+            item.transform.FindChild("_Lab").GetComponent<UILabel>().text = UnitySingleton<DataManager>.Instance.GetString(UnitySingleton<DataManager>.Instance.GetMallTypeStringID((byte)mallTypeList[i]));
             if (!btnCheckedDic.ContainsKey(item.name))
             {
                 btnCheckedDic.Add(item.name, item.transform);

@@ -290,7 +290,7 @@ public class UIManager : UnitySingleton<UIManager>, IManager
     /// NeedHideSomthing uses TemporarilyHide on the equipment tip and achievement panel so they can
     /// reappear later through TryShow. Otherwise they are fully hidden.
     /// </summary>
-    public void CloseAllCommon(bool NeedHideSomthing)
+    public void CloseAllCommon(bool NeedHideSomthing = false)
     {
         if (uiGTip_BR != null)
         {
@@ -1350,7 +1350,7 @@ public class UIManager : UnitySingleton<UIManager>, IManager
     /// 是否显示等待界面
     /// </summary>
     /// <param name="bShow"></param>
-    public void ShowServerWait(bool bShow,bool ShowBg=true)
+    public void ShowServerWait(bool bShow = true,bool ShowBg=true)
     {
         _ShowServerWait(bShow, 0, ShowBg);
     }
@@ -3115,7 +3115,7 @@ public class UIManager : UnitySingleton<UIManager>, IManager
     /// </summary>
     /// <param name="index"></param>
     /// <param name="ItemType"></param>
-    public void ShowGoodsTip(Goods good, GoodsPosType itemType, object adddata = null)
+    public void ShowGoodsTip(Goods good, GoodsPosType itemType = GoodsPosType.OtherDefault, object adddata = null)
     {
         if (uiGTip != null)
             uiGTip.ShowTip(good, itemType, adddata);
@@ -3143,7 +3143,7 @@ public class UIManager : UnitySingleton<UIManager>, IManager
             uiGTip.Hide();
     }
 
-    public void ShowGoodsTip(GoodsData good, GoodsPosType itemType, object adddata = null)
+    public void ShowGoodsTip(GoodsData good, GoodsPosType itemType = GoodsPosType.OtherDefault, object adddata = null)
     {
         if (uiGTip != null)
             uiGTip.ShowTip(good, itemType, adddata);
@@ -3744,7 +3744,7 @@ public class UIManager : UnitySingleton<UIManager>, IManager
         }                                   /*剧情对话带有ID型*/
         else if (waitTalkMovie.obj != null)              /*对话对象型 (企图触发剧情对话)*/
         {
-            if (Vector3.Distance(waitTalkMovie.obj.GetPosition(), UnitySingleton<PlayerManager>.Instance.MainPlayer.GetPosition()) > 3)
+            if (Vector3.Distance(waitTalkMovie.obj.transform.position, UnitySingleton<PlayerManager>.Instance.MainPlayer.GetPosition()) > 3)
             {
                 return;
             }
@@ -4241,7 +4241,7 @@ public class UIManager : UnitySingleton<UIManager>, IManager
     /// <param name="exp">经验</param>
     /// <param name="bShow">显示</param>
 
-    public void SetAutoFightExp(ulong exp, bool bShow)
+    public void SetAutoFightExp(ulong exp, bool bShow = true)
     {
         if (this.uiEffect != null)
             uiEffect.SetAutoFightExp(exp, bShow);

@@ -213,7 +213,7 @@ public class UIMySkillTalent : MonoBehaviour
         // its previous text.
         if (null != GBPI)
         {
-            uint serverID = GBPI.ServerAddID;
+            uint serverID = (uint)GBPI.ServerAddID;
             ulong playerPro = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetPlayerFightProperty(serverID);
             if (playerPro >= (ulong)mtli.needProPoint)
             {

@@ -217,7 +217,7 @@ public class UIOfflineResult : UIWindow
             labPurple.text += string.Format(DataManager.Instance.GetString(500118), resultMsg.pickinfo[2]);
             if (resultMsg.pickinfo[3] > 0)
             {
-                UIGenieEatNotice.SetEatInfo(resultMsg.pickinfo[2], resultMsg.pickinfo[3]);
+                UIGenieEatNotice.SetEatInfo(resultMsg.pickinfo[2], (ulong)resultMsg.pickinfo[3]);
                 UnitySingleton<DataManager>.Instance.ShowGenieEatExp();
             }
         }

@@ -144,7 +144,7 @@ public class UIPeiShi : MonoBehaviour
         // Walks every slot from ORNAMENT_POS_MASK up to ORNAMENT_POS_MAX; the enum order must
         // match the six panel positions.
         Player sMain = PlayerManager.Instance.MainPlayer;
-        for (EQUIP_PeiShiPOS ePos = EQUIP_PeiShiPOS.ORNAMENT_POS_MASK; ePos < EQUIP_PeiShiPOS.ORNAMENT_POS_MAX; ++ePos)
+        for (EQUIP_PeiShiPOS ePos = EQUIP_PeiShiPOS.ORNAMENT_POS_MASK; ePos < EQUIP_PeiShiPOS.ORNAMENT_POS_MAXPOS; ++ePos)
         {
             if (sMain.HavePeiShiEquipByPos(ePos))
             {
@@ -637,7 +637,7 @@ public class UIPeiShi : MonoBehaviour
             return;
         if (mPlayer.PackagePeiS.Count <= 0)
             return;
-        for (EQUIP_PeiShiPOS ePos = EQUIP_PeiShiPOS.ORNAMENT_POS_MASK; ePos < EQUIP_PeiShiPOS.ORNAMENT_POS_MAX; ++ePos)
+        for (EQUIP_PeiShiPOS ePos = EQUIP_PeiShiPOS.ORNAMENT_POS_MASK; ePos < EQUIP_PeiShiPOS.ORNAMENT_POS_MAXPOS; ++ePos)
         {
             if (!mPlayer.HavePeiShiEquipByPos(ePos) && mPlayer.CheckHaveCanEqueByPos(ePos))
             {
@@ -665,7 +665,7 @@ public class UIPeiShi : MonoBehaviour
         if (mPlayer.PackagePeiS.Count <= 0)
             return;
         int MAX = DataManager.Instance.GetPeiShiMaxNum(1);//升级上限
-        for (EQUIP_PeiShiPOS ePos = EQUIP_PeiShiPOS.ORNAMENT_POS_MASK; ePos < EQUIP_PeiShiPOS.ORNAMENT_POS_MAX; ++ePos)
+        for (EQUIP_PeiShiPOS ePos = EQUIP_PeiShiPOS.ORNAMENT_POS_MASK; ePos < EQUIP_PeiShiPOS.ORNAMENT_POS_MAXPOS; ++ePos)
         {
             if (mPlayer.HavePeiShiEquipByPos(ePos))
             {
@@ -695,7 +695,7 @@ public class UIPeiShi : MonoBehaviour
         if (mPlayer == null)
             return;
         int stepLevelMax = DataManager.Instance.GetPeiShiMaxNum(2);//饰品攀升最大级别
-        for (EQUIP_PeiShiPOS ePos = EQUIP_PeiShiPOS.ORNAMENT_POS_MASK; ePos < EQUIP_PeiShiPOS.ORNAMENT_POS_MAX; ++ePos)
+        for (EQUIP_PeiShiPOS ePos = EQUIP_PeiShiPOS.ORNAMENT_POS_MASK; ePos < EQUIP_PeiShiPOS.ORNAMENT_POS_MAXPOS; ++ePos)
         {
             if (mPlayer.HavePeiShiEquipByPos(ePos))
             {

@@ -314,7 +314,7 @@ public class UIQuest : UIWindow
         yjList = UnitySingleton<QuestManager>.Instance.NowQuestList;
 
 
-        List<Quest> jhList = UnitySingleton<QuestManager>.Instance.GetCanGetList();
+        UnitySingleton<QuestManager>.Instance.GetCanGetList();
 
         List<_NpcQuestInfo> wjList = new List<_NpcQuestInfo>();
         wjList = UnitySingleton<QuestManager>.Instance.QuestCanGetList;

@@ -16,7 +16,7 @@ public class UIRechargeActive : MonoBehaviour
     public static void CheckRed()
     {
         UIRollover.CheckRed();
-        HaveRedTip = UIRevelry.HaveRevelryRedTip || UIRecActives.HaveRedTip || UIRollover.HaveRedTip;
+        HaveRedTip = UIRevelry.HaveRevelryRedTip || UIRecActives.HaveRedTip || UIRollover.HaveRedTip || UIFriendRebate.HaveRedTip;
         bRefreshRed = true;
     }
 

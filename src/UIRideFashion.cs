@@ -312,7 +312,7 @@ public class Item_RideProInfo : MonoBehaviour
         objSpr = transform.FindChild("Sprite").gameObject;
     }
 
-    public void SetData(int proIndex,int curV,int AddV)
+    public void SetData(int proIndex,int curV,int AddV = 0)
     {
         InitComoponent();
         gameObject.SetActive(true);

@@ -40,7 +40,7 @@ public class UISSEqShow : MonoBehaviour
         EqCQPro = this.transform.FindChild("Item_GLegendP/LabPro").GetComponent<UILabel>();
         Eqmaioshu = this.transform.FindChild("Item_State/Lab_desc").GetComponent<UILabel>();
         curEquip = this.transform.FindChild("Item_eq").GetComponent<Item_SSGoods>();
-        curEquip.myGoodType(GoodsPosType.SSDefault);
+        curEquip.myGoodType((int)GoodsPosType.SSDefault);
         // objUse, objSale, objNoUse and objQH are never looked up here, so they stay null.
         isEquip = this.transform.FindChild("IsEquip").gameObject;        
     }

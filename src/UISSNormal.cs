@@ -22,7 +22,7 @@ public class UISSNormal : MonoBehaviour
         iName = this.transform.FindChild("Lab_Name").GetComponent<UILabel>();
         iDesc = this.transform.FindChild("Lab_Desc").GetComponent<UILabel>();
         curgood = this.transform.FindChild("Item_eq").GetComponent<Item_SSGoods>();
-        curgood.myGoodType(GoodsPosType.SSDefault);
+        curgood.myGoodType((int)GoodsPosType.SSDefault);
     }
 
     public void SetData(SSEquipServer mySSeq)

@@ -67,7 +67,7 @@ public class UITJ_DH : MonoBehaviour
         buyNum = transform.FindChild("Item_UseNum/InputNum").GetComponent<UIInput>();
         labCost = transform.FindChild("Item_UseNum/LabCost").GetComponent<UILabel>();
         sprIcon = transform.FindChild("Item_UseNum/sprCurrency").GetComponent<UISprite>();
-        sprIcon.spriteName = GameCurrency.GetCurrencyIcon((EMoneyList)EPlayerAttribute.ECOIN_POKEDEX);
+        sprIcon.spriteName = GameCurrency.GetCurrencyIcon((int)EPlayerAttribute.ECOIN_POKEDEX);
 
         panelView = transform.FindChild("Panel").GetComponent<UIScrollView>();
         cardPanel = panelView.GetComponent<UIPanel>();
@@ -164,7 +164,7 @@ public class UITJ_DH : MonoBehaviour
         else
         {
             UnitySingleton<UIManager>.Instance.ShowTip(TIPS_TYPE._System, string.Format(UnitySingleton<DataManager>.Instance.GetString(95610),
-                GameCurrency.GetCurrencyName((EMoneyList)EPlayerAttribute.ECOIN_POKEDEX)));
+                GameCurrency.GetCurrencyName((int)EPlayerAttribute.ECOIN_POKEDEX)));
         }
     }
 

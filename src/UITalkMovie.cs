@@ -183,7 +183,7 @@ public class UITalkMovie : UIWindow
 			else
 			{
 				objTop = UnitySingleton<UIManager>.Instance.GetUIByID(UI_ID_NAME.UITalkMovie_Top);
-				UIButton btn = objTop.transform.FindChild("Button").gameObject.TryGetComponent<UIButton>();
+				UIButton btn = Helper.TryGetComponent<UIButton>(objTop.transform.FindChild("Button").gameObject);
 				EventDelegate evt = new EventDelegate(this,"Skip");
 				btn.onClick.Add(evt);
 				objTop.SetActive(true);

@@ -236,7 +236,7 @@ public class UITop : UIWindow
         else
             transform.localPosition = Vector3.zero;
         Show();
-        EBuildingOwnerType mbuildingType = EBuildingOwnerType.EBUILDING_TYPE_NONE;
+        EBuildingOwnerType mbuildingType = EBuildingOwnerType.EBUILDIING_TYPE_NONE;
         // Monsters with more than one health bar use the boss layout; buildings and non-statue
         // players use the normal one; statues hide the panel.
         ObjectType type = UnitySingleton<UIManager>.Instance.SelectObject.Type;

@@ -33,7 +33,7 @@ public class UITotem : UIWindow {
     private UItotemMake uiToMake;
 
     Transform tranCheck = null;
-    TotemUIType CurShowUIType = TotemUIType.None;
+    TotemUIType CurShowUIType = TotemUIType.NULL;
 
     private GameObject objRed;
 

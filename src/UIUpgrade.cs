@@ -51,7 +51,7 @@ public class UIUpgrade : MonoBehaviour
             return;
         }
         //修改 策划需求 直接判断能否升级1
-        for (int i = (int)EQUIP_POS.EQUIP_WEAPON; i < (int)EQUIP_POS.EQUIP_FASHION_FEET; i++)
+        for (int i = (int)EQUIP_POS.EPOS_WEAPON; i < (int)EQUIP_POS.EQUIP_FASHION_FEET; i++)
         {
             Goods goEquip = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetEquipment((EQUIP_POS)i);
             if (goEquip == null)
@@ -219,7 +219,7 @@ public class UIUpgrade : MonoBehaviour
             // This runs only when nCurProfic < nMaxProfic. For example, 30/120 gives a bar value
             // of 0.25.
             proExp.value = (float)EquipUpInfo.nCurProfic / (float)EquipUpInfo.nMaxProfic;
-            labCost.text = Helper.GetNumShowString(EquipUpInfo.nPrice);
+            labCost.text = Helper.GetNumShowString((ulong)EquipUpInfo.nPrice);
             if (!GameCurrency.GetCurrencyEnough((EMoneyList)EquipUpInfo.nPriceType, EquipUpInfo.nPrice))
             {
                 ErrorType = 1;

@@ -298,6 +298,9 @@ public enum UI_ID_NAME
     UITipNeedGoods,//消耗类提示
 
     UITradeChangeName,//宗门重命名
+    UI_RESOURCE,
+    UI_ARENABORDER,
+    UI_MAINBASE,
 }
 
 /// <summary>

@@ -18,6 +18,7 @@ namespace UnityEngine
         WindowsEditor,
         IPhonePlayer,
         XBOX,
+        XBOX360,
         Android,
     }
 

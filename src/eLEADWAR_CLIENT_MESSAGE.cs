@@ -1,0 +1,13 @@
+/// <summary>
+/// msgtype of the leader-war requests (MSGC2S_LEADERWAR group), CMD.cs MSG_C2LOGIC_LEADERWAR_*, PLAYER_SETINTREST
+/// and BOSS_* (BOSSLOG is BOSS_DROPLOG).
+/// </summary>
+public enum eLEADWAR_CLIENT_MESSAGE : byte
+{
+    eLEADWAR_GETSTATINFO = 1,
+    ELEADWAR_ENTERREGION = 2,
+    E_LEADWAR_SETINTREST = 3,
+    ELEADWAR_BOSSSTAT = 4,
+    ELEADWAR_BOSSDEATHLOG = 5,
+    ELEADWAR_BOSSLOG = 6,
+}
