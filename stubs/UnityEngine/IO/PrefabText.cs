@@ -12,6 +12,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.IO;
 using System.Reflection;
 using System.Text;
@@ -280,6 +281,28 @@ namespace UnityEngine
             throw new NotSupportedException("a value of type " + type.Name + " cannot be written in a prefab line");
         }
 
+        /// <summary>The loaded assemblies and those they reference (an assembly such as NGUI loads only when first used).</summary>
+        private static Assembly[] LoadedAndReferenced()
+        {
+            var all = new List<Assembly>(AppDomain.CurrentDomain.GetAssemblies());
+            var names = new HashSet<string>(all.Select(a => a.GetName().Name));
+            for (int i = 0; i < all.Count; i++)
+            {
+                if (all[i].IsDynamic)
+                {
+                    continue;
+                }
+                foreach (AssemblyName reference in all[i].GetReferencedAssemblies())
+                {
+                    if (names.Add(reference.Name))
+                    {
+                        try { all.Add(Assembly.Load(reference)); } catch (Exception) { }
+                    }
+                }
+            }
+            return all.ToArray();
+        }
+
         /// <summary>A component class by name: full name in any loaded assembly, then UnityEngine.name, then any namespace.</summary>
         private static Type ComponentType(string name)
         {
@@ -290,7 +313,7 @@ namespace UnityEngine
                 {
                     return found;
                 }
-                Assembly[] assemblies = AppDomain.CurrentDomain.GetAssemblies();
+                Assembly[] assemblies = LoadedAndReferenced();
                 foreach (string candidate in new[] { name, "UnityEngine." + name })
                 {
                     foreach (Assembly asm in assemblies)
