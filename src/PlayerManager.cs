@@ -208,7 +208,7 @@ public class PlayerManager : UnitySingleton<PlayerManager> ,IManager
     void LoadEmpEnd(AssetBundleLoadAssetOperation request)
 	{
 		GameObject go = request.GetAsset<GameObject>();
-        UnitySingleton<PoolManager>.Instance.CreatePool(go.name,go,10);
+        UnitySingleton<PoolManager>.Instance.CreatePool(go.name,go,10,false);
 		// The bundle is unloaded once the pool holds the prefab, so later GetPool calls do not
 		// depend on the bundle.
 		AssetBundleManager.UnloadAssetBundle(Helper.GetAssetBundleName(AssetType.Model, go.name));

@@ -206,7 +206,9 @@ namespace ServerStandIn
             if (acc == null)
                 fail = LOGIN_RETURN.LOGIN_RETURN_USERDATANOEXIST;
             else if (acc.Password != (password ?? string.Empty))
-                fail = LOGIN_RETURN.LOGIN_RETURN_PASSWORDERROR;
+                // The client's login-fail switch (NetManager.On_LS_Login_Fail) has no case for
+                // PASSWORDERROR; CHANGEPASSWORD is its password case, the one that shows a tip.
+                fail = LOGIN_RETURN.LOGIN_RETURN_CHANGEPASSWORD;
             if (fail != LOGIN_RETURN.LOGIN_RETURN_UNKNOWN)
             {
                 Log.Info(s.Wire.Name, "login '" + name + "' refused: " + fail);
@@ -221,6 +223,16 @@ namespace ServerStandIn
             list.num = list.data.Length;
             Log.Info(s.Wire.Name, "login '" + name + "' ok: account " + acc.Id + ", " + list.num + " zone(s)");
             s.Wire.SendMessage(list);
+            // The account's roles on each listed zone (LoginInfo.AddUserInfo): the server list's
+            // "my servers" category shows the zones where it is above 0.
+            List<RoleRecord> roles = store.GetRoles(acc.Id);
+            foreach (ServerInfo zone in list.data)
+            {
+                UpdateLoginUserInfo info = new UpdateLoginUserInfo();
+                info.serverid = zone.zoneid;
+                info.usernum = roles.FindAll(r => r.ZoneId == zone.zoneid).Count;
+                s.Wire.SendMessage(info);
+            }
         }
 
         private void SelectServer(Session s, SelectServerQuestCmd m)
