@@ -150,6 +150,12 @@ public class UICheckRole : MonoBehaviour
     }
     public void DeleteRole(int id)
     {
+        if (id <= LoginInfo.UserList.Count)
+        {
+            UIDelPlayer.playerID = LoginInfo.UserList[id - 1].CharID;
+            UIDelPlayer.playerName = LoginInfo.UserList[id - 1].CharName;
+            transform.FindChild("DelPlayer").GetComponent<UIDelPlayer>().Show();
+        }
     }
 
     public void EnterGame()

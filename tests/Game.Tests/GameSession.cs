@@ -1,0 +1,90 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+
+/// <summary>
+/// The game as a person runs it, for the tests: the server stand-in and the player as child processes on
+/// free loopback ports, over a copy of the data files pointed at those ports.
+/// </summary>
+public sealed class GameSession : IDisposable
+{
+    readonly string dir = Path.Combine(Path.GetTempPath(), "game-session-" + Guid.NewGuid().ToString("N"));
+    readonly Process server;
+    readonly StringBuilder serverLog = new StringBuilder();
+    public string Data { get { return Path.Combine(dir, "data"); } }
+
+    public GameSession(string stateJson = null)
+    {
+        int login = FreePort(), gateway = FreePort(), http = FreePort();
+        CopyDirectory(Path.Combine(AppContext.BaseDirectory, "StreamingAssets"), Data);
+        foreach (string file in new[] { "AppConfig.unity3d", "BaseConfig.unity3d", "web/AppConfig.xml" })
+        {
+            string path = Path.Combine(Data, file);
+            string text = File.ReadAllText(path).Replace("7100", login.ToString()).Replace("7180", http.ToString());
+            // MyFile passes a file through only when its DES decrypt fails: keep the length off a multiple of 8.
+            if (Encoding.UTF8.GetByteCount(text) % 8 == 0) text += " ";
+            File.WriteAllText(path, text);
+        }
+        string state = Path.Combine(dir, "server.json");
+        if (stateJson != null) File.WriteAllText(state, stateJson);
+        server = Start("GameServer.dll", "--login-port " + login + " --gateway-port " + gateway + " --http-port " + http
+            + " --data \"" + Data + "\" --http-root \"" + Path.Combine(Data, "web") + "\" --state \"" + state + "\"");
+        server.OutputDataReceived += (s, e) => { lock (serverLog) serverLog.AppendLine(e.Data); };
+        server.BeginOutputReadLine();
+        for (int i = 0; i < 100 && !ServerLog.Contains("login server on"); i++) Thread.Sleep(100);
+    }
+
+    public string ServerLog { get { lock (serverLog) return serverLog.ToString(); } }
+
+    /// <summary>Feeds the commands to a player and returns all it printed.</summary>
+    public string Play(string commands)
+    {
+        Process player = Start("Player.dll", "--data \"" + Data + "\" --persistent \"" + Path.Combine(dir, "persistent") + "\"");
+        var output = new StringBuilder();
+        player.OutputDataReceived += (s, e) => { lock (output) output.AppendLine(e.Data); };
+        player.BeginOutputReadLine();
+        player.StandardInput.Write(commands.Replace("\r", "") + "\nquit\n");
+        player.StandardInput.Close();
+        if (!player.WaitForExit(300000)) player.Kill(true);
+        player.WaitForExit();
+        lock (output) return output.ToString();
+    }
+
+    static Process Start(string dll, string args)
+    {
+        var info = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, dll) + "\" " + args)
+        {
+            RedirectStandardInput = true,
+            RedirectStandardOutput = true,
+            UseShellExecute = false,
+        };
+        return Process.Start(info);
+    }
+
+    static int FreePort()
+    {
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        return port;
+    }
+
+    static void CopyDirectory(string from, string to)
+    {
+        Directory.CreateDirectory(to);
+        foreach (string file in Directory.GetFiles(from)) File.Copy(file, Path.Combine(to, Path.GetFileName(file)));
+        foreach (string sub in Directory.GetDirectories(from)) CopyDirectory(sub, Path.Combine(to, Path.GetFileName(sub)));
+    }
+
+    public void Dispose()
+    {
+        if (!server.HasExited) server.Kill(true);
+        server.WaitForExit();
+        try { Directory.Delete(dir, true); } catch (IOException) { }
+    }
+}
