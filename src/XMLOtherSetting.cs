@@ -361,8 +361,8 @@ public class SpecialString1
     /// Each list is parsed on first read and cached. Later changes to the raw string are not seen,
     /// and callers share the cached instance.
     /// </summary>
-    public List<int> id_list { get { if (_id_list == null) { _id_list = StringToList(_id); } return _id_list; } }
-    public List<int> base_list { get { if (_base_list == null) { _base_list = StringToList(_base); } return _base_list; } }
-    public List<int> lv_list { get { if (_lv_list == null) { _lv_list = StringToList(_lv); } return _lv_list; } }
-    public List<int> lv_value_list { get { if (_lv_value_list == null) { _lv_value_list = StringToList(_lv_value); } return _lv_value_list; } }
+    [XmlIgnore] public List<int> id_list { get { if (_id_list == null) { _id_list = StringToList(_id); } return _id_list; } }
+    [XmlIgnore] public List<int> base_list { get { if (_base_list == null) { _base_list = StringToList(_base); } return _base_list; } }
+    [XmlIgnore] public List<int> lv_list { get { if (_lv_list == null) { _lv_list = StringToList(_lv); } return _lv_list; } }
+    [XmlIgnore] public List<int> lv_value_list { get { if (_lv_value_list == null) { _lv_value_list = StringToList(_lv_value); } return _lv_value_list; } }
 }

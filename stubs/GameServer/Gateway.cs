@@ -21,6 +21,8 @@ namespace ServerStandIn
         private const int EchoDelayMs = 100;
         /// <summary>Role name field width (CheckNameSelectUserCmd.name, SelectUserInfo.CharName).</summary>
         private const int NameBytes = 32;
+        /// <summary>Every how many pings one is logged (the client pings every 2 s).</summary>
+        private const int PingsLogged = 30;
 
         // CheckNameSelectUserCmd.err_code as NetManager.GS_OnSelectUserCMD reads it: for a role
         // being created (type 1) 1 shows tip 100019 and 2 shows tip 100016 (the tip the create
@@ -110,6 +112,7 @@ namespace ServerStandIn
             public uint ReservedId;
             public RoleRecord Entered;
             public bool TimeSent;
+            public int Pings;
         }
 
         private void Serve(TcpClient c, string name)
@@ -396,6 +399,9 @@ namespace ServerStandIn
                 // answer as its ping, so the answer carries the client's own time back.
                 ping.dwTime = MySerializer.Deserialize<stPingTimeTimerUserCmd>(body).dwTime;
                 s.Wire.SendMessage(ping);
+                // The client pings every 2 s: the first one and then one a minute go to the log.
+                if (s.Pings++ % PingsLogged == 0)
+                    Log.Info(s.Wire.Name, "ping " + s.Pings + " (client time " + ping.dwTime + ") answered");
                 return;
             }
             Log.Info(s.Wire.Name, "time message 2/" + param + " (" + body.Length + " bytes), not answered");
