@@ -57,4 +57,50 @@ public class LoginTests
             Assert.DoesNotContain("EXCEPTION", output);
         }
     }
+
+    const string Accounts = "{\"NextAccountId\":1003,\"NextCharId\":100002,\"Accounts\":["
+        + "{\"Id\":1001,\"Name\":\"hero2\",\"Password\":\"pw1234\",\"Roles\":[{\"CharId\":100001,\"Name\":\"Arden\",\"Occupation\":1,"
+        + "\"Gender\":1,\"Stature\":100,\"Constellation\":1,\"Level\":1,\"ZoneId\":1,\"MapId\":1,\"MapResId\":1001,\"RegionId\":1,"
+        + "\"X\":16,\"Z\":16,\"Speed\":6000,\"ActionSpeed\":1,\"Hp\":100,\"MaxHp\":100,\"Mp\":100,\"MaxMp\":100}]},"
+        + "{\"Id\":1002,\"Name\":\"bob1\",\"Password\":\"pw1\",\"Roles\":[]}]}";
+
+    static string EnterServer(string name, string password)
+    {
+        return OpenAccountPanel + LogIn(name, password) + CloseNotice
+            + "call " + Login + "/Login UILogin_Fast EnterServer\nwait 10\n";
+    }
+
+    [Fact]
+    public void CreateRole_RefusesATakenNameThenListsTheNewRole()
+    {
+        using (var game = new GameSession(Accounts))
+        {
+            string output = game.Play(EnterServer("bob1", "pw1")
+                + "type " + Login + "/CreatRole/RoleName/Input Arden\ncall " + Login + "/CreatRole UICreateRole_new CheckName\nwait 3\n"
+                + "dump _UIRoot/Center/UIMessageTip\nclick _UIRoot/Center/UIMessageTip/ButtonA\n"
+                + "type " + Login + "/CreatRole/RoleName/Input Bryn\ncall " + Login + "/CreatRole UICreateRole_new CheckName\nwait 5\n"
+                + "dump " + Login + "/CheckRole\n");
+
+            Assert.Contains("This name is already taken.", output);
+            Assert.Contains("[label \"Bryn\"]", output);
+            Assert.Contains("'Bryn'", game.ServerLog);
+            Assert.DoesNotContain("EXCEPTION", output);
+        }
+    }
+
+    [Fact]
+    public void PickingARoleEntersTheWorldWithTheHud()
+    {
+        using (var game = new GameSession(Accounts))
+        {
+            string output = game.Play(EnterServer("hero2", "pw1234")
+                + "call " + Login + "/CheckRole UICheckRole _OnClick Role1\ncall " + Login + "/CheckRole UICheckRole EnterGame\nwait 10\n"
+                + "dump DynamicObject\ndump _UIRoot/TopLeft\n");
+
+            Assert.Contains("enters map 1", game.ServerLog);
+            Assert.Contains("P_100001", output);
+            Assert.Contains("Arden", output);
+            Assert.Contains("LabelLV  [label \"1\"]", output);
+        }
+    }
 }
