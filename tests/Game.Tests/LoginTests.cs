@@ -101,6 +101,7 @@ public class LoginTests
             Assert.Contains("P_100001", output);
             Assert.Contains("Arden", output);
             Assert.Contains("LabelLV  [label \"1\"]", output);
+            Assert.DoesNotContain("EXCEPTION", output);
         }
     }
 }
