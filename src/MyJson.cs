@@ -1,55 +1,36 @@
 using System.Collections;
-using System.Text.Json;
+using System.Collections.Generic;
 
 /// <summary>
 /// JSON text of the account and SDK web replies to plain objects: Hashtable for objects, ArrayList for
 /// arrays, long for whole numbers, double for other numbers, bool, string or null. Empty or malformed
-/// text gives null.
+/// text gives null. The parsing is MiniJSON's; only the containers differ.
 /// </summary>
 public static class MyJson
 {
 	public static object jsonDecode(string json)
 	{
-		if (string.IsNullOrEmpty(json))
-			return null;
-		try
-		{
-			using (JsonDocument doc = JsonDocument.Parse(json))
-				return ToObject(doc.RootElement);
-		}
-		catch (JsonException)
-		{
-			return null;
-		}
+		return ToLegacy(MiniJSON.Json.Deserialize(json));
 	}
 
-	static object ToObject(JsonElement e)
+	static object ToLegacy(object value)
 	{
-		switch (e.ValueKind)
+		IDictionary<string, object> dict = value as IDictionary<string, object>;
+		if (dict != null)
 		{
-			case JsonValueKind.Object:
-				Hashtable table = new Hashtable();
-				foreach (JsonProperty p in e.EnumerateObject())
-					table[p.Name] = ToObject(p.Value);
-				return table;
-			case JsonValueKind.Array:
-				ArrayList list = new ArrayList();
-				foreach (JsonElement item in e.EnumerateArray())
-					list.Add(ToObject(item));
-				return list;
-			case JsonValueKind.String:
-				return e.GetString();
-			case JsonValueKind.Number:
-				long whole;
-				if (e.TryGetInt64(out whole))
-					return whole;
-				return e.GetDouble();
-			case JsonValueKind.True:
-				return true;
-			case JsonValueKind.False:
-				return false;
-			default:
-				return null;
+			Hashtable table = new Hashtable();
+			foreach (KeyValuePair<string, object> p in dict)
+				table[p.Key] = ToLegacy(p.Value);
+			return table;
 		}
+		IList<object> items = value as IList<object>;
+		if (items != null)
+		{
+			ArrayList list = new ArrayList();
+			foreach (object item in items)
+				list.Add(ToLegacy(item));
+			return list;
+		}
+		return value;
 	}
 }
