@@ -13,7 +13,8 @@ using System.Threading;
 public sealed class GameSession : IDisposable
 {
     readonly string dir = Path.Combine(Path.GetTempPath(), "game-session-" + Guid.NewGuid().ToString("N"));
-    readonly Process server;
+    Process server;
+    readonly string serverArgs;
     readonly StringBuilder serverLog = new StringBuilder();
     public string Data { get { return Path.Combine(dir, "data"); } }
 
@@ -31,22 +32,58 @@ public sealed class GameSession : IDisposable
         }
         string state = Path.Combine(dir, "server.json");
         if (stateJson != null) File.WriteAllText(state, stateJson);
-        server = Start("GameServer.dll", "--login-port " + login + " --gateway-port " + gateway + " --http-port " + http
-            + " --data \"" + Data + "\" --http-root \"" + Path.Combine(Data, "web") + "\" --state \"" + state + "\"");
+        serverArgs = "--login-port " + login + " --gateway-port " + gateway + " --http-port " + http
+            + " --data \"" + Data + "\" --http-root \"" + Path.Combine(Data, "web") + "\" --state \"" + state + "\"";
+        StartServer();
+    }
+
+    void StartServer()
+    {
+        int started = Count(ServerLog, "login server on");
+        server = Start("GameServer.dll", serverArgs);
         server.OutputDataReceived += (s, e) => { lock (serverLog) serverLog.AppendLine(e.Data); };
         server.BeginOutputReadLine();
-        for (int i = 0; i < 100 && !ServerLog.Contains("login server on"); i++) Thread.Sleep(100);
+        for (int i = 0; i < 100 && Count(ServerLog, "login server on") == started; i++) Thread.Sleep(100);
+    }
+
+    /// <summary>Kills the server (its connections drop) and starts it again on the same ports and state.</summary>
+    public void RestartServer()
+    {
+        server.Kill(true);
+        server.WaitForExit();
+        StartServer();
+    }
+
+    public static int Count(string text, string part)
+    {
+        return text.Split(part).Length - 1;
     }
 
     public string ServerLog { get { lock (serverLog) return serverLog.ToString(); } }
 
-    /// <summary>Feeds the commands to a player and returns all it printed.</summary>
-    public string Play(string commands)
+    /// <summary>Feeds the commands to a player and returns all it printed. Each of <paramref name="then"/> runs once
+    /// the player has done the commands before it (it is waiting for input), gets what it printed so far and
+    /// returns the next commands. <paramref name="speed"/> is the player's game seconds per real second.</summary>
+    public string Play(string commands, float speed = 1, params Func<string, string>[] then)
     {
-        Process player = Start("Player.dll", "--data \"" + Data + "\" --persistent \"" + Path.Combine(dir, "persistent") + "\"");
+        Process player = Start("Player.dll", "--speed " + speed.ToString(System.Globalization.CultureInfo.InvariantCulture)
+            + " --data \"" + Data + "\" --persistent \"" + Path.Combine(dir, "persistent") + "\"");
         var output = new StringBuilder();
         player.OutputDataReceived += (s, e) => { lock (output) output.AppendLine(e.Data); };
         player.BeginOutputReadLine();
+        for (int stage = 0; stage < then.Length; stage++)
+        {
+            string marker = "wait 0.00" + (stage + 1);
+            player.StandardInput.Write(commands.Replace("\r", "") + "\n" + marker + "\n");
+            player.StandardInput.Flush();
+            string sofar = "";
+            for (int i = 0; i < 3000 && !sofar.Contains("> " + marker) && !player.HasExited; i++)
+            {
+                Thread.Sleep(100);
+                lock (output) sofar = output.ToString();
+            }
+            commands = then[stage](sofar);
+        }
         player.StandardInput.Write(commands.Replace("\r", "") + "\nquit\n");
         player.StandardInput.Close();
         if (!player.WaitForExit(300000)) player.Kill(true);

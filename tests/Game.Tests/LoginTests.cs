@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using Xunit;
 
 /// <summary>The login jobs, typed into the player as a person would, against the server stand-in.</summary>
@@ -71,19 +72,26 @@ public class LoginTests
     }
 
     [Fact]
-    public void CreateRole_RefusesATakenNameThenListsTheNewRole()
+    public void CreateRole_RefusesATakenNameThenListsTheNewRole_AndDeleteTakesTheShownCode()
     {
         using (var game = new GameSession(Accounts))
         {
+            const string DelPlayer = Login + "/CheckRole/DelPlayer";
             string output = game.Play(EnterServer("bob1", "pw1")
                 + "type " + Login + "/CreatRole/RoleName/Input Arden\ncall " + Login + "/CreatRole UICreateRole_new CheckName\nwait 3\n"
                 + "dump _UIRoot/Center/UIMessageTip\nclick _UIRoot/Center/UIMessageTip/ButtonA\n"
                 + "type " + Login + "/CreatRole/RoleName/Input Bryn\ncall " + Login + "/CreatRole UICreateRole_new CheckName\nwait 5\n"
-                + "dump " + Login + "/CheckRole\n");
+                + "dump " + Login + "/CheckRole\ncall " + Login + "/CheckRole UICheckRole DeleteRole 1\ndump " + DelPlayer + "\n"
+                + "type " + DelPlayer + "/Input ????\ncall " + DelPlayer + " UIDelPlayer SendMSG\nwait 2\n", 1,
+                sofar => "type " + DelPlayer + "/Input " + Regex.Match(sofar, "Type (\\w{4}) to delete the role Bryn").Groups[1].Value + "\n"
+                    + "call " + DelPlayer + " UIDelPlayer SendMSG\nwait 3\n");
 
             Assert.Contains("This name is already taken.", output);
             Assert.Contains("[label \"Bryn\"]", output);
             Assert.Contains("'Bryn'", game.ServerLog);
+            // The wrong code is refused by the client: only the shown one sends a delete.
+            Assert.Equal(1, GameSession.Count(game.ServerLog, "delete role"));
+            Assert.Contains("delete role 100002: done", game.ServerLog);
             Assert.DoesNotContain("EXCEPTION", output);
         }
     }
@@ -101,6 +109,23 @@ public class LoginTests
             Assert.Contains("P_100001", output);
             Assert.Contains("Arden", output);
             Assert.Contains("LabelLV  [label \"1\"]", output);
+            Assert.DoesNotContain("EXCEPTION", output);
+        }
+    }
+
+    [Fact]
+    public void AfterTheServerDropsInTheWorld_TheReconnectPromptEntersAgain()
+    {
+        using (var game = new GameSession(Accounts))
+        {
+            const string Connet = "_UIRoot/Center/UIGameConnet";
+            string output = game.Play(EnterServer("hero2", "pw1234")
+                + "call " + Login + "/CheckRole UICheckRole _OnClick Role1\ncall " + Login + "/CheckRole UICheckRole EnterGame\nwait 10\n", 5,
+                sofar => { game.RestartServer(); return "wait 122\ndump " + Connet + "\nwait 4\ncall " + Connet + " UIGameConnet ReConnet\nwait 15\ndump DynamicObject\n"; });
+
+            Assert.Contains("Reconnecting in", output);
+            Assert.Equal(2, GameSession.Count(game.ServerLog, "role 100001 'Arden' enters map 1"));
+            Assert.Contains("P_100001", output.Substring(output.IndexOf("UIGameConnet ReConnet")));
             Assert.DoesNotContain("EXCEPTION", output);
         }
     }
