@@ -410,8 +410,8 @@ namespace ServerStandIn
 
     /// <summary>
     /// The values a new role starts with where the client's data has no table for them: its move
-    /// speed is the client's own default (ShapObject.m_fSpeed), its action speed 1, and hit and
-    /// mana points a plain 100.
+    /// speed is the client's own default (ShapObject.m_fSpeed), its action speed 1, hit and
+    /// mana points a plain 100, and 40 slots in its bag.
     /// </summary>
     public static class NewRole
     {
@@ -419,5 +419,6 @@ namespace ServerStandIn
         public const float ActionSpeed = 1f;
         public const ulong Hp = 100;
         public const uint Mp = 100;
+        public const int BagSize = 40;
     }
 }

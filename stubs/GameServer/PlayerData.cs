@@ -25,6 +25,7 @@ namespace ServerStandIn
         public void UInt(uint v) { w.Write(v); }
         public void ULong(ulong v) { w.Write(v); }
         public void Float(float v) { w.Write(v); }
+        public void Bytes(byte[] v) { w.Write(v); }
 
         public void String(string s)
         {
@@ -48,28 +49,36 @@ namespace ServerStandIn
         /// <summary>
         /// The decoded player data: u32 record count (the client skips this word), u32 end offset
         /// (absolute, header included), then records {u32 type, u32 size, bytes}, closed by an
-        /// empty record of type 1000. Only the BASEPROPERTY record is written: it is the one the
-        /// client needs to make the main player.
+        /// empty record of type 1000: the BASEPROPERTY record that makes the main player, then its
+        /// bag and its money.
         /// </summary>
         public static byte[] Decoded(RoleRecord role)
         {
-            byte[] baseProperty = BaseProperty(role);
+            RecordWriter bag = new RecordWriter();
+            bag.Int(role.BagSize);
+            bag.Int(0);                     // items: the store keeps none
+            RecordWriter money = new RecordWriter();
+            money.UInt(role.Gold);
+            money.UInt(role.Coupons);
+            money.UInt(role.Gem);
+            money.Int(0);                   // further currencies
+            byte[][] records = { BaseProperty(role), bag.ToArray(), money.ToArray() };
+            ECBINARYDATAWITHCLIENT[] types = { ECBINARYDATAWITHCLIENT.ECB_BASEPROPERTY, ECBINARYDATAWITHCLIENT.ECB_PACKET, ECBINARYDATAWITHCLIENT.ECB_MONEY };
+            int end = 8 + 8;
+            foreach (byte[] r in records)
+                end += 8 + r.Length;
             RecordWriter w = new RecordWriter();
-            int end = 8 + (8 + baseProperty.Length) + 8;
-            w.UInt(1);
+            w.UInt((uint)records.Length);
             w.UInt((uint)end);
-            w.UInt((uint)ECBINARYDATAWITHCLIENT.ECB_BASEPROPERTY);
-            w.UInt((uint)baseProperty.Length);
-            byte[] head = w.ToArray();
-            RecordWriter tail = new RecordWriter();
-            tail.UInt(EndRecord);
-            tail.UInt(0);
-            byte[] t = tail.ToArray();
-            byte[] all = new byte[head.Length + baseProperty.Length + t.Length];
-            head.CopyTo(all, 0);
-            baseProperty.CopyTo(all, head.Length);
-            t.CopyTo(all, head.Length + baseProperty.Length);
-            return all;
+            for (int i = 0; i < records.Length; i++)
+            {
+                w.UInt((uint)types[i]);
+                w.UInt((uint)records[i].Length);
+                w.Bytes(records[i]);
+            }
+            w.UInt(EndRecord);
+            w.UInt(0);
+            return w.ToArray();
         }
 
         /// <summary>The 20/1 type 0 answer: the decoded data LZW-encoded with the game's own LZW.</summary>

@@ -49,6 +49,10 @@ namespace ServerStandIn
         public int Power { get; set; }
         public uint[] HotKeys { get; set; } = new uint[32];
         public uint CreateTime { get; set; }
+        public int BagSize { get; set; } = NewRole.BagSize;
+        public uint Gold { get; set; }
+        public uint Coupons { get; set; }
+        public uint Gem { get; set; }
     }
 
     public class StoreData
