@@ -70,37 +70,12 @@ namespace ServerStandIn
 
         public void Start()
         {
-            listener = new TcpListener(IPAddress.Loopback, opts.GatewayPort);
-            listener.Start();
-            new Thread(AcceptLoop) { IsBackground = true, Name = "gateway-accept" }.Start();
+            listener = Wire.Listen(opts.GatewayPort, "gw", Serve);
         }
 
         public void Stop()
         {
             listener.Stop();
-        }
-
-        private void AcceptLoop()
-        {
-            int n = 0;
-            while (true)
-            {
-                TcpClient c;
-                try
-                {
-                    c = listener.AcceptTcpClient();
-                }
-                catch (SocketException)
-                {
-                    return;
-                }
-                catch (ObjectDisposedException)
-                {
-                    return;
-                }
-                string name = "gw#" + (++n);
-                new Thread(() => Serve(c, name)) { IsBackground = true, Name = name }.Start();
-            }
         }
 
         private class Session

@@ -78,37 +78,12 @@ namespace ServerStandIn
 
         public void Start()
         {
-            listener = new TcpListener(IPAddress.Loopback, opts.LoginPort);
-            listener.Start();
-            new Thread(AcceptLoop) { IsBackground = true, Name = "login-accept" }.Start();
+            listener = Wire.Listen(opts.LoginPort, "login", Serve);
         }
 
         public void Stop()
         {
             listener.Stop();
-        }
-
-        private void AcceptLoop()
-        {
-            int n = 0;
-            while (true)
-            {
-                TcpClient c;
-                try
-                {
-                    c = listener.AcceptTcpClient();
-                }
-                catch (SocketException)
-                {
-                    return;
-                }
-                catch (ObjectDisposedException)
-                {
-                    return;
-                }
-                string name = "login#" + (++n);
-                new Thread(() => Serve(c, name)) { IsBackground = true, Name = name }.Start();
-            }
         }
 
         private void Serve(TcpClient c, string name)

@@ -1,7 +1,9 @@
 // Stand-in for the game's login server and gateway: the frame layer (header, padding, RC5 / plaintext / XOR4) of one socket.
 using System;
 using System.IO;
+using System.Net;
 using System.Net.Sockets;
+using System.Threading;
 
 namespace ServerStandIn
 {
@@ -34,6 +36,35 @@ namespace ServerStandIn
         public Cipher Send = Cipher.Rc5;
         public uint XorKey;
         public readonly string Name;
+
+        /// <summary>
+        /// Listens on the loopback port and serves each client on its own thread, named prefix#n,
+        /// until the listener is stopped.
+        /// </summary>
+        public static TcpListener Listen(int port, string prefix, Action<TcpClient, string> serve)
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, port);
+            listener.Start();
+            new Thread(() =>
+            {
+                int n = 0;
+                while (true)
+                {
+                    TcpClient c;
+                    try
+                    {
+                        c = listener.AcceptTcpClient();
+                    }
+                    catch (Exception e) when (e is SocketException || e is ObjectDisposedException)
+                    {
+                        return;
+                    }
+                    string name = prefix + "#" + (++n);
+                    new Thread(() => serve(c, name)) { IsBackground = true, Name = name }.Start();
+                }
+            }) { IsBackground = true, Name = prefix + "-accept" }.Start();
+            return listener;
+        }
 
         public Wire(TcpClient client, string name)
         {
