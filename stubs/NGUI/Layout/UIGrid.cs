@@ -42,27 +42,37 @@ public class UIGrid : MonoBehaviour
 	/// <summary>The children that take a cell, in the grid's order.</summary>
 	public List<Transform> GetChildList()
 	{
-		Transform myTrans = transform;
-		List<Transform> list = new List<Transform>();
-		for (int i = 0; i < myTrans.childCount; ++i)
-		{
-			Transform t = myTrans.GetChild(i);
-			if (!hideInactive || t.gameObject.activeSelf) list.Add(t);
-		}
-		if (sorting == Sorting.Alphabetic) Sort(list, (a, b) => string.CompareOrdinal(a.name, b.name));
-		else if (sorting == Sorting.Horizontal) Sort(list, (a, b) => a.localPosition.x.CompareTo(b.localPosition.x));
-		else if (sorting == Sorting.Vertical) Sort(list, (a, b) => b.localPosition.y.CompareTo(a.localPosition.y));
-		else if (sorting == Sorting.Custom && onCustomSort != null) Sort(list, onCustomSort);
-		return list;
+		return Children(transform, hideInactive, Comparison((int)sorting, onCustomSort));
 	}
 
-	/// <summary>A stable sort: children that compare equal keep their order.</summary>
-	static void Sort(List<Transform> list, System.Comparison<Transform> cmp)
+	/// <summary>The comparison of a Sorting value (UIGrid's and UITable's list the same orders): null for None,
+	/// and for Custom without a custom comparison.</summary>
+	internal static System.Comparison<Transform> Comparison(int sorting, System.Comparison<Transform> custom)
+	{
+		switch ((Sorting)sorting)
+		{
+			case Sorting.Alphabetic: return (a, b) => string.CompareOrdinal(a.name, b.name);
+			case Sorting.Horizontal: return (a, b) => a.localPosition.x.CompareTo(b.localPosition.x);
+			case Sorting.Vertical: return (a, b) => b.localPosition.y.CompareTo(a.localPosition.y);
+			case Sorting.Custom: return custom;
+			default: return null;
+		}
+	}
+
+	/// <summary>The parent's children that take a place (the active ones, or all), stably sorted by cmp: children
+	/// that compare equal, or all of them when cmp is null, keep their order.</summary>
+	internal static List<Transform> Children(Transform parent, bool hideInactive, System.Comparison<Transform> cmp)
 	{
 		List<KeyValuePair<int, Transform>> keyed = new List<KeyValuePair<int, Transform>>();
-		for (int i = 0; i < list.Count; ++i) keyed.Add(new KeyValuePair<int, Transform>(i, list[i]));
-		keyed.Sort((a, b) => { int c = cmp(a.Value, b.Value); return c != 0 ? c : a.Key.CompareTo(b.Key); });
-		for (int i = 0; i < list.Count; ++i) list[i] = keyed[i].Value;
+		for (int i = 0; i < parent.childCount; ++i)
+		{
+			Transform t = parent.GetChild(i);
+			if (!hideInactive || t.gameObject.activeSelf) keyed.Add(new KeyValuePair<int, Transform>(i, t));
+		}
+		if (cmp != null) keyed.Sort((a, b) => { int c = cmp(a.Value, b.Value); return c != 0 ? c : a.Key.CompareTo(b.Key); });
+		List<Transform> list = new List<Transform>();
+		for (int i = 0; i < keyed.Count; ++i) list.Add(keyed[i].Value);
+		return list;
 	}
 
 	public Transform GetChild(int index)

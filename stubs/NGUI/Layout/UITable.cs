@@ -39,24 +39,7 @@ public class UITable : MonoBehaviour
 
 	public List<Transform> GetChildList()
 	{
-		Transform myTrans = transform;
-		List<Transform> list = new List<Transform>();
-		for (int i = 0; i < myTrans.childCount; ++i)
-		{
-			Transform t = myTrans.GetChild(i);
-			if (!hideInactive || t.gameObject.activeSelf) list.Add(t);
-		}
-		System.Comparison<Transform> cmp = null;
-		if (sorting == Sorting.Alphabetic) cmp = (a, b) => string.CompareOrdinal(a.name, b.name);
-		else if (sorting == Sorting.Horizontal) cmp = (a, b) => a.localPosition.x.CompareTo(b.localPosition.x);
-		else if (sorting == Sorting.Vertical) cmp = (a, b) => b.localPosition.y.CompareTo(a.localPosition.y);
-		else if (sorting == Sorting.Custom) cmp = onCustomSort;
-		if (cmp != null)
-		{
-			List<Transform> copy = new List<Transform>(list);
-			list.Sort((a, b) => { int c = cmp(a, b); return c != 0 ? c : copy.IndexOf(a).CompareTo(copy.IndexOf(b)); });
-		}
-		return list;
+		return UIGrid.Children(transform, hideInactive, UIGrid.Comparison((int)sorting, onCustomSort));
 	}
 
 	/// <summary>

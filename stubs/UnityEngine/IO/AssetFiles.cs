@@ -248,22 +248,9 @@ namespace UnityEngine
             List<Type> found = new List<Type>();
             foreach (Assembly asm in AppDomain.CurrentDomain.GetAssemblies())
             {
-                if (asm.IsDynamic)
+                foreach (Type t in PrefabText.TypesOf(asm))
                 {
-                    continue;
-                }
-                Type[] types;
-                try
-                {
-                    types = asm.GetTypes();
-                }
-                catch (ReflectionTypeLoadException e)
-                {
-                    types = e.Types;
-                }
-                foreach (Type t in types)
-                {
-                    if (t != null && !t.IsAbstract && !t.ContainsGenericParameters && t.IsPublic && typeof(ScriptableObject).IsAssignableFrom(t))
+                    if (!t.IsAbstract && !t.ContainsGenericParameters && t.IsPublic && typeof(ScriptableObject).IsAssignableFrom(t))
                     {
                         found.Add(t);
                     }

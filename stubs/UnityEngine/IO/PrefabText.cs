@@ -328,22 +328,9 @@ namespace UnityEngine
                 }
                 foreach (Assembly asm in assemblies)
                 {
-                    if (asm.IsDynamic)
+                    foreach (Type t in TypesOf(asm))
                     {
-                        continue;
-                    }
-                    Type[] types;
-                    try
-                    {
-                        types = asm.GetTypes();
-                    }
-                    catch (ReflectionTypeLoadException e)
-                    {
-                        types = e.Types;
-                    }
-                    foreach (Type t in types)
-                    {
-                        if (t != null && t.Name == name && IsComponentClass(t))
+                        if (t.Name == name && IsComponentClass(t))
                         {
                             componentTypes[name] = t;
                             return t;
@@ -351,6 +338,23 @@ namespace UnityEngine
                     }
                 }
                 return null;
+            }
+        }
+
+        /// <summary>The classes of an assembly that could be loaded (none of a dynamic one).</summary>
+        internal static IEnumerable<Type> TypesOf(Assembly asm)
+        {
+            if (asm.IsDynamic)
+            {
+                return Type.EmptyTypes;
+            }
+            try
+            {
+                return asm.GetTypes();
+            }
+            catch (ReflectionTypeLoadException e)
+            {
+                return e.Types.Where(t => t != null);
             }
         }
 
