@@ -62,19 +62,23 @@ namespace ServerStandIn
             money.UInt(role.Coupons);
             money.UInt(role.Gem);
             money.Int(0);                   // further currencies
-            byte[][] records = { BaseProperty(role), bag.ToArray(), money.ToArray() };
-            ECBINARYDATAWITHCLIENT[] types = { ECBINARYDATAWITHCLIENT.ECB_BASEPROPERTY, ECBINARYDATAWITHCLIENT.ECB_PACKET, ECBINARYDATAWITHCLIENT.ECB_MONEY };
+            (ECBINARYDATAWITHCLIENT Type, byte[] Data)[] records =
+            {
+                (ECBINARYDATAWITHCLIENT.ECB_BASEPROPERTY, BaseProperty(role)),
+                (ECBINARYDATAWITHCLIENT.ECB_PACKET, bag.ToArray()),
+                (ECBINARYDATAWITHCLIENT.ECB_MONEY, money.ToArray()),
+            };
             int end = 8 + 8;
-            foreach (byte[] r in records)
-                end += 8 + r.Length;
+            foreach (var r in records)
+                end += 8 + r.Data.Length;
             RecordWriter w = new RecordWriter();
             w.UInt((uint)records.Length);
             w.UInt((uint)end);
-            for (int i = 0; i < records.Length; i++)
+            foreach (var r in records)
             {
-                w.UInt((uint)types[i]);
-                w.UInt((uint)records[i].Length);
-                w.Bytes(records[i]);
+                w.UInt((uint)r.Type);
+                w.UInt((uint)r.Data.Length);
+                w.Bytes(r.Data);
             }
             w.UInt(EndRecord);
             w.UInt(0);
