@@ -40,6 +40,7 @@ namespace ServerStandIn
         private readonly Store store;
         private readonly Tickets tickets;
         private readonly MapDefaults map;
+        private readonly Tables tables;
         private TcpListener listener;
         private int online;
 
@@ -49,6 +50,7 @@ namespace ServerStandIn
             this.store = store;
             this.tickets = tickets;
             this.map = map;
+            tables = new Tables(opts.DataRoot);
         }
 
         /// <summary>The zone this gateway serves, as the login server lists it. Its state follows
@@ -88,6 +90,7 @@ namespace ServerStandIn
             public RoleRecord Entered;
             public bool TimeSent;
             public int Pings;
+            public Client Client;
         }
 
         private void Serve(TcpClient c, string name)
@@ -117,6 +120,8 @@ namespace ServerStandIn
             }
             if (counted)
                 Interlocked.Decrement(ref online);
+            if (s.Client != null)
+                Systems.Left(s.Client);
             store.DropReservation(s.ReservedName, s.ReservedId);
             Log.Info(name, "closed");
         }
@@ -199,6 +204,8 @@ namespace ServerStandIn
             }
             if (cmd == (byte)LOGIC2C2_SubCmds.MSGC2LOGIC)
             {
+                if (s.Client != null && Systems.Dispatch(s.Client, body))
+                    return;
                 // MSGC2S_BASEMSG: byType right after the 14-byte MSGC2LOGIC head.
                 string type = param == (byte)MSG_CMDC2LOGIC._MSG_CMDC2LOGIC_BASEMSG && body.Length > 14 ? " type " + body[14] : string.Empty;
                 Log.Info(s.Wire.Name, "logic message " + cmd + "/" + param + type + " (" + body.Length + " bytes), not answered");
@@ -354,6 +361,11 @@ namespace ServerStandIn
             enter.switchid = 0;
             s.Wire.SendMessage(enter);
             Log.Info(s.Wire.Name, "role " + role.CharId + " '" + role.Name + "' enters map " + role.MapId + " (resource " + role.MapResId + ") at " + role.X + "," + role.Z);
+
+            if (s.Client == null)
+                s.Client = new Client { Wire = s.Wire, AccountId = s.AccountId, Store = store, Tables = tables };
+            s.Client.Role = role;
+            Systems.Entered(s.Client);
 
             if (!s.TimeSent)
             {

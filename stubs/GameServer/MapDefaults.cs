@@ -81,7 +81,7 @@ namespace ServerStandIn
             return d;
         }
 
-        private static string FindTable(string root, string name)
+        internal static string FindTable(string root, string name)
         {
             foreach (string f in Directory.EnumerateFiles(root, "*", SearchOption.AllDirectories).OrderBy(f => f, StringComparer.Ordinal))
             {
@@ -103,7 +103,7 @@ namespace ServerStandIn
             return null;
         }
 
-        private static int Int(XElement e, string attr)
+        internal static int Int(XElement e, string attr)
         {
             XAttribute a = e.Attribute(attr);
             int n;

@@ -110,7 +110,7 @@ namespace ServerStandIn
                     return null;
                 Account acc = new Account { Id = data.NextAccountId++, Name = name, Password = password };
                 data.Accounts.Add(acc);
-                Save();
+                SaveLocked();
                 return acc;
             }
         }
@@ -149,7 +149,7 @@ namespace ServerStandIn
                     return 0;
                 uint id = data.NextCharId++;
                 reserved[name] = id;
-                Save();
+                SaveLocked();
                 return id;
             }
         }
@@ -189,7 +189,7 @@ namespace ServerStandIn
                     id = data.NextCharId++;
                 role.CharId = id;
                 acc.Roles.Add(role);
-                Save();
+                SaveLocked();
                 return role;
             }
         }
@@ -201,7 +201,7 @@ namespace ServerStandIn
                 Account acc = data.Accounts.FirstOrDefault(a => a.Id == accountId);
                 if (acc == null || acc.Roles.RemoveAll(r => r.CharId == charId) == 0)
                     return false;
-                Save();
+                SaveLocked();
                 return true;
             }
         }
@@ -215,7 +215,14 @@ namespace ServerStandIn
             }
         }
 
-        private void Save()
+        /// <summary>Writes the state file (after a change to an account or a role).</summary>
+        public void Save()
+        {
+            lock (sync)
+                SaveLocked();
+        }
+
+        private void SaveLocked()
         {
             if (string.IsNullOrEmpty(path))
                 return;

@@ -66,29 +66,75 @@ public sealed class GameSession : IDisposable
     /// returns the next commands. <paramref name="speed"/> is the player's game seconds per real second.</summary>
     public string Play(string commands, float speed = 1, params Func<string, string>[] then)
     {
-        Process player = Start("Player.dll", "--speed " + speed.ToString(System.Globalization.CultureInfo.InvariantCulture)
-            + " --data \"" + Data + "\" --persistent \"" + Path.Combine(dir, "persistent") + "\"");
-        var output = new StringBuilder();
-        player.OutputDataReceived += (s, e) => { lock (output) output.AppendLine(e.Data); };
-        player.BeginOutputReadLine();
-        for (int stage = 0; stage < then.Length; stage++)
+        using (PlayerRun player = StartPlayer(speed))
         {
-            string marker = "wait 0.00" + (stage + 1);
-            player.StandardInput.Write(commands.Replace("\r", "") + "\n" + marker + "\n");
-            player.StandardInput.Flush();
             string sofar = "";
-            for (int i = 0; i < 3000 && !sofar.Contains("> " + marker) && !player.HasExited; i++)
+            foreach (Func<string, string> next in then)
             {
-                Thread.Sleep(100);
-                lock (output) sofar = output.ToString();
+                sofar += player.Run(commands);
+                commands = next(sofar);
             }
-            commands = then[stage](sofar);
+            return sofar + player.Quit(commands);
         }
-        player.StandardInput.Write(commands.Replace("\r", "") + "\nquit\n");
-        player.StandardInput.Close();
-        if (!player.WaitForExit(300000)) player.Kill(true);
-        player.WaitForExit();
-        lock (output) return output.ToString();
+    }
+
+    /// <summary>Starts a player that keeps running between commands; <paramref name="persistent"/> names its own
+    /// PlayerPrefs folder, so that a second player does not remember the first one's account.</summary>
+    public PlayerRun StartPlayer(float speed = 1, string persistent = "persistent")
+    {
+        return new PlayerRun(Start("Player.dll", "--speed " + speed.ToString(System.Globalization.CultureInfo.InvariantCulture)
+            + " --data \"" + Data + "\" --persistent \"" + Path.Combine(dir, persistent) + "\""));
+    }
+
+    /// <summary>One running player: commands typed in, what it printed for them read back.</summary>
+    public sealed class PlayerRun : IDisposable
+    {
+        readonly Process process;
+        readonly StringBuilder output = new StringBuilder();
+        int marks;
+
+        public PlayerRun(Process process)
+        {
+            this.process = process;
+            process.OutputDataReceived += (s, e) => { lock (output) output.AppendLine(e.Data); };
+            process.BeginOutputReadLine();
+        }
+
+        /// <summary>Types the commands and returns what the player printed from then until it has done them.</summary>
+        public string Run(string commands)
+        {
+            int from;
+            lock (output) from = output.Length;
+            string marker = "> wait 0.0000" + (++marks) + "\n";
+            process.StandardInput.Write(commands.Replace("\r", "") + "\n" + marker.Substring(2));
+            process.StandardInput.Flush();
+            for (int i = 0; i < 3000 && !process.HasExited; i++)
+            {
+                lock (output)
+                    if (output.ToString(from, output.Length - from).Replace("\r", "").Contains(marker))
+                        break;
+                Thread.Sleep(100);
+            }
+            lock (output) return output.ToString(from, output.Length - from);
+        }
+
+        /// <summary>Types the last commands and quit, and returns what the player printed for them.</summary>
+        public string Quit(string commands = "")
+        {
+            int from;
+            lock (output) from = output.Length;
+            process.StandardInput.Write(commands.Replace("\r", "") + "\nquit\n");
+            process.StandardInput.Close();
+            if (!process.WaitForExit(300000)) process.Kill(true);
+            process.WaitForExit();
+            lock (output) return output.ToString(from, output.Length - from);
+        }
+
+        public void Dispose()
+        {
+            if (!process.HasExited) process.Kill(true);
+            process.WaitForExit();
+        }
     }
 
     static Process Start(string dll, string args)

@@ -1,0 +1,71 @@
+using System;
+
+/// <summary>
+/// An entered world shared by the tests of one class (xunit's IClassFixture): the server stand-in with a seeded
+/// role, and a player that logs in and enters the map once; each test then types its own commands with Run.
+/// A class that needs other seeded state (items, money, a level) derives from it and passes its own state file.
+/// </summary>
+public class World : IDisposable
+{
+    public const string Login = "_UIRoot/Center/UILogin";
+
+    /// <summary>Account hero2 (pw1234) with the level-1 warrior Arden on the start map.</summary>
+    public const string HeroState = "{\"NextAccountId\":1003,\"NextCharId\":100003,\"Accounts\":["
+        + "{\"Id\":1001,\"Name\":\"hero2\",\"Password\":\"pw1234\",\"Roles\":[" + Role + "]},"
+        + "{\"Id\":1002,\"Name\":\"bob1\",\"Password\":\"pw1\",\"Roles\":[" + SecondRole + "]}]}";
+
+    public const string Role = "{\"CharId\":100001,\"Name\":\"Arden\",\"Occupation\":1,\"Gender\":1,\"Stature\":100,\"Constellation\":1,"
+        + "\"Level\":1,\"ZoneId\":1,\"MapId\":1,\"MapResId\":1001,\"RegionId\":1,\"X\":16,\"Z\":16,\"Speed\":6000,\"ActionSpeed\":1,"
+        + "\"Hp\":100,\"MaxHp\":100,\"Mp\":100,\"MaxMp\":100}";
+
+    /// <summary>A second role on account bob1 (pw1), for the jobs between two players.</summary>
+    public const string SecondRole = "{\"CharId\":100002,\"Name\":\"Bryn\",\"Occupation\":2,\"Gender\":0,\"Stature\":100,\"Constellation\":1,"
+        + "\"Level\":1,\"ZoneId\":1,\"MapId\":1,\"MapResId\":1001,\"RegionId\":1,\"X\":18,\"Z\":16,\"Speed\":6000,\"ActionSpeed\":1,"
+        + "\"Hp\":100,\"MaxHp\":100,\"Mp\":100,\"MaxMp\":100}";
+
+    public readonly GameSession Game;
+    public readonly GameSession.PlayerRun Player;
+    /// <summary>What the player printed while logging in and entering the map.</summary>
+    public readonly string Entering;
+
+    public World() : this(HeroState) { }
+
+    protected World(string state)
+    {
+        Game = new GameSession(state);
+        Player = Game.StartPlayer(5);
+        Entering = Player.Run(Enter("hero2", "pw1234"));
+    }
+
+    /// <summary>The commands that log in with the account and enter the map with its first role.</summary>
+    public static string Enter(string account, string password)
+    {
+        return "wait 8\ncall " + Login + " UILoginCtrl SetAgreeXY\ncall " + Login + " UILoginCtrl StartLogin\nwait 1\n"
+            + "type " + Login + "/LoginUI/Function/Input_ID " + account + "\n"
+            + "type " + Login + "/LoginUI/Function/Input_PassWord " + password + "\n"
+            + "call " + Login + "/LoginUI UILoginAccount LoginServer\nwait 2\n"
+            + "call _UIRoot/Center/UINotic UINotic _OnClick btn_Sure\nwait 1\n"
+            + "call " + Login + "/Login UILogin_Fast EnterServer\nwait 10\n"
+            + "call " + Login + "/CheckRole UICheckRole _OnClick Role1\ncall " + Login + "/CheckRole UICheckRole EnterGame\nwait 10\n";
+    }
+
+    /// <summary>Types the commands into the entered game and returns what the player printed for them.</summary>
+    public string Run(string commands)
+    {
+        return Player.Run(commands);
+    }
+
+    /// <summary>A second player, logged in with bob1 and in the same map.</summary>
+    public GameSession.PlayerRun Second()
+    {
+        GameSession.PlayerRun second = Game.StartPlayer(5, "persistent2");
+        second.Run(Enter("bob1", "pw1"));
+        return second;
+    }
+
+    public void Dispose()
+    {
+        Player.Dispose();
+        Game.Dispose();
+    }
+}
