@@ -107,6 +107,7 @@ namespace ServerStandIn
                     {
                         Interlocked.Increment(ref online);
                         counted = true;
+                        s.Client = new Client { Wire = wire, AccountId = s.AccountId, Store = store, Tables = tables };
                         SendRoleList(s);
                         byte[] body;
                         while ((body = wire.ReadFrame()) != null)
@@ -362,8 +363,6 @@ namespace ServerStandIn
             s.Wire.SendMessage(enter);
             Log.Info(s.Wire.Name, "role " + role.CharId + " '" + role.Name + "' enters map " + role.MapId + " (resource " + role.MapResId + ") at " + role.X + "," + role.Z);
 
-            if (s.Client == null)
-                s.Client = new Client { Wire = s.Wire, AccountId = s.AccountId, Store = store, Tables = tables };
             s.Client.Role = role;
             Systems.Entered(s.Client);
 

@@ -12,6 +12,7 @@ namespace ServerStandIn
     {
         public Wire Wire;
         public uint AccountId;
+        /// <summary>The role that entered a map; null before the first (at the role list).</summary>
         public RoleRecord Role;
         public Store Store;
         public Tables Tables;
@@ -61,6 +62,14 @@ namespace ServerStandIn
     {
         public static readonly GameSystem[] All =
         {
+            new Notices(),
+            new Quests(),
+            new Guide(),
+            new Welfare(),
+            new PaidEvents(),
+            new Recharge(),
+            new Activities(),
+            new Bosses(),
         };
 
         /// <summary>The clients that have entered a map, for the jobs between players.</summary>
