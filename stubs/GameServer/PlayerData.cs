@@ -56,7 +56,12 @@ namespace ServerStandIn
         {
             RecordWriter bag = new RecordWriter();
             bag.Int(role.BagSize);
-            bag.Int(0);                     // items: the store keeps none
+            bag.Int(role.Items.Count);
+            foreach (ItemRecord item in role.Items)
+            {
+                bag.Int(item.Pos);
+                Goods(bag, item);
+            }
             RecordWriter money = new RecordWriter();
             money.UInt(role.Gold);
             money.UInt(role.Coupons);
@@ -139,6 +144,36 @@ namespace ServerStandIn
             w.Float(r.ActionSpeed);
             w.UInt(r.VipTime);
             return w.ToArray();
+        }
+
+        /// <summary>
+        /// An item in the order Goods.SetBaseInfo (Goods.cs) reads it: a bag item has no graphics,
+        /// map or place; its creation id is its id.
+        /// </summary>
+        public static void Goods(RecordWriter w, ItemRecord item)
+        {
+            w.Int((int)ObjectType.NTYPE_GOODS);
+            w.UInt(item.Id);
+            w.Int(0);                       // GraphicsID
+            w.String(item.Name);
+            w.Int(0);                       // map
+            w.Int(0);                       // region
+            w.Float(0);                     // x
+            w.Float(0);                     // z
+            w.Float(0);                     // direction
+            w.Int(0);                       // nPos
+            w.Float(0);                     // speed
+            w.Short(0);                     // state
+            w.Short(0);                     // action
+            w.UInt(0);                      // base properties index
+            w.Int(item.Amount);
+            w.ULong(item.Id);               // creation id
+            w.Int(item.Addons.Count);
+            foreach (ItemAddon a in item.Addons)
+            {
+                w.Int(a.Type);
+                w.Int(a.Value);
+            }
         }
 
         /// <summary>A role-list slot (SelectUserInfo); null gives the empty slot (CharID 0).</summary>

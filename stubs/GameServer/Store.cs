@@ -53,6 +53,26 @@ namespace ServerStandIn
         public uint Gold { get; set; }
         public uint Coupons { get; set; }
         public uint Gem { get; set; }
+        public List<ItemRecord> Items { get; set; } = new List<ItemRecord>();
+    }
+
+    /// <summary>An item in the role's bag: what the client's goods record (Goods.SetBaseInfo) is
+    /// written from.</summary>
+    public class ItemRecord
+    {
+        public uint Id { get; set; }
+        public int Pos { get; set; }
+        /// <summary>The goods table's OrigName: the client finds the row by it.</summary>
+        public string Name { get; set; } = string.Empty;
+        public int Amount { get; set; } = 1;
+        public List<ItemAddon> Addons { get; set; } = new List<ItemAddon>();
+    }
+
+    /// <summary>An item's own property (EGOODS_ADDON_PRO type and value).</summary>
+    public class ItemAddon
+    {
+        public int Type { get; set; }
+        public int Value { get; set; }
     }
 
     public class StoreData
