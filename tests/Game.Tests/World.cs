@@ -9,14 +9,21 @@ public class World : IDisposable
 {
     public const string Login = "_UIRoot/Center/UILogin";
 
-    /// <summary>Account hero2 (pw1234) with the level-1 warrior Arden on the start map.</summary>
-    public const string HeroState = "{\"NextAccountId\":1003,\"NextCharId\":100003,\"Accounts\":["
-        + "{\"Id\":1001,\"Name\":\"hero2\",\"Password\":\"pw1234\",\"Roles\":[" + Role + "]},"
-        + "{\"Id\":1002,\"Name\":\"bob1\",\"Password\":\"pw1\",\"Roles\":[" + SecondRole + "]}]}";
+    /// <summary>Account hero2 (pw1234) with the level-1 warrior Arden on the start map, and account bob1 with Bryn.</summary>
+    public static readonly string HeroState = HeroWith("");
 
-    public const string Role = "{\"CharId\":100001,\"Name\":\"Arden\",\"Occupation\":1,\"Gender\":1,\"Stature\":100,\"Constellation\":1,"
+    /// <summary>The same state with more fields on Arden's record (JSON members, e.g. "\"Gold\":500,\"Items\":[...]").</summary>
+    public static string HeroWith(string fields)
+    {
+        return "{\"NextAccountId\":1003,\"NextCharId\":100003,\"Accounts\":["
+            + "{\"Id\":1001,\"Name\":\"hero2\",\"Password\":\"pw1234\",\"Roles\":[" + Role + (fields == "" ? "" : "," + fields) + "}]},"
+            + "{\"Id\":1002,\"Name\":\"bob1\",\"Password\":\"pw1\",\"Roles\":[" + SecondRole + "]}]}";
+    }
+
+    /// <summary>Arden's record, less its closing brace.</summary>
+    const string Role = "{\"CharId\":100001,\"Name\":\"Arden\",\"Occupation\":1,\"Gender\":1,\"Stature\":100,\"Constellation\":1,"
         + "\"Level\":1,\"ZoneId\":1,\"MapId\":1,\"MapResId\":1001,\"RegionId\":1,\"X\":16,\"Z\":16,\"Speed\":6000,\"ActionSpeed\":1,"
-        + "\"Hp\":100,\"MaxHp\":100,\"Mp\":100,\"MaxMp\":100}";
+        + "\"Hp\":100,\"MaxHp\":100,\"Mp\":100,\"MaxMp\":100";
 
     /// <summary>A second role on account bob1 (pw1), for the jobs between two players.</summary>
     public const string SecondRole = "{\"CharId\":100002,\"Name\":\"Bryn\",\"Occupation\":2,\"Gender\":0,\"Stature\":100,\"Constellation\":1,"

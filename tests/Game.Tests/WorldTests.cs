@@ -1,0 +1,45 @@
+using System.Text.RegularExpressions;
+using Xunit;
+
+/// <summary>Entering the world: every message the client waits for is answered, the bag shows the seeded items.</summary>
+public class WorldTests : IClassFixture<WorldTests.Stocked>
+{
+    /// <summary>Arden with a potion, a sword and a gem in the bag.</summary>
+    public class Stocked : World
+    {
+        public Stocked() : base(HeroWith("\"Items\":[{\"Id\":1,\"Pos\":0,\"Name\":\"hp_potion\",\"Amount\":20},"
+            + "{\"Id\":2,\"Pos\":1,\"Name\":\"sword_1\",\"Amount\":1},{\"Id\":3,\"Pos\":2,\"Name\":\"ruby_1\",\"Amount\":3}]")) { }
+    }
+
+    readonly Stocked world;
+
+    public WorldTests(Stocked world)
+    {
+        this.world = world;
+    }
+
+    [Fact]
+    public void EnteringAnswersWhatTheClientAsks()
+    {
+        string log = world.Game.ServerLog;
+        Assert.Contains("enters map 1", log);
+        // Only the move-stop message is left: its family collides with the base family's (README).
+        Assert.DoesNotMatch(new Regex("logic message 21/(?!1 )\\d+.*not answered"), log);
+        Assert.DoesNotContain("21/1 type 19 (20 bytes), not answered", log);
+        Assert.DoesNotContain("EXCEPTION", world.Entering);
+        Assert.DoesNotContain("GoodsData Can't find id", world.Entering);
+    }
+
+    [Fact]
+    public void TheBagListsTheSeededItemsAndTheirTips()
+    {
+        string output = world.Run("call _UIRoot/Bottom/UIBottom UIBottom_new _OnClick Btn_Package\nwait 2\n"
+            + "dump _UIRoot/Center/UIRolePackage\nclick _UIRoot/Center/UIRolePackage/UIPackage/ItemsInPackage/Item_Goods2\nwait 1\n"
+            + "dump _UIRoot/Center/UIGoodTip\n");
+
+        Assert.Contains("Lab_BR  [label \"20\"]", output);
+        Assert.Contains("Iron Sword", output);
+        Assert.DoesNotContain("Not find this id string", output);
+        Assert.DoesNotContain("EXCEPTION", output);
+    }
+}
