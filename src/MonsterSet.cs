@@ -222,10 +222,11 @@ public class MonsterKindInfo
 }
 
 /// <summary>
-/// MonsterBase.NPCType values the code names: 0 is a monster to fight (the NPC types that talk
-/// or give quests are other values).
+/// MonsterBase.NPCType values the code names. They share the numbers of Monster.ENMONSTERTYPE
+/// (and NpcType): NORMAL is the plain NPC, type 1, whose head shows its name and quest icon
+/// (BaseObject.SetMonsterHead); a monster to fight is type 0.
 /// </summary>
 public enum MonsterNPCType
 {
-    NORMAL = 0,
+    NORMAL = 1,
 }

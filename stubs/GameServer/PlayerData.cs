@@ -102,21 +102,8 @@ namespace ServerStandIn
         /// </summary>
         public static byte[] BaseProperty(RoleRecord r)
         {
-            RecordWriter w = new RecordWriter();
-            // Role.SetBaseInfo
-            w.Int((int)ObjectType.NTYPE_PLAYER);
-            w.UInt(r.CharId);
-            w.Int(0);                       // GraphicsID: 0 = the role's own body, not a transform model
-            w.String(r.Name);
-            w.Int(r.MapId);
-            w.Int(r.RegionId);
-            w.Float(r.X);
-            w.Float(r.Z);
-            w.Float(r.Dir);
-            w.Int(0);                       // nPos
-            w.Float(r.Speed);
-            w.Short((short)RoleState.STATE_PEACE);
-            w.Short(0);                     // action
+            // GraphicsID 0: the role's own body, not a transform model
+            RecordWriter w = RoleBase(ObjectType.NTYPE_PLAYER, r.CharId, 0, r.Name, r.MapId, r.RegionId, r.X, r.Z, r.Dir, r.Speed);
             // Player.SerializerData
             w.Int(r.Level);
             w.ULong(r.Exp);
@@ -139,6 +126,26 @@ namespace ServerStandIn
             w.Float(r.ActionSpeed);
             w.UInt(r.VipTime);
             return w.ToArray();
+        }
+
+        /// <summary>The part of a shape's record that Role.SetBaseInfo reads, for players and monsters alike.</summary>
+        public static RecordWriter RoleBase(ObjectType type, uint id, int graphicsId, string orgName, int mapId, int regionId, float x, float z, float dir, float speed)
+        {
+            RecordWriter w = new RecordWriter();
+            w.Int((int)type);
+            w.UInt(id);
+            w.Int(graphicsId);
+            w.String(orgName);
+            w.Int(mapId);
+            w.Int(regionId);
+            w.Float(x);
+            w.Float(z);
+            w.Float(dir);
+            w.Int(0);                       // nPos
+            w.Float(speed);
+            w.Short((short)RoleState.STATE_PEACE);
+            w.Short(0);                     // action
+            return w;
         }
 
         /// <summary>A role-list slot (SelectUserInfo); null gives the empty slot (CharID 0).</summary>

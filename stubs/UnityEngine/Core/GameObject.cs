@@ -229,6 +229,10 @@ namespace UnityEngine
                 && !type.ContainsGenericParameters && type != typeof(Component) && type != typeof(Behaviour) && type != typeof(MonoBehaviour))
             {
                 c = AddComponent(type);
+                // The renderers of art carry their material: a placeholder's gets a blank one.
+                Renderer r = c as Renderer;
+                if (r != null)
+                    r.sharedMaterial = new Material((Shader)null) { name = name };
             }
             return c;
         }
