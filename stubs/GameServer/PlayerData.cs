@@ -107,21 +107,8 @@ namespace ServerStandIn
         /// </summary>
         public static byte[] BaseProperty(RoleRecord r)
         {
-            RecordWriter w = new RecordWriter();
-            // Role.SetBaseInfo
-            w.Int((int)ObjectType.NTYPE_PLAYER);
-            w.UInt(r.CharId);
-            w.Int(0);                       // GraphicsID: 0 = the role's own body, not a transform model
-            w.String(r.Name);
-            w.Int(r.MapId);
-            w.Int(r.RegionId);
-            w.Float(r.X);
-            w.Float(r.Z);
-            w.Float(r.Dir);
-            w.Int(0);                       // nPos
-            w.Float(r.Speed);
-            w.Short((short)RoleState.STATE_PEACE);
-            w.Short(0);                     // action
+            // GraphicsID 0: the role's own body, not a transform model
+            RecordWriter w = RoleBase(ObjectType.NTYPE_PLAYER, r.CharId, 0, r.Name, r.MapId, r.RegionId, r.X, r.Z, r.Dir, r.Speed);
             // Player.SerializerData
             w.Int(r.Level);
             w.ULong(r.Exp);
@@ -152,19 +139,8 @@ namespace ServerStandIn
         /// </summary>
         public static void Goods(RecordWriter w, ItemRecord item)
         {
-            w.Int((int)ObjectType.NTYPE_GOODS);
-            w.UInt(item.Id);
-            w.Int(0);                       // GraphicsID
-            w.String(item.Name);
-            w.Int(0);                       // map
-            w.Int(0);                       // region
-            w.Float(0);                     // x
-            w.Float(0);                     // z
-            w.Float(0);                     // direction
-            w.Int(0);                       // nPos
-            w.Float(0);                     // speed
-            w.Short(0);                     // state
-            w.Short(0);                     // action
+            // Its state is read and not used.
+            w.Bytes(RoleBase(ObjectType.NTYPE_GOODS, item.Id, 0, item.Name, 0, 0, 0, 0, 0, 0).ToArray());
             w.UInt(0);                      // base properties index
             w.Int(item.Amount);
             w.ULong(item.Id);               // creation id
@@ -174,6 +150,26 @@ namespace ServerStandIn
                 w.Int(a.Type);
                 w.Int(a.Value);
             }
+        }
+
+        /// <summary>The part of a shape's record that Role.SetBaseInfo reads, for players and monsters alike.</summary>
+        public static RecordWriter RoleBase(ObjectType type, uint id, int graphicsId, string orgName, int mapId, int regionId, float x, float z, float dir, float speed)
+        {
+            RecordWriter w = new RecordWriter();
+            w.Int((int)type);
+            w.UInt(id);
+            w.Int(graphicsId);
+            w.String(orgName);
+            w.Int(mapId);
+            w.Int(regionId);
+            w.Float(x);
+            w.Float(z);
+            w.Float(dir);
+            w.Int(0);                       // nPos
+            w.Float(speed);
+            w.Short((short)RoleState.STATE_PEACE);
+            w.Short(0);                     // action
+            return w;
         }
 
         /// <summary>A role-list slot (SelectUserInfo); null gives the empty slot (CharID 0).</summary>

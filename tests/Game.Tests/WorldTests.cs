@@ -26,8 +26,21 @@ public class WorldTests : IClassFixture<WorldTests.Stocked>
         // Only the move-stop message is left: its family collides with the base family's (README).
         Assert.DoesNotMatch(new Regex("logic message 21/(?!1 )\\d+.*not answered"), log);
         Assert.DoesNotContain("21/1 type 19 (20 bytes), not answered", log);
+        Assert.DoesNotContain("21/1 type 78 (20 bytes), not answered", log);
         Assert.DoesNotContain("EXCEPTION", world.Entering);
         Assert.DoesNotContain("GoodsData Can't find id", world.Entering);
+    }
+
+    [Fact]
+    public void TheMapShowsItsNpcsAndMonsters_AndTheChangeTargetButtonSelectsOne()
+    {
+        string output = world.Run("wait 2\ndump DynamicObject\ncall _UIRoot/BottomRight/UIBottomRight UIBottomRight _OnClick btn_ChangeTarget\n"
+            + "wait 1\ndump _UIRoot/Top\n");
+
+        Assert.Contains("Village Chief", output);
+        Assert.Contains("M_5", output);
+        Assert.Matches("LabelName  \\[label \"(Grey Wolf|Goblin)\"\\]", output);
+        Assert.DoesNotContain("EXCEPTION", output);
     }
 
     [Fact]

@@ -70,6 +70,7 @@ namespace ServerStandIn
             new Recharge(),
             new Activities(),
             new Bosses(),
+            new MapSystem(),
         };
 
         /// <summary>The clients that have entered a map, for the jobs between players.</summary>
