@@ -61,6 +61,8 @@ namespace ServerStandIn
     {
         public static readonly GameSystem[] All =
         {
+            new Chat(),
+            new Team(),
         };
 
         /// <summary>The clients that have entered a map, for the jobs between players.</summary>

@@ -6,7 +6,8 @@
 // <Type>: a component class by name in the loaded assemblies (UnityEngine's by short name); a second line of
 // one type sets more fields of the same component; "GameObject" sets the object's tag, layer and active.
 // field=value: a public field or settable property, parsed from its type: enum member, int, float, bool,
-// string ("quotes" keep blanks), Vector2/Vector3/Color as x,y[,z[,w]]. Every object is a lenient placeholder.
+// string ("quotes" keep blanks), Vector2/Vector3/Color as x,y[,z[,w]]; a GameObject or component field takes
+// the path of an object below the line's own ("." for itself). Every object is a lenient placeholder.
 // A prefab is an asset named after its file (out of the scene, not awake; Instantiate copies and wakes it);
 // a scene's roots are built when Application.LoadLevelAsync activates it, then woken root by root.
 using System;
@@ -220,6 +221,13 @@ namespace UnityEngine
             const BindingFlags flags = BindingFlags.Public | BindingFlags.Instance;
             Type type = c.GetType();
             FieldInfo field = type.GetField(member, flags) ?? type.GetField(member, flags | BindingFlags.IgnoreCase);
+            if (field != null && !field.IsInitOnly && (field.FieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(field.FieldType)))
+            {
+                // A reference: the path of the object below the line's own ("." for itself), as the editor's wiring would give.
+                GameObject target = value == "." ? c.gameObject : c.transform.Find(value).gameObject;
+                field.SetValue(c, field.FieldType == typeof(GameObject) ? target : (object)target.GetComponent(field.FieldType));
+                return;
+            }
             if (field != null && !field.IsInitOnly)
             {
                 field.SetValue(c, Parse(value, field.FieldType));
