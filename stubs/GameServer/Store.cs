@@ -53,6 +53,10 @@ namespace ServerStandIn
         public uint Gold { get; set; }
         public uint Coupons { get; set; }
         public uint Gem { get; set; }
+        /// <summary>Relations (Systems/Relation.cs): friends, blocked roles, and the roles whose friend request waits for an answer.</summary>
+        public List<uint> Friends { get; set; } = new List<uint>();
+        public List<uint> Blacks { get; set; } = new List<uint>();
+        public List<uint> FriendAsks { get; set; } = new List<uint>();
     }
 
     public class StoreData
@@ -213,6 +217,13 @@ namespace ServerStandIn
                 Account acc = data.Accounts.FirstOrDefault(a => a.Id == accountId);
                 return acc == null ? null : acc.Roles.FirstOrDefault(r => r.CharId == charId);
             }
+        }
+
+        /// <summary>The first role of any account that matches, or null.</summary>
+        public RoleRecord FindRole(Func<RoleRecord, bool> match)
+        {
+            lock (sync)
+                return data.Accounts.SelectMany(a => a.Roles).FirstOrDefault(match);
         }
 
         /// <summary>Writes the state file (after a change to an account or a role).</summary>

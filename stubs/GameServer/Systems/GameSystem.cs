@@ -63,6 +63,7 @@ namespace ServerStandIn
         {
             new Chat(),
             new Team(),
+            new Relation(),
         };
 
         /// <summary>The clients that have entered a map, for the jobs between players.</summary>
