@@ -58,6 +58,8 @@ namespace ServerStandIn
         public List<uint> Friends { get; set; } = new List<uint>();
         public List<uint> Blacks { get; set; } = new List<uint>();
         public List<uint> FriendAsks { get; set; } = new List<uint>();
+        /// <summary>The role's mail (Systems/Mail.cs).</summary>
+        public List<MailRecord> Mails { get; set; } = new List<MailRecord>();
     }
 
     /// <summary>An item in the role's bag: what the client's goods record (Goods.SetBaseInfo) is

@@ -64,6 +64,7 @@ namespace ServerStandIn
             new Chat(),
             new Team(),
             new Relation(),
+            new Mail(),
         };
 
         /// <summary>The clients that have entered a map, for the jobs between players.</summary>

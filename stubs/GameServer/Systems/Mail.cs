@@ -1,0 +1,134 @@
+// Stand-in for the game's server: mail (MSGC2S_MAILRECORD, 21/6), answered with MSGS2C_MAILRECORD (20/6) as UIMailPanel.OnEmail reads them.
+using System.Collections.Generic;
+using System.Linq;
+
+namespace ServerStandIn
+{
+    /// <summary>A mail kept on the role (RoleRecord.Mails): the server's (system) mails, with at most one item.</summary>
+    public class MailRecord
+    {
+        public uint Id { get; set; }
+        public string From { get; set; } = string.Empty;
+        public string Title { get; set; } = string.Empty;
+        public string Text { get; set; } = string.Empty;
+        /// <summary>As the list shows it; the client sorts mails by this text.</summary>
+        public string SendTime { get; set; } = string.Empty;
+        public bool Read { get; set; }
+        /// <summary>The attachment, null for none; it goes to the bag as it is.</summary>
+        public ItemRecord Item { get; set; }
+        public bool Taken { get; set; }
+    }
+
+    /// <summary>
+    /// On entering, the role gets its mail list (type 1). Opening a mail marks it read and answers
+    /// its text and attachment (3); taking the attachment puts the item in the bag (RoleRecord.Items,
+    /// the bag's add-goods message) and answers the mail's new state (5).
+    /// </summary>
+    public class Mail : GameSystem
+    {
+        /// <summary>EMAILACCESSORY_GOODS: the attachment entry of a goods record.</summary>
+        private const int AttachedGoods = 1;
+        /// <summary>MailInfo.nState and accessory values (UIMailPanel).</summary>
+        private const int Unread = 1, WasRead = 2;
+        private const ushort NoItem = 0, HasItem = 1, ItemTaken = 2;
+        /// <summary>PLAYER_EXTEND_ID.PEI_PACKET: the bag.</summary>
+        private const uint Bag = 1;
+
+        public override IEnumerable<(byte Param, int Type)> Messages
+        {
+            get
+            {
+                yield return Of<MSGC2S_MAILRECORD_REQUEST>();
+                yield return Of<MSGC2S_MAILRECORD_GETITEM>();
+            }
+        }
+
+        public override void Entered(Client c)
+        {
+            MSGS2C_MAILRECORD_LIST list = new MSGS2C_MAILRECORD_LIST();
+            list.emaillist = c.Role.Mails.Select(Info).ToArray();
+            list.num = list.emaillist.Length;
+            c.Send(list);
+        }
+
+        public override void Handle(Client c, byte param, byte type, byte[] body)
+        {
+            if (type == 1)
+            {
+                MailRecord mail = Find(c, MySerializer.Deserialize<MSGC2S_MAILRECORD_REQUEST>(body).mailid);
+                if (mail == null)
+                    return;
+                mail.Read = true;
+                c.Save();
+                MSGS2C_MAILRECORD_CONTENT content = new MSGS2C_MAILRECORD_CONTENT();
+                content.mailid = mail.Id;
+                content.sztext = mail.Text;
+                content.data = mail.Item == null || mail.Taken ? new byte[0] : Attachment(mail.Item);
+                content.num = content.data.Length;
+                c.Send(content);
+                Log.Info(c.Name, "mail " + mail.Id + " '" + mail.Title + "' read by '" + c.Role.Name + "'");
+            }
+            else if (type == 3)
+            {
+                MailRecord mail = Find(c, MySerializer.Deserialize<MSGC2S_MAILRECORD_GETITEM>(body).mailid);
+                if (mail == null || mail.Item == null || mail.Taken)
+                    return;
+                ItemRecord item = mail.Item;
+                item.Pos = Enumerable.Range(0, c.Role.BagSize).FirstOrDefault(p => !c.Role.Items.Any(i => i.Pos == p));
+                c.Role.Items.Add(item);
+                mail.Taken = true;
+                mail.Read = true;
+                c.Save();
+
+                MSGS2C_ADDGOOD add = new MSGS2C_ADDGOOD();
+                add.nContainerType = Bag;
+                add.girdIndex = item.Pos;
+                RecordWriter w = new RecordWriter();
+                PlayerData.Goods(w, item);
+                add.data = w.ToArray();
+                add.num = add.data.Length;
+                c.Send(add);
+
+                MSGS2C_MAILRECORD_GETITEM got = new MSGS2C_MAILRECORD_GETITEM();
+                got.mailid = mail.Id;
+                got.itemtype = AttachedGoods;
+                got.itemid = item.Id;
+                got.accessory = ItemTaken;
+                c.Send(got);
+                Log.Info(c.Name, "mail " + mail.Id + ": " + item.Amount + " x " + item.Name + " to the bag of '" + c.Role.Name + "' at " + item.Pos);
+            }
+        }
+
+        private static MailRecord Find(Client c, uint id)
+        {
+            MailRecord mail = c.Role.Mails.FirstOrDefault(m => m.Id == id);
+            if (mail == null)
+                Log.Info(c.Name, "no mail " + id + " on role " + c.Role.CharId);
+            return mail;
+        }
+
+        private static MailInfo Info(MailRecord m)
+        {
+            MailInfo i = new MailInfo();
+            i.mailid = m.Id;
+            i.nState = m.Read ? WasRead : Unread;
+            i.accessory = m.Item == null ? NoItem : m.Taken ? ItemTaken : HasItem;
+            i.szfromName = m.From;
+            i.szsendtime = m.SendTime;
+            i.sztitle = m.Title;
+            return i;
+        }
+
+        /// <summary>The attachment blob UIMailPanel.UpdateMailInfo reads: a count, then each entry's type, item id, amount and goods record.</summary>
+        private static byte[] Attachment(ItemRecord item)
+        {
+            RecordWriter w = new RecordWriter();
+            w.Int(1);
+            w.Int(AttachedGoods);
+            w.Int((int)item.Id);
+            w.Int(item.Amount);
+            PlayerData.Goods(w, item);
+            return w.ToArray();
+        }
+    }
+}
