@@ -60,6 +60,9 @@ namespace ServerStandIn
         public List<uint> FriendAsks { get; set; } = new List<uint>();
         /// <summary>The role's mail (Systems/Mail.cs).</summary>
         public List<MailRecord> Mails { get; set; } = new List<MailRecord>();
+        /// <summary>Invitation codes (Systems/Invite.cs): the role whose code this role bound, and the roles that bound this role's code.</summary>
+        public uint InvitedBy { get; set; }
+        public List<uint> Invitees { get; set; } = new List<uint>();
     }
 
     /// <summary>An item in the role's bag: what the client's goods record (Goods.SetBaseInfo) is

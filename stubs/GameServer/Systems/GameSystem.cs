@@ -65,6 +65,7 @@ namespace ServerStandIn
             new Team(),
             new Relation(),
             new Mail(),
+            new Invite(),
         };
 
         /// <summary>The clients that have entered a map, for the jobs between players.</summary>

@@ -157,7 +157,8 @@ namespace ServerStandIn
             }
         }
 
-        private static Client Online(uint charId)
+        /// <summary>The client of that role when it is online, else null.</summary>
+        internal static Client Online(uint charId)
         {
             lock (Systems.Online)
                 return Systems.Online.FirstOrDefault(o => o.Role.CharId == charId);
