@@ -44,11 +44,15 @@ namespace ServerStandIn
             lock (parties)
             {
                 Party p = PartyOf(c);
-                if (p == null)
-                    return new List<Client> { c };
-                List<Client> online = Systems.Others(c);
-                return p.Members.Where(m => m == c || online.Contains(m)).ToList();
+                return p == null ? new List<Client> { c } : Online(p);
             }
+        }
+
+        /// <summary>The members still on the gateway: only they are sent to (a member who left keeps its place).</summary>
+        private static List<Client> Online(Party p)
+        {
+            lock (Systems.Online)
+                return p.Members.Where(Systems.Online.Contains).ToList();
         }
 
         private static Party PartyOf(Client c)
@@ -84,7 +88,7 @@ namespace ServerStandIn
                             p.RecType = m.rectype;
                             p.MinLevel = m.minlevel;
                             p.MaxLevel = m.maxlevel;
-                            foreach (Client o in p.Members)
+                            foreach (Client o in Online(p))
                                 o.Send(Target(p));
                             break;
                         }
@@ -163,7 +167,7 @@ namespace ServerStandIn
                 lead = new MSGS2C_CHANGETEAMLEADER();
                 lead.nNewLeaderID = p.Leader;
             }
-            foreach (Client o in p.Members)
+            foreach (Client o in Online(p))
             {
                 o.Send(gone);
                 if (lead != null)
@@ -185,6 +189,7 @@ namespace ServerStandIn
         {
             MSGS2C_ADDTEAMMEMBERLIST list = new MSGS2C_ADDTEAMMEMBERLIST();
             list.dwLeaderID = p.Leader;
+            List<Client> online = Online(p);
             list.data = p.Members.Select(m => new TeamAddTeamInfo
             {
                 szName = m.Role.Name,
@@ -192,10 +197,10 @@ namespace ServerStandIn
                 dwLevel = (uint)m.Role.Level,
                 byOccupation = m.Role.Occupation,
                 byOccStage = m.Role.OccStage,
-                byOnline = 1,
+                byOnline = (byte)(online.Contains(m) ? 1 : 0),
             }).ToArray();
             list.num = (byte)list.data.Length;
-            foreach (Client o in p.Members)
+            foreach (Client o in online)
             {
                 o.Send(list);
                 o.Send(Target(p));
