@@ -54,6 +54,15 @@ namespace ServerStandIn
         public uint Coupons { get; set; }
         public uint Gem { get; set; }
         public List<ItemRecord> Items { get; set; } = new List<ItemRecord>();
+        /// <summary>Relations (Systems/Relation.cs): friends, blocked roles, and the roles whose friend request waits for an answer.</summary>
+        public List<uint> Friends { get; set; } = new List<uint>();
+        public List<uint> Blacks { get; set; } = new List<uint>();
+        public List<uint> FriendAsks { get; set; } = new List<uint>();
+        /// <summary>The role's mail (Systems/Mail.cs).</summary>
+        public List<MailRecord> Mails { get; set; } = new List<MailRecord>();
+        /// <summary>Invitation codes (Systems/Invite.cs): the role whose code this role bound, and the roles that bound this role's code.</summary>
+        public uint InvitedBy { get; set; }
+        public List<uint> Invitees { get; set; } = new List<uint>();
     }
 
     /// <summary>An item in the role's bag: what the client's goods record (Goods.SetBaseInfo) is
@@ -233,6 +242,13 @@ namespace ServerStandIn
                 Account acc = data.Accounts.FirstOrDefault(a => a.Id == accountId);
                 return acc == null ? null : acc.Roles.FirstOrDefault(r => r.CharId == charId);
             }
+        }
+
+        /// <summary>The first role of any account that matches, or null.</summary>
+        public RoleRecord FindRole(Func<RoleRecord, bool> match)
+        {
+            lock (sync)
+                return data.Accounts.SelectMany(a => a.Roles).FirstOrDefault(match);
         }
 
         /// <summary>Writes the state file (after a change to an account or a role).</summary>

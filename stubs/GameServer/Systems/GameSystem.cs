@@ -71,6 +71,11 @@ namespace ServerStandIn
             new Activities(),
             new Bosses(),
             new MapSystem(),
+            new Chat(),
+            new Team(),
+            new Relation(),
+            new Mail(),
+            new Invite(),
         };
 
         /// <summary>The clients that have entered a map, for the jobs between players.</summary>
