@@ -53,6 +53,9 @@ namespace ServerStandIn
         public uint Gold { get; set; }
         public uint Coupons { get; set; }
         public uint Gem { get; set; }
+        /// <summary>The other currencies (EMoneyList values below EML_MAX), by type.</summary>
+        public Dictionary<int, uint> Currencies { get; set; } = new Dictionary<int, uint>();
+        public List<RuneRecord> Runes { get; set; } = new List<RuneRecord>();
     }
 
     public class StoreData
