@@ -56,6 +56,7 @@ namespace ServerStandIn
         /// <summary>The other currencies (EMoneyList values below EML_MAX), by type.</summary>
         public Dictionary<int, uint> Currencies { get; set; } = new Dictionary<int, uint>();
         public List<RuneRecord> Runes { get; set; } = new List<RuneRecord>();
+        public List<CardRecord> Cards { get; set; } = new List<CardRecord>();
     }
 
     public class StoreData
