@@ -57,6 +57,7 @@ namespace ServerStandIn
         public Dictionary<int, uint> Currencies { get; set; } = new Dictionary<int, uint>();
         public List<RuneRecord> Runes { get; set; } = new List<RuneRecord>();
         public List<CardRecord> Cards { get; set; } = new List<CardRecord>();
+        public List<ElderRecord> Elders { get; set; } = new List<ElderRecord>();
     }
 
     public class StoreData

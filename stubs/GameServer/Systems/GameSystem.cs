@@ -69,6 +69,7 @@ namespace ServerStandIn
         {
             new Totem(),
             new TuJian(),
+            new Elder(),
         };
 
         /// <summary>The clients that have entered a map, for the jobs between players.</summary>
