@@ -58,6 +58,7 @@ namespace ServerStandIn
         public List<RuneRecord> Runes { get; set; } = new List<RuneRecord>();
         public List<CardRecord> Cards { get; set; } = new List<CardRecord>();
         public List<ElderRecord> Elders { get; set; } = new List<ElderRecord>();
+        public List<MolRecord> Molings { get; set; } = new List<MolRecord>();
     }
 
     public class StoreData

@@ -70,6 +70,7 @@ namespace ServerStandIn
             new Totem(),
             new TuJian(),
             new Elder(),
+            new Moling(),
         };
 
         /// <summary>The clients that have entered a map, for the jobs between players.</summary>

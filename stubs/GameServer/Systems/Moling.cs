@@ -1,0 +1,159 @@
+// Stand-in for the game's server: the demon-spirit gear (魔灵, 21/120): equip, upgrade and decompose, from the client's moling table.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Xml.Linq;
+
+namespace ServerStandIn
+{
+    /// <summary>One demon spirit a role owns: its table GIndex, level, experience and its slot (0: not worn).</summary>
+    public class MolRecord
+    {
+        public int Id { get; set; }
+        public int Index { get; set; }
+        public int Level { get; set; }
+        public int Exp { get; set; }
+        public int Pos { get; set; }
+    }
+
+    public class Moling : GameSystem
+    {
+        public override IEnumerable<(byte Param, int Type)> Messages
+        {
+            get
+            {
+                yield return Of<MSGC2S_MOLING_EQUIP>();
+                yield return Of<MSGC2S_MOLING_DECOMPOSE>();
+                yield return Of<MSGC2S_MOLING_UPGRADE>();
+            }
+        }
+
+        /// <summary>ECB_MOLING as Player.DeserializeMoling reads it.</summary>
+        public override IEnumerable<(ECBINARYDATAWITHCLIENT Type, byte[] Data)> Records(RoleRecord role)
+        {
+            RecordWriter w = new RecordWriter();
+            w.UInt((uint)role.Molings.Count);
+            foreach (MolRecord m in role.Molings)
+            {
+                w.Int(m.Id);
+                w.Int(m.Index);
+                w.Int(m.Level);
+                w.Int(m.Exp);
+            }
+            List<MolRecord> worn = role.Molings.Where(m => m.Pos > 0).ToList();
+            w.Byte((byte)worn.Count);
+            foreach (MolRecord m in worn)
+            {
+                w.Byte((byte)m.Pos);
+                w.Int(m.Id);
+            }
+            yield return (ECBINARYDATAWITHCLIENT.ECB_MOLING, w.ToArray());
+        }
+
+        public override void Handle(Client c, byte param, byte type, byte[] body)
+        {
+            switch (type)
+            {
+                case 1: Equip(c, MySerializer.Deserialize<MSGC2S_MOLING_EQUIP>(body)); break;
+                case 2: Decompose(c, MySerializer.Deserialize<MSGC2S_MOLING_DECOMPOSE>(body)); break;
+                case 3: Upgrade(c, MySerializer.Deserialize<MSGC2S_MOLING_UPGRADE>(body).nID); break;
+            }
+        }
+
+        private static XElement MolRow(Client c, int index)
+        {
+            return c.Tables.Rows("moling", "Moling").FirstOrDefault(e => Tables.Int(e, "GIndex") == index);
+        }
+
+        private static XElement LevelRow(Client c, MolRecord m)
+        {
+            XElement row = MolRow(c, m.Index);
+            return row == null ? null : row.Elements("LevelInfo").FirstOrDefault(e => Tables.Int(e, "Level") == m.Level);
+        }
+
+        private static void SendPos(Client c, int pos, int id)
+        {
+            MSGS2C_MOLING_UPDATEPOSINFO u = new MSGS2C_MOLING_UPDATEPOSINFO();
+            u.nPos = (byte)pos;
+            u.nID = id;
+            c.Send(u);
+        }
+
+        /// <summary>
+        /// Puts the spirit on the first GrooveList slot of its MolEquipType that the role's level
+        /// opens (an empty one first; else the first, whose spirit comes off), or takes it off.
+        /// </summary>
+        private void Equip(Client c, MSGC2S_MOLING_EQUIP m)
+        {
+            MolRecord mol = c.Role.Molings.FirstOrDefault(x => x.Id == m.nID);
+            if (mol != null && m.nType == (int)molingStatus.Unequiped && mol.Pos > 0)
+            {
+                SendPos(c, mol.Pos, 0);
+                Log.Info(c.Name, "demon spirit " + mol.Id + " off slot " + mol.Pos);
+                mol.Pos = 0;
+                c.Save();
+                return;
+            }
+            XElement row = mol == null ? null : MolRow(c, mol.Index);
+            List<int> slots = row == null ? new List<int>() : c.Tables.Rows("moling", "Groove")
+                .Where(g => Tables.Int(g, "MolEquipType") == Tables.Int(row, "MolEquipType") && Tables.Int(g, "OpenLv") <= c.Role.Level)
+                .Select(g => Tables.Int(g, "Pos")).ToList();
+            if (slots.Count == 0 || m.nType != (int)molingStatus.Equiped || mol.Pos > 0)
+            {
+                Log.Info(c.Name, "demon spirit " + m.nID + " equip refused");
+                return;
+            }
+            int pos = slots.FirstOrDefault(p => !c.Role.Molings.Any(x => x.Pos == p));
+            if (pos == 0)
+                pos = slots[0];
+            foreach (MolRecord old in c.Role.Molings.Where(x => x.Pos == pos))
+                old.Pos = 0;
+            mol.Pos = pos;
+            c.Save();
+            SendPos(c, pos, mol.Id);
+            Log.Info(c.Name, "demon spirit " + mol.Id + " (index " + mol.Index + ") on slot " + pos);
+        }
+
+        /// <summary>One level up for its level's NextExp in spirit stones (EML_MOLING1, as UIMolUp checks).</summary>
+        private void Upgrade(Client c, int id)
+        {
+            MolRecord mol = c.Role.Molings.FirstOrDefault(x => x.Id == id);
+            XElement level = mol == null ? null : LevelRow(c, mol);
+            int cost = level == null ? 0 : Tables.Int(level, "NextExp");
+            if (cost <= 0 || !Wallet.Pay(c, EMoneyList.EML_MOLING1, (uint)cost))
+            {
+                Log.Info(c.Name, "demon spirit " + id + " upgrade refused");
+                return;
+            }
+            mol.Level++;
+            mol.Exp += cost;
+            c.Save();
+            MSGS2C_MOLING_UPDATE u = new MSGS2C_MOLING_UPDATE();
+            u.nID = mol.Id;
+            u.nLevel = mol.Level;
+            u.nCurExp = mol.Exp;
+            c.Send(u);
+            Log.Info(c.Name, "demon spirit " + mol.Id + " to level " + mol.Level + " for " + cost + " stones");
+        }
+
+        /// <summary>The spirits not worn go back as stones: each its level's SwallowExp (the decompose window's preview).</summary>
+        private void Decompose(Client c, MSGC2S_MOLING_DECOMPOSE m)
+        {
+            int[] ids = (m.nOtherID ?? new int[0]).Take(Math.Max(0, m.num)).ToArray();
+            List<MolRecord> gone = c.Role.Molings.Where(x => ids.Contains(x.Id) && x.Pos == 0).ToList();
+            if (gone.Count == 0)
+                return;
+            uint gain = (uint)gone.Sum(x => { XElement l = LevelRow(c, x); return l == null ? 0 : Tables.Int(l, "SwallowExp"); });
+            foreach (MolRecord x in gone)
+                c.Role.Molings.Remove(x);
+            MSGS2C_MOLING_DEL del = new MSGS2C_MOLING_DEL();
+            del.id = gone.Select(x => x.Id).ToArray();
+            del.num = del.id.Length;
+            c.Send(del);
+            Wallet.Gain(c, EMoneyList.EML_MOLING1, gain);
+            c.Save();
+            c.Send(new MSGS2C_MOLING_DECOMPOSE());
+            Log.Info(c.Name, "decomposed " + gone.Count + " demon spirit(s) for " + gain + " stones");
+        }
+    }
+}
