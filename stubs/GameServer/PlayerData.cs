@@ -54,7 +54,7 @@ namespace ServerStandIn
         /// empty record of type 1000: the BASEPROPERTY record that makes the main player, then its
         /// bag and its money.
         /// </summary>
-        public static byte[] Decoded(RoleRecord role)
+        public static byte[] Decoded(RoleRecord role, Tables tables)
         {
             RecordWriter bag = new RecordWriter();
             bag.Int(role.BagSize);
@@ -72,7 +72,7 @@ namespace ServerStandIn
                 (ECBINARYDATAWITHCLIENT.ECB_BASEPROPERTY, BaseProperty(role)),
                 (ECBINARYDATAWITHCLIENT.ECB_PACKET, bag.ToArray()),
                 (ECBINARYDATAWITHCLIENT.ECB_MONEY, money.ToArray()),
-            }.Concat(Systems.All.SelectMany(s => s.Records(role))).ToArray();
+            }.Concat(Systems.All.SelectMany(s => s.Records(role, tables))).ToArray();
             int end = 8 + 8;
             foreach (var r in records)
                 end += 8 + r.Data.Length;
@@ -91,9 +91,9 @@ namespace ServerStandIn
         }
 
         /// <summary>The 20/1 type 0 answer: the decoded data LZW-encoded with the game's own LZW.</summary>
-        public static MSGS2C_PLAYERDATAANSWER Answer(RoleRecord role)
+        public static MSGS2C_PLAYERDATAANSWER Answer(RoleRecord role, Tables tables)
         {
-            byte[] decoded = Decoded(role);
+            byte[] decoded = Decoded(role, tables);
             MSGS2C_PLAYERDATAANSWER msg = (MSGS2C_PLAYERDATAANSWER)Activator.CreateInstance(typeof(MSGS2C_PLAYERDATAANSWER), true);
             msg.dwCharID = role.CharId;
             msg.data = LZW.lzw_encode(decoded, decoded.Length);

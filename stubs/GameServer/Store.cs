@@ -59,6 +59,8 @@ namespace ServerStandIn
         public List<CardRecord> Cards { get; set; } = new List<CardRecord>();
         public List<ElderRecord> Elders { get; set; } = new List<ElderRecord>();
         public List<MolRecord> Molings { get; set; } = new List<MolRecord>();
+        /// <summary>The relics activated, by index, with their levels.</summary>
+        public Dictionary<int, int> Relics { get; set; } = new Dictionary<int, int>();
     }
 
     public class StoreData

@@ -20,7 +20,7 @@ namespace ServerStandIn
         }
 
         /// <summary>ECB_ELDERS as Player.SetElderScrollData reads it.</summary>
-        public override IEnumerable<(ECBINARYDATAWITHCLIENT Type, byte[] Data)> Records(RoleRecord role)
+        public override IEnumerable<(ECBINARYDATAWITHCLIENT Type, byte[] Data)> Records(RoleRecord role, Tables tables)
         {
             RecordWriter w = new RecordWriter();
             w.Int(role.Elders.Count);

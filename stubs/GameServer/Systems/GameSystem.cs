@@ -48,8 +48,8 @@ namespace ServerStandIn
         {
         }
 
-        /// <summary>The player-data records (ECBINARYDATAWITHCLIENT) this system adds for a role entering the world.</summary>
-        public virtual IEnumerable<(ECBINARYDATAWITHCLIENT Type, byte[] Data)> Records(RoleRecord role)
+        /// <summary>The player-data records (ECBINARYDATAWITHCLIENT) this system adds for a role entering the world, from its state and the client's tables.</summary>
+        public virtual IEnumerable<(ECBINARYDATAWITHCLIENT Type, byte[] Data)> Records(RoleRecord role, Tables tables)
         {
             yield break;
         }
@@ -71,6 +71,7 @@ namespace ServerStandIn
             new TuJian(),
             new Elder(),
             new Moling(),
+            new Relic(),
         };
 
         /// <summary>The clients that have entered a map, for the jobs between players.</summary>

@@ -29,7 +29,7 @@ namespace ServerStandIn
         }
 
         /// <summary>ECB_MOLING as Player.DeserializeMoling reads it.</summary>
-        public override IEnumerable<(ECBINARYDATAWITHCLIENT Type, byte[] Data)> Records(RoleRecord role)
+        public override IEnumerable<(ECBINARYDATAWITHCLIENT Type, byte[] Data)> Records(RoleRecord role, Tables tables)
         {
             RecordWriter w = new RecordWriter();
             w.UInt((uint)role.Molings.Count);

@@ -35,7 +35,7 @@ namespace ServerStandIn
         }
 
         /// <summary>ECB_TOTEM as Player.DeserializeTotem reads it.</summary>
-        public override IEnumerable<(ECBINARYDATAWITHCLIENT Type, byte[] Data)> Records(RoleRecord role)
+        public override IEnumerable<(ECBINARYDATAWITHCLIENT Type, byte[] Data)> Records(RoleRecord role, Tables tables)
         {
             RecordWriter w = new RecordWriter();
             w.UInt(RuneSpace);

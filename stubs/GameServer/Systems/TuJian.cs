@@ -5,11 +5,10 @@ using System.Xml.Linq;
 
 namespace ServerStandIn
 {
-    /// <summary>One album card of a role: its quality (from the table), the cards of it held and its level (0: not activated yet).</summary>
+    /// <summary>One album card of a role: the cards of it held and its level (0: not activated yet).</summary>
     public class CardRecord
     {
         public uint Id { get; set; }
-        public int Quality { get; set; }
         public int Have { get; set; }
         public uint Level { get; set; }
     }
@@ -29,15 +28,16 @@ namespace ServerStandIn
             }
         }
 
-        /// <summary>ECB_POKEDEX as Player.DeserializePokedex reads it: the cards, then the stages per quality (none kept).</summary>
-        public override IEnumerable<(ECBINARYDATAWITHCLIENT Type, byte[] Data)> Records(RoleRecord role)
+        /// <summary>ECB_POKEDEX as Player.DeserializePokedex reads it: the cards (with their table quality), then the stages per quality (none kept).</summary>
+        public override IEnumerable<(ECBINARYDATAWITHCLIENT Type, byte[] Data)> Records(RoleRecord role, Tables tables)
         {
             RecordWriter w = new RecordWriter();
             w.UInt((uint)role.Cards.Count);
             foreach (CardRecord card in role.Cards)
             {
                 w.UInt(card.Id);
-                w.Int(card.Quality);
+                XElement row = tables.Rows("pokedex", "PokedexInfo").FirstOrDefault(e => Tables.Int(e, "index") == card.Id);
+                w.Int(row == null ? 0 : Tables.Int(row, "Quality"));
                 w.Int(card.Have);
                 w.UInt(card.Level);
             }
@@ -114,7 +114,7 @@ namespace ServerStandIn
             CardRecord card = c.Role.Cards.FirstOrDefault(x => x.Id == m.id);
             if (card == null)
             {
-                card = new CardRecord { Id = m.id, Quality = Tables.Int(row, "Quality") };
+                card = new CardRecord { Id = m.id };
                 c.Role.Cards.Add(card);
             }
             card.Have += m.nCount;
