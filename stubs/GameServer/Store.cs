@@ -61,6 +61,8 @@ namespace ServerStandIn
         public List<MolRecord> Molings { get; set; } = new List<MolRecord>();
         /// <summary>The relics activated, by index, with their levels.</summary>
         public Dictionary<int, int> Relics { get; set; } = new Dictionary<int, int>();
+        public int StigmataLevel { get; set; }
+        public ulong StigmataExp { get; set; }
     }
 
     public class StoreData

@@ -72,6 +72,7 @@ namespace ServerStandIn
             new Elder(),
             new Moling(),
             new Relic(),
+            new Stigmata(),
         };
 
         /// <summary>The clients that have entered a map, for the jobs between players.</summary>
