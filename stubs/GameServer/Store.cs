@@ -63,6 +63,7 @@ namespace ServerStandIn
         public Dictionary<int, int> Relics { get; set; } = new Dictionary<int, int>();
         public int StigmataLevel { get; set; }
         public ulong StigmataExp { get; set; }
+        public List<BeastRecord> Beasts { get; set; } = new List<BeastRecord>();
     }
 
     public class StoreData

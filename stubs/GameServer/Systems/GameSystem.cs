@@ -73,6 +73,7 @@ namespace ServerStandIn
             new Moling(),
             new Relic(),
             new Stigmata(),
+            new Beast(),
         };
 
         /// <summary>The clients that have entered a map, for the jobs between players.</summary>
