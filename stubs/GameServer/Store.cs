@@ -64,6 +64,7 @@ namespace ServerStandIn
         public int StigmataLevel { get; set; }
         public ulong StigmataExp { get; set; }
         public List<BeastRecord> Beasts { get; set; } = new List<BeastRecord>();
+        public GodRageRecord GodRage { get; set; } = new GodRageRecord();
     }
 
     public class StoreData

@@ -74,6 +74,7 @@ namespace ServerStandIn
             new Relic(),
             new Stigmata(),
             new Beast(),
+            new GodRage(),
         };
 
         /// <summary>The clients that have entered a map, for the jobs between players.</summary>
