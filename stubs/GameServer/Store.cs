@@ -55,10 +55,10 @@ namespace ServerStandIn
         public uint Gem { get; set; }
         /// <summary>The other currencies (EMoneyList values below EML_MAX), by type.</summary>
         public Dictionary<int, uint> Currencies { get; set; } = new Dictionary<int, uint>();
-        public List<RuneRecord> Runes { get; set; } = new List<RuneRecord>();
+        public List<GearRecord> Runes { get; set; } = new List<GearRecord>();
         public List<CardRecord> Cards { get; set; } = new List<CardRecord>();
         public List<ElderRecord> Elders { get; set; } = new List<ElderRecord>();
-        public List<MolRecord> Molings { get; set; } = new List<MolRecord>();
+        public List<GearRecord> Molings { get; set; } = new List<GearRecord>();
         /// <summary>The relics activated, by index, with their levels.</summary>
         public Dictionary<int, int> Relics { get; set; } = new Dictionary<int, int>();
         public int StigmataLevel { get; set; }

@@ -50,7 +50,7 @@ namespace ServerStandIn
         private void LevelUp(Client c, MSGC2S_ELDER_POTENLEVELUP m)
         {
             ElderRecord e = c.Role.Elders.FirstOrDefault(x => x.Id == m.nElderID);
-            XElement elder = c.Tables.Rows("ElderConfig", "Elder").FirstOrDefault(x => Tables.Int(x, "ElderID") == m.nElderID);
+            XElement elder = c.Tables.Row("ElderConfig", "Elder", "ElderID", m.nElderID);
             int level = e == null ? 0 : e.Potentials.GetValueOrDefault(m.nPotenID);
             XElement next = elder == null ? null : elder.Elements("PotenLv").FirstOrDefault(x => Tables.Int(x, "PotenID") == m.nPotenID && Tables.Int(x, "Level") == level + 1);
             int pre = next == null ? 0 : Tables.Int(next, "PrePotenID");

@@ -175,5 +175,17 @@ namespace ServerStandIn
         {
             return MapDefaults.Int(e, attr);
         }
+
+        /// <summary>The first row of that element name whose attribute has that value, or null.</summary>
+        public XElement Row(string name, string element, string attr, long value)
+        {
+            return Rows(name, element).FirstOrDefault(e => Int(e, attr) == value);
+        }
+
+        /// <summary>The first child of a row (null: none) of that element name whose attribute has that value, or null.</summary>
+        public static XElement Child(XElement row, string element, string attr, long value)
+        {
+            return row == null ? null : row.Elements(element).FirstOrDefault(e => Int(e, attr) == value);
+        }
     }
 }

@@ -87,7 +87,7 @@ namespace ServerStandIn
 
         private static XElement Row(Client c, uint index)
         {
-            return c.Tables.Rows("godrage", "GodRage").FirstOrDefault(e => Tables.Int(e, "Index") == index);
+            return c.Tables.Row("godrage", "GodRage", "Index", index);
         }
 
         /// <summary>NeedFragments of the avatar's fragments make it (as UIDeityDemon checks): 20/96 type 4 {index, fragments left}, type 3 {index}.</summary>
@@ -121,7 +121,7 @@ namespace ServerStandIn
             XElement row = Row(c, index);
             GodRageRecord g = c.Role.GodRage;
             int star = g.Stars.GetValueOrDefault(index);
-            XElement lv = row == null ? null : row.Elements("SLevel").FirstOrDefault(e => Tables.Int(e, "level") == star);
+            XElement lv = Tables.Child(row, "SLevel", "level", star);
             uint gold = lv == null ? 0 : (uint)Tables.Int(lv, "NeedGold");
             uint exp = lv == null ? 0 : (uint)Tables.Int(lv, "NeedLilian");
             if (lv == null || !g.Stars.ContainsKey(index) || star >= Tables.Int(row, "MaxStarLv")

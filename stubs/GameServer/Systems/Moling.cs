@@ -1,21 +1,10 @@
 // Stand-in for the game's server: the demon-spirit gear (魔灵, 21/120): equip, upgrade and decompose, from the client's moling table.
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
 
 namespace ServerStandIn
 {
-    /// <summary>One demon spirit a role owns: its table GIndex, level, experience and its slot (0: not worn).</summary>
-    public class MolRecord
-    {
-        public int Id { get; set; }
-        public int Index { get; set; }
-        public int Level { get; set; }
-        public int Exp { get; set; }
-        public int Pos { get; set; }
-    }
-
     public class Moling : GameSystem
     {
         public override IEnumerable<(byte Param, int Type)> Messages
@@ -32,21 +21,7 @@ namespace ServerStandIn
         public override IEnumerable<(ECBINARYDATAWITHCLIENT Type, byte[] Data)> Records(RoleRecord role, Tables tables)
         {
             RecordWriter w = new RecordWriter();
-            w.UInt((uint)role.Molings.Count);
-            foreach (MolRecord m in role.Molings)
-            {
-                w.Int(m.Id);
-                w.Int(m.Index);
-                w.Int(m.Level);
-                w.Int(m.Exp);
-            }
-            List<MolRecord> worn = role.Molings.Where(m => m.Pos > 0).ToList();
-            w.Byte((byte)worn.Count);
-            foreach (MolRecord m in worn)
-            {
-                w.Byte((byte)m.Pos);
-                w.Int(m.Id);
-            }
+            GearRecord.Write(w, role.Molings);
             yield return (ECBINARYDATAWITHCLIENT.ECB_MOLING, w.ToArray());
         }
 
@@ -62,13 +37,12 @@ namespace ServerStandIn
 
         private static XElement MolRow(Client c, int index)
         {
-            return c.Tables.Rows("moling", "Moling").FirstOrDefault(e => Tables.Int(e, "GIndex") == index);
+            return c.Tables.Row("moling", "Moling", "GIndex", index);
         }
 
-        private static XElement LevelRow(Client c, MolRecord m)
+        private static XElement LevelRow(Client c, int index, int level)
         {
-            XElement row = MolRow(c, m.Index);
-            return row == null ? null : row.Elements("LevelInfo").FirstOrDefault(e => Tables.Int(e, "Level") == m.Level);
+            return Tables.Child(MolRow(c, index), "LevelInfo", "Level", level);
         }
 
         private static void SendPos(Client c, int pos, int id)
@@ -85,7 +59,7 @@ namespace ServerStandIn
         /// </summary>
         private void Equip(Client c, MSGC2S_MOLING_EQUIP m)
         {
-            MolRecord mol = c.Role.Molings.FirstOrDefault(x => x.Id == m.nID);
+            GearRecord mol = c.Role.Molings.FirstOrDefault(x => x.Id == m.nID);
             if (mol != null && m.nType == (int)molingStatus.Unequiped && mol.Pos > 0)
             {
                 SendPos(c, mol.Pos, 0);
@@ -106,7 +80,7 @@ namespace ServerStandIn
             int pos = slots.FirstOrDefault(p => !c.Role.Molings.Any(x => x.Pos == p));
             if (pos == 0)
                 pos = slots[0];
-            foreach (MolRecord old in c.Role.Molings.Where(x => x.Pos == pos))
+            foreach (GearRecord old in c.Role.Molings.Where(x => x.Pos == pos))
                 old.Pos = 0;
             mol.Pos = pos;
             c.Save();
@@ -117,34 +91,28 @@ namespace ServerStandIn
         /// <summary>One level up for its level's NextExp in spirit stones (EML_MOLING1, as UIMolUp checks).</summary>
         private void Upgrade(Client c, int id)
         {
-            MolRecord mol = c.Role.Molings.FirstOrDefault(x => x.Id == id);
-            XElement level = mol == null ? null : LevelRow(c, mol);
-            int cost = level == null ? 0 : Tables.Int(level, "NextExp");
-            if (cost <= 0 || !Wallet.Pay(c, EMoneyList.EML_MOLING1, (uint)cost))
+            GearRecord mol = c.Role.Molings.FirstOrDefault(x => x.Id == id);
+            if (mol == null || !mol.Raise(c, LevelRow(c, mol.Index, mol.Level), LevelRow(c, mol.Index, mol.Level + 1), EMoneyList.EML_MOLING1))
             {
                 Log.Info(c.Name, "demon spirit " + id + " upgrade refused");
                 return;
             }
-            mol.Level++;
-            mol.Exp += cost;
-            c.Save();
             MSGS2C_MOLING_UPDATE u = new MSGS2C_MOLING_UPDATE();
             u.nID = mol.Id;
             u.nLevel = mol.Level;
             u.nCurExp = mol.Exp;
             c.Send(u);
-            Log.Info(c.Name, "demon spirit " + mol.Id + " to level " + mol.Level + " for " + cost + " stones");
+            Log.Info(c.Name, "demon spirit " + mol.Id + " to level " + mol.Level + ", " + mol.Exp + " stones in it");
         }
 
         /// <summary>The spirits not worn go back as stones: each its level's SwallowExp (the decompose window's preview).</summary>
         private void Decompose(Client c, MSGC2S_MOLING_DECOMPOSE m)
         {
-            int[] ids = (m.nOtherID ?? new int[0]).Take(Math.Max(0, m.num)).ToArray();
-            List<MolRecord> gone = c.Role.Molings.Where(x => ids.Contains(x.Id) && x.Pos == 0).ToList();
+            List<GearRecord> gone = GearRecord.Unworn(c.Role.Molings, m.nOtherID, m.num);
             if (gone.Count == 0)
                 return;
-            uint gain = (uint)gone.Sum(x => { XElement l = LevelRow(c, x); return l == null ? 0 : Tables.Int(l, "SwallowExp"); });
-            foreach (MolRecord x in gone)
+            uint gain = (uint)gone.Sum(x => { XElement l = LevelRow(c, x.Index, x.Level); return l == null ? 0 : Tables.Int(l, "SwallowExp"); });
+            foreach (GearRecord x in gone)
                 c.Role.Molings.Remove(x);
             MSGS2C_MOLING_DEL del = new MSGS2C_MOLING_DEL();
             del.id = gone.Select(x => x.Id).ToArray();

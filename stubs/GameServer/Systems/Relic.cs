@@ -53,7 +53,7 @@ namespace ServerStandIn
 
         private static XElement RelicRow(Client c, int index)
         {
-            return c.Tables.Rows("shengwuConfig", "SWInfo").FirstOrDefault(e => Tables.Int(e, "index") == index);
+            return c.Tables.Row("shengwuConfig", "SWInfo", "index", index);
         }
 
         /// <summary>
@@ -84,7 +84,7 @@ namespace ServerStandIn
         {
             XElement row = RelicRow(c, index);
             int level = c.Role.Relics.GetValueOrDefault(index);
-            XElement lv = row == null ? null : row.Elements("SWlevel").FirstOrDefault(e => Tables.Int(e, "lv") == level);
+            XElement lv = Tables.Child(row, "SWlevel", "lv", level);
             List<(EMoneyList Type, uint Amount)> costs = lv == null ? new List<(EMoneyList, uint)>()
                 : lv.Elements("Needgood").Select(e => ((EMoneyList)Tables.Int(e, "HBType"), (uint)Tables.Int(e, "needNum"))).ToList();
             if (lv == null || level < 1 || level >= Tables.Int(row, "MaxLv") || costs.Any(k => Wallet.Have(c.Role, k.Type) < k.Amount))

@@ -14,7 +14,7 @@ namespace ServerStandIn
 
         private static XElement LevelRow(Tables tables, int level)
         {
-            return tables.Rows("stigmata", "List").FirstOrDefault(e => Tables.Int(e, "Level") == level);
+            return tables.Row("stigmata", "List", "Level", level);
         }
 
         /// <summary>

@@ -7,14 +7,56 @@ using System.Xml.Linq;
 
 namespace ServerStandIn
 {
-    /// <summary>One rune a role owns: its table index, level, the essence put into it, and its totem slot (0: not on the totem).</summary>
-    public class RuneRecord
+    /// <summary>One rune or demon spirit a role owns: its table index, level, the experience put into it, and its slot (0: not worn).</summary>
+    public class GearRecord
     {
         public int Id { get; set; }
         public int Index { get; set; }
         public int Level { get; set; }
         public int Exp { get; set; }
         public int Pos { get; set; }
+
+        /// <summary>The items and the slots worn, as Player.DeserializeTotem and Player.DeserializeMoling read them after their first word.</summary>
+        public static void Write(RecordWriter w, List<GearRecord> items)
+        {
+            w.UInt((uint)items.Count);
+            foreach (GearRecord r in items)
+            {
+                w.Int(r.Id);
+                w.Int(r.Index);
+                w.Int(r.Level);
+                w.Int(r.Exp);
+            }
+            List<GearRecord> worn = items.Where(r => r.Pos > 0).ToList();
+            w.Byte((byte)worn.Count);
+            foreach (GearRecord r in worn)
+            {
+                w.Byte((byte)r.Pos);
+                w.Int(r.Id);
+            }
+        }
+
+        /// <summary>
+        /// One level up for the NextExp of its level row in that currency, kept in its experience;
+        /// false (nothing taken) without a next level or with too little money.
+        /// </summary>
+        public bool Raise(Client c, XElement level, XElement next, EMoneyList money)
+        {
+            int cost = level == null ? 0 : Tables.Int(level, "NextExp");
+            if (cost <= 0 || next == null || !Wallet.Pay(c, money, (uint)cost))
+                return false;
+            Level++;
+            Exp += cost;
+            c.Save();
+            return true;
+        }
+
+        /// <summary>The items of the first num ids of a decompose request that are not worn.</summary>
+        public static List<GearRecord> Unworn(List<GearRecord> items, int[] ids, int num)
+        {
+            int[] asked = (ids ?? new int[0]).Take(Math.Max(0, num)).ToArray();
+            return items.Where(r => asked.Contains(r.Id) && r.Pos == 0).ToList();
+        }
     }
 
     public class Totem : GameSystem
@@ -39,21 +81,7 @@ namespace ServerStandIn
         {
             RecordWriter w = new RecordWriter();
             w.UInt(RuneSpace);
-            w.UInt((uint)role.Runes.Count);
-            foreach (RuneRecord r in role.Runes)
-            {
-                w.Int(r.Id);
-                w.Int(r.Index);
-                w.Int(r.Level);
-                w.Int(r.Exp);
-            }
-            List<RuneRecord> on = role.Runes.Where(r => r.Pos > 0).ToList();
-            w.Byte((byte)on.Count);
-            foreach (RuneRecord r in on)
-            {
-                w.Byte((byte)r.Pos);
-                w.Int(r.Id);
-            }
+            GearRecord.Write(w, role.Runes);
             yield return (ECBINARYDATAWITHCLIENT.ECB_TOTEM, w.ToArray());
         }
 
@@ -71,13 +99,12 @@ namespace ServerStandIn
 
         private static XElement RuneRow(Client c, int index)
         {
-            return c.Tables.Rows("totem", "Rune").FirstOrDefault(e => Tables.Int(e, "Index") == index);
+            return c.Tables.Row("totem", "Rune", "Index", index);
         }
 
         private static XElement LevelRow(Client c, int index, int level)
         {
-            XElement rune = RuneRow(c, index);
-            return rune == null ? null : rune.Elements("LevelInfo").FirstOrDefault(e => Tables.Int(e, "Level") == level);
+            return Tables.Child(RuneRow(c, index), "LevelInfo", "Level", level);
         }
 
         /// <summary>The role has passed no tower layer (the server keeps none), so a slot or entry opens at layer 0.</summary>
@@ -86,9 +113,9 @@ namespace ServerStandIn
             return row != null && Tables.Int(row, attr) <= 0;
         }
 
-        private static RuneRecord Add(Client c, int index, int level, int exp)
+        private static GearRecord Add(Client c, int index, int level, int exp)
         {
-            RuneRecord r = new RuneRecord { Id = c.Role.Runes.Count == 0 ? 1 : c.Role.Runes.Max(x => x.Id) + 1, Index = index, Level = level, Exp = exp };
+            GearRecord r = new GearRecord { Id = c.Role.Runes.Count == 0 ? 1 : c.Role.Runes.Max(x => x.Id) + 1, Index = index, Level = level, Exp = exp };
             c.Role.Runes.Add(r);
             MSGS2C_RUNE_ADD m = new MSGS2C_RUNE_ADD();
             m.baseIndex = r.Index;
@@ -99,9 +126,9 @@ namespace ServerStandIn
             return r;
         }
 
-        private static void Remove(Client c, List<RuneRecord> gone)
+        private static void Remove(Client c, List<GearRecord> gone)
         {
-            foreach (RuneRecord r in gone)
+            foreach (GearRecord r in gone)
                 c.Role.Runes.Remove(r);
             MSGS2C_RUNE_DEL del = new MSGS2C_RUNE_DEL();
             del.data = gone.Select(r => r.Id).ToArray();
@@ -120,8 +147,8 @@ namespace ServerStandIn
         /// <summary>Puts the rune in the slot (an open GrooveList slot); the rune that was there, and the slot it left, come empty.</summary>
         private void Equip(Client c, MSGC2S_RUNE_EQUIP m)
         {
-            RuneRecord r = c.Role.Runes.FirstOrDefault(x => x.Id == m.id);
-            XElement slot = c.Tables.Rows("totem", "Groove").FirstOrDefault(e => Tables.Int(e, "Pos") == m.pos);
+            GearRecord r = c.Role.Runes.FirstOrDefault(x => x.Id == m.id);
+            XElement slot = c.Tables.Row("totem", "Groove", "Pos", m.pos);
             if (r == null || !Open(slot, "OpenLayer"))
             {
                 Log.Info(c.Name, "rune " + m.id + " to slot " + m.pos + " refused");
@@ -129,7 +156,7 @@ namespace ServerStandIn
             }
             if (r.Pos > 0 && r.Pos != m.pos)
                 SendPos(c, r.Pos, 0);
-            foreach (RuneRecord old in c.Role.Runes.Where(x => x.Pos == m.pos))
+            foreach (GearRecord old in c.Role.Runes.Where(x => x.Pos == m.pos))
                 old.Pos = 0;
             r.Pos = m.pos;
             c.Save();
@@ -140,23 +167,18 @@ namespace ServerStandIn
         /// <summary>One level up for the essence its level's NextExp asks (the client's own check); the essence stays in the rune's experience.</summary>
         private void Upgrade(Client c, int id)
         {
-            RuneRecord r = c.Role.Runes.FirstOrDefault(x => x.Id == id);
-            XElement level = r == null ? null : LevelRow(c, r.Index, r.Level);
-            int cost = level == null ? 0 : Tables.Int(level, "NextExp");
-            if (cost <= 0 || LevelRow(c, r.Index, r.Level + 1) == null || !Wallet.Pay(c, EMoneyList.EML_RUNESS, (uint)cost))
+            GearRecord r = c.Role.Runes.FirstOrDefault(x => x.Id == id);
+            if (r == null || !r.Raise(c, LevelRow(c, r.Index, r.Level), LevelRow(c, r.Index, r.Level + 1), EMoneyList.EML_RUNESS))
             {
                 Log.Info(c.Name, "rune " + id + " upgrade refused");
                 return;
             }
-            r.Level++;
-            r.Exp += cost;
-            c.Save();
             MSGS2C_RUNE_UPDATE u = new MSGS2C_RUNE_UPDATE();
             u.id = r.Id;
             u.level = r.Level;
             u.curexp = r.Exp;
             c.Send(u);
-            Log.Info(c.Name, "rune " + r.Id + " to level " + r.Level + " for " + cost + " essence");
+            Log.Info(c.Name, "rune " + r.Id + " to level " + r.Level + ", " + r.Exp + " essence in it");
         }
 
         /// <summary>
@@ -165,14 +187,13 @@ namespace ServerStandIn
         /// </summary>
         private void Decompose(Client c, MSGC2S_RUNE_DECOMPOSE m)
         {
-            int[] ids = (m.data ?? new int[0]).Take(Math.Max(0, m.num)).ToArray();
-            List<RuneRecord> gone = c.Role.Runes.Where(r => ids.Contains(r.Id) && r.Pos == 0).ToList();
+            List<GearRecord> gone = GearRecord.Unworn(c.Role.Runes, m.data, m.num);
             if (gone.Count == 0)
                 return;
             XAttribute rate = c.Tables.Get("totem").Attribute("ExpToExp");
             float f = rate == null ? 0f : float.Parse(rate.Value, CultureInfo.InvariantCulture);
             float sum = 0f;
-            foreach (RuneRecord r in gone)
+            foreach (GearRecord r in gone)
             {
                 XElement row = RuneRow(c, r.Index);
                 sum += (row == null ? 0 : Tables.Int(row, "Baseexp")) + r.Exp * f;
@@ -194,7 +215,7 @@ namespace ServerStandIn
                 Log.Info(c.Name, "rune exchange " + index + " refused");
                 return;
             }
-            RuneRecord r = Add(c, index, 1, 0);
+            GearRecord r = Add(c, index, 1, 0);
             c.Save();
             Log.Info(c.Name, "rune " + r.Id + " (index " + index + ") exchanged for " + Tables.Int(row, "Price") + " sigils");
         }
@@ -206,13 +227,13 @@ namespace ServerStandIn
         /// </summary>
         private void Compose(Client c, int listId)
         {
-            XElement recipe = c.Tables.Rows("totem", "Compose").FirstOrDefault(e => Tables.Int(e, "ListID") == listId);
+            XElement recipe = c.Tables.Row("totem", "Compose", "ListID", listId);
             MSGS2C_RUNE_COMPOSE reply = new MSGS2C_RUNE_COMPOSE();
-            List<RuneRecord> used = new List<RuneRecord>();
+            List<GearRecord> used = new List<GearRecord>();
             if (Open(recipe, "TowerLayerLimit"))
                 foreach (XElement mat in recipe.Elements("Material"))
                 {
-                    RuneRecord best = c.Role.Runes.Where(r => r.Index == Tables.Int(mat, "RuneIndex") && !used.Contains(r)).OrderByDescending(r => r.Level).FirstOrDefault();
+                    GearRecord best = c.Role.Runes.Where(r => r.Index == Tables.Int(mat, "RuneIndex") && !used.Contains(r)).OrderByDescending(r => r.Level).FirstOrDefault();
                     if (best != null)
                         used.Add(best);
                 }
@@ -241,7 +262,7 @@ namespace ServerStandIn
                 }
             }
             Remove(c, used);
-            RuneRecord made = Add(c, target, level, 0);
+            GearRecord made = Add(c, target, level, 0);
             c.Save();
             reply.result = 1;
             c.Send(reply);

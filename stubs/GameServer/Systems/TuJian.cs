@@ -36,7 +36,7 @@ namespace ServerStandIn
             foreach (CardRecord card in role.Cards)
             {
                 w.UInt(card.Id);
-                XElement row = tables.Rows("pokedex", "PokedexInfo").FirstOrDefault(e => Tables.Int(e, "index") == card.Id);
+                XElement row = tables.Row("pokedex", "PokedexInfo", "index", card.Id);
                 w.Int(row == null ? 0 : Tables.Int(row, "Quality"));
                 w.Int(card.Have);
                 w.UInt(card.Level);
@@ -57,7 +57,7 @@ namespace ServerStandIn
 
         private static XElement CardRow(Client c, uint id)
         {
-            return c.Tables.Rows("pokedex", "PokedexInfo").FirstOrDefault(e => Tables.Int(e, "index") == id);
+            return c.Tables.Row("pokedex", "PokedexInfo", "index", id);
         }
 
         private static void SendCard(Client c, CardRecord card)
@@ -77,7 +77,7 @@ namespace ServerStandIn
         {
             CardRecord card = c.Role.Cards.FirstOrDefault(x => x.Id == id);
             XElement row = CardRow(c, id);
-            XElement level = row == null || card == null ? null : row.Elements("Level").FirstOrDefault(e => Tables.Int(e, "lv") == card.Level);
+            XElement level = card == null ? null : Tables.Child(row, "Level", "lv", card.Level);
             int cost = level == null ? 0 : Tables.Int(level, "UpCost");
             if (level == null || card.Level >= Tables.Int(row, "MaxLevel") || card.Have < cost)
             {
