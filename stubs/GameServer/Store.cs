@@ -63,6 +63,18 @@ namespace ServerStandIn
         /// <summary>Invitation codes (Systems/Invite.cs): the role whose code this role bound, and the roles that bound this role's code.</summary>
         public uint InvitedBy { get; set; }
         public List<uint> Invitees { get; set; } = new List<uint>();
+        /// <summary>The other currencies (EMoneyList values below EML_MAX), by type.</summary>
+        public Dictionary<int, uint> Currencies { get; set; } = new Dictionary<int, uint>();
+        public List<GearRecord> Runes { get; set; } = new List<GearRecord>();
+        public List<CardRecord> Cards { get; set; } = new List<CardRecord>();
+        public List<ElderRecord> Elders { get; set; } = new List<ElderRecord>();
+        public List<GearRecord> Molings { get; set; } = new List<GearRecord>();
+        /// <summary>The relics activated, by index, with their levels.</summary>
+        public Dictionary<int, int> Relics { get; set; } = new Dictionary<int, int>();
+        public int StigmataLevel { get; set; }
+        public ulong StigmataExp { get; set; }
+        public List<BeastRecord> Beasts { get; set; } = new List<BeastRecord>();
+        public GodRageRecord GodRage { get; set; } = new GodRageRecord();
     }
 
     /// <summary>An item in the role's bag: what the client's goods record (Goods.SetBaseInfo) is
