@@ -53,6 +53,8 @@ namespace ServerStandIn
         public uint Gold { get; set; }
         public uint Coupons { get; set; }
         public uint Gem { get; set; }
+        public OfflineSetting Offline { get; set; }
+        public SafeLock Safe { get; set; }
     }
 
     public class StoreData

@@ -61,6 +61,7 @@ namespace ServerStandIn
     {
         public static readonly GameSystem[] All =
         {
+            new Setting(),
         };
 
         /// <summary>The clients that have entered a map, for the jobs between players.</summary>
