@@ -50,7 +50,7 @@ namespace ServerStandIn
         /// The decoded player data: u32 record count (the client skips this word), u32 end offset
         /// (absolute, header included), then records {u32 type, u32 size, bytes}, closed by an
         /// empty record of type 1000: the BASEPROPERTY record that makes the main player, then its
-        /// bag and its money.
+        /// bag, its money and its achievements.
         /// </summary>
         public static byte[] Decoded(RoleRecord role)
         {
@@ -67,6 +67,7 @@ namespace ServerStandIn
                 (ECBINARYDATAWITHCLIENT.ECB_BASEPROPERTY, BaseProperty(role)),
                 (ECBINARYDATAWITHCLIENT.ECB_PACKET, bag.ToArray()),
                 (ECBINARYDATAWITHCLIENT.ECB_MONEY, money.ToArray()),
+                (ECBINARYDATAWITHCLIENT.ECB_ACHIEVEMENT, Achievement.Record(role)),
             };
             int end = 8 + 8;
             foreach (var r in records)

@@ -55,6 +55,8 @@ namespace ServerStandIn
         public uint Gem { get; set; }
         public OfflineSetting Offline { get; set; }
         public SafeLock Safe { get; set; }
+        public Dictionary<int, bool> Achievements { get; set; } = new Dictionary<int, bool>();
+        public int AchievePoints { get; set; }
     }
 
     public class StoreData

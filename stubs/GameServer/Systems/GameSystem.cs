@@ -62,6 +62,7 @@ namespace ServerStandIn
         public static readonly GameSystem[] All =
         {
             new Setting(),
+            new Achievement(),
         };
 
         /// <summary>The clients that have entered a map, for the jobs between players.</summary>
