@@ -210,6 +210,13 @@ namespace ServerStandIn
             }
         }
 
+        /// <summary>Every role of every account (the rankings).</summary>
+        public List<RoleRecord> AllRoles()
+        {
+            lock (sync)
+                return data.Accounts.SelectMany(a => a.Roles).ToList();
+        }
+
         public RoleRecord GetRole(uint accountId, uint charId)
         {
             lock (sync)

@@ -63,6 +63,7 @@ namespace ServerStandIn
         {
             new Setting(),
             new Achievement(),
+            new Rank(),
         };
 
         /// <summary>The clients that have entered a map, for the jobs between players.</summary>
