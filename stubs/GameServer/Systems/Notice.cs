@@ -3,14 +3,15 @@ namespace ServerStandIn
 {
     public static class Notice
     {
-        /// <summary>Shows the client's text of that id in the middle of the screen (21/1 type 172, UINormalTip).</summary>
-        public static void Tip(Client c, int stringId)
+        /// <summary>Shows the client's text of that id: _System in the middle of the screen (UINormalTip),
+        /// ENOTICE_TALKBOX in a message window (UI_Message). 21/1 type 172.</summary>
+        public static void Tip(Client c, int stringId, TIPS_TYPE type)
         {
             MSGS2C_STRINGTABLEFORMATNOTIFY m = new MSGS2C_STRINGTABLEFORMATNOTIFY();
-            m.notifyType = (byte)TIPS_TYPE._System;
+            m.notifyType = (byte)type;
             m.stringid = stringId;
             m.data = new byte[0];
-            Log.Info(c.Name, "tip " + stringId);
+            Log.Info(c.Name, "tip " + stringId + " (" + type + ")");
             c.Send(m);
         }
     }

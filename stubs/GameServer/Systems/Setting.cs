@@ -92,7 +92,7 @@ namespace ServerStandIn
                 return;
             else if ((m.nType == 2 || m.nType == 3) && m.cAnswer != s.Answer)
             {
-                Notice.Tip(c, WrongAnswer);
+                Notice.Tip(c, WrongAnswer, TIPS_TYPE._System);
                 return;
             }
             else if (m.nType == 2)
@@ -114,7 +114,7 @@ namespace ServerStandIn
             if (s == null || password != s.Password)
             {
                 Log.Info(c.Name, "safety unlock: wrong password");
-                Notice.Tip(c, WrongPassword);
+                Notice.Tip(c, WrongPassword, TIPS_TYPE.ENOTICE_TALKBOX);
                 return;
             }
             s.Locked = false;
