@@ -75,6 +75,10 @@ namespace ServerStandIn
         public ulong StigmataExp { get; set; }
         public List<BeastRecord> Beasts { get; set; } = new List<BeastRecord>();
         public GodRageRecord GodRage { get; set; } = new GodRageRecord();
+        public OfflineSetting Offline { get; set; }
+        public SafeLock Safe { get; set; }
+        public Dictionary<int, bool> Achievements { get; set; } = new Dictionary<int, bool>();
+        public int AchievePoints { get; set; }
     }
 
     /// <summary>An item in the role's bag: what the client's goods record (Goods.SetBaseInfo) is
@@ -245,6 +249,13 @@ namespace ServerStandIn
                 SaveLocked();
                 return true;
             }
+        }
+
+        /// <summary>Every role of every account (the rankings).</summary>
+        public List<RoleRecord> AllRoles()
+        {
+            lock (sync)
+                return data.Accounts.SelectMany(a => a.Roles).ToList();
         }
 
         public RoleRecord GetRole(uint accountId, uint charId)

@@ -90,6 +90,9 @@ namespace ServerStandIn
             new Stigmata(),
             new Beast(),
             new GodRage(),
+            new Setting(),
+            new Achievement(),
+            new Rank(),
         };
 
         /// <summary>The clients that have entered a map, for the jobs between players.</summary>
