@@ -24,7 +24,7 @@ public class MSGS2C_LEAGUE_WAR : MSGLOGIC2C
 /// <summary>
 /// 进入战盟战服务器下发数据
 /// </summary>
-public class MSGS2C_LEAGUE_WAR_SCREEN : MSGS2C_FVE
+public class MSGS2C_LEAGUE_WAR_SCREEN : MSGS2C_LEAGUE_WAR
 {
     /// <summary>
     /// Element count for data, declared before the array it sizes.

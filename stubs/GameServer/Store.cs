@@ -53,6 +53,8 @@ namespace ServerStandIn
         public uint Gold { get; set; }
         public uint Coupons { get; set; }
         public uint Gem { get; set; }
+        /// <summary>Guild contribution (EML_FAMILYCONT), spent on guild skills (Systems/GuildHQ.cs).</summary>
+        public uint FamilyCont { get; set; }
     }
 
     public class StoreData
@@ -61,6 +63,8 @@ namespace ServerStandIn
         /// <summary>Role ids start high so they never meet the client's own preview ids (8888, 9999).</summary>
         public uint NextCharId { get; set; } = 100001;
         public List<Account> Accounts { get; set; } = new List<Account>();
+        /// <summary>The guilds (Systems/Guild.cs), shared by the roles of every account.</summary>
+        public List<GuildRecord> Guilds { get; set; } = new List<GuildRecord>();
     }
 
     /// <summary>
@@ -87,6 +91,12 @@ namespace ServerStandIn
                 data = JsonSerializer.Deserialize<StoreData>(File.ReadAllText(path), json) ?? new StoreData();
                 Log.Info("store", "read " + data.Accounts.Count + " accounts from " + path);
             }
+        }
+
+        /// <summary>The guilds; Systems/Guild.cs locks the list while it reads or changes it.</summary>
+        public List<GuildRecord> Guilds
+        {
+            get { return data.Guilds; }
         }
 
         public Account FindAccount(string name)

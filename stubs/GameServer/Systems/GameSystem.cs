@@ -61,6 +61,9 @@ namespace ServerStandIn
     {
         public static readonly GameSystem[] All =
         {
+            new Guild(),
+            new GuildHQ(),
+            new GuildLeague(),
         };
 
         /// <summary>The clients that have entered a map, for the jobs between players.</summary>
