@@ -42,6 +42,14 @@ namespace ServerStandIn
         public uint LastSeen { get; set; }
         /// <summary>Guild skill id to the level learned (GuildHQ.cs).</summary>
         public Dictionary<int, int> Skills { get; set; } = new Dictionary<int, int>();
+        /// <summary>The dice (GuildHQ.cs): the day (yyyyMMdd) the rolls count for, rolls that day,
+        /// re-rolls of the pending roll, the pending roll (five digits, 0: none), its rule, the luck score.</summary>
+        public int DiceDay { get; set; }
+        public int DiceRolls { get; set; }
+        public int DiceReplays { get; set; }
+        public int DiceRoll { get; set; }
+        public int DiceRule { get; set; }
+        public int DiceScore { get; set; }
     }
 
     /// <summary>One log line: a language id and its %s arguments (joined with U+3000, as DataManager.GetString splits them).</summary>

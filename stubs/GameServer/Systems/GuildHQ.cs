@@ -1,4 +1,5 @@
-// Stand-in for the game's server: the guild headquarters (FAMILY, 21/9): the guild's level, the guild skills, the offerings.
+// Stand-in for the game's server: the guild headquarters (FAMILY, 21/9): the guild's level, the guild skills, the offerings, the depot, the dice.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
@@ -20,6 +21,9 @@ namespace ServerStandIn
                 yield return Of<MSGC2S_FAMILY_UPGRADESKILL>();
                 yield return Of<MSGC2S_FAMILY_UPGRADEBUILD>();
                 yield return Of<MSGC2S_FAMILY_QUESTPRAYINFO>();
+                yield return Of<MSGC2S_FAMILY_QUESTDEPOTLIST>();
+                yield return Of<MSGC2S_FAMILY_DICE>();
+                yield return Of<MSGC2S_FAMILY_DICE_REWARD>();
             }
         }
 
@@ -42,6 +46,15 @@ namespace ServerStandIn
                     case 0x19:
                         SendPray(c, g);
                         break;
+                    case 100:
+                        SendDepot(c, g);
+                        break;
+                    case 0x20:
+                        Roll(c, g, MySerializer.Deserialize<MSGC2S_FAMILY_DICE>(body).nType);
+                        break;
+                    case 0x21:
+                        TakeDice(c, g);
+                        break;
                 }
             }
         }
@@ -50,6 +63,12 @@ namespace ServerStandIn
         public override void Entered(Client c)
         {
             Guild.SendMoney(c, EMoneyList.EML_FAMILYCONT, c.Role.FamilyCont);
+            lock (c.Store.Guilds)
+            {
+                GuildRecord g = Guild.Of(c);
+                if (g != null)
+                    SendDiceVars(c, Today(g.Member(c.Role.CharId)));
+            }
         }
 
         private static TradeServerskill Skill(int id, int level)
@@ -137,6 +156,144 @@ namespace ServerStandIn
             MSGS2C_FAMILY_PRAYINFO info = new MSGS2C_FAMILY_PRAYINFO();
             info.mType = PrayOpen;
             c.Send(info);
+        }
+    
+        /// <summary>
+        /// The guild depot (UITradeDepot.SetData): the goods in it and its log. Goods reach it only from
+        /// the bag (DONATEDEPOTGOODS), whose items this store does not keep, so it holds none.
+        /// </summary>
+        private static void SendDepot(Client c, GuildRecord g)
+        {
+            RecordWriter w = new RecordWriter();
+            w.Int(0);                       // goods
+            w.Int(0);                       // log lines
+            MSGS2C_FAMILY_SENDDEPOTLIST list = new MSGS2C_FAMILY_SENDDEPOTLIST();
+            list.data = w.ToArray();
+            list.num = list.data.Length;
+            c.Send(list);
+        }
+
+        // ---- the dice (UITradeDice, DiceList in TradeConfig) ----
+
+        private static XElement Dice(Client c)
+        {
+            return Guild.Config(c).Element("DiceList") ?? new XElement("DiceList");
+        }
+
+        /// <summary>The member's dice record, its daily rolls started afresh on a new day.</summary>
+        private static GuildMember Today(GuildMember m)
+        {
+            int day = int.Parse(DateTime.UtcNow.ToString("yyyyMMdd"));
+            if (m.DiceDay != day)
+            {
+                m.DiceDay = day;
+                m.DiceRolls = 0;
+            }
+            return m;
+        }
+
+        /// <summary>The script values the dice window reads (Player.GetIntData), as MSGS2C_UPDATESCRIPTVAR.</summary>
+        private static void SendDiceVars(Client c, GuildMember m)
+        {
+            SendVar(c, "family_dice_normal", m.DiceRolls);
+            SendVar(c, "family_dice_randnum", m.DiceRoll);
+            SendVar(c, "family_dice_reward", m.DiceRule);
+            SendVar(c, "family_dice_replay", m.DiceReplays);
+            SendVar(c, "DiceLuckValue", m.DiceScore);
+        }
+
+        private static void SendVar(Client c, string name, int value)
+        {
+            RecordWriter w = new RecordWriter();
+            w.String(name);
+            w.String(value.ToString());
+            MSGS2C_UPDATESCRIPTVAR v = new MSGS2C_UPDATESCRIPTVAR();
+            v.data = w.ToArray();
+            v.num = v.data.Length;
+            c.Send(v);
+        }
+
+        /// <summary>
+        /// A roll (type 0: a daily roll, priced by CostInfo for that roll's number in bound gems, i.e.
+        /// coupons) or a re-roll of the pending roll (type 1: priced by Misc Replay in gems). Five dice;
+        /// the rule is the size of the largest group of equal dice (rule 1: all differ ... 5: all equal).
+        /// </summary>
+        private static void Roll(Client c, GuildRecord g, uint rollType)
+        {
+            if (g == null)
+                return;
+            GuildMember m = Today(g.Member(c.Role.CharId));
+            XElement dice = Dice(c);
+            uint cost;
+            if (rollType == 0)
+            {
+                XElement misc = dice.Element("Misc");
+                int max = misc == null ? 1 : Tables.Int(misc, "daiylycount");
+                XElement row = dice.Elements("CostInfo").Elements("Cost").FirstOrDefault(e => Tables.Int(e, "count") == m.DiceRolls + 1);
+                cost = row == null ? 0 : (uint)Tables.Int(row, "costbindgem");
+                if (m.DiceRoll != 0 || m.DiceRolls >= max || c.Role.Coupons < cost)
+                {
+                    Log.Info(c.Name, "dice roll refused (" + m.DiceRolls + "/" + max + " rolls, pending " + m.DiceRoll + ")");
+                    return;
+                }
+                c.Role.Coupons -= cost;
+                m.DiceRolls++;
+                m.DiceReplays = 0;
+            }
+            else
+            {
+                cost = ReplayCost(dice, m.DiceReplays + 1);
+                if (m.DiceRoll == 0 || c.Role.Gem < cost)
+                    return;
+                c.Role.Gem -= cost;
+                m.DiceReplays++;
+            }
+            Random rnd = new Random();
+            int[] faces = Enumerable.Range(0, 5).Select(i => rnd.Next(1, 7)).ToArray();
+            m.DiceRoll = faces.Aggregate(0, (n, f) => n * 10 + f);
+            m.DiceRule = faces.GroupBy(f => f).Max(grp => grp.Count());
+            c.Save();
+            Guild.SendMoney(c, rollType == 0 ? EMoneyList.EML_COUPONS : EMoneyList.EML_GEM, rollType == 0 ? c.Role.Coupons : c.Role.Gem);
+            SendDiceVars(c, m);
+            MSGS2C_FAMILY_DICE r = new MSGS2C_FAMILY_DICE();
+            r.nRandNumber = m.DiceRoll;
+            r.nReplayGem = (int)ReplayCost(dice, m.DiceReplays + 1);
+            r.nRewardType = m.DiceRule;
+            c.Send(r);
+            Log.Info(c.Name, "dice " + m.DiceRoll + " (rule " + m.DiceRule + ") for " + cost + ", roll " + m.DiceRolls + " today");
+        }
+
+        /// <summary>The gems of a re-roll (TradeManager.GetDiceGem: the last Replay row past the table).</summary>
+        private static uint ReplayCost(XElement dice, int replay)
+        {
+            List<XElement> rows = dice.Elements("Misc").Elements("Replay").ToList();
+            if (rows.Count == 0)
+                return 0;
+            XElement row = replay >= rows.Count ? rows[rows.Count - 1] : rows.FirstOrDefault(e => Tables.Int(e, "index") == replay);
+            return row == null ? 0 : (uint)Tables.Int(row, "gem");
+        }
+
+        /// <summary>Takes the pending roll's reward: the rule's gold and luck score (List Info of the rule's type).</summary>
+        private static void TakeDice(Client c, GuildRecord g)
+        {
+            if (g == null)
+                return;
+            GuildMember m = Today(g.Member(c.Role.CharId));
+            XElement rule = Dice(c).Elements("List").Elements("Info").ElementAtOrDefault(m.DiceRule - 1);
+            if (m.DiceRoll == 0 || rule == null)
+                return;
+            c.Role.Gold += (uint)Tables.Int(rule, "gold");
+            m.DiceScore += Tables.Int(rule, "score");
+            m.DiceRoll = 0;
+            m.DiceRule = 0;
+            m.DiceReplays = 0;
+            c.Save();
+            Guild.SendMoney(c, EMoneyList.EML_GOLD, c.Role.Gold);
+            SendDiceVars(c, m);
+            MSG_LOGIC2C_FAMILYDICE_SCOREINFO score = new MSG_LOGIC2C_FAMILYDICE_SCOREINFO();
+            score.selfscore = m.DiceScore;
+            c.Send(score);
+            Log.Info(c.Name, "dice reward: gold " + c.Role.Gold + ", luck " + m.DiceScore);
         }
     }
 }
