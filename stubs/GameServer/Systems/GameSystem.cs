@@ -64,6 +64,7 @@ namespace ServerStandIn
             new Guild(),
             new GuildHQ(),
             new GuildLeague(),
+            new GuildWar(),
         };
 
         /// <summary>The clients that have entered a map, for the jobs between players.</summary>

@@ -20,6 +20,10 @@ namespace ServerStandIn
         public List<GuildMember> Members { get; set; } = new List<GuildMember>();
         public List<GuildMember> Applicants { get; set; } = new List<GuildMember>();
         public List<GuildLog> Log { get; set; } = new List<GuildLog>();
+        /// <summary>The city war (GuildWar.cs): tokens bid for the city, cities taken, and the maps whose territory the guild holds.</summary>
+        public int Tokens { get; set; }
+        public uint OccupyCount { get; set; }
+        public List<int> Territories { get; set; } = new List<int>();
 
         public GuildMember Member(uint roleId)
         {
