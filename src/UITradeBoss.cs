@@ -320,13 +320,13 @@ public class UITradeBoss : UIWindow {
         int tmpMaxTime = UnitySingleton<TradeManager>.Instance.tradeConfig.tradeBossC.LastTime;
         if (totalSec > 0)
         {
+            EnterError = 1;
             LastCheckTime = totalSec;
             // While closed, MaxTime is the closed part of a day: with LastTime 3600 it is 82800.
             MaxTime =  24 * 60 * 60 - tmpMaxTime;
         }
         else
         {
-            EnterError = 1;
             // While open, the time left is LastTime minus the seconds since opening: 3600 - 600 =
             // 3000.
             LastCheckTime = tmpMaxTime  - Mathf.Abs(totalSec);

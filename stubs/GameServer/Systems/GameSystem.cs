@@ -65,6 +65,7 @@ namespace ServerStandIn
             new GuildHQ(),
             new GuildLeague(),
             new GuildWar(),
+            new GuildBoss(),
         };
 
         /// <summary>The clients that have entered a map, for the jobs between players.</summary>

@@ -54,6 +54,10 @@ namespace ServerStandIn
         public int DiceRoll { get; set; }
         public int DiceRule { get; set; }
         public int DiceScore { get; set; }
+        /// <summary>The guild boss (GuildBoss.cs): the damage score, and the day (yyyyMMdd) and count of entries.</summary>
+        public uint BossScore { get; set; }
+        public int BossDay { get; set; }
+        public int BossEnters { get; set; }
     }
 
     /// <summary>One log line: a language id and its %s arguments (joined with U+3000, as DataManager.GetString splits them).</summary>

@@ -202,7 +202,7 @@ namespace ServerStandIn
             SendVar(c, "DiceLuckValue", m.DiceScore);
         }
 
-        private static void SendVar(Client c, string name, int value)
+        public static void SendVar(Client c, string name, int value)
         {
             RecordWriter w = new RecordWriter();
             w.String(name);

@@ -1,0 +1,193 @@
+// Stand-in for the game's server: the guild boss (FVE, 21/93): its damage ranks and entering its room; the guild hunt's state (FAMILY 21/9).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Xml.Linq;
+
+namespace ServerStandIn
+{
+    public class GuildBoss : GameSystem
+    {
+        // MSGC2S_FVE_GETRANK.type: 1 the members, 2 the guilds (this fight), 3 the guilds (past fights).
+        private const byte RankMembers = 1;
+        // The room's scene usage (ServerSceneType.REGIONAI_TYPE_FVE): the client opens the damage window in it.
+        private const uint FveUsage = 108;
+
+        public override IEnumerable<(byte Param, int Type)> Messages
+        {
+            get
+            {
+                yield return Of<MSGC2S_FVE_GETRANK>();
+                yield return Of<MSGC2S_FVE_ENTERROOM>();
+                yield return Of<MSGC2S_FAMILY_HUNT_STATUS>();
+            }
+        }
+
+        public override void Handle(Client c, byte param, byte type, byte[] body)
+        {
+            lock (c.Store.Guilds)
+            {
+                GuildRecord g = Guild.Of(c);
+                if (param == 9)
+                    SendHunt(c, g);
+                else if (type == 1)
+                    SendRank(c, g, MySerializer.Deserialize<MSGC2S_FVE_GETRANK>(body).type);
+                else
+                    Enter(c, g);
+            }
+        }
+
+        /// <summary>On entering a map: the boss entries today, a script value the boss window reads (FamilyBoss JoinScript).</summary>
+        public override void Entered(Client c)
+        {
+            lock (c.Store.Guilds)
+            {
+                GuildRecord g = Guild.Of(c);
+                if (g != null)
+                    SendEnters(c, Today(g.Member(c.Role.CharId)));
+            }
+        }
+
+        private static XElement Boss(Client c)
+        {
+            return Guild.Config(c).Element("FamilyBoss") ?? new XElement("FamilyBoss");
+        }
+
+        private static GuildMember Today(GuildMember m)
+        {
+            int day = int.Parse(DateTime.UtcNow.ToString("yyyyMMdd"));
+            if (m.BossDay != day)
+            {
+                m.BossDay = day;
+                m.BossEnters = 0;
+            }
+            return m;
+        }
+
+        private static void SendEnters(Client c, GuildMember m)
+        {
+            string script = (string)Boss(c).Attribute("JoinScript");
+            if (!string.IsNullOrEmpty(script))
+                GuildHQ.SendVar(c, script, m.BossEnters);
+        }
+
+        /// <summary>
+        /// The damage rank (MSGS2C_FVE_RANKINFO): type 1 the role's guild's members by their damage score,
+        /// else every guild by its members' total; the role's own score, its guild's, and its place.
+        /// </summary>
+        private static void SendRank(Client c, GuildRecord g, byte rankType)
+        {
+            MSGS2C_FVE_RANKINFO r = new MSGS2C_FVE_RANKINFO();
+            r.type = rankType;
+            List<TradeBossRankInfo> rows = new List<TradeBossRankInfo>();
+            if (rankType == RankMembers && g != null)
+                rows = g.Members.OrderByDescending(m => m.BossScore).ThenBy(m => m.RoleId).Select(m => Row(m.RoleId, m.Name, m.Occupation, m.Level, m.BossScore)).ToList();
+            else if (rankType != RankMembers)
+                rows = c.Store.Guilds.OrderByDescending(Score).ThenBy(o => o.Id).Select(o => Row(o.Id, o.Name, 0, o.Level, Score(o))).ToList();
+            for (int i = 0; i < rows.Count; i++)
+                rows[i].rank = i + 1;
+            if (g != null)
+            {
+                GuildMember me = g.Member(c.Role.CharId);
+                r.selfscore = me.BossScore;
+                r.selffamilyscore = Score(g);
+                r.selffamilyscorerecord = Score(g);
+                uint own = rankType == RankMembers ? c.Role.CharId : g.Id;
+                r.selfrank = rows.FindIndex(o => o.id == own) + 1;
+                r.familytakepartnum = (uint)g.Members.Count(m => m.BossEnters > 0 && m.BossDay == me.BossDay);
+                r.familymembernum = (uint)g.Members.Count;
+            }
+            r.data = rows.ToArray();
+            r.num = r.data.Length;
+            c.Send(r);
+            Log.Info(c.Name, "guild boss rank " + rankType + ": " + r.num + " row(s)");
+        }
+
+        private static uint Score(GuildRecord g)
+        {
+            return (uint)g.Members.Sum(m => m.BossScore);
+        }
+
+        private static TradeBossRankInfo Row(uint id, string name, byte occ, int level, uint score)
+        {
+            TradeBossRankInfo row = new TradeBossRankInfo();
+            row.id = id;
+            row.szname = name;
+            row.occ = occ;
+            row.level = (uint)level;
+            row.score = score;
+            return row;
+        }
+
+        /// <summary>
+        /// Entering the boss room: an officer of a guild, entries today below FamilyBoss maxentercount,
+        /// the EnterCount row of this entry paid (costtype a money record). The role enters the boss room
+        /// on its map (scene usage FVE), and gets the room's damage rank and its own score.
+        /// </summary>
+        private static void Enter(Client c, GuildRecord g)
+        {
+            if (g == null || g.Member(c.Role.CharId).Job < (byte)FAMILYJOB.FAMILYJOB_ADJUTANT)
+                return;
+            XElement boss = Boss(c);
+            GuildMember m = Today(g.Member(c.Role.CharId));
+            XElement price = boss.Elements("EnterCount").FirstOrDefault(e => Tables.Int(e, "count") == m.BossEnters + 1);
+            EMoneyList costType = price == null ? EMoneyList.EML_GOLD : (EMoneyList)Tables.Int(price, "costtype");
+            uint cost = price == null ? 0 : (uint)Tables.Int(price, "costvalue");
+            uint have = costType == EMoneyList.EML_GEM ? c.Role.Gem : costType == EMoneyList.EML_COUPONS ? c.Role.Coupons : c.Role.Gold;
+            if (m.BossEnters >= Tables.Int(boss, "maxentercount") || have < cost)
+            {
+                Log.Info(c.Name, "guild boss room refused (" + m.BossEnters + " entries today)");
+                return;
+            }
+            if (costType == EMoneyList.EML_GEM)
+                c.Role.Gem -= cost;
+            else if (costType == EMoneyList.EML_COUPONS)
+                c.Role.Coupons -= cost;
+            else
+                c.Role.Gold -= cost;
+            m.BossEnters++;
+            c.Save();
+            Guild.SendMoney(c, costType, have - cost);
+            SendEnters(c, m);
+
+            MSGS2C_RGNENTER room = new MSGS2C_RGNENTER();
+            room.nMapID = c.Role.MapId;
+            room.nMapResID = c.Role.MapResId;
+            room.nRegionID = c.Role.RegionId;
+            room.nRegionResID = c.Role.MapResId;
+            room.fX = c.Role.X;
+            room.fZ = c.Role.Z;
+            room.usage = FveUsage;
+            room.occupationcountry = c.Role.Country;
+            room.dir = (int)c.Role.Dir;
+            c.Send(room);
+
+            MSGS2C_FVE_ROOMPLAYERRANK rank = new MSGS2C_FVE_ROOMPLAYERRANK();
+            rank.selfscore = m.BossScore;
+            rank.data = g.Members.Where(o => o.BossEnters > 0 && o.BossDay == m.BossDay).OrderByDescending(o => o.BossScore).Select((o, i) =>
+            {
+                MyTradeBossInfo e = new MyTradeBossInfo();
+                e.rank = i + 1;
+                e.roleID = o.RoleId;
+                e.rolename = o.Name;
+                e.rolescore = o.BossScore;
+                return e;
+            }).ToArray();
+            rank.num = rank.data.Length;
+            c.Send(rank);
+            MSGS2C_FVE_SCORE score = new MSGS2C_FVE_SCORE();
+            score.score = m.BossScore;
+            c.Send(score);
+            Log.Info(c.Name, "enters guild " + g.Id + "'s boss room (entry " + m.BossEnters + " today, " + cost + " paid), " + rank.num + " in the room");
+        }
+
+        /// <summary>The guild hunt's state (MSGS2C_FAMILY_HUNT_STATUS): hunts this week (none started: no hunt is open, the hunt's activity is closed), status 2 idle.</summary>
+        private static void SendHunt(Client c, GuildRecord g)
+        {
+            MSGS2C_FAMILY_HUNT_STATUS s = new MSGS2C_FAMILY_HUNT_STATUS();
+            s.count = 0;
+            s.status = 2;
+            c.Send(s);
+        }
+    }
+}
