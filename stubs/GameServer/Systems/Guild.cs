@@ -24,6 +24,8 @@ namespace ServerStandIn
         public int Tokens { get; set; }
         public uint OccupyCount { get; set; }
         public List<int> Territories { get; set; } = new List<int>();
+        /// <summary>Notes other guilds left on the guild's league board (GuildLeague.cs).</summary>
+        public List<GuildNote> LeagueNotes { get; set; } = new List<GuildNote>();
 
         public GuildMember Member(uint roleId)
         {
@@ -66,6 +68,15 @@ namespace ServerStandIn
         public uint Time { get; set; }
         public uint TextId { get; set; }
         public string Args { get; set; } = string.Empty;
+    }
+
+    /// <summary>A note on a guild's league board: its id, the guild that left it, the text, the time (Unix seconds).</summary>
+    public class GuildNote
+    {
+        public uint Id { get; set; }
+        public uint From { get; set; }
+        public string Text { get; set; } = string.Empty;
+        public uint Time { get; set; }
     }
 
     public class Guild : GameSystem
@@ -179,7 +190,7 @@ namespace ServerStandIn
             return store.Guilds.OrderByDescending(o => o.Level).ThenByDescending(o => o.Members.Count).ThenBy(o => o.Id).ToList();
         }
 
-        private static uint Now()
+        public static uint Now()
         {
             return (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
         }
