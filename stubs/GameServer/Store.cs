@@ -79,6 +79,8 @@ namespace ServerStandIn
         public SafeLock Safe { get; set; }
         public Dictionary<int, bool> Achievements { get; set; } = new Dictionary<int, bool>();
         public int AchievePoints { get; set; }
+        /// <summary>Guild contribution (EML_FAMILYCONT), spent on guild skills (Systems/GuildHQ.cs).</summary>
+        public uint FamilyCont { get; set; }
     }
 
     /// <summary>An item in the role's bag: what the client's goods record (Goods.SetBaseInfo) is
@@ -106,6 +108,8 @@ namespace ServerStandIn
         /// <summary>Role ids start high so they never meet the client's own preview ids (8888, 9999).</summary>
         public uint NextCharId { get; set; } = 100001;
         public List<Account> Accounts { get; set; } = new List<Account>();
+        /// <summary>The guilds (Systems/Guild.cs), shared by the roles of every account.</summary>
+        public List<GuildRecord> Guilds { get; set; } = new List<GuildRecord>();
     }
 
     /// <summary>
@@ -132,6 +136,12 @@ namespace ServerStandIn
                 data = JsonSerializer.Deserialize<StoreData>(File.ReadAllText(path), json) ?? new StoreData();
                 Log.Info("store", "read " + data.Accounts.Count + " accounts from " + path);
             }
+        }
+
+        /// <summary>The guilds; Systems/Guild.cs locks the list while it reads or changes it.</summary>
+        public List<GuildRecord> Guilds
+        {
+            get { return data.Guilds; }
         }
 
         public Account FindAccount(string name)

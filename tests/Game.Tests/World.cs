@@ -65,13 +65,16 @@ public class World : IDisposable
     /// <summary>A second player, logged in with bob1 and in the same map.</summary>
     public GameSession.PlayerRun Second()
     {
-        GameSession.PlayerRun second = Game.StartPlayer(5, "persistent2");
+        second = Game.StartPlayer(5, "persistent2");
         second.Run(Enter("bob1", "pw1"));
         return second;
     }
 
+    GameSession.PlayerRun second;
+
     public void Dispose()
     {
+        if (second != null) second.Dispose();
         Player.Dispose();
         Game.Dispose();
     }

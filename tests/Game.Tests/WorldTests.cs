@@ -48,7 +48,7 @@ public class WorldTests : IClassFixture<WorldTests.Stocked>
     {
         string output = world.Run("call _UIRoot/Bottom/UIBottom UIBottom_new _OnClick Btn_Package\nwait 2\n"
             + "dump _UIRoot/Center/UIRolePackage\nclick _UIRoot/Center/UIRolePackage/UIPackage/ItemsInPackage/Item_Goods2\nwait 1\n"
-            + "dump _UIRoot/Center/UIGoodTip\n");
+            + "dump _UIRoot/Center/UIGoodTip\ncall _UIRoot/Center/UIRolePackage UIRolePackage Hide\n");
 
         Assert.Contains("Lab_BR  [label \"20\"]", output);
         Assert.Contains("Iron Sword", output);

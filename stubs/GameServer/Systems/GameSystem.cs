@@ -93,6 +93,11 @@ namespace ServerStandIn
             new Setting(),
             new Achievement(),
             new Rank(),
+            new Guild(),
+            new GuildHQ(),
+            new GuildLeague(),
+            new GuildWar(),
+            new GuildBoss(),
         };
 
         /// <summary>The clients that have entered a map, for the jobs between players.</summary>

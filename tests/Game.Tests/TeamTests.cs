@@ -1,0 +1,43 @@
+using Xunit;
+
+/// <summary>A team between two friends (job 46): made, an invitation accepted, both in the panel, one leaves.</summary>
+public class TeamTests : IClassFixture<TeamTests.Friends>
+{
+    /// <summary>Arden and Bryn, friends, both in the map.</summary>
+    public class Friends : World
+    {
+        public readonly GameSession.PlayerRun Other;
+
+        public Friends() : base(HeroWith("\"Friends\":[100002]").Replace("\"MaxMp\":100}]}]}", "\"MaxMp\":100,\"Friends\":[100001]}]}]}"))
+        {
+            Other = Second();
+        }
+    }
+
+    readonly Friends world;
+
+    public TeamTests(Friends world)
+    {
+        this.world = world;
+    }
+
+    [Fact]
+    public void AnInvitedFriendJoinsTheTeam_AndLeaves()
+    {
+        const string Panel = "_UIRoot/Left/UILeft/Panel_Team";
+        world.Run("call _UIRoot/Left/UILeft UILeft_new ShowTeam\nwait 1\ncall _UIRoot/Left/UILeft UILeft_new OnClick Item_No\nwait 1\n"
+            + "call _UIRoot/Center/UITeamAdmin UITeamAdmin _OnClick btn_CreateTeam\nwait 2\n"
+            + "call _UIRoot/Center/UITeamAdmin UITeamAdmin _OnClick btnInvite\ncall _UIRoot/Center/UITeamAdmin UITeamAdmin _OnClick btnInvFriend\nwait 1\n"
+            + "call _UIRoot/Center/UITeamAdmin/OtherInformation/PanelInvite/Grid/Item_TeamInfo(Clone) Team_InviteTeammate SendYaoQing\nwait 2\n");
+        string joined = world.Other.Run("call _UIRoot/Bottom/UIBottom UIBottom_new _OnClick BtnTeam\nwait 1\n"
+            + "call _UIRoot/Center/UITeamTip UITeamApplyTip SayYesJoin\nwait 2\ncall _UIRoot/Left/UILeft UILeft_new ShowTeam\nwait 1\ndump " + Panel + "\n");
+        world.Other.Run("call _UIRoot/Left/UILeft UILeft_new OnClick Btn_LikiDuiwu\nwait 2\n");
+        string left = world.Run("wait 2\ndump " + Panel + "\n");
+
+        Assert.Contains("Item_Team100001", joined);
+        Assert.Contains("Item_Team100002", joined);
+        Assert.DoesNotContain("Item_Team100002", left);
+        Assert.Contains("leaves", world.Game.ServerLog);
+        Assert.DoesNotContain("EXCEPTION", joined + left);
+    }
+}
