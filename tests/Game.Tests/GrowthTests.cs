@@ -1,0 +1,102 @@
+using Xunit;
+
+/// <summary>
+/// The growth systems paid in their own currencies (jobs 29-32, 34, 35, 37): each window opens from its button, its
+/// main action is stored by the server, and the cost it can't pay gets the client's tip.
+/// </summary>
+public class GrowthTests : IClassFixture<GrowthTests.Grown>
+{
+    /// <summary>Arden with runes, an album card, an elder general, demon spirits, beasts and the currencies they take.</summary>
+    public class Grown : World
+    {
+        public Grown() : base(HeroWith("\"Gold\":5000,\"Currencies\":{\"0\":400,\"8\":120,\"10\":60,\"12\":40,\"17\":120,\"24\":25},"
+            + "\"Runes\":[{\"Id\":1,\"Index\":1001,\"Level\":1},{\"Id\":2,\"Index\":1002,\"Level\":1},{\"Id\":3,\"Index\":1001,\"Level\":1}],"
+            + "\"Cards\":[{\"Id\":101,\"Have\":1,\"Level\":0}],\"Elders\":[{\"Id\":1,\"Potentials\":{}}],"
+            + "\"Molings\":[{\"Id\":1,\"Index\":5001,\"Level\":1},{\"Id\":2,\"Index\":5002,\"Level\":1},{\"Id\":3,\"Index\":5003,\"Level\":1}],"
+            + "\"StigmataExp\":450,\"Beasts\":[{\"Id\":1,\"Open\":true,\"Use\":true},{\"Id\":2,\"Open\":true,\"Use\":true},"
+            + "{\"Id\":3,\"Open\":true,\"Use\":false},{\"Id\":4,\"Open\":true,\"Use\":false}]")) { }
+    }
+
+    const string Bottom = "call _UIRoot/Bottom/UIBottom UIBottom_new _OnClick ";
+    const string Tip = "wait 0.2\ndump _UIRoot/Center/UINormalTip\n";
+    readonly Grown world;
+
+    public GrowthTests(Grown world)
+    {
+        this.world = world;
+    }
+
+    string Run(string commands, string logLine, string tip)
+    {
+        string output = world.Run(commands);
+        Assert.Contains(logLine, world.Game.ServerLog);
+        Assert.Contains(tip, output);
+        Assert.DoesNotContain("EXCEPTION", output);
+        return output;
+    }
+
+    [Fact]
+    public void ARuneOnTheTotemLevelsUpWithEssence_UntilTheEssenceRunsOut()
+    {
+        const string Totem = "_UIRoot/Center/UITotem";
+        Run(Bottom + "Btn_Totem\nwait 1\nclick " + Totem + "/UIMyTotemInfo/ToTems/Item_MyTotem1\nwait 1\n"
+            + "click " + Totem + "/TotemList/Panel_Totem/Item_Totem1\nwait 1\n"
+            + "call " + Totem + "/UIMyTotemInfo/UITotemInfo UITotemInfo TryUpRune\nwait 1\n"
+            + "call " + Totem + "/UIMyTotemInfo/UITotemInfo UITotemInfo TryUpRune\n" + Tip
+            + "call " + Totem + " UITotem Hide\n", "rune 1 to level 2", "Not enough rune essence.");
+    }
+
+    [Fact]
+    public void AnAlbumCardLevelsUp_AndTheExchangeWantsAlbumCoins()
+    {
+        const string TuJian = "_UIRoot/Center/UITuJian";
+        Run(Bottom + "Btn_TuJian\nwait 1\ncall " + TuJian + "/UITJ_TJ/PanelCard/Item_myTjList_1/Item_myTj_101 Item_myTj UpLevel\nwait 1\n"
+            + "call " + TuJian + " UITuJian _OnClick btn_DH\nwait 1\ncall " + TuJian + "/UITJ_DH UITJ_DH _OnClickID 201\n"
+            + "call " + TuJian + "/UITJ_DH UITJ_DH _OnClick btn_Buy\n" + Tip + "call " + TuJian + " UITuJian Hide\n",
+            "card 101 to level 1", "Not enough Album coins.");
+    }
+
+    [Fact]
+    public void AnElderPotentialLevelsUpWithExperience()
+    {
+        const string UpSkill = "call _UIRoot/Center/UIElderScrolls/Elder/ObjUpSkill UIElderSkillUP UpSkill\n";
+        Run("call _UIRoot/Right/UIRight UIRight _OnClick Btn_Elder\nwait 1\n" + UpSkill + "wait 1\n" + UpSkill + "wait 1\n" + UpSkill + Tip
+            + "call _UIRoot/Center/UIElderScrolls UIElderScrolls Hide\n", "elder 1 potential 1 to level 2", "Not enough experience.");
+    }
+
+    [Fact]
+    public void AWornDemonSpiritLevelsUp_AndNothingLeftToDecomposeGetsTheTip()
+    {
+        const string Mol = "_UIRoot/Center/UIMoling/UIMolInfo";
+        Run(Bottom + "Btn_MolSystem\nwait 1\nclick " + Mol + "/UIMyGoodsPanel/Item_Mols_1/Item_myMol_3\nwait 0.5\n"
+            + "call _UIRoot/Center/UIGoodTip UIGoodsTips _OnClick Btn_MolEquip\nwait 1\n"
+            + "call " + Mol + "/ItemMols/Item_Mol_1 Item_MolInfo ShowMolTip\nwait 0.5\ncall _UIRoot/Center/UIGoodTip UIGoodsTips _OnClick Btn_MolUp\nwait 0.5\n"
+            + "call " + Mol + "/UI_MolUp UIMolUp SendUpMsg\nwait 1\ncall " + Mol + " UIMolInfo ShowOneKeyDe\nwait 0.5\n"
+            + "call " + Mol + "/UIMolOneKeyFJ UIMolDecompose SendFJMsg\nwait 1\ncall " + Mol + " UIMolInfo ShowOneKeyDe\n" + Tip
+            + "call _UIRoot/Center/UIMoling UIMol Hide\n", "demon spirit 1 to level 2", "Nothing to decompose.");
+    }
+
+    [Fact]
+    public void ARelicIsActivatedAndLevelled_AndStigmataLevelUpFromTheRoleWindow()
+    {
+        const string Main = "_UIRoot/Center/UIRoleMain";
+        const string QH = Main + "/UIShengwu/UIShengwuQH";
+        const string LvUp = "call " + Main + "/UIshenghen UIshenghen _OnClick Btn_LvUp\nwait 1\n";
+        Run(Bottom + "Btn_HeadShow\nwait 1\ncall " + Main + " UIRoleMainCtrl _OnClick Btn_Shengwu\nwait 1\n"
+            + "call " + Main + "/UIShengwu UIShengwu _Onclick Btn_OK\nwait 1\ncall " + Main + "/UIShengwu UIShengwu _Onclick Btn_QH\nwait 0.5\n"
+            + "call " + QH + " UISwQH _SendMsg\nwait 1\ncall " + QH + " UISwQH _SendMsg\n" + Tip, "relic 101 to level 2", "Not enough relic currency.");
+        Run("call " + Main + " UIRoleMainCtrl _OnClick Btn_ShengHen\nwait 1\n" + LvUp + LvUp + LvUp + "dump _UIRoot/Center/UINormalTip\n"
+            + "call " + Main + " UIRoleMainCtrl Hide\n", "stigmata to level 2", "Not enough stigmata experience.");
+    }
+
+    [Fact]
+    public void ABeastAssistsWhileAPlaceIsFree_AndARecallFreesOne()
+    {
+        const string Assist = "_UIRoot/Center/UIshenshou/UI_assist";
+        string output = Run(Bottom + "Btn_SSsystem\nwait 1\nclick " + Assist + "/ScrollView/Item_Dogz3\nwait 0.5\ncall " + Assist + " UISSInfo _OnClick Btn_Ass\nwait 1\n"
+            + "click " + Assist + "/ScrollView/Item_Dogz4\nwait 0.5\ncall " + Assist + " UISSInfo _OnClick Btn_Ass\n" + Tip
+            + "click " + Assist + "/ScrollView/Item_Dogz1\nwait 0.5\ncall " + Assist + " UISSInfo _OnClick Btn_recall\nwait 1\ndump " + Assist + "/Lab_num\n",
+            "beast 3 assists; 3 of 3 assisting", "No assist place is free: recall a beast first.");
+        Assert.Contains("beast 1 recalled; 2 of 3 assisting", world.Game.ServerLog);
+    }
+}
