@@ -1,0 +1,110 @@
+using Xunit;
+
+/// <summary>The guild between two players (job 48): made, applied to, accepted, its notice changed.</summary>
+public class GuildTests : IClassFixture<GuildTests.Two>
+{
+    /// <summary>Arden at level 10 with the gold a guild costs, and Bryn, both in the map.</summary>
+    public class Two : World
+    {
+        public readonly GameSession.PlayerRun Other;
+
+        public Two() : base(HeroWith("\"Level\":10,\"Gold\":100000"))
+        {
+            Other = Second();
+        }
+    }
+
+    const string Trade = "_UIRoot/Center/UITrade";
+    const string Manage = Trade + "/UITradeManage";
+    readonly Two world;
+
+    public GuildTests(Two world)
+    {
+        this.world = world;
+    }
+
+    [Fact]
+    public void AGuildIsMade_AnApplicantAccepted_AndItsNoticeChanged()
+    {
+        const string Create = Trade + "/UITradeList/UICreate";
+        string mine = world.Run("call _UIRoot/Bottom/UIBottom UIBottom_new _OnClick Btn_Trade\nwait 2\n"
+            + "call " + Trade + "/UITradeList UITradeList _OnClick btn_CreateTrade\nwait 1\ncall " + Create + " UICreateTrade TryToCreate\nwait 1\n"
+            + "dump _UIRoot/Center/UIMessageTip\ncall _UIRoot/Center/UIMessageTip UI_Message _OnClick ButtonA\n"
+            + "type " + Create + "/Input_CreateName Lions\ncall " + Create + " UICreateTrade TryToCreate\nwait 3\n");
+        world.Other.Run("call _UIRoot/Bottom/UIBottom UIBottom_new _OnClick Btn_Trade\nwait 2\ncall " + Trade + "/UITradeList UITradeList _OnClick btn_SendRequest\nwait 2\n");
+        mine += world.Run("call " + Manage + " UIMyTrade _OnClick Btn_TradeCensor\nwait 2\n"
+            + "call " + Manage + "/objTradeCensor/PanelCensor/ItemMember_1 Item_TradeCensor _OnClick Btn_Agree\nwait 3\n"
+            + "call " + Manage + " UIMyTrade _OnClick Btn_TradeInfo\nwait 2\ncall " + Manage + "/objTradeInfo UITradeMembers _OnClick Input_Notice\n"
+            + "type " + Manage + "/objTradeInfo/Input_Notice Welcome to the Lions\ncall " + Manage + "/objTradeInfo UITradeMembers _OnClick btnSetNotice\nwait 3\n"
+            + "call " + Manage + " UIMyTrade _OnClick Btn_TradeLog\nwait 2\ndump " + Manage + "/UITradeLog\n");
+        string theirs = world.Other.Run("wait 2\ncall " + Manage + " UIMyTrade _OnClick Btn_TradeInfo\nwait 3\ndump " + Manage + "/objTradeInfo\n");
+
+        Assert.Contains("Enter a guild name.", mine);
+        Assert.Contains("create guild 'Lions': result 1", world.Game.ServerLog);
+        Assert.Contains("Bryn joins guild 1 'Lions' (2 members)", world.Game.ServerLog);
+        Assert.Contains("Bryn joined the guild", mine);
+        Assert.Contains("Welcome to the Lions", theirs);
+        Assert.DoesNotContain("EXCEPTION", mine + theirs);
+    }
+}
+
+/// <summary>The guild's HQ, boss and war windows on a seeded guild (jobs 49-51).</summary>
+public class GuildHallTests : IClassFixture<GuildHallTests.Seeded>
+{
+    /// <summary>Arden leads the Lions (funds 1500, one territory, boss scores) with 150 contribution; Bryn leads the Wolves.</summary>
+    public class Seeded : World
+    {
+        public Seeded() : base(HeroWith("\"Level\":10,\"Gold\":50000,\"FamilyCont\":150").Replace("{\"NextAccountId\"", "{\"Guilds\":["
+            + "{\"Id\":1,\"Name\":\"Lions\",\"Level\":1,\"LeaderId\":100001,\"Notice\":\"Welcome\",\"Money\":1500,\"Tokens\":120,\"Territories\":[1],"
+            + "\"OccupyCount\":1,\"Members\":[{\"RoleId\":100001,\"Name\":\"Arden\",\"Level\":10,\"Occupation\":1,\"Job\":3,\"BossScore\":150}]},"
+            + "{\"Id\":2,\"Name\":\"Wolves\",\"Level\":1,\"LeaderId\":100002,\"Notice\":\"\",\"AutoJoin\":1,\"Tokens\":80,"
+            + "\"Members\":[{\"RoleId\":100002,\"Name\":\"Bryn\",\"Level\":1,\"Occupation\":2,\"Job\":3,\"BossScore\":40}]}],\"NextAccountId\"")) { }
+    }
+
+    const string Build = "_UIRoot/Center/UITrade/UITradeManage/UITradeBuild";
+    const string Open = "call _UIRoot/Bottom/UIBottom UIBottom_new _OnClick Btn_Trade\nwait 2\n";
+    const string Tip = "wait 0.3\ndump _UIRoot/Center/UINormalTip\n";
+    readonly Seeded world;
+
+    public GuildHallTests(Seeded world)
+    {
+        this.world = world;
+    }
+
+    [Fact]
+    public void AGuildSkillIsLearnedWithContribution_UntilItRunsOut()
+    {
+        string output = world.Run(Open + "click " + Build + "/TradeBuild/textureBg/Item_Build3\nwait 1\n"
+            + "call " + Build + "/UISkillUp UITradeSkill TryToUp\nwait 1\ncall " + Build + "/UISkillUp UITradeSkill TryToUp\n" + Tip
+            + "call " + Build + "/UISkillUp UITradeSkill HIde\n");
+
+        Assert.Contains("learned to level 1", world.Game.ServerLog);
+        Assert.Contains("Your guild contribution is too low.", output);
+        Assert.DoesNotContain("EXCEPTION", output);
+    }
+
+    [Fact]
+    public void TheGuildBossWindowRanksTheMembers_AndTheHuntWantsSupplies()
+    {
+        string output = world.Run(Open + "click " + Build + "/TradeBuild/textureBg/Item_Build8\nwait 1\n"
+            + "call " + Build + "/UITradeBoss UITradeHuntBoss TryToGo\n" + Tip + "call " + Build + "/UITradeBoss UITradeHuntBoss Hide\n"
+            + "click " + Build + "/TradeBuild/textureBg/Item_Build7\nwait 1\ndump _UIRoot/Center/UITradeBoss\n"
+            + "call _UIRoot/Center/UITradeBoss UITradeBoss Hide\n");
+
+        Assert.Contains("The guild's supplies are too low.", output);
+        Assert.Contains("Arden", output.Substring(output.IndexOf("dump _UIRoot/Center/UITradeBoss")));
+        Assert.Contains("guild boss rank", world.Game.ServerLog);
+        Assert.DoesNotContain("EXCEPTION", output);
+    }
+
+    [Fact]
+    public void TheTerritoryWindowShowsItsOwners_AndJoiningBeforeTheWarGetsTheTip()
+    {
+        string output = world.Run(Open + "click " + Build + "/TradeBuild/textureBg/Item_Build6\nwait 1\ndump _UIRoot/Center/UITradeOccupied\n"
+            + "call _UIRoot/Center/UITradeOccupied UITradeOccupied OnJoin\n" + Tip + "call _UIRoot/Center/UITradeOccupied UITradeOccupied Hide\n");
+
+        Assert.Contains("Lions", output);
+        Assert.Contains("The territory war has not begun.", output);
+        Assert.DoesNotContain("EXCEPTION", output);
+    }
+}
