@@ -29,7 +29,7 @@ public class MetaTests : IClassFixture<MetaTests.Powered>
             + "type " + Lock + "/UILockSet/Inupt_password 246810\ncall " + Lock + "/UILockSet UILockSet _OnClick Btn_Q2\n"
             + "type " + Lock + "/UILockSet/Inupt_securityA Paris\ncall " + Lock + "/UILockSet UILockSet _OnClick Btn_OK\nwait 0.3\n"
             + "call " + Lock + " UISafeLock _Onclick Btn_Lock\nwait 0.3\ncall " + Lock + " UISafeLock _Onclick Btn_UnLock\nwait 0.3\n"
-            + "type _UIRoot/Center/UIUnLock/Inupt_password 999999\ncall _UIRoot/Center/UIUnLock UIUnlcok _SendMsg\nwait 0.3\n"
+            + "type _UIRoot/Center/UIUnLock/Inupt_password 999999\ncall _UIRoot/Center/UIUnLock UIUnlcok _SendMsg\nwait 1\n"
             + "call _UIRoot/Center/UIMessageTip UI_Message _OnClick ButtonA\n"
             + "type _UIRoot/Center/UIUnLock/Inupt_password 246810\ncall _UIRoot/Center/UIUnLock UIUnlcok _SendMsg\n" + Tip
             + "call " + Setting + " UISysSetting _OnClick Btn_Close\nwait 0.3\n");

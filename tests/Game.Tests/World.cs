@@ -37,23 +37,39 @@ public class World : IDisposable
 
     public World() : this(HeroState) { }
 
+    /// <summary>Game seconds a real second: slow enough that the server's answers come within a test's waits on a busy machine.</summary>
+    public const float Speed = 2;
+
     protected World(string state)
     {
         Game = new GameSession(state);
-        Player = Game.StartPlayer(5);
-        Entering = Player.Run(Enter("hero2", "pw1234"));
+        Player = Game.StartPlayer(Speed);
+        Entering = Enter(Player, "hero2", "pw1234");
     }
 
-    /// <summary>The commands that log in with the account and enter the map with its first role.</summary>
-    public static string Enter(string account, string password)
+    /// <summary>Logs in with the account and enters the map with its first role, waiting at each step for the
+    /// server's answer to show (the role list, the role in the map); returns what the player printed.</summary>
+    public static string Enter(GameSession.PlayerRun player, string account, string password)
     {
-        return "wait 8\ncall " + Login + " UILoginCtrl SetAgreeXY\ncall " + Login + " UILoginCtrl StartLogin\nwait 1\n"
+        return player.Run("wait 8\ncall " + Login + " UILoginCtrl SetAgreeXY\ncall " + Login + " UILoginCtrl StartLogin\nwait 1\n"
             + "type " + Login + "/LoginUI/Function/Input_ID " + account + "\n"
             + "type " + Login + "/LoginUI/Function/Input_PassWord " + password + "\n"
-            + "call " + Login + "/LoginUI UILoginAccount LoginServer\nwait 2\n"
-            + "call _UIRoot/Center/UINotic UINotic _OnClick btn_Sure\nwait 1\n"
-            + "call " + Login + "/Login UILogin_Fast EnterServer\nwait 10\n"
-            + "call " + Login + "/CheckRole UICheckRole _OnClick Role1\ncall " + Login + "/CheckRole UICheckRole EnterGame\nwait 10\n";
+            + "call " + Login + "/LoginUI UILoginAccount LoginServer\n")
+            + Until(player, "wait 1\ndump _UIRoot/Center/UINotic\n", "btn_Sure")
+            + player.Run("call _UIRoot/Center/UINotic UINotic _OnClick btn_Sure\nwait 1\ncall " + Login + "/Login UILogin_Fast EnterServer\n")
+            + Until(player, "wait 1\ndump " + Login + "/CheckRole\n", "Role1")
+            + player.Run("call " + Login + "/CheckRole UICheckRole _OnClick Role1\ncall " + Login + "/CheckRole UICheckRole EnterGame\n")
+            + Until(player, "wait 1\ndump _UIRoot/TopLeft\n", "LabelLV")
+            + player.Run("wait 3\n");
+    }
+
+    /// <summary>Runs the commands again until what they print holds the text (a minute at most).</summary>
+    static string Until(GameSession.PlayerRun player, string commands, string text)
+    {
+        string output = "";
+        for (int i = 0; i < 60 && !output.Contains(text); i++)
+            output = player.Run(commands);
+        return output;
     }
 
     /// <summary>Types the commands into the entered game and returns what the player printed for them.</summary>
@@ -65,8 +81,8 @@ public class World : IDisposable
     /// <summary>A second player, logged in with bob1 and in the same map.</summary>
     public GameSession.PlayerRun Second()
     {
-        second = Game.StartPlayer(5, "persistent2");
-        second.Run(Enter("bob1", "pw1"));
+        second = Game.StartPlayer(Speed, "persistent2");
+        Enter(second, "bob1", "pw1");
         return second;
     }
 
