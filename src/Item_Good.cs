@@ -736,6 +736,7 @@ public class Item_Good : MonoBehaviour
 
     public void ShowLock(int pos, PackageTYPE type)
     {
+        InitCompent();
         isLock = true;
         lockType = type;
         thisPackagePos = pos;

@@ -864,7 +864,7 @@ public partial class Player : Role
     public void ChangeEquipment(MSGS2C_EQUIP msg)
     {
         Goods good = GetGoods((uint)msg.nEquipID);
-        // Status 2 swaps: the old item goes back to the equip bag at nAddBackPackPosIndex. Status 1
+        // Status 2 swaps: the old item goes back to the bag at nAddBackPackPosIndex. Status 1
         // equips into an empty slot.
         if (msg.nStatus == 2)
         {
@@ -873,14 +873,14 @@ public partial class Player : Role
             {
                 good1.PackegPos = msg.nAddBackPackPosIndex;
                 AddEquipment((EQUIP_POS)msg.nEquipPosType, good);
-                DeletePackegGoods((uint)msg.nEquipID, PackageTYPE.P_Equip);
-                AddPackegGoods(good1, PackageTYPE.P_Equip);
+                DeletePackegGoods((uint)msg.nEquipID, PackageTYPE.P_Normal);
+                AddPackegGoods(good1, PackageTYPE.P_Normal);
             }
         }
         else if (msg.nStatus == 1 && good != null)
         {
             AddEquipment((EQUIP_POS)msg.nEquipPosType, good);
-            DeletePackegGoods((uint)msg.nEquipID, PackageTYPE.P_Equip);
+            DeletePackegGoods((uint)msg.nEquipID, PackageTYPE.P_Normal);
         }
         good = null;
     }
@@ -895,7 +895,7 @@ public partial class Player : Role
             if (msg.nBackPackIndex != -1)
             {
                 good.PackegPos = msg.nBackPackIndex;
-                AddPackegGoods(good, PackageTYPE.P_Equip);
+                AddPackegGoods(good, PackageTYPE.P_Normal);
             }
             good = null;
         }

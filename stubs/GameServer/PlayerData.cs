@@ -1,5 +1,6 @@
 // Stand-in for the game's login server and gateway: the player-data payload (records read by NetManager.DeserializeData) and the role-list entry.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Text;
 
@@ -50,18 +51,15 @@ namespace ServerStandIn
         /// The decoded player data: u32 record count (the client skips this word), u32 end offset
         /// (absolute, header included), then records {u32 type, u32 size, bytes}, closed by an
         /// empty record of type 1000: the BASEPROPERTY record that makes the main player, then its
-        /// bag and its money.
+        /// bag, its worn equipment and its money.
         /// </summary>
         public static byte[] Decoded(RoleRecord role)
         {
             RecordWriter bag = new RecordWriter();
             bag.Int(role.BagSize);
-            bag.Int(role.Items.Count);
-            foreach (ItemRecord item in role.Items)
-            {
-                bag.Int(item.Pos);
-                Goods(bag, item);
-            }
+            Items(bag, role.Items);
+            RecordWriter equips = new RecordWriter();
+            Items(equips, role.Equips);
             RecordWriter money = new RecordWriter();
             money.UInt(role.Gold);
             money.UInt(role.Coupons);
@@ -71,6 +69,7 @@ namespace ServerStandIn
             {
                 (ECBINARYDATAWITHCLIENT.ECB_BASEPROPERTY, BaseProperty(role)),
                 (ECBINARYDATAWITHCLIENT.ECB_PACKET, bag.ToArray()),
+                (ECBINARYDATAWITHCLIENT.ECB_EQUIPMENT, equips.ToArray()),
                 (ECBINARYDATAWITHCLIENT.ECB_MONEY, money.ToArray()),
             };
             int end = 8 + 8;
@@ -173,6 +172,18 @@ namespace ServerStandIn
             {
                 w.Int(a.Type);
                 w.Int(a.Value);
+            }
+        }
+
+        /// <summary>A list of items as the bag, depot and equipment records hold them: the count,
+        /// then each item's slot and goods record.</summary>
+        public static void Items(RecordWriter w, List<ItemRecord> items)
+        {
+            w.Int(items.Count);
+            foreach (ItemRecord item in items)
+            {
+                w.Int(item.Pos);
+                Goods(w, item);
             }
         }
 

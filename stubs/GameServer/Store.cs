@@ -54,6 +54,10 @@ namespace ServerStandIn
         public uint Coupons { get; set; }
         public uint Gem { get; set; }
         public List<ItemRecord> Items { get; set; } = new List<ItemRecord>();
+        /// <summary>Worn equipment: Pos is the EQUIP_POS slot.</summary>
+        public List<ItemRecord> Equips { get; set; } = new List<ItemRecord>();
+        /// <summary>The depot's items: Pos is the depot slot.</summary>
+        public List<ItemRecord> Depot { get; set; } = new List<ItemRecord>();
     }
 
     /// <summary>An item in the role's bag: what the client's goods record (Goods.SetBaseInfo) is

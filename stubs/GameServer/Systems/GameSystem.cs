@@ -70,6 +70,8 @@ namespace ServerStandIn
             new Recharge(),
             new Activities(),
             new Bosses(),
+            new Bag(),
+            new Equip(),
         };
 
         /// <summary>The clients that have entered a map, for the jobs between players.</summary>
