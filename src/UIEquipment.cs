@@ -94,7 +94,7 @@ public class UIEquipment : UIWindow
     GameObject RedJL;
     GameObject RedZJ;
     
-    EquipUIType curType = EquipUIType.Upgrade;
+    EquipUIType curType;
 
 	public void Close()
 	{
@@ -151,7 +151,7 @@ public class UIEquipment : UIWindow
 	public void ShowByType(EquipUIType type)
 	{
 		// Returning early on the same type means Show can't rebuild the current tab; curType
-		// starts as Upgrade, so the first Show with Upgrade skips showing uiUpgrade and the list.
+		// starts at 0, no tab, so the first Show opens the one asked for.
 		if (curType == type)
 			return;
 

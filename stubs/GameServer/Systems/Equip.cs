@@ -19,6 +19,10 @@ namespace ServerStandIn
             {
                 yield return Of<MSGC2S_EQUIP>();
                 yield return Of<MSGC2S_UNEQUIP>();
+                yield return Of<MSGC2S_QUESTUPGRADEINFO>();
+                yield return Of<MSGC2S_UPGRADEGOODS>();
+                yield return Of<MSGC2S_INLAYSTONE>();
+                yield return Of<MSGC2S_EXTIRSTONE>();
             }
         }
 
@@ -29,7 +33,133 @@ namespace ServerStandIn
                 Wear(c, MySerializer.Deserialize<MSGC2S_EQUIP>(body).nGoodID);
             else if (m == Of<MSGC2S_UNEQUIP>())
                 TakeOff(c, MySerializer.Deserialize<MSGC2S_UNEQUIP>(body).nGoodID);
+            else if (m == Of<MSGC2S_QUESTUPGRADEINFO>())
+                UpgradeInfo(c, Piece(c, MySerializer.Deserialize<MSGC2S_QUESTUPGRADEINFO>(body).goodid));
+            else if (m == Of<MSGC2S_UPGRADEGOODS>())
+                Upgrade(c, Piece(c, MySerializer.Deserialize<MSGC2S_UPGRADEGOODS>(body).goodid));
+            else if (m == Of<MSGC2S_INLAYSTONE>())
+            {
+                MSGC2S_INLAYSTONE s = MySerializer.Deserialize<MSGC2S_INLAYSTONE>(body);
+                Inlay(c, Piece(c, s.nEquipID), s.nHolePos, c.Role.Items.FirstOrDefault(i => i.Id == s.nStoneID));
+            }
+            else if (m == Of<MSGC2S_EXTIRSTONE>())
+            {
+                MSGC2S_EXTIRSTONE s = MySerializer.Deserialize<MSGC2S_EXTIRSTONE>(body);
+                Inlay(c, Piece(c, s.nEquipID), s.nHolePos, null);
+            }
             c.Save();
+        }
+
+        /// <summary>A worn piece of the role, or one in its bag; null when it has neither.</summary>
+        private static ItemRecord Piece(Client c, uint id)
+        {
+            return c.Role.Equips.Concat(c.Role.Items).FirstOrDefault(i => i.Id == id);
+        }
+
+        /// <summary>The client's copy of an item took new properties: 20/59 type 2 MSGS2C_UPDATEGOODSPRO,
+        /// its whole goods record (NetManager.GoodUpdate).</summary>
+        public static void Update(Client c, ItemRecord item)
+        {
+            MSGS2C_UPDATEGOODSPRO update = new MSGS2C_UPDATEGOODSPRO();
+            update.nPlayerID = c.Role.CharId;
+            update.nGoodsID = item.Id;
+            update.data = Bag.GoodsBytes(item);
+            update.num = update.data.Length;
+            c.Send(update);
+        }
+
+        /// <summary>The goodsupgrade row for a piece's next level (its slot, level + 1); null at the
+        /// row's MaxUpgradeLevel or past the table.</summary>
+        private static XElement NextLevel(Client c, ItemRecord item)
+        {
+            XElement row = Bag.Row(c, item.Name);
+            int level = Bag.Prop(item, EGOODS_ADDON_PRO.EGAP_UPGRADE_LEVEL);
+            if (row == null || level >= Tables.Int(row, "MaxUpgradeLevel"))
+                return null;
+            return c.Tables.Rows("goodsupgrade", "GoodsUp").FirstOrDefault(e => Tables.Int(e, "Pos") == Tables.Int(row, "EquipType") && Tables.Int(e, "Level") == level + 1);
+        }
+
+        /// <summary>
+        /// The strengthen panel's info (20/59 type 1 MSGS2C_UPGRADEINFO → UIUpgrade.ShowUpgradeGoods):
+        /// the next level, its gold cost and its MaxProfic from goodsupgrade; a piece with no next
+        /// level shows as at its maximum (proficiency = max).
+        /// </summary>
+        private static void UpgradeInfo(Client c, ItemRecord item)
+        {
+            if (item == null)
+                return;
+            XElement next = NextLevel(c, item);
+            MSGS2C_UPGRADEINFO info = new MSGS2C_UPGRADEINFO();
+            info.nEquipID = item.Id;
+            info.nDestLevel = Bag.Prop(item, EGOODS_ADDON_PRO.EGAP_UPGRADE_LEVEL) + 1;
+            info.nPriceType = (int)EMoneyList.EML_GOLD;
+            info.nPrice = next == null ? 0 : Tables.Int(next, "NeedCoinNum");
+            info.nMaxProfic = next == null ? 1 : Tables.Int(next, "MaxProfic");
+            info.nCurProfic = next == null ? info.nMaxProfic : 0;
+            info.data = new UpAddon[0];
+            c.Send(info);
+            Log.Info(c.Name, "strengthen info '" + item.Name + "': +" + (info.nDestLevel - 1) + (next == null ? " (max)" : ", next costs " + info.nPrice + " gold"));
+        }
+
+        /// <summary>Strengthen: the next level's gold is taken and the piece's level (EGAP_UPGRADE_LEVEL) goes up by one.</summary>
+        private static void Upgrade(Client c, ItemRecord item)
+        {
+            XElement next = item == null ? null : NextLevel(c, item);
+            int cost = next == null ? 0 : Tables.Int(next, "NeedCoinNum");
+            if (next == null || cost > c.Role.Gold)
+            {
+                Log.Info(c.Name, "strengthen " + (item == null ? "of no item" : "'" + item.Name + "'") + ": at its maximum or too little gold (" + c.Role.Gold + "/" + cost + ")");
+                return;
+            }
+            Bag.SetMoney(c, EMoneyList.EML_GOLD, c.Role.Gold - (uint)cost);
+            Bag.SetProp(item, EGOODS_ADDON_PRO.EGAP_UPGRADE_LEVEL, Tables.Int(next, "Level"));
+            Update(c, item);
+            MSGS2C_UPGRADERESULT result = new MSGS2C_UPGRADERESULT();
+            result.nPlayerID = c.Role.CharId;
+            result.nGoodsID = item.Id;
+            result.nResult = 1;
+            c.Send(result);
+            Log.Info(c.Name, "strengthened '" + item.Name + "' to +" + Tables.Int(next, "Level") + " for " + cost + " gold, " + c.Role.Gold + " left");
+            UpgradeInfo(c, item);
+        }
+
+        /// <summary>
+        /// Inlay (a gem given) or take out (none): the hole's inlay property (the inlay table's
+        /// ServerVID for the hole) holds the gem's goods index. Inlaying takes one gem and the gem
+        /// row's InlayGold; taking out gives the gem back for its UnInlayGold. Answered with the
+        /// piece's update and 20/17 type 1 MSGS2C_INLAY_RESULT (NetManager.OnInlayResult).
+        /// </summary>
+        private static void Inlay(Client c, ItemRecord item, int hole, ItemRecord gem)
+        {
+            XElement holeRow = c.Tables.Rows("inlay", "InlayHole").FirstOrDefault(e => Tables.Int(e, "Pos") == hole);
+            EGOODS_ADDON_PRO prop = (EGOODS_ADDON_PRO)(holeRow == null ? 0 : Tables.Int(holeRow, "ServerVID"));
+            int held = item == null ? 0 : Bag.Prop(item, prop);
+            XElement gemRow = gem != null ? Bag.Row(c, gem.Name) : Bag.RowByIndex(c, held);
+            int cost = gemRow == null ? 0 : Tables.Int(gemRow, gem != null ? "InlayGold" : "UnInlayGold");
+            if (item == null || gemRow == null || cost > c.Role.Gold || gem == null && Bag.FreePos(c.Role.Items, c.Role.BagSize) < 0)
+            {
+                Log.Info(c.Name, (gem != null ? "inlay" : "take out") + " in hole " + hole + ": no piece, no gem or too little gold (" + c.Role.Gold + "/" + cost + ")");
+                return;
+            }
+            Bag.SetMoney(c, EMoneyList.EML_GOLD, c.Role.Gold - (uint)cost);
+            if (gem != null)
+            {
+                if (held != 0)
+                    Bag.Give(c, (string)Bag.RowByIndex(c, held)?.Attribute("OrigName"), 1);
+                Bag.Take(c, gem, 1);
+                Bag.SetProp(item, prop, Tables.Int(gemRow, "Index"));
+            }
+            else
+            {
+                Bag.SetProp(item, prop, 0);
+                Bag.Give(c, (string)gemRow.Attribute("OrigName"), 1);
+            }
+            Update(c, item);
+            MSGS2C_INLAY_RESULT result = new MSGS2C_INLAY_RESULT();
+            result.nOperType = (byte)(gem != null ? 1 : 2);
+            result.nResult = 1;
+            c.Send(result);
+            Log.Info(c.Name, (gem != null ? "inlaid '" + gem.Name + "' in" : "took '" + (string)gemRow.Attribute("OrigName") + "' out of") + " hole " + hole + " of '" + item.Name + "' for " + cost + " gold");
         }
 
         /// <summary>
