@@ -414,6 +414,12 @@ public class MiscConfig : ScriptableObject
     [XmlElement("PackgeInfo")]
     public PackageConfig packageC = new PackageConfig();
 
+    /// <summary>
+    /// The health reserve's refill potions, one a slot of the reserve window (UIHPPool).
+    /// </summary>
+    [XmlElement("HPGoods")]
+    public List<HPGoods> hpGoods = new List<HPGoods>();
+
     [XmlElement("TradeWar")]
     public TradeWarConfig TradeWarInfo = new TradeWarConfig();
 

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 /// <summary>
 /// One refill potion entry in the health reserve window: shows use controls when owned, purchase
@@ -265,7 +266,8 @@ public class UIHPPool : UIWindow
 {
     private bool bInit;
     /// <summary>
-    /// Entries are never assigned here, so each slot is checked for null before refreshing.
+    /// One a refill potion of the misc table's HPGoods, set in Init; slots past its rows stay null,
+    /// so each slot is checked for null before refreshing.
     /// </summary>
     private Item_HpPool[] items = new Item_HpPool[3];
 
@@ -297,7 +299,12 @@ public class UIHPPool : UIWindow
         sp_hp = transform.FindChild("SprXueChi").GetComponent<UISprite>();
         slider_hp1 = transform.FindChild("hppool01").GetComponent<MeshRenderer>();
         slider_hp2 = transform.FindChild("hppool02").GetComponent<MeshRenderer>();
-        
+        List<HPGoods> hpGoods = UnitySingleton<DataManager>.Instance.miscConfig.hpGoods;
+        for (int i = 0; i < items.Length && i < hpGoods.Count; i++)
+        {
+            items[i] = transform.FindChild("Item_HpPool" + (i + 1)).GetComponent<Item_HpPool>();
+            items[i].SetData(hpGoods[i], maxHP);
+        }
     }
 
     public override void Show()

@@ -58,6 +58,11 @@ namespace ServerStandIn
         public List<ItemRecord> Equips { get; set; } = new List<ItemRecord>();
         /// <summary>The depot's items: Pos is the depot slot.</summary>
         public List<ItemRecord> Depot { get; set; } = new List<ItemRecord>();
+        /// <summary>Hit points in the health reserve (script var storehp_value).</summary>
+        public int HpReserve { get; set; }
+        /// <summary>The reserve refills below this percentage of hit points (restorehp_propvalue);
+        /// the client's table gives none for a new role, the stand-in starts at half.</summary>
+        public int HpReserveAt { get; set; } = 50;
     }
 
     /// <summary>An item in the role's bag: what the client's goods record (Goods.SetBaseInfo) is

@@ -67,19 +67,20 @@ namespace ServerStandIn
 
         /// <summary>
         /// Use: the goods row's restore properties (EGAP_RESTORE_HP/MP, per item used) go onto the
-        /// role's hit and mana points, capped at their maximum; the items are taken. Goods with no
-        /// such property (a box's contents are the server's setup) are refused (cResult 0).
+        /// role's hit and mana points, capped at their maximum, and its EGAP_RESTORE_HP_RECHARGE into
+        /// the health reserve (HpPool); the items are taken. Goods with none of these (a box's
+        /// contents are the server's setup) are refused (cResult 0).
         /// </summary>
         private static void Use(Client c, MSGC2S_USEGOOD m)
         {
             RoleRecord r = c.Role;
             ItemRecord item = r.Items.FirstOrDefault(i => i.Id == m.nGoodID);
             XElement row = item == null ? null : Row(c, item.Name);
-            int hp = Addon(row, EGOODS_ADDON_PRO.EGAP_RESTORE_HP), mp = Addon(row, EGOODS_ADDON_PRO.EGAP_RESTORE_MP);
+            int hp = Addon(row, EGOODS_ADDON_PRO.EGAP_RESTORE_HP), mp = Addon(row, EGOODS_ADDON_PRO.EGAP_RESTORE_MP), reserve = Addon(row, EGOODS_ADDON_PRO.EGAP_RESTORE_HP_RECHARGE);
             MSGS2C_PLAYERUSEGOOD answer = new MSGS2C_PLAYERUSEGOOD();
             answer.nPlayerID = (int)r.CharId;
             answer.unGoodIndex = (uint)Tables.Int(row ?? new XElement("none"), "Index");
-            if (hp == 0 && mp == 0)
+            if (hp == 0 && mp == 0 && reserve == 0)
             {
                 c.Send(answer);
                 Log.Info(c.Name, "use item " + m.nGoodID + (item == null ? ": not in the bag" : " '" + item.Name + "': no effect the server applies"));
@@ -92,6 +93,16 @@ namespace ServerStandIn
             answer.cResult = (byte)GOODSOPRET_RESULT.GOODSOPRET_SUCCESS;
             answer.qUseTime = (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
             c.Send(answer);
+            Restore(c);
+            Log.Info(c.Name, "used " + n + " '" + item.Name + "': hp " + r.Hp + "/" + r.MaxHp + ", mp " + r.Mp + "/" + r.MaxMp + ", " + item.Amount + " left");
+            if (reserve != 0)
+                HpPool.Fill(c, reserve * n);
+        }
+
+        /// <summary>The role's hit and mana points now: 20/1 type 20 MSGS2C_RESTORE (NetManager.OnRestore, the HUD bars).</summary>
+        public static void Restore(Client c)
+        {
+            RoleRecord r = c.Role;
             MSGS2C_RESTORE restore = new MSGS2C_RESTORE();
             restore.nActorType = (int)ObjectType.NTYPE_PLAYER;
             restore.nActorID = r.CharId;
@@ -102,7 +113,6 @@ namespace ServerStandIn
             restore.nDestMp = (int)r.Mp;
             restore.nCurMp = (int)r.Mp;
             c.Send(restore);
-            Log.Info(c.Name, "used " + n + " '" + item.Name + "': hp " + r.Hp + "/" + r.MaxHp + ", mp " + r.Mp + "/" + r.MaxMp + ", " + item.Amount + " left");
         }
 
         /// <summary>Sell: the goods row's price (gold) for each item sold, the items taken.</summary>

@@ -72,6 +72,7 @@ namespace ServerStandIn
             new Bosses(),
             new Bag(),
             new Equip(),
+            new HpPool(),
         };
 
         /// <summary>The clients that have entered a map, for the jobs between players.</summary>

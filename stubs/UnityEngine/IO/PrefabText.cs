@@ -6,7 +6,7 @@
 // <Type>: a component class by name in the loaded assemblies (UnityEngine's by short name); a second line of
 // one type sets more fields of the same component; "GameObject" sets the object's tag, layer and active.
 // field=value: a public field or settable property, parsed from its type: enum member, int, float, bool,
-// string ("quotes" keep blanks), Vector2/Vector3/Color as x,y[,z[,w]]. Every object is a lenient placeholder.
+// string ("quotes" keep blanks), Vector2/Vector3/Color as x,y[,z[,w]], a Material as a blank one of that name. Every object is a lenient placeholder.
 // A prefab is an asset named after its file (out of the scene, not awake; Instantiate copies and wakes it);
 // a scene's roots are built when Application.LoadLevelAsync activates it, then woken root by root.
 using System;
@@ -247,6 +247,10 @@ namespace UnityEngine
             if (type.IsEnum)
             {
                 return Enum.Parse(type, text, true);
+            }
+            if (type == typeof(Material))
+            {
+                return new Material((Shader)null) { name = text };
             }
             if (type == typeof(Vector2) || type == typeof(Vector3) || type == typeof(Vector4) || type == typeof(Color))
             {
