@@ -63,7 +63,7 @@ namespace ServerStandIn
             Bag.SetMoney(c, currency, have - (uint)cost);
             Bag.Give(c, name, m.goodsnum);
             c.Send(new MSGS2C_BUY_STOREHP_GOODS());
-            Log.Info(c.Name, "bought " + m.goodsnum + " '" + name + "' for " + cost + " " + currency);
+            Log.Info(c.Name, "bought " + m.goodsnum + " '" + name + "' for " + cost + " of currency " + (int)currency);
         }
 
         /// <summary>Using a refill potion (Bag's use): its EGAP_RESTORE_HP_RECHARGE goes into the reserve.</summary>
