@@ -155,6 +155,7 @@ public class GamePlayer
         if (t == typeof(string)) return s;
         if (t.IsEnum) return Enum.Parse(t, s);
         if (t == typeof(GameObject)) return Find(s);
+        if (typeof(Component).IsAssignableFrom(t)) return Find(s).GetComponent(t);
         return System.Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
     }
 

@@ -73,6 +73,7 @@ namespace ServerStandIn
             new Bag(),
             new Equip(),
             new HpPool(),
+            new Craft(),
         };
 
         /// <summary>The clients that have entered a map, for the jobs between players.</summary>
