@@ -23,6 +23,9 @@ namespace ServerStandIn
                 yield return Of<MSGC2S_UPGRADEGOODS>();
                 yield return Of<MSGC2S_INLAYSTONE>();
                 yield return Of<MSGC2S_EXTIRSTONE>();
+                yield return Of<MSGC2S_POLISH_DRILL>();
+                yield return Of<MSGC2S_POLISH_POS>();
+                yield return Of<MSGC2S_INHERIT_GOODS>();
             }
         }
 
@@ -47,6 +50,12 @@ namespace ServerStandIn
                 MSGC2S_EXTIRSTONE s = MySerializer.Deserialize<MSGC2S_EXTIRSTONE>(body);
                 Inlay(c, Piece(c, s.nEquipID), s.nHolePos, null);
             }
+            else if (m == Of<MSGC2S_POLISH_DRILL>())
+                Drill(c, Piece(c, MySerializer.Deserialize<MSGC2S_POLISH_DRILL>(body).goodid));
+            else if (m == Of<MSGC2S_POLISH_POS>())
+                Polish(c, MySerializer.Deserialize<MSGC2S_POLISH_POS>(body));
+            else if (m == Of<MSGC2S_INHERIT_GOODS>())
+                Inherit(c, MySerializer.Deserialize<MSGC2S_INHERIT_GOODS>(body));
             c.Save();
         }
 
@@ -221,6 +230,132 @@ namespace ServerStandIn
             r.Items.Add(item);
             c.Send(answer);
             Log.Info(c.Name, "unequipped '" + item.Name + "' from slot " + answer.nPos + " to bag slot " + free);
+        }
+    
+
+        /// <summary>The properties a polish hole can hold (goodspolish Base), in table order.</summary>
+        private static List<XElement> PolishProps(Client c)
+        {
+            return c.Tables.Rows("goodspolish", "Property").ToList();
+        }
+
+        /// <summary>The piece's polish properties (EGAP_PLSH_MIN..MAX), in its property order.</summary>
+        private static List<ItemAddon> Polished(ItemRecord item)
+        {
+            return item.Addons.Where(a => a.Type > (int)EGOODS_ADDON_PRO.EGAP_PLSH_MIN && a.Type < (int)EGOODS_ADDON_PRO.EGAP_PLSH_MAX).ToList();
+        }
+
+        /// <summary>The first table property the piece does not hold yet, after the given one (cycling).</summary>
+        private static XElement NextProp(Client c, ItemRecord item, int after)
+        {
+            List<XElement> props = PolishProps(c);
+            int start = props.FindIndex(e => Tables.Int(e, "Type") == after) + 1;
+            for (int i = 0; i < props.Count; i++)
+            {
+                XElement e = props[(start + i) % props.Count];
+                if (Bag.Prop(item, (EGOODS_ADDON_PRO)Tables.Int(e, "Type")) == 0)
+                    return e;
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// A new polish hole (EGAP_PLSH_HOLE + 1, up to the window's four) for the goodspolish
+        /// OpenGemCost in gems (coupons when the gems are short, as the client allows); it takes
+        /// the first table property the piece lacks, at the table's Value. Answered with the piece's
+        /// update and 20/116 type 1 MSGS2C_POLISH_DRILL (NetManager.PosAddRecastMsg).
+        /// </summary>
+        private static void Drill(Client c, ItemRecord item)
+        {
+            XElement cost = c.Tables.Get("goodspolish")?.Element("Cost");
+            int gems = cost == null ? 0 : Tables.Int(cost, "OpenGemCost");
+            int holes = item == null ? 0 : Bag.Prop(item, EGOODS_ADDON_PRO.EGAP_PLSH_HOLE);
+            XElement prop = item == null ? null : NextProp(c, item, 0);
+            bool gem = c.Role.Gem >= gems;
+            if (prop == null || holes >= 4 || !gem && c.Role.Coupons < gems)
+            {
+                Log.Info(c.Name, "polish hole: no piece, no free property, four holes or too few gems (" + c.Role.Gem + "/" + gems + ")");
+                return;
+            }
+            Bag.SetMoney(c, gem ? EMoneyList.EML_GEM : EMoneyList.EML_COUPONS, (gem ? c.Role.Gem : c.Role.Coupons) - (uint)gems);
+            Bag.SetProp(item, EGOODS_ADDON_PRO.EGAP_PLSH_HOLE, holes + 1);
+            Bag.SetProp(item, (EGOODS_ADDON_PRO)Tables.Int(prop, "Type"), Tables.Int(prop, "Value"));
+            Update(c, item);
+            MSGS2C_POLISH_DRILL drill = new MSGS2C_POLISH_DRILL();
+            drill.goodid = item.Id;
+            drill.addon_prop = Tables.Int(prop, "Type");
+            drill.addon_val = Tables.Int(prop, "Value");
+            drill.addon_Num = holes + 1;
+            c.Send(drill);
+            Log.Info(c.Name, "polish hole " + (holes + 1) + " of '" + item.Name + "': property " + drill.addon_prop + " = " + drill.addon_val + " for " + gems + " gems");
+        }
+
+        /// <summary>
+        /// Polish: for the number of locked properties the goodspolish List row gives the recast
+        /// stones (and with usegem the gems) it takes; each unlocked property becomes the next table
+        /// property the piece lacks, at the table's Value (the real server's roll is random; the
+        /// stand-in takes the table's order). Answered with the piece's update and 20/116 type 2
+        /// MSGS2C_POLISH_GOODS (UIRefine redraws it).
+        /// </summary>
+        private static void Polish(Client c, MSGC2S_POLISH_POS m)
+        {
+            ItemRecord item = Piece(c, m.goodid);
+            List<int> locks = new[] { m.lockindex1, m.lockindex2, m.lockindex3 }.Where(l => l != 0).ToList();
+            XElement cost = c.Tables.Get("goodspolish")?.Element("Cost");
+            XElement row = cost?.Elements("List").FirstOrDefault(e => Tables.Int(e, "LockNum") == locks.Count);
+            XElement stuff = cost == null ? null : Bag.RowByIndex(c, Tables.Int(cost, "StuffID"));
+            int stones = row == null ? 0 : Tables.Int(row, "StuffCount");
+            int gems = row == null || m.usegem == 0 ? 0 : Tables.Int(row, "GemCost");
+            if (item == null || row == null || stuff == null || Polished(item).Count == 0 || Bag.Count(c, (string)stuff.Attribute("OrigName")) < stones || c.Role.Gem < gems)
+            {
+                Log.Info(c.Name, "polish " + m.goodid + ": no polished piece or too few stones or gems");
+                return;
+            }
+            Bag.TakeByName(c, (string)stuff.Attribute("OrigName"), stones);
+            if (gems > 0)
+                Bag.SetMoney(c, EMoneyList.EML_GEM, c.Role.Gem - (uint)gems);
+            foreach (ItemAddon a in Polished(item).Where(a => !locks.Contains(a.Type)))
+            {
+                XElement next = NextProp(c, item, a.Type);
+                if (next == null)
+                    continue;
+                item.Addons.Remove(a);
+                Bag.SetProp(item, (EGOODS_ADDON_PRO)Tables.Int(next, "Type"), Tables.Int(next, "Value"));
+            }
+            Update(c, item);
+            c.Send(new MSGS2C_POLISH_GOODS());
+            Log.Info(c.Name, "polished '" + item.Name + "' (" + locks.Count + " locked) for " + stones + " stones, " + gems + " gems: " + string.Join(", ", Polished(item).Select(a => a.Type + "=" + a.Value)));
+        }
+
+        /// <summary>
+        /// Inherit: the piece asked for (src) takes over the chosen kinds of enhancement of the other
+        /// (dst), which loses them: strengthen level, gems in holes, polish holes and properties,
+        /// suit. As UIRefine uses it: a piece with polish holes and no properties takes another's
+        /// and is then polished on. Answered with both pieces' updates and 20/94 type 1
+        /// MSGS2C_INHERIT_RESULT (UIEquipment.showRefineTip).
+        /// </summary>
+        private static void Inherit(Client c, MSGC2S_INHERIT_GOODS m)
+        {
+            ItemRecord to = Piece(c, m.srcgoodsid), from = Piece(c, m.dstgoodsid);
+            if (to == null || from == null || to == from)
+            {
+                Log.Info(c.Name, "inherit " + m.dstgoodsid + " to " + m.srcgoodsid + ": not two pieces of the role");
+                return;
+            }
+            List<ItemAddon> moved = from.Addons.Where(a =>
+                m.isupgrade != 0 && a.Type == (int)EGOODS_ADDON_PRO.EGAP_UPGRADE_LEVEL
+                || m.isinlay != 0 && c.Tables.Rows("inlay", "InlayHole").Any(h => Tables.Int(h, "ServerVID") == a.Type)
+                || m.ispolish != 0 && (a.Type == (int)EGOODS_ADDON_PRO.EGAP_PLSH_HOLE || a.Type > (int)EGOODS_ADDON_PRO.EGAP_PLSH_MIN && a.Type < (int)EGOODS_ADDON_PRO.EGAP_PLSH_MAX)
+                || m.issuit != 0 && a.Type == (int)EGOODS_ADDON_PRO.EGAP_SUITID).ToList();
+            foreach (ItemAddon a in moved)
+            {
+                from.Addons.Remove(a);
+                Bag.SetProp(to, (EGOODS_ADDON_PRO)a.Type, a.Value);
+            }
+            Update(c, from);
+            Update(c, to);
+            c.Send(new MSGS2C_INHERIT_RESULT());
+            Log.Info(c.Name, "'" + to.Name + "' inherited " + moved.Count + " properties of '" + from.Name + "'");
         }
     }
 }
