@@ -26,6 +26,7 @@ namespace ServerStandIn
                 yield return Of<MSGC2S_POLISH_DRILL>();
                 yield return Of<MSGC2S_POLISH_POS>();
                 yield return Of<MSGC2S_INHERIT_GOODS>();
+                yield return Of<MSGC2S_SUIT_RECAST>();
             }
         }
 
@@ -56,6 +57,8 @@ namespace ServerStandIn
                 Polish(c, MySerializer.Deserialize<MSGC2S_POLISH_POS>(body));
             else if (m == Of<MSGC2S_INHERIT_GOODS>())
                 Inherit(c, MySerializer.Deserialize<MSGC2S_INHERIT_GOODS>(body));
+            else if (m == Of<MSGC2S_SUIT_RECAST>())
+                Suit(c, MySerializer.Deserialize<MSGC2S_SUIT_RECAST>(body));
             c.Save();
         }
 
@@ -356,6 +359,45 @@ namespace ServerStandIn
             Update(c, to);
             c.Send(new MSGS2C_INHERIT_RESULT());
             Log.Info(c.Name, "'" + to.Name + "' inherited " + moved.Count + " properties of '" + from.Name + "'");
+        }
+    
+
+        /// <summary>
+        /// Suit: for the suit tab (nType) the suit table's Cost row of the piece's slot and the
+        /// role's class names the goods, its Base row for the piece's tier how many; they are taken
+        /// and the piece's EGAP_SUITID becomes the goods row's SuitID of that tab (SuitID1, 2...).
+        /// Answered with the piece's update and 20/83 type 1 MSGS2C_SUIT_RECAST (UIEquipSuit.ShowMakeEnd).
+        /// </summary>
+        private static void Suit(Client c, MSGC2S_SUIT_RECAST m)
+        {
+            ItemRecord item = Piece(c, m.nGoodID);
+            XElement row = item == null ? null : Bag.Row(c, item.Name);
+            XElement tab = c.Tables.Rows("suit", "BaseType").FirstOrDefault(e => Tables.Int(e, "Type") == m.nType);
+            XElement cost = tab?.Elements("Cost").FirstOrDefault(e => row != null && Tables.Int(e, "Pos") == Tables.Int(row, "EquipType"));
+            XElement occ = cost?.Elements("List").FirstOrDefault(e => Tables.Int(e, "Occ") == c.Role.Occupation);
+            XElement counts = tab?.Elements("Base").Where(e => cost != null && Tables.Int(e, "Index") == Tables.Int(cost, "BaseIndex"))
+                .SelectMany(e => e.Elements("List")).FirstOrDefault(e => Tables.Int(e, "StepLv") == Tables.Int(row, "StepLv"));
+            int suit = row == null ? 0 : Tables.Int(row, "SuitID" + m.nType);
+            List<(string Name, int Count)> stuff = new List<(string, int)>();
+            for (int i = 1; occ != null && counts != null && i <= 3; i++)
+            {
+                XElement goods = Bag.RowByIndex(c, Tables.Int(occ, "StuffID" + i));
+                if (goods != null && Tables.Int(counts, "StuffCount" + i) > 0)
+                    stuff.Add(((string)goods.Attribute("OrigName"), Tables.Int(counts, "StuffCount" + i)));
+            }
+            if (suit == 0 || counts == null || stuff.Any(s => Bag.Count(c, s.Name) < s.Count))
+            {
+                Log.Info(c.Name, "suit " + m.nType + " for " + m.nGoodID + ": no such piece or suit, or too few goods");
+                return;
+            }
+            foreach ((string Name, int Count) s in stuff)
+                Bag.TakeByName(c, s.Name, s.Count);
+            Bag.SetProp(item, EGOODS_ADDON_PRO.EGAP_SUITID, suit);
+            Update(c, item);
+            MSGS2C_SUIT_RECAST done = new MSGS2C_SUIT_RECAST();
+            done.nGoodID = item.Id;
+            c.Send(done);
+            Log.Info(c.Name, "'" + item.Name + "' took suit " + suit + " for " + string.Join(", ", stuff.Select(s => s.Count + " " + s.Name)));
         }
     }
 }
