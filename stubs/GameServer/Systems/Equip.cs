@@ -27,6 +27,7 @@ namespace ServerStandIn
                 yield return Of<MSGC2S_POLISH_POS>();
                 yield return Of<MSGC2S_INHERIT_GOODS>();
                 yield return Of<MSGC2S_SUIT_RECAST>();
+                yield return Of<MSGC2S_MISC_REFINE_LEVEL_UP>();
             }
         }
 
@@ -59,6 +60,8 @@ namespace ServerStandIn
                 Inherit(c, MySerializer.Deserialize<MSGC2S_INHERIT_GOODS>(body));
             else if (m == Of<MSGC2S_SUIT_RECAST>())
                 Suit(c, MySerializer.Deserialize<MSGC2S_SUIT_RECAST>(body));
+            else if (m == Of<MSGC2S_MISC_REFINE_LEVEL_UP>())
+                Refine(c, MySerializer.Deserialize<MSGC2S_MISC_REFINE_LEVEL_UP>(body));
             c.Save();
         }
 
@@ -398,6 +401,37 @@ namespace ServerStandIn
             done.nGoodID = item.Id;
             c.Send(done);
             Log.Info(c.Name, "'" + item.Name + "' took suit " + suit + " for " + string.Join(", ", stuff.Select(s => s.Count + " " + s.Name)));
+        }
+    
+
+        /// <summary>
+        /// Refine: the jinglian row of the piece's slot and the track (nType 1 gear, 2 gems) gives,
+        /// for the piece's level on that track (EGAP_REFINE_LEVEL_EQUIP / _GEM), the goods and count
+        /// it takes; the level goes up by one (the row's success rate is the real server's roll; the
+        /// stand-in succeeds). Answered with the piece's update and 20/77 type 109
+        /// MSGS2C_MISC_REFINE_LEVEL_UP {1} (UISagecraft redraws).
+        /// </summary>
+        private static void Refine(Client c, MSGC2S_MISC_REFINE_LEVEL_UP m)
+        {
+            ItemRecord item = Piece(c, m.nGoodsID);
+            XElement row = item == null ? null : Bag.Row(c, item.Name);
+            XElement track = c.Tables.Rows("jinglian", "RefineInfo").FirstOrDefault(e => row != null && Tables.Int(e, "pos") == Tables.Int(row, "EquipType") && Tables.Int(e, "type") == m.nType);
+            EGOODS_ADDON_PRO prop = m.nType == 1 ? EGOODS_ADDON_PRO.EGAP_REFINE_LEVEL_EQUIP : EGOODS_ADDON_PRO.EGAP_REFINE_LEVEL_GEM;
+            int level = item == null ? 0 : Bag.Prop(item, prop);
+            XElement cost = track?.Elements("Level").FirstOrDefault(e => Tables.Int(e, "level") == level);
+            XElement stuff = cost == null ? null : Bag.RowByIndex(c, Tables.Int(cost, "costGoodsID"));
+            if (stuff == null || level >= Tables.Int(track, "maxLevel") || Bag.Count(c, (string)stuff.Attribute("OrigName")) < Tables.Int(cost, "costNum"))
+            {
+                Log.Info(c.Name, "refine track " + m.nType + " of " + m.nGoodsID + ": no such piece or track, at its highest level or too few goods");
+                return;
+            }
+            Bag.TakeByName(c, (string)stuff.Attribute("OrigName"), Tables.Int(cost, "costNum"));
+            Bag.SetProp(item, prop, level + 1);
+            Update(c, item);
+            MSGS2C_MISC_REFINE_LEVEL_UP done = new MSGS2C_MISC_REFINE_LEVEL_UP();
+            done.nResult = 1;
+            c.Send(done);
+            Log.Info(c.Name, "refined track " + m.nType + " of '" + item.Name + "' to level " + (level + 1) + " for " + Tables.Int(cost, "costNum") + " " + (string)stuff.Attribute("OrigName"));
         }
     }
 }
