@@ -63,6 +63,8 @@ namespace ServerStandIn
         /// <summary>The reserve refills below this percentage of hit points (restorehp_propvalue);
         /// the client's table gives none for a new role, the stand-in starts at half.</summary>
         public int HpReserveAt { get; set; } = 50;
+        /// <summary>The mastery currency (EML_SPCE_GOLD), which the mastery tab spends.</summary>
+        public uint SpecGold { get; set; }
     }
 
     /// <summary>An item in the role's bag: what the client's goods record (Goods.SetBaseInfo) is

@@ -395,13 +395,15 @@ namespace ServerStandIn
             return r.Items.Concat(r.Equips).Concat(r.Depot).Select(i => i.Id).DefaultIfEmpty(0u).Max() + 1;
         }
 
-        /// <summary>Sets one of the role's three currencies and tells the client its new total.</summary>
+        /// <summary>Sets one of the role's currencies (gold, gems, coupons, the mastery currency) and tells the client its new total.</summary>
         public static void SetMoney(Client c, EMoneyList type, uint value)
         {
             if (type == EMoneyList.EML_GOLD)
                 c.Role.Gold = value;
             else if (type == EMoneyList.EML_GEM)
                 c.Role.Gem = value;
+            else if (type == EMoneyList.EML_SPCE_GOLD)
+                c.Role.SpecGold = value;
             else
                 c.Role.Coupons = value;
             MSGS2C_SCRIPT_CHANGE_MONEYPRO money = new MSGS2C_SCRIPT_CHANGE_MONEYPRO();

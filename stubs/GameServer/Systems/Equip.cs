@@ -28,7 +28,14 @@ namespace ServerStandIn
                 yield return Of<MSGC2S_INHERIT_GOODS>();
                 yield return Of<MSGC2S_SUIT_RECAST>();
                 yield return Of<MSGC2S_MISC_REFINE_LEVEL_UP>();
+                yield return Of<MSGC2S_SPEC_LEVUEUP>();
             }
+        }
+
+        /// <summary>The mastery currency is not in the player data's money record: it is sent on entering.</summary>
+        public override void Entered(Client c)
+        {
+            Bag.SetMoney(c, EMoneyList.EML_SPCE_GOLD, c.Role.SpecGold);
         }
 
         public override void Handle(Client c, byte param, byte type, byte[] body)
@@ -62,6 +69,8 @@ namespace ServerStandIn
                 Suit(c, MySerializer.Deserialize<MSGC2S_SUIT_RECAST>(body));
             else if (m == Of<MSGC2S_MISC_REFINE_LEVEL_UP>())
                 Refine(c, MySerializer.Deserialize<MSGC2S_MISC_REFINE_LEVEL_UP>(body));
+            else if (m == Of<MSGC2S_SPEC_LEVUEUP>())
+                Mastery(c, MySerializer.Deserialize<MSGC2S_SPEC_LEVUEUP>(body).m_type);
             c.Save();
         }
 
@@ -432,6 +441,32 @@ namespace ServerStandIn
             done.nResult = 1;
             c.Send(done);
             Log.Info(c.Name, "refined track " + m.nType + " of '" + item.Name + "' to level " + (level + 1) + " for " + Tables.Int(cost, "costNum") + " " + (string)stuff.Attribute("OrigName"));
+        }
+    
+
+        /// <summary>
+        /// Mastery: the worn piece of that slot (m_type, the goods' EquipType); the zhuanjing type's
+        /// ZjLevel row for its mastery level (EGAP_SPEC_LEVEL) gives the mastery currency it costs
+        /// (needValue, as the tab shows it); the level goes up by one, to the type's curMaxLv.
+        /// Answered with the piece's update and 20/131 type 2 MSG_LOGIC2C_SPEC_LEVEUP (UIMastery redraws).
+        /// </summary>
+        private static void Mastery(Client c, int slot)
+        {
+            ItemRecord item = c.Role.Equips.FirstOrDefault(e => e.Pos == slot);
+            XElement type = c.Tables.Rows("zhuanjing", "zhuanjingType").FirstOrDefault(e => Tables.Int(e, "Type") == slot);
+            int level = item == null ? 0 : Bag.Prop(item, EGOODS_ADDON_PRO.EGAP_SPEC_LEVEL);
+            XElement row = type?.Elements("ZjLevel").FirstOrDefault(e => Tables.Int(e, "id") == level);
+            uint cost = row == null ? 0 : (uint)Tables.Int(row, "needValue");
+            if (item == null || row == null || level >= Tables.Int(type, "curMaxLv") || c.Role.SpecGold < cost)
+            {
+                Log.Info(c.Name, "mastery of slot " + slot + ": nothing worn, no such type, at its highest level or too little (" + c.Role.SpecGold + "/" + cost + ")");
+                return;
+            }
+            Bag.SetMoney(c, EMoneyList.EML_SPCE_GOLD, c.Role.SpecGold - cost);
+            Bag.SetProp(item, EGOODS_ADDON_PRO.EGAP_SPEC_LEVEL, level + 1);
+            Update(c, item);
+            c.Send(new MSG_LOGIC2C_SPEC_LEVEUP());
+            Log.Info(c.Name, "mastery of '" + item.Name + "' to level " + (level + 1) + " for " + cost + ", " + c.Role.SpecGold + " left");
         }
     }
 }
