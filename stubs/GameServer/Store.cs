@@ -81,6 +81,17 @@ namespace ServerStandIn
         public int AchievePoints { get; set; }
         /// <summary>Guild contribution (EML_FAMILYCONT), spent on guild skills (Systems/GuildHQ.cs).</summary>
         public uint FamilyCont { get; set; }
+        /// <summary>Worn equipment: Pos is the EQUIP_POS slot.</summary>
+        public List<ItemRecord> Equips { get; set; } = new List<ItemRecord>();
+        /// <summary>The depot's items: Pos is the depot slot.</summary>
+        public List<ItemRecord> Depot { get; set; } = new List<ItemRecord>();
+        /// <summary>Hit points in the health reserve (script var storehp_value).</summary>
+        public int HpReserve { get; set; }
+        /// <summary>The reserve refills below this percentage of hit points (restorehp_propvalue);
+        /// the client's table gives none for a new role, the stand-in starts at half.</summary>
+        public int HpReserveAt { get; set; } = 50;
+        /// <summary>The mastery currency (EML_SPCE_GOLD), which the mastery tab spends.</summary>
+        public uint SpecGold { get; set; }
     }
 
     /// <summary>An item in the role's bag: what the client's goods record (Goods.SetBaseInfo) is

@@ -98,6 +98,10 @@ namespace ServerStandIn
             new GuildLeague(),
             new GuildWar(),
             new GuildBoss(),
+            new Bag(),
+            new Equip(),
+            new HpPool(),
+            new Craft(),
         };
 
         /// <summary>The clients that have entered a map, for the jobs between players.</summary>
