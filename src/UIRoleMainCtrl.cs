@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Tab host of the role main window (UI_ID_NAME.UIRoleMain): property, fashion, ride, medal, stigmata and
-/// relic tabs, each a window object under it. OpenUIOnShow (set by ShowPlayerUIByEMainUIType or a GoWay
+/// relic tabs, each a window of its own that the host opens and hides (their handlers check HasThisUI of the
+/// tab's id, and UIRoleProperty refuses to show without UIRoleMain). OpenUIOnShow (set by ShowPlayerUIByEMainUIType or a GoWay
 /// jump) picks the tab the next Show opens; bRefreshRedTip redraws the tab red dots and willCloseThis
 /// closes the window on the next FixedUpdate.
 /// </summary>
@@ -12,12 +13,6 @@ public class UIRoleMainCtrl : UIWindow
     public static bool bRefreshRedTip = false;
     public static bool willCloseThis = false;
 
-    private UIRoleProperty uiProperty;
-    private UIRoleFashion uiFashion;
-    private UIRideSystem uiRide;
-    private UIMedal uiMedal;
-    private UIshenghen uiShengHen;
-    private UIShengwu uiShengwu;
     private GameObject objRedProperty;
     private GameObject objRedFashion;
     private GameObject objRedRide;
@@ -33,12 +28,6 @@ public class UIRoleMainCtrl : UIWindow
         if (bInit)
             return;
         bInit = true;
-        uiProperty = transform.FindChild("UIRoleProperty").GetComponent<UIRoleProperty>();
-        uiFashion = transform.FindChild("UIRoleFashion").GetComponent<UIRoleFashion>();
-        uiRide = transform.FindChild("UIRideSystem").GetComponent<UIRideSystem>();
-        uiMedal = transform.FindChild("UIMedal").GetComponent<UIMedal>();
-        uiShengHen = transform.FindChild("UIshenghen").GetComponent<UIshenghen>();
-        uiShengwu = transform.FindChild("UIShengwu").GetComponent<UIShengwu>();
         tranCheck = transform.FindChild("Tog/sprCheck");
         objRedProperty = transform.FindChild("Tog/Btn_Property/RedTip").gameObject;
         objRedFashion = transform.FindChild("Tog/Btn_Fashion/RedTip").gameObject;
@@ -91,28 +80,9 @@ public class UIRoleMainCtrl : UIWindow
         CloseCurUI();
         curShowType = type;
         // The tab's window must see UIRoleMain open before its Show runs (UIRoleProperty checks it).
-        switch (type)
-        {
-            case EMainUIType.UIFashion:
-                uiFashion.Show();
-                break;
-            case EMainUIType.UIRide:
-                uiRide.Show();
-                break;
-            case EMainUIType.UIMedel:
-                uiMedal.Show();
-                break;
-            case EMainUIType.UIShengHen:
-                uiShengHen.Show();
-                break;
-            case EMainUIType.UIShengwu:
-                uiShengwu.Show();
-                break;
-            default:
-                curShowType = EMainUIType.UIRoleProperty;
-                uiProperty.Show();
-                break;
-        }
+        if (GetTabUI(type) == UI_ID_NAME.UIRoleProperty)
+            curShowType = EMainUIType.UIRoleProperty;
+        UnitySingleton<UIManager>.Instance.Open(GetTabUI(curShowType));
         tranCheck.parent = GetTabButton(curShowType);
         tranCheck.localPosition = Vector3.zero;
     }
@@ -130,31 +100,26 @@ public class UIRoleMainCtrl : UIWindow
         }
     }
 
+    UI_ID_NAME GetTabUI(EMainUIType type)
+    {
+        switch (type)
+        {
+            case EMainUIType.UIFashion: return UI_ID_NAME.UIFashion;
+            case EMainUIType.UIRide: return UI_ID_NAME.UIRideSystem;
+            case EMainUIType.UIMedel: return UI_ID_NAME.UIMedal;
+            case EMainUIType.UIShengHen: return UI_ID_NAME.UIShenghen;
+            case EMainUIType.UIShengwu: return UI_ID_NAME.UIShengWu;
+            default: return UI_ID_NAME.UIRoleProperty;
+        }
+    }
+
     void CloseCurUI()
     {
-        if (!bInit)
+        if (curShowType == EMainUIType.Unknow)
             return;
-        switch (curShowType)
-        {
-            case EMainUIType.UIRoleProperty:
-                uiProperty.gameObject.SetActive(false);
-                break;
-            case EMainUIType.UIFashion:
-                uiFashion.gameObject.SetActive(false);
-                break;
-            case EMainUIType.UIRide:
-                uiRide.gameObject.SetActive(false);
-                break;
-            case EMainUIType.UIMedel:
-                uiMedal.gameObject.SetActive(false);
-                break;
-            case EMainUIType.UIShengHen:
-                uiShengHen.gameObject.SetActive(false);
-                break;
-            case EMainUIType.UIShengwu:
-                uiShengwu.gameObject.SetActive(false);
-                break;
-        }
+        GameObject tab = UnitySingleton<UIManager>.Instance.GetUIByID(GetTabUI(curShowType));
+        if (tab != null && tab.activeSelf)
+            tab.GetComponent<UIWindow>().Hide();
     }
 
     public void _OnClick(string btnName)

@@ -1,6 +1,7 @@
 // Stand-in for the game's login server and gateway: the player-data payload (records read by NetManager.DeserializeData) and the role-list entry.
 using System;
 using System.IO;
+using System.Linq;
 using System.Text;
 
 namespace ServerStandIn
@@ -62,12 +63,12 @@ namespace ServerStandIn
             money.UInt(role.Coupons);
             money.UInt(role.Gem);
             money.Int(0);                   // further currencies
-            (ECBINARYDATAWITHCLIENT Type, byte[] Data)[] records =
+            (ECBINARYDATAWITHCLIENT Type, byte[] Data)[] records = new (ECBINARYDATAWITHCLIENT Type, byte[] Data)[]
             {
                 (ECBINARYDATAWITHCLIENT.ECB_BASEPROPERTY, BaseProperty(role)),
                 (ECBINARYDATAWITHCLIENT.ECB_PACKET, bag.ToArray()),
                 (ECBINARYDATAWITHCLIENT.ECB_MONEY, money.ToArray()),
-            };
+            }.Concat(Systems.All.SelectMany(s => s.Records(role))).ToArray();
             int end = 8 + 8;
             foreach (var r in records)
                 end += 8 + r.Data.Length;

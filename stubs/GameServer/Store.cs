@@ -53,6 +53,10 @@ namespace ServerStandIn
         public uint Gold { get; set; }
         public uint Coupons { get; set; }
         public uint Gem { get; set; }
+        /// <summary>Attributes by FightShapePropType id, and the free points to assign (Systems/Property.cs).</summary>
+        public Dictionary<int, uint> Props { get; set; } = new Dictionary<int, uint>();
+        public uint PropPoints { get; set; }
+        public uint KnightId { get; set; }
     }
 
     public class StoreData

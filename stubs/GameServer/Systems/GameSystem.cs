@@ -48,6 +48,12 @@ namespace ServerStandIn
         {
         }
 
+        /// <summary>The player-data records (NetManager+Server.DeserializePlayerData) this system adds for a role.</summary>
+        public virtual IEnumerable<(ECBINARYDATAWITHCLIENT Type, byte[] Data)> Records(RoleRecord role)
+        {
+            yield break;
+        }
+
         /// <summary>The family and type pair for a client message class (its byParam and type byte).</summary>
         protected static (byte Param, int Type) Of<T>() where T : MSGC2LOGIC, new()
         {
@@ -61,6 +67,7 @@ namespace ServerStandIn
     {
         public static readonly GameSystem[] All =
         {
+            new PropertySystem(),
         };
 
         /// <summary>The clients that have entered a map, for the jobs between players.</summary>
