@@ -57,6 +57,9 @@ namespace ServerStandIn
         public Dictionary<int, uint> Props { get; set; } = new Dictionary<int, uint>();
         public uint PropPoints { get; set; }
         public uint KnightId { get; set; }
+        /// <summary>The mount's level (from 1, the first of ridelist) and points (Systems/Ride.cs).</summary>
+        public uint RideLevel { get; set; } = 1;
+        public uint RideExp { get; set; }
     }
 
     public class StoreData

@@ -68,6 +68,7 @@ namespace ServerStandIn
         public static readonly GameSystem[] All =
         {
             new PropertySystem(),
+            new RideSystem(),
         };
 
         /// <summary>The clients that have entered a map, for the jobs between players.</summary>
