@@ -60,6 +60,10 @@ namespace ServerStandIn
         /// <summary>The mount's level (from 1, the first of ridelist) and points (Systems/Ride.cs).</summary>
         public uint RideLevel { get; set; } = 1;
         public uint RideExp { get; set; }
+        /// <summary>The titles owned, the one used and the one shown (Systems/Title.cs).</summary>
+        public List<uint> Titles { get; set; } = new List<uint>();
+        public uint UseTitleId { get; set; }
+        public uint ShowTitleId { get; set; }
     }
 
     public class StoreData

@@ -69,6 +69,7 @@ namespace ServerStandIn
         {
             new PropertySystem(),
             new RideSystem(),
+            new TitleSystem(),
         };
 
         /// <summary>The clients that have entered a map, for the jobs between players.</summary>
