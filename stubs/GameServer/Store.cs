@@ -64,6 +64,9 @@ namespace ServerStandIn
         public List<uint> Titles { get; set; } = new List<uint>();
         public uint UseTitleId { get; set; }
         public uint ShowTitleId { get; set; }
+        /// <summary>The fashion pieces owned (index -> star) and worn (EFashionPos -> index) (Systems/Fashion.cs).</summary>
+        public Dictionary<uint, int> Fashions { get; set; } = new Dictionary<uint, int>();
+        public Dictionary<int, uint> FashionWorn { get; set; } = new Dictionary<int, uint>();
     }
 
     public class StoreData

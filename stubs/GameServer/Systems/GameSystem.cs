@@ -70,6 +70,7 @@ namespace ServerStandIn
             new PropertySystem(),
             new RideSystem(),
             new TitleSystem(),
+            new FashionSystem(),
         };
 
         /// <summary>The clients that have entered a map, for the jobs between players.</summary>
