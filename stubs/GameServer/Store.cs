@@ -67,6 +67,12 @@ namespace ServerStandIn
         /// <summary>The fashion pieces owned (index -> star) and worn (EFashionPos -> index) (Systems/Fashion.cs).</summary>
         public Dictionary<uint, int> Fashions { get; set; } = new Dictionary<uint, int>();
         public Dictionary<int, uint> FashionWorn { get; set; } = new Dictionary<int, uint>();
+        /// <summary>The genie: level, experience, the form in use, essence and each unlocked form's level (the first form from the start) (Systems/Pet.cs).</summary>
+        public uint GenieLevel { get; set; }
+        public uint GenieExp { get; set; }
+        public uint GenieUseEvo { get; set; } = 1;
+        public uint GenieEssence { get; set; }
+        public Dictionary<uint, uint> GenieEvos { get; set; } = new Dictionary<uint, uint> { { 1, 1 } };
     }
 
     public class StoreData

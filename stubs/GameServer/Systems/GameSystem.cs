@@ -71,6 +71,7 @@ namespace ServerStandIn
             new RideSystem(),
             new TitleSystem(),
             new FashionSystem(),
+            new PetSystem(),
         };
 
         /// <summary>The clients that have entered a map, for the jobs between players.</summary>

@@ -1,0 +1,95 @@
+// Stand-in for the game's server: the genie companion (job 28: UIGenie), its level, forms and essence.
+using System.Collections.Generic;
+using System.Linq;
+using System.Xml.Linq;
+
+namespace ServerStandIn
+{
+    /// <summary>
+    /// The role's genie (ECB_PET_DETAIL): its level and experience, the form in use, its essence and the level of
+    /// each unlocked form (petgenie PetEvo). Evolving a form (MSGC2S_PET_EVOLUTION) spends the essence its
+    /// current level's Adv row asks (MaxEsse) for the next level, up to AdvMLevel; unlocking a form of
+    /// UnLockType 1 (MSGC2S_PET_EVOUNLOCK) needs its UnLockPreID form at UnLockPreLv; an unlocked form at
+    /// UseModeNeedLevel can be put in use (MSGC2S_PET_CHANGE_EVO). The essence comes from decomposing goods,
+    /// which the store does not keep.
+    /// </summary>
+    public class PetSystem : GameSystem
+    {
+        public override IEnumerable<(byte Param, int Type)> Messages
+        {
+            get
+            {
+                yield return Of<MSGC2S_PET_EVOLUTION>();
+                yield return Of<MSGC2S_PET_EVOUNLOCK>();
+                yield return Of<MSGC2S_PET_CHANGE_EVO>();
+            }
+        }
+
+        public override IEnumerable<(ECBINARYDATAWITHCLIENT Type, byte[] Data)> Records(RoleRecord role)
+        {
+            RecordWriter w = new RecordWriter();
+            w.UInt(role.GenieLevel);
+            w.UInt(role.GenieExp);
+            w.UInt(role.GenieUseEvo);
+            w.UInt(role.GenieEssence);
+            w.Int(0);                           // souls fed
+            w.Int(role.GenieEvos.Count);
+            foreach (KeyValuePair<uint, uint> e in role.GenieEvos)
+            {
+                w.UInt(e.Key);
+                w.UInt(e.Value);
+            }
+            w.Int(0);                           // extra properties
+            yield return (ECBINARYDATAWITHCLIENT.ECB_PET_DETAIL, w.ToArray());
+        }
+
+        public override void Handle(Client c, byte param, byte type, byte[] body)
+        {
+            RoleRecord r = c.Role;
+            uint id = MySerializer.Deserialize<MSGC2S_PET_EVOLUTION>(body).nEvoID;
+            XElement evo = c.Tables.Rows("petgenie", "PetEvo").FirstOrDefault(e => Tables.Int(e, "ID") == id);
+            r.GenieEvos.TryGetValue(id, out uint level);
+            if (evo == null)
+            {
+                Log.Info(c.Name, "genie form " + id + ": not in petgenie");
+                return;
+            }
+            if ((param, (int)type) == Of<MSGC2S_PET_EVOLUTION>())
+            {
+                XElement adv = evo.Elements("Adv").FirstOrDefault(e => Tables.Int(e, "Level") == level);
+                uint need = adv == null ? 0 : (uint)Tables.Int(adv, "MaxEsse");
+                if (level == 0 || level >= Tables.Int(evo, "AdvMLevel") || adv == null || r.GenieEssence < need)
+                {
+                    Log.Info(c.Name, "genie form " + id + " level " + level + ": " + need + " essence asked, " + r.GenieEssence + " held");
+                    return;
+                }
+                r.GenieEssence -= need;
+                r.GenieEvos[id] = level + 1;
+                c.Send(new MSGS2C_PET_EVOLUTION { nEvoID = id, nLevel = level + 1, nCurEsse = r.GenieEssence });
+            }
+            else if ((param, (int)type) == Of<MSGC2S_PET_EVOUNLOCK>())
+            {
+                r.GenieEvos.TryGetValue((uint)Tables.Int(evo, "UnLockPreID"), out uint pre);
+                if (level > 0 || Tables.Int(evo, "UnLockType") != 1 || pre < Tables.Int(evo, "UnLockPreLv"))
+                {
+                    Log.Info(c.Name, "genie form " + id + ": not unlocked (level " + level + ", the form before at " + pre + ")");
+                    return;
+                }
+                r.GenieEvos[id] = 1;
+                c.Send(new MSGS2C_PET_EVOUNLOCK { nEvoID = id, nLevel = 1, nCurEsse = r.GenieEssence });
+            }
+            else
+            {
+                if (level == 0 || level < Tables.Int(evo, "UseModeNeedLevel"))
+                {
+                    Log.Info(c.Name, "genie form " + id + " at level " + level + ": not usable");
+                    return;
+                }
+                r.GenieUseEvo = id;
+                c.Send(new MSGS2C_PET_CHANGE_MODEL { nModelID = id });
+            }
+            Log.Info(c.Name, "genie form " + id + ": level " + r.GenieEvos[id] + ", in use " + r.GenieUseEvo + ", essence " + r.GenieEssence);
+            c.Save();
+        }
+    }
+}
