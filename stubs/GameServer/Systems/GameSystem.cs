@@ -72,6 +72,7 @@ namespace ServerStandIn
             new TitleSystem(),
             new FashionSystem(),
             new PetSystem(),
+            new AwakeSystem(),
         };
 
         /// <summary>The clients that have entered a map, for the jobs between players.</summary>
