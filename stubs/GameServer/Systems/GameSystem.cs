@@ -73,6 +73,7 @@ namespace ServerStandIn
             new FashionSystem(),
             new PetSystem(),
             new AwakeSystem(),
+            new InspectSystem(),
         };
 
         /// <summary>The clients that have entered a map, for the jobs between players.</summary>
