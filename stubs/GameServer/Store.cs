@@ -92,6 +92,26 @@ namespace ServerStandIn
         public int HpReserveAt { get; set; } = 50;
         /// <summary>The mastery currency (EML_SPCE_GOLD), which the mastery tab spends.</summary>
         public uint SpecGold { get; set; }
+        /// <summary>Attributes by FightShapePropType id, and the free points to assign (Systems/Property.cs).</summary>
+        public Dictionary<int, uint> Props { get; set; } = new Dictionary<int, uint>();
+        public uint PropPoints { get; set; }
+        public uint KnightId { get; set; }
+        /// <summary>The mount's level (from 1, the first of ridelist) and points (Systems/Ride.cs).</summary>
+        public uint RideLevel { get; set; } = 1;
+        public uint RideExp { get; set; }
+        /// <summary>The titles owned, the one used and the one shown (Systems/Title.cs).</summary>
+        public List<uint> Titles { get; set; } = new List<uint>();
+        public uint UseTitleId { get; set; }
+        public uint ShowTitleId { get; set; }
+        /// <summary>The fashion pieces owned (index -> star) and worn (EFashionPos -> index) (Systems/Fashion.cs).</summary>
+        public Dictionary<uint, int> Fashions { get; set; } = new Dictionary<uint, int>();
+        public Dictionary<int, uint> FashionWorn { get; set; } = new Dictionary<int, uint>();
+        /// <summary>The genie: level, experience, the form in use, essence and each unlocked form's level (the first form from the start) (Systems/Pet.cs).</summary>
+        public uint GenieLevel { get; set; }
+        public uint GenieExp { get; set; }
+        public uint GenieUseEvo { get; set; } = 1;
+        public uint GenieEssence { get; set; }
+        public Dictionary<uint, uint> GenieEvos { get; set; } = new Dictionary<uint, uint> { { 1, 1 } };
     }
 
     /// <summary>An item in the role's bag: what the client's goods record (Goods.SetBaseInfo) is

@@ -102,6 +102,13 @@ namespace ServerStandIn
             new Equip(),
             new HpPool(),
             new Craft(),
+            new PropertySystem(),
+            new RideSystem(),
+            new TitleSystem(),
+            new FashionSystem(),
+            new PetSystem(),
+            new AwakeSystem(),
+            new InspectSystem(),
         };
 
         /// <summary>The clients that have entered a map, for the jobs between players.</summary>
