@@ -54,6 +54,9 @@ namespace ServerStandIn
         public uint Coupons { get; set; }
         public uint Gem { get; set; }
         public List<ItemRecord> Items { get; set; } = new List<ItemRecord>();
+        public List<SkillRecord> Skills { get; set; } = new List<SkillRecord>();
+        /// <summary>The items the role wears: Pos is the EQUIP_POS slot (1 the weapon).</summary>
+        public List<ItemRecord> Equipment { get; set; } = new List<ItemRecord>();
     }
 
     /// <summary>An item in the role's bag: what the client's goods record (Goods.SetBaseInfo) is

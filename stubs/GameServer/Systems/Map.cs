@@ -135,7 +135,12 @@ namespace ServerStandIn
         {
             byte[] record;
             lock (s)
+            {
+                // A killed monster is back at full hit points when a client loads its map again.
+                if (s.Hp == 0)
+                    s.Hp = s.MaxHp;
                 record = Record(s);
+            }
             MSGS2C_RGNADDSHAPE m = new MSGS2C_RGNADDSHAPE();
             m.nTargetID = (int)s.TempId;
             m.nTargType = (int)ObjectType.NTYPE_MONSTER;

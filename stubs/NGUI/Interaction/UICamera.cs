@@ -75,12 +75,16 @@ public class UICamera : MonoBehaviour
 	}
 
 	/// <summary>
-	/// An NGUI click on the object: it becomes the current and selected object and gets OnClick, which its
-	/// scripts, UIButton and UIEventTrigger answer. An object that is off gets nothing, as it could not be hit.
+	/// An NGUI click on the object, a tap: as in NGUI it is pressed and released first (OnPress true, then
+	/// false), then it becomes the current and selected object and gets OnClick, which its scripts, UIButton
+	/// and UIEventTrigger answer. An object that is off gets nothing, as it could not be hit.
 	/// </summary>
 	public static void Click(GameObject go)
 	{
 		if (go == null || !go.activeInHierarchy) return;
+		Press(go, true);
+		Press(go, false);
+		if (!go.activeInHierarchy) return;
 		Aim(go);
 		selectedObject = go;
 		currentTouch.clickTime = Time.unscaledTime;

@@ -1,0 +1,275 @@
+// Stand-in for the game's server: combat (a skill used on a monster, its hurt, death and drop; a skill's buffs; the role's death and revival).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using System.Xml.Linq;
+
+namespace ServerStandIn
+{
+    /// <summary>A buff on a role and when it ends (Unix seconds).</summary>
+    public class BuffRecord
+    {
+        public int Id;
+        public int Level;
+        public uint End;
+    }
+
+    /// <summary>
+    /// Combat (jobs.md 9). A skill use (MSGC2S_USESKILL, 21/54 type 1) of a skill the role knows is
+    /// answered with its cast (MSGS2C_BEGINSKILL, 20/53 type 1 → OnSkillUsed). A skill level's
+    /// hurt (SUFFER_RESULT/SKILLRESULT_HURT AtkAddValue of the skill table) takes that many hit
+    /// points from the monster it names (MSGS2C_SKILLHURTRESULT, 20/53 type 2 → OnMsgSkillHurt);
+    /// at 0 it dies (MSGS2C_ATKDEAD, 20/1 type 16 → OnAtkDead) and drops an item on its place
+    /// (MSGS2C_ITEMDROPREGION, 20/58 type 1 → OnDropRegion). A monster that is hit and lives strikes
+    /// back at once for its level (the only strength the monster table gives it); the role at 0
+    /// dies and gets the revive choice (MSGS2C_RELIVE_INFO, 20/1 type 191 → UIReborn), and the
+    /// choice (MSGC2S_RELIVE_SELECT, 21/1 type 99) revives it with full hit points
+    /// (MSGS2C_RELIVE, 20/1 type 17). A skill level's caster buffs (CASTER_RESULT/
+    /// SKILLRESULT_BUFF_ADD) go on the role for the buff table's LastTime (MSGS2C_ADDBUFF, 20/1
+    /// type 83; MSGS2C_DELBUFF, type 84, when it ends) and are listed on request (MSGC2S_BUFFSHOW,
+    /// 21/88 → MSGS2C_BUFFSHOW, 20/88 → UIBuffShow).
+    /// </summary>
+    public class Combat : GameSystem
+    {
+        private const int PeaceRelive = 2;
+        private static readonly Dictionary<uint, List<BuffRecord>> buffs = new Dictionary<uint, List<BuffRecord>>();
+        private static uint lastDrop;
+
+        public override IEnumerable<(byte Param, int Type)> Messages
+        {
+            get
+            {
+                yield return Of<MSGC2S_USESKILL>();
+                yield return Of<MSGC2S_BUFFSHOW>();
+                yield return Of<MSGC2S_RELIVE_SELECT>();
+            }
+        }
+
+        /// <summary>What the role wears (ECB_EQUIPMENT, Player.DeserializeEquipment): a role casts skills only with a weapon on (Role.CanUseSkillNow).</summary>
+        public override IEnumerable<(ECBINARYDATAWITHCLIENT Type, byte[] Data)> Records(RoleRecord role, Tables tables)
+        {
+            RecordWriter w = new RecordWriter();
+            w.Int(role.Equipment.Count);
+            foreach (ItemRecord item in role.Equipment)
+            {
+                w.Int(item.Pos);
+                PlayerData.Goods(w, item);
+            }
+            yield return (ECBINARYDATAWITHCLIENT.ECB_EQUIPMENT, w.ToArray());
+        }
+
+        public override void Handle(Client c, byte param, byte type, byte[] body)
+        {
+            if ((param, (int)type) == Of<MSGC2S_USESKILL>())
+                UseSkill(c, MySerializer.Deserialize<MSGC2S_USESKILL>(body));
+            else if ((param, (int)type) == Of<MSGC2S_RELIVE_SELECT>())
+                Relive(c, MySerializer.Deserialize<MSGC2S_RELIVE_SELECT>(body).type);
+            else
+                ShowBuffs(c);
+        }
+
+        private static void UseSkill(Client c, MSGC2S_USESKILL m)
+        {
+            RoleRecord r = c.Role;
+            SkillRecord known = r.Skills.FirstOrDefault(s => s.Id == m.nSkillID);
+            if (known == null || r.Hp == 0)
+            {
+                Log.Info(c.Name, "skill " + m.nSkillID + " refused: " + (known == null ? "not a skill of the role" : "the role is dead"));
+                return;
+            }
+            XElement level = SkillSystem.Level(c.Tables, known.Id, known.Level);
+            MSGS2C_BEGINSKILL begin = new MSGS2C_BEGINSKILL();
+            begin.nSkillID = known.Id;
+            begin.nSkillLevel = known.Level;
+            begin.nCasterType = (int)ObjectType.NTYPE_PLAYER;
+            begin.nCasterID = r.CharId;
+            begin.nTargetType = m.nTargetType;
+            begin.nTargetID = (uint)m.nTargetID;
+            begin.nSkillUseTime = (ulong)DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+            begin.nCasterFaceDir = m.fCastDir;
+            c.Send(begin);
+            Log.Info(c.Name, "uses skill " + known.Id + " level " + known.Level + " on " + m.nTargetType + "/" + m.nTargetID);
+            if (level == null)
+                return;
+            foreach (XElement add in level.Descendants("CASTER_RESULT").Elements("SKILLRESULT_BUFF_ADD"))
+                AddBuff(c, Tables.Int(add, "BuffID"), Tables.Int(add, "BuffLevel"));
+            XElement hurt = level.Descendants("SKILLRESULT_HURT").FirstOrDefault();
+            Shape target = m.nTargetType == (int)ObjectType.NTYPE_MONSTER ? MapShapes.Find((uint)m.nTargetID) : null;
+            if (hurt != null && target != null && target.MapId == r.MapId)
+                Hit(c, known, target, (ulong)Tables.Int(hurt, "AtkAddValue"));
+        }
+
+        /// <summary>The role's hit on a monster; a dead monster drops, a living one strikes back.</summary>
+        private static void Hit(Client c, SkillRecord skill, Shape target, ulong damage)
+        {
+            ulong left;
+            lock (target)
+            {
+                if (target.Hp == 0)
+                    return;
+                target.Hp -= Math.Min(damage, target.Hp);
+                left = target.Hp;
+            }
+            c.Send(Hurt(ObjectType.NTYPE_PLAYER, c.Role.CharId, ObjectType.NTYPE_MONSTER, target.TempId, left, skill.Id, skill.Level, damage));
+            Log.Info(c.Name, "hits " + target.Name + " " + target.TempId + " for " + damage + ": " + left + "/" + target.MaxHp + " left");
+            if (left == 0)
+            {
+                c.Send(Dead(ObjectType.NTYPE_PLAYER, c.Role.CharId, ObjectType.NTYPE_MONSTER, target.TempId, target.X, target.Z));
+                Drop(c, target);
+                return;
+            }
+            StrikeBack(c, target);
+        }
+
+        private static void StrikeBack(Client c, Shape monster)
+        {
+            RoleRecord r = c.Role;
+            ulong damage = (ulong)monster.Level;
+            r.Hp -= Math.Min(damage, r.Hp);
+            c.Save();
+            c.Send(Hurt(ObjectType.NTYPE_MONSTER, monster.TempId, ObjectType.NTYPE_PLAYER, r.CharId, r.Hp, 0, 0, damage));
+            Log.Info(c.Name, monster.Name + " " + monster.TempId + " strikes back for " + damage + ": " + r.Hp + "/" + r.MaxHp + " left");
+            if (r.Hp > 0)
+                return;
+            c.Send(Dead(ObjectType.NTYPE_MONSTER, monster.TempId, ObjectType.NTYPE_PLAYER, r.CharId, r.X, r.Z));
+            MSGS2C_RELIVE_INFO info = new MSGS2C_RELIVE_INFO();
+            info.nKillerType = (int)ObjectType.NTYPE_MONSTER;
+            // The revive window names a monster killer by its monster table index (DataManager.GetMonster(uint)).
+            XElement row = c.Tables.Rows("monster", "BaseProperty").FirstOrDefault(b => (string)b.Attribute("Name") == monster.Name);
+            info.nKillerID = row == null ? 0 : (uint)Tables.Int(row, "Index");
+            info.szKillerName = string.Empty;
+            // No revive in place (its gem price is server setup the client has no table of): the one choice is to revive at peace, now.
+            info.ucCanCurPosRelive = 0;
+            info.ucCanNowRelive = 1;
+            c.Send(info);
+            Log.Info(c.Name, "dies, killed by " + monster.Name + " " + monster.TempId);
+        }
+
+        private static void Relive(Client c, int choice)
+        {
+            RoleRecord r = c.Role;
+            if (r.Hp > 0 || choice != PeaceRelive)
+            {
+                Log.Info(c.Name, "revive choice " + choice + " refused: " + (r.Hp > 0 ? "alive" : "only the peace revive is offered"));
+                return;
+            }
+            r.Hp = r.MaxHp;
+            r.Mp = r.MaxMp;
+            c.Save();
+            MSGS2C_RELIVE back = new MSGS2C_RELIVE();
+            back.nTargType = (int)ObjectType.NTYPE_PLAYER;
+            back.nTargetID = (int)r.CharId;
+            back.nHP = r.Hp;
+            back.nMP = (int)r.Mp;
+            c.Send(back);
+            Log.Info(c.Name, "revives with " + r.Hp + " hit points");
+        }
+
+        /// <summary>A killed monster drops the first item of the goods table its level allows (Goodlevel), pickable by its killer.</summary>
+        private static void Drop(Client c, Shape monster)
+        {
+            XElement goods = c.Tables.Rows("goods", "GoodAttr").FirstOrDefault(g => Tables.Int(g, "Goodlevel") <= monster.Level);
+            if (goods == null)
+                return;
+            uint id;
+            lock (buffs)
+                id = ++lastDrop;
+            ItemRecord item = new ItemRecord { Id = id, Name = (string)goods.Attribute("OrigName") };
+            RecordWriter w = new RecordWriter();
+            PlayerData.Goods(w, item);
+            w.Int(1);                       // who may pick it up: its killer
+            w.UInt(c.Role.CharId);
+            MSGS2C_ITEMDROPREGION drop = new MSGS2C_ITEMDROPREGION();
+            drop.nItemID = (int)id;
+            drop.fX = monster.X;
+            drop.fZ = monster.Z;
+            drop.nAmount = item.Amount;
+            drop.data = w.ToArray();
+            drop.num = drop.data.Length;
+            c.Send(drop);
+            Log.Info(c.Name, monster.Name + " " + monster.TempId + " dies and drops " + item.Name + " (drop " + id + ")");
+        }
+
+        private static void AddBuff(Client c, int id, int level)
+        {
+            XElement row = c.Tables.Rows("buff", "Level").FirstOrDefault(l => Tables.Int(l.Parent.Parent, "Id") == id && Tables.Int(l, "Level") == level);
+            int ms = row == null ? 0 : Tables.Int(row, "LastTime");
+            uint now = (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            BuffRecord b = new BuffRecord { Id = id, Level = level, End = now + (uint)(ms / 1000) };
+            lock (buffs)
+            {
+                List<BuffRecord> list;
+                if (!buffs.TryGetValue(c.Role.CharId, out list))
+                    buffs[c.Role.CharId] = list = new List<BuffRecord>();
+                list.RemoveAll(o => o.Id == id);
+                list.Add(b);
+            }
+            MSGS2C_ADDBUFF m = new MSGS2C_ADDBUFF();
+            m.nTragType = (int)ObjectType.NTYPE_PLAYER;
+            m.nTragetID = (int)c.Role.CharId;
+            m.nBuffID = id;
+            m.nBuffLevel = level;
+            m.nMultiple = 1;
+            m.ulRemain = (ulong)ms;
+            c.Send(m);
+            Log.Info(c.Name, "buff " + id + " level " + level + " for " + ms + " ms");
+            Task.Delay(ms).ContinueWith(_ => EndBuff(c, b));
+        }
+
+        private static void EndBuff(Client c, BuffRecord b)
+        {
+            lock (buffs)
+                if (!buffs.TryGetValue(c.Role.CharId, out List<BuffRecord> list) || !list.Remove(b))
+                    return;
+            MSGS2C_DELBUFF m = new MSGS2C_DELBUFF();
+            m.nTragType = (int)ObjectType.NTYPE_PLAYER;
+            m.nTragetID = (int)c.Role.CharId;
+            m.nBuffID = b.Id;
+            m.nBuffLevel = b.Level;
+            c.Send(m);
+            Log.Info(c.Name, "buff " + b.Id + " ends");
+        }
+
+        private static void ShowBuffs(Client c)
+        {
+            List<BuffRecord> list;
+            lock (buffs)
+                list = buffs.TryGetValue(c.Role.CharId, out List<BuffRecord> l) ? l.ToList() : new List<BuffRecord>();
+            // Item_BuffShow counts down from lastTime - begintime: the buff's end, and now.
+            uint now = (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            MSGS2C_BUFFSHOW m = new MSGS2C_BUFFSHOW();
+            m.buffdatas = list.Select(b => new BuffInfoMsg { id = (uint)b.Id, Level = b.Level, begintime = now, lastTime = (int)b.End, overlay = 1 }).ToArray();
+            m.num = m.buffdatas.Length;
+            c.Send(m);
+            Log.Info(c.Name, "buff list: " + string.Join(", ", list.Select(b => b.Id + " level " + b.Level)));
+        }
+
+        private static MSGS2C_SKILLHURTRESULT Hurt(ObjectType casterType, uint caster, ObjectType targetType, uint target, ulong hp, int skill, int level, ulong damage)
+        {
+            MSGS2C_SKILLHURTRESULT h = new MSGS2C_SKILLHURTRESULT();
+            h.nCasterType = (int)casterType;
+            h.nCasterID = caster;
+            h.nTargetType = (int)targetType;
+            h.nTargetID = target;
+            h.nFinalHP = hp;
+            h.nSkillID = skill;
+            h.nSkillLevel = level;
+            h.nHpHurt = damage;
+            return h;
+        }
+
+        private static MSGS2C_ATKDEAD Dead(ObjectType actorType, uint actor, ObjectType targetType, uint target, float x, float z)
+        {
+            MSGS2C_ATKDEAD d = new MSGS2C_ATKDEAD();
+            d.nActorType = (int)actorType;
+            d.nActorID = (int)actor;
+            d.nTargType = (int)targetType;
+            d.nTargetID = (int)target;
+            d.nFinalX = x;
+            d.nFinalZ = z;
+            d.data = new byte[0];
+            return d;
+        }
+    }
+}
