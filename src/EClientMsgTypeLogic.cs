@@ -1,10 +1,11 @@
 /// <summary>
 /// byType of client-to-logic message families, from the CMD.cs MSG_C2LOGIC_* heads of the same name
-/// (newmove: MSG_C2LOGIC_SHAPEMOVE; relation: MSG_C2LOGIC_NRELATION).
+/// (newmove: MSG_C2LOGIC_NEWSHAPEMOVE, whose sub-codes SHAPEMOVE 1, STOP 2 follow it as those of
+/// MSG_LOGIC2C_NEWSHAPEMOVE, the server's family 4, do; relation: MSG_C2LOGIC_NRELATION).
 /// </summary>
 public enum EClientMsgTypeLogic : byte
 {
-    client_msgtype_newmove = 1,
+    client_msgtype_newmove = 4,
     client_msgtype_vip = 46,
     client_msgtype_relation = 63,
     client_msgtype_wing = 68,

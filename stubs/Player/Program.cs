@@ -1,5 +1,5 @@
 // Stand-in for the Unity player (the host program): sets the engine's folders, creates the start object,
-// runs frames and takes typed commands (dump, click, type, call, wait, quit) from standard input.
+// runs frames and takes typed commands (dump, click, type, call, touch, wait, quit) from standard input.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -111,7 +111,30 @@ public class GamePlayer
             case "quit": return false;
             case "wait": Wait(float.Parse(rest, CultureInfo.InvariantCulture)); break;
             case "dump": output.Write(Dump(rest.Length > 0 ? rest : "_UIRoot")); break;
-            case "click": UICamera.Click(Find(rest)); Host.RunFrame(); break;
+            case "click":
+                {
+                    // click <path> [x y]: a tap on the object, at that screen point when given.
+                    string[] a = rest.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                    if (a.Length >= 3) UICamera.Click(Find(a[0]), new Vector2(Number(a[1]), Number(a[2])));
+                    else UICamera.Click(Find(rest));
+                    Host.RunFrame();
+                    break;
+                }
+            case "touch":
+                {
+                    // touch <x> <y> <x2> <y2> <seconds>: a finger down at x y, moved to x2 y2 and held there that long, then lifted.
+                    float[] a = rest.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Select(Number).ToArray();
+                    if (a.Length != 5) throw new ArgumentException("touch <x> <y> <x2> <y2> <seconds>");
+                    Input.SetTouches(new Touch { fingerId = 0, position = new Vector2(a[0], a[1]), phase = TouchPhase.Began });
+                    Host.RunFrame();
+                    Input.SetTouches(new Touch { fingerId = 0, position = new Vector2(a[2], a[3]), phase = TouchPhase.Moved });
+                    Wait(a[4]);
+                    Input.SetTouches(new Touch { fingerId = 0, position = new Vector2(a[2], a[3]), phase = TouchPhase.Ended });
+                    Host.RunFrame();
+                    Input.SetTouches();
+                    Host.RunFrame();
+                    break;
+                }
             case "type":
                 {
                     string[] a = rest.Split(new[] { ' ' }, 2);
@@ -148,6 +171,11 @@ public class GamePlayer
         object[] values = m.GetParameters().Select((p, i) => Convert(args[i], p.ParameterType)).ToArray();
         object result = m.Invoke(comp, values);
         if (m.ReturnType != typeof(void)) output.WriteLine("= " + result);
+    }
+
+    static float Number(string s)
+    {
+        return float.Parse(s, CultureInfo.InvariantCulture);
     }
 
     static object Convert(string s, Type t)

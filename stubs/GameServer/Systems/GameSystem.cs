@@ -79,6 +79,7 @@ namespace ServerStandIn
             new MapSystem(),
             new SkillSystem(),
             new Combat(),
+            new Move(),
         };
 
         /// <summary>The clients that have entered a map, for the jobs between players.</summary>

@@ -51,7 +51,10 @@ public class UICamera : MonoBehaviour
 		return false;
 	}
 
-	/// <summary>Points the current touch at the object, at its centre in world space and on screen.</summary>
+	/// <summary>Where the next taps land on screen, when the host names a point; else at the object's centre.</summary>
+	static Vector2? tapAt;
+
+	/// <summary>Points the current touch at the object, at its centre in world space and on screen (or at the point the host named).</summary>
 	static void Aim(GameObject go)
 	{
 		current = null;
@@ -59,7 +62,7 @@ public class UICamera : MonoBehaviour
 			if (list[i] != null && list[i].enabled) { current = list[i]; break; }
 		currentCamera = current != null ? current.cachedCamera : NGUITools.FindCameraForLayer(go.layer);
 		lastWorldPosition = go.transform.position;
-		Vector2 pos = currentCamera != null ? (Vector2)currentCamera.WorldToScreenPoint(lastWorldPosition) : new Vector2(lastWorldPosition.x, lastWorldPosition.y);
+		Vector2 pos = tapAt ?? (currentCamera != null ? (Vector2)currentCamera.WorldToScreenPoint(lastWorldPosition) : new Vector2(lastWorldPosition.x, lastWorldPosition.y));
 		currentTouch.lastPos = currentTouch.pos;
 		currentTouch.pos = pos;
 		lastTouchPosition = pos;
@@ -90,6 +93,14 @@ public class UICamera : MonoBehaviour
 		currentTouch.clickTime = Time.unscaledTime;
 		Notify(go, "OnClick", null);
 		currentTouch.current = null;
+	}
+
+	/// <summary>A tap on the object at that screen point (pixels from the bottom left): as Click, with the touch there.</summary>
+	public static void Click(GameObject go, Vector2 screenPoint)
+	{
+		tapAt = screenPoint;
+		try { Click(go); }
+		finally { tapAt = null; }
 	}
 
 	/// <summary>The object is pressed (true) or released (false): it gets OnPress with that state.</summary>

@@ -61,12 +61,11 @@ namespace UnityEngine
             return current + d / m * maxDistanceDelta;
         }
         // Angle in degrees between two directions, 0..180.
+        // As in the Unity of the game's time (5.x): the angle of the normalized vectors, so a zero vector is at 90 degrees
+        // to any other (later Unity versions give 0); the player's joystick code starts from a zero direction.
         public static float Angle(Vector3 from, Vector3 to)
         {
-            float denom = (float)Math.Sqrt(from.sqrMagnitude * to.sqrMagnitude);
-            if (denom < 1E-15f) return 0f;
-            float dot = Mathf.Clamp(Dot(from, to) / denom, -1f, 1f);
-            return (float)Math.Acos(dot) * Mathf.Rad2Deg;
+            return (float)Math.Acos(Mathf.Clamp(Dot(from.normalized, to.normalized), -1f, 1f)) * Mathf.Rad2Deg;
         }
         public static Vector3 Project(Vector3 vector, Vector3 onNormal)
         {

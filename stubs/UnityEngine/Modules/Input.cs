@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): Input, Touch and KeyCode; the host has no input device, so nothing is pressed and no finger touches.
+// Stand-in for the Unity engine (UnityEngine): Input, Touch and KeyCode; the host has no keyboard or mouse, so nothing is pressed; fingers touch the screen where the host puts them.
 namespace UnityEngine
 {
     public enum TouchPhase
@@ -24,7 +24,10 @@ namespace UnityEngine
 
     public static class Input
     {
-        private static readonly Touch[] s_NoTouches = new Touch[0];
+        private static Touch[] s_Touches = new Touch[0];
+
+        /// <summary>The host puts fingers on the screen: the touches of the frames from now on, until it sets others (none lifts them all).</summary>
+        public static void SetTouches(params Touch[] touches) { s_Touches = touches; }
 
         public static bool anyKey { get { return false; } }
         public static bool anyKeyDown { get { return false; } }
@@ -40,9 +43,9 @@ namespace UnityEngine
         // The pointer rests where it was last put (the origin, as no mouse ever moves it).
         public static Vector3 mousePosition { get { return Vector3.zero; } }
 
-        public static int touchCount { get { return s_NoTouches.Length; } }
-        public static Touch[] touches { get { return (Touch[])s_NoTouches.Clone(); } }
-        public static Touch GetTouch(int index) { return s_NoTouches[index]; }
+        public static int touchCount { get { return s_Touches.Length; } }
+        public static Touch[] touches { get { return (Touch[])s_Touches.Clone(); } }
+        public static Touch GetTouch(int index) { return s_Touches[index]; }
         public static bool multiTouchEnabled { get; set; } = true;
         public static Vector3 acceleration { get { return Vector3.zero; } }
     }

@@ -1,10 +1,24 @@
-// Stand-in for the Unity engine (UnityEngine): Physics queries (the world holds no physical shapes, so rays hit nothing), colliders and CharacterController.
+// Stand-in for the Unity engine (UnityEngine): Physics queries (a ray hits the box colliders a scene places, such as a map's ground; nothing else is a physical shape), colliders and CharacterController.
 namespace UnityEngine
 {
     public static class Physics
     {
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask) { hitInfo = new RaycastHit(); return false; }
-        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance, int layerMask) { return new RaycastHit[0]; }
+        /// <summary>Every enabled box collider on a live object of the mask's layers that the ray meets within maxDistance.</summary>
+        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance, int layerMask)
+        {
+            System.Collections.Generic.List<RaycastHit> hits = new System.Collections.Generic.List<RaycastHit>();
+            foreach (GameObject go in Host.AllLiveObjects())
+            {
+                if ((layerMask & (1 << go.layer)) == 0) continue;
+                foreach (BoxCollider box in go.GetComponents<BoxCollider>())
+                {
+                    RaycastHit hit;
+                    if (box.enabled && box.Hit(ray, maxDistance, out hit)) hits.Add(hit);
+                }
+            }
+            return hits.ToArray();
+        }
         public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask) { return new Collider[0]; }
         public static bool SphereCast(Ray ray, float radius, out RaycastHit hitInfo, float maxDistance, int layerMask) { hitInfo = new RaycastHit(); return false; }
     }
@@ -18,6 +32,33 @@ namespace UnityEngine
     {
         public Vector3 center { get; set; } = Vector3.zero;
         public Vector3 size { get; set; } = Vector3.one;
+
+        /// <summary>Where the ray enters the box (in its object's space, so turned and scaled with it), within maxDistance.</summary>
+        internal bool Hit(Ray ray, float maxDistance, out RaycastHit hit)
+        {
+            hit = new RaycastHit();
+            Vector3 o = transform.InverseTransformPoint(ray.origin);
+            Vector3 d = transform.InverseTransformPoint(ray.origin + ray.direction) - o;
+            float enter = 0f, exit = float.MaxValue;
+            for (int axis = 0; axis < 3; axis++)
+            {
+                float min = center[axis] - size[axis] / 2f, max = center[axis] + size[axis] / 2f;
+                if (Mathf.Abs(d[axis]) < 1e-6f)
+                {
+                    if (o[axis] < min || o[axis] > max) return false;
+                    continue;
+                }
+                float t1 = (min - o[axis]) / d[axis], t2 = (max - o[axis]) / d[axis];
+                enter = Mathf.Max(enter, Mathf.Min(t1, t2));
+                exit = Mathf.Min(exit, Mathf.Max(t1, t2));
+                if (enter > exit) return false;
+            }
+            Vector3 point = transform.TransformPoint(o + d * enter);
+            float distance = Vector3.Distance(ray.origin, point);
+            if (distance > maxDistance) return false;
+            hit = new RaycastHit { point = point, distance = distance, collider = this };
+            return true;
+        }
     }
 
     public class CapsuleCollider : Collider { }
