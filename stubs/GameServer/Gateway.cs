@@ -348,19 +348,7 @@ namespace ServerStandIn
             s.Entered = role;
             s.Wire.SendMessage(PlayerData.Answer(role, tables));
 
-            MSGS2C_RGNENTER enter = new MSGS2C_RGNENTER();
-            enter.nMapID = role.MapId;
-            enter.nMapResID = role.MapResId;
-            enter.nRegionID = role.RegionId;
-            enter.nRegionResID = role.MapResId;
-            enter.fX = role.X;
-            enter.fZ = role.Z;
-            enter.usage = role.MapId == map.MapId ? map.Usage : 0;
-            enter.occupationcountry = role.Country;
-            enter.dir = (int)role.Dir;
-            enter.loginType = 1;
-            enter.switchid = 0;
-            s.Wire.SendMessage(enter);
+            s.Wire.SendMessage(PlayerData.RegionEnter(role, role.MapId == map.MapId ? map.Usage : 0, 1));
             Log.Info(s.Wire.Name, "role " + role.CharId + " '" + role.Name + "' enters map " + role.MapId + " (resource " + role.MapResId + ") at " + role.X + "," + role.Z);
 
             s.Client.Role = role;

@@ -174,6 +174,24 @@ namespace ServerStandIn
             return w;
         }
 
+        /// <summary>The 20/1 type 3 region enter to the role's map and place: loginType 1 on entering the world, 0 on a move between maps.</summary>
+        public static MSGS2C_RGNENTER RegionEnter(RoleRecord role, uint usage, int loginType)
+        {
+            MSGS2C_RGNENTER enter = new MSGS2C_RGNENTER();
+            enter.nMapID = role.MapId;
+            enter.nMapResID = role.MapResId;
+            enter.nRegionID = role.RegionId;
+            enter.nRegionResID = role.MapResId;
+            enter.fX = role.X;
+            enter.fZ = role.Z;
+            enter.usage = usage;
+            enter.occupationcountry = role.Country;
+            enter.dir = (int)role.Dir;
+            enter.loginType = loginType;
+            enter.switchid = 0;
+            return enter;
+        }
+
         /// <summary>A role-list slot (SelectUserInfo); null gives the empty slot (CharID 0).</summary>
         public static SelectUserInfo Slot(RoleRecord r)
         {

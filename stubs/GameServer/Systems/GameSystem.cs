@@ -80,6 +80,7 @@ namespace ServerStandIn
             new SkillSystem(),
             new Combat(),
             new Move(),
+            new MapTravel(),
         };
 
         /// <summary>The clients that have entered a map, for the jobs between players.</summary>

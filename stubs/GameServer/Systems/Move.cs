@@ -10,7 +10,7 @@ namespace ServerStandIn
     /// step of a walk to a point, from a place towards the next corner) tell where the role is;
     /// the server keeps that place on the role (X, Z), which the player data and the region-enter
     /// message send when it enters again. The client moves the role itself: the messages are not
-    /// answered.
+    /// answered. Type 10, the map window's question for the lines, goes to MapTravel.
     /// </summary>
     public class Move : GameSystem
     {
@@ -39,6 +39,9 @@ namespace ServerStandIn
                     MSGC2S_MOVESTEP step = MySerializer.Deserialize<MSGC2S_MOVESTEP>(body);
                     (x, z, what) = (step.fStartX, step.fStartZ, "walks towards " + F(step.fDestX) + "," + F(step.fDestZ) + " from");
                     break;
+                case C2S_NEWMOVE.C2S_NEWMOVE_QUESTSWITCH:
+                    MapTravel.Lines(c, MySerializer.Deserialize<MSGC2S_QUESTSWITCH>(body));
+                    return;
                 default:
                     Log.Info(c.Name, "move message type " + kind + ": not kept");
                     return;
