@@ -57,6 +57,8 @@ namespace ServerStandIn
         public List<SkillRecord> Skills { get; set; } = new List<SkillRecord>();
         /// <summary>The items the role wears: Pos is the EQUIP_POS slot (1 the weapon).</summary>
         public List<ItemRecord> Equipment { get; set; } = new List<ItemRecord>();
+        /// <summary>When the role last left the world (Unix seconds), 0 once its time away is settled.</summary>
+        public uint LeftAt { get; set; }
     }
 
     /// <summary>An item in the role's bag: what the client's goods record (Goods.SetBaseInfo) is

@@ -49,6 +49,11 @@ namespace ServerStandIn
         {
         }
 
+        /// <summary>Runs when the client of a role that entered a map leaves the gateway.</summary>
+        public virtual void Left(Client c)
+        {
+        }
+
         /// <summary>The player-data records (ECBINARYDATAWITHCLIENT) this system adds for a role entering the world, from its state and the client's tables.</summary>
         public virtual IEnumerable<(ECBINARYDATAWITHCLIENT Type, byte[] Data)> Records(RoleRecord role, Tables tables)
         {
@@ -81,6 +86,7 @@ namespace ServerStandIn
             new Combat(),
             new Move(),
             new MapTravel(),
+            new AutoFight(),
         };
 
         /// <summary>The clients that have entered a map, for the jobs between players.</summary>
@@ -133,6 +139,9 @@ namespace ServerStandIn
         {
             lock (Online)
                 Online.Remove(c);
+            if (c.Role != null)
+                foreach (GameSystem s in All)
+                    s.Left(c);
         }
 
         /// <summary>The other clients online now.</summary>
