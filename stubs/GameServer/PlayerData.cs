@@ -75,6 +75,12 @@ namespace ServerStandIn
                 (ECBINARYDATAWITHCLIENT.ECB_PACKET, bag.ToArray()),
                 (ECBINARYDATAWITHCLIENT.ECB_MONEY, money.ToArray()),
             }.Concat(Systems.All.SelectMany(s => s.Records(role, tables))).ToArray();
+            return Pack(records);
+        }
+
+        /// <summary>Records in the frame NetManager.DeserializeData reads for a player (count, end offset, records, end record).</summary>
+        public static byte[] Pack((ECBINARYDATAWITHCLIENT Type, byte[] Data)[] records)
+        {
             int end = 8 + 8;
             foreach (var r in records)
                 end += 8 + r.Data.Length;

@@ -59,6 +59,9 @@ namespace ServerStandIn
         public List<ItemRecord> Equipment { get; set; } = new List<ItemRecord>();
         /// <summary>When the role last left the world (Unix seconds), 0 once its time away is settled.</summary>
         public uint LeftAt { get; set; }
+        /// <summary>The PK mode (EPKState) and the PK value (Systems/Pk.cs).</summary>
+        public byte PkState { get; set; }
+        public int PkValue { get; set; }
     }
 
     /// <summary>An item in the role's bag: what the client's goods record (Goods.SetBaseInfo) is

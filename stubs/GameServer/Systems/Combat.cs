@@ -25,7 +25,9 @@ namespace ServerStandIn
     /// back at once for its level (the only strength the monster table gives it); the role at 0
     /// dies and gets the revive choice (MSGS2C_RELIVE_INFO, 20/1 type 191 → UIReborn), and the
     /// choice (MSGC2S_RELIVE_SELECT, 21/1 type 99) revives it with full hit points
-    /// (MSGS2C_RELIVE, 20/1 type 17). A skill level's caster buffs (CASTER_RESULT/
+    /// (MSGS2C_RELIVE, 20/1 type 17). A hit on another role, out of peace mode (Pk), takes its hit
+    /// points the same way; it dies by its killer's name, and the killer gets a PK value. The roles
+    /// on the map see the casts, hurts, deaths, revivals and buffs. A skill level's caster buffs (CASTER_RESULT/
     /// SKILLRESULT_BUFF_ADD) go on the role for the buff table's LastTime (MSGS2C_ADDBUFF, 20/1
     /// type 83; MSGS2C_DELBUFF, type 84, when it ends) and are listed on request (MSGC2S_BUFFSHOW,
     /// 21/88 → MSGS2C_BUFFSHOW, 20/88 → UIBuffShow).
@@ -49,6 +51,11 @@ namespace ServerStandIn
         /// <summary>What the role wears (ECB_EQUIPMENT, Player.DeserializeEquipment): a role casts skills only with a weapon on (Role.CanUseSkillNow).</summary>
         public override IEnumerable<(ECBINARYDATAWITHCLIENT Type, byte[] Data)> Records(RoleRecord role, Tables tables)
         {
+            yield return (ECBINARYDATAWITHCLIENT.ECB_EQUIPMENT, Equipment(role));
+        }
+
+        public static byte[] Equipment(RoleRecord role)
+        {
             RecordWriter w = new RecordWriter();
             w.Int(role.Equipment.Count);
             foreach (ItemRecord item in role.Equipment)
@@ -56,7 +63,7 @@ namespace ServerStandIn
                 w.Int(item.Pos);
                 PlayerData.Goods(w, item);
             }
-            yield return (ECBINARYDATAWITHCLIENT.ECB_EQUIPMENT, w.ToArray());
+            return w.ToArray();
         }
 
         public override void Handle(Client c, byte param, byte type, byte[] body)
@@ -88,16 +95,54 @@ namespace ServerStandIn
             begin.nTargetID = (uint)m.nTargetID;
             begin.nSkillUseTime = (ulong)DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
             begin.nCasterFaceDir = m.fCastDir;
-            c.Send(begin);
+            Seen(c, begin);
             Log.Info(c.Name, "uses skill " + known.Id + " level " + known.Level + " on " + m.nTargetType + "/" + m.nTargetID);
             if (level == null)
                 return;
             foreach (XElement add in level.Descendants("CASTER_RESULT").Elements("SKILLRESULT_BUFF_ADD"))
                 AddBuff(c, Tables.Int(add, "BuffID"), Tables.Int(add, "BuffLevel"));
             XElement hurt = level.Descendants("SKILLRESULT_HURT").FirstOrDefault();
+            if (hurt == null)
+                return;
+            ulong damage = (ulong)Tables.Int(hurt, "AtkAddValue");
             Shape target = m.nTargetType == (int)ObjectType.NTYPE_MONSTER ? MapShapes.Find((uint)m.nTargetID) : null;
-            if (hurt != null && target != null && target.MapId == r.MapId)
-                Hit(c, known, target, (ulong)Tables.Int(hurt, "AtkAddValue"));
+            if (target != null && target.MapId == r.MapId)
+                Hit(c, known, target, damage);
+            Client victim = m.nTargetType == (int)ObjectType.NTYPE_PLAYER ? Move.OnMap(c, false).FirstOrDefault(o => o.Role.CharId == (uint)m.nTargetID) : null;
+            if (victim != null)
+                Hit(c, known, victim, damage);
+        }
+
+        /// <summary>
+        /// The role's hit on another role: only out of peace mode (as the client's own rule,
+        /// UIManager.PlayerCanAttactByMain); at 0 hit points the other dies, gets the revive choice
+        /// with its killer's name, and the killer a PK value.
+        /// </summary>
+        private static void Hit(Client c, SkillRecord skill, Client victim, ulong damage)
+        {
+            RoleRecord v = victim.Role;
+            if (c.Role.PkState == (byte)EPKState.PKSTATE_IDLE || v.Hp == 0)
+            {
+                Log.Info(c.Name, "hit on " + v.Name + " refused: " + (v.Hp == 0 ? "dead" : "in peace mode"));
+                return;
+            }
+            v.Hp -= Math.Min(damage, v.Hp);
+            victim.Save();
+            Seen(c, Hurt(ObjectType.NTYPE_PLAYER, c.Role.CharId, ObjectType.NTYPE_PLAYER, v.CharId, v.Hp, skill.Id, skill.Level, damage));
+            Log.Info(c.Name, "hits " + v.Name + " for " + damage + ": " + v.Hp + "/" + v.MaxHp + " left");
+            if (v.Hp > 0)
+                return;
+            Seen(c, Dead(ObjectType.NTYPE_PLAYER, c.Role.CharId, ObjectType.NTYPE_PLAYER, v.CharId, v.X, v.Z));
+            victim.Send(ReliveInfo(ObjectType.NTYPE_PLAYER, c.Role.CharId, c.Role.Name));
+            Log.Info(victim.Name, "dies, killed by " + c.Role.Name);
+            Pk.Killed(c);
+        }
+
+        /// <summary>A message every client on the role's map gets, its own included.</summary>
+        private static void Seen(Client c, NullUserCmd m)
+        {
+            foreach (Client o in Move.OnMap(c, true))
+                o.Send(m);
         }
 
         /// <summary>The role's hit on a monster; a dead monster drops, a living one strikes back.</summary>
@@ -111,11 +156,11 @@ namespace ServerStandIn
                 target.Hp -= Math.Min(damage, target.Hp);
                 left = target.Hp;
             }
-            c.Send(Hurt(ObjectType.NTYPE_PLAYER, c.Role.CharId, ObjectType.NTYPE_MONSTER, target.TempId, left, skill.Id, skill.Level, damage));
+            Seen(c, Hurt(ObjectType.NTYPE_PLAYER, c.Role.CharId, ObjectType.NTYPE_MONSTER, target.TempId, left, skill.Id, skill.Level, damage));
             Log.Info(c.Name, "hits " + target.Name + " " + target.TempId + " for " + damage + ": " + left + "/" + target.MaxHp + " left");
             if (left == 0)
             {
-                c.Send(Dead(ObjectType.NTYPE_PLAYER, c.Role.CharId, ObjectType.NTYPE_MONSTER, target.TempId, target.X, target.Z));
+                Seen(c, Dead(ObjectType.NTYPE_PLAYER, c.Role.CharId, ObjectType.NTYPE_MONSTER, target.TempId, target.X, target.Z));
                 Drop(c, target);
                 return;
             }
@@ -128,22 +173,27 @@ namespace ServerStandIn
             ulong damage = (ulong)monster.Level;
             r.Hp -= Math.Min(damage, r.Hp);
             c.Save();
-            c.Send(Hurt(ObjectType.NTYPE_MONSTER, monster.TempId, ObjectType.NTYPE_PLAYER, r.CharId, r.Hp, 0, 0, damage));
+            Seen(c, Hurt(ObjectType.NTYPE_MONSTER, monster.TempId, ObjectType.NTYPE_PLAYER, r.CharId, r.Hp, 0, 0, damage));
             Log.Info(c.Name, monster.Name + " " + monster.TempId + " strikes back for " + damage + ": " + r.Hp + "/" + r.MaxHp + " left");
             if (r.Hp > 0)
                 return;
-            c.Send(Dead(ObjectType.NTYPE_MONSTER, monster.TempId, ObjectType.NTYPE_PLAYER, r.CharId, r.X, r.Z));
-            MSGS2C_RELIVE_INFO info = new MSGS2C_RELIVE_INFO();
-            info.nKillerType = (int)ObjectType.NTYPE_MONSTER;
+            Seen(c, Dead(ObjectType.NTYPE_MONSTER, monster.TempId, ObjectType.NTYPE_PLAYER, r.CharId, r.X, r.Z));
             // The revive window names a monster killer by its monster table index (DataManager.GetMonster(uint)).
             XElement row = c.Tables.Rows("monster", "BaseProperty").FirstOrDefault(b => (string)b.Attribute("Name") == monster.Name);
-            info.nKillerID = row == null ? 0 : (uint)Tables.Int(row, "Index");
-            info.szKillerName = string.Empty;
+            c.Send(ReliveInfo(ObjectType.NTYPE_MONSTER, row == null ? 0 : (uint)Tables.Int(row, "Index"), string.Empty));
+            Log.Info(c.Name, "dies, killed by " + monster.Name + " " + monster.TempId);
+        }
+
+        private static MSGS2C_RELIVE_INFO ReliveInfo(ObjectType killerType, uint killer, string killerName)
+        {
+            MSGS2C_RELIVE_INFO info = new MSGS2C_RELIVE_INFO();
+            info.nKillerType = (int)killerType;
+            info.nKillerID = killer;
+            info.szKillerName = killerName;
             // No revive in place (its gem price is server setup the client has no table of): the one choice is to revive at peace, now.
             info.ucCanCurPosRelive = 0;
             info.ucCanNowRelive = 1;
-            c.Send(info);
-            Log.Info(c.Name, "dies, killed by " + monster.Name + " " + monster.TempId);
+            return info;
         }
 
         private static void Relive(Client c, int choice)
@@ -162,7 +212,7 @@ namespace ServerStandIn
             back.nTargetID = (int)r.CharId;
             back.nHP = r.Hp;
             back.nMP = (int)r.Mp;
-            c.Send(back);
+            Seen(c, back);
             Log.Info(c.Name, "revives with " + r.Hp + " hit points");
         }
 
@@ -212,7 +262,7 @@ namespace ServerStandIn
             m.nBuffLevel = level;
             m.nMultiple = 1;
             m.ulRemain = (ulong)ms;
-            c.Send(m);
+            Seen(c, m);
             Log.Info(c.Name, "buff " + id + " level " + level + " for " + ms + " ms");
             Task.Delay(ms).ContinueWith(_ => EndBuff(c, b));
         }
@@ -227,7 +277,7 @@ namespace ServerStandIn
             m.nTragetID = (int)c.Role.CharId;
             m.nBuffID = b.Id;
             m.nBuffLevel = b.Level;
-            c.Send(m);
+            Seen(c, m);
             Log.Info(c.Name, "buff " + b.Id + " ends");
         }
 

@@ -87,6 +87,7 @@ namespace ServerStandIn
             new Move(),
             new MapTravel(),
             new AutoFight(),
+            new Pk(),
         };
 
         /// <summary>The clients that have entered a map, for the jobs between players.</summary>

@@ -34,6 +34,7 @@ namespace ServerStandIn
                 Log.Info(c.Name, "teleport to map " + m.nMapId + " refused: " + (region == null ? "no such map" : m.nMapId == r.MapId ? "already there" : "level " + r.Level + " below " + Tables.Int(map, "MapEnterLevel")));
                 return;
             }
+            Move.Hide(c);
             r.MapId = m.nMapId;
             r.RegionId = m.nMapId;
             r.MapResId = Tables.Int(map, "MAPRESOURCE");
