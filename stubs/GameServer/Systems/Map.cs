@@ -142,14 +142,20 @@ namespace ServerStandIn
                     s.Hp = s.MaxHp;
                 record = Record(s);
             }
+            return AddShape(ObjectType.NTYPE_MONSTER, s.TempId, s.X, s.Z, NewRole.Speed, s.RegionId, record);
+        }
+
+        /// <summary>An add-shape standing at its place (destination = position), at peace, its record LZW-encoded.</summary>
+        public static MSGS2C_RGNADDSHAPE AddShape(ObjectType type, uint id, float x, float z, float speed, int region, byte[] record)
+        {
             MSGS2C_RGNADDSHAPE m = new MSGS2C_RGNADDSHAPE();
-            m.nTargetID = (int)s.TempId;
-            m.nTargType = (int)ObjectType.NTYPE_MONSTER;
-            m.pos_x = m.des_x = s.X;
-            m.pos_z = m.des_z = s.Z;
-            m.speed = NewRole.Speed;
+            m.nTargetID = (int)id;
+            m.nTargType = (int)type;
+            m.pos_x = m.des_x = x;
+            m.pos_z = m.des_z = z;
+            m.speed = speed;
             m.nstate = (int)RoleState.STATE_PEACE;
-            m.iRegionID = s.RegionId;
+            m.iRegionID = region;
             m.data = LZW.lzw_encode(record, record.Length);
             m.num = m.data.Length;
             return m;

@@ -120,17 +120,7 @@ namespace ServerStandIn
                 (ECBINARYDATAWITHCLIENT.ECB_EQUIPMENT, Combat.Equipment(r)),
                 (ECBINARYDATAWITHCLIENT.ECB_PKDATA, Pk.Record(r)),
             });
-            MSGS2C_RGNADDSHAPE m = new MSGS2C_RGNADDSHAPE();
-            m.nTargetID = (int)r.CharId;
-            m.nTargType = (int)ObjectType.NTYPE_PLAYER;
-            m.pos_x = m.des_x = r.X;
-            m.pos_z = m.des_z = r.Z;
-            m.speed = r.Speed;
-            m.nstate = (int)RoleState.STATE_PEACE;
-            m.iRegionID = r.RegionId;
-            m.data = LZW.lzw_encode(record, record.Length);
-            m.num = m.data.Length;
-            return m;
+            return MapSystem.AddShape(ObjectType.NTYPE_PLAYER, r.CharId, r.X, r.Z, r.Speed, r.RegionId, record);
         }
 
         private static string F(float v)
