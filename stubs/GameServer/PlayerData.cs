@@ -59,8 +59,6 @@ namespace ServerStandIn
             RecordWriter bag = new RecordWriter();
             bag.Int(role.BagSize);
             Items(bag, role.Items);
-            RecordWriter equips = new RecordWriter();
-            Items(equips, role.Equips);
             RecordWriter money = new RecordWriter();
             money.UInt(role.Gold);
             money.UInt(role.Coupons);
@@ -73,9 +71,15 @@ namespace ServerStandIn
             {
                 (ECBINARYDATAWITHCLIENT.ECB_BASEPROPERTY, BaseProperty(role)),
                 (ECBINARYDATAWITHCLIENT.ECB_PACKET, bag.ToArray()),
-                (ECBINARYDATAWITHCLIENT.ECB_EQUIPMENT, equips.ToArray()),
+                (ECBINARYDATAWITHCLIENT.ECB_EQUIPMENT, Items(role.Equips)),
                 (ECBINARYDATAWITHCLIENT.ECB_MONEY, money.ToArray()),
             }.Concat(Systems.All.SelectMany(s => s.Records(role, tables))).ToArray();
+            return Pack(records);
+        }
+
+        /// <summary>Records in the frame NetManager.DeserializeData reads for a player (count, end offset, records, end record).</summary>
+        public static byte[] Pack((ECBINARYDATAWITHCLIENT Type, byte[] Data)[] records)
+        {
             int end = 8 + 8;
             foreach (var r in records)
                 end += 8 + r.Data.Length;
@@ -177,6 +181,13 @@ namespace ServerStandIn
 
         /// <summary>A list of items as the bag, depot and equipment records hold them: the count,
         /// then each item's slot and goods record.</summary>
+        public static byte[] Items(List<ItemRecord> items)
+        {
+            RecordWriter w = new RecordWriter();
+            Items(w, items);
+            return w.ToArray();
+        }
+
         public static void Items(RecordWriter w, List<ItemRecord> items)
         {
             w.Int(items.Count);
@@ -185,6 +196,24 @@ namespace ServerStandIn
                 w.Int(item.Pos);
                 Goods(w, item);
             }
+        }
+
+        /// <summary>The 20/1 type 3 region enter to the role's map and place: loginType 1 on entering the world, 0 on a move between maps.</summary>
+        public static MSGS2C_RGNENTER RegionEnter(RoleRecord role, uint usage, int loginType)
+        {
+            MSGS2C_RGNENTER enter = new MSGS2C_RGNENTER();
+            enter.nMapID = role.MapId;
+            enter.nMapResID = role.MapResId;
+            enter.nRegionID = role.RegionId;
+            enter.nRegionResID = role.MapResId;
+            enter.fX = role.X;
+            enter.fZ = role.Z;
+            enter.usage = usage;
+            enter.occupationcountry = role.Country;
+            enter.dir = (int)role.Dir;
+            enter.loginType = loginType;
+            enter.switchid = 0;
+            return enter;
         }
 
         /// <summary>A role-list slot (SelectUserInfo); null gives the empty slot (CharID 0).</summary>

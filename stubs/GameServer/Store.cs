@@ -112,6 +112,12 @@ namespace ServerStandIn
         public uint GenieUseEvo { get; set; } = 1;
         public uint GenieEssence { get; set; }
         public Dictionary<uint, uint> GenieEvos { get; set; } = new Dictionary<uint, uint> { { 1, 1 } };
+        public List<SkillRecord> Skills { get; set; } = new List<SkillRecord>();
+        /// <summary>When the role last left the world (Unix seconds), 0 once its time away is settled.</summary>
+        public uint LeftAt { get; set; }
+        /// <summary>The PK mode (EPKState) and the PK value (Systems/Pk.cs).</summary>
+        public byte PkState { get; set; }
+        public int PkValue { get; set; }
     }
 
     /// <summary>An item in the role's bag: what the client's goods record (Goods.SetBaseInfo) is

@@ -23,10 +23,7 @@ public class WorldTests : IClassFixture<WorldTests.Stocked>
     {
         string log = world.Game.ServerLog;
         Assert.Contains("enters map 1", log);
-        // Only the move-stop message is left: its family collides with the base family's (README).
-        Assert.DoesNotMatch(new Regex("logic message 21/(?!1 )\\d+.*not answered"), log);
-        Assert.DoesNotContain("21/1 type 19 (20 bytes), not answered", log);
-        Assert.DoesNotContain("21/1 type 78 (20 bytes), not answered", log);
+        Assert.DoesNotContain("not answered", log);
         Assert.DoesNotContain("EXCEPTION", world.Entering);
         Assert.DoesNotContain("GoodsData Can't find id", world.Entering);
     }
