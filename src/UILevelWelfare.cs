@@ -59,9 +59,9 @@ public class Item_LevelWelfare : MonoBehaviour
 
     public void GetTheReward()
     {
-        if (SceneManager.CurServerSceneType != ServerSceneType.REGIONAI_TYPE_MSERVER_ANSWER ||
-            SceneManager.CurServerSceneType != ServerSceneType.REGIONAI_TYPE_MSERVER_ISLAND ||
-            SceneManager.CurServerSceneType != ServerSceneType.REGIONAI_TYPE_MSERVERARENA)
+        if (SceneManager.CurServerSceneType == ServerSceneType.REGIONAI_TYPE_MSERVER_ANSWER ||
+            SceneManager.CurServerSceneType == ServerSceneType.REGIONAI_TYPE_MSERVER_ISLAND ||
+            SceneManager.CurServerSceneType == ServerSceneType.REGIONAI_TYPE_MSERVERARENA)
         {
             UnitySingleton<UIManager>.Instance.ShowTip(TIPS_TYPE._System, DataManager.Instance.GetString(170024));
         }

@@ -54,6 +54,7 @@ namespace ServerStandIn
         public uint Coupons { get; set; }
         public uint Gem { get; set; }
         public List<ItemRecord> Items { get; set; } = new List<ItemRecord>();
+        public WelfareRecord Welfare { get; set; } = new WelfareRecord();
     }
 
     /// <summary>An item in the role's bag: what the client's goods record (Goods.SetBaseInfo) is

@@ -191,6 +191,7 @@ public class GamePlayer
             case UIProgressBar bar: return "progress " + bar.value.ToString("0.##", CultureInfo.InvariantCulture);
             case UIButton button: return button.isEnabled ? "button" : "button disabled";
             case UITexture tex: return "texture";
+            case HUDText hud: return hud.isVisible ? "text \"" + string.Join("\" \"", hud.entries.Select(e => e.text)) + "\"" : null;
             default: return null;
         }
     }

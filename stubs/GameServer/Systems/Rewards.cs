@@ -1,0 +1,96 @@
+// Stand-in for the game's server: its reward setup that no client table holds (Setup/welfare.xml) and giving a reward to a role.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Xml.Linq;
+
+namespace ServerStandIn
+{
+    /// <summary>
+    /// The welfare and activity reward lists of the server's setup, and what a reward row
+    /// (Goods and Num, or Money and Num) gives: goods go to the first free bag slot (RoleRecord.Items,
+    /// MSGS2C_ADDGOOD), money to RoleRecord Gold, Gem or Coupons (MSGS2C_SCRIPT_CHANGE_MONEYPRO).
+    /// </summary>
+    public static class Rewards
+    {
+        private const uint Bag = 1;
+
+        private static readonly Lazy<XElement> setup = new Lazy<XElement>(() =>
+            XDocument.Load(Path.Combine(AppContext.BaseDirectory, "Setup", "welfare.xml")).Root);
+
+        /// <summary>The setup's elements of that name, in order.</summary>
+        public static IEnumerable<XElement> Setup(string name)
+        {
+            return setup.Value.Elements(name);
+        }
+
+        public static int Int(XElement e, string attr)
+        {
+            return e == null ? 0 : Tables.Int(e, attr);
+        }
+
+        /// <summary>Gives each reward row under the element (or the element itself when it is one).</summary>
+        public static void Give(Client c, XElement rewards)
+        {
+            IEnumerable<XElement> rows = rewards.Attribute("Num") != null ? new[] { rewards } : rewards.Elements();
+            foreach (XElement r in rows.Where(r => r.Attribute("Num") != null))
+            {
+                if (r.Attribute("Money") != null)
+                    GiveMoney(c, (EMoneyList)Int(r, "Money"), Int(r, "Num"));
+                else
+                    GiveGoods(c, Int(r, "Goods"), Int(r, "Num"));
+            }
+        }
+
+        /// <summary>Adds the amount (taken when below 0) to that currency and sends the new balance.</summary>
+        public static void GiveMoney(Client c, EMoneyList type, int amount)
+        {
+            RoleRecord r = c.Role;
+            uint have = type == EMoneyList.EML_GEM ? r.Gem = (uint)(r.Gem + amount)
+                : type == EMoneyList.EML_COUPONS ? r.Coupons = (uint)(r.Coupons + amount) : r.Gold = (uint)(r.Gold + amount);
+            c.Send(new MSGS2C_SCRIPT_CHANGE_MONEYPRO { nProType = (int)type, nProValue = have });
+            Log.Info(c.Name, type + " " + amount.ToString("+0;-0") + " = " + have);
+        }
+
+        private static void GiveGoods(Client c, int index, int amount)
+        {
+            XElement row = c.Tables.Rows("goods", "GoodAttr").FirstOrDefault(g => Tables.Int(g, "Index") == index);
+            if (row == null)
+            {
+                Log.Info(c.Name, "reward goods " + index + " is not in the goods table");
+                return;
+            }
+            RoleRecord role = c.Role;
+            ItemRecord item = new ItemRecord
+            {
+                Id = role.Items.Count == 0 ? 1 : role.Items.Max(i => i.Id) + 1,
+                Pos = Enumerable.Range(0, role.BagSize).FirstOrDefault(p => !role.Items.Any(i => i.Pos == p)),
+                Name = (string)row.Attribute("OrigName"),
+                Amount = amount,
+            };
+            role.Items.Add(item);
+            MSGS2C_ADDGOOD add = new MSGS2C_ADDGOOD();
+            add.nContainerType = Bag;
+            add.girdIndex = item.Pos;
+            RecordWriter w = new RecordWriter();
+            PlayerData.Goods(w, item);
+            add.data = w.ToArray();
+            add.num = add.data.Length;
+            c.Send(add);
+            Log.Info(c.Name, amount + " x " + item.Name + " to the bag at " + item.Pos);
+        }
+
+        /// <summary>Sets one of the role's script variables on the client (MSGS2C_UPDATESCRIPTVAR, Player.ChangeDataValue).</summary>
+        public static void ScriptVar(Client c, string name, int value)
+        {
+            RecordWriter w = new RecordWriter();
+            w.String(name);
+            w.String(value.ToString());
+            MSGS2C_UPDATESCRIPTVAR v = new MSGS2C_UPDATESCRIPTVAR();
+            v.data = w.ToArray();
+            v.num = v.data.Length;
+            c.Send(v);
+        }
+    }
+}
