@@ -1,6 +1,8 @@
 // Stand-in for the game's login server and gateway: the player-data payload (records read by NetManager.DeserializeData) and the role-list entry.
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text;
 
 namespace ServerStandIn
@@ -52,7 +54,7 @@ namespace ServerStandIn
         /// empty record of type 1000: the BASEPROPERTY record that makes the main player, then its
         /// bag and its money.
         /// </summary>
-        public static byte[] Decoded(RoleRecord role)
+        public static byte[] Decoded(RoleRecord role, Tables tables)
         {
             RecordWriter bag = new RecordWriter();
             bag.Int(role.BagSize);
@@ -66,13 +68,16 @@ namespace ServerStandIn
             money.UInt(role.Gold);
             money.UInt(role.Coupons);
             money.UInt(role.Gem);
-            money.Int(0);                   // further currencies
-            (ECBINARYDATAWITHCLIENT Type, byte[] Data)[] records =
+            int more = role.Currencies.Count == 0 ? 0 : role.Currencies.Keys.Max() + 1;
+            money.Int(more);                // further currencies, by type from 0
+            for (int i = 0; i < more; i++)
+                money.UInt(role.Currencies.GetValueOrDefault(i));
+            (ECBINARYDATAWITHCLIENT Type, byte[] Data)[] records = new (ECBINARYDATAWITHCLIENT Type, byte[] Data)[]
             {
                 (ECBINARYDATAWITHCLIENT.ECB_BASEPROPERTY, BaseProperty(role)),
                 (ECBINARYDATAWITHCLIENT.ECB_PACKET, bag.ToArray()),
                 (ECBINARYDATAWITHCLIENT.ECB_MONEY, money.ToArray()),
-            };
+            }.Concat(Systems.All.SelectMany(s => s.Records(role, tables))).ToArray();
             int end = 8 + 8;
             foreach (var r in records)
                 end += 8 + r.Data.Length;
@@ -91,9 +96,9 @@ namespace ServerStandIn
         }
 
         /// <summary>The 20/1 type 0 answer: the decoded data LZW-encoded with the game's own LZW.</summary>
-        public static MSGS2C_PLAYERDATAANSWER Answer(RoleRecord role)
+        public static MSGS2C_PLAYERDATAANSWER Answer(RoleRecord role, Tables tables)
         {
-            byte[] decoded = Decoded(role);
+            byte[] decoded = Decoded(role, tables);
             MSGS2C_PLAYERDATAANSWER msg = (MSGS2C_PLAYERDATAANSWER)Activator.CreateInstance(typeof(MSGS2C_PLAYERDATAANSWER), true);
             msg.dwCharID = role.CharId;
             msg.data = LZW.lzw_encode(decoded, decoded.Length);
@@ -107,21 +112,8 @@ namespace ServerStandIn
         /// </summary>
         public static byte[] BaseProperty(RoleRecord r)
         {
-            RecordWriter w = new RecordWriter();
-            // Role.SetBaseInfo
-            w.Int((int)ObjectType.NTYPE_PLAYER);
-            w.UInt(r.CharId);
-            w.Int(0);                       // GraphicsID: 0 = the role's own body, not a transform model
-            w.String(r.Name);
-            w.Int(r.MapId);
-            w.Int(r.RegionId);
-            w.Float(r.X);
-            w.Float(r.Z);
-            w.Float(r.Dir);
-            w.Int(0);                       // nPos
-            w.Float(r.Speed);
-            w.Short((short)RoleState.STATE_PEACE);
-            w.Short(0);                     // action
+            // GraphicsID 0: the role's own body, not a transform model
+            RecordWriter w = RoleBase(ObjectType.NTYPE_PLAYER, r.CharId, 0, r.Name, r.MapId, r.RegionId, r.X, r.Z, r.Dir, r.Speed);
             // Player.SerializerData
             w.Int(r.Level);
             w.ULong(r.Exp);
@@ -152,19 +144,8 @@ namespace ServerStandIn
         /// </summary>
         public static void Goods(RecordWriter w, ItemRecord item)
         {
-            w.Int((int)ObjectType.NTYPE_GOODS);
-            w.UInt(item.Id);
-            w.Int(0);                       // GraphicsID
-            w.String(item.Name);
-            w.Int(0);                       // map
-            w.Int(0);                       // region
-            w.Float(0);                     // x
-            w.Float(0);                     // z
-            w.Float(0);                     // direction
-            w.Int(0);                       // nPos
-            w.Float(0);                     // speed
-            w.Short(0);                     // state
-            w.Short(0);                     // action
+            // Its state is read and not used.
+            w.Bytes(RoleBase(ObjectType.NTYPE_GOODS, item.Id, 0, item.Name, 0, 0, 0, 0, 0, 0).ToArray());
             w.UInt(0);                      // base properties index
             w.Int(item.Amount);
             w.ULong(item.Id);               // creation id
@@ -174,6 +155,26 @@ namespace ServerStandIn
                 w.Int(a.Type);
                 w.Int(a.Value);
             }
+        }
+
+        /// <summary>The part of a shape's record that Role.SetBaseInfo reads, for players and monsters alike.</summary>
+        public static RecordWriter RoleBase(ObjectType type, uint id, int graphicsId, string orgName, int mapId, int regionId, float x, float z, float dir, float speed)
+        {
+            RecordWriter w = new RecordWriter();
+            w.Int((int)type);
+            w.UInt(id);
+            w.Int(graphicsId);
+            w.String(orgName);
+            w.Int(mapId);
+            w.Int(regionId);
+            w.Float(x);
+            w.Float(z);
+            w.Float(dir);
+            w.Int(0);                       // nPos
+            w.Float(speed);
+            w.Short((short)RoleState.STATE_PEACE);
+            w.Short(0);                     // action
+            return w;
         }
 
         /// <summary>A role-list slot (SelectUserInfo); null gives the empty slot (CharID 0).</summary>

@@ -54,6 +54,27 @@ namespace ServerStandIn
         public uint Coupons { get; set; }
         public uint Gem { get; set; }
         public List<ItemRecord> Items { get; set; } = new List<ItemRecord>();
+        /// <summary>Relations (Systems/Relation.cs): friends, blocked roles, and the roles whose friend request waits for an answer.</summary>
+        public List<uint> Friends { get; set; } = new List<uint>();
+        public List<uint> Blacks { get; set; } = new List<uint>();
+        public List<uint> FriendAsks { get; set; } = new List<uint>();
+        /// <summary>The role's mail (Systems/Mail.cs).</summary>
+        public List<MailRecord> Mails { get; set; } = new List<MailRecord>();
+        /// <summary>Invitation codes (Systems/Invite.cs): the role whose code this role bound, and the roles that bound this role's code.</summary>
+        public uint InvitedBy { get; set; }
+        public List<uint> Invitees { get; set; } = new List<uint>();
+        /// <summary>The other currencies (EMoneyList values below EML_MAX), by type.</summary>
+        public Dictionary<int, uint> Currencies { get; set; } = new Dictionary<int, uint>();
+        public List<GearRecord> Runes { get; set; } = new List<GearRecord>();
+        public List<CardRecord> Cards { get; set; } = new List<CardRecord>();
+        public List<ElderRecord> Elders { get; set; } = new List<ElderRecord>();
+        public List<GearRecord> Molings { get; set; } = new List<GearRecord>();
+        /// <summary>The relics activated, by index, with their levels.</summary>
+        public Dictionary<int, int> Relics { get; set; } = new Dictionary<int, int>();
+        public int StigmataLevel { get; set; }
+        public ulong StigmataExp { get; set; }
+        public List<BeastRecord> Beasts { get; set; } = new List<BeastRecord>();
+        public GodRageRecord GodRage { get; set; } = new GodRageRecord();
         public WelfareRecord Welfare { get; set; } = new WelfareRecord();
     }
 
@@ -234,6 +255,13 @@ namespace ServerStandIn
                 Account acc = data.Accounts.FirstOrDefault(a => a.Id == accountId);
                 return acc == null ? null : acc.Roles.FirstOrDefault(r => r.CharId == charId);
             }
+        }
+
+        /// <summary>The first role of any account that matches, or null.</summary>
+        public RoleRecord FindRole(Func<RoleRecord, bool> match)
+        {
+            lock (sync)
+                return data.Accounts.SelectMany(a => a.Roles).FirstOrDefault(match);
         }
 
         /// <summary>Writes the state file (after a change to an account or a role).</summary>

@@ -155,6 +155,7 @@ public class GamePlayer
         if (t == typeof(string)) return s;
         if (t.IsEnum) return Enum.Parse(t, s);
         if (t == typeof(GameObject)) return Find(s);
+        if (typeof(Component).IsAssignableFrom(t)) return Find(s).GetComponent(t);
         return System.Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
     }
 
@@ -191,7 +192,7 @@ public class GamePlayer
             case UIProgressBar bar: return "progress " + bar.value.ToString("0.##", CultureInfo.InvariantCulture);
             case UIButton button: return button.isEnabled ? "button" : "button disabled";
             case UITexture tex: return "texture";
-            case HUDText hud: return hud.isVisible ? "text \"" + string.Join("\" \"", hud.entries.Select(e => e.text)) + "\"" : null;
+            case HUDText hud: return hud.isVisible ? "hud \"" + string.Join("\" \"", hud.entries.Select(e => e.text)) + "\"" : null;
             default: return null;
         }
     }

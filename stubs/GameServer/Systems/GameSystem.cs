@@ -49,6 +49,12 @@ namespace ServerStandIn
         {
         }
 
+        /// <summary>The player-data records (ECBINARYDATAWITHCLIENT) this system adds for a role entering the world, from its state and the client's tables.</summary>
+        public virtual IEnumerable<(ECBINARYDATAWITHCLIENT Type, byte[] Data)> Records(RoleRecord role, Tables tables)
+        {
+            yield break;
+        }
+
         /// <summary>The family and type pair for a client message class (its byParam and type byte).</summary>
         protected static (byte Param, int Type) Of<T>() where T : MSGC2LOGIC, new()
         {
@@ -70,6 +76,20 @@ namespace ServerStandIn
             new Recharge(),
             new Activities(),
             new Bosses(),
+            new MapSystem(),
+            new Chat(),
+            new Team(),
+            new Relation(),
+            new Mail(),
+            new Invite(),
+            new Totem(),
+            new TuJian(),
+            new Elder(),
+            new Moling(),
+            new Relic(),
+            new Stigmata(),
+            new Beast(),
+            new GodRage(),
         };
 
         /// <summary>The clients that have entered a map, for the jobs between players.</summary>
@@ -169,6 +189,18 @@ namespace ServerStandIn
         public static int Int(XElement e, string attr)
         {
             return MapDefaults.Int(e, attr);
+        }
+
+        /// <summary>The first row of that element name whose attribute has that value, or null.</summary>
+        public XElement Row(string name, string element, string attr, long value)
+        {
+            return Rows(name, element).FirstOrDefault(e => Int(e, attr) == value);
+        }
+
+        /// <summary>The first child of a row (null: none) of that element name whose attribute has that value, or null.</summary>
+        public static XElement Child(XElement row, string element, string attr, long value)
+        {
+            return row == null ? null : row.Elements(element).FirstOrDefault(e => Int(e, attr) == value);
         }
     }
 }

@@ -10,7 +10,7 @@ namespace ServerStandIn
     /// <summary>
     /// The welfare and activity reward lists of the server's setup, and what a reward row
     /// (Goods and Num, or Money and Num) gives: goods go to the first free bag slot (RoleRecord.Items,
-    /// MSGS2C_ADDGOOD), money to RoleRecord Gold, Gem or Coupons (MSGS2C_SCRIPT_CHANGE_MONEYPRO).
+    /// MSGS2C_ADDGOOD), money to the role's <see cref="Wallet"/>.
     /// </summary>
     public static class Rewards
     {
@@ -37,25 +37,15 @@ namespace ServerStandIn
             foreach (XElement r in rows.Where(r => r.Attribute("Num") != null))
             {
                 if (r.Attribute("Money") != null)
-                    GiveMoney(c, (EMoneyList)Int(r, "Money"), Int(r, "Num"));
+                    Wallet.Gain(c, (EMoneyList)Int(r, "Money"), (uint)Int(r, "Num"));
                 else
                     GiveGoods(c, Int(r, "Goods"), Int(r, "Num"));
             }
         }
 
-        /// <summary>Adds the amount (taken when below 0) to that currency and sends the new balance.</summary>
-        public static void GiveMoney(Client c, EMoneyList type, int amount)
-        {
-            RoleRecord r = c.Role;
-            uint have = type == EMoneyList.EML_GEM ? r.Gem = (uint)(r.Gem + amount)
-                : type == EMoneyList.EML_COUPONS ? r.Coupons = (uint)(r.Coupons + amount) : r.Gold = (uint)(r.Gold + amount);
-            c.Send(new MSGS2C_SCRIPT_CHANGE_MONEYPRO { nProType = (int)type, nProValue = have });
-            Log.Info(c.Name, type + " " + amount.ToString("+0;-0") + " = " + have);
-        }
-
         private static void GiveGoods(Client c, int index, int amount)
         {
-            XElement row = c.Tables.Rows("goods", "GoodAttr").FirstOrDefault(g => Tables.Int(g, "Index") == index);
+            XElement row = c.Tables.Row("goods", "GoodAttr", "Index", index);
             if (row == null)
             {
                 Log.Info(c.Name, "reward goods " + index + " is not in the goods table");

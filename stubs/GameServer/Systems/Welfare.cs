@@ -199,7 +199,7 @@ namespace ServerStandIn
             List<XElement> days = SignDays();
             int cost = Tables.Int(c.Tables.Get("OtherSetting"), "BuQianCost");
             bool ok = w.SignCount < days.Count && (type == Today ? w.SignDay != Day(DateTime.Now)
-                : type == MadeUp && Missed(c) > 0 && c.Role.Gem >= cost);
+                : type == MadeUp && Missed(c) > 0 && Wallet.Pay(c, EMoneyList.EML_GEM, (uint)cost));
             if (!ok)
             {
                 Log.Info(c.Name, "month sign-in type " + type + " refused: " + w.SignCount + " signed, last on " + w.SignDay);
@@ -207,8 +207,6 @@ namespace ServerStandIn
             }
             if (type == Today)
                 w.SignDay = Day(DateTime.Now);
-            else
-                Rewards.GiveMoney(c, EMoneyList.EML_GEM, -cost);
             Rewards.Give(c, days[w.SignCount]);
             w.SignCount++;
             c.Save();
