@@ -31,8 +31,6 @@ namespace ServerStandIn
         /// <summary>MailInfo.nState and accessory values (UIMailPanel).</summary>
         private const int Unread = 1, WasRead = 2;
         private const ushort NoItem = 0, HasItem = 1, ItemTaken = 2;
-        /// <summary>PLAYER_EXTEND_ID.PEI_PACKET: the bag.</summary>
-        private const uint Bag = 1;
 
         public override IEnumerable<(byte Param, int Type)> Messages
         {
@@ -74,20 +72,10 @@ namespace ServerStandIn
                 if (mail == null || mail.Item == null || mail.Taken)
                     return;
                 ItemRecord item = mail.Item;
-                item.Pos = Enumerable.Range(0, c.Role.BagSize).FirstOrDefault(p => !c.Role.Items.Any(i => i.Pos == p));
-                c.Role.Items.Add(item);
+                Rewards.ToBag(c, item);
                 mail.Taken = true;
                 mail.Read = true;
                 c.Save();
-
-                MSGS2C_ADDGOOD add = new MSGS2C_ADDGOOD();
-                add.nContainerType = Bag;
-                add.girdIndex = item.Pos;
-                RecordWriter w = new RecordWriter();
-                PlayerData.Goods(w, item);
-                add.data = w.ToArray();
-                add.num = add.data.Length;
-                c.Send(add);
 
                 MSGS2C_MAILRECORD_GETITEM got = new MSGS2C_MAILRECORD_GETITEM();
                 got.mailid = mail.Id;

@@ -14,6 +14,7 @@ namespace ServerStandIn
     /// </summary>
     public static class Rewards
     {
+        /// <summary>PLAYER_EXTEND_ID.PEI_PACKET: the bag.</summary>
         private const uint Bag = 1;
 
         private static readonly Lazy<XElement> setup = new Lazy<XElement>(() =>
@@ -55,11 +56,18 @@ namespace ServerStandIn
             ItemRecord item = new ItemRecord
             {
                 Id = role.Items.Count == 0 ? 1 : role.Items.Max(i => i.Id) + 1,
-                Pos = Enumerable.Range(0, role.BagSize).FirstOrDefault(p => !role.Items.Any(i => i.Pos == p)),
                 Name = (string)row.Attribute("OrigName"),
                 Amount = amount,
             };
-            role.Items.Add(item);
+            ToBag(c, item);
+            Log.Info(c.Name, amount + " x " + item.Name + " to the bag at " + item.Pos);
+        }
+
+        /// <summary>Puts the item in the role's first free bag slot and sends it to the client's bag.</summary>
+        public static void ToBag(Client c, ItemRecord item)
+        {
+            item.Pos = Enumerable.Range(0, c.Role.BagSize).FirstOrDefault(p => !c.Role.Items.Any(i => i.Pos == p));
+            c.Role.Items.Add(item);
             MSGS2C_ADDGOOD add = new MSGS2C_ADDGOOD();
             add.nContainerType = Bag;
             add.girdIndex = item.Pos;
@@ -68,7 +76,6 @@ namespace ServerStandIn
             add.data = w.ToArray();
             add.num = add.data.Length;
             c.Send(add);
-            Log.Info(c.Name, amount + " x " + item.Name + " to the bag at " + item.Pos);
         }
 
         /// <summary>Sets one of the role's script variables on the client (MSGS2C_UPDATESCRIPTVAR, Player.ChangeDataValue).</summary>
