@@ -76,6 +76,7 @@ namespace ServerStandIn
         public List<BeastRecord> Beasts { get; set; } = new List<BeastRecord>();
         public GodRageRecord GodRage { get; set; } = new GodRageRecord();
         public WelfareRecord Welfare { get; set; } = new WelfareRecord();
+        public ActivityRecord Activity { get; set; } = new ActivityRecord();
     }
 
     /// <summary>An item in the role's bag: what the client's goods record (Goods.SetBaseInfo) is

@@ -212,6 +212,7 @@ namespace ServerStandIn
             c.Save();
             SignVars(c);
             c.Send(new MSGS2C_MONTHSIGN_DONE { ucType = type, ucSignCount = (byte)w.SignCount });
+            Activities.Changed(c, Activities.SignIn);
             Log.Info(c.Name, "month sign-in type " + type + ": " + w.SignCount + " signed");
         }
 
@@ -309,6 +310,7 @@ namespace ServerStandIn
             }
             c.Save();
             c.Send(result);
+            Activities.Changed(c, Activities.OnlineRewards);
             Log.Info(c.Name, "online reward at " + time + " s: " + (result.isget == 1 ? "claimed" : "refused") + ", online " + online + " s today");
         }
 
