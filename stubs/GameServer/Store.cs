@@ -77,6 +77,7 @@ namespace ServerStandIn
         public GodRageRecord GodRage { get; set; } = new GodRageRecord();
         public WelfareRecord Welfare { get; set; } = new WelfareRecord();
         public ActivityRecord Activity { get; set; } = new ActivityRecord();
+        public BeginEventsRecord BeginEvents { get; set; } = new BeginEventsRecord();
     }
 
     /// <summary>An item in the role's bag: what the client's goods record (Goods.SetBaseInfo) is

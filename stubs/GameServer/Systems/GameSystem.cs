@@ -72,6 +72,7 @@ namespace ServerStandIn
             new Quests(),
             new Guide(),
             new Welfare(),
+            new BeginEvents(),
             new PaidEvents(),
             new Recharge(),
             new Activities(),
