@@ -15,6 +15,11 @@ namespace ServerStandIn
         public List<int> VitalitySteps { get; set; } = new List<int>();
         public Dictionary<int, int> Done { get; set; } = new Dictionary<int, int>();
         public Dictionary<int, int> Missed { get; set; } = new Dictionary<int, int>();
+        /// <summary>The quiz of QuizDay (yyyyMMdd): questions answered, right answers, gold earned.</summary>
+        public int QuizDay { get; set; }
+        public int QuizAsked { get; set; }
+        public int QuizRight { get; set; }
+        public int QuizGold { get; set; }
     }
 
     /// <summary>
@@ -28,7 +33,12 @@ namespace ServerStandIn
     /// activity of the calendar (activities AType 1) whose vitality entry was done fewer than
     /// FinalValue times that day can be retrieved that many times (20/105 type 1 on entering); a
     /// retrieval (21/105 type 1 {activity, 1 gems or 2 gold, count}) pays the server's setup price a
-    /// time (Setup/welfare.xml Retrieve) and gives its rewards a time (20/105 type 2). The spirit info (MSGC2S_MISC_SPIRIT_INFO, 21/77 type 78, on each map and
+    /// time (Setup/welfare.xml Retrieve) and gives its rewards a time (20/105 type 2). The quiz
+    /// (activity 13 of the client's activities table, while one of its Times runs for lasttime
+    /// seconds, server UTC): 21/22 type 1 asks the next question of the setup (Setup/welfare.xml Quiz;
+    /// 20/22 type 1), 21/22 type 2 answers it (20/22 type 2: right when the answer is the question's
+    /// Right one, or paid with VipCost coupons; a right answer earns Gold); after the last question
+    /// of the day the script variable AskAndAnswer is 1 (also sent on entering). The spirit info (MSGC2S_MISC_SPIRIT_INFO, 21/77 type 78, on each map and
     /// from UIShenge) is answered with MSGS2C_MISC_SPIRIT_INFO (20/77 type 106, NetManager.OnShenge
     /// → UIShenge.SetData): the store keeps no spirit of a role: level 0, no points.
     /// </summary>
@@ -44,12 +54,15 @@ namespace ServerStandIn
                 yield return Of<MSGC2S_MISC_SPIRIT_INFO>();
                 yield return Of<MSGC2S_MISC_VITALITYREWARD>();
                 yield return Of<MSGC2S_RETRIEVE_GETREWARD>();
+                yield return Of<MSGC2S_QUESTASKANSWER>();
+                yield return Of<MSGC2S_ASKANSWERCHOOSE>();
             }
         }
 
         public override void Entered(Client c)
         {
             Today(c.Role, c.Tables);
+            Rewards.ScriptVar(c, "AskAndAnswer", Quiz(c.Role).QuizAsked >= Questions().Count ? 1 : 0);
             RecordWriter w = new RecordWriter();
             List<XElement> rows = Rewards.Setup("Retrieve").Where(r => c.Role.Activity.Missed.GetValueOrDefault(Rewards.Int(r, "Activity")) > 0).ToList();
             w.Int(rows.Count);
@@ -103,6 +116,16 @@ namespace ServerStandIn
             if ((param, (int)type) == Of<MSGC2S_RETRIEVE_GETREWARD>())
             {
                 Retrieve(c, MySerializer.Deserialize<MSGC2S_RETRIEVE_GETREWARD>(body));
+                return;
+            }
+            if ((param, (int)type) == Of<MSGC2S_QUESTASKANSWER>())
+            {
+                Ask(c);
+                return;
+            }
+            if ((param, (int)type) == Of<MSGC2S_ASKANSWERCHOOSE>())
+            {
+                Answer(c, MySerializer.Deserialize<MSGC2S_ASKANSWERCHOOSE>(body));
                 return;
             }
             if ((param, (int)type) == Of<MSGC2S_MISC_VITALITYREWARD>())
@@ -239,6 +262,100 @@ namespace ServerStandIn
             List<int> claimed = Today(role, tables).VitalitySteps;
             return StepRows(role, tables).Where(s => points >= Tables.Int(s, "Goal"))
                 .Select(s => (Tables.Int(s, "Index"), claimed.Contains(Tables.Int(s, "Index")) ? 1 : 0)).ToList();
+        }
+    
+        // ---- quiz
+
+        private const int QuizActivity = 13;
+
+        private static List<XElement> Questions()
+        {
+            return Rewards.Setup("Quiz").Elements("Question").ToList();
+        }
+
+        /// <summary>The role's quiz of today, begun anew each day.</summary>
+        private static ActivityRecord Quiz(RoleRecord role)
+        {
+            ActivityRecord a = role.Activity;
+            if (a.QuizDay != Day(DateTime.Now))
+            {
+                a.QuizDay = Day(DateTime.Now);
+                a.QuizAsked = 0;
+                a.QuizRight = 0;
+                a.QuizGold = 0;
+            }
+            return a;
+        }
+
+        /// <summary>Whether one of the quiz activity's Times runs now (week -1 every day; server UTC, as the client's activity clock).</summary>
+        private static bool QuizRuns(Tables tables)
+        {
+            XElement act = tables.Row("activities", "Activity", "id", QuizActivity);
+            DateTime now = DateTime.UtcNow;
+            return act != null && act.Descendants("Time").Any(t =>
+            {
+                DateTime start = now.Date.AddHours(Tables.Int(t, "hour")).AddMinutes(Tables.Int(t, "min"));
+                return (Tables.Int(t, "week") == -1 || Tables.Int(t, "week") == (int)now.DayOfWeek) && now >= start && now < start.AddSeconds(Tables.Int(act, "lasttime"));
+            });
+        }
+
+        private static void Ask(Client c)
+        {
+            ActivityRecord a = Quiz(c.Role);
+            List<XElement> questions = Questions();
+            if (!QuizRuns(c.Tables) || a.QuizAsked >= questions.Count)
+            {
+                Log.Info(c.Name, "quiz question refused: " + (QuizRuns(c.Tables) ? "all answered" : "the quiz is not running"));
+                return;
+            }
+            XElement q = questions[a.QuizAsked];
+            RecordWriter w = new RecordWriter();
+            w.String((string)q.Attribute("Text"));
+            w.UInt((uint)a.QuizGold);
+            w.UInt(0);                      // exp: the quiz earns gold only
+            w.Int(q.Elements("Answer").Count());
+            foreach (XElement ans in q.Elements("Answer"))
+            {
+                w.UInt((uint)Rewards.Int(ans, "Id"));
+                w.String((string)ans.Attribute("Text"));
+            }
+            MSGS2C_ASKANSWERINFO info = new MSGS2C_ASKANSWERINFO();
+            info.cid = (uint)Rewards.Int(q, "Id");
+            info.asknum = a.QuizAsked + 1;
+            info.rightnum = a.QuizRight;
+            info.vipcost = Rewards.Int(Rewards.Setup("Quiz").First(), "VipCost");
+            info.data = w.ToArray();
+            info.num = info.data.Length;
+            c.Send(info);
+            c.Save();
+            Log.Info(c.Name, "quiz question " + info.asknum + " of " + questions.Count + " (id " + info.cid + ")");
+        }
+
+        private static void Answer(Client c, MSGC2S_ASKANSWERCHOOSE m)
+        {
+            ActivityRecord a = Quiz(c.Role);
+            List<XElement> questions = Questions();
+            XElement quiz = Rewards.Setup("Quiz").First();
+            XElement q = a.QuizAsked < questions.Count ? questions[a.QuizAsked] : null;
+            if (q == null || Rewards.Int(q, "Id") != m.cid || !QuizRuns(c.Tables)
+                || (m.bVIPCheck == 1 && !Wallet.Pay(c, EMoneyList.EML_COUPONS, (uint)Rewards.Int(quiz, "VipCost"))))
+            {
+                Log.Info(c.Name, "quiz answer to " + m.cid + " refused");
+                return;
+            }
+            bool right = m.bVIPCheck == 1 || m.chooseindex == Rewards.Int(q, "Right");
+            a.QuizAsked++;
+            if (right)
+            {
+                a.QuizRight++;
+                a.QuizGold += Rewards.Int(quiz, "Gold");
+                Wallet.Gain(c, EMoneyList.EML_GOLD, (uint)Rewards.Int(quiz, "Gold"));
+            }
+            c.Save();
+            c.Send(new MSGS2C_ASKANSWERRESULT { cid = m.cid, chooseindex = m.bVIPCheck == 1 ? Rewards.Int(q, "Right") : m.chooseindex, result = (byte)(right ? 1 : 0), rightnum = a.QuizRight, totalgold = (uint)a.QuizGold });
+            if (a.QuizAsked >= questions.Count)
+                Rewards.ScriptVar(c, "AskAndAnswer", 1);
+            Log.Info(c.Name, "quiz answer " + m.chooseindex + " to " + m.cid + ": " + (right ? "right" : "wrong") + ", " + a.QuizRight + "/" + a.QuizAsked + ", " + a.QuizGold + " gold");
         }
     }
 }
