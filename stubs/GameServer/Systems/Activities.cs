@@ -1,7 +1,8 @@
-// Stand-in for the game's server: the activity calendar's daily vitality and the spirit (神格) level (jobs.md 60, activity calendar and vitality).
+// Stand-in for the game's server: the activity calendar's daily vitality and missed-reward retrieval, the spirit (神格) level (jobs.md 60), the quiz (61) and the timed world events (62).
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using System.Xml.Linq;
 
 namespace ServerStandIn
@@ -38,7 +39,13 @@ namespace ServerStandIn
     /// seconds, server UTC): 21/22 type 1 asks the next question of the setup (Setup/welfare.xml Quiz;
     /// 20/22 type 1), 21/22 type 2 answers it (20/22 type 2: right when the answer is the question's
     /// Right one, or paid with VipCost coupons; a right answer earns Gold); after the last question
-    /// of the day the script variable AskAndAnswer is 1 (also sent on entering). The spirit info (MSGC2S_MISC_SPIRIT_INFO, 21/77 type 78, on each map and
+    /// of the day the script variable AskAndAnswer is 1 (also sent on entering). The timed world
+    /// events (the activities of the timed page, AType 2, with a GOWAY window): while one runs the
+    /// server opens its window (20/55 type 6, within 5 s of its start or of entering a map, once the
+    /// map has loaded), the
+    /// magic portal's with its portals first (20/1 type 180 SYNCSHAPEPOS, Setup/welfare.xml
+    /// MagicPortal); the gold island's counts are the role's script variables, which the store
+    /// keeps none of. The spirit info (MSGC2S_MISC_SPIRIT_INFO, 21/77 type 78, on each map and
     /// from UIShenge) is answered with MSGS2C_MISC_SPIRIT_INFO (20/77 type 106, NetManager.OnShenge
     /// → UIShenge.SetData): the store keeps no spirit of a role: level 0, no points.
     /// </summary>
@@ -61,6 +68,8 @@ namespace ServerStandIn
 
         public override void Entered(Client c)
         {
+            lock (shown)
+                shown.Remove(c);
             Today(c.Role, c.Tables);
             Rewards.ScriptVar(c, "AskAndAnswer", Quiz(c.Role).QuizAsked >= Questions().Count ? 1 : 0);
             RecordWriter w = new RecordWriter();
@@ -287,16 +296,18 @@ namespace ServerStandIn
             return a;
         }
 
-        /// <summary>Whether one of the quiz activity's Times runs now (week -1 every day; server UTC, as the client's activity clock).</summary>
+        /// <summary>When the running time of the activity began (a Time, week -1 every day, for lasttime seconds; server UTC, as the client's activity clock); null when it does not run.</summary>
+        private static DateTime? RunningSince(XElement act)
+        {
+            DateTime now = DateTime.UtcNow;
+            return act?.Descendants("Time").Select(t => (Week: Tables.Int(t, "week"), Start: now.Date.AddHours(Tables.Int(t, "hour")).AddMinutes(Tables.Int(t, "min"))))
+                .Where(t => (t.Week == -1 || t.Week == (int)now.DayOfWeek) && now >= t.Start && now < t.Start.AddSeconds(Tables.Int(act, "lasttime")))
+                .Select(t => (DateTime?)t.Start).FirstOrDefault();
+        }
+
         private static bool QuizRuns(Tables tables)
         {
-            XElement act = tables.Row("activities", "Activity", "id", QuizActivity);
-            DateTime now = DateTime.UtcNow;
-            return act != null && act.Descendants("Time").Any(t =>
-            {
-                DateTime start = now.Date.AddHours(Tables.Int(t, "hour")).AddMinutes(Tables.Int(t, "min"));
-                return (Tables.Int(t, "week") == -1 || Tables.Int(t, "week") == (int)now.DayOfWeek) && now >= start && now < start.AddSeconds(Tables.Int(act, "lasttime"));
-            });
+            return RunningSince(tables.Row("activities", "Activity", "id", QuizActivity)) != null;
         }
 
         private static void Ask(Client c)
@@ -356,6 +367,51 @@ namespace ServerStandIn
             if (a.QuizAsked >= questions.Count)
                 Rewards.ScriptVar(c, "AskAndAnswer", 1);
             Log.Info(c.Name, "quiz answer " + m.chooseindex + " to " + m.cid + ": " + (right ? "right" : "wrong") + ", " + a.QuizRight + "/" + a.QuizAsked + ", " + a.QuizGold + " gold");
+        }
+    
+        // ---- timed world events
+
+        /// <summary>The running events whose window each client was shown on its map (activity id and start).</summary>
+        private static readonly Dictionary<Client, HashSet<string>> shown = new Dictionary<Client, HashSet<string>>();
+
+        /// <summary>Opens the windows of the events running for each role online, on its ticks (the client drops windows opened while its map loads).</summary>
+        private static readonly Timer clock = new Timer(_ =>
+        {
+            List<Client> online;
+            lock (Systems.Online)
+                online = Systems.Online.ToList();
+            foreach (Client c in online)
+                OpenEvents(c);
+        }, null, 5000, 5000);
+
+        private static void OpenEvents(Client c)
+        {
+            XElement timed = c.Tables.Row("activities", "AType", "Index", 2);
+            List<string> ids = timed == null ? new List<string>() : ((string)timed.Attribute("ActiveSList")).Split('，').ToList();
+            int magic = Tables.Int(c.Tables.Get("MiscConfig")?.Element("MagicConfig") ?? new XElement("MagicConfig"), "ActiveID");
+            foreach (XElement act in c.Tables.Rows("activities", "Activity").Where(a => ids.Contains((string)a.Attribute("id")) && a.Element("GOWAY") != null))
+            {
+                DateTime? start = RunningSince(act);
+                lock (shown)
+                {
+                    if (!shown.ContainsKey(c))
+                        shown[c] = new HashSet<string>();
+                    if (start == null || !shown[c].Add(act.Attribute("id").Value + "@" + start))
+                        continue;
+                }
+                int id = Tables.Int(act, "id");
+                if (id == magic)
+                    foreach (var kind in Rewards.Setup("MagicPortal").GroupBy(p => Rewards.Int(p, "Type")))
+                    {
+                        MSGS2C_SYNCSHAPEPOS pos = new MSGS2C_SYNCSHAPEPOS { nType = kind.Key };
+                        pos.syncPos = kind.Select(p => new ShapePos { fPos_x = Rewards.Int(p, "X"), fPos_z = Rewards.Int(p, "Z") }).ToArray();
+                        pos.num = pos.syncPos.Length;
+                        c.Send(pos);
+                    }
+                XElement way = act.Element("GOWAY");
+                c.Send(new MSGS2C_SCRIPT_OPEN_INTERFACE { UI_ID = Tables.Int(way, "UIID"), nSubType = Tables.Int(way, "SpecialType"), nSubType2 = Tables.Int(way, "SpecialType2") });
+                Log.Info(c.Name, "timed event " + id + " runs since " + start + " UTC: window " + Tables.Int(way, "UIID") + " opened");
+            }
         }
     }
 }
