@@ -75,6 +75,12 @@ namespace ServerStandIn
         public ulong StigmataExp { get; set; }
         public List<BeastRecord> Beasts { get; set; } = new List<BeastRecord>();
         public GodRageRecord GodRage { get; set; } = new GodRageRecord();
+        public OfflineSetting Offline { get; set; }
+        public SafeLock Safe { get; set; }
+        public Dictionary<int, bool> Achievements { get; set; } = new Dictionary<int, bool>();
+        public int AchievePoints { get; set; }
+        /// <summary>Guild contribution (EML_FAMILYCONT), spent on guild skills (Systems/GuildHQ.cs).</summary>
+        public uint FamilyCont { get; set; }
         public WelfareRecord Welfare { get; set; } = new WelfareRecord();
         public ActivityRecord Activity { get; set; } = new ActivityRecord();
         public BeginEventsRecord BeginEvents { get; set; } = new BeginEventsRecord();
@@ -105,6 +111,8 @@ namespace ServerStandIn
         /// <summary>Role ids start high so they never meet the client's own preview ids (8888, 9999).</summary>
         public uint NextCharId { get; set; } = 100001;
         public List<Account> Accounts { get; set; } = new List<Account>();
+        /// <summary>The guilds (Systems/Guild.cs), shared by the roles of every account.</summary>
+        public List<GuildRecord> Guilds { get; set; } = new List<GuildRecord>();
     }
 
     /// <summary>
@@ -131,6 +139,12 @@ namespace ServerStandIn
                 data = JsonSerializer.Deserialize<StoreData>(File.ReadAllText(path), json) ?? new StoreData();
                 Log.Info("store", "read " + data.Accounts.Count + " accounts from " + path);
             }
+        }
+
+        /// <summary>The guilds; Systems/Guild.cs locks the list while it reads or changes it.</summary>
+        public List<GuildRecord> Guilds
+        {
+            get { return data.Guilds; }
         }
 
         public Account FindAccount(string name)
@@ -248,6 +262,13 @@ namespace ServerStandIn
                 SaveLocked();
                 return true;
             }
+        }
+
+        /// <summary>Every role of every account (the rankings).</summary>
+        public List<RoleRecord> AllRoles()
+        {
+            lock (sync)
+                return data.Accounts.SelectMany(a => a.Roles).ToList();
         }
 
         public RoleRecord GetRole(uint accountId, uint charId)

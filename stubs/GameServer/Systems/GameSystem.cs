@@ -91,6 +91,14 @@ namespace ServerStandIn
             new Stigmata(),
             new Beast(),
             new GodRage(),
+            new Setting(),
+            new Achievement(),
+            new Rank(),
+            new Guild(),
+            new GuildHQ(),
+            new GuildLeague(),
+            new GuildWar(),
+            new GuildBoss(),
         };
 
         /// <summary>The clients that have entered a map, for the jobs between players.</summary>

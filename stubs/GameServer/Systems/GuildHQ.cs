@@ -1,0 +1,299 @@
+// Stand-in for the game's server: the guild headquarters (FAMILY, 21/9): the guild's level, the guild skills, the offerings, the depot, the dice.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Xml.Linq;
+
+namespace ServerStandIn
+{
+    public class GuildHQ : GameSystem
+    {
+        // MSGS2C_FAMILY_PRAYINFO.mType 1 opens the offering window's data (UITradeSacrifice.bOpen).
+        private const byte PrayOpen = 1;
+        // MSGC2S_FAMILY_UPGRADEBUILD.type 1 is the guild's own level (UITradeLevelUp.TryToUp).
+        private const byte GuildLevel = 1;
+
+        public override IEnumerable<(byte Param, int Type)> Messages
+        {
+            get
+            {
+                yield return Of<MSGC2S_FAMILY_GETSKILLLIST>();
+                yield return Of<MSGC2S_FAMILY_UPGRADESKILL>();
+                yield return Of<MSGC2S_FAMILY_UPGRADEBUILD>();
+                yield return Of<MSGC2S_FAMILY_QUESTPRAYINFO>();
+                yield return Of<MSGC2S_FAMILY_QUESTDEPOTLIST>();
+                yield return Of<MSGC2S_FAMILY_DICE>();
+                yield return Of<MSGC2S_FAMILY_DICE_REWARD>();
+            }
+        }
+
+        public override void Handle(Client c, byte param, byte type, byte[] body)
+        {
+            lock (c.Store.Guilds)
+            {
+                GuildRecord g = Guild.Of(c);
+                switch (type)
+                {
+                    case 0x1c:
+                        SendSkills(c, g);
+                        break;
+                    case 0x1d:
+                        LearnSkill(c, g, MySerializer.Deserialize<MSGC2S_FAMILY_UPGRADESKILL>(body).skillid);
+                        break;
+                    case 0x17:
+                        Upgrade(c, g, MySerializer.Deserialize<MSGC2S_FAMILY_UPGRADEBUILD>(body).type);
+                        break;
+                    case 0x19:
+                        SendPray(c, g);
+                        break;
+                    case 100:
+                        SendDepot(c, g);
+                        break;
+                    case 0x20:
+                        Roll(c, g, MySerializer.Deserialize<MSGC2S_FAMILY_DICE>(body).nType);
+                        break;
+                    case 0x21:
+                        TakeDice(c, g);
+                        break;
+                }
+            }
+        }
+
+        /// <summary>On entering a map: the role's guild contribution (a money record the player data does not carry).</summary>
+        public override void Entered(Client c)
+        {
+            Guild.SendMoney(c, EMoneyList.EML_FAMILYCONT, c.Role.FamilyCont);
+            lock (c.Store.Guilds)
+            {
+                GuildRecord g = Guild.Of(c);
+                if (g != null)
+                    SendDiceVars(c, Today(g.Member(c.Role.CharId)));
+            }
+        }
+
+        private static TradeServerskill Skill(int id, int level)
+        {
+            TradeServerskill s = new TradeServerskill();
+            s.skillID = id;
+            s.SkillLV = level;
+            return s;
+        }
+
+        /// <summary>The guild skills the role has learned (none without a guild).</summary>
+        private static void SendSkills(Client c, GuildRecord g)
+        {
+            MSGS2C_FAMILY_SKILLLIST list = new MSGS2C_FAMILY_SKILLLIST();
+            list.data = g == null ? new TradeServerskill[0] : g.Member(c.Role.CharId).Skills.Select(s => Skill(s.Key, s.Value)).ToArray();
+            list.num = list.data.Length;
+            c.Send(list);
+        }
+
+        /// <summary>
+        /// One level more of a guild skill (FamilySkill in TradeConfig): the role's level reaches LearnLv,
+        /// the skill is below MaxLevel, and the contribution pays the UpExp of the current level's row,
+        /// as UITradeSkill.ShowSkillDetail prices it.
+        /// </summary>
+        private static void LearnSkill(Client c, GuildRecord g, int skillId)
+        {
+            XElement skill = Guild.Config(c).Elements("FamilySkill").Elements("Skill").FirstOrDefault(e => Tables.Int(e, "Skillid") == skillId);
+            if (g == null || skill == null)
+                return;
+            GuildMember m = g.Member(c.Role.CharId);
+            int level;
+            m.Skills.TryGetValue(skillId, out level);
+            XElement row = skill.Elements("Level").FirstOrDefault(e => Tables.Int(e, "LV") == level);
+            uint cost = row == null ? 0 : (uint)Tables.Int(row, "UpExp");
+            if (level >= Tables.Int(skill, "MaxLevel") || c.Role.Level < Tables.Int(skill, "LearnLv") || c.Role.FamilyCont < cost)
+            {
+                Log.Info(c.Name, "guild skill " + skillId + " level " + level + ": refused");
+                return;
+            }
+            c.Role.FamilyCont -= cost;
+            m.Skills[skillId] = level + 1;
+            c.Save();
+            Guild.SendMoney(c, EMoneyList.EML_FAMILYCONT, c.Role.FamilyCont);
+            MSGS2C_FAMILY_UPDATESKILL up = new MSGS2C_FAMILY_UPDATESKILL();
+            up.upSkill = Skill(skillId, level + 1);
+            c.Send(up);
+            Log.Info(c.Name, "guild skill " + skillId + " learned to level " + (level + 1) + " for " + cost + " contribution, " + c.Role.FamilyCont + " left");
+        }
+
+        /// <summary>
+        /// The guild's next level (UITradeLevelUp): an officer asks, the guild's funds pay the level's
+        /// UpNeedres (FamilyBase in TradeConfig, 0 at the top level); the members online get the guild again.
+        /// </summary>
+        private static void Upgrade(Client c, GuildRecord g, byte buildType)
+        {
+            if (g == null || buildType != GuildLevel || g.Member(c.Role.CharId).Job < (byte)FAMILYJOB.FAMILYJOB_ADJUTANT)
+                return;
+            XElement row = Guild.Config(c).Elements("FamilyBase").FirstOrDefault(e => Tables.Int(e, "level") == g.Level);
+            uint need = row == null ? 0 : (uint)Tables.Int(row, "UpNeedres");
+            if (need == 0 || g.Money < need)
+            {
+                Log.Info(c.Name, "guild " + g.Id + " level " + g.Level + " upgrade: refused (funds " + g.Money + "/" + need + ")");
+                return;
+            }
+            g.Money -= need;
+            g.Level++;
+            Guild.AddLog(g, Guild.LogLevel, c.Role.Name, g.Level.ToString());
+            c.Save();
+            MSGS2C_FAMILY_BUILDLEVELCHANGE change = new MSGS2C_FAMILY_BUILDLEVELCHANGE();
+            change.bInfo = new TradeBuildInfo();
+            change.bInfo.type = buildType;
+            change.bInfo.level = (byte)g.Level;
+            foreach (Client o in Guild.OnlineMembers(g))
+            {
+                Guild.SendInfo(o, g);
+                Guild.SendSync(o, g);
+                o.Send(change);
+            }
+            Log.Info(c.Name, "guild " + g.Id + " upgraded to level " + g.Level + " for " + need + ", funds left " + g.Money);
+        }
+
+        /// <summary>The role's offering record (MSGS2C_FAMILY_PRAYINFO): nothing offered yet today.</summary>
+        private static void SendPray(Client c, GuildRecord g)
+        {
+            MSGS2C_FAMILY_PRAYINFO info = new MSGS2C_FAMILY_PRAYINFO();
+            info.mType = PrayOpen;
+            c.Send(info);
+        }
+    
+        /// <summary>
+        /// The guild depot (UITradeDepot.SetData): the goods in it and its log. Goods reach it only from
+        /// the bag (DONATEDEPOTGOODS), whose items this store does not keep, so it holds none.
+        /// </summary>
+        private static void SendDepot(Client c, GuildRecord g)
+        {
+            RecordWriter w = new RecordWriter();
+            w.Int(0);                       // goods
+            w.Int(0);                       // log lines
+            MSGS2C_FAMILY_SENDDEPOTLIST list = new MSGS2C_FAMILY_SENDDEPOTLIST();
+            list.data = w.ToArray();
+            list.num = list.data.Length;
+            c.Send(list);
+        }
+
+        // ---- the dice (UITradeDice, DiceList in TradeConfig) ----
+
+        private static XElement Dice(Client c)
+        {
+            return Guild.Config(c).Element("DiceList") ?? new XElement("DiceList");
+        }
+
+        /// <summary>The member's dice record, its daily rolls started afresh on a new day.</summary>
+        private static GuildMember Today(GuildMember m)
+        {
+            int day = int.Parse(DateTime.UtcNow.ToString("yyyyMMdd"));
+            if (m.DiceDay != day)
+            {
+                m.DiceDay = day;
+                m.DiceRolls = 0;
+            }
+            return m;
+        }
+
+        /// <summary>The script values the dice window reads (Player.GetIntData), as MSGS2C_UPDATESCRIPTVAR.</summary>
+        private static void SendDiceVars(Client c, GuildMember m)
+        {
+            SendVar(c, "family_dice_normal", m.DiceRolls);
+            SendVar(c, "family_dice_randnum", m.DiceRoll);
+            SendVar(c, "family_dice_reward", m.DiceRule);
+            SendVar(c, "family_dice_replay", m.DiceReplays);
+            SendVar(c, "DiceLuckValue", m.DiceScore);
+        }
+
+        public static void SendVar(Client c, string name, int value)
+        {
+            RecordWriter w = new RecordWriter();
+            w.String(name);
+            w.String(value.ToString());
+            MSGS2C_UPDATESCRIPTVAR v = new MSGS2C_UPDATESCRIPTVAR();
+            v.data = w.ToArray();
+            v.num = v.data.Length;
+            c.Send(v);
+        }
+
+        /// <summary>
+        /// A roll (type 0: a daily roll, priced by CostInfo for that roll's number in bound gems, i.e.
+        /// coupons) or a re-roll of the pending roll (type 1: priced by Misc Replay in gems). Five dice;
+        /// the rule is the size of the largest group of equal dice (rule 1: all differ ... 5: all equal).
+        /// </summary>
+        private static void Roll(Client c, GuildRecord g, uint rollType)
+        {
+            if (g == null)
+                return;
+            GuildMember m = Today(g.Member(c.Role.CharId));
+            XElement dice = Dice(c);
+            uint cost;
+            if (rollType == 0)
+            {
+                XElement misc = dice.Element("Misc");
+                int max = misc == null ? 1 : Tables.Int(misc, "daiylycount");
+                XElement row = dice.Elements("CostInfo").Elements("Cost").FirstOrDefault(e => Tables.Int(e, "count") == m.DiceRolls + 1);
+                cost = row == null ? 0 : (uint)Tables.Int(row, "costbindgem");
+                if (m.DiceRoll != 0 || m.DiceRolls >= max || c.Role.Coupons < cost)
+                {
+                    Log.Info(c.Name, "dice roll refused (" + m.DiceRolls + "/" + max + " rolls, pending " + m.DiceRoll + ")");
+                    return;
+                }
+                c.Role.Coupons -= cost;
+                m.DiceRolls++;
+                m.DiceReplays = 0;
+            }
+            else
+            {
+                cost = ReplayCost(dice, m.DiceReplays + 1);
+                if (m.DiceRoll == 0 || c.Role.Gem < cost)
+                    return;
+                c.Role.Gem -= cost;
+                m.DiceReplays++;
+            }
+            Random rnd = new Random();
+            int[] faces = Enumerable.Range(0, 5).Select(i => rnd.Next(1, 7)).ToArray();
+            m.DiceRoll = faces.Aggregate(0, (n, f) => n * 10 + f);
+            m.DiceRule = faces.GroupBy(f => f).Max(grp => grp.Count());
+            c.Save();
+            Guild.SendMoney(c, rollType == 0 ? EMoneyList.EML_COUPONS : EMoneyList.EML_GEM, rollType == 0 ? c.Role.Coupons : c.Role.Gem);
+            SendDiceVars(c, m);
+            MSGS2C_FAMILY_DICE r = new MSGS2C_FAMILY_DICE();
+            r.nRandNumber = m.DiceRoll;
+            r.nReplayGem = (int)ReplayCost(dice, m.DiceReplays + 1);
+            r.nRewardType = m.DiceRule;
+            c.Send(r);
+            Log.Info(c.Name, "dice " + m.DiceRoll + " (rule " + m.DiceRule + ") for " + cost + ", roll " + m.DiceRolls + " today");
+        }
+
+        /// <summary>The gems of a re-roll (TradeManager.GetDiceGem: the last Replay row past the table).</summary>
+        private static uint ReplayCost(XElement dice, int replay)
+        {
+            List<XElement> rows = dice.Elements("Misc").Elements("Replay").ToList();
+            if (rows.Count == 0)
+                return 0;
+            XElement row = replay >= rows.Count ? rows[rows.Count - 1] : rows.FirstOrDefault(e => Tables.Int(e, "index") == replay);
+            return row == null ? 0 : (uint)Tables.Int(row, "gem");
+        }
+
+        /// <summary>Takes the pending roll's reward: the rule's gold and luck score (List Info of the rule's type).</summary>
+        private static void TakeDice(Client c, GuildRecord g)
+        {
+            if (g == null)
+                return;
+            GuildMember m = Today(g.Member(c.Role.CharId));
+            XElement rule = Dice(c).Elements("List").Elements("Info").ElementAtOrDefault(m.DiceRule - 1);
+            if (m.DiceRoll == 0 || rule == null)
+                return;
+            c.Role.Gold += (uint)Tables.Int(rule, "gold");
+            m.DiceScore += Tables.Int(rule, "score");
+            m.DiceRoll = 0;
+            m.DiceRule = 0;
+            m.DiceReplays = 0;
+            c.Save();
+            Guild.SendMoney(c, EMoneyList.EML_GOLD, c.Role.Gold);
+            SendDiceVars(c, m);
+            MSG_LOGIC2C_FAMILYDICE_SCOREINFO score = new MSG_LOGIC2C_FAMILYDICE_SCOREINFO();
+            score.selfscore = m.DiceScore;
+            c.Send(score);
+            Log.Info(c.Name, "dice reward: gold " + c.Role.Gold + ", luck " + m.DiceScore);
+        }
+    }
+}

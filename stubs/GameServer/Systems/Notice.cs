@@ -1,0 +1,18 @@
+// Stand-in for the game's server: the tips it sends the client (a string-table notice, NetManager.OnNotify).
+namespace ServerStandIn
+{
+    public static class Notice
+    {
+        /// <summary>Shows the client's text of that id: _System in the middle of the screen (UINormalTip),
+        /// ENOTICE_TALKBOX in a message window (UI_Message). 21/1 type 172.</summary>
+        public static void Tip(Client c, int stringId, TIPS_TYPE type)
+        {
+            MSGS2C_STRINGTABLEFORMATNOTIFY m = new MSGS2C_STRINGTABLEFORMATNOTIFY();
+            m.notifyType = (byte)type;
+            m.stringid = stringId;
+            m.data = new byte[0];
+            Log.Info(c.Name, "tip " + stringId + " (" + type + ")");
+            c.Send(m);
+        }
+    }
+}
