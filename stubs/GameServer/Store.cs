@@ -118,6 +118,9 @@ namespace ServerStandIn
         /// <summary>The PK mode (EPKState) and the PK value (Systems/Pk.cs).</summary>
         public byte PkState { get; set; }
         public int PkValue { get; set; }
+        public WelfareRecord Welfare { get; set; } = new WelfareRecord();
+        public ActivityRecord Activity { get; set; } = new ActivityRecord();
+        public BeginEventsRecord BeginEvents { get; set; } = new BeginEventsRecord();
     }
 
     /// <summary>An item in the role's bag: what the client's goods record (Goods.SetBaseInfo) is

@@ -1,0 +1,93 @@
+// Stand-in for the game's server: its reward setup that no client table holds (Setup/welfare.xml) and giving a reward to a role.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Xml.Linq;
+
+namespace ServerStandIn
+{
+    /// <summary>
+    /// The welfare and activity reward lists of the server's setup, and what a reward row
+    /// (Goods and Num, or Money and Num) gives: goods go to the first free bag slot (RoleRecord.Items,
+    /// MSGS2C_ADDGOOD), money to the role's <see cref="Wallet"/>.
+    /// </summary>
+    public static class Rewards
+    {
+        /// <summary>PLAYER_EXTEND_ID.PEI_PACKET: the bag.</summary>
+        private const uint Bag = 1;
+
+        private static readonly Lazy<XElement> setup = new Lazy<XElement>(() =>
+            XDocument.Load(Path.Combine(AppContext.BaseDirectory, "Setup", "welfare.xml")).Root);
+
+        /// <summary>The setup's elements of that name, in order.</summary>
+        public static IEnumerable<XElement> Setup(string name)
+        {
+            return setup.Value.Elements(name);
+        }
+
+        public static int Int(XElement e, string attr)
+        {
+            return e == null ? 0 : Tables.Int(e, attr);
+        }
+
+        /// <summary>Gives each reward row under the element (or the element itself when it is one).</summary>
+        public static void Give(Client c, XElement rewards)
+        {
+            IEnumerable<XElement> rows = rewards.Attribute("Num") != null ? new[] { rewards } : rewards.Elements();
+            foreach (XElement r in rows.Where(r => r.Attribute("Num") != null))
+            {
+                if (r.Attribute("Money") != null)
+                    Wallet.Gain(c, (EMoneyList)Int(r, "Money"), (uint)Int(r, "Num"));
+                else
+                    GiveGoods(c, Int(r, "Goods"), Int(r, "Num"));
+            }
+        }
+
+        private static void GiveGoods(Client c, int index, int amount)
+        {
+            XElement row = c.Tables.Row("goods", "GoodAttr", "Index", index);
+            if (row == null)
+            {
+                Log.Info(c.Name, "reward goods " + index + " is not in the goods table");
+                return;
+            }
+            RoleRecord role = c.Role;
+            ItemRecord item = new ItemRecord
+            {
+                Id = role.Items.Count == 0 ? 1 : role.Items.Max(i => i.Id) + 1,
+                Name = (string)row.Attribute("OrigName"),
+                Amount = amount,
+            };
+            ToBag(c, item);
+            Log.Info(c.Name, amount + " x " + item.Name + " to the bag at " + item.Pos);
+        }
+
+        /// <summary>Puts the item in the role's first free bag slot and sends it to the client's bag.</summary>
+        public static void ToBag(Client c, ItemRecord item)
+        {
+            item.Pos = Enumerable.Range(0, c.Role.BagSize).FirstOrDefault(p => !c.Role.Items.Any(i => i.Pos == p));
+            c.Role.Items.Add(item);
+            MSGS2C_ADDGOOD add = new MSGS2C_ADDGOOD();
+            add.nContainerType = Bag;
+            add.girdIndex = item.Pos;
+            RecordWriter w = new RecordWriter();
+            PlayerData.Goods(w, item);
+            add.data = w.ToArray();
+            add.num = add.data.Length;
+            c.Send(add);
+        }
+
+        /// <summary>Sets one of the role's script variables on the client (MSGS2C_UPDATESCRIPTVAR, Player.ChangeDataValue).</summary>
+        public static void ScriptVar(Client c, string name, int value)
+        {
+            RecordWriter w = new RecordWriter();
+            w.String(name);
+            w.String(value.ToString());
+            MSGS2C_UPDATESCRIPTVAR v = new MSGS2C_UPDATESCRIPTVAR();
+            v.data = w.ToArray();
+            v.num = v.data.Length;
+            c.Send(v);
+        }
+    }
+}
