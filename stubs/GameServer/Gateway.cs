@@ -346,7 +346,7 @@ namespace ServerStandIn
                 return;
             }
             s.Entered = role;
-            s.Wire.SendMessage(PlayerData.Answer(role));
+            s.Wire.SendMessage(PlayerData.Answer(role, tables));
 
             MSGS2C_RGNENTER enter = new MSGS2C_RGNENTER();
             enter.nMapID = role.MapId;

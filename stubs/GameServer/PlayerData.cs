@@ -1,6 +1,8 @@
 // Stand-in for the game's login server and gateway: the player-data payload (records read by NetManager.DeserializeData) and the role-list entry.
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text;
 
 namespace ServerStandIn
@@ -52,7 +54,7 @@ namespace ServerStandIn
         /// empty record of type 1000: the BASEPROPERTY record that makes the main player, then its
         /// bag and its money.
         /// </summary>
-        public static byte[] Decoded(RoleRecord role)
+        public static byte[] Decoded(RoleRecord role, Tables tables)
         {
             RecordWriter bag = new RecordWriter();
             bag.Int(role.BagSize);
@@ -67,12 +69,12 @@ namespace ServerStandIn
             money.UInt(role.Coupons);
             money.UInt(role.Gem);
             money.Int(0);                   // further currencies
-            (ECBINARYDATAWITHCLIENT Type, byte[] Data)[] records =
+            (ECBINARYDATAWITHCLIENT Type, byte[] Data)[] records = new (ECBINARYDATAWITHCLIENT Type, byte[] Data)[]
             {
                 (ECBINARYDATAWITHCLIENT.ECB_BASEPROPERTY, BaseProperty(role)),
                 (ECBINARYDATAWITHCLIENT.ECB_PACKET, bag.ToArray()),
                 (ECBINARYDATAWITHCLIENT.ECB_MONEY, money.ToArray()),
-            };
+            }.Concat(Systems.All.SelectMany(s => s.Records(role, tables))).ToArray();
             int end = 8 + 8;
             foreach (var r in records)
                 end += 8 + r.Data.Length;
@@ -91,9 +93,9 @@ namespace ServerStandIn
         }
 
         /// <summary>The 20/1 type 0 answer: the decoded data LZW-encoded with the game's own LZW.</summary>
-        public static MSGS2C_PLAYERDATAANSWER Answer(RoleRecord role)
+        public static MSGS2C_PLAYERDATAANSWER Answer(RoleRecord role, Tables tables)
         {
-            byte[] decoded = Decoded(role);
+            byte[] decoded = Decoded(role, tables);
             MSGS2C_PLAYERDATAANSWER msg = (MSGS2C_PLAYERDATAANSWER)Activator.CreateInstance(typeof(MSGS2C_PLAYERDATAANSWER), true);
             msg.dwCharID = role.CharId;
             msg.data = LZW.lzw_encode(decoded, decoded.Length);

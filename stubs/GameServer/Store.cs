@@ -63,6 +63,9 @@ namespace ServerStandIn
         /// <summary>Invitation codes (Systems/Invite.cs): the role whose code this role bound, and the roles that bound this role's code.</summary>
         public uint InvitedBy { get; set; }
         public List<uint> Invitees { get; set; } = new List<uint>();
+        /// <summary>Quests (Systems/Quests.cs): the running quests, and the log of the quests handed in.</summary>
+        public List<QuestRecord> Quests { get; set; } = new List<QuestRecord>();
+        public List<QuestLogRecord> QuestLog { get; set; } = new List<QuestLogRecord>();
     }
 
     /// <summary>An item in the role's bag: what the client's goods record (Goods.SetBaseInfo) is

@@ -49,6 +49,12 @@ namespace ServerStandIn
         {
         }
 
+        /// <summary>The player-data records (ECBINARYDATAWITHCLIENT) this system adds for a role entering the world, from its state and the client's tables.</summary>
+        public virtual IEnumerable<(ECBINARYDATAWITHCLIENT Type, byte[] Data)> Records(RoleRecord role, Tables tables)
+        {
+            yield break;
+        }
+
         /// <summary>The family and type pair for a client message class (its byParam and type byte).</summary>
         protected static (byte Param, int Type) Of<T>() where T : MSGC2LOGIC, new()
         {

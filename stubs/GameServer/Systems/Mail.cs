@@ -74,20 +74,10 @@ namespace ServerStandIn
                 if (mail == null || mail.Item == null || mail.Taken)
                     return;
                 ItemRecord item = mail.Item;
-                item.Pos = Enumerable.Range(0, c.Role.BagSize).FirstOrDefault(p => !c.Role.Items.Any(i => i.Pos == p));
-                c.Role.Items.Add(item);
+                ToBag(c, item);
                 mail.Taken = true;
                 mail.Read = true;
                 c.Save();
-
-                MSGS2C_ADDGOOD add = new MSGS2C_ADDGOOD();
-                add.nContainerType = Bag;
-                add.girdIndex = item.Pos;
-                RecordWriter w = new RecordWriter();
-                PlayerData.Goods(w, item);
-                add.data = w.ToArray();
-                add.num = add.data.Length;
-                c.Send(add);
 
                 MSGS2C_MAILRECORD_GETITEM got = new MSGS2C_MAILRECORD_GETITEM();
                 got.mailid = mail.Id;
@@ -97,6 +87,21 @@ namespace ServerStandIn
                 c.Send(got);
                 Log.Info(c.Name, "mail " + mail.Id + ": " + item.Amount + " x " + item.Name + " to the bag of '" + c.Role.Name + "' at " + item.Pos);
             }
+        }
+
+        /// <summary>Puts an item in the role's bag at the first free slot and sends it (the bag's add-goods message); the caller saves.</summary>
+        public static void ToBag(Client c, ItemRecord item)
+        {
+            item.Pos = Enumerable.Range(0, c.Role.BagSize).FirstOrDefault(p => !c.Role.Items.Any(i => i.Pos == p));
+            c.Role.Items.Add(item);
+            MSGS2C_ADDGOOD add = new MSGS2C_ADDGOOD();
+            add.nContainerType = Bag;
+            add.girdIndex = item.Pos;
+            RecordWriter w = new RecordWriter();
+            PlayerData.Goods(w, item);
+            add.data = w.ToArray();
+            add.num = add.data.Length;
+            c.Send(add);
         }
 
         private static MailRecord Find(Client c, uint id)
