@@ -66,6 +66,8 @@ namespace ServerStandIn
         /// <summary>Quests (Systems/Quests.cs): the running quests, and the log of the quests handed in.</summary>
         public List<QuestRecord> Quests { get; set; } = new List<QuestRecord>();
         public List<QuestLogRecord> QuestLog { get; set; } = new List<QuestLogRecord>();
+        /// <summary>The coming features (newFunction table) whose reward the role claimed (Systems/Guide.cs).</summary>
+        public List<int> NewFunctions { get; set; } = new List<int>();
     }
 
     /// <summary>An item in the role's bag: what the client's goods record (Goods.SetBaseInfo) is

@@ -1,28 +1,74 @@
-// Stand-in for the game's server: the tutorial's guide ranges asked for on entering a map (jobs.md 18, tutorial).
+// Stand-in for the game's server: the tutorial's guide ranges asked for on entering a map and the coming features a role claims (jobs.md 18, tutorial and feature unlock).
 using System.Collections.Generic;
+using System.Linq;
+using System.Xml.Linq;
 
 namespace ServerStandIn
 {
     /// <summary>
-    /// Tutorial. The guide list (MSGC2S_GUIDELIST, 21/1 type 35, on each map) is answered with
-    /// MSGS2C_GUIDELISTANSWER (20/1 type 189, NetManager.OnGuideRangeList → DataManager.SetGuideRangeData):
-    /// the map spots where a guide starts, each tied to a quest of the role (group, quest, condition).
-    /// The store keeps no quests of a role, so the list is empty.
+    /// Tutorial and feature unlock. The guide list (MSGC2S_GUIDELIST, 21/1 type 35, on each map) is
+    /// answered with MSGS2C_GUIDELISTANSWER (20/1 type 189, NetManager.OnGuideRangeList →
+    /// DataManager.SetGuideRangeData): the map spots where a guide starts; the stand-in's guides start
+    /// from the client's own triggers (the guide table: accepting the first quest), so it names no
+    /// spot. The coming features the role has claimed go in the player data (ECB_NEWFUNC,
+    /// Player.DeserializeNewFunction: count, ids), from which the client previews the next one
+    /// (newFunction table). Claiming one (MSGC2S_MISC_NEWFUNC_ACHIEVE {id}, from UINewFunction or the
+    /// preview) once it is reached (FinishType 1: the role's level ≥ openLvl) and not claimed before
+    /// stores it, puts its reward goods (GoodIndex, the goods table's Index) in the bag and answers
+    /// MSGS2C_MISC_NEWFUNC_ACHIEVE {id} (NetManager.NewFMsg), which moves the preview on.
     /// </summary>
     public class Guide : GameSystem
     {
         public override IEnumerable<(byte Param, int Type)> Messages
         {
-            get { yield return Of<MSGC2S_GUIDELIST>(); }
+            get
+            {
+                yield return Of<MSGC2S_GUIDELIST>();
+                yield return Of<MSGC2S_MISC_NEWFUNC_ACHIEVE>();
+            }
+        }
+
+        public override IEnumerable<(ECBINARYDATAWITHCLIENT Type, byte[] Data)> Records(RoleRecord role, Tables tables)
+        {
+            RecordWriter w = new RecordWriter();
+            w.Int(role.NewFunctions.Count);
+            foreach (int id in role.NewFunctions)
+                w.Int(id);
+            yield return (ECBINARYDATAWITHCLIENT.ECB_NEWFUNC, w.ToArray());
         }
 
         public override void Handle(Client c, byte param, byte type, byte[] body)
         {
+            if ((param, (int)type) == Of<MSGC2S_MISC_NEWFUNC_ACHIEVE>())
+            {
+                Claim(c, (int)MySerializer.Deserialize<MSGC2S_MISC_NEWFUNC_ACHIEVE>(body).nID);
+                return;
+            }
             MSGS2C_GUIDELISTANSWER r = new MSGS2C_GUIDELISTANSWER();
             r.data = new GuideRangeInfo[0];
             r.num = r.data.Length;
             c.Send(r);
             Log.Info(c.Name, "guide list: " + r.num + " ranges");
+        }
+
+        private static void Claim(Client c, int id)
+        {
+            RoleRecord role = c.Role;
+            XElement f = c.Tables.Rows("newFunction", "Function").FirstOrDefault(e => Tables.Int(e, "ID") == id);
+            if (f == null || role.NewFunctions.Contains(id) || Tables.Int(f, "FinishType") != 1 || role.Level < Tables.Int(f, "openLvl"))
+            {
+                Log.Info(c.Name, "feature " + id + " not claimed: " + (f == null ? "not in the table" : role.NewFunctions.Contains(id) ? "claimed before" : "not reached"));
+                return;
+            }
+            role.NewFunctions.Add(id);
+            string goods = (string)c.Tables.Rows("goods", "GoodAttr").FirstOrDefault(g => Tables.Int(g, "Index") == Tables.Int(f, "GoodIndex"))?.Attribute("OrigName");
+            if (goods != null)
+                Mail.ToBag(c, new ItemRecord { Name = goods });
+            c.Save();
+            MSGS2C_MISC_NEWFUNC_ACHIEVE r = new MSGS2C_MISC_NEWFUNC_ACHIEVE();
+            r.nID = (uint)id;
+            c.Send(r);
+            Log.Info(c.Name, "'" + role.Name + "' claims feature " + id + (goods == null ? "" : ": " + goods + " to the bag"));
         }
     }
 }

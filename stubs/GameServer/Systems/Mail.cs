@@ -89,9 +89,11 @@ namespace ServerStandIn
             }
         }
 
-        /// <summary>Puts an item in the role's bag at the first free slot and sends it (the bag's add-goods message); the caller saves.</summary>
+        /// <summary>Puts an item in the role's bag at the first free slot (a new item, id 0, gets the next id of the role's items) and sends it (the bag's add-goods message); the caller saves.</summary>
         public static void ToBag(Client c, ItemRecord item)
         {
+            if (item.Id == 0)
+                item.Id = c.Role.Items.Count == 0 ? 1 : c.Role.Items.Max(i => i.Id) + 1;
             item.Pos = Enumerable.Range(0, c.Role.BagSize).FirstOrDefault(p => !c.Role.Items.Any(i => i.Pos == p));
             c.Role.Items.Add(item);
             MSGS2C_ADDGOOD add = new MSGS2C_ADDGOOD();

@@ -290,7 +290,6 @@ namespace ServerStandIn
                     continue;
                 ItemRecord item = new ItemRecord
                 {
-                    Id = role.Items.Count == 0 ? 1 : role.Items.Max(i => i.Id) + 1,
                     Name = (string)g.Attribute("Name"),
                     Amount = Math.Max(1, Tables.Int(g, "Number")),
                 };
@@ -300,14 +299,7 @@ namespace ServerStandIn
             ulong exp = (ulong)(pay == null ? Enumerable.Empty<XElement>() : pay.Elements("Reward"))
                 .Where(r => Tables.Int(r, "Type") == (int)PayType.PAY_TYPE_EXP).Sum(r => Tables.Int(r, "Value"));
             if (exp > 0)
-            {
-                role.Exp += exp;
-                MSGS2C_ADDPLAYEREXP e = new MSGS2C_ADDPLAYEREXP();
-                e.unExp = role.Exp;
-                e.AddExp = exp;
-                c.Send(e);
-                paid.Add(exp + " exp");
-            }
+                paid.Add(AddExp(c, exp));
             c.Save();
             MSGS2C_SHELLQUESTOUT r = new MSGS2C_SHELLQUESTOUT();
             r.nGroupID = run.Group;
@@ -345,6 +337,39 @@ namespace ServerStandIn
                 Log.Info(c.Name, "quest " + run.Group + "/" + run.Id + ": " + monster.Name + " " + run.Vars[monster.Name] + "/" + Tables.Int(v, "Final"));
             }
             c.Save();
+        }
+
+        /// <summary>
+        /// Adds experience to the role (20/1 type 22 MSGS2C_ADDPLAYEREXP {total, added}) and raises its
+        /// level while its total reaches the next level's Experience in the client's level table
+        /// (playerexp), each level with 20/1 type 23 MSGS2C_PLAYERLEVELUP; the caller saves. Returns what
+        /// it did, for the log.
+        /// </summary>
+        public static string AddExp(Client c, ulong exp)
+        {
+            RoleRecord role = c.Role;
+            role.Exp += exp;
+            MSGS2C_ADDPLAYEREXP e = new MSGS2C_ADDPLAYEREXP();
+            e.unExp = role.Exp;
+            e.AddExp = exp;
+            c.Send(e);
+            string done = exp + " exp";
+            Dictionary<int, ulong> starts = c.Tables.Rows("playerexp", "Exp").ToDictionary(x => Tables.Int(x, "Level"), x => (ulong)Tables.Int(x, "Experience"));
+            while (starts.ContainsKey(role.Level + 1) && role.Exp >= starts[role.Level + 1])
+            {
+                role.Level++;
+                MSGS2C_PLAYERLEVELUP up = new MSGS2C_PLAYERLEVELUP();
+                up.nPlayerID = role.CharId;
+                up.ucChangeLevel = role.Level;
+                up.unExp = role.Exp;
+                up.unPrvExp = starts[role.Level];
+                up.unNextExp = starts.ContainsKey(role.Level + 1) ? starts[role.Level + 1] : 0;
+                up.usBaseMaxHp = role.MaxHp;
+                up.usBaseMaxMp = (ushort)role.MaxMp;
+                c.Send(up);
+                done += ", level " + role.Level;
+            }
+            return done;
         }
 
         /// <summary>The quest in the order Quest.SetData reads it; run null is a quest not taken (state none).</summary>
