@@ -68,6 +68,10 @@ namespace ServerStandIn
         public List<QuestLogRecord> QuestLog { get; set; } = new List<QuestLogRecord>();
         /// <summary>The coming features (newFunction table) whose reward the role claimed (Systems/Guide.cs).</summary>
         public List<int> NewFunctions { get; set; } = new List<int>();
+        /// <summary>The escort (Systems/Carriage.cs): the cart grade the role will take (1-4), the escorts and grade refreshes it used.</summary>
+        public int CarriageType { get; set; } = 1;
+        public int CarriageCount { get; set; }
+        public int CarriageRefCount { get; set; }
     }
 
     /// <summary>An item in the role's bag: what the client's goods record (Goods.SetBaseInfo) is

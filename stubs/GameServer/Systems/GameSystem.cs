@@ -82,6 +82,7 @@ namespace ServerStandIn
             new Relation(),
             new Mail(),
             new Invite(),
+            new Carriage(),
         };
 
         /// <summary>The clients that have entered a map, for the jobs between players.</summary>

@@ -65,32 +65,61 @@ namespace ServerStandIn
                         Log.Info("maps", "map " + mapId + ": a spawn area names no monster of the monster table, left out");
                         continue;
                     }
-                    XElement b = row.Element("BaseProperty");
                     float left = Float(area, "left"), bottom = Float(area, "bottom");
-                    int hp;
-                    classHp.TryGetValue(Tables.Int(b, "MClass"), out hp);
-                    Shape s = new Shape
-                    {
-                        TempId = ++lastId,
-                        MapId = mapId,
-                        RegionId = mapId,
-                        Name = (string)b.Attribute("Name"),
-                        NpcType = (uint)Tables.Int(row, "NPCType"),
-                        ModelId = Tables.Int(b, "ModelID"),
-                        Level = Tables.Int(b, "Level"),
-                        Scale = Float(b, "Scale"),
-                        X = left + (Float(area, "right") - left) / 2,
-                        Z = bottom + (Float(area, "top") - bottom) / 2,
-                        MaxHp = (ulong)hp,
-                        Hp = (ulong)hp,
-                    };
-                    list.Add(s);
-                    byId[s.TempId] = s;
+                    list.Add(Make(row, classHp, mapId, left + (Float(area, "right") - left) / 2, bottom + (Float(area, "top") - bottom) / 2));
                 }
                 maps[mapId] = list;
                 Log.Info("maps", "map " + mapId + ": " + list.Count(s => s.NpcType != 0) + " NPC(s) and " + list.Count(s => s.NpcType == 0) + " monster(s) placed");
                 return list;
             }
+        }
+
+        /// <summary>
+        /// A shape of the monster table row of that name made at a place while the server runs (an
+        /// escort's carriage): found by its temp id, not one of its map's spawns; null when the table
+        /// has no such row.
+        /// </summary>
+        public static Shape Spawn(Tables tables, string name, int mapId, float x, float z)
+        {
+            lock (maps)
+            {
+                XElement row = tables.Rows("monster", "Monster").FirstOrDefault(m => (string)m.Element("BaseProperty")?.Attribute("Name") == name);
+                Dictionary<int, int> classHp = tables.Rows("monster", "MonsterClass")
+                    .GroupBy(c => Tables.Int(c, "Class"))
+                    .ToDictionary(g => g.Key, g => Tables.Int(g.First(), "HP"));
+                return row == null ? null : Make(row, classHp, mapId, x, z);
+            }
+        }
+
+        /// <summary>Takes a spawned shape off (its temp id is no longer found).</summary>
+        public static void Remove(uint tempId)
+        {
+            lock (maps)
+                byId.Remove(tempId);
+        }
+
+        private static Shape Make(XElement row, Dictionary<int, int> classHp, int mapId, float x, float z)
+        {
+            XElement b = row.Element("BaseProperty");
+            int hp;
+            classHp.TryGetValue(Tables.Int(b, "MClass"), out hp);
+            Shape s = new Shape
+            {
+                TempId = ++lastId,
+                MapId = mapId,
+                RegionId = mapId,
+                Name = (string)b.Attribute("Name"),
+                NpcType = (uint)Tables.Int(row, "NPCType"),
+                ModelId = Tables.Int(b, "ModelID"),
+                Level = Tables.Int(b, "Level"),
+                Scale = Float(b, "Scale"),
+                X = x,
+                Z = z,
+                MaxHp = (ulong)hp,
+                Hp = (ulong)hp,
+            };
+            byId[s.TempId] = s;
+            return s;
         }
 
         /// <summary>The shape of that temp id on any map, or null.</summary>
@@ -131,7 +160,7 @@ namespace ServerStandIn
             Log.Info(c.Name, "load complete (21/" + param + " type " + type + ") on map " + c.Role.MapId + ": " + shapes.Count + " NPC and monster shape(s) sent");
         }
 
-        private static MSGS2C_RGNADDSHAPE AddShape(Shape s)
+        internal static MSGS2C_RGNADDSHAPE AddShape(Shape s)
         {
             byte[] record;
             lock (s)

@@ -46,8 +46,8 @@ namespace ServerStandIn
     /// </summary>
     public class Quests : GameSystem
     {
-        /// <summary>NewQuestInfo._type of a quest choice, and its _param_3 states (UINPCTalk.Click).</summary>
-        private const byte QuestChoice = 4;
+        /// <summary>NewQuestInfo._type of a quest choice and of a script choice (sent back as a talk-box choice), and a quest choice's _param_3 states (UINPCTalk.Click).</summary>
+        private const byte QuestChoice = 4, ScriptChoice = 1;
         private const int ChoiceHandIn = 1, ChoiceDoing = 3, ChoiceAccept = 4;
         /// <summary>MSGS2C_OPENNEWTALKBOX.ucStyle of the NPC talk window (UIManager.ShowNpcTalk).</summary>
         private const byte TalkWindow = 1;
@@ -102,10 +102,7 @@ namespace ServerStandIn
         {
             (byte, int) m = (param, type);
             if (m == Of<MSGC2S_TALKBOXSELECT>())
-            {
-                MSGC2S_TALKBOXSELECT s = MySerializer.Deserialize<MSGC2S_TALKBOXSELECT>(body);
-                Log.Info(c.Name, "talk box choice " + s.nSelectRet + " of script " + s.nScriptID + " (npc " + s.para[2] + "): no script, no answer");
-            }
+                Select(c, MySerializer.Deserialize<MSGC2S_TALKBOXSELECT>(body));
             else if (m == Of<MSGC2S_QUESTNPCLIST>())
                 NpcList(c);
             else if (m == Of<MSGC2S_TOUCHNPC>())
@@ -186,10 +183,16 @@ namespace ServerStandIn
                 Log.Info(c.Name, "touched no NPC (" + m.nNpcID + " '" + m.szNpcName + "')");
                 return;
             }
+            Reached(c, npc.Name);
             List<NewQuestInfo> choices = new List<NewQuestInfo>();
             foreach (XElement q in c.Tables.Rows("quest", "Quest"))
             {
                 QuestRecord run = Running(c.Role, GroupOf(q), Tables.Int(q, "ID"));
+                if (run == null && Tables.Int(q, "Type") == (int)EQuestType.QUESTTYPE_CARRIAGE && (string)q.Attribute("GetNpc") == npc.Name)
+                {
+                    choices.Add(new NewQuestInfo { _type = ScriptChoice, _text = (uint)Tables.Int(q, "Name"), _value = ChoiceValue(q), _param_4 = GroupOf(q), _param_5 = Tables.Int(q, "ID") });
+                    continue;
+                }
                 int state = 0;
                 if (run != null && (string)q.Attribute("SendNpc") == npc.Name)
                     state = Met(q, run) ? ChoiceHandIn : ChoiceDoing;
@@ -248,11 +251,17 @@ namespace ServerStandIn
                 Log.Info(c.Name, "accept of quest " + m.groupID + "/" + m.questID + " at npc " + m.npcID + " refused");
                 return;
             }
-            QuestRecord run = new QuestRecord { Group = (int)m.groupID, Id = (int)m.questID, AcceptTime = Now() };
+            Take(c, q);
+            c.Save();
+        }
+
+        /// <summary>Adds the quest to the role's running quests with its goals at 0 and sends it (20/23 type 6); the caller saves.</summary>
+        public static void Take(Client c, XElement q)
+        {
+            QuestRecord run = new QuestRecord { Group = GroupOf(q), Id = Tables.Int(q, "ID"), AcceptTime = Now() };
             foreach (XElement v in q.Elements("Variable"))
                 run.Vars[(string)v.Attribute("Name")] = 0;
             c.Role.Quests.Add(run);
-            c.Save();
             RecordWriter w = new RecordWriter();
             Write(w, q, run);
             MSGS2C_QUESTADD r = new MSGS2C_QUESTADD();
@@ -261,6 +270,47 @@ namespace ServerStandIn
             r.num = r.data.Length;
             c.Send(r);
             Log.Info(c.Name, "'" + c.Role.Name + "' accepts quest " + run.Group + "/" + run.Id + (Met(q, run) ? ", ready to hand in" : ", goals " + string.Join(", ", run.Vars.Keys)));
+        }
+
+        /// <summary>The first quest of that type the role may take now (not running, <see cref="CanAccept"/>), or null.</summary>
+        public static XElement Offer(Client c, EQuestType type)
+        {
+            return c.Tables.Rows("quest", "Quest").FirstOrDefault(q => Tables.Int(q, "Type") == (int)type
+                && Running(c.Role, GroupOf(q), Tables.Int(q, "ID")) == null && CanAccept(c.Role, q));
+        }
+
+        /// <summary>A running quest of that type, or null.</summary>
+        public static QuestRecord RunningOf(Client c, EQuestType type)
+        {
+            return c.Role.Quests.FirstOrDefault(r => Tables.Int(Find(c.Tables, r.Group, r.Id), "Type") == (int)type);
+        }
+
+        /// <summary>
+        /// A talk-box choice: a script choice of an escort quest (its value the quest's) at the NPC
+        /// that gives it opens the escort window (Carriage); choice -1 is the window closing.
+        /// </summary>
+        private static void Select(Client c, MSGC2S_TALKBOXSELECT s)
+        {
+            Shape npc = MapShapes.Find((uint)s.para[2]);
+            XElement q = c.Tables.Rows("quest", "Quest").FirstOrDefault(e => Tables.Int(e, "Type") == (int)EQuestType.QUESTTYPE_CARRIAGE && ChoiceValue(e) == s.nSelectRet);
+            if (s.nSelectRet < 0 || q == null || npc == null || npc.Name != (string)q.Attribute("GetNpc"))
+            {
+                Log.Info(c.Name, "talk box choice " + s.nSelectRet + " of script " + s.nScriptID + " (npc " + s.para[2] + "): no script, no answer");
+                return;
+            }
+            Carriage.Open(c);
+        }
+
+        private static int ChoiceValue(XElement q)
+        {
+            return GroupOf(q) * 1000 + Tables.Int(q, "ID");
+        }
+
+        /// <summary>Talking to an NPC counts towards each running quest goal that names it (an escort's destination).</summary>
+        private static void Reached(Client c, string npc)
+        {
+            foreach (QuestRecord run in c.Role.Quests.Where(r => r.Vars.ContainsKey(npc)).ToList())
+                Count(c, run, npc);
         }
 
         private static void HandIn(Client c, MSGC2S_SHELLOUTQUEST m)
@@ -300,6 +350,8 @@ namespace ServerStandIn
                 .Where(r => Tables.Int(r, "Type") == (int)PayType.PAY_TYPE_EXP).Sum(r => Tables.Int(r, "Value"));
             if (exp > 0)
                 paid.Add(AddExp(c, exp));
+            if (Tables.Int(q, "Type") == (int)EQuestType.QUESTTYPE_CARRIAGE)
+                paid.Add(Carriage.Finish(c));
             c.Save();
             MSGS2C_SHELLQUESTOUT r = new MSGS2C_SHELLQUESTOUT();
             r.nGroupID = run.Group;
@@ -314,29 +366,33 @@ namespace ServerStandIn
         /// </summary>
         public static void Killed(Client c, Shape monster)
         {
-            foreach (QuestRecord run in c.Role.Quests.ToList())
+            foreach (QuestRecord run in c.Role.Quests.Where(r => r.Vars.ContainsKey(monster.Name)).ToList())
+                Count(c, run, monster.Name);
+        }
+
+        /// <summary>One more towards a running quest's goal of that name (20/23 type 9); when all its goals are met the quest is complete (20/23 type 7).</summary>
+        private static void Count(Client c, QuestRecord run, string name)
+        {
+            XElement q = Find(c.Tables, run.Group, run.Id);
+            int final = Tables.Int(q.Elements("Variable").First(e => (string)e.Attribute("Name") == name), "Final");
+            if (run.Vars[name] >= final)
+                return;
+            run.Vars[name]++;
+            MSGS2C_UPDATEQUESTVAR u = new MSGS2C_UPDATEQUESTVAR();
+            u.nGroupID = run.Group;
+            u.nQuestID = run.Id;
+            u.nValue = run.Vars[name];
+            u.szValName = name;
+            c.Send(u);
+            if (Met(q, run))
             {
-                XElement q = Find(c.Tables, run.Group, run.Id);
-                XElement v = q?.Elements("Variable").FirstOrDefault(e => (string)e.Attribute("Name") == monster.Name);
-                if (v == null || run.Vars[monster.Name] >= Tables.Int(v, "Final"))
-                    continue;
-                run.Vars[monster.Name]++;
-                MSGS2C_UPDATEQUESTVAR u = new MSGS2C_UPDATEQUESTVAR();
-                u.nGroupID = run.Group;
-                u.nQuestID = run.Id;
-                u.nValue = run.Vars[monster.Name];
-                u.szValName = monster.Name;
-                c.Send(u);
-                if (Met(q, run))
-                {
-                    MSGS2C_QUESTCOMPLETE done = (MSGS2C_QUESTCOMPLETE)Activator.CreateInstance(typeof(MSGS2C_QUESTCOMPLETE), true);
-                    done.nGroupID = run.Group;
-                    done.nQuestID = run.Id;
-                    c.Send(done);
-                }
-                Log.Info(c.Name, "quest " + run.Group + "/" + run.Id + ": " + monster.Name + " " + run.Vars[monster.Name] + "/" + Tables.Int(v, "Final"));
+                MSGS2C_QUESTCOMPLETE done = (MSGS2C_QUESTCOMPLETE)Activator.CreateInstance(typeof(MSGS2C_QUESTCOMPLETE), true);
+                done.nGroupID = run.Group;
+                done.nQuestID = run.Id;
+                c.Send(done);
             }
             c.Save();
+            Log.Info(c.Name, "quest " + run.Group + "/" + run.Id + ": " + name + " " + run.Vars[name] + "/" + final);
         }
 
         /// <summary>
