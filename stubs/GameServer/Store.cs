@@ -72,6 +72,10 @@ namespace ServerStandIn
         public int CarriageType { get; set; } = 1;
         public int CarriageCount { get; set; }
         public int CarriageRefCount { get; set; }
+        /// <summary>The bounty (Systems/Bounty.cs): the running bounty's stars and free star refreshes left, the bounties claimed.</summary>
+        public int BountyStars { get; set; }
+        public int BountyFreeRefresh { get; set; }
+        public int BountyDone { get; set; }
     }
 
     /// <summary>An item in the role's bag: what the client's goods record (Goods.SetBaseInfo) is

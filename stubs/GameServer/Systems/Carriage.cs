@@ -193,7 +193,7 @@ namespace ServerStandIn
         }
 
         /// <summary>Takes a price in coupons or gems from the role and sends the new amount; false when it has too little (a price of 0 is free).</summary>
-        private static bool Pay(Client c, EMoneyList currency, int cost)
+        public static bool Pay(Client c, EMoneyList currency, int cost)
         {
             if (cost <= 0)
                 return true;
@@ -210,7 +210,7 @@ namespace ServerStandIn
         }
 
         /// <summary>A currency's new amount on the client (MSGS2C_SCRIPT_CHANGE_MONEYPRO → NetManager.OnChangeCurrency).</summary>
-        private static void Money(Client c, EMoneyList currency, uint value)
+        public static void Money(Client c, EMoneyList currency, uint value)
         {
             MSGS2C_SCRIPT_CHANGE_MONEYPRO r = new MSGS2C_SCRIPT_CHANGE_MONEYPRO();
             r.nProType = (int)currency;

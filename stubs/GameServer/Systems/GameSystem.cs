@@ -83,6 +83,7 @@ namespace ServerStandIn
             new Mail(),
             new Invite(),
             new Carriage(),
+            new Bounty(),
         };
 
         /// <summary>The clients that have entered a map, for the jobs between players.</summary>

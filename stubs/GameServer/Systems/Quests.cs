@@ -262,6 +262,8 @@ namespace ServerStandIn
             foreach (XElement v in q.Elements("Variable"))
                 run.Vars[(string)v.Attribute("Name")] = 0;
             c.Role.Quests.Add(run);
+            if (Tables.Int(q, "Type") == (int)EQuestType.QUESTTYPE_BOUNTY)
+                Bounty.Taken(c, q);
             RecordWriter w = new RecordWriter();
             Write(w, q, run);
             MSGS2C_QUESTADD r = new MSGS2C_QUESTADD();
@@ -325,13 +327,6 @@ namespace ServerStandIn
                 return;
             }
             RoleRecord role = c.Role;
-            role.Quests.Remove(run);
-            QuestLogRecord log = role.QuestLog.FirstOrDefault(l => l.Group == run.Group && l.Id == run.Id);
-            if (log == null)
-                role.QuestLog.Add(log = new QuestLogRecord { Group = run.Group, Id = run.Id });
-            log.Done++;
-            log.AcceptTime = run.AcceptTime;
-            log.FinishTime = Now();
             List<string> paid = new List<string>();
             XElement pay = q.Element("Pay");
             foreach (XElement g in pay == null ? Enumerable.Empty<XElement>() : pay.Elements("Goods"))
@@ -352,11 +347,8 @@ namespace ServerStandIn
                 paid.Add(AddExp(c, exp));
             if (Tables.Int(q, "Type") == (int)EQuestType.QUESTTYPE_CARRIAGE)
                 paid.Add(Carriage.Finish(c));
+            Finish(c, run);
             c.Save();
-            MSGS2C_SHELLQUESTOUT r = new MSGS2C_SHELLQUESTOUT();
-            r.nGroupID = run.Group;
-            r.nQuestID = run.Id;
-            c.Send(r);
             Log.Info(c.Name, "'" + role.Name + "' hands in quest " + run.Group + "/" + run.Id + ": " + string.Join(", ", paid));
         }
 
@@ -390,6 +382,8 @@ namespace ServerStandIn
                 done.nGroupID = run.Group;
                 done.nQuestID = run.Id;
                 c.Send(done);
+                if (Tables.Int(q, "Type") == (int)EQuestType.QUESTTYPE_BOUNTY)
+                    c.Send(new MSGS2C_COMPLETEREWARDQUEST());
             }
             c.Save();
             Log.Info(c.Name, "quest " + run.Group + "/" + run.Id + ": " + name + " " + run.Vars[name] + "/" + final);
@@ -426,6 +420,43 @@ namespace ServerStandIn
                 done += ", level " + role.Level;
             }
             return done;
+        }
+
+        /// <summary>Meets all of a running quest's goals at once (a bounty finished for gems), as that many kills would.</summary>
+        public static void Complete(Client c, QuestRecord run)
+        {
+            foreach (XElement v in Find(c.Tables, run.Group, run.Id).Elements("Variable"))
+                while (run.Vars[(string)v.Attribute("Name")] < Tables.Int(v, "Final"))
+                    Count(c, run, (string)v.Attribute("Name"));
+        }
+
+        /// <summary>Takes a handed-in quest off the running ones into the log and answers 20/23 type 10; the caller pays and saves.</summary>
+        public static void Finish(Client c, QuestRecord run)
+        {
+            RoleRecord role = c.Role;
+            role.Quests.Remove(run);
+            QuestLogRecord log = role.QuestLog.FirstOrDefault(l => l.Group == run.Group && l.Id == run.Id);
+            if (log == null)
+                role.QuestLog.Add(log = new QuestLogRecord { Group = run.Group, Id = run.Id });
+            log.Done++;
+            log.AcceptTime = run.AcceptTime;
+            log.FinishTime = Now();
+            MSGS2C_SHELLQUESTOUT r = new MSGS2C_SHELLQUESTOUT();
+            r.nGroupID = run.Group;
+            r.nQuestID = run.Id;
+            c.Send(r);
+        }
+
+        /// <summary>Whether all of a running quest's goals are met.</summary>
+        public static bool Met(Client c, QuestRecord run)
+        {
+            return Met(Find(c.Tables, run.Group, run.Id), run);
+        }
+
+        /// <summary>The quest table's row of a quest.</summary>
+        public static XElement Row(Client c, QuestRecord run)
+        {
+            return Find(c.Tables, run.Group, run.Id);
         }
 
         /// <summary>The quest in the order Quest.SetData reads it; run null is a quest not taken (state none).</summary>
