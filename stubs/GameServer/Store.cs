@@ -76,6 +76,12 @@ namespace ServerStandIn
         public int BountyStars { get; set; }
         public int BountyFreeRefresh { get; set; }
         public int BountyDone { get; set; }
+        /// <summary>The treasure hunt (Systems/Treasure.cs): the four treasures' qualities (empty until first sent), the one hunted (1-4, 0 none), the hunts done, the refreshes used, the final reward taken.</summary>
+        public List<int> Treasures { get; set; } = new List<int>();
+        public int TreasurePos { get; set; }
+        public int TreasureCount { get; set; }
+        public int TreasureRefCount { get; set; }
+        public int TreasureRewardState { get; set; }
     }
 
     /// <summary>An item in the role's bag: what the client's goods record (Goods.SetBaseInfo) is

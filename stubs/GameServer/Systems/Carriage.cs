@@ -26,8 +26,6 @@ namespace ServerStandIn
     /// </summary>
     public class Carriage : GameSystem
     {
-        /// <summary>UI_ID_NAME.UICarriage.</summary>
-        private const int Window = 91;
         private const string CartName = "SupplyCart";
         /// <summary>The carts on the maps, by role id.</summary>
         private static readonly Dictionary<uint, Shape> carts = new Dictionary<uint, Shape>();
@@ -78,15 +76,6 @@ namespace ServerStandIn
                 c.Send(r);
                 Log.Info(c.Name, "find cart " + cart.TempId + ": map " + cart.MapId + " at " + cart.X + "," + cart.Z);
             }
-        }
-
-        /// <summary>Opens the escort window on the client (the escort NPC's script).</summary>
-        public static void Open(Client c)
-        {
-            MSGS2C_SCRIPT_OPEN_INTERFACE r = new MSGS2C_SCRIPT_OPEN_INTERFACE();
-            r.UI_ID = Window;
-            c.Send(r);
-            Log.Info(c.Name, "escort window opened: " + Left(c) + " escort(s) left, cart grade " + c.Role.CarriageType);
         }
 
         private static void Refresh(Client c)
@@ -186,7 +175,8 @@ namespace ServerStandIn
             return (misc == null ? 0 : Tables.Int(misc, "TotalCount")) - c.Role.CarriageCount;
         }
 
-        private static float Ratio(XElement e, string attr)
+        /// <summary>A number attribute of a table row (a ratio), 0 when it has none.</summary>
+        public static float Ratio(XElement e, string attr)
         {
             float f;
             return float.TryParse((string)e.Attribute(attr), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out f) ? f : 0f;

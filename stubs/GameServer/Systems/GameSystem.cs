@@ -84,6 +84,7 @@ namespace ServerStandIn
             new Invite(),
             new Carriage(),
             new Bounty(),
+            new Treasure(),
         };
 
         /// <summary>The clients that have entered a map, for the jobs between players.</summary>

@@ -61,7 +61,7 @@ namespace ServerStandIn
                 return;
             }
             role.NewFunctions.Add(id);
-            string goods = (string)c.Tables.Rows("goods", "GoodAttr").FirstOrDefault(g => Tables.Int(g, "Index") == Tables.Int(f, "GoodIndex"))?.Attribute("OrigName");
+            string goods = Treasure.GoodsName(c, Tables.Int(f, "GoodIndex"));
             if (goods != null)
                 Mail.ToBag(c, new ItemRecord { Name = goods });
             c.Save();

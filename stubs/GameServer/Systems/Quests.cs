@@ -158,7 +158,7 @@ namespace ServerStandIn
                     w.Byte(0);                  // camp: any
                     w.Byte((byte)Tables.Int(q, "Level"));
                     w.Int(0);                   // double reward cost
-                    w.Int(0);                   // redo times a day
+                    w.Int(Tables.Int(q, "RedoTimes"));
                     w.Int(Tables.Int(q, "Name"));
                     List<XElement> pre = q.Elements("PreQuest").ToList();
                     w.Int(pre.Count);
@@ -188,7 +188,7 @@ namespace ServerStandIn
             foreach (XElement q in c.Tables.Rows("quest", "Quest"))
             {
                 QuestRecord run = Running(c.Role, GroupOf(q), Tables.Int(q, "ID"));
-                if (run == null && Tables.Int(q, "Type") == (int)EQuestType.QUESTTYPE_CARRIAGE && (string)q.Attribute("GetNpc") == npc.Name)
+                if (run == null && Windows.ContainsKey(Tables.Int(q, "Type")) && (string)q.Attribute("GetNpc") == npc.Name)
                 {
                     choices.Add(new NewQuestInfo { _type = ScriptChoice, _text = (uint)Tables.Int(q, "Name"), _value = ChoiceValue(q), _param_4 = GroupOf(q), _param_5 = Tables.Int(q, "ID") });
                     continue;
@@ -287,20 +287,31 @@ namespace ServerStandIn
             return c.Role.Quests.FirstOrDefault(r => Tables.Int(Find(c.Tables, r.Group, r.Id), "Type") == (int)type);
         }
 
+        /// <summary>The quest types taken through a window, not a talk: the escort (UICarriage, Carriage) and the treasure hunt (UIAncientTreasures, Treasure); their NPC's choice opens it.</summary>
+        private static readonly Dictionary<int, UI_ID_NAME> Windows = new Dictionary<int, UI_ID_NAME>
+        {
+            { (int)EQuestType.QUESTTYPE_CARRIAGE, UI_ID_NAME.UICarriage },
+            { (int)EQuestType.QUESTTYPE_TREASURES, UI_ID_NAME.UIAncientTreasures },
+        };
+
         /// <summary>
-        /// A talk-box choice: a script choice of an escort quest (its value the quest's) at the NPC
-        /// that gives it opens the escort window (Carriage); choice -1 is the window closing.
+        /// A talk-box choice: the script choice of a quest taken through a window (its value the
+        /// quest's) at the NPC that gives it opens that window (20/55 type 6
+        /// MSGS2C_SCRIPT_OPEN_INTERFACE {UI id}); choice -1 is the talk window closing.
         /// </summary>
         private static void Select(Client c, MSGC2S_TALKBOXSELECT s)
         {
             Shape npc = MapShapes.Find((uint)s.para[2]);
-            XElement q = c.Tables.Rows("quest", "Quest").FirstOrDefault(e => Tables.Int(e, "Type") == (int)EQuestType.QUESTTYPE_CARRIAGE && ChoiceValue(e) == s.nSelectRet);
+            XElement q = c.Tables.Rows("quest", "Quest").FirstOrDefault(e => Windows.ContainsKey(Tables.Int(e, "Type")) && ChoiceValue(e) == s.nSelectRet);
             if (s.nSelectRet < 0 || q == null || npc == null || npc.Name != (string)q.Attribute("GetNpc"))
             {
                 Log.Info(c.Name, "talk box choice " + s.nSelectRet + " of script " + s.nScriptID + " (npc " + s.para[2] + "): no script, no answer");
                 return;
             }
-            Carriage.Open(c);
+            MSGS2C_SCRIPT_OPEN_INTERFACE r = new MSGS2C_SCRIPT_OPEN_INTERFACE();
+            r.UI_ID = (int)Windows[Tables.Int(q, "Type")];
+            c.Send(r);
+            Log.Info(c.Name, npc.Name + " opens window " + Windows[Tables.Int(q, "Type")] + " for quest " + GroupOf(q) + "/" + Tables.Int(q, "ID"));
         }
 
         private static int ChoiceValue(XElement q)
@@ -347,6 +358,8 @@ namespace ServerStandIn
                 paid.Add(AddExp(c, exp));
             if (Tables.Int(q, "Type") == (int)EQuestType.QUESTTYPE_CARRIAGE)
                 paid.Add(Carriage.Finish(c));
+            if (Tables.Int(q, "Type") == (int)EQuestType.QUESTTYPE_TREASURES)
+                paid.Add(Treasure.Finish(c));
             Finish(c, run);
             c.Save();
             Log.Info(c.Name, "'" + role.Name + "' hands in quest " + run.Group + "/" + run.Id + ": " + string.Join(", ", paid));
@@ -445,6 +458,10 @@ namespace ServerStandIn
             r.nGroupID = run.Group;
             r.nQuestID = run.Id;
             c.Send(r);
+            // A quest that may be taken again leaves the client's group (20/23 type 8), which keeps
+            // handed-in quests and would refuse the same quest added anew.
+            if (Tables.Int(Find(c.Tables, run.Group, run.Id), "RedoTimes") > 0)
+                c.Send(new MSGS2C_QUESTREMOVE { nGroupID = run.Group, nQuestID = run.Id });
         }
 
         /// <summary>Whether all of a running quest's goals are met.</summary>
@@ -522,10 +539,10 @@ namespace ServerStandIn
             }
         }
 
-        /// <summary>Not taken yet, never handed in, its pre-quests handed in and the role's level enough.</summary>
+        /// <summary>Handed in fewer times than it may be taken again (RedoTimes, none by default), its pre-quests handed in and the role's level enough.</summary>
         private static bool CanAccept(RoleRecord role, XElement q)
         {
-            return !role.QuestLog.Any(l => l.Group == GroupOf(q) && l.Id == Tables.Int(q, "ID"))
+            return !role.QuestLog.Any(l => l.Group == GroupOf(q) && l.Id == Tables.Int(q, "ID") && l.Done > Tables.Int(q, "RedoTimes") - 1)
                 && q.Elements("PreQuest").All(p => role.QuestLog.Any(l => l.Group == Tables.Int(p, "Group") && l.Id == Tables.Int(p, "Quest")))
                 && role.Level >= Tables.Int(q, "Level");
         }
