@@ -82,6 +82,10 @@ namespace ServerStandIn
         public int TreasureCount { get; set; }
         public int TreasureRefCount { get; set; }
         public int TreasureRewardState { get; set; }
+        /// <summary>Adventures (Systems/Adventure.cs): each adventure's stars and cohesion, the one under way (0 none), the adventure quests handed in.</summary>
+        public List<AdventureRecord> Adventures { get; set; } = new List<AdventureRecord>();
+        public int AdventureId { get; set; }
+        public int AdventureCount { get; set; }
     }
 
     /// <summary>An item in the role's bag: what the client's goods record (Goods.SetBaseInfo) is

@@ -85,6 +85,7 @@ namespace ServerStandIn
             new Carriage(),
             new Bounty(),
             new Treasure(),
+            new Adventure(),
         };
 
         /// <summary>The clients that have entered a map, for the jobs between players.</summary>

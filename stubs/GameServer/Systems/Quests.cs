@@ -196,7 +196,7 @@ namespace ServerStandIn
                 int state = 0;
                 if (run != null && (string)q.Attribute("SendNpc") == npc.Name)
                     state = Met(q, run) ? ChoiceHandIn : ChoiceDoing;
-                else if (run == null && (string)q.Attribute("GetNpc") == npc.Name && CanAccept(c.Role, q))
+                else if (run == null && (string)q.Attribute("GetNpc") == npc.Name && CanAccept(c.Role, q) && Adventure.Allows(c, q))
                     state = ChoiceAccept;
                 if (state == 0)
                     continue;
@@ -245,7 +245,7 @@ namespace ServerStandIn
         {
             XElement q = Find(c.Tables, (int)m.groupID, (int)m.questID);
             Shape npc = MapShapes.Find(m.npcID);
-            if (q == null || Running(c.Role, (int)m.groupID, (int)m.questID) != null || !CanAccept(c.Role, q)
+            if (q == null || Running(c.Role, (int)m.groupID, (int)m.questID) != null || !CanAccept(c.Role, q) || !Adventure.Allows(c, q)
                 || m.npcID != 0 && (npc == null || npc.Name != (string)q.Attribute("GetNpc")))
             {
                 Log.Info(c.Name, "accept of quest " + m.groupID + "/" + m.questID + " at npc " + m.npcID + " refused");
@@ -360,6 +360,8 @@ namespace ServerStandIn
                 paid.Add(Carriage.Finish(c));
             if (Tables.Int(q, "Type") == (int)EQuestType.QUESTTYPE_TREASURES)
                 paid.Add(Treasure.Finish(c));
+            if (Tables.Int(q, "Type") == (int)EQuestType.QUESTTYPE_ADVENTURE)
+                paid.Add(Adventure.Finish(c, q));
             Finish(c, run);
             c.Save();
             Log.Info(c.Name, "'" + role.Name + "' hands in quest " + run.Group + "/" + run.Id + ": " + string.Join(", ", paid));
