@@ -39,10 +39,13 @@ namespace ServerStandIn
     /// detail (21/21 type 3) answers the quest record (20/23 type 14). Accepting (21/21 type 1)
     /// adds the quest (20/23 type 6); handing in (21/21 type 2) a quest whose goals are met puts
     /// its goods in the bag (20/54 type 1), adds its experience (20/1 type 22), logs it and
-    /// answers 20/23 type 10. A kill (Killed, for the combat handler to call) counts towards a
-    /// goal (20/23 type 9) and completes the quest when all are met (20/23 type 7). A talk-box
-    /// choice (21/21 type 6) runs an NPC script on the server, which the stand-in has none of; the
-    /// client sends one with choice -1 when it closes the talk window and awaits no answer.
+    /// answers 20/23 type 10 (escort, treasure and adventure quests pay through their systems). A
+    /// kill (Killed, for the combat handler to call) or talking to an NPC counts towards a goal
+    /// naming it (20/23 type 9) and completes the quest when all are met (20/23 type 7). Quests
+    /// taken through a window (escort, treasure hunt) show as a script choice at their NPC, whose
+    /// talk-box choice (21/21 type 6) opens that window; the client also sends choice -1 when it
+    /// closes the talk window and awaits no answer. Quest experience raises the role's level by the
+    /// client's level table (AddExp).
     /// </summary>
     public class Quests : GameSystem
     {
