@@ -121,6 +121,29 @@ namespace ServerStandIn
         public WelfareRecord Welfare { get; set; } = new WelfareRecord();
         public ActivityRecord Activity { get; set; } = new ActivityRecord();
         public BeginEventsRecord BeginEvents { get; set; } = new BeginEventsRecord();
+        /// <summary>Quests (Systems/Quests.cs): the running quests, and the log of the quests handed in.</summary>
+        public List<QuestRecord> Quests { get; set; } = new List<QuestRecord>();
+        public List<QuestLogRecord> QuestLog { get; set; } = new List<QuestLogRecord>();
+        /// <summary>The coming features (newFunction table) whose reward the role claimed (Systems/Guide.cs).</summary>
+        public List<int> NewFunctions { get; set; } = new List<int>();
+        /// <summary>The escort (Systems/Carriage.cs): the cart grade the role will take (1-4), the escorts and grade refreshes it used.</summary>
+        public int CarriageType { get; set; } = 1;
+        public int CarriageCount { get; set; }
+        public int CarriageRefCount { get; set; }
+        /// <summary>The bounty (Systems/Bounty.cs): the running bounty's stars and free star refreshes left, the bounties claimed.</summary>
+        public int BountyStars { get; set; }
+        public int BountyFreeRefresh { get; set; }
+        public int BountyDone { get; set; }
+        /// <summary>The treasure hunt (Systems/Treasure.cs): the four treasures' qualities (empty until first sent), the one hunted (1-4, 0 none), the hunts done, the refreshes used, the final reward taken.</summary>
+        public List<int> Treasures { get; set; } = new List<int>();
+        public int TreasurePos { get; set; }
+        public int TreasureCount { get; set; }
+        public int TreasureRefCount { get; set; }
+        public int TreasureRewardState { get; set; }
+        /// <summary>Adventures (Systems/Adventure.cs): each adventure's stars and cohesion, the one under way (0 none), the adventure quests handed in.</summary>
+        public List<AdventureRecord> Adventures { get; set; } = new List<AdventureRecord>();
+        public int AdventureId { get; set; }
+        public int AdventureCount { get; set; }
     }
 
     /// <summary>An item in the role's bag: what the client's goods record (Goods.SetBaseInfo) is

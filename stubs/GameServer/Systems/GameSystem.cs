@@ -121,6 +121,10 @@ namespace ServerStandIn
             new MapTravel(),
             new AutoFight(),
             new Pk(),
+            new Carriage(),
+            new Bounty(),
+            new Treasure(),
+            new Adventure(),
         };
 
         /// <summary>The clients that have entered a map, for the jobs between players.</summary>

@@ -55,7 +55,6 @@ namespace ServerStandIn
             RoleRecord role = c.Role;
             ItemRecord item = new ItemRecord
             {
-                Id = role.Items.Count == 0 ? 1 : role.Items.Max(i => i.Id) + 1,
                 Name = (string)row.Attribute("OrigName"),
                 Amount = amount,
             };
@@ -63,9 +62,12 @@ namespace ServerStandIn
             Log.Info(c.Name, amount + " x " + item.Name + " to the bag at " + item.Pos);
         }
 
-        /// <summary>Puts the item in the role's first free bag slot and sends it to the client's bag.</summary>
+        /// <summary>Puts the item in the role's first free bag slot (a new item, id 0, gets an id no item of the role has)
+        /// and sends it to the client's bag.</summary>
         public static void ToBag(Client c, ItemRecord item)
         {
+            if (item.Id == 0)
+                item.Id = ServerStandIn.Bag.NewId(c.Role);
             item.Pos = Enumerable.Range(0, c.Role.BagSize).FirstOrDefault(p => !c.Role.Items.Any(i => i.Pos == p));
             c.Role.Items.Add(item);
             MSGS2C_ADDGOOD add = new MSGS2C_ADDGOOD();
