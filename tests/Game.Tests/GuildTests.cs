@@ -27,7 +27,9 @@ public class GuildTests : IClassFixture<GuildTests.Two>
     public void AGuildIsMade_AnApplicantAccepted_AndItsNoticeChanged()
     {
         const string Create = Trade + "/UITradeList/UICreate";
-        string mine = world.Run("call _UIRoot/Bottom/UIBottom UIBottom_new _OnClick Btn_Trade\nwait 2\n"
+        // A level-10 role enters with the new-feature guide up, which holds message boxes back: tap it as it asks.
+        string mine = world.Run("click _UIRoot/Center/UIGuide/Guide/Btn_NewFunction\nwait 1\n"
+            + "call _UIRoot/Bottom/UIBottom UIBottom_new _OnClick Btn_Trade\nwait 2\n"
             + "call " + Trade + "/UITradeList UITradeList _OnClick btn_CreateTrade\nwait 1\ncall " + Create + " UICreateTrade TryToCreate\nwait 1\n"
             + "dump _UIRoot/Center/UIMessageTip\ncall _UIRoot/Center/UIMessageTip UI_Message _OnClick ButtonA\n"
             + "type " + Create + "/Input_CreateName Lions\ncall " + Create + " UICreateTrade TryToCreate\nwait 3\n");
