@@ -1,0 +1,104 @@
+using System.Text.RegularExpressions;
+using Xunit;
+
+/// <summary>
+/// Items and equipment (jobs 38-41): the bag, strengthening a worn piece, composing a gem and the health reserve; each
+/// main action is stored by the server and shows in the client, and what the player lacks gets the client's tip.
+/// </summary>
+public class ItemsTests : IClassFixture<ItemsTests.Stocked>
+{
+    /// <summary>
+    /// Arden at 250 of 999 hit points with potions, wolf fangs and three rubies in a bag of six slots, an iron sword at +8
+    /// worn, 140 gold and no gems or coupons. A potion (+200) and the reserve (500, given below half the hit points) each
+    /// heal whichever runs first; the gold pays the +9 (90), a compose (20) and a reserve potion (10) in any order, with
+    /// or without the fangs' 15, and never the +10 (100) after the +9.
+    /// </summary>
+    public class Stocked : World
+    {
+        public Stocked() : base(HeroWith("\"Hp\":250,\"MaxHp\":999,\"Gold\":140,\"BagSize\":6,"
+            + "\"Items\":[{\"Id\":1,\"Pos\":0,\"Name\":\"hp_potion\",\"Amount\":20},{\"Id\":2,\"Pos\":1,\"Name\":\"wolf_fang\",\"Amount\":5},"
+            + "{\"Id\":3,\"Pos\":2,\"Name\":\"ruby_1\",\"Amount\":3}],"
+            + "\"Equips\":[{\"Id\":4,\"Pos\":1,\"Name\":\"sword_1\",\"Amount\":1,\"Addons\":[{\"Type\":6001,\"Value\":8}]}]")) { }
+    }
+
+    const string Bag = "_UIRoot/Center/UIRolePackage";
+    const string Goods = Bag + "/UIPackage/ItemsInPackage";
+    const string Upgrade = "_UIRoot/Center/UIEquipment/UIUpgrade";
+    const string HeCheng = "_UIRoot/Center/UIHeCheng";
+    const string Pool = "_UIRoot/Center/UIHPPool";
+    const string Bar = "dump _UIRoot/TopLeft/UITopLeft/RoleBar\n";
+    const string Sure = "call _UIRoot/Center/UIMessageTip UI_Message _OnClick ButtonB\n";
+    /// <summary>The lack-of tip, which hides the window it came from; hiding it leaves none open.</summary>
+    const string NoGood = "wait 0.3\ndump _UIRoot/Center/UINoGoodTIp\ncall _UIRoot/Center/UINoGoodTIp UINoGoodTip Hide\n";
+    readonly Stocked world;
+
+    public ItemsTests(Stocked world)
+    {
+        this.world = world;
+    }
+
+    /// <summary>The number a server log line gives (the first group of the pattern).</summary>
+    string Logged(string pattern)
+    {
+        return Regex.Match(world.Game.ServerLog, pattern).Groups[1].Value;
+    }
+
+    [Fact]
+    public void APotionUsedHealsAndCountsDown_FangsSoldAddGold_AndALockedSlotWantsGems()
+    {
+        string output = world.Run("call _UIRoot/Bottom/UIBottom UIBottom_new _OnClick Btn_Package\nwait 1\nclick " + Goods + "/Item_Goods1\nwait 0.5\n"
+            + "call _UIRoot/Center/UIGoodTip UIGoodsTips _OnClick Btn_Use\nwait 1\ndump " + Goods + "/Item_Goods1\n" + Bar
+            + "click " + Goods + "/Item_Goods2\nwait 0.5\ncall _UIRoot/Center/UIGoodTip UIGoodsTips _OnClick Btn_Sale\nwait 0.5\n"
+            + "dump _UIRoot/Center/UIMessageTip\n" + Sure + "wait 1\ndump " + Bag + "/ItemPrice\n"
+            + "click " + Goods + "/ItemMyGoods10\nwait 0.5\ncall " + Bag + "/UIPackage UI_Package TrySendUnlockMsg\n" + NoGood);
+
+        Assert.Matches("used 1 'hp_potion': hp (450|950)/999, mp 100/100, 19 left", world.Game.ServerLog);
+        Assert.Contains("Lab_BR  [label \"19\"]", output);
+        Assert.Contains("LabProNum  [label \"" + Logged("used 1 'hp_potion': hp (\\d+)/999") + "/999\"]", output);
+        Assert.Contains("Sell 5 x [ffffff]Wolf Fang[-]?", output);
+        Assert.Contains("Label_Num  [label \"" + Logged("sold 5 'wolf_fang': gold (\\d+)") + "\"]", output);
+        Assert.Contains("You do not have enough [5599ff]Gems[-].", output);
+        Assert.DoesNotContain("EXCEPTION", output);
+    }
+
+    [Fact]
+    public void TheWornSwordIsStrengthenedForGold_UntilTheGoldRunsShort()
+    {
+        string output = world.Run("call _UIRoot/Bottom/UIBottom UIBottom_new _OnClick Btn_Forging\nwait 1\ncall " + Upgrade + " UIUpgrade TryUpgrade\nwait 1\n"
+            + "dump " + Upgrade + "\ncall " + Upgrade + " UIUpgrade TryUpgrade\n" + NoGood);
+
+        Assert.Contains("strengthened 'sword_1' to +9 for 90 gold", world.Game.ServerLog);
+        Assert.Contains("LabmLV  [label \"+9\"]", output);
+        Assert.Contains("You do not have enough [ffffff]Gold[-].", output);
+        Assert.DoesNotContain("EXCEPTION", output);
+    }
+
+    [Fact]
+    public void ThreeRubiesComposeARubyII_AndNoneLeftGetsTheTip()
+    {
+        string output = world.Run("call _UIRoot/Bottom/UIBottom UIBottom_new _OnClick Btn_HeCheng\nwait 1\n"
+            + "call " + HeCheng + " UIHeCheng _OnClickType " + HeCheng + "/BtnList/Tabel/btn1(Clone)\nwait 0.5\n"
+            + "call " + HeCheng + " UIHeCheng _OnClickSubType " + HeCheng + "/PanelGoods/Tabel/b1(Clone)\nwait 0.5\n"
+            + "call " + HeCheng + " UIHeCheng _OnClickGoods " + HeCheng + "/PanelGoods/Tabel/b1(Clone)/Tween/b2(Clone)\nwait 0.5\n"
+            + "call " + HeCheng + " UIHeCheng _OnClick btnHC\nwait 1\ndump " + HeCheng + "/i1\ncall " + HeCheng + " UIHeCheng _OnClick btnHC\n" + NoGood);
+
+        Assert.Contains("composed 1 of 1 'ruby_2' (list 1)", world.Game.ServerLog);
+        Assert.Contains("Lab_BR  [label \"[FF0000]0/3[-]\"]", output);
+        Assert.Contains("You do not have enough [55ff55]Ruby[-].", output);
+        Assert.DoesNotContain("EXCEPTION", output);
+    }
+
+    [Fact]
+    public void AReservePotionBoughtAndUsedRefillsHitPoints_AndTheLargeOneWantsCoupons()
+    {
+        string output = world.Run("call _UIRoot/TopLeft/UITopLeft UITopLeft_New ShowHPPool\nwait 1\ncall " + Pool + "/Item_HpPool1 Item_HpPool TryToBuy\nwait 0.5\n"
+            + Sure + "wait 1\ncall " + Pool + "/Item_HpPool1 Item_HpPool TryToUse\nwait 1\n" + Bar
+            + "call " + Pool + "/Item_HpPool2 Item_HpPool TryToBuy\n" + NoGood);
+
+        Assert.Contains("bought 1 'reserve_potion_s' for 10 of currency 51", world.Game.ServerLog);
+        Assert.Matches("health reserve gave 500 hp: (750|950)/999", world.Game.ServerLog);
+        Assert.Contains("LabProNum  [label \"" + Logged("health reserve gave 500 hp: (\\d+)/999") + "/999\"]", output);
+        Assert.Contains("You do not have enough [55ff55]Coupons[-].", output);
+        Assert.DoesNotContain("EXCEPTION", output);
+    }
+}
