@@ -93,6 +93,8 @@ namespace ServerStandIn
             new Setting(),
             new Achievement(),
             new Rank(),
+            new Mall(),
+            new Shop(),
         };
 
         /// <summary>The clients that have entered a map, for the jobs between players.</summary>
