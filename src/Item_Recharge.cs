@@ -270,7 +270,7 @@ public class Item_Recharge : MonoBehaviour
             return;
         }
 
-		if (SDKManager.CurLoginAcc.isGuestAcc && DataManager.AppConfig.FunctionCanUse(45) && BaseData.SDKPlatform == 2)
+		if (SDKManager.CurLoginAcc != null && SDKManager.CurLoginAcc.isGuestAcc && DataManager.AppConfig.FunctionCanUse(45) && BaseData.SDKPlatform == 2)
 		{
 			UnitySingleton<UIManager>.Instance.Open(UI_ID_NAME.UIKorBindTip);
 			return;

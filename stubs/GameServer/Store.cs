@@ -79,6 +79,12 @@ namespace ServerStandIn
         public SafeLock Safe { get; set; }
         public Dictionary<int, bool> Achievements { get; set; } = new Dictionary<int, bool>();
         public int AchievePoints { get; set; }
+        /// <summary>Recharge (Systems/Recharge.cs): the orders handed out (none is ever paid), the month card's first day (days since 1970, 0 none) and its claimed days, the level fund's gems and the gems taken back by level.</summary>
+        public List<string> RechargeOrders { get; set; } = new List<string>();
+        public int MonthCardStart { get; set; }
+        public List<int> MonthCardClaimed { get; set; } = new List<int>();
+        public int LevelFundGem { get; set; }
+        public Dictionary<int, int> LevelFundTaken { get; set; } = new Dictionary<int, int>();
     }
 
     /// <summary>An item in the role's bag: what the client's goods record (Goods.SetBaseInfo) is

@@ -1,26 +1,165 @@
-// Stand-in for the game's server: the recharge offers asked for on entering the world (jobs.md 55, recharge and VIP).
+// Stand-in for the game's server: recharge orders, the month card and the level fund (jobs.md 55, recharge and VIP).
+using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Xml.Linq;
 
 namespace ServerStandIn
 {
     /// <summary>
-    /// Recharge. On entering the world the client asks for the limited real-money offers of its
-    /// recharge channel (MSGC2S_MC_QUEST_REALMONEYBUY, 21/103 type 19, retype). The server answers one
-    /// MSGS2C_MC_REALMONEYBUY_INFO (20/103 type 33, NetManager.OnZGMsg → DataManager.SetRechargeZGInfo)
-    /// per offer it runs; the stand-in runs none (the client's RechargeConfig lists no products), so
-    /// it answers nothing.
+    /// Recharge. Choosing a product of the client's RechargeConfig (MSGC2S_RECHARGE_BUY, 21/104 type 1
+    /// {product name}) gets an order (MSGS2C_RECHARGE_ORDER, 20/104 type 1), which the client hands to
+    /// its SDK (SDKManager.PayOrder). No billing host is here: the order stays unpaid and no gems are
+    /// ever granted for it. On entering the world the client asks for the limited real-money offers
+    /// (MSGC2S_MC_QUEST_REALMONEYBUY, 21/103 type 19); the server runs none, so it answers nothing.
+    /// The month card (RechargeConfig MonthCard) and the level fund (MiscConfig LevelRecharge) are
+    /// bought for gems and pay back coupons, a day or a level (the windows show coupons); their state (MSGS2C_MISC_MCARD_STATUS
+    /// 20/77 type 95, MSGS2C_MISC_LVFUND_STATUS type 98) is sent on entering and kept on the role.
     /// </summary>
     public class Recharge : GameSystem
     {
+        private const int NoCard = -1;
+
         public override IEnumerable<(byte Param, int Type)> Messages
         {
-            get { yield return Of<MSGC2S_MC_QUEST_REALMONEYBUY>(); }
+            get
+            {
+                yield return Of<MSGC2S_MC_QUEST_REALMONEYBUY>();
+                yield return Of<MSGC2S_RECHARGE_BUY>();
+                yield return Of<MSGC2S_MISC_INVESTMCARD>();
+                yield return Of<MSGC2S_MISC_REWARDMCARD>();
+                yield return Of<MSGC2S_MISC_INVESTLVFUND>();
+                yield return Of<MSGC2S_MISC_REWARDLVFUND>();
+            }
+        }
+
+        public override void Entered(Client c)
+        {
+            MSGS2C_MISC_MCARD_STATUS card = new MSGS2C_MISC_MCARD_STATUS();
+            card.curday = CardDay(c);
+            card.data = card.curday == NoCard ? new int[0] : c.Role.MonthCardClaimed.ToArray();
+            card.num = card.data.Length;
+            c.Send(card);
+            MSGS2C_MISC_LVFUND_STATUS fund = new MSGS2C_MISC_LVFUND_STATUS();
+            fund.nLvFundGem = c.Role.LevelFundGem;
+            // Its list of levels taken is private to the client's class (DisposeMe reads it).
+            typeof(MSGS2C_MISC_LVFUND_STATUS).GetField("data", BindingFlags.NonPublic | BindingFlags.Instance)
+                .SetValue(fund, c.Role.LevelFundTaken.Select(t => new ServerGrandFund(t.Key, t.Value)).ToArray());
+            fund.num = c.Role.LevelFundTaken.Count;
+            c.Send(fund);
         }
 
         public override void Handle(Client c, byte param, byte type, byte[] body)
         {
-            MSGC2S_MC_QUEST_REALMONEYBUY m = MySerializer.Deserialize<MSGC2S_MC_QUEST_REALMONEYBUY>(body);
-            Log.Info(c.Name, "limited offers of recharge channel " + m.retype + ": none run, no answer");
+            RoleRecord r = c.Role;
+            (byte, int) m = (param, type);
+            if (m == Of<MSGC2S_MC_QUEST_REALMONEYBUY>())
+                Log.Info(c.Name, "limited offers of recharge channel " + MySerializer.Deserialize<MSGC2S_MC_QUEST_REALMONEYBUY>(body).retype + ": none run, no answer");
+            else if (m == Of<MSGC2S_RECHARGE_BUY>())
+                Order(c, MySerializer.Deserialize<MSGC2S_RECHARGE_BUY>(body).productID);
+            else if (m == Of<MSGC2S_MISC_INVESTMCARD>())
+            {
+                if (CardDay(c) != NoCard || !Wallet.Pay(c, EMoneyList.EML_GEM, (uint)Tables.Int(MonthCard(c), "GemCost")))
+                {
+                    Log.Info(c.Name, "month card: running or too few gems");
+                    return;
+                }
+                r.MonthCardStart = Today();
+                r.MonthCardClaimed.Clear();
+                c.Send(new MSGS2C_MISC_INVESTMCARD());
+                Log.Info(c.Name, "month card bought, day 1");
+            }
+            else if (m == Of<MSGC2S_MISC_REWARDMCARD>())
+            {
+                int day = CardDay(c);
+                if (day == NoCard || r.MonthCardClaimed.Contains(day))
+                {
+                    Log.Info(c.Name, "month card day " + day + ": nothing to claim");
+                    return;
+                }
+                r.MonthCardClaimed.Add(day);
+                uint coupons = (uint)Tables.Int(Tables.Child(MonthCard(c), "MonthCI", "day", day), "Coupon");
+                Wallet.Gain(c, EMoneyList.EML_COUPONS, coupons);
+                c.Send(new MSGS2C_MISC_REWARDMCARD());
+                Log.Info(c.Name, "month card day " + day + ": " + coupons + " coupons");
+            }
+            else if (m == Of<MSGC2S_MISC_INVESTLVFUND>())
+            {
+                int cost = MySerializer.Deserialize<MSGC2S_MISC_INVESTLVFUND>(body).nGemCost;
+                if (Fund(c, cost) == null || cost <= r.LevelFundGem || !Wallet.Pay(c, EMoneyList.EML_GEM, (uint)(cost - r.LevelFundGem)))
+                {
+                    Log.Info(c.Name, "level fund of " + cost + " gems refused (has " + r.LevelFundGem + ")");
+                    return;
+                }
+                r.LevelFundGem = cost;
+                MSGS2C_MISC_INVESTLVFUND bought = new MSGS2C_MISC_INVESTLVFUND();
+                bought.nGemCost = cost;
+                c.Send(bought);
+                Log.Info(c.Name, "level fund of " + cost + " gems");
+            }
+            else
+            {
+                int level = MySerializer.Deserialize<MSGC2S_MISC_REWARDLVFUND>(body).nLevel;
+                int back = Tables.Int(Tables.Child(Fund(c, r.LevelFundGem), "RInfo", "level", level), "RewardGem");
+                int taken = r.LevelFundTaken.GetValueOrDefault(level);
+                if (level > r.Level || back <= taken)
+                {
+                    Log.Info(c.Name, "level fund level " + level + ": nothing to take");
+                    return;
+                }
+                r.LevelFundTaken[level] = back;
+                Wallet.Gain(c, EMoneyList.EML_COUPONS, (uint)(back - taken));
+                MSGS2C_MISC_REWARDLVFUND got = new MSGS2C_MISC_REWARDLVFUND();
+                got.nLevel = level;
+                got.RewardGem = back;
+                c.Send(got);
+                Log.Info(c.Name, "level fund level " + level + ": " + (back - taken) + " coupons back");
+            }
+            c.Save();
+        }
+
+        /// <summary>An order for a product of the client's recharge table; it is kept on the role, unpaid.</summary>
+        private static void Order(Client c, string product)
+        {
+            if (!c.Tables.Rows("RechargeConfig", "recharge").Any(p => (string)p.Attribute("productName") == product))
+            {
+                Log.Info(c.Name, "recharge: no product '" + product + "'");
+                return;
+            }
+            string id = c.Role.CharId + "-" + (c.Role.RechargeOrders.Count + 1);
+            c.Role.RechargeOrders.Add(id);
+            MSGS2C_RECHARGE_ORDER order = new MSGS2C_RECHARGE_ORDER();
+            order.productid = product;
+            order.orderid = id;
+            order.notifyUrl = string.Empty;
+            order.szextension = string.Empty;
+            c.Send(order);
+            Log.Info(c.Name, "recharge order " + id + " for '" + product + "': handed to the client's SDK, unpaid (no gems)");
+        }
+
+        private static int Today()
+        {
+            return (int)(DateTimeOffset.UtcNow.ToUnixTimeSeconds() / 86400);
+        }
+
+        private static XElement MonthCard(Client c)
+        {
+            return c.Tables.Get("RechargeConfig")?.Element("MonthCard");
+        }
+
+        /// <summary>The month card's day (1 the day it was bought), -1 when none runs (its days are the table's MonthCI days).</summary>
+        private static int CardDay(Client c)
+        {
+            int day = Today() - c.Role.MonthCardStart + 1;
+            int last = MonthCard(c)?.Elements("MonthCI").Max(e => Tables.Int(e, "day")) ?? 0;
+            return c.Role.MonthCardStart == 0 || day > last ? NoCard : day;
+        }
+
+        /// <summary>The level fund tier of that gem cost, or null.</summary>
+        private static XElement Fund(Client c, int gemcost)
+        {
+            return c.Tables.Row("MiscConfig", "RechargeInfo", "gemcost", gemcost);
         }
     }
 }
