@@ -85,6 +85,8 @@ namespace ServerStandIn
         public List<int> MonthCardClaimed { get; set; } = new List<int>();
         public int LevelFundGem { get; set; }
         public Dictionary<int, int> LevelFundTaken { get; set; } = new Dictionary<int, int>();
+        /// <summary>The role's treasure draws (Systems/Lottery.cs), oldest first.</summary>
+        public List<LotteryDraw> LotteryLog { get; set; } = new List<LotteryDraw>();
     }
 
     /// <summary>An item in the role's bag: what the client's goods record (Goods.SetBaseInfo) is

@@ -95,6 +95,7 @@ namespace ServerStandIn
             new Rank(),
             new Mall(),
             new Shop(),
+            new Lottery(),
         };
 
         /// <summary>The clients that have entered a map, for the jobs between players.</summary>

@@ -101,7 +101,8 @@ namespace ServerStandIn
             else
             {
                 int level = MySerializer.Deserialize<MSGC2S_MISC_REWARDLVFUND>(body).nLevel;
-                int back = Tables.Int(Tables.Child(Fund(c, r.LevelFundGem), "RInfo", "level", level), "RewardGem");
+                XElement row = Tables.Child(Fund(c, r.LevelFundGem), "RInfo", "level", level);
+                int back = row == null ? 0 : Tables.Int(row, "RewardGem");
                 int taken = r.LevelFundTaken.GetValueOrDefault(level);
                 if (level > r.Level || back <= taken)
                 {

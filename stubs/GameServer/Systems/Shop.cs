@@ -108,6 +108,37 @@ namespace ServerStandIn
             return Enumerable.Range(0, r.BagSize).Where(p => !r.Items.Any(i => i.Pos == p)).DefaultIfEmpty(-1).First();
         }
 
+        /// <summary>Takes n of that goods from the bag's stacks (the client is told each stack's new amount, or its removal); false (nothing taken) when it holds fewer.</summary>
+        public static bool Take(Client c, string name, int n)
+        {
+            List<ItemRecord> stacks = c.Role.Items.Where(i => i.Name == name).ToList();
+            if (stacks.Sum(i => i.Amount) < n)
+                return false;
+            foreach (ItemRecord item in stacks)
+            {
+                int t = Math.Min(n, item.Amount);
+                if (t == 0)
+                    break;
+                item.Amount -= t;
+                n -= t;
+                if (item.Amount > 0)
+                {
+                    MSGS2C_AMOUNTCHANGED amount = new MSGS2C_AMOUNTCHANGED();
+                    amount.nContainerType = Bag;
+                    amount.nID = item.Id;
+                    amount.nAmount = (uint)item.Amount;
+                    c.Send(amount);
+                    continue;
+                }
+                c.Role.Items.Remove(item);
+                MSGS2C_REMOVEGOOD remove = new MSGS2C_REMOVEGOOD();
+                remove.nContainerType = Bag;
+                remove.nID = item.Id;
+                c.Send(remove);
+            }
+            return true;
+        }
+
         /// <summary>Puts a new item of that goods at the first free bag slot and sends it to the client's bag.</summary>
         public static ItemRecord ToBag(Client c, string name, int amount)
         {
