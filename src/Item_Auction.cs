@@ -72,6 +72,14 @@ public class Item_Auction : MonoBehaviour {
         }
     }
 
+    /// <summary>
+    /// The row's click, which the window's prefab wires with the row's lot: the buy page takes it.
+    /// </summary>
+    void OnClick()
+    {
+        NGUITools.FindInParents<UIAuctionBuy>(gameObject).OnClickGoods(curInfo);
+    }
+
     public void Hide()
     {
         curInfo = null;

@@ -87,6 +87,8 @@ namespace ServerStandIn
         public Dictionary<int, int> LevelFundTaken { get; set; } = new Dictionary<int, int>();
         /// <summary>The role's treasure draws (Systems/Lottery.cs), oldest first.</summary>
         public List<LotteryDraw> LotteryLog { get; set; } = new List<LotteryDraw>();
+        /// <summary>The role's auction sales and purchases (Systems/Auction.cs).</summary>
+        public List<AuctionLogRecord> AuctionLog { get; set; } = new List<AuctionLogRecord>();
     }
 
     /// <summary>An item in the role's bag: what the client's goods record (Goods.SetBaseInfo) is
@@ -114,6 +116,9 @@ namespace ServerStandIn
         /// <summary>Role ids start high so they never meet the client's own preview ids (8888, 9999).</summary>
         public uint NextCharId { get; set; } = 100001;
         public List<Account> Accounts { get; set; } = new List<Account>();
+        /// <summary>The auction house's lots, of all roles (Systems/Auction.cs).</summary>
+        public uint NextAuctionId { get; set; } = 1;
+        public List<AuctionLot> Auctions { get; set; } = new List<AuctionLot>();
     }
 
     /// <summary>
@@ -280,6 +285,17 @@ namespace ServerStandIn
         {
             lock (sync)
                 return data.Accounts.SelectMany(a => a.Roles).FirstOrDefault(match);
+        }
+
+        /// <summary>Runs f on the auction house's lots under the store's lock (ids from NextAuctionId), then writes the state file.</summary>
+        public T WithAuctions<T>(Func<StoreData, T> f)
+        {
+            lock (sync)
+            {
+                T result = f(data);
+                SaveLocked();
+                return result;
+            }
         }
 
         /// <summary>Writes the state file (after a change to an account or a role).</summary>

@@ -96,6 +96,7 @@ namespace ServerStandIn
             new Mall(),
             new Shop(),
             new Lottery(),
+            new Auction(),
         };
 
         /// <summary>The clients that have entered a map, for the jobs between players.</summary>

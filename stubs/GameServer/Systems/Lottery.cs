@@ -70,7 +70,7 @@ namespace ServerStandIn
                 Log.Info(c.Name, "lottery " + m.type + ": " + have + "/" + need + " " + ticket + ", " + gems + " gems lacking (has " + c.Role.Gem + ") or a full bag");
                 return;
             }
-            Shop.Take(c, ticket, have);
+            Shop.Take(c, c.Role.Items.Where(i => i.Name == ticket), have);
             MSGS2C_MISC_LOTTERY answer = new MSGS2C_MISC_LOTTERY();
             answer.ntype = m.type;
             answer.nCredit = (int)Wallet.Have(c.Role, EMoneyList.EML_LOTTERY);

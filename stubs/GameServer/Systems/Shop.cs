@@ -108,10 +108,10 @@ namespace ServerStandIn
             return Enumerable.Range(0, r.BagSize).Where(p => !r.Items.Any(i => i.Pos == p)).DefaultIfEmpty(-1).First();
         }
 
-        /// <summary>Takes n of that goods from the bag's stacks (the client is told each stack's new amount, or its removal); false (nothing taken) when it holds fewer.</summary>
-        public static bool Take(Client c, string name, int n)
+        /// <summary>Takes n from those bag stacks (the client is told each stack's new amount, or its removal); false (nothing taken) when they hold fewer.</summary>
+        public static bool Take(Client c, IEnumerable<ItemRecord> from, int n)
         {
-            List<ItemRecord> stacks = c.Role.Items.Where(i => i.Name == name).ToList();
+            List<ItemRecord> stacks = from.ToList();
             if (stacks.Sum(i => i.Amount) < n)
                 return false;
             foreach (ItemRecord item in stacks)
