@@ -87,6 +87,8 @@ namespace ServerStandIn
         public Dictionary<int, int> LevelFundTaken { get; set; } = new Dictionary<int, int>();
         /// <summary>The role's treasure draws (Systems/Lottery.cs), oldest first.</summary>
         public List<LotteryDraw> LotteryLog { get; set; } = new List<LotteryDraw>();
+        /// <summary>The paid level fund (Systems/PaidEvents.cs): 0 once bought, then each level whose reward was claimed.</summary>
+        public List<int> PaidFund { get; set; } = new List<int>();
         /// <summary>The role's auction sales and purchases (Systems/Auction.cs).</summary>
         public List<AuctionLogRecord> AuctionLog { get; set; } = new List<AuctionLogRecord>();
     }
