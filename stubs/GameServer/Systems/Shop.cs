@@ -1,4 +1,4 @@
-// Stand-in for the game's server: the shops (MSGC2S_SHOPOPEN, MSGC2S_SHOPBUY; jobs.md 53) and what the commerce systems share: their setup (Setup/commerce.xml) and goods into the bag.
+// Stand-in for the game's server: the shops (MSGC2S_SHOPOPEN, MSGC2S_SHOPBUY; jobs.md 53), buying an item past its time again (MSGC2S_MISC_GOODS_REBUY) and what the commerce systems share: their setup (Setup/commerce.xml) and goods into the bag.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -34,6 +34,7 @@ namespace ServerStandIn
             {
                 yield return Of<MSGC2S_SHOPOPEN>();
                 yield return Of<MSGC2S_SHOPBUY>();
+                yield return Of<MSGC2S_MISC_GOODS_REBUY>();
             }
         }
 
@@ -64,6 +65,11 @@ namespace ServerStandIn
                 Log.Info(c.Name, "shop " + id + ": " + open.num + " goods");
                 return;
             }
+            if ((param, (int)type) == Of<MSGC2S_MISC_GOODS_REBUY>())
+            {
+                Rebuy(c, MySerializer.Deserialize<MSGC2S_MISC_GOODS_REBUY>(body).nGoodID);
+                return;
+            }
             MSGC2S_SHOPBUY m = MySerializer.Deserialize<MSGC2S_SHOPBUY>(body);
             XElement goods = Find(m.nShopID).Elements("Goods").ElementAtOrDefault(m.ucIdx);
             if (goods == null || Tables.Int(goods, "Goods") != m.dwIdx)
@@ -74,6 +80,28 @@ namespace ServerStandIn
             if (!Buy(c, goods, (int)m.unAmount, Tables.Int(goods, "Price")))
                 return;
             c.Send(new MSGS2C_SHOPBUY());
+        }
+
+        /// <summary>
+        /// Buying again (UIRebuyGood, from the tip of an item past its time, EGAP_ACTUAL_TIMEOUT): the
+        /// item's goods row's XFCost gems (as the window asks) take it out of the bag for a new item of
+        /// the row's RebuyGIndex goods (its own when 0), with no time limit.
+        /// </summary>
+        private static void Rebuy(Client c, uint id)
+        {
+            ItemRecord item = c.Role.Items.FirstOrDefault(i => i.Id == id);
+            XElement row = item == null ? null : c.Tables.Rows("goods", "GoodAttr").FirstOrDefault(e => (string)e.Attribute("OrigName") == item.Name);
+            ItemAddon end = item?.Addons.FirstOrDefault(a => a.Type == (int)EGOODS_ADDON_PRO.EGAP_ACTUAL_TIMEOUT);
+            XElement again = row == null ? null : c.Tables.Row("goods", "GoodAttr", "Index", Tables.Int(row, "RebuyGIndex") == 0 ? Tables.Int(row, "Index") : Tables.Int(row, "RebuyGIndex"));
+            if (end == null || end.Value > DateTimeOffset.UtcNow.ToUnixTimeSeconds() || again == null || !Wallet.Pay(c, EMoneyList.EML_GEM, (uint)Tables.Int(row, "XFCost")))
+            {
+                Log.Info(c.Name, "buy again item " + id + ": not an item past its time or too few gems");
+                return;
+            }
+            Take(c, new[] { item }, item.Amount);
+            ToBag(c, (string)again.Attribute("OrigName"), 1);
+            c.Save();
+            Log.Info(c.Name, "bought again '" + item.Name + "' for " + Tables.Int(row, "XFCost") + " gems: a new '" + (string)again.Attribute("OrigName") + "'");
         }
 
         /// <summary>The setup of that shop (an empty one when the setup has none).</summary>
