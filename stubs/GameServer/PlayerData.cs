@@ -52,18 +52,15 @@ namespace ServerStandIn
         /// The decoded player data: u32 record count (the client skips this word), u32 end offset
         /// (absolute, header included), then records {u32 type, u32 size, bytes}, closed by an
         /// empty record of type 1000: the BASEPROPERTY record that makes the main player, then its
-        /// bag, its money and its achievements.
+        /// bag, its worn equipment, its money and its achievements.
         /// </summary>
         public static byte[] Decoded(RoleRecord role, Tables tables)
         {
             RecordWriter bag = new RecordWriter();
             bag.Int(role.BagSize);
-            bag.Int(role.Items.Count);
-            foreach (ItemRecord item in role.Items)
-            {
-                bag.Int(item.Pos);
-                Goods(bag, item);
-            }
+            Items(bag, role.Items);
+            RecordWriter equips = new RecordWriter();
+            Items(equips, role.Equips);
             RecordWriter money = new RecordWriter();
             money.UInt(role.Gold);
             money.UInt(role.Coupons);
@@ -76,6 +73,7 @@ namespace ServerStandIn
             {
                 (ECBINARYDATAWITHCLIENT.ECB_BASEPROPERTY, BaseProperty(role)),
                 (ECBINARYDATAWITHCLIENT.ECB_PACKET, bag.ToArray()),
+                (ECBINARYDATAWITHCLIENT.ECB_EQUIPMENT, equips.ToArray()),
                 (ECBINARYDATAWITHCLIENT.ECB_MONEY, money.ToArray()),
             }.Concat(Systems.All.SelectMany(s => s.Records(role, tables))).ToArray();
             int end = 8 + 8;
@@ -175,6 +173,18 @@ namespace ServerStandIn
             w.Short((short)RoleState.STATE_PEACE);
             w.Short(0);                     // action
             return w;
+        }
+
+        /// <summary>A list of items as the bag, depot and equipment records hold them: the count,
+        /// then each item's slot and goods record.</summary>
+        public static void Items(RecordWriter w, List<ItemRecord> items)
+        {
+            w.Int(items.Count);
+            foreach (ItemRecord item in items)
+            {
+                w.Int(item.Pos);
+                Goods(w, item);
+            }
         }
 
         /// <summary>A role-list slot (SelectUserInfo); null gives the empty slot (CharID 0).</summary>

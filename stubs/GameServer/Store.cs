@@ -91,6 +91,19 @@ namespace ServerStandIn
         public List<int> PaidFund { get; set; } = new List<int>();
         /// <summary>The role's auction sales and purchases (Systems/Auction.cs).</summary>
         public List<AuctionLogRecord> AuctionLog { get; set; } = new List<AuctionLogRecord>();
+        /// <summary>Guild contribution (EML_FAMILYCONT), spent on guild skills (Systems/GuildHQ.cs).</summary>
+        public uint FamilyCont { get; set; }
+        /// <summary>Worn equipment: Pos is the EQUIP_POS slot.</summary>
+        public List<ItemRecord> Equips { get; set; } = new List<ItemRecord>();
+        /// <summary>The depot's items: Pos is the depot slot.</summary>
+        public List<ItemRecord> Depot { get; set; } = new List<ItemRecord>();
+        /// <summary>Hit points in the health reserve (script var storehp_value).</summary>
+        public int HpReserve { get; set; }
+        /// <summary>The reserve refills below this percentage of hit points (restorehp_propvalue);
+        /// the client's table gives none for a new role, the stand-in starts at half.</summary>
+        public int HpReserveAt { get; set; } = 50;
+        /// <summary>The mastery currency (EML_SPCE_GOLD), which the mastery tab spends.</summary>
+        public uint SpecGold { get; set; }
     }
 
     /// <summary>An item in the role's bag: what the client's goods record (Goods.SetBaseInfo) is
@@ -121,6 +134,8 @@ namespace ServerStandIn
         /// <summary>The auction house's lots, of all roles (Systems/Auction.cs).</summary>
         public uint NextAuctionId { get; set; } = 1;
         public List<AuctionLot> Auctions { get; set; } = new List<AuctionLot>();
+        /// <summary>The guilds (Systems/Guild.cs), shared by the roles of every account.</summary>
+        public List<GuildRecord> Guilds { get; set; } = new List<GuildRecord>();
     }
 
     /// <summary>
@@ -147,6 +162,12 @@ namespace ServerStandIn
                 data = JsonSerializer.Deserialize<StoreData>(File.ReadAllText(path), json) ?? new StoreData();
                 Log.Info("store", "read " + data.Accounts.Count + " accounts from " + path);
             }
+        }
+
+        /// <summary>The guilds; Systems/Guild.cs locks the list while it reads or changes it.</summary>
+        public List<GuildRecord> Guilds
+        {
+            get { return data.Guilds; }
         }
 
         public Account FindAccount(string name)

@@ -86,7 +86,7 @@ namespace ServerStandIn
             {
                 uint id = MySerializer.Deserialize<MSGC2S_CANCELAUCTION>(body).Auctionid;
                 AuctionLot lot = c.Store.WithAuctions(d => Remove(d, l => l.Id == id && l.SellerId == c.Role.CharId));
-                if (lot == null || Shop.FreePos(c.Role) < 0)
+                if (lot == null || Bag.FreePos(c.Role.Items, c.Role.BagSize) < 0)
                 {
                     Log.Info(c.Name, "auction " + id + ": not this role's lot or a full bag");
                     return;
@@ -148,7 +148,7 @@ namespace ServerStandIn
                 return;
             }
             ItemRecord sold = new ItemRecord { Id = item.Id, Name = item.Name, Amount = m.nCount, Addons = item.Addons };
-            Shop.Take(c, new[] { item }, m.nCount);
+            Bag.Take(c, item, m.nCount);
             uint hours = (uint)Tables.Int(Shop.Setup("Auction").First(), "Hours");
             AuctionLot lot = c.Store.WithAuctions(d =>
             {
@@ -164,7 +164,7 @@ namespace ServerStandIn
         private static void Buy(Client c, uint id, uint now)
         {
             RoleRecord r = c.Role;
-            AuctionLot lot = c.Store.WithAuctions(d => Remove(d, l => l.Id == id && l.EndTime > now && l.SellerId != r.CharId && r.Gem >= l.Price && Shop.FreePos(r) >= 0));
+            AuctionLot lot = c.Store.WithAuctions(d => Remove(d, l => l.Id == id && l.EndTime > now && l.SellerId != r.CharId && r.Gem >= l.Price && Bag.FreePos(r.Items, r.BagSize) >= 0));
             if (lot == null)
             {
                 Log.Info(c.Name, "auction " + id + ": not on sale, own, too few gems (" + r.Gem + ") or a full bag");
@@ -201,13 +201,14 @@ namespace ServerStandIn
         /// <summary>A lot's item into the role's bag, as a new item of the role.</summary>
         private static void Back(Client c, ItemRecord item)
         {
-            Shop.ToBag(c, item.Name, item.Amount).Addons = item.Addons;
+            item.Id = Bag.NewId(c.Role);
+            Bag.Put(c, item);
             c.Save();
         }
 
         private static XElement Row(Client c, string name)
         {
-            return c.Tables.Rows("goods", "GoodAttr").FirstOrDefault(e => (string)e.Attribute("OrigName") == name) ?? new XElement("none");
+            return Bag.Row(c, name) ?? new XElement("none");
         }
 
         /// <summary>The lots as OnAuctionGoodsList (with the seller) or OnMyAuction reads them: count, then id, price, seconds left, [seller,] 0, goods record.</summary>

@@ -97,6 +97,15 @@ namespace ServerStandIn
             new Shop(),
             new Lottery(),
             new Auction(),
+            new Guild(),
+            new GuildHQ(),
+            new GuildLeague(),
+            new GuildWar(),
+            new GuildBoss(),
+            new Bag(),
+            new Equip(),
+            new HpPool(),
+            new Craft(),
         };
 
         /// <summary>The clients that have entered a map, for the jobs between players.</summary>

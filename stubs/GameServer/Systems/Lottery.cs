@@ -54,7 +54,7 @@ namespace ServerStandIn
             MSGC2S_MISC_LOTTERY m = MySerializer.Deserialize<MSGC2S_MISC_LOTTERY>(body);
             XElement board = c.Tables.Row("lottery", "NewBase", "Type", m.type);
             List<XElement> prizes = board == null ? new List<XElement>() : board.Elements("List").ToList();
-            XElement cost = board == null ? null : c.Tables.Row("goods", "GoodAttr", "Index", Tables.Int(board, "CostGoodsIndex"));
+            XElement cost = board == null ? null : Bag.RowByIndex(c, Tables.Int(board, "CostGoodsIndex"));
             if (prizes.Count == 0 || cost == null)
             {
                 Log.Info(c.Name, "lottery " + m.type + ": no such board");
@@ -65,12 +65,12 @@ namespace ServerStandIn
             int need = Tables.Int(board, m.consflag == 0 ? "CostGoodsNum" : "CostGoodsTenNum");
             int have = Math.Min(need, c.Role.Items.Where(i => i.Name == ticket).Sum(i => i.Amount));
             uint gems = (uint)((need - have) * Tables.Int(board, "OneGoodsEqualGem"));
-            if (Shop.FreePos(c.Role) < 0 || !Wallet.Pay(c, EMoneyList.EML_GEM, gems))
+            if (Bag.FreePos(c.Role.Items, c.Role.BagSize) < 0 || !Wallet.Pay(c, EMoneyList.EML_GEM, gems))
             {
                 Log.Info(c.Name, "lottery " + m.type + ": " + have + "/" + need + " " + ticket + ", " + gems + " gems lacking (has " + c.Role.Gem + ") or a full bag");
                 return;
             }
-            Shop.Take(c, c.Role.Items.Where(i => i.Name == ticket), have);
+            Bag.TakeByName(c, ticket, have);
             MSGS2C_MISC_LOTTERY answer = new MSGS2C_MISC_LOTTERY();
             answer.ntype = m.type;
             answer.nCredit = (int)Wallet.Have(c.Role, EMoneyList.EML_LOTTERY);
@@ -84,9 +84,9 @@ namespace ServerStandIn
             uint now = (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
             foreach (LotteryReward_S2C prize in answer.data)
             {
-                XElement row = c.Tables.Row("goods", "GoodAttr", "Index", prize.nGoodsIndex) ?? new XElement("none");
-                if (row.Attribute("OrigName") != null && Shop.FreePos(c.Role) >= 0)
-                    Shop.ToBag(c, (string)row.Attribute("OrigName"), prize.nCount);
+                XElement row = Bag.RowByIndex(c, prize.nGoodsIndex) ?? new XElement("none");
+                if (row.Attribute("OrigName") != null)
+                    Bag.Give(c, (string)row.Attribute("OrigName"), prize.nCount);
                 c.Role.LotteryLog.Add(new LotteryDraw
                 {
                     Time = now,

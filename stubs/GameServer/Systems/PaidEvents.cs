@@ -66,16 +66,16 @@ namespace ServerStandIn
             {
                 int level = MySerializer.Deserialize<MSGC2S_MC_LEVELFUND_REWARD>(body).nLevel;
                 XElement row = Tables.Child(table, "Level", "id", level);
-                if (row == null || !fund.Contains(Bought) || fund.Contains(level) || c.Role.Level < level || Shop.FreePos(c.Role) < 0)
+                if (row == null || !fund.Contains(Bought) || fund.Contains(level) || c.Role.Level < level || Bag.FreePos(c.Role.Items, c.Role.BagSize) < 0)
                 {
                     Log.Info(c.Name, "paid level fund level " + level + ": not bought, not reached, claimed or a full bag");
                     return;
                 }
                 foreach (XElement reward in row.Elements("Reward"))
                 {
-                    XElement goods = c.Tables.Row("goods", "GoodAttr", "Index", Tables.Int(reward, "index"));
-                    if (goods != null && Shop.FreePos(c.Role) >= 0)
-                        Shop.ToBag(c, (string)goods.Attribute("OrigName"), Tables.Int(reward, "count"));
+                    XElement goods = Bag.RowByIndex(c, Tables.Int(reward, "index"));
+                    if (goods != null)
+                        Bag.Give(c, (string)goods.Attribute("OrigName"), Tables.Int(reward, "count"));
                 }
                 fund.Add(level);
                 c.Save();

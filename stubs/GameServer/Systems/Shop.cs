@@ -1,4 +1,4 @@
-// Stand-in for the game's server: the shops (MSGC2S_SHOPOPEN, MSGC2S_SHOPBUY; jobs.md 53), buying an item past its time again (MSGC2S_MISC_GOODS_REBUY) and what the commerce systems share: their setup (Setup/commerce.xml) and goods into the bag.
+// Stand-in for the game's server: the shops (MSGC2S_SHOPOPEN, MSGC2S_SHOPBUY; jobs.md 53), buying an item past its time again (MSGC2S_MISC_GOODS_REBUY) and the commerce systems' setup (Setup/commerce.xml).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -12,12 +12,12 @@ namespace ServerStandIn
     /// the lottery's shop) answers MSGS2C_SHOPOPEN (20/1 type 68) with the goods the server's setup
     /// gives that shop (Setup/commerce.xml; the client ships no table of them). Buying (21/1 type 202
     /// {shop, goods slot, goods index, amount}) takes the price times the amount in the goods' currency
-    /// (<see cref="Wallet"/>), puts the goods in the bag and answers MSGS2C_SHOPBUY (20/1 type 216).
+    /// (<see cref="Wallet"/>), puts the goods in the bag (<see cref="Bag.Give"/>) and answers MSGS2C_SHOPBUY (20/1 type 216).
     /// </summary>
     public class Shop : GameSystem
     {
         /// <summary>PLAYER_EXTEND_ID.PEI_PACKET: the bag.</summary>
-        private const uint Bag = 1;
+        private const byte BagContainer = 1;
 
         private static readonly Lazy<XElement> setup = new Lazy<XElement>(() =>
             XDocument.Load(Path.Combine(AppContext.BaseDirectory, "Setup", "commerce.xml")).Root);
@@ -48,7 +48,7 @@ namespace ServerStandIn
                 open.nShopID = id;
                 open.lMainPriceType1 = (byte)Tables.Int(shop, "PriceType1");
                 open.lMainPriceType2 = (byte)Tables.Int(shop, "PriceType2");
-                open.lDefaultContainer = (byte)Bag;
+                open.lDefaultContainer = BagContainer;
                 open.stags = Enumerable.Range(0, 5).Select(i => new ShopTag()).ToArray();
                 open.goods = shop.Elements("Goods").Select((g, i) => new ShopGoods
                 {
@@ -90,16 +90,16 @@ namespace ServerStandIn
         private static void Rebuy(Client c, uint id)
         {
             ItemRecord item = c.Role.Items.FirstOrDefault(i => i.Id == id);
-            XElement row = item == null ? null : c.Tables.Rows("goods", "GoodAttr").FirstOrDefault(e => (string)e.Attribute("OrigName") == item.Name);
+            XElement row = item == null ? null : Bag.Row(c, item.Name);
             ItemAddon end = item?.Addons.FirstOrDefault(a => a.Type == (int)EGOODS_ADDON_PRO.EGAP_ACTUAL_TIMEOUT);
-            XElement again = row == null ? null : c.Tables.Row("goods", "GoodAttr", "Index", Tables.Int(row, "RebuyGIndex") == 0 ? Tables.Int(row, "Index") : Tables.Int(row, "RebuyGIndex"));
+            XElement again = row == null ? null : Bag.RowByIndex(c, Tables.Int(row, "RebuyGIndex") == 0 ? Tables.Int(row, "Index") : Tables.Int(row, "RebuyGIndex"));
             if (end == null || end.Value > DateTimeOffset.UtcNow.ToUnixTimeSeconds() || again == null || !Wallet.Pay(c, EMoneyList.EML_GEM, (uint)Tables.Int(row, "XFCost")))
             {
                 Log.Info(c.Name, "buy again item " + id + ": not an item past its time or too few gems");
                 return;
             }
-            Take(c, new[] { item }, item.Amount);
-            ToBag(c, (string)again.Attribute("OrigName"), 1);
+            Bag.Take(c, item, item.Amount);
+            Bag.Give(c, (string)again.Attribute("OrigName"), 1);
             c.Save();
             Log.Info(c.Name, "bought again '" + item.Name + "' for " + Tables.Int(row, "XFCost") + " gems: a new '" + (string)again.Attribute("OrigName") + "'");
         }
@@ -118,70 +118,16 @@ namespace ServerStandIn
         {
             EMoneyList currency = (EMoneyList)Tables.Int(goods, "PriceType");
             uint cost = (uint)(price * amount);
-            XElement row = c.Tables.Row("goods", "GoodAttr", "Index", Tables.Int(goods, "Goods"));
-            if (row == null || amount <= 0 || FreePos(c.Role) < 0 || !Wallet.Pay(c, currency, cost))
+            XElement row = Bag.RowByIndex(c, Tables.Int(goods, "Goods"));
+            if (row == null || amount <= 0 || Bag.FreePos(c.Role.Items, c.Role.BagSize) < 0 || !Wallet.Pay(c, currency, cost))
             {
                 Log.Info(c.Name, "buy " + amount + " x goods " + Tables.Int(goods, "Goods") + " for " + cost + " of " + currency + ": refused (have " + Wallet.Have(c.Role, currency) + ")");
                 return false;
             }
-            ToBag(c, (string)row.Attribute("OrigName"), Tables.Int(goods, "Count") * amount);
+            Bag.Give(c, (string)row.Attribute("OrigName"), Tables.Int(goods, "Count") * amount);
             c.Save();
             Log.Info(c.Name, "bought " + amount + " x goods " + Tables.Int(goods, "Goods") + " for " + cost + " of " + currency + ", " + Wallet.Have(c.Role, currency) + " left");
             return true;
-        }
-
-        /// <summary>The role's first free bag slot, -1 when the bag is full.</summary>
-        public static int FreePos(RoleRecord r)
-        {
-            return Enumerable.Range(0, r.BagSize).Where(p => !r.Items.Any(i => i.Pos == p)).DefaultIfEmpty(-1).First();
-        }
-
-        /// <summary>Takes n from those bag stacks (the client is told each stack's new amount, or its removal); false (nothing taken) when they hold fewer.</summary>
-        public static bool Take(Client c, IEnumerable<ItemRecord> from, int n)
-        {
-            List<ItemRecord> stacks = from.ToList();
-            if (stacks.Sum(i => i.Amount) < n)
-                return false;
-            foreach (ItemRecord item in stacks)
-            {
-                int t = Math.Min(n, item.Amount);
-                if (t == 0)
-                    break;
-                item.Amount -= t;
-                n -= t;
-                if (item.Amount > 0)
-                {
-                    MSGS2C_AMOUNTCHANGED amount = new MSGS2C_AMOUNTCHANGED();
-                    amount.nContainerType = Bag;
-                    amount.nID = item.Id;
-                    amount.nAmount = (uint)item.Amount;
-                    c.Send(amount);
-                    continue;
-                }
-                c.Role.Items.Remove(item);
-                MSGS2C_REMOVEGOOD remove = new MSGS2C_REMOVEGOOD();
-                remove.nContainerType = Bag;
-                remove.nID = item.Id;
-                c.Send(remove);
-            }
-            return true;
-        }
-
-        /// <summary>Puts a new item of that goods at the first free bag slot and sends it to the client's bag.</summary>
-        public static ItemRecord ToBag(Client c, string name, int amount)
-        {
-            RoleRecord r = c.Role;
-            ItemRecord item = new ItemRecord { Id = r.Items.Select(i => i.Id).DefaultIfEmpty(0u).Max() + 1, Pos = FreePos(r), Name = name, Amount = amount };
-            r.Items.Add(item);
-            MSGS2C_ADDGOOD add = new MSGS2C_ADDGOOD();
-            add.nContainerType = Bag;
-            add.girdIndex = item.Pos;
-            RecordWriter w = new RecordWriter();
-            PlayerData.Goods(w, item);
-            add.data = w.ToArray();
-            add.num = add.data.Length;
-            c.Send(add);
-            return item;
         }
     }
 }
