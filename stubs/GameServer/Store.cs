@@ -79,6 +79,18 @@ namespace ServerStandIn
         public SafeLock Safe { get; set; }
         public Dictionary<int, bool> Achievements { get; set; } = new Dictionary<int, bool>();
         public int AchievePoints { get; set; }
+        /// <summary>Recharge (Systems/Recharge.cs): the orders handed out (none is ever paid), the month card's first day (days since 1970, 0 none) and its claimed days, the level fund's gems and the gems taken back by level.</summary>
+        public List<string> RechargeOrders { get; set; } = new List<string>();
+        public int MonthCardStart { get; set; }
+        public List<int> MonthCardClaimed { get; set; } = new List<int>();
+        public int LevelFundGem { get; set; }
+        public Dictionary<int, int> LevelFundTaken { get; set; } = new Dictionary<int, int>();
+        /// <summary>The role's treasure draws (Systems/Lottery.cs), oldest first.</summary>
+        public List<LotteryDraw> LotteryLog { get; set; } = new List<LotteryDraw>();
+        /// <summary>The paid level fund (Systems/PaidEvents.cs): 0 once bought, then each level whose reward was claimed.</summary>
+        public List<int> PaidFund { get; set; } = new List<int>();
+        /// <summary>The role's auction sales and purchases (Systems/Auction.cs).</summary>
+        public List<AuctionLogRecord> AuctionLog { get; set; } = new List<AuctionLogRecord>();
         /// <summary>Guild contribution (EML_FAMILYCONT), spent on guild skills (Systems/GuildHQ.cs).</summary>
         public uint FamilyCont { get; set; }
         /// <summary>Worn equipment: Pos is the EQUIP_POS slot.</summary>
@@ -171,6 +183,9 @@ namespace ServerStandIn
         /// <summary>Role ids start high so they never meet the client's own preview ids (8888, 9999).</summary>
         public uint NextCharId { get; set; } = 100001;
         public List<Account> Accounts { get; set; } = new List<Account>();
+        /// <summary>The auction house's lots, of all roles (Systems/Auction.cs).</summary>
+        public uint NextAuctionId { get; set; } = 1;
+        public List<AuctionLot> Auctions { get; set; } = new List<AuctionLot>();
         /// <summary>The guilds (Systems/Guild.cs), shared by the roles of every account.</summary>
         public List<GuildRecord> Guilds { get; set; } = new List<GuildRecord>();
     }
@@ -345,6 +360,17 @@ namespace ServerStandIn
         {
             lock (sync)
                 return data.Accounts.SelectMany(a => a.Roles).FirstOrDefault(match);
+        }
+
+        /// <summary>Runs f on the auction house's lots under the store's lock (ids from NextAuctionId), then writes the state file.</summary>
+        public T WithAuctions<T>(Func<StoreData, T> f)
+        {
+            lock (sync)
+            {
+                T result = f(data);
+                SaveLocked();
+                return result;
+            }
         }
 
         /// <summary>Writes the state file (after a change to an account or a role).</summary>
