@@ -79,6 +79,10 @@ namespace ServerStandIn
         public SafeLock Safe { get; set; }
         public Dictionary<int, bool> Achievements { get; set; } = new Dictionary<int, bool>();
         public int AchievePoints { get; set; }
+        /// <summary>The bosses the role follows (leaderwar Index, Systems/Bosses.cs).</summary>
+        public List<uint> BossFollows { get; set; } = new List<uint>();
+        /// <summary>Where the role stood in the world before it went onto an instance map, null in the world (Systems/CopyRoom.cs).</summary>
+        public PlaceRecord Back { get; set; }
     }
 
     /// <summary>An item in the role's bag: what the client's goods record (Goods.SetBaseInfo) is

@@ -1,30 +1,142 @@
-// Stand-in for the game's server: the world bosses' state asked for on entering a map (jobs.md 68, world, personal and cross-server bosses).
+// Stand-in for the game's server: the bosses' state, following them, going to their map and the damage rank there (jobs.md 68, world, personal and cross-server bosses).
+using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Xml.Linq;
 
 namespace ServerStandIn
 {
     /// <summary>
-    /// Bosses. The boss state (MSGC2S_BOSS_STATUS, 21/100 type 4, on each map and from the boss and
-    /// map windows) is answered with MSGS2C_BOSS_STATUS (20/100 type 6, NetManager.OnUpdataBossInfo →
-    /// ActiveManager.SetBossInfo): one entry per boss of the client's leaderwar table (WorldBossConfig
-    /// LeaderWar rows, by Index), with the time its respawn ends and whether the role follows it. The
-    /// stand-in kills no bosses (all up: end time 0) and the store keeps no follows.
+    /// Bosses: the rows of the client's leaderwar table (WorldBossConfig LeaderWar, by Index), each
+    /// the monster OrcName on the map MapID (the map's shapes, <see cref="MapShapes"/>).
+    /// The boss state (MSGC2S_BOSS_STATUS, 21/100 type 4, on each map and from the boss and map
+    /// windows) is answered with MSGS2C_BOSS_STATUS (20/100 type 6 → ActiveManager.SetBossInfo): each
+    /// boss with the time its respawn ends and whether the role follows it. The client's tables give
+    /// no respawn time and the stand-in respawns nothing, so every boss is up (end time 0).
+    /// Following (MSGC2S_SETINTREST, type 3) a boss the table lets be followed (bCanGZ 1) is kept on
+    /// the role (RoleRecord.BossFollows) and answered with MSGS2C_SETINTREST (20/100 type 4).
+    /// The boss window's go button (MSGC2S_MISC_CHUANSONG, 21/77 type 18, with the boss's Index as
+    /// its transfer type) takes the role onto the boss's map (<see cref="Regions"/>). On a leader war
+    /// map (REGIONAI 105, where the client opens the damage rank UIBossHurt) the role gets the roles
+    /// on the map (MSGS2C_LEADERWAR_ENTERREGION, type 3) and the damage rank (MSGS2C_LEADERWAR_HURTINFO,
+    /// type 2), again with each boss state. The stand-in does not see who hits a boss (combat is
+    /// another system's): a role's damage is the hit points the map's bosses lost since it came.
     /// </summary>
     public class Bosses : GameSystem
     {
+        private const int LeaderWar = 105;
+
+        /// <summary>The hit points of each boss shape when each role came onto its map: (temp id, role id).</summary>
+        private static readonly Dictionary<(uint, uint), ulong> seen = new Dictionary<(uint, uint), ulong>();
+
         public override IEnumerable<(byte Param, int Type)> Messages
         {
-            get { yield return Of<MSGC2S_BOSS_STATUS>(); }
+            get
+            {
+                yield return Of<MSGC2S_BOSS_STATUS>();
+                yield return Of<MSGC2S_SETINTREST>();
+                yield return Of<MSGC2S_MISC_CHUANSONG>();
+            }
         }
 
         public override void Handle(Client c, byte param, byte type, byte[] body)
         {
-            MSGS2C_BOSS_STATUS r = new MSGS2C_BOSS_STATUS();
-            r.data = c.Tables.Rows("leaderwar", "LeaderWar").Select(e => new BossServerInfo { ucIndex = (uint)Tables.Int(e, "Index") }).ToArray();
-            r.num = r.data.Length;
+            if ((param, type) == Of<MSGC2S_SETINTREST>())
+                Follow(c, MySerializer.Deserialize<MSGC2S_SETINTREST>(body));
+            else if ((param, type) == Of<MSGC2S_MISC_CHUANSONG>())
+                Go(c, MySerializer.Deserialize<MSGC2S_MISC_CHUANSONG>(body).type);
+            else
+            {
+                MSGS2C_BOSS_STATUS r = new MSGS2C_BOSS_STATUS();
+                r.data = c.Tables.Rows("leaderwar", "LeaderWar").Select(e => new BossServerInfo((uint)Tables.Int(e, "Index"), (byte)(c.Role.BossFollows.Contains((uint)Tables.Int(e, "Index")) ? 1 : 0))).ToArray();
+                r.num = r.data.Length;
+                c.Send(r);
+                Log.Info(c.Name, "boss state: " + r.num + " bosses, " + c.Role.BossFollows.Count + " followed");
+                if (Regions.Usage(c.Tables, c.Role.MapId) == LeaderWar)
+                    SendRank(c);
+            }
+        }
+
+        public override void Entered(Client c)
+        {
+            if (Regions.Usage(c.Tables, c.Role.MapId) != LeaderWar)
+                return;
+            lock (seen)
+                foreach (Shape s in BossShapes(c))
+                    seen[(s.TempId, c.Role.CharId)] = s.Hp;
+            MSGS2C_LEADERWAR_ENTERREGION e = new MSGS2C_LEADERWAR_ENTERREGION();
+            e.data = OnMap(c).Select(o => new worldBossJoin { szName = o.Role.Name, uid = o.Role.CharId }).ToArray();
+            e.num = e.data.Length;
+            c.Send(e);
+            SendRank(c);
+        }
+
+        private static void Follow(Client c, MSGC2S_SETINTREST m)
+        {
+            XElement row = c.Tables.Row("leaderwar", "LeaderWar", "Index", m.ucIndex);
+            if (row == null || Tables.Int(row, "bCanGZ") != 1)
+            {
+                Log.Info(c.Name, "follow of boss " + m.ucIndex + " refused: not a boss that can be followed");
+                return;
+            }
+            c.Role.BossFollows.Remove(m.ucIndex);
+            if (m.bIsinterest == 1)
+                c.Role.BossFollows.Add(m.ucIndex);
+            c.Save();
+            MSGS2C_SETINTREST r = new MSGS2C_SETINTREST();
+            r.ucIndex = m.ucIndex;
+            r.bIsinterest = m.bIsinterest == 1 ? (byte)1 : (byte)0;
             c.Send(r);
-            Log.Info(c.Name, "boss state: " + r.num + " bosses");
+            Log.Info(c.Name, (r.bIsinterest == 1 ? "follows" : "unfollows") + " boss " + m.ucIndex + " (" + row.Attribute("OrcName")?.Value + ")");
+        }
+
+        private static void Go(Client c, int index)
+        {
+            XElement row = c.Tables.Row("leaderwar", "LeaderWar", "Index", index);
+            if (row == null)
+            {
+                Log.Info(c.Name, "transfer type " + index + ": no boss of that Index, not answered");
+                return;
+            }
+            Log.Info(c.Name, "goes to boss " + index + " (" + row.Attribute("OrcName")?.Value + ") on map " + Tables.Int(row, "MapID"));
+            Regions.Enter(c, Tables.Int(row, "MapID"));
+        }
+
+        /// <summary>The shapes on the role's map that are bosses of the leaderwar table.</summary>
+        private static List<Shape> BossShapes(Client c)
+        {
+            HashSet<string> names = new HashSet<string>(c.Tables.Rows("leaderwar", "LeaderWar").Where(e => Tables.Int(e, "MapID") == c.Role.MapId).Select(e => (string)e.Attribute("OrcName")));
+            return MapShapes.Of(c.Tables, c.Role.MapId).Where(s => names.Contains(s.Name)).ToList();
+        }
+
+        private static List<Client> OnMap(Client c)
+        {
+            return Systems.Others(c).Where(o => o.Role.MapId == c.Role.MapId).Append(c).ToList();
+        }
+
+        /// <summary>The damage rank: the roles on the map by the hit points the map's bosses lost since each came, highest first.</summary>
+        private static void SendRank(Client c)
+        {
+            List<Shape> bosses = BossShapes(c);
+            Func<Client, uint> damage = o =>
+            {
+                ulong lost = 0;
+                lock (seen)
+                    foreach (Shape s in bosses)
+                    {
+                        ulong then;
+                        if (seen.TryGetValue((s.TempId, o.Role.CharId), out then))
+                            lock (s)
+                                lost += then > s.Hp ? then - s.Hp : 0;
+                    }
+                return (uint)lost;
+            };
+            MSGS2C_LEADERWAR_HURTINFO h = new MSGS2C_LEADERWAR_HURTINFO();
+            h.data = OnMap(c).Select(o => new worldBossHurtInfo { roleid = o.Role.CharId, damageoutput_value = damage(o) }).OrderByDescending(i => i.damageoutput_value).ToArray();
+            h.num = h.data.Length;
+            h.self_damageoutput_value = damage(c);
+            c.Send(h);
+            Log.Info(c.Name, "damage rank on map " + c.Role.MapId + ": " + string.Join(", ", h.data.Select(i => i.roleid + " " + i.damageoutput_value)));
         }
     }
 }
