@@ -93,6 +93,7 @@ namespace ServerStandIn
             new Setting(),
             new Achievement(),
             new Rank(),
+            new LevelSeal(),
         };
 
         /// <summary>The clients that have entered a map, for the jobs between players.</summary>
