@@ -83,6 +83,9 @@ namespace ServerStandIn
         public List<uint> BossFollows { get; set; } = new List<uint>();
         /// <summary>Where the role stood in the world before it went onto an instance map, null in the world (Systems/CopyRoom.cs).</summary>
         public PlaceRecord Back { get; set; }
+        /// <summary>The sealed spirits open (DevilSealed ID, level) and the one in use (Systems/Seal.cs).</summary>
+        public Dictionary<uint, int> Seals { get; set; } = new Dictionary<uint, int>();
+        public uint SealInUse { get; set; }
     }
 
     /// <summary>An item in the role's bag: what the client's goods record (Goods.SetBaseInfo) is

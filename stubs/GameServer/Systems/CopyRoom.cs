@@ -1,4 +1,6 @@
 // Stand-in for the game's server: moving a role onto an instance map (the boss lair, a dungeon, the tower) and back (jobs.md 63-68).
+using System;
+using System.Linq;
 using System.Xml.Linq;
 
 namespace ServerStandIn
@@ -92,5 +94,71 @@ namespace ServerStandIn
             Log.Info(c.Name, "role " + r.CharId + " enters map " + r.MapId + " (resource " + r.MapResId + ", usage " + usage + ") at " + r.X + "," + r.Z);
             Systems.Entered(c);
         }
+    }
+
+    /// <summary>Goods of the goods table in the role's bag (RoleRecord.Items, by OrigName): counted, taken and given, with the bag's messages.</summary>
+    public static class Loot
+    {
+        /// <summary>The goods table's OrigName of a goods Index, or null.</summary>
+        public static string Name(Tables tables, int index)
+        {
+            return (string)tables.Row("goods", "GoodAttr", "Index", index)?.Attribute("OrigName");
+        }
+
+        public static int Count(RoleRecord r, string name)
+        {
+            return r.Items.Where(i => i.Name == name).Sum(i => i.Amount);
+        }
+
+        /// <summary>Takes n of that goods from the bag's stacks (MSGS2C_AMOUNTCHANGED, or MSGS2C_REMOVEGOOD for a stack that goes); false (nothing taken) when it holds fewer.</summary>
+        public static bool Take(Client c, string name, int n)
+        {
+            if (Count(c.Role, name) < n)
+                return false;
+            foreach (ItemRecord item in c.Role.Items.Where(i => i.Name == name).ToList())
+            {
+                int t = Math.Min(n, item.Amount);
+                item.Amount -= t;
+                n -= t;
+                if (item.Amount > 0)
+                    c.Send(new MSGS2C_AMOUNTCHANGED { nContainerType = Bag, nID = item.Id, nAmount = (uint)item.Amount });
+                else
+                {
+                    c.Role.Items.Remove(item);
+                    c.Send(new MSGS2C_REMOVEGOOD { nContainerType = Bag, nID = item.Id });
+                }
+            }
+            return true;
+        }
+
+        /// <summary>Gives n of that goods: onto a stack of it, else as a new item in the first free slot (MSGS2C_ADDGOOD); false when the bag is full.</summary>
+        public static bool Give(Client c, string name, int n)
+        {
+            RoleRecord r = c.Role;
+            ItemRecord item = r.Items.FirstOrDefault(i => i.Name == name && i.Addons.Count == 0);
+            if (item != null)
+            {
+                item.Amount += n;
+                c.Send(new MSGS2C_AMOUNTCHANGED { nContainerType = Bag, nID = item.Id, nAmount = (uint)item.Amount });
+                return true;
+            }
+            int pos = Enumerable.Range(0, r.BagSize).FirstOrDefault(p => !r.Items.Any(i => i.Pos == p), -1);
+            if (pos < 0)
+                return false;
+            item = new ItemRecord { Id = r.Items.Select(i => i.Id).DefaultIfEmpty(0u).Max() + 1, Pos = pos, Name = name, Amount = n };
+            r.Items.Add(item);
+            RecordWriter w = new RecordWriter();
+            PlayerData.Goods(w, item);
+            MSGS2C_ADDGOOD add = new MSGS2C_ADDGOOD();
+            add.nContainerType = Bag;
+            add.girdIndex = pos;
+            add.data = w.ToArray();
+            add.num = add.data.Length;
+            c.Send(add);
+            return true;
+        }
+
+        /// <summary>PLAYER_EXTEND_ID.PEI_PACKET: the bag.</summary>
+        private const uint Bag = 1;
     }
 }

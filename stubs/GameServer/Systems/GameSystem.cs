@@ -94,6 +94,7 @@ namespace ServerStandIn
             new Achievement(),
             new Rank(),
             new LevelSeal(),
+            new Seal(),
         };
 
         /// <summary>The clients that have entered a map, for the jobs between players.</summary>
