@@ -1900,7 +1900,7 @@ public class Helper : MySingleton<Helper>
 	#region 截取字符串中\0之前的部分
 	public static string TrimEnd(string s)
 	{
-		int nIndex = s.IndexOf("\0");
+		int nIndex = s.IndexOf('\0');
 		if (nIndex >= 0)
 		{
 			return s.Substring(0, nIndex);

@@ -86,6 +86,8 @@ namespace ServerStandIn
         /// <summary>The sealed spirits open (DevilSealed ID, level) and the one in use (Systems/Seal.cs).</summary>
         public Dictionary<uint, int> Seals { get; set; } = new Dictionary<uint, int>();
         public uint SealInUse { get; set; }
+        /// <summary>The dungeon rooms: today's entries, best clears and the room the role is in (Systems/CopyRoom.cs).</summary>
+        public RoomRecord Rooms { get; set; } = new RoomRecord();
     }
 
     /// <summary>An item in the role's bag: what the client's goods record (Goods.SetBaseInfo) is

@@ -1,5 +1,7 @@
-// Stand-in for the game's server: moving a role onto an instance map (the boss lair, a dungeon, the tower) and back (jobs.md 63-68).
+// Stand-in for the game's server: the dungeon rooms (jobs.md 63): a run of a room, its result, the sweep; moving a role onto an instance map and back; goods into and out of the bag.
 using System;
+using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Xml.Linq;
 
@@ -13,6 +15,291 @@ namespace ServerStandIn
         public int RegionId { get; set; }
         public float X { get; set; }
         public float Z { get; set; }
+    }
+
+    /// <summary>What the rooms keep of a role (RoleRecord.Rooms).</summary>
+    public class RoomRecord
+    {
+        /// <summary>The day (yyyyMMdd, UTC) Entries counts.</summary>
+        public int Day { get; set; }
+        /// <summary>Today's entries, by the table's entry variable (AcCopy / Room scriptvar).</summary>
+        public Dictionary<string, int> Entries { get; set; } = new Dictionary<string, int>();
+        /// <summary>The best grade (1 D .. 5 S) and the fastest clear (seconds) of each room cleared.</summary>
+        public Dictionary<int, int> Grades { get; set; } = new Dictionary<int, int>();
+        public Dictionary<int, uint> Times { get; set; } = new Dictionary<int, uint>();
+        /// <summary>The room the role is in (0: none), when it came (Unix seconds), whether its result was given.</summary>
+        public int Room { get; set; }
+        public long Since { get; set; }
+        public bool Over { get; set; }
+    }
+
+    /// <summary>
+    /// Dungeon rooms, from the client's RoomConfigure table: a room's RoomIndex is the MAPID of its
+    /// map; its Room row's List score gives the seconds up to which a run keeps the grades S, A, B
+    /// and C (then D) and its goods the reward; its entries a day are the Num of the AcCopy whose
+    /// tiers hold it (else the table's challengeNum), counted in the row's scriptvar (sent as a
+    /// script variable, MSGS2C_UPDATESCRIPTVAR, on each map), the best grade in its radisnew Grade
+    /// variable. Entering (from <see cref="Match"/>) counts an entry and moves the role onto the
+    /// room's map, whose monsters come back to full; once the map is loaded the room's tips
+    /// (MSGS2C_SHOWREGIONRECOUNTDIALOG: the left panel's leave target and the monsters defeated)
+    /// and the score HUD (MSGS2C_COPYROOM_UPDATESCORE: the grade now, its end times, the wave = the
+    /// spawn areas cleared + 1 of their count) go out. Leaving (MSGC2S_LEAVECOPYROOM, 21/1 type 77)
+    /// first ends the run with its result (MSGS2C_ROOMSTATISINFO → UINoCardResult): cleared when
+    /// every monster of the map is dead (combat is another system's; the stand-in reads the
+    /// shapes' hit points), the grade by the time taken, the room's goods into the bag; the
+    /// result window's leave button then takes the role back to its place in the world. A sweep
+    /// (MSGC2S_COPYROOM_RAIDS_NEW, 21/74 type 12) of a room cleared before, with an entry left,
+    /// takes the radisnew cost and an entry and pays the room's goods (MSGS2C_COPYROOM_NEW_RAIDS_RESULT).
+    /// UI_Room's fastest record (MSGC2S_COPYROOM_GETFASTRECORD, type 5) is the fastest clear of the store.
+    /// </summary>
+    public class CopyRoom : GameSystem
+    {
+        private const uint LeftTarget = (uint)EShowRoomType.ESHOW_LEFTTYPE1, LeftTip = (uint)EShowRoomType.ESHOW_LEFTTYPE2;
+        /// <summary>The left panel's texts (language_instances.xml): the leave target (the client's "离开副本" target) and the monsters defeated.</summary>
+        private const uint LeaveText = 246551, DefeatedText = 246552;
+
+        public override IEnumerable<(byte Param, int Type)> Messages
+        {
+            get
+            {
+                yield return Of<MSGC2S_LEAVECOPYROOM>();
+                yield return Of<MSGC2S_COPYROOM_RAIDS_NEW>();
+                yield return Of<MSGC2S_COPYROOM_GETFASTRECORD>();
+            }
+        }
+
+        public override void Entered(Client c)
+        {
+            Today(c.Role);
+            foreach (string v in c.Tables.Rows("RoomConfigure", "AcCopy").Concat(c.Tables.Rows("RoomConfigure", "Room")).Select(e => (string)e.Attribute("scriptvar")).Where(v => !string.IsNullOrEmpty(v)).Distinct())
+                SendVar(c, v, c.Role.Rooms.Entries.GetValueOrDefault(v));
+            foreach (XElement r in c.Tables.Rows("radisnew", "Radis"))
+                SendVar(c, (string)r.Attribute("Grade"), c.Role.Rooms.Grades.GetValueOrDefault(Tables.Int(r, "RoomIndex")));
+        }
+
+        public override void Loaded(Client c)
+        {
+            RoomRecord rr = c.Role.Rooms;
+            if (rr.Room == 0 || rr.Room != c.Role.MapId)
+                return;
+            List<Shape> shapes = MapShapes.Of(c.Tables, rr.Room);
+            int dead = shapes.Count(s => s.Hp == 0);
+            c.Send(Tip(rr.Room, LeftTarget, LeaveText, string.Empty));
+            c.Send(Tip(rr.Room, LeftTip, DefeatedText, "0_#" + dead + "，#" + shapes.Count));
+            MSGS2C_COPYROOM_UPDATESCORE s = (MSGS2C_COPYROOM_UPDATESCORE)Activator.CreateInstance(typeof(MSGS2C_COPYROOM_UPDATESCORE), true);
+            List<int> score = Score(c.Tables, rr.Room);
+            s.stageid = (byte)Grade(score, Now() - rr.Since);
+            s.batchcount = (byte)shapes.Count;
+            s.batchid = (byte)Math.Min(dead + 1, shapes.Count);
+            s.laststageid = 1;
+            s.data = Enumerable.Range(0, 5).Select(i => new CopyRoomStageInfo { stageid = (byte)(5 - i), endtime = i < score.Count ? (uint)(rr.Since + score[i]) : 0 }).ToArray();
+            s.num = s.data.Length;
+            c.Send(s);
+            Log.Info(c.Name, "room " + rr.Room + ": " + dead + "/" + shapes.Count + " monsters dead, grade " + s.stageid);
+        }
+
+        public override void Handle(Client c, byte param, byte type, byte[] body)
+        {
+            if ((param, type) == Of<MSGC2S_COPYROOM_RAIDS_NEW>())
+                Sweep(c, MySerializer.Deserialize<MSGC2S_COPYROOM_RAIDS_NEW>(body).nCopyRoomIndex);
+            else if ((param, type) == Of<MSGC2S_COPYROOM_GETFASTRECORD>())
+                Fastest(c, MySerializer.Deserialize<MSGC2S_COPYROOM_GETFASTRECORD>(body).index);
+            else
+                Leave(c);
+        }
+
+        /// <summary>Counts an entry of that room and moves the role onto its map; false (logged) when the room is not in the tables or has no entry left.</summary>
+        public static bool Enter(Client c, int room)
+        {
+            if (!CanEnter(c, room))
+                return false;
+            string entries = EntryVar(c.Tables, room);
+            RoomRecord rr = c.Role.Rooms;
+            rr.Entries[entries] = rr.Entries.GetValueOrDefault(entries) + 1;
+            rr.Room = room;
+            rr.Since = Now();
+            rr.Over = false;
+            if (!Systems.Others(c).Any(o => o.Role.MapId == room))
+                foreach (Shape s in MapShapes.Of(c.Tables, room))
+                    lock (s)
+                        s.Hp = s.MaxHp;
+            Log.Info(c.Name, "enters room " + room + " (entry " + rr.Entries[entries] + " today)");
+            return Regions.Enter(c, room);
+        }
+
+        /// <summary>Whether the room is a room of the tables (a map of its index, an entry variable) with an entry left today; logged when not.</summary>
+        public static bool CanEnter(Client c, int room)
+        {
+            string entries = EntryVar(c.Tables, room);
+            if (Regions.Map(c.Tables, room) != null && entries != null && Today(c.Role).Entries.GetValueOrDefault(entries) < MaxEntries(c.Tables, room))
+                return true;
+            Log.Info(c.Name, "room " + room + " refused: not a room of the tables or no entry left today");
+            return false;
+        }
+
+        private static void Leave(Client c)
+        {
+            RoomRecord rr = c.Role.Rooms;
+            if (rr.Room != 0 && rr.Room == c.Role.MapId && !rr.Over)
+            {
+                Result(c);
+                return;
+            }
+            rr.Room = 0;
+            if (!Regions.Leave(c))
+                Log.Info(c.Name, "leave room: the role is in the world");
+        }
+
+        private static void Result(Client c)
+        {
+            RoomRecord rr = c.Role.Rooms;
+            List<Shape> shapes = MapShapes.Of(c.Tables, rr.Room);
+            int dead = shapes.Count(s => s.Hp == 0);
+            uint time = (uint)(Now() - rr.Since);
+            MSGS2C_ROOMSTATISINFO m = new MSGS2C_ROOMSTATISINFO();
+            m.nRoomIndex = rr.Room;
+            m.nCrossTime = time;
+            m.nKillMonsterCount = dead;
+            m.ucRet = (byte)(shapes.Count > 0 && dead == shapes.Count ? 1 : 0);
+            if (m.ucRet == 1)
+            {
+                int grade = Grade(Score(c.Tables, rr.Room), time);
+                m.ucStageid = (byte)grade;
+                m.data = Pay(c, rr.Room).Select(g => new RoomSettleGoodsInfo { nRewardGoodIndex = g.Index, nRewardGoodCount = g.Num }).ToArray();
+                m.num = m.data.Length;
+                rr.Grades[rr.Room] = Math.Max(grade, rr.Grades.GetValueOrDefault(rr.Room));
+                rr.Times[rr.Room] = Math.Min(time, rr.Times.GetValueOrDefault(rr.Room, uint.MaxValue));
+                XElement radis = c.Tables.Row("radisnew", "Radis", "RoomIndex", rr.Room);
+                if (radis != null)
+                    SendVar(c, (string)radis.Attribute("Grade"), rr.Grades[rr.Room]);
+            }
+            rr.Over = true;
+            c.Save();
+            c.Send(m);
+            Log.Info(c.Name, "room " + rr.Room + " ends after " + time + " s: " + (m.ucRet == 1 ? "cleared, grade " + m.ucStageid + ", " + m.num + " reward(s)" : "not cleared (" + dead + "/" + shapes.Count + " monsters dead)"));
+        }
+
+        private static void Sweep(Client c, int room)
+        {
+            RoomRecord rr = Today(c.Role);
+            XElement radis = c.Tables.Row("radisnew", "Radis", "RoomIndex", room);
+            string entries = EntryVar(c.Tables, room);
+            string cost = radis == null ? null : Loot.Name(c.Tables, Tables.Int(radis, "CostGoodsIndex"));
+            if (radis == null || entries == null || !rr.Grades.ContainsKey(room) || rr.Entries.GetValueOrDefault(entries) >= MaxEntries(c.Tables, room)
+                || c.Role.Level < Tables.Int(radis, "LevelLimit") || cost == null || !Loot.Take(c, cost, Tables.Int(radis, "CostGoodsNum")))
+            {
+                Log.Info(c.Name, "sweep of room " + room + " refused: not cleared, no entry left, level or cost");
+                return;
+            }
+            rr.Entries[entries] = rr.Entries.GetValueOrDefault(entries) + 1;
+            SendVar(c, entries, rr.Entries[entries]);
+            MSGS2C_COPYROOM_NEW_RAIDS_RESULT m = new MSGS2C_COPYROOM_NEW_RAIDS_RESULT();
+            m.nRoomIndex = room;
+            m.nCoinType = -1;
+            m.data = Pay(c, room).Select(g => new DuplicitonRe_NEW { nDropGoodsIndex = (uint)g.Index, nDropGoodsNumber = (uint)g.Num }).ToArray();
+            m.num = m.data.Length;
+            c.Save();
+            c.Send(m);
+            Log.Info(c.Name, "sweeps room " + room + " (entry " + rr.Entries[entries] + " today): " + string.Join(", ", m.data.Select(g => g.nDropGoodsNumber + " x " + g.nDropGoodsIndex)));
+        }
+
+        private static void Fastest(Client c, int room)
+        {
+            RoleRecord best = c.Store.AllRoles().Where(r => r.Rooms.Times.ContainsKey(room)).OrderBy(r => r.Rooms.Times[room]).FirstOrDefault();
+            MSGS2C_COPYROOM_FASTRECORD m = new MSGS2C_COPYROOM_FASTRECORD();
+            m.index = room;
+            if (best != null)
+            {
+                m.roleid = best.CharId;
+                m.name = best.Name;
+                m.time = best.Rooms.Times[room];
+            }
+            c.Send(m);
+        }
+
+        /// <summary>The room's goods (its Room row's List goods) into the bag; the goods given.</summary>
+        private static List<(int Index, int Num)> Pay(Client c, int room)
+        {
+            List<(int Index, int Num)> goods = RoomRow(c.Tables, room)?.Element("List")?.Elements("goods").Select(g => (Tables.Int(g, "index"), Tables.Int(g, "num"))).ToList() ?? new List<(int, int)>();
+            goods.RemoveAll(g => Loot.Name(c.Tables, g.Item1) == null || !Loot.Give(c, Loot.Name(c.Tables, g.Item1), g.Item2));
+            return goods;
+        }
+
+        private static XElement RoomRow(Tables tables, int room)
+        {
+            return tables.Row("RoomConfigure", "Room", "RoomIndex", room);
+        }
+
+        /// <summary>The AcCopy whose RoomIndex or tiers hold the room, or null.</summary>
+        private static XElement Copy(Tables tables, int room)
+        {
+            return tables.Rows("RoomConfigure", "AcCopy").FirstOrDefault(a => Tables.Int(a, "RoomIndex") == room || a.Elements("hierarchy").Any(h => Tables.Int(h, "RoomIndex") == room));
+        }
+
+        private static string EntryVar(Tables tables, int room)
+        {
+            return (string)(Copy(tables, room) ?? RoomRow(tables, room))?.Attribute("scriptvar");
+        }
+
+        private static int MaxEntries(Tables tables, int room)
+        {
+            XElement copy = Copy(tables, room);
+            return copy != null ? Tables.Int(copy, "Num") : Tables.Int(tables.Get("RoomConfigure"), "challengeNum");
+        }
+
+        /// <summary>The seconds of the grades S, A, B, C (the Room row's List score).</summary>
+        private static List<int> Score(Tables tables, int room)
+        {
+            string score = (string)RoomRow(tables, room)?.Element("List")?.Attribute("score") ?? string.Empty;
+            return score.Split(',', StringSplitOptions.RemoveEmptyEntries).Select(s => int.Parse(s.Trim(), CultureInfo.InvariantCulture)).ToList();
+        }
+
+        /// <summary>5 (S) within the first score time, 4 within the second ... 1 (D) past the last.</summary>
+        private static int Grade(List<int> score, long seconds)
+        {
+            int passed = score.Count(t => seconds > t);
+            return passed >= score.Count ? 1 : 5 - passed;
+        }
+
+        private static RoomRecord Today(RoleRecord r)
+        {
+            int day = int.Parse(DateTime.UtcNow.ToString("yyyyMMdd", CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
+            if (r.Rooms.Day != day)
+            {
+                r.Rooms.Day = day;
+                r.Rooms.Entries.Clear();
+            }
+            return r.Rooms;
+        }
+
+        private static long Now()
+        {
+            return DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+        }
+
+        private static MSGS2C_SHOWREGIONRECOUNTDIALOG Tip(int room, uint kind, uint text, string values)
+        {
+            MSGS2C_SHOWREGIONRECOUNTDIALOG m = new MSGS2C_SHOWREGIONRECOUNTDIALOG();
+            m.mapid = (uint)room;
+            m.regionid = (uint)room;
+            m.internalid = kind;
+            m.stringid = text;
+            m.data = CONST.MyEncoding.GetBytes(values);
+            m.num = m.data.Length;
+            return m;
+        }
+
+        /// <summary>A script variable of the role (MSGS2C_UPDATESCRIPTVAR → Player.ChangeDataValue, read by GetIntData).</summary>
+        public static void SendVar(Client c, string name, int value)
+        {
+            RecordWriter w = new RecordWriter();
+            w.String(name);
+            w.String(value.ToString(CultureInfo.InvariantCulture));
+            MSGS2C_UPDATESCRIPTVAR v = new MSGS2C_UPDATESCRIPTVAR();
+            v.data = w.ToArray();
+            v.num = v.data.Length;
+            c.Send(v);
+        }
     }
 
     /// <summary>

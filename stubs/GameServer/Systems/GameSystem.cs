@@ -49,6 +49,11 @@ namespace ServerStandIn
         {
         }
 
+        /// <summary>Runs when the client has loaded the role's map (its load-complete, after the map's shapes): what the scene shows goes out now.</summary>
+        public virtual void Loaded(Client c)
+        {
+        }
+
         /// <summary>The player-data records (ECBINARYDATAWITHCLIENT) this system adds for a role entering the world, from its state and the client's tables.</summary>
         public virtual IEnumerable<(ECBINARYDATAWITHCLIENT Type, byte[] Data)> Records(RoleRecord role, Tables tables)
         {
@@ -95,6 +100,8 @@ namespace ServerStandIn
             new Rank(),
             new LevelSeal(),
             new Seal(),
+            new CopyRoom(),
+            new Match(),
         };
 
         /// <summary>The clients that have entered a map, for the jobs between players.</summary>
@@ -141,6 +148,12 @@ namespace ServerStandIn
                     Online.Add(c);
             foreach (GameSystem s in All)
                 s.Entered(c);
+        }
+
+        public static void Loaded(Client c)
+        {
+            foreach (GameSystem s in All)
+                s.Loaded(c);
         }
 
         public static void Left(Client c)

@@ -129,6 +129,7 @@ namespace ServerStandIn
             foreach (Shape s in shapes)
                 c.Send(AddShape(s));
             Log.Info(c.Name, "load complete (21/" + param + " type " + type + ") on map " + c.Role.MapId + ": " + shapes.Count + " NPC and monster shape(s) sent");
+            Systems.Loaded(c);
         }
 
         private static MSGS2C_RGNADDSHAPE AddShape(Shape s)
