@@ -88,6 +88,8 @@ namespace ServerStandIn
         public uint SealInUse { get; set; }
         /// <summary>The dungeon rooms: today's entries, best clears and the room the role is in (Systems/CopyRoom.cs).</summary>
         public RoomRecord Rooms { get; set; } = new RoomRecord();
+        /// <summary>The thousand-floor tower's floors (Systems/Tower.cs).</summary>
+        public TowerRecord Tower { get; set; } = new TowerRecord();
     }
 
     /// <summary>An item in the role's bag: what the client's goods record (Goods.SetBaseInfo) is

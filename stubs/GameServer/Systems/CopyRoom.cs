@@ -51,6 +51,7 @@ namespace ServerStandIn
     /// (MSGC2S_COPYROOM_RAIDS_NEW, 21/74 type 12) of a room cleared before, with an entry left,
     /// takes the radisnew cost and an entry and pays the room's goods (MSGS2C_COPYROOM_NEW_RAIDS_RESULT).
     /// UI_Room's fastest record (MSGC2S_COPYROOM_GETFASTRECORD, type 5) is the fastest clear of the store.
+    /// In the tower (<see cref="Tower"/>) the first leave gives the floor's result instead.
     /// </summary>
     public class CopyRoom : GameSystem
     {
@@ -80,7 +81,7 @@ namespace ServerStandIn
         public override void Loaded(Client c)
         {
             RoomRecord rr = c.Role.Rooms;
-            if (rr.Room == 0 || rr.Room != c.Role.MapId)
+            if (rr.Room == 0 || rr.Room != c.Role.MapId || EntryVar(c.Tables, rr.Room) == null)
                 return;
             List<Shape> shapes = MapShapes.Of(c.Tables, rr.Room);
             int dead = shapes.Count(s => s.Hp == 0);
@@ -142,7 +143,10 @@ namespace ServerStandIn
             RoomRecord rr = c.Role.Rooms;
             if (rr.Room != 0 && rr.Room == c.Role.MapId && !rr.Over)
             {
-                Result(c);
+                if (Regions.Usage(c.Tables, rr.Room) == Tower.Usage)
+                    Tower.Result(c);
+                else
+                    Result(c);
                 return;
             }
             rr.Room = 0;

@@ -102,6 +102,7 @@ namespace ServerStandIn
             new Seal(),
             new CopyRoom(),
             new Match(),
+            new Tower(),
         };
 
         /// <summary>The clients that have entered a map, for the jobs between players.</summary>
