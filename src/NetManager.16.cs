@@ -167,8 +167,8 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
 
 
     /// <summary>
-    /// The msgtype values 5, 6 and 8 route to single entry, enter-check update and match end. Other
-    /// values are ignored.
+    /// The msgtype values 5, 6, 7 and 8 route to single entry, enter-check update, match time sync
+    /// and match end. Other values are ignored.
     /// </summary>
     private void OnTeamRoom(CmdInfo info)
     {
@@ -177,6 +177,9 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
         {
             case 6:
                 UpdateEnterCheck(info);
+                break;
+            case 7:
+                UpdateMatchTime(info);
                 break;
             case 8:
                 MatchEnd(info);

@@ -6,18 +6,34 @@ namespace ServerStandIn
 {
     /// <summary>
     /// A room is entered through a match (MSGC2S_CREATEMATCH, 21/67 type 1 {room}: UIActiveCopy's
-    /// enter button, a GoWay of type 4). A role that asks for a room alone is offered to go in
-    /// alone (MSGS2C_MATCHROOM_ENTER_SIGNLE, 20/68 type 5 {room, match} → the client's prompt);
-    /// going alone (MSGC2S_MATCHROOM_ENTER_SINGLE, type 5, oper 1) enters the room
-    /// (<see cref="CopyRoom.Enter"/>); cancelling (MSGC2S_MATCHROOM_CANCEL, type 4) ends the match
-    /// (MSGS2C_ENDMATCHROOM, type 8). A room with no entry left today is not matched.
+    /// enter button, a GoWay of type 4); a room with no entry left today is not matched. The role
+    /// joins the room's queue and gets its place in it (MSGS2C_SYNCMATCHINFO, 20/68 type 7 {room,
+    /// 0 seconds waited, roles waiting} → the match indicator UIRoomMatch). When other roles wait for
+    /// the room, all of them are matched: each gets the match (MSGS2C_MATCHROOM_UPDATEENTERCHECK,
+    /// type 6 {room, match, each role and whether it agreed} → UIMatchTeam) and answers it
+    /// (MSGC2S_MATCHROOM_ENTER_ACK, type 3: 1 agree, 0 refuse, 2 the window closed); once every one
+    /// agreed the match ends (MSGS2C_ENDMATCHROOM, type 8) and each enters the room
+    /// (<see cref="CopyRoom.Enter"/>); a refusal ends it for all. A role alone in the queue is
+    /// offered to go in alone (MSGS2C_MATCHROOM_ENTER_SIGNLE, type 5 → the client's prompt):
+    /// going alone (MSGC2S_MATCHROOM_ENTER_SINGLE, type 5, oper 1) enters the room; cancelling
+    /// (MSGC2S_MATCHROOM_CANCEL, type 4) leaves the queue (type 8).
     /// </summary>
     public class Match : GameSystem
     {
-        private const int Alone = 1;
+        private const int Alone = 1, Agree = 1;
 
-        /// <summary>The waiting roles: role id → (room, match index).</summary>
-        private static readonly Dictionary<uint, (int Room, int Index)> waiting = new Dictionary<uint, (int, int)>();
+        private class Entry
+        {
+            public Client Client;
+            public int Room;
+            public int Index;
+            /// <summary>The roles matched with this one (itself included), null while waiting.</summary>
+            public List<Entry> Match;
+            public bool Agreed;
+        }
+
+        /// <summary>The roles in a queue or a match, by role id.</summary>
+        private static readonly Dictionary<uint, Entry> queue = new Dictionary<uint, Entry>();
         private static int lastIndex;
 
         public override IEnumerable<(byte Param, int Type)> Messages
@@ -27,44 +43,101 @@ namespace ServerStandIn
                 yield return Of<MSGC2S_CREATEMATCH>();
                 yield return Of<MSGC2S_MATCHROOM_ENTER_SINGLE>();
                 yield return Of<MSGC2S_MATCHROOM_CANCEL>();
+                yield return Of<MSGC2S_MATCHROOM_ENTER_ACK>();
             }
         }
 
         public override void Handle(Client c, byte param, byte type, byte[] body)
         {
-            uint id = c.Role.CharId;
             if ((param, type) == Of<MSGC2S_CREATEMATCH>())
             {
-                int room = MySerializer.Deserialize<MSGC2S_CREATEMATCH>(body).index;
-                if (!CopyRoom.CanEnter(c, room))
-                    return;
-                int index;
-                lock (waiting)
-                {
-                    index = ++lastIndex;
-                    waiting[id] = (room, index);
-                }
-                c.Send(new MSGS2C_MATCHROOM_ENTER_SIGNLE { index = room, matchindex = index });
-                Log.Info(c.Name, "match " + index + " for room " + room + ": alone, offered to go in alone");
+                Join(c, MySerializer.Deserialize<MSGC2S_CREATEMATCH>(body).index);
                 return;
             }
-            (int Room, int Index) match;
-            lock (waiting)
+            List<Entry> enter = new List<Entry>();
+            List<Entry> end = new List<Entry>();
+            lock (queue)
             {
-                if (!waiting.TryGetValue(id, out match))
+                Entry e;
+                if (!queue.TryGetValue(c.Role.CharId, out e))
                 {
                     Log.Info(c.Name, "no match waiting");
                     return;
                 }
-                waiting.Remove(id);
+                if ((param, type) == Of<MSGC2S_MATCHROOM_ENTER_ACK>() && e.Match != null)
+                {
+                    if (MySerializer.Deserialize<MSGC2S_MATCHROOM_ENTER_ACK>(body).result == Agree)
+                    {
+                        e.Agreed = true;
+                        if (e.Match.All(m => m.Agreed))
+                            enter = e.Match;
+                        else
+                            foreach (Entry m in e.Match)
+                                m.Client.Send(Check(e.Match, m));
+                    }
+                    else
+                        end = e.Match;
+                }
+                else if ((param, type) == Of<MSGC2S_MATCHROOM_ENTER_SINGLE>() && e.Match == null && MySerializer.Deserialize<MSGC2S_MATCHROOM_ENTER_SINGLE>(body).oper == Alone)
+                    enter.Add(e);
+                else if ((param, type) == Of<MSGC2S_MATCHROOM_CANCEL>())
+                    end = e.Match ?? new List<Entry> { e };
+                foreach (Entry m in enter.Concat(end))
+                    queue.Remove(m.Client.Role.CharId);
             }
-            if ((param, type) == Of<MSGC2S_MATCHROOM_ENTER_SINGLE>() && MySerializer.Deserialize<MSGC2S_MATCHROOM_ENTER_SINGLE>(body).oper == Alone)
+            foreach (Entry m in enter.Concat(end))
+                m.Client.Send(new MSGS2C_ENDMATCHROOM { matchindex = m.Index });
+            foreach (Entry m in enter)
+                CopyRoom.Enter(m.Client, m.Room);
+            if (end.Count > 0)
+                Log.Info(c.Name, "match for room " + end[0].Room + " ended for " + end.Count + " role(s)");
+        }
+
+        private static void Join(Client c, int room)
+        {
+            if (!CopyRoom.CanEnter(c, room))
+                return;
+            Entry me = new Entry { Client = c, Room = room };
+            List<Client> online = Systems.Others(c);
+            List<Entry> waiting;
+            lock (queue)
             {
-                CopyRoom.Enter(c, match.Room);
+                me.Index = ++lastIndex;
+                queue[c.Role.CharId] = me;
+                waiting = queue.Values.Where(e => e.Room == room && e.Match == null && (e == me || online.Contains(e.Client))).ToList();
+                if (waiting.Count > 1)
+                    foreach (Entry e in waiting)
+                        e.Match = waiting;
+            }
+            c.Send(new MSGS2C_SYNCMATCHINFO { index = room, number = waiting.Count });
+            if (waiting.Count == 1)
+            {
+                c.Send(new MSGS2C_MATCHROOM_ENTER_SIGNLE { index = room, matchindex = me.Index });
+                Log.Info(c.Name, "match " + me.Index + " for room " + room + ": alone in the queue, offered to go in alone");
                 return;
             }
-            c.Send(new MSGS2C_ENDMATCHROOM { matchindex = match.Index });
-            Log.Info(c.Name, "match " + match.Index + " for room " + match.Room + " cancelled");
+            foreach (Entry e in waiting)
+                e.Client.Send(Check(waiting, e));
+            Log.Info(c.Name, "match for room " + room + ": " + string.Join(", ", waiting.Select(e => e.Client.Role.Name)));
+        }
+
+        /// <summary>The match as one of its roles sees it: the room, its own match index, every role and whether it agreed.</summary>
+        private static MSGS2C_MATCHROOM_UPDATEENTERCHECK Check(List<Entry> match, Entry to)
+        {
+            MSGS2C_MATCHROOM_UPDATEENTERCHECK m = new MSGS2C_MATCHROOM_UPDATEENTERCHECK();
+            m.index = to.Room;
+            m.matchindex = to.Index;
+            m.data = match.Select(e => new MSGS2C_MATCHROOM_UPDATEENTERCHECK.MatchPlayerInfo
+            {
+                id = e.Client.Role.CharId,
+                result = e.Agreed ? Agree : 0,
+                occ = e.Client.Role.Occupation,
+                occstage = e.Client.Role.OccStage,
+                level = (uint)e.Client.Role.Level,
+                szName = e.Client.Role.Name,
+            }).ToArray();
+            m.num = m.data.Length;
+            return m;
         }
     }
 }
