@@ -71,6 +71,13 @@ namespace ServerStandIn
 
         public override void Entered(Client c)
         {
+            if (c.Role.Back != null && !Regions.Moving(c))
+            {
+                Log.Info(c.Name, "role " + c.Role.CharId + " came back on instance map " + c.Role.MapId + ": back to the world");
+                c.Role.Rooms.Room = 0;
+                Regions.Leave(c);
+                return;
+            }
             Today(c.Role);
             foreach (string v in c.Tables.Rows("RoomConfigure", "AcCopy").Concat(c.Tables.Rows("RoomConfigure", "Room")).Select(e => (string)e.Attribute("scriptvar")).Where(v => !string.IsNullOrEmpty(v)).Distinct())
                 SendVar(c, v, c.Role.Rooms.Entries.GetValueOrDefault(v));
@@ -310,7 +317,8 @@ namespace ServerStandIn
     /// The region-enter message (MSGS2C_RGNENTER, loginType 0) for a map of the client's mapconfig:
     /// the role stands at the centre of the map's region, whose REGIONAI is the scene's usage (the
     /// client's ServerSceneType), as on entering the world. The first move off the world keeps the
-    /// role's place (RoleRecord.Back); going back restores it. Every system's Entered runs after.
+    /// role's place (RoleRecord.Back); going back restores it. Every system's Entered runs after. A
+    /// role that logs in on an instance map is taken back to the world (instances are not kept).
     /// </summary>
     public static class Regions
     {
@@ -368,6 +376,16 @@ namespace ServerStandIn
             return true;
         }
 
+        /// <summary>The clients whose region-enter is the server's move (not the login's).</summary>
+        private static readonly HashSet<Client> moving = new HashSet<Client>();
+
+        /// <summary>Whether the region-enter being handled is a move of this stand-in (false: the login put the role on its stored map).</summary>
+        public static bool Moving(Client c)
+        {
+            lock (moving)
+                return moving.Contains(c);
+        }
+
         private static void Send(Client c, uint usage)
         {
             RoleRecord r = c.Role;
@@ -383,7 +401,17 @@ namespace ServerStandIn
             m.dir = (int)r.Dir;
             c.Send(m);
             Log.Info(c.Name, "role " + r.CharId + " enters map " + r.MapId + " (resource " + r.MapResId + ", usage " + usage + ") at " + r.X + "," + r.Z);
-            Systems.Entered(c);
+            lock (moving)
+                moving.Add(c);
+            try
+            {
+                Systems.Entered(c);
+            }
+            finally
+            {
+                lock (moving)
+                    moving.Remove(c);
+            }
         }
     }
 
