@@ -301,7 +301,7 @@ namespace ServerStandIn
         }
 
         /// <summary>A script variable of the role (MSGS2C_UPDATESCRIPTVAR → Player.ChangeDataValue, read by GetIntData).</summary>
-        public static void SendVar(Client c, string name, int value)
+        private static void SendVar(Client c, string name, int value)
         {
             RecordWriter w = new RecordWriter();
             w.String(name);
