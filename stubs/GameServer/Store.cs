@@ -156,6 +156,17 @@ namespace ServerStandIn
         public List<AdventureRecord> Adventures { get; set; } = new List<AdventureRecord>();
         public int AdventureId { get; set; }
         public int AdventureCount { get; set; }
+        /// <summary>The bosses the role follows (leaderwar Index, Systems/Bosses.cs).</summary>
+        public List<uint> BossFollows { get; set; } = new List<uint>();
+        /// <summary>Where the role stood in the world before it went onto an instance map, null in the world (Systems/CopyRoom.cs).</summary>
+        public PlaceRecord Back { get; set; }
+        /// <summary>The sealed spirits open (DevilSealed ID, level) and the one in use (Systems/Seal.cs).</summary>
+        public Dictionary<uint, int> Seals { get; set; } = new Dictionary<uint, int>();
+        public uint SealInUse { get; set; }
+        /// <summary>The dungeon rooms: today's entries, best clears and the room the role is in (Systems/CopyRoom.cs).</summary>
+        public RoomRecord Rooms { get; set; } = new RoomRecord();
+        /// <summary>The thousand-floor tower's floors (Systems/Tower.cs).</summary>
+        public TowerRecord Tower { get; set; } = new TowerRecord();
     }
 
     /// <summary>An item in the role's bag: what the client's goods record (Goods.SetBaseInfo) is

@@ -54,6 +54,11 @@ namespace ServerStandIn
         {
         }
 
+        /// <summary>Runs when the client has loaded the role's map (its load-complete, after the map's shapes): what the scene shows goes out now.</summary>
+        public virtual void Loaded(Client c)
+        {
+        }
+
         /// <summary>The player-data records (ECBINARYDATAWITHCLIENT) this system adds for a role entering the world, from its state and the client's tables.</summary>
         public virtual IEnumerable<(ECBINARYDATAWITHCLIENT Type, byte[] Data)> Records(RoleRecord role, Tables tables)
         {
@@ -129,6 +134,11 @@ namespace ServerStandIn
             new Bounty(),
             new Treasure(),
             new Adventure(),
+            new LevelSeal(),
+            new Seal(),
+            new CopyRoom(),
+            new Match(),
+            new Tower(),
         };
 
         /// <summary>The clients that have entered a map, for the jobs between players.</summary>
@@ -175,6 +185,12 @@ namespace ServerStandIn
                     Online.Add(c);
             foreach (GameSystem s in All)
                 s.Entered(c);
+        }
+
+        public static void Loaded(Client c)
+        {
+            foreach (GameSystem s in All)
+                s.Loaded(c);
         }
 
         public static void Left(Client c)

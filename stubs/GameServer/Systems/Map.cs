@@ -159,6 +159,7 @@ namespace ServerStandIn
                 c.Send(AddShape(s));
             Log.Info(c.Name, "load complete (21/" + param + " type " + type + ") on map " + c.Role.MapId + ": " + shapes.Count + " NPC and monster shape(s) sent");
             Move.ShowPlayers(c);
+            Systems.Loaded(c);
         }
 
         internal static MSGS2C_RGNADDSHAPE AddShape(Shape s)
