@@ -376,7 +376,7 @@ public class SceneManager : UnitySingleton<SceneManager>, IManager
             // The new-arena and cross-server-arena entries both lock movement and skills and then
             // start the same move-up; the lock is released through SetMove and SetSkill when
             // leaving the new arena.
-            UnitySingleton<PlayerManager>.Instance.MainPlayer.PlayerMoveUp(90.4f, 96.4f, 2.2f);
+            UnitySingleton<PlayerManager>.Instance.MainPlayer.PlayerMoveUp(90.4f, 96.4f, 2.2f, 1);
             UnitySingleton<UIManager>.Instance.Open(UI_ID_NAME.UIArena_Top);
         }
         else if (CurServerSceneType == ServerSceneType.REGIONAI_TYPE_MSERVERARENA)

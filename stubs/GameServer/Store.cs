@@ -81,6 +81,13 @@ namespace ServerStandIn
         public int AchievePoints { get; set; }
         /// <summary>Guild contribution (EML_FAMILYCONT), spent on guild skills (Systems/GuildHQ.cs).</summary>
         public uint FamilyCont { get; set; }
+        /// <summary>The ranked arena (Systems/Arena.cs): score, wins, the day its challenges were refilled, its last fights.</summary>
+        public int ArenaScore { get; set; }
+        public int ArenaWins { get; set; }
+        public int ArenaDay { get; set; }
+        public List<ArenaFight> ArenaFights { get; set; } = new List<ArenaFight>();
+        /// <summary>Where the role goes back to from a PvP map (Systems/Arena.cs PvpMap).</summary>
+        public PvpPlace PvpBack { get; set; }
     }
 
     /// <summary>An item in the role's bag: what the client's goods record (Goods.SetBaseInfo) is

@@ -98,6 +98,7 @@ namespace ServerStandIn
             new GuildLeague(),
             new GuildWar(),
             new GuildBoss(),
+            new Arena(),
         };
 
         /// <summary>The clients that have entered a map, for the jobs between players.</summary>

@@ -27,6 +27,7 @@ namespace ServerStandIn
                 case ERANKLIST.RANK_USER_LEVEL: return r.Level;
                 case ERANKLIST.RANK_USER_FIGHTPOWER: return r.Power;
                 case ERANKLIST.RANK_USER_ACHIEVEMENT: return r.AchievePoints;
+                case ERANKLIST.RANK_USER_ARENA: return r.ArenaScore;
                 default: return null;
             }
         }
