@@ -235,6 +235,7 @@ namespace ServerStandIn
             m.fightpower = foe.Power;
             m.rank = RankOf(Ranked(c), foe.CharId);
             c.Send(m);
+            Log.Info(c.Name, "arena: the foe " + foe.Name + " (score " + foe.ArenaScore + ", power " + foe.Power + ")");
         }
 
         /// <summary>The fight (sent after the countdown): the result by fight power, kept on the role; WARRESULT.</summary>
