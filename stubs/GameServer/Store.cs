@@ -88,6 +88,10 @@ namespace ServerStandIn
         public List<ArenaFight> ArenaFights { get; set; } = new List<ArenaFight>();
         /// <summary>Where the role goes back to from a PvP map (Systems/Arena.cs PvpMap).</summary>
         public PvpPlace PvpBack { get; set; }
+        /// <summary>The cross-server battlefield (Systems/KfBattle.cs): honour, and the honour rewards taken in season KfSeason.</summary>
+        public int KfHonour { get; set; }
+        public int KfSeason { get; set; }
+        public List<int> KfHonours { get; set; } = new List<int>();
     }
 
     /// <summary>An item in the role's bag: what the client's goods record (Goods.SetBaseInfo) is

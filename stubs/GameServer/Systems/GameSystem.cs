@@ -99,6 +99,7 @@ namespace ServerStandIn
             new GuildWar(),
             new GuildBoss(),
             new Arena(),
+            new KfBattle(),
         };
 
         /// <summary>The clients that have entered a map, for the jobs between players.</summary>

@@ -74,20 +74,9 @@ namespace ServerStandIn
                 if (mail == null || mail.Item == null || mail.Taken)
                     return;
                 ItemRecord item = mail.Item;
-                item.Pos = Enumerable.Range(0, c.Role.BagSize).FirstOrDefault(p => !c.Role.Items.Any(i => i.Pos == p));
-                c.Role.Items.Add(item);
                 mail.Taken = true;
                 mail.Read = true;
-                c.Save();
-
-                MSGS2C_ADDGOOD add = new MSGS2C_ADDGOOD();
-                add.nContainerType = Bag;
-                add.girdIndex = item.Pos;
-                RecordWriter w = new RecordWriter();
-                PlayerData.Goods(w, item);
-                add.data = w.ToArray();
-                add.num = add.data.Length;
-                c.Send(add);
+                ToBag(c, item);
 
                 MSGS2C_MAILRECORD_GETITEM got = new MSGS2C_MAILRECORD_GETITEM();
                 got.mailid = mail.Id;
@@ -97,6 +86,23 @@ namespace ServerStandIn
                 c.Send(got);
                 Log.Info(c.Name, "mail " + mail.Id + ": " + item.Amount + " x " + item.Name + " to the bag of '" + c.Role.Name + "' at " + item.Pos);
             }
+        }
+
+        /// <summary>Puts an item into the role's first free bag slot (saved) and tells the client (20/54 type 1 ADDGOOD).</summary>
+        public static void ToBag(Client c, ItemRecord item)
+        {
+            item.Pos = Enumerable.Range(0, c.Role.BagSize).FirstOrDefault(p => !c.Role.Items.Any(i => i.Pos == p));
+            c.Role.Items.Add(item);
+            c.Save();
+
+            MSGS2C_ADDGOOD add = new MSGS2C_ADDGOOD();
+            add.nContainerType = Bag;
+            add.girdIndex = item.Pos;
+            RecordWriter w = new RecordWriter();
+            PlayerData.Goods(w, item);
+            add.data = w.ToArray();
+            add.num = add.data.Length;
+            c.Send(add);
         }
 
         private static MailRecord Find(Client c, uint id)
