@@ -744,7 +744,7 @@ public class UIBottom_new : UIWindow
 
     public void SetMathingShow()
     {
-        btnMathing.SetActive(false);
+        btnMathing.SetActive(UnitySingleton<DataManager>.Instance.matchState != MatchState.MatchState_Free);
         SortBtn();
     }
 

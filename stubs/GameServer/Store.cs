@@ -92,6 +92,8 @@ namespace ServerStandIn
         public int KfHonour { get; set; }
         public int KfSeason { get; set; }
         public List<int> KfHonours { get; set; } = new List<int>();
+        /// <summary>The battlefields (Systems/Battle.cs): when each of the role's battles ended (Unix seconds).</summary>
+        public List<uint> BattleTimes { get; set; } = new List<uint>();
     }
 
     /// <summary>An item in the role's bag: what the client's goods record (Goods.SetBaseInfo) is

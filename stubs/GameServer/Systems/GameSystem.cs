@@ -100,6 +100,7 @@ namespace ServerStandIn
             new GuildBoss(),
             new Arena(),
             new KfBattle(),
+            new Battle(),
         };
 
         /// <summary>The clients that have entered a map, for the jobs between players.</summary>

@@ -103,7 +103,7 @@ namespace ServerStandIn
             }
         }
 
-        private static float Float(XElement e, string attr)
+        internal static float Float(XElement e, string attr)
         {
             float f;
             return float.TryParse((string)e.Attribute(attr), NumberStyles.Float, CultureInfo.InvariantCulture, out f) ? f : 0f;
