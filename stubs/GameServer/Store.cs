@@ -94,6 +94,9 @@ namespace ServerStandIn
         public List<int> KfHonours { get; set; } = new List<int>();
         /// <summary>The battlefields (Systems/Battle.cs): when each of the role's battles ended (Unix seconds).</summary>
         public List<uint> BattleTimes { get; set; } = new List<uint>();
+        /// <summary>The team arena (Systems/ArenaPvp.cs): when each of the role's won and lost fights ended (Unix seconds).</summary>
+        public List<uint> PvpWins { get; set; } = new List<uint>();
+        public List<uint> PvpLosses { get; set; } = new List<uint>();
     }
 
     /// <summary>An item in the role's bag: what the client's goods record (Goods.SetBaseInfo) is

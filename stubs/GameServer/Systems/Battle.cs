@@ -190,6 +190,7 @@ namespace ServerStandIn
             }
             End(c, m.MapId);
             SendQueue(m);
+            Log.Info(c.Name, "battlefield " + m.MapId + ": " + c.Role.Name + " leaves the queue");
         }
 
         private static void Answer(Client c, byte result)

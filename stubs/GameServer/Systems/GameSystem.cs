@@ -101,6 +101,7 @@ namespace ServerStandIn
             new Arena(),
             new KfBattle(),
             new Battle(),
+            new ArenaPvp(),
         };
 
         /// <summary>The clients that have entered a map, for the jobs between players.</summary>

@@ -11,7 +11,8 @@ namespace UnityEngine
     /// <summary>
     /// What a file stands for, shared by AssetBundle and Resources:
     /// - <c>.xml</c>: a config table, i.e. a ScriptableObject class with Xml attributes, read with
-    ///   XmlSerializer through the class's own [XmlRoot]/[XmlElement]/[XmlAttribute] mapping. The
+    ///   XmlSerializer through the class's own [XmlRoot]/[XmlElement]/[XmlAttribute] mapping (its
+    ///   get-only properties left out: Unity keeps a table's fields only). The
     ///   class is the one named by a <c>&lt;?unity-class ClassName?&gt;</c> processing
     ///   instruction before the root element; otherwise the class asked for, when it is a
     ///   ScriptableObject class reading that root element; otherwise the only ScriptableObject
@@ -285,6 +286,47 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>
+        /// Unity keeps a table's fields, never its properties: a get-only property of the table's classes
+        /// (XmlSerializer would read a get-only list property while it makes the object) is left out.
+        /// </summary>
+        private static void IgnoreReadOnly(Type t, XmlAttributeOverrides overrides, HashSet<Type> seen)
+        {
+            if (t.IsGenericType)
+            {
+                foreach (Type a in t.GetGenericArguments())
+                {
+                    IgnoreReadOnly(a, overrides, seen);
+                }
+                return;
+            }
+            if (t.IsArray)
+            {
+                IgnoreReadOnly(t.GetElementType(), overrides, seen);
+                return;
+            }
+            if (!t.IsClass || t.Assembly == typeof(object).Assembly || t.Assembly == typeof(Object).Assembly || !seen.Add(t))
+            {
+                return;
+            }
+            const BindingFlags flags = BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly;
+            foreach (PropertyInfo p in t.GetProperties(flags))
+            {
+                if (p.GetSetMethod() == null)
+                {
+                    overrides.Add(t, p.Name, new XmlAttributes { XmlIgnore = true });
+                }
+            }
+            foreach (FieldInfo f in t.GetFields(flags))
+            {
+                IgnoreReadOnly(f.FieldType, overrides, seen);
+            }
+            if (t.BaseType != null)
+            {
+                IgnoreReadOnly(t.BaseType, overrides, seen);
+            }
+        }
+
         private static XmlSerializer SerializerFor(Type cls)
         {
             lock (serializers)
@@ -308,6 +350,7 @@ namespace UnityEngine
                         overrides.Add(t, m.Name, new XmlAttributes { XmlIgnore = true });
                     }
                 }
+                IgnoreReadOnly(cls, overrides, new HashSet<Type>());
                 serializer = new XmlSerializer(cls, overrides);
                 serializers[cls] = serializer;
                 return serializer;
