@@ -167,6 +167,22 @@ namespace ServerStandIn
         public RoomRecord Rooms { get; set; } = new RoomRecord();
         /// <summary>The thousand-floor tower's floors (Systems/Tower.cs).</summary>
         public TowerRecord Tower { get; set; } = new TowerRecord();
+        /// <summary>The ranked arena (Systems/Arena.cs): score, wins, the day its challenges were refilled, its last fights.</summary>
+        public int ArenaScore { get; set; }
+        public int ArenaWins { get; set; }
+        public int ArenaDay { get; set; }
+        public List<ArenaFight> ArenaFights { get; set; } = new List<ArenaFight>();
+        /// <summary>Where the role goes back to from a PvP map (Systems/Arena.cs PvpMap).</summary>
+        public PvpPlace PvpBack { get; set; }
+        /// <summary>The cross-server battlefield (Systems/KfBattle.cs): honour, and the honour rewards taken in season KfSeason.</summary>
+        public int KfHonour { get; set; }
+        public int KfSeason { get; set; }
+        public List<int> KfHonours { get; set; } = new List<int>();
+        /// <summary>The battlefields (Systems/Battle.cs): when each of the role's battles ended (Unix seconds).</summary>
+        public List<uint> BattleTimes { get; set; } = new List<uint>();
+        /// <summary>The team arena (Systems/ArenaPvp.cs): when each of the role's won and lost fights ended (Unix seconds).</summary>
+        public List<uint> PvpWins { get; set; } = new List<uint>();
+        public List<uint> PvpLosses { get; set; } = new List<uint>();
     }
 
     /// <summary>An item in the role's bag: what the client's goods record (Goods.SetBaseInfo) is

@@ -139,6 +139,10 @@ namespace ServerStandIn
             new CopyRoom(),
             new Match(),
             new Tower(),
+            new Arena(),
+            new KfBattle(),
+            new Battle(),
+            new ArenaPvp(),
         };
 
         /// <summary>The clients that have entered a map, for the jobs between players.</summary>
