@@ -115,7 +115,7 @@ public sealed class GameSession : IDisposable
                         break;
                 Thread.Sleep(100);
             }
-            lock (output) { System.IO.File.AppendAllText("/tmp/testdbg-" + process.Id + ".txt", output.ToString(from, output.Length - from)); return output.ToString(from, output.Length - from); }
+            lock (output) return output.ToString(from, output.Length - from);
         }
 
         /// <summary>Types the last commands and quit, and returns what the player printed for them.</summary>
