@@ -25,8 +25,8 @@ public class World : IDisposable
         + "\"Level\":1,\"ZoneId\":1,\"MapId\":1,\"MapResId\":1001,\"RegionId\":1,\"X\":16,\"Z\":16,\"Speed\":6000,\"ActionSpeed\":1,"
         + "\"Hp\":100,\"MaxHp\":100,\"Mp\":100,\"MaxMp\":100";
 
-    /// <summary>A second role on account bob1 (pw1), for the jobs between two players.</summary>
-    public const string SecondRole = "{\"CharId\":100002,\"Name\":\"Bryn\",\"Occupation\":2,\"Gender\":0,\"Stature\":100,\"Constellation\":1,"
+    /// <summary>A second role on account bob1 (pw1), for the jobs between two players: an assassin, whose model (loadset.xml) is the female one, sex 2.</summary>
+    public const string SecondRole = "{\"CharId\":100002,\"Name\":\"Bryn\",\"Occupation\":2,\"Gender\":2,\"Stature\":100,\"Constellation\":1,"
         + "\"Level\":1,\"ZoneId\":1,\"MapId\":1,\"MapResId\":1001,\"RegionId\":1,\"X\":18,\"Z\":16,\"Speed\":6000,\"ActionSpeed\":1,"
         + "\"Hp\":100,\"MaxHp\":100,\"Mp\":100,\"MaxMp\":100}";
 

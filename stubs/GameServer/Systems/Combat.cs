@@ -21,7 +21,8 @@ namespace ServerStandIn
     /// hurt (SUFFER_RESULT/SKILLRESULT_HURT AtkAddValue of the skill table) takes that many hit
     /// points from the monster it names (MSGS2C_SKILLHURTRESULT, 20/53 type 2 → OnMsgSkillHurt);
     /// at 0 it dies (MSGS2C_ATKDEAD, 20/1 type 16 → OnAtkDead) and drops an item on its place
-    /// (MSGS2C_ITEMDROPREGION, 20/58 type 1 → OnDropRegion). A monster that is hit and lives strikes
+    /// (MSGS2C_ITEMDROPREGION, 20/58 type 1 → OnDropRegion), which its killer picks up (MSGC2S_PICKUP,
+    /// 21/1 type 93 → the bag and MSGS2C_PICKUP, 20/54 type 6). A monster that is hit and lives strikes
     /// back at once for its level (the only strength the monster table gives it); the role at 0
     /// dies and gets the revive choice (MSGS2C_RELIVE_INFO, 20/1 type 191 → UIReborn), and the
     /// choice (MSGC2S_RELIVE_SELECT, 21/1 type 99) revives it with full hit points
@@ -37,6 +38,8 @@ namespace ServerStandIn
         private const int PeaceRelive = 2;
         private static readonly Dictionary<uint, List<BuffRecord>> buffs = new Dictionary<uint, List<BuffRecord>>();
         private static uint lastDrop;
+        /// <summary>The items lying where monsters died, by drop id, and the role that may pick each up.</summary>
+        private static readonly Dictionary<uint, (ItemRecord Item, uint Owner)> drops = new Dictionary<uint, (ItemRecord, uint)>();
 
         public override IEnumerable<(byte Param, int Type)> Messages
         {
@@ -45,6 +48,7 @@ namespace ServerStandIn
                 yield return Of<MSGC2S_USESKILL>();
                 yield return Of<MSGC2S_BUFFSHOW>();
                 yield return Of<MSGC2S_RELIVE_SELECT>();
+                yield return Of<MSGC2S_PICKUP>();
             }
         }
 
@@ -54,6 +58,8 @@ namespace ServerStandIn
                 UseSkill(c, MySerializer.Deserialize<MSGC2S_USESKILL>(body));
             else if ((param, (int)type) == Of<MSGC2S_RELIVE_SELECT>())
                 Relive(c, MySerializer.Deserialize<MSGC2S_RELIVE_SELECT>(body).type);
+            else if ((param, (int)type) == Of<MSGC2S_PICKUP>())
+                PickUp(c, MySerializer.Deserialize<MSGC2S_PICKUP>(body));
             else
                 ShowBuffs(c);
         }
@@ -205,9 +211,13 @@ namespace ServerStandIn
             if (goods == null)
                 return;
             uint id;
-            lock (buffs)
+            ItemRecord item = new ItemRecord { Name = (string)goods.Attribute("OrigName") };
+            lock (drops)
+            {
                 id = ++lastDrop;
-            ItemRecord item = new ItemRecord { Id = id, Name = (string)goods.Attribute("OrigName") };
+                drops[id] = (item, c.Role.CharId);
+            }
+            item.Id = id;
             RecordWriter w = new RecordWriter();
             PlayerData.Goods(w, item);
             w.Int(1);                       // who may pick it up: its killer
@@ -221,6 +231,38 @@ namespace ServerStandIn
             drop.num = drop.data.Length;
             c.Send(drop);
             Log.Info(c.Name, monster.Name + " " + monster.TempId + " dies and drops " + item.Name + " (drop " + id + ")");
+        }
+
+        /// <summary>
+        /// The client's pickup of drops near its role (Player.TryPickUp, also auto-fight's, which waits
+        /// for the drop to go): a drop its role may pick up goes into the bag (Bag.Give) and from the
+        /// map (MSGS2C_PICKUP, 20/54 type 6 → OnPickUp).
+        /// </summary>
+        private static void PickUp(Client c, MSGC2S_PICKUP m)
+        {
+            foreach (int id in m.nGoodIDArray ?? new int[0])
+            {
+                (ItemRecord Item, uint Owner) drop;
+                lock (drops)
+                    if (!drops.TryGetValue((uint)id, out drop) || drop.Owner != c.Role.CharId || !drops.Remove((uint)id))
+                    {
+                        Log.Info(c.Name, "pickup of drop " + id + " refused: no such drop of the role");
+                        continue;
+                    }
+                if (!Bag.Give(c, drop.Item.Name, drop.Item.Amount))
+                {
+                    lock (drops)
+                        drops[(uint)id] = drop;
+                    Log.Info(c.Name, "pickup of drop " + id + " refused: bag full");
+                    continue;
+                }
+                c.Save();
+                MSGS2C_PICKUP back = new MSGS2C_PICKUP();
+                back.nGoodID = (uint)id;
+                back.nAmount = (uint)drop.Item.Amount;
+                c.Send(back);
+                Log.Info(c.Name, "picks up " + drop.Item.Name + " (drop " + id + ")");
+            }
         }
 
         private static void AddBuff(Client c, int id, int level)

@@ -1,0 +1,190 @@
+using System.Globalization;
+using System.Text.RegularExpressions;
+using Xunit;
+
+/// <summary>
+/// The world and combat on the start map (jobs 7-11): moving, the map window, a skill on a monster, auto-fight and
+/// the skill window. The server log is read from where a test starts, since the tests share the map's monsters.
+/// </summary>
+public class CombatTests : IClassFixture<CombatTests.Armed>
+{
+    /// <summary>Arden wearing a sword (skills want a weapon).</summary>
+    public class Armed : World
+    {
+        public Armed() : base(HeroWith(Sword)) { }
+    }
+
+    public const string Sword = "\"Equips\":[{\"Id\":1,\"Pos\":1,\"Name\":\"sword_1\"}]";
+    public const string BottomRight = "call _UIRoot/BottomRight/UIBottomRight UIBottomRight _OnClick ";
+    public const string Skill0 = "click _UIRoot/BottomRight/UIBottomRight/Fight/SkillList/Item_Skill0\n";
+    public const string Tip = "wait 0.3\ndump _UIRoot/Center/UINormalTip\n";
+    const string Position = "call DynamicObject/P_100001 Player GetPosition\n";
+    readonly Armed world;
+
+    public CombatTests(Armed world)
+    {
+        this.world = world;
+    }
+
+    /// <summary>Runs the commands and returns what the player printed, and the server's log lines they brought.</summary>
+    (string Output, string Log) Run(string commands)
+    {
+        int from = world.Game.ServerLog.Length;
+        string output = world.Run(commands);
+        Assert.DoesNotContain("EXCEPTION", output);
+        return (output, world.Game.ServerLog.Substring(from));
+    }
+
+    [Fact]
+    public void TheJoystickAndATapOnTheGroundMoveTheRole_AndTheServerStoresWhereItStops()
+    {
+        var (output, log) = Run(Position + "touch 160 150 160 250 1\nwait 1\n" + Position + "click _UIRoot/Other 800 250\nwait 3\n" + Position);
+
+        MatchCollection at = Regex.Matches(output, @"= \(([-\d.]+), [-\d.]+, ([-\d.]+)\)");
+        Assert.Equal(3, at.Count);
+        Assert.NotEqual(at[0].Value, at[1].Value);
+        Assert.NotEqual(at[1].Value, at[2].Value);
+        Assert.Contains("moves from " + Place(at[0]), log);
+        Assert.Contains("walks towards", log);
+        Assert.Contains("stops at " + Place(at[2]), log);
+    }
+
+    /// <summary>A position the player printed as the server logs it.</summary>
+    static string Place(Match at)
+    {
+        return float.Parse(at.Groups[1].Value, CultureInfo.InvariantCulture).ToString("0.#", CultureInfo.InvariantCulture) + ","
+            + float.Parse(at.Groups[2].Value, CultureInfo.InvariantCulture).ToString("0.#", CultureInfo.InvariantCulture);
+    }
+
+    [Fact]
+    public void TheMapWindowListsTheLines_AndATeleportAboveTheRolesLevelGetsTheTip()
+    {
+        const string Map = "_UIRoot/Center/UIMap";
+        var (output, log) = Run("call _UIRoot/TopRight/UITopRight/UITRM UITopRight_Map OpenUIMap\nwait 1\ndump " + Map + "/Lines\n"
+            + "call " + Map + " UIMap _OnClick Btn_World\nwait 1\ncall " + Map + " UIMap _OnClick Travel_2\nwait 0.5\n"
+            + "call " + Map + " UIMap _OnClick Btn_Chuansong\n" + Tip + "call " + Map + " UIMap Hide\n");
+
+        Assert.Contains("lines of map 1: 1", log);
+        Assert.Contains("Label  [label \"Line 1\"]", output);
+        Assert.Contains("Your level is too low for that map.", output);
+        Assert.DoesNotContain("teleport", log);
+    }
+
+    [Fact]
+    public void ASkillOnTheSelectedMonsterTakesItsHitPoints_AndTheKilledMonsterDropsAnItem()
+    {
+        var (output, log) = Run(BottomRight + "btn_ChangeTarget\nwait 1\ndump _UIRoot/Top\n" + Skill0 + "wait 8\ndump DynamicObject\n");
+
+        Assert.Matches("LabelName  \\[label \"(Grey Wolf|Goblin)\"\\]", output);
+        Match hit = Regex.Match(log, @"hits (\w+ \d+) for 20: (\d+)/(\d+) left");
+        Assert.True(hit.Success && int.Parse(hit.Groups[2].Value) < int.Parse(hit.Groups[3].Value), log);
+        Assert.Contains(hit.Groups[1].Value + " dies and drops hp_potion", log);
+        Assert.Contains("[label \"[ffffff]Healing Potion[-]\"]", output);
+    }
+
+    [Fact]
+    public void AutoFightAttacksByItself()
+    {
+        var (output, log) = Run(BottomRight + "Btn_AutoFight\nwait 4\ndump _UIRoot/BottomRight/UIBottomRight/Btn_AutoFight\n"
+            + BottomRight + "Btn_AutoFight\nwait 2\n");
+
+        Assert.Contains("ObjAF", output);
+        Assert.Matches(@"hits \w+ \d+ for 20", log);
+    }
+
+    [Fact]
+    public void TheSkillWindowListsTheClassSkills_AndASwapOnTheHotKeysIsStored()
+    {
+        const string Skill = "_UIRoot/Center/UISkill";
+        var (output, log) = Run("call _UIRoot/Bottom/UIBottom UIBottom_new _OnClick Btn_Skill\nwait 1\ndump " + Skill + "/ObjZD/Skills\n"
+            + "call " + Skill + "/ObjZD UISKillInfo ClickItemPos Item_SKill3\ncall " + Skill + "/ObjZD UISKillInfo ClickEquipPos 0\nwait 1\n"
+            + "dump " + Skill + "/ObjZD/SkillEquip\ncall " + Skill + " UISkill Hide\n");
+
+        Assert.Contains("LabEName  [label \"Slash\"]", output);
+        Assert.Contains("LabEName  [label \"Whirlwind Slash\"]", output);
+        Assert.Contains("LabEName  [label \"Battle Cry\"]", output);
+        Assert.Contains("hot key 1 = 10002", log);
+        Assert.Contains("hot key 2 = 10001", log);
+        Assert.Matches(@"Item_SKill1\s+sprIcon  \[sprite Skill_10002\]", output);
+    }
+}
+
+/// <summary>The world map's teleport (job 8), for a role of the level map 2 wants; in its own game, as it leaves the start map.</summary>
+public class TravelTests : IClassFixture<TravelTests.Grown>
+{
+    /// <summary>Arden at level 10.</summary>
+    public class Grown : World
+    {
+        public Grown() : base(HeroWith("\"Level\":10")) { }
+    }
+
+    readonly Grown world;
+
+    public TravelTests(Grown world)
+    {
+        this.world = world;
+    }
+
+    [Fact]
+    public void AtLevelTenTheWorldMapTakesTheRoleToMapTwo()
+    {
+        const string Map = "_UIRoot/Center/UIMap";
+        string output = world.Run("call _UIRoot/TopRight/UITopRight/UITRM UITopRight_Map OpenUIMap\nwait 1\n"
+            + "call " + Map + " UIMap _OnClick Btn_World\nwait 1\ncall " + Map + " UIMap _OnClick Travel_2\nwait 8\ndump _UIRoot/TopRight/UITopRight/UITRM/LabelName\n");
+
+        Assert.Contains("teleports to map 2 (resource 1002)", world.Game.ServerLog);
+        Assert.Contains("load complete (21/1 type 78) on map 2", world.Game.ServerLog);
+        Assert.Contains("[label \"Green Valley\"]", output);
+        Assert.DoesNotContain("EXCEPTION", output);
+    }
+}
+
+/// <summary>PK mode (job 12) and the weapon skills want (job 9), between two level-10 roles: Arden wears a sword, Bryn nothing.</summary>
+public class PkTests : IClassFixture<PkTests.Two>
+{
+    public class Two : World
+    {
+        public readonly GameSession.PlayerRun Other;
+
+        public Two() : base(HeroWith(CombatTests.Sword).Replace("\"Level\":1,", "\"Level\":10,"))
+        {
+            Other = Second();
+        }
+    }
+
+    const string PkState = "_UIRoot/Center/UIPKState";
+    readonly Two world;
+
+    public PkTests(Two world)
+    {
+        this.world = world;
+    }
+
+    [Fact]
+    public void ThePkModeIsStored_AndInPeaceModeTheOtherPlayerCannotBeAttacked()
+    {
+        string output = world.Run("call _UIRoot/TopLeft/UITopLeft UITopLeft_New ChoisePKState\nwait 1\n"
+            + "call " + PkState + " UIPKState _OnClick Btn_Free\nwait 1\ndump _UIRoot/TopLeft/UITopLeft/Btns/Btn_PK\n"
+            + CombatTests.BottomRight + "btn_ChangeTarget\nwait 1\ndump _UIRoot/Top\n"
+            + "call " + PkState + " UIPKState _OnClick Btn_Peace\nwait 1\n" + CombatTests.Skill0 + CombatTests.Tip
+            + "call " + PkState + " UIPKState Hide\n");
+
+        Assert.Contains("PK mode PKSTATE_FREE", world.Game.ServerLog);
+        Assert.Contains("PK mode PKSTATE_IDLE", world.Game.ServerLog);
+        Assert.Contains("bg  [sprite ziyou_zhuantai]", output);
+        Assert.Contains("LabelName  [label \"Bryn\"]", output);
+        Assert.Contains("That target cannot be attacked.", output);
+        Assert.DoesNotContain("hits Bryn", world.Game.ServerLog);
+        Assert.DoesNotContain("EXCEPTION", output);
+    }
+
+    [Fact]
+    public void WithoutAWeaponASkillGetsTheTip()
+    {
+        string output = world.Other.Run(CombatTests.Skill0 + CombatTests.Tip);
+
+        Assert.Contains("Equip a weapon to use skills.", output);
+        Assert.DoesNotContain("uses skill 20000", world.Game.ServerLog);
+        Assert.DoesNotContain("EXCEPTION", output);
+    }
+}
