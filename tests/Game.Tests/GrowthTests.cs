@@ -80,10 +80,11 @@ public class GrowthTests : IClassFixture<GrowthTests.Grown>
     public void ARelicIsActivatedAndLevelled_AndStigmataLevelUpFromTheRoleWindow()
     {
         const string Main = "_UIRoot/Center/UIRoleMain";
-        const string QH = Main + "/UIShengwu/UIShengwuQH";
-        const string LvUp = "call " + Main + "/UIshenghen UIshenghen _OnClick Btn_LvUp\nwait 1\n";
+        const string Relic = "_UIRoot/Center/UIShengWu";
+        const string QH = Relic + "/UIShengwuQH";
+        const string LvUp = "call _UIRoot/Center/UIShenghen UIshenghen _OnClick Btn_LvUp\nwait 1\n";
         Run(Bottom + "Btn_HeadShow\nwait 1\ncall " + Main + " UIRoleMainCtrl _OnClick Btn_Shengwu\nwait 1\n"
-            + "call " + Main + "/UIShengwu UIShengwu _Onclick Btn_OK\nwait 1\ncall " + Main + "/UIShengwu UIShengwu _Onclick Btn_QH\nwait 0.5\n"
+            + "call " + Relic + " UIShengwu _Onclick Btn_OK\nwait 1\ncall " + Relic + " UIShengwu _Onclick Btn_QH\nwait 0.5\n"
             + "call " + QH + " UISwQH _SendMsg\nwait 1\ncall " + QH + " UISwQH _SendMsg\n" + Tip, "relic 101 to level 2", "Not enough relic currency.");
         Run("call " + Main + " UIRoleMainCtrl _OnClick Btn_ShengHen\nwait 1\n" + LvUp + LvUp + LvUp + "dump _UIRoot/Center/UINormalTip\n"
             + "call " + Main + " UIRoleMainCtrl Hide\n", "stigmata to level 2", "Not enough stigmata experience.");
