@@ -31,7 +31,7 @@ namespace ServerStandIn
 
     /// <summary>
     /// The PvP maps: a mapconfig row each, whose REGIONAI is the scene's usage (ServerSceneType). Entering
-    /// one keeps the role's place (RoleRecord.PvpBack); leaving (MSGC2S_LEAVECOPYROOM, the result windows'
+    /// one keeps the role's place (RoleRecord.PvpBack); leaving (MSGC2S_LEAVECOPYROOM, answered by CopyRoom, the result windows'
     /// close) takes it back. Both send the region-enter message and run every system's Entered, as
     /// entering the world does.
     /// </summary>
@@ -122,18 +122,11 @@ namespace ServerStandIn
                 yield return Of<MSGC2S_NEWARENA_QUERYSUFFERINFO>();
                 yield return Of<MSGC2S_NEWARENA_BEGIN>();
                 yield return Of<MSGC2S_NEWARENA_QUERYRECORD>();
-                yield return Of<MSGC2S_LEAVECOPYROOM>();
             }
         }
 
         public override void Handle(Client c, byte param, byte type, byte[] body)
         {
-            if (param != Of<MSGC2S_NEWARENA_QUERYINFO>().Param)
-            {
-                if (!PvpMap.Leave(c))
-                    Log.Info(c.Name, "leave: not on a PvP map");
-                return;
-            }
             Today(c);
             switch ((eNewArenaTowerParam)type)
             {

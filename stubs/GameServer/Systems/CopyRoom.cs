@@ -147,6 +147,8 @@ namespace ServerStandIn
 
         private static void Leave(Client c)
         {
+            if (PvpMap.Leave(c))
+                return;
             RoomRecord rr = c.Role.Rooms;
             if (rr.Room != 0 && rr.Room == c.Role.MapId && !rr.Over)
             {
