@@ -57,7 +57,7 @@ public class ItemsTests : IClassFixture<ItemsTests.Stocked>
         Assert.Contains("LabProNum  [label \"" + Logged("used 1 'hp_potion': hp (\\d+)/999") + "/999\"]", output);
         Assert.Contains("Sell 5 x [ffffff]Wolf Fang[-]?", output);
         Assert.Contains("Label_Num  [label \"" + Logged("sold 5 'wolf_fang': gold (\\d+)") + "\"]", output);
-        Assert.Contains("You do not have enough [5599ff]Gems[-].", output);
+        Assert.Contains("Not enough [5599ff]Gems[-].", output);
         Assert.DoesNotContain("EXCEPTION", output);
     }
 
@@ -69,7 +69,7 @@ public class ItemsTests : IClassFixture<ItemsTests.Stocked>
 
         Assert.Contains("strengthened 'sword_1' to +9 for 90 gold", world.Game.ServerLog);
         Assert.Contains("LabmLV  [label \"+9\"]", output);
-        Assert.Contains("You do not have enough [ffffff]Gold[-].", output);
+        Assert.Contains("Not enough [ffffff]Gold[-].", output);
         Assert.DoesNotContain("EXCEPTION", output);
     }
 
@@ -84,7 +84,7 @@ public class ItemsTests : IClassFixture<ItemsTests.Stocked>
 
         Assert.Contains("composed 1 of 1 'ruby_2' (list 1)", world.Game.ServerLog);
         Assert.Contains("Lab_BR  [label \"[FF0000]0/3[-]\"]", output);
-        Assert.Contains("You do not have enough [55ff55]Ruby[-].", output);
+        Assert.Contains("Not enough [55ff55]Ruby[-].", output);
         Assert.DoesNotContain("EXCEPTION", output);
     }
 
@@ -98,7 +98,7 @@ public class ItemsTests : IClassFixture<ItemsTests.Stocked>
         Assert.Contains("bought 1 'reserve_potion_s' for 10 of currency 51", world.Game.ServerLog);
         Assert.Matches("health reserve gave 500 hp: (750|950)/999", world.Game.ServerLog);
         Assert.Contains("LabProNum  [label \"" + Logged("health reserve gave 500 hp: (\\d+)/999") + "/999\"]", output);
-        Assert.Contains("You do not have enough [55ff55]Coupons[-].", output);
+        Assert.Contains("Not enough [55ff55]Coupons[-].", output);
         Assert.DoesNotContain("EXCEPTION", output);
     }
 }
