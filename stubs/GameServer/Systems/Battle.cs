@@ -120,7 +120,7 @@ namespace ServerStandIn
         public override void Entered(Client c)
         {
             foreach (XElement info in c.Tables.Rows("battleConfig", "BattleInfo"))
-                GuildHQ.SendVar(c, (string)info.Attribute("scriptvar"), PvpMatch.Today(c.Role.BattleTimes));
+                Rewards.ScriptVar(c, (string)info.Attribute("scriptvar"), PvpMatch.Today(c.Role.BattleTimes));
         }
 
         public override void Handle(Client c, byte param, byte type, byte[] body)
@@ -238,7 +238,7 @@ namespace ServerStandIn
                 p.Save();
                 Wallet.Gain(p, EMoneyList.EML_EXPLOIT, (uint)exploit);
                 Wallet.Gain(p, EMoneyList.EML_GOLD, gold);
-                GuildHQ.SendVar(p, (string)info.Attribute("scriptvar"), PvpMatch.Today(p.Role.BattleTimes));
+                Rewards.ScriptVar(p, (string)info.Attribute("scriptvar"), PvpMatch.Today(p.Role.BattleTimes));
                 MSGS2C_BATTLE_RESULT r = new MSGS2C_BATTLE_RESULT();
                 r.param1 = m.Power(1);
                 r.param2 = m.Power(2);

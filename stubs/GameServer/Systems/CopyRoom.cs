@@ -80,9 +80,9 @@ namespace ServerStandIn
             }
             Today(c.Role);
             foreach (string v in c.Tables.Rows("RoomConfigure", "AcCopy").Concat(c.Tables.Rows("RoomConfigure", "Room")).Select(e => (string)e.Attribute("scriptvar")).Where(v => !string.IsNullOrEmpty(v)).Distinct())
-                SendVar(c, v, c.Role.Rooms.Entries.GetValueOrDefault(v));
+                Rewards.ScriptVar(c, v, c.Role.Rooms.Entries.GetValueOrDefault(v));
             foreach (XElement r in c.Tables.Rows("radisnew", "Radis"))
-                SendVar(c, (string)r.Attribute("Grade"), c.Role.Rooms.Grades.GetValueOrDefault(Tables.Int(r, "RoomIndex")));
+                Rewards.ScriptVar(c, (string)r.Attribute("Grade"), c.Role.Rooms.Grades.GetValueOrDefault(Tables.Int(r, "RoomIndex")));
         }
 
         public override void Loaded(Client c)
@@ -184,7 +184,7 @@ namespace ServerStandIn
                 rr.Times[rr.Room] = Math.Min(time, rr.Times.GetValueOrDefault(rr.Room, uint.MaxValue));
                 XElement radis = c.Tables.Row("radisnew", "Radis", "RoomIndex", rr.Room);
                 if (radis != null)
-                    SendVar(c, (string)radis.Attribute("Grade"), rr.Grades[rr.Room]);
+                    Rewards.ScriptVar(c, (string)radis.Attribute("Grade"), rr.Grades[rr.Room]);
             }
             rr.Over = true;
             c.Save();
@@ -205,7 +205,7 @@ namespace ServerStandIn
                 return;
             }
             rr.Entries[entries] = rr.Entries.GetValueOrDefault(entries) + 1;
-            SendVar(c, entries, rr.Entries[entries]);
+            Rewards.ScriptVar(c, entries, rr.Entries[entries]);
             MSGS2C_COPYROOM_NEW_RAIDS_RESULT m = new MSGS2C_COPYROOM_NEW_RAIDS_RESULT();
             m.nRoomIndex = room;
             m.nCoinType = -1;
@@ -301,18 +301,6 @@ namespace ServerStandIn
             m.num = m.data.Length;
             return m;
         }
-
-        /// <summary>A script variable of the role (MSGS2C_UPDATESCRIPTVAR → Player.ChangeDataValue, read by GetIntData).</summary>
-        private static void SendVar(Client c, string name, int value)
-        {
-            RecordWriter w = new RecordWriter();
-            w.String(name);
-            w.String(value.ToString(CultureInfo.InvariantCulture));
-            MSGS2C_UPDATESCRIPTVAR v = new MSGS2C_UPDATESCRIPTVAR();
-            v.data = w.ToArray();
-            v.num = v.data.Length;
-            c.Send(v);
-        }
     }
 
     /// <summary>
@@ -391,16 +379,7 @@ namespace ServerStandIn
         private static void Send(Client c, uint usage)
         {
             RoleRecord r = c.Role;
-            MSGS2C_RGNENTER m = new MSGS2C_RGNENTER();
-            m.nMapID = r.MapId;
-            m.nMapResID = r.MapResId;
-            m.nRegionID = r.RegionId;
-            m.nRegionResID = r.MapResId;
-            m.fX = r.X;
-            m.fZ = r.Z;
-            m.usage = usage;
-            m.occupationcountry = r.Country;
-            m.dir = (int)r.Dir;
+            MSGS2C_RGNENTER m = PlayerData.RegionEnter(r, usage, 0);
             c.Send(m);
             Log.Info(c.Name, "role " + r.CharId + " enters map " + r.MapId + " (resource " + r.MapResId + ", usage " + usage + ") at " + r.X + "," + r.Z);
             lock (moving)

@@ -68,7 +68,7 @@ namespace ServerStandIn
         {
             string script = (string)Boss(c).Attribute("JoinScript");
             if (!string.IsNullOrEmpty(script))
-                GuildHQ.SendVar(c, script, m.BossEnters);
+                Rewards.ScriptVar(c, script, m.BossEnters);
         }
 
         /// <summary>

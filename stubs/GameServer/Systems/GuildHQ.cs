@@ -195,22 +195,11 @@ namespace ServerStandIn
         /// <summary>The script values the dice window reads (Player.GetIntData), as MSGS2C_UPDATESCRIPTVAR.</summary>
         private static void SendDiceVars(Client c, GuildMember m)
         {
-            SendVar(c, "family_dice_normal", m.DiceRolls);
-            SendVar(c, "family_dice_randnum", m.DiceRoll);
-            SendVar(c, "family_dice_reward", m.DiceRule);
-            SendVar(c, "family_dice_replay", m.DiceReplays);
-            SendVar(c, "DiceLuckValue", m.DiceScore);
-        }
-
-        public static void SendVar(Client c, string name, int value)
-        {
-            RecordWriter w = new RecordWriter();
-            w.String(name);
-            w.String(value.ToString());
-            MSGS2C_UPDATESCRIPTVAR v = new MSGS2C_UPDATESCRIPTVAR();
-            v.data = w.ToArray();
-            v.num = v.data.Length;
-            c.Send(v);
+            Rewards.ScriptVar(c, "family_dice_normal", m.DiceRolls);
+            Rewards.ScriptVar(c, "family_dice_randnum", m.DiceRoll);
+            Rewards.ScriptVar(c, "family_dice_reward", m.DiceRule);
+            Rewards.ScriptVar(c, "family_dice_replay", m.DiceReplays);
+            Rewards.ScriptVar(c, "DiceLuckValue", m.DiceScore);
         }
 
         /// <summary>
