@@ -1,7 +1,7 @@
 using Xunit;
 
 /// <summary>What the quest tests share: the tracker, the talk scenes and the NPC talk window.</summary>
-static class Quest
+static class QuestPaths
 {
     public const string Tracker = "_UIRoot/Left/UILeft/Quest";
     /// <summary>Taps a row of the tracker (ItemQuest_type_state_group_id).</summary>
@@ -37,23 +37,23 @@ public class QuestTests : IClassFixture<World>
     [Fact]
     public void TheFirstQuestIsTakenFromTheTracker_AndHandedInForItsReward()
     {
-        string output = world.Run("dump " + Quest.Tracker + "\n" + Quest.Tap + "ItemQuest_0_4_1_1\n" + Quest.Scene + "dump " + Quest.Movie + "\n"
-            + "call " + Quest.Movie + " UITalkMovie _OnClick BtnAccGet\nwait 1\ncall _UIRoot/Center/UIGuide UIGuide _OnClick btnJump\nwait 1\n"
-            + Quest.Tap + "ItemQuest_0_1_1_1\n" + Quest.Scene + "call " + Quest.Movie + " UITalkMovie _OnClick BtnGet\nwait 2\n"
-            + "call " + Quest.Movie + " UITalkMovie Hide\ndump " + Quest.Tracker + "\n"
+        string output = world.Run("dump " + QuestPaths.Tracker + "\n" + QuestPaths.Tap + "ItemQuest_0_4_1_1\n" + QuestPaths.Scene + "dump " + QuestPaths.Movie + "\n"
+            + "call " + QuestPaths.Movie + " UITalkMovie _OnClick BtnAccGet\nwait 1\ncall _UIRoot/Center/UIGuide UIGuide _OnClick btnJump\nwait 1\n"
+            + QuestPaths.Tap + "ItemQuest_0_1_1_1\n" + QuestPaths.Scene + "call " + QuestPaths.Movie + " UITalkMovie _OnClick BtnGet\nwait 2\n"
+            + "call " + QuestPaths.Movie + " UITalkMovie Hide\ndump " + QuestPaths.Tracker + "\n"
             + "call _UIRoot/Bottom/UIBottom UIBottom_new _OnClick Btn_Package\nwait 2\ndump _UIRoot/Center/UIRolePackage/UIPackage/ItemsInPackage\n"
             + "call _UIRoot/Center/UIRolePackage UIRolePackage Hide\n");
 
         Assert.Contains("Label_TypeLvName  [label \"Maintenance[Lv.1] A Word with the Smith[-]\"]", output);
         Assert.Contains("Label_Dec  [label \"See the Village Chief\"]", output);
         Assert.Contains("Label_Dec  [label \"Reach level 5 to take it\"]", output);
-        string scene = Quest.Between(output, "dump " + Quest.Movie, "call");
+        string scene = QuestPaths.Between(output, "dump " + QuestPaths.Movie, "call");
         Assert.Contains("Accept", scene);
         Assert.Contains("SprIcon  [sprite Goods_10001]", scene);
         Assert.Contains("'Arden' accepts quest 1/1", world.Game.ServerLog);
         Assert.Contains("'Arden' hands in quest 1/1: 2 x hp_potion", world.Game.ServerLog);
         Assert.Contains("Label_TypeLvName  [label \"Maintenance[Lv.1] Wolves at the Gate[-]\"]", output);
-        string bag = Quest.Between(output, "dump _UIRoot/Center/UIRolePackage", "call");
+        string bag = QuestPaths.Between(output, "dump _UIRoot/Center/UIRolePackage", "call");
         Assert.Contains("SprIcon  [sprite Goods_10001]", bag);
         Assert.Contains("Lab_BR  [label \"2\"]", bag);
         Assert.DoesNotContain("EXCEPTION", output);
@@ -76,12 +76,12 @@ public class TutorialTests : IClassFixture<World>
     public void TheGuideFollowsTheFirstQuest_AndTheFeaturesRewardComesAtItsLevel()
     {
         string output = world.Run(OpenPreview + "call " + Preview + " UINewFunction Hide\n"
-            + Quest.Tap + "ItemQuest_0_4_1_1\n" + Quest.Scene + "call " + Quest.Movie + " UITalkMovie _OnClick BtnAccGet\nwait 1\n"
-            + "dump _UIRoot/Center/UIGuide\nclick _UIRoot/Center/UIGuide/Guide/Btn_NewFunction\n" + Quest.Scene
-            + "call " + Quest.Movie + " UITalkMovie _OnClick BtnGet\nwait 2\n" + OpenPreview
+            + QuestPaths.Tap + "ItemQuest_0_4_1_1\n" + QuestPaths.Scene + "call " + QuestPaths.Movie + " UITalkMovie _OnClick BtnAccGet\nwait 1\n"
+            + "dump _UIRoot/Center/UIGuide\nclick _UIRoot/Center/UIGuide/Guide/Btn_NewFunction\n" + QuestPaths.Scene
+            + "call " + QuestPaths.Movie + " UITalkMovie _OnClick BtnGet\nwait 2\n" + OpenPreview
             + "call " + Preview + " UINewFunction GetReward\nwait 1\n");
-        string below = Quest.Between(output, "dump " + Preview, "call");
-        string reached = Quest.Between(output, "call " + Quest.Movie + " UITalkMovie _OnClick BtnGet", "call " + Preview);
+        string below = QuestPaths.Between(output, "dump " + Preview, "call");
+        string reached = QuestPaths.Between(output, "call " + QuestPaths.Movie + " UITalkMovie _OnClick BtnGet", "call " + Preview);
 
         Assert.Contains("Lab_Tip  [label \"Opens at level 2\"]", below);
         Assert.Contains("ObjNoReach", below);
@@ -117,9 +117,9 @@ public class VillageChiefTests : IClassFixture<VillageChiefTests.Seeded>
     public void TheBountysStarsAreRefreshedAndFilled_AndAFullBountyGetsTheTip()
     {
         const string Board = "_UIRoot/Center/UIXuanShang";
-        string output = world.Run(Quest.Tap + "ItemQuest_3_3_201_1\nwait 1\ncall " + Board + " UIXuanShang _RefreshFree\nwait 1\n"
-            + "dump " + Board + "/g0/labRefresh\ncall " + Board + " UIXuanShang _FullStar\nwait 0.5\ndump " + Quest.Message + "\n"
-            + "call " + Quest.Message + " UI_Message _OnClick ButtonB\nwait 1\ncall " + Board + " UIXuanShang _RefreshFree\n" + Quest.Tip
+        string output = world.Run(QuestPaths.Tap + "ItemQuest_3_3_201_1\nwait 1\ncall " + Board + " UIXuanShang _RefreshFree\nwait 1\n"
+            + "dump " + Board + "/g0/labRefresh\ncall " + Board + " UIXuanShang _FullStar\nwait 0.5\ndump " + QuestPaths.Message + "\n"
+            + "call " + QuestPaths.Message + " UI_Message _OnClick ButtonB\nwait 1\ncall " + Board + " UIXuanShang _RefreshFree\n" + QuestPaths.Tip
             + "call " + Board + " UIXuanShang _OnClose\n");
 
         Assert.Contains("bounty stars: 2 (free, 2 left)", world.Game.ServerLog);
@@ -134,9 +134,9 @@ public class VillageChiefTests : IClassFixture<VillageChiefTests.Seeded>
     public void TheChiefOpensTheTreasureHunt_AndARefreshRaisesTheTreasures()
     {
         const string Treasures = "_UIRoot/Center/UIAncientTreasures";
-        string output = world.Run(Quest.Talk + "dump _UIRoot/Center/UINpcTalk\n" + Quest.Choose + "NPCTalk0\nwait 1\ndump " + Treasures + "\n"
-            + "call " + Treasures + " UIAncientTreasures RefreshQuset\nwait 0.5\ndump " + Quest.Message + "\n"
-            + "call " + Quest.Message + " UI_Message _OnClick ButtonB\nwait 1\ndump " + Treasures + "/Item_ATreasures4\n"
+        string output = world.Run(QuestPaths.Talk + "dump _UIRoot/Center/UINpcTalk\n" + QuestPaths.Choose + "NPCTalk0\nwait 1\ndump " + Treasures + "\n"
+            + "call " + Treasures + " UIAncientTreasures RefreshQuset\nwait 0.5\ndump " + QuestPaths.Message + "\n"
+            + "call " + QuestPaths.Message + " UI_Message _OnClick ButtonB\nwait 1\ndump " + Treasures + "/Item_ATreasures4\n"
             + "call " + Treasures + " UIAncientTreasures Hide\n");
 
         Assert.Contains("Label  [label \"Ancient Treasures\"]", output);
@@ -169,11 +169,11 @@ public class EscortTests : IClassFixture<EscortTests.AtTheBlacksmith>
     [Fact]
     public void AFreeRefreshBettersTheCart_ThePaidOneWantsGems_AndTheEscortStarts()
     {
-        string output = world.Run(Quest.Talk + Quest.Choose + "NPCTalk0\nwait 1\ndump " + Cart + "/Function\n"
+        string output = world.Run(QuestPaths.Talk + QuestPaths.Choose + "NPCTalk0\nwait 1\ndump " + Cart + "/Function\n"
             + "call " + Cart + " UICarriage _OnClick Btn_Update\nwait 1\ndump " + Cart + "/Function\n"
             + "call " + Cart + " UICarriage _OnClick Btn_Update\nwait 0.5\ndump _UIRoot/Center/UINoGoodTIp\n"
             + "call _UIRoot/Center/UINoGoodTIp UINoGoodTip Hide\ncall " + Cart + " UICarriage _OnClick Btn_Start\nwait 3\n"
-            + "dump " + Quest.Tracker + "\n" + Quest.Choose + "Collider\nwait 0.5\n");
+            + "dump " + QuestPaths.Tracker + "\n" + QuestPaths.Choose + "Collider\nwait 0.5\n");
 
         Assert.Contains("Blacksmith opens window UICarriage for quest 2/1", world.Game.ServerLog);
         Assert.Contains("Lab_Name  [label \"Wooden Cart\"]", output);
@@ -207,9 +207,9 @@ public class AdventureTests : IClassFixture<AdventureTests.WolvesSlain>
     [Fact]
     public void TheHandedInWolfQuestLeadsToTheAdventures_AndALockedOneGetsTheTip()
     {
-        string output = world.Run(Quest.Talk + Quest.Choose + "NPCTalk0\n" + Quest.Scene + "call " + Quest.Movie + " UITalkMovie _OnClick BtnGet\nwait 2\n"
-            + "dump " + Cards + "\ncall " + Cards + "/Item_AdQuest2 Item_AdQuest FindNpc\n" + Quest.Tip
-            + "call " + Cards + "/Item_AdQuest1 Item_AdQuest FindNpc\nwait 3\ndump _UIRoot/Center/UINpcTalk\n" + Quest.Choose + "Collider\nwait 0.5\n");
+        string output = world.Run(QuestPaths.Talk + QuestPaths.Choose + "NPCTalk0\n" + QuestPaths.Scene + "call " + QuestPaths.Movie + " UITalkMovie _OnClick BtnGet\nwait 2\n"
+            + "dump " + Cards + "\ncall " + Cards + "/Item_AdQuest2 Item_AdQuest FindNpc\n" + QuestPaths.Tip
+            + "call " + Cards + "/Item_AdQuest1 Item_AdQuest FindNpc\nwait 3\ndump _UIRoot/Center/UINpcTalk\n" + QuestPaths.Choose + "Collider\nwait 0.5\n");
 
         Assert.Contains("'Arden' hands in quest 1/2: 1 x recast_stone", world.Game.ServerLog);
         Assert.Contains("LabName  [label \"Village Chief\"]", output);
