@@ -1,0 +1,84 @@
+using Xunit;
+
+/// <summary>Commerce and billing (jobs 53-57): the game shop, the recharge window, the lottery and the auction house;
+/// each main action is stored by the server, and what the player lacks or gets wrong gets the client's tip.</summary>
+public class CommerceTests : IClassFixture<CommerceTests.Customer>
+{
+    /// <summary>Arden with 1000 gold (three rubies at 300, never five), 500 gems (a lottery draw's missing ticket is
+    /// 20), no lottery ticket and three moon crystals in the bag's first slot to put up for auction.</summary>
+    public class Customer : World
+    {
+        public Customer() : base(HeroWith("\"Gold\":1000,\"Gem\":500,\"Coupons\":100,"
+            + "\"Items\":[{\"Id\":1,\"Pos\":0,\"Name\":\"moon_crystal\",\"Amount\":3}]")) { }
+    }
+
+    const string TopRight = "call _UIRoot/TopRight/UITopRight/UITRB UITopRight_Btn _OnClick ";
+    const string Lottery = "_UIRoot/Center/UILottery";
+    const string Shop = "_UIRoot/Center/UIShop";
+    const string Recharge = "_UIRoot/Center/UIRechargeSystem";
+    const string Product = Recharge + "/UIRecharge/Panel/Grid/Item_goods(Clone)";
+    const string Bag = "_UIRoot/Center/UIRolePackage";
+    const string Sell = "_UIRoot/Center/UIAuction/UISell";
+    const string Sure = "wait 1\ndump _UIRoot/Center/UIMessageTip\ncall _UIRoot/Center/UIMessageTip UI_Message _OnClick ButtonB\n";
+    const string Tip = "wait 0.3\ndump _UIRoot/Center/UINormalTip\n";
+    readonly Customer world;
+
+    public CommerceTests(Customer world)
+    {
+        this.world = world;
+    }
+
+    [Fact]
+    public void TheShopSellsARubyForGold_AndFiveAreTooDear()
+    {
+        string output = world.Run(TopRight + "Btn_Lottery\nwait 1\ncall " + Lottery + " UILottery _OnClick Btn_shop\nwait 1\n"
+            + "call " + Shop + " UIShop _OnClick ToggleBuy_1_3\nwait 1\nclick " + Shop + "/Panel/Item_Shop_B_1/ItemShop2\nwait 0.5\n"
+            + "call " + Shop + " UIShop _OnClick btn_Buy\n" + Sure + "wait 1\nclick " + Shop + "/Panel/Item_Shop_B_1/ItemShop2\nwait 0.5\n"
+            + "type " + Shop + "/ObjShop/Item_UseNum/InputNum 5\ncall " + Shop + " UIShop OnBuyNumChange\n"
+            + "call " + Shop + " UIShop _OnClick btn_Buy\n" + Tip
+            + "call " + Shop + " UIShop _OnClick btn_Close\ncall " + Lottery + " UILottery Hide\n");
+
+        Assert.Contains("Lab_Tip  [label \"Spend 300Gold on 1 x [55ff55]Ruby[-]?\"]", output);
+        Assert.Contains("bought 1 x goods 20101 for 300", world.Game.ServerLog);
+        Assert.Contains("Not enough gold.", output);
+        Assert.DoesNotContain("EXCEPTION", output);
+    }
+
+    [Fact]
+    public void AProductMakesAnUnpaidOrder_AndASecondClickWaitsForIt()
+    {
+        string output = world.Run(TopRight + "Btn_Recharge\nwait 1\nclick " + Product + "\nwait 0.3\nclick " + Product + "\nwait 0.1\n"
+            + "dump _UIRoot/Center/UINormalTip\ncall " + Recharge + " UIRechargeSyetem Hide\n");
+
+        Assert.Contains("recharge order", world.Game.ServerLog);
+        Assert.Contains("unpaid (no gems)", world.Game.ServerLog);
+        Assert.Contains("Your order is on its way, please wait.", output);
+        Assert.DoesNotContain("EXCEPTION", output);
+    }
+
+    [Fact]
+    public void ADrawWithoutATicketAsksForGems_AndDraws()
+    {
+        string output = world.Run(TopRight + "Btn_Lottery\nwait 1\ncall " + Lottery + " UILottery _OnClick Lottery_Equip_1\n" + Sure
+            + "wait 2\ndump " + Lottery + "/UIGoods\ncall " + Lottery + " UILottery _OnClick Btn_CloseUI\ncall " + Lottery + " UILottery Hide\n");
+
+        Assert.Contains("Lab_Tip  [label \"Not enough Lottery Ticket: spend 20 gems for the 1 missing?\"]", output);
+        Assert.Contains("lottery 101 x1", world.Game.ServerLog);
+        Assert.DoesNotContain("EXCEPTION", output);
+    }
+
+    [Fact]
+    public void AnItemIsPutUpForGems_NotForOne()
+    {
+        string output = world.Run("call _UIRoot/Bottom/UIBottom UIBottom_new _OnClick Btn_Package\nwait 1\n"
+            + "click " + Bag + "/UIPackage/ItemsInPackage/Item_Goods1\nwait 0.5\ncall _UIRoot/Center/UIGoodTip UIGoodsTips _OnClick Btn_PM\nwait 1\n"
+            + "type " + Sell + "/InputCost 1\ncall " + Sell + " UIAuctionSell _OnClick Btn_Auction\n" + Tip
+            + "type " + Sell + "/InputCost 90\ncall " + Sell + " UIAuctionSell _OnClick Btn_Auction\nwait 0.5\n"
+            + "call _UIRoot/Center/UIAuction/UITip UIAuctionTip SendMsg\nwait 1\n"
+            + "call _UIRoot/Center/UIAuction UIAuction _OnClick Btn_Close\ncall " + Bag + " UIRolePackage Hide\n");
+
+        Assert.Contains("The price must be between 2 and 9999999 gems.", output);
+        Assert.Contains("x moon_crystal put up for 90 gems", world.Game.ServerLog);
+        Assert.DoesNotContain("EXCEPTION", output);
+    }
+}
