@@ -1,0 +1,89 @@
+using System;
+using Xunit;
+
+/// <summary>Dungeons, the sealed battlefield, the level seal and the world bosses (jobs 63, 66-68); nothing here moves the role to another map.</summary>
+public class InstanceTests : IClassFixture<InstanceTests.Stocked>
+{
+    /// <summary>Arden with seal stones and sweep tickets, and the Caves (room 501) cleared at grade A with one of today's two entries used.</summary>
+    public class Stocked : World
+    {
+        public Stocked() : base(HeroWith("\"Items\":[{\"Id\":1,\"Pos\":0,\"Name\":\"seal_stone\",\"Amount\":3},{\"Id\":2,\"Pos\":1,\"Name\":\"sweep_ticket\",\"Amount\":3}],"
+            + "\"Rooms\":{\"Day\":" + DateTime.UtcNow.ToString("yyyyMMdd") + ",\"Entries\":{\"day_entercount_copy_1\":1},\"Grades\":{\"501\":4},\"Times\":{\"501\":40}}")) { }
+    }
+
+    const string Boss = "_UIRoot/Center/UIWorldBOSS";
+    const string Sealed = "_UIRoot/Center/UIDevilSealed";
+    const string Copy = "_UIRoot/Center/UIActiveCopy";
+    /// <summary>The calendar's row of the Caves, whose go button opens the dungeon window.</summary>
+    const string Row30 = "_UIRoot/Center/UIGameActive/UIDayTarget/ScrollView/Grid/30";
+    const string Tip = "wait 0.3\ndump _UIRoot/Center/UINormalTip\n";
+    readonly Stocked world;
+
+    public InstanceTests(Stocked world)
+    {
+        this.world = world;
+    }
+
+    [Fact]
+    public void ABossIsFollowed_AndOneAboveTheRolesLevelGetsTheTip()
+    {
+        string output = world.Run("call _UIRoot/Bottom/UIBottom UIBottom_new _OnClick Btn_SSsystem\nwait 1\n"
+            + "call _UIRoot/Center/UIshenshou/UI_assist UISSInfo _OnClick Btn_bag\nwait 0.5\n"
+            + "call _UIRoot/Center/UIshenshou/UI_assist/UIequipBag UISSEquipBag GoToYSKS\nwait 1\n"
+            + "call " + Boss + " UIWorldBoss _OnClick btn_Boss_1\nwait 1\ncall " + Boss + " UIWorldBoss SetGZ\nwait 1\ndump " + Boss + "/ObjDetail/BtnGZ\n"
+            + "dump _UIRoot/Center/UIMessageTip\ncall _UIRoot/Center/UIMessageTip UI_Message _OnClick ButtonA\n"
+            + "call " + Boss + " UIWorldBoss _OnClick btn_Boss_7\nwait 1\ncall " + Boss + " UIWorldBoss GoThis\n" + Tip
+            + "call " + Boss + " UIWorldBoss Hide\n");
+
+        Assert.Contains("follows boss 1 (", world.Game.ServerLog);
+        Assert.Contains("LabGZ  [label \"Following\"]", output);
+        Assert.Contains("You follow this boss: you will be told before it refreshes.", output);
+        Assert.Contains("Reach Lv.20 to challenge this boss", output);
+        Assert.DoesNotContain("EXCEPTION", output);
+    }
+
+    [Fact]
+    public void TheLevelSealShowsItsCapAndCountdown()
+    {
+        string output = world.Run("call _UIRoot/TopLeft/UITopLeft UITopLeft_New _OnClick Btn_FY\nwait 1\ndump _UIRoot/Center/UILevelF\n"
+            + "call _UIRoot/Center/UILevelF UILevelF Hide\n");
+
+        Assert.Contains("level seal: open", world.Game.ServerLog);
+        Assert.Contains("Lab_State  [label \"Sealed at Lv.30", output);
+        Assert.Contains("Lab_Time  [label \"The seal lifts in ", output);
+        Assert.DoesNotContain("EXCEPTION", output);
+    }
+
+    [Fact]
+    public void AnOpenSealIsRaised_AndALockedOneGetsTheTip()
+    {
+        string output = world.Run("call _UIRoot/Bottom/UIBottom UIBottom_new _OnClick Btn_DevilSealed\nwait 1\n"
+            + "call " + Sealed + " UIDevilSealed _OnClick Item_Sealed_2\nwait 0.5\ncall " + Sealed + " UIDevilSealed _OnClick Btn_Active\n" + Tip
+            + "call " + Sealed + " UIDevilSealed _OnClick Item_Sealed_1\nwait 0.5\ncall " + Sealed + " UIDevilSealed _OnClick Btn_Active\nwait 1\n"
+            + "dump " + Sealed + "/LeftPanel\ncall " + Sealed + " UIDevilSealed _OnClick Btn_Close\nwait 0.3\n");
+
+        Assert.Contains("raises seal 1 to level 2", world.Game.ServerLog);
+        Assert.Contains("level  [label \"Level 2\"]", output);
+        Assert.Contains("This seal is not open yet: it cannot be raised", output);
+        Assert.DoesNotContain("EXCEPTION", output);
+    }
+
+    [Fact]
+    public void TheCavesAreSweptFromTheCalendar_AndUsedUpEntriesGetTheTip()
+    {
+        string output = world.Run("call _UIRoot/Right/UIRight UIRight _OnClick Btn_DayTarget\nwait 1\n"
+            + "call " + Row30 + " Item_DayTargetactive _OnClick btn_GetReward\nwait 1\ndump " + Copy + "\n"
+            + "call " + Copy + " UIActiveCopy _OnClick Btn_Sweep\nwait 1\ncall _UIRoot/Center/UISweep UISweep _OnClick Btn_SD\nwait 1\n"
+            + "call _UIRoot/Center/UISweep UISweep _OnClick ButtonConfirm\nwait 1\ncall _UIRoot/Center/UIMessageTip UI_Message _OnClick ButtonB\nwait 2\n"
+            + "call _UIRoot/Center/UISweep UISweep _OnClick Btn_Close\nwait 1\ndump " + Copy + "/Lab_Num\n"
+            + "call " + Copy + " UIActiveCopy Hide\nwait 0.5\ncall " + Row30 + " Item_DayTargetactive _OnClick btn_GetReward\nwait 1\n"
+            + "call " + Copy + " UIActiveCopy _OnClick Btn_Enter\n" + Tip + "call " + Copy + " UIActiveCopy Hide\nwait 0.5\n"
+            + "call _UIRoot/Center/UIGameActive UIGameActive Hide\nwait 0.3\n");
+
+        Assert.Contains("sweeps room 501 (entry 2 today)", world.Game.ServerLog);
+        Assert.Contains("Caves", output);
+        Assert.Contains("Lab_Num  [label \"[FF0000]2/2[-]\"]", output);
+        Assert.Contains("No entries left today", output);
+        Assert.DoesNotContain("EXCEPTION", output);
+    }
+}
