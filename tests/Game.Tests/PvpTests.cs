@@ -1,0 +1,77 @@
+using System;
+using System.Linq;
+using Xunit;
+
+/// <summary>The ranked arena (job 69): its rank from the store, a fight against the other role, the day's last challenge.</summary>
+public class PvpArenaTests : IClassFixture<PvpArenaTests.Armed>
+{
+    /// <summary>Arden (power 500) with a worn sword and one challenge left today; Bryn (power 300, score 10) in the store.</summary>
+    public class Armed : World
+    {
+        public Armed() : base(HeroWith("\"Power\":500,\"Equips\":[{\"Id\":9,\"Pos\":1,\"Name\":\"sword_1\"}],\"Currencies\":{\"5\":1},"
+            + "\"ArenaDay\":" + DateTime.UtcNow.ToString("yyyyMMdd")).Replace("\"Name\":\"Bryn\",", "\"Name\":\"Bryn\",\"Power\":300,\"ArenaScore\":10,")) { }
+    }
+
+    const string Arena = "_UIRoot/Center/UIArena";
+    const string Open = "call _UIRoot/Right/UIRight UIRight _OnClick Btn_DayTarget\nwait 2\n"
+        + "call _UIRoot/Center/UIGameActive/UIDayTarget/ScrollView/Grid/5 Item_DayTargetactive _OnClick btn_GetReward\nwait 3\n";
+    readonly Armed world;
+
+    public PvpArenaTests(Armed world)
+    {
+        this.world = world;
+    }
+
+    [Fact]
+    public void TheArenaShowsTheRank_BeatsTheOtherRole_AndThenHasNoChallengeLeft()
+    {
+        string output = world.Run(Open + "dump " + Arena + "\ncall " + Arena + " UIArena _OnClick Btn_Enter\nwait 5\ndump _UIRoot/Top/UIArena_Top\nwait 10\n"
+            + "call _UIRoot/Center/UIArenaResult UIArenaResult Hide\nwait 6\ndump " + Arena + "/Function\n"
+            + "call " + Arena + " UIArena _OnClick Btn_Enter\nwait 0.5\ndump _UIRoot/Center/UINormalTip\ncall " + Arena + " UIArena Hide\n");
+
+        Assert.Contains("arena: Arden ranks 2 of 2 with 0", world.Game.ServerLog);
+        Assert.Contains("arena: Arden matched against Bryn", world.Game.ServerLog);
+        Assert.Contains("arena: Arden (power 500) beats Bryn (power 300): score 20", world.Game.ServerLog);
+        Assert.Contains("Labe_Name  [label \"Bryn\"]", output);
+        Assert.Contains("Lab_Rank  [label \"1 (rank)\"]", output);
+        Assert.Contains("No challenges left today.", output);
+        Assert.DoesNotContain("EXCEPTION", output);
+    }
+}
+
+/// <summary>The cross-server battlefield's honour rewards (job 72): the seeded honour, a reward into the bag, one with no room.</summary>
+public class PvpHonourTests : IClassFixture<PvpHonourTests.Honoured>
+{
+    /// <summary>Arden with 350 honour (both targets reached) and 39 potions in the 40-slot bag.</summary>
+    public class Honoured : World
+    {
+        public Honoured() : base(HeroWith("\"KfHonour\":350,\"Items\":["
+            + string.Join(",", Enumerable.Range(0, 39).Select(i => "{\"Id\":" + (i + 1) + ",\"Pos\":" + i + ",\"Name\":\"hp_potion\",\"Amount\":1}")) + "]")) { }
+    }
+
+    const string Kf = "_UIRoot/Center/UIKFBattleField";
+    const string Panel = Kf + "/UIKfbf_JL/Panel";
+    readonly Honoured world;
+
+    public PvpHonourTests(Honoured world)
+    {
+        this.world = world;
+    }
+
+    [Fact]
+    public void TheHonourTabShowsTheHonour_AndAClaimFillsTheBag()
+    {
+        string output = world.Run("call _UIRoot/Right/UIRight UIRight _OnClick Btn_DayTarget\nwait 2\n"
+            + "call _UIRoot/Center/UIGameActive/UIDayTarget/ScrollView/Grid/951 Item_DayTargetactive _OnClick btn_GetReward\nwait 3\n"
+            + "call " + Kf + " UIKfzcSystem _OnClick Btn_JL\nwait 1\ndump " + Kf + "/UIKfbf_JL/Lab_GloryNum\n"
+            + "call " + Panel + "/Item_JLGlory1 Item_JLGlory _OnClick Btn_Get\nwait 1\ndump " + Panel + "/Item_JLGlory1\n"
+            + "call " + Panel + "/Item_JLGlory2 Item_JLGlory _OnClick Btn_Get\nwait 0.3\ndump _UIRoot/Center/UINormalTip\n"
+            + "call " + Kf + " UIKfzcSystem Hide\n");
+
+        Assert.Contains("Honour: 350", output);
+        Assert.Contains("honour reward 1 of season", world.Game.ServerLog);
+        Assert.Contains("YesReward", output);
+        Assert.Contains("Not enough room in the bag.", output);
+        Assert.DoesNotContain("EXCEPTION", output);
+    }
+}
