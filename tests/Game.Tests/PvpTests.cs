@@ -75,3 +75,45 @@ public class PvpHonourTests : IClassFixture<PvpHonourTests.Honoured>
         Assert.DoesNotContain("EXCEPTION", output);
     }
 }
+
+/// <summary>The battlefield between two players (job 71): both sign up for the duel field, enter, and the stronger wins.</summary>
+public class PvpBattlefieldTests : IClassFixture<PvpBattlefieldTests.Two>
+{
+    /// <summary>Arden (power 500) and Bryn (power 300), both in the map.</summary>
+    public class Two : World
+    {
+        public readonly GameSession.PlayerRun Other;
+
+        public Two() : base(HeroWith("\"Power\":500").Replace("\"Name\":\"Bryn\",", "\"Name\":\"Bryn\",\"Power\":300,"))
+        {
+            Other = Second();
+        }
+    }
+
+    const string Open = "call _UIRoot/Right/UIRight UIRight _OnClick Btn_DayTarget\nwait 2\n"
+        + "call _UIRoot/Center/UIGameActive/UIDayTarget/ScrollView/Grid/952 Item_DayTargetactive _OnClick btn_GetReward\nwait 3\n"
+        + "call _UIRoot/Center/UIBattle UIBattle _OnClick Btn_Match\nwait 1\n";
+    const string Enter = "call _UIRoot/Center/UIBattleMatchTip UIBattleMatchTip EnterSelect Btn_OK\n";
+    readonly Two world;
+
+    public PvpBattlefieldTests(Two world)
+    {
+        this.world = world;
+    }
+
+    [Fact]
+    public void TwoSignUp_EnterTheDuelField_AndTheStrongerWins()
+    {
+        string mine = world.Run(Open + Open + "dump _UIRoot/Center/UIMessageTip\ncall _UIRoot/Center/UIMessageTip UI_Message _OnClick ButtonA\n");
+        string theirs = world.Other.Run(Open + "wait 1\n" + Enter);
+        mine += world.Run("wait 1\ndump _UIRoot/Center/UIBattleMatchTip\n" + Enter + "wait 30\ndump _UIRoot/Center/UIBAttle_Result/Function\n"
+            + "call _UIRoot/Center/UIBAttle_Result UIBattleResult Leave\nwait 6\n");
+        theirs += world.Other.Run("call _UIRoot/Center/UIBAttle_Result UIBattleResult Leave\nwait 6\n");
+
+        Assert.Contains("You are already signed up for a match.", mine);
+        Assert.Contains("battlefield 702: Bryn signs up, 2/2", world.Game.ServerLog);
+        Assert.Contains("battlefield 702: side 1 of Arden wins", world.Game.ServerLog);
+        Assert.Contains("Victory", mine);
+        Assert.DoesNotContain("EXCEPTION", mine + theirs);
+    }
+}
