@@ -199,7 +199,7 @@ namespace ServerStandIn
             string entries = EntryVar(c.Tables, room);
             string cost = radis == null ? null : Loot.Name(c.Tables, Tables.Int(radis, "CostGoodsIndex"));
             if (radis == null || entries == null || !rr.Grades.ContainsKey(room) || rr.Entries.GetValueOrDefault(entries) >= MaxEntries(c.Tables, room)
-                || c.Role.Level < Tables.Int(radis, "LevelLimit") || cost == null || !Loot.Take(c, cost, Tables.Int(radis, "CostGoodsNum")))
+                || c.Role.Level < Tables.Int(radis, "LevelLimit") || cost == null || !Bag.TakeByName(c, cost, Tables.Int(radis, "CostGoodsNum")))
             {
                 Log.Info(c.Name, "sweep of room " + room + " refused: not cleared, no entry left, level or cost");
                 return;
@@ -234,7 +234,7 @@ namespace ServerStandIn
         private static List<(int Index, int Num)> Pay(Client c, int room)
         {
             List<(int Index, int Num)> goods = RoomRow(c.Tables, room)?.Element("List")?.Elements("goods").Select(g => (Tables.Int(g, "index"), Tables.Int(g, "num"))).ToList() ?? new List<(int, int)>();
-            goods.RemoveAll(g => Loot.Name(c.Tables, g.Item1) == null || !Loot.Give(c, Loot.Name(c.Tables, g.Item1), g.Item2));
+            goods.RemoveAll(g => Loot.Name(c.Tables, g.Item1) == null || !Bag.Give(c, Loot.Name(c.Tables, g.Item1), g.Item2));
             return goods;
         }
 
@@ -396,7 +396,7 @@ namespace ServerStandIn
         }
     }
 
-    /// <summary>Goods of the goods table in the role's bag (RoleRecord.Items, by OrigName): counted, taken and given, with the bag's messages.</summary>
+    /// <summary>Goods of the goods table by Index (the bag itself is Bag's).</summary>
     public static class Loot
     {
         /// <summary>The goods table's OrigName of a goods Index, or null.</summary>
@@ -404,61 +404,5 @@ namespace ServerStandIn
         {
             return (string)tables.Row("goods", "GoodAttr", "Index", index)?.Attribute("OrigName");
         }
-
-        public static int Count(RoleRecord r, string name)
-        {
-            return r.Items.Where(i => i.Name == name).Sum(i => i.Amount);
-        }
-
-        /// <summary>Takes n of that goods from the bag's stacks (MSGS2C_AMOUNTCHANGED, or MSGS2C_REMOVEGOOD for a stack that goes); false (nothing taken) when it holds fewer.</summary>
-        public static bool Take(Client c, string name, int n)
-        {
-            if (Count(c.Role, name) < n)
-                return false;
-            foreach (ItemRecord item in c.Role.Items.Where(i => i.Name == name).ToList())
-            {
-                int t = Math.Min(n, item.Amount);
-                item.Amount -= t;
-                n -= t;
-                if (item.Amount > 0)
-                    c.Send(new MSGS2C_AMOUNTCHANGED { nContainerType = Bag, nID = item.Id, nAmount = (uint)item.Amount });
-                else
-                {
-                    c.Role.Items.Remove(item);
-                    c.Send(new MSGS2C_REMOVEGOOD { nContainerType = Bag, nID = item.Id });
-                }
-            }
-            return true;
-        }
-
-        /// <summary>Gives n of that goods: onto a stack of it, else as a new item in the first free slot (MSGS2C_ADDGOOD); false when the bag is full.</summary>
-        public static bool Give(Client c, string name, int n)
-        {
-            RoleRecord r = c.Role;
-            ItemRecord item = r.Items.FirstOrDefault(i => i.Name == name && i.Addons.Count == 0);
-            if (item != null)
-            {
-                item.Amount += n;
-                c.Send(new MSGS2C_AMOUNTCHANGED { nContainerType = Bag, nID = item.Id, nAmount = (uint)item.Amount });
-                return true;
-            }
-            int pos = Enumerable.Range(0, r.BagSize).FirstOrDefault(p => !r.Items.Any(i => i.Pos == p), -1);
-            if (pos < 0)
-                return false;
-            item = new ItemRecord { Id = r.Items.Select(i => i.Id).DefaultIfEmpty(0u).Max() + 1, Pos = pos, Name = name, Amount = n };
-            r.Items.Add(item);
-            RecordWriter w = new RecordWriter();
-            PlayerData.Goods(w, item);
-            MSGS2C_ADDGOOD add = new MSGS2C_ADDGOOD();
-            add.nContainerType = Bag;
-            add.girdIndex = pos;
-            add.data = w.ToArray();
-            add.num = add.data.Length;
-            c.Send(add);
-            return true;
-        }
-
-        /// <summary>PLAYER_EXTEND_ID.PEI_PACKET: the bag.</summary>
-        private const uint Bag = 1;
     }
 }

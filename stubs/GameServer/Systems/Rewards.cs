@@ -14,9 +14,6 @@ namespace ServerStandIn
     /// </summary>
     public static class Rewards
     {
-        /// <summary>PLAYER_EXTEND_ID.PEI_PACKET: the bag.</summary>
-        private const uint Bag = 1;
-
         private static readonly Lazy<XElement> setup = new Lazy<XElement>(() =>
             XDocument.Load(Path.Combine(AppContext.BaseDirectory, "Setup", "welfare.xml")).Root);
 
@@ -67,17 +64,8 @@ namespace ServerStandIn
         public static void ToBag(Client c, ItemRecord item)
         {
             if (item.Id == 0)
-                item.Id = ServerStandIn.Bag.NewId(c.Role);
-            item.Pos = Enumerable.Range(0, c.Role.BagSize).FirstOrDefault(p => !c.Role.Items.Any(i => i.Pos == p));
-            c.Role.Items.Add(item);
-            MSGS2C_ADDGOOD add = new MSGS2C_ADDGOOD();
-            add.nContainerType = Bag;
-            add.girdIndex = item.Pos;
-            RecordWriter w = new RecordWriter();
-            PlayerData.Goods(w, item);
-            add.data = w.ToArray();
-            add.num = add.data.Length;
-            c.Send(add);
+                item.Id = Bag.NewId(c.Role);
+            Bag.Put(c, item);
         }
 
         /// <summary>Sets one of the role's script variables on the client (MSGS2C_UPDATESCRIPTVAR, Player.ChangeDataValue).</summary>

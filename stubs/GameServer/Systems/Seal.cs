@@ -59,9 +59,9 @@ namespace ServerStandIn
             }
             XElement cost = row.Element("UpgradeGoods")?.Elements("Goods").LastOrDefault(g => Tables.Int(g, "Level") <= level);
             string goods = cost == null ? null : Loot.Name(c.Tables, Tables.Int(cost, "GoodsIndex"));
-            if (cost != null && (goods == null || !Loot.Take(c, goods, Tables.Int(cost, "Cost"))))
+            if (cost != null && (goods == null || !Bag.TakeByName(c, goods, Tables.Int(cost, "Cost"))))
             {
-                Log.Info(c.Name, "seal " + seal + " not raised: " + Tables.Int(cost, "Cost") + " x " + goods + " needed, " + (goods == null ? 0 : Loot.Count(r, goods)) + " held");
+                Log.Info(c.Name, "seal " + seal + " not raised: " + Tables.Int(cost, "Cost") + " x " + goods + " needed, " + (goods == null ? 0 : Bag.Count(c, goods)) + " held");
                 return;
             }
             r.Seals[seal] = level + 1;

@@ -91,7 +91,7 @@ namespace ServerStandIn
             {
                 byte first = (byte)(t.Cur > t.Over ? 1 : 0);
                 m.data = Floor(c.Tables, t.Cur).Elements("Goods").Where(g => Tables.Int(g, "isPassReward") == first)
-                    .Where(g => Loot.Name(c.Tables, Tables.Int(g, "ID")) != null && Loot.Give(c, Loot.Name(c.Tables, Tables.Int(g, "ID")), Tables.Int(g, "Count")))
+                    .Where(g => Loot.Name(c.Tables, Tables.Int(g, "ID")) != null && Bag.Give(c, Loot.Name(c.Tables, Tables.Int(g, "ID")), Tables.Int(g, "Count")))
                     .Select(g => new ThousandTowerG(Tables.Int(g, "ID"), Tables.Int(g, "Count"))).ToArray();
                 m.num = (byte)m.data.Length;
                 t.Over = System.Math.Max(t.Over, t.Cur);
