@@ -1,6 +1,7 @@
 // Stand-in for the game's server: the thousand-floor tower (千重楼): the role's floor, going in, a floor's result and the next floor (jobs.md 65).
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using System.Xml.Linq;
 
 namespace ServerStandIn
@@ -18,16 +19,29 @@ namespace ServerStandIn
     /// highest cleared → Player.DeserializeThousandTower, which UIThousandTower shows). Going in
     /// (MSGC2S_THOUSAND_ENTER, 21/119 type 1: the tower window's challenge button) moves the role
     /// onto the tower's map, its guard back to full; once loaded, MSGS2C_RIDES_NEXTLAYER (20/99
-    /// type 2) gives the floor. Leaving (MSGC2S_LEAVECOPYROOM, <see cref="CopyRoom"/>) first gives
-    /// the floor's result (MSGS2C_RIDES_FIGHTRESULT, type 1 → UIPassTower): cleared when the map's
-    /// monsters are dead (combat is another system's), with the floor's goods (isPassReward 1 the
-    /// first time, else 0) into the bag and the next floor to go on to (isover 1 on the last);
-    /// the result's continue button (MSGC2S_THOUSAND_NEXTLAYER, type 3) goes on to that floor,
-    /// its leave button takes the role back to the world, where the client opens the tower window.
+    /// type 2) gives the floor. When the map's monsters are dead (combat is another system's; the
+    /// clock looks each second), or on a leave before that (MSGC2S_LEAVECOPYROOM, <see cref="CopyRoom"/>),
+    /// the floor's result goes out (MSGS2C_RIDES_FIGHTRESULT, type 1 → UIPassTower, whose buttons
+    /// are the client's only way on or out of the tower): cleared when they are dead, with the
+    /// floor's goods (isPassReward 1 the first time, else 0) into the bag and the next floor to go
+    /// on to (isover 1 on the last); the result's continue button (MSGC2S_THOUSAND_NEXTLAYER,
+    /// type 3) goes on to that floor, its guard shown again, its leave button takes the role back
+    /// to the world, where the client opens the tower window.
     /// </summary>
     public class Tower : GameSystem
     {
         public const int Usage = 104;
+
+        /// <summary>Gives the result of each role's floor once its monsters are dead.</summary>
+        private readonly Timer clock = new Timer(_ =>
+        {
+            List<Client> online;
+            lock (Systems.Online)
+                online = Systems.Online.ToList();
+            foreach (Client c in online.Where(c => c.Role.Rooms.Room == c.Role.MapId && !c.Role.Rooms.Over && Regions.Usage(c.Tables, c.Role.MapId) == Usage))
+                if (MapShapes.Of(c.Tables, c.Role.MapId).All(s => s.Hp == 0))
+                    Result(c);
+        }, null, 1000, 1000);
 
         public override IEnumerable<(byte Param, int Type)> Messages
         {
@@ -68,6 +82,8 @@ namespace ServerStandIn
                 return;
             }
             Start(c, map);
+            foreach (Shape s in MapShapes.Of(c.Tables, map))
+                c.Send(MapSystem.AddShape(s));
             c.Send(new MSGS2C_RIDES_NEXTLAYER { curLayer = c.Role.Tower.Cur, needeffect = 1 });
             Log.Info(c.Name, "goes on to floor " + c.Role.Tower.Cur);
         }
