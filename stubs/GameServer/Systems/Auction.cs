@@ -184,7 +184,7 @@ namespace ServerStandIn
                 there.Send(Complete(lot.Id, LogSold));
             }
             else
-                seller.Gem += (uint)lot.Price;
+                Wallet.Gain(seller, EMoneyList.EML_GEM, (uint)lot.Price);
             c.Save();
             Log.Info(c.Name, "auction " + lot.Id + ": '" + r.Name + "' bought " + lot.Item.Amount + " x " + lot.Item.Name + " from '" + seller.Name + "' for " + lot.Price + " gems");
         }

@@ -28,7 +28,7 @@ namespace ServerStandIn
                 Log.Info(c.Name, "awakening stage " + (r.OccStage + 1) + ": " + (next == null ? "none" : "level " + r.Level + " < " + Tables.Int(next, "LevelLimit")));
                 return;
             }
-            if (!GrowthMoney.Pay(c, (EMoneyList)Tables.Int(table, "UpCostType"), (uint)Tables.Int(table, "UpCostVal")))
+            if (!Wallet.Pay(c, (EMoneyList)Tables.Int(table, "UpCostType"), (uint)Tables.Int(table, "UpCostVal")))
                 return;
             r.OccStage++;
             c.Save();

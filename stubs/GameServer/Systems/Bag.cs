@@ -127,7 +127,7 @@ namespace ServerStandIn
             }
             int n = Math.Min(num, item.Amount);
             Take(c, item, n);
-            SetMoney(c, EMoneyList.EML_GOLD, c.Role.Gold + (uint)(Tables.Int(row, "price") * n));
+            Wallet.Gain(c, EMoneyList.EML_GOLD, (uint)(Tables.Int(row, "price") * n));
             Log.Info(c.Name, "sold " + n + " '" + item.Name + "': gold " + c.Role.Gold);
         }
 
@@ -238,7 +238,7 @@ namespace ServerStandIn
                     Log.Info(c.Name, "expand bag to " + m.nExpandPosIndex + ": " + cost + " " + stuffName + " needed, " + have + " held, gems " + r.Gem);
                     return;
                 }
-                SetMoney(c, EMoneyList.EML_GEM, r.Gem - (uint)gems);
+                Wallet.Pay(c, EMoneyList.EML_GEM, (uint)gems);
             }
             TakeByName(c, stuffName, have);
             r.BagSize = m.nExpandPosIndex;
@@ -393,23 +393,6 @@ namespace ServerStandIn
         public static uint NewId(RoleRecord r)
         {
             return r.Items.Concat(r.Equips).Concat(r.Depot).Select(i => i.Id).DefaultIfEmpty(0u).Max() + 1;
-        }
-
-        /// <summary>Sets one of the role's currencies (gold, gems, coupons, the mastery currency) and tells the client its new total.</summary>
-        public static void SetMoney(Client c, EMoneyList type, uint value)
-        {
-            if (type == EMoneyList.EML_GOLD)
-                c.Role.Gold = value;
-            else if (type == EMoneyList.EML_GEM)
-                c.Role.Gem = value;
-            else if (type == EMoneyList.EML_SPCE_GOLD)
-                c.Role.SpecGold = value;
-            else
-                c.Role.Coupons = value;
-            MSGS2C_SCRIPT_CHANGE_MONEYPRO money = new MSGS2C_SCRIPT_CHANGE_MONEYPRO();
-            money.nProType = (int)type;
-            money.nProValue = value;
-            c.Send(money);
         }
     }
 }

@@ -84,7 +84,7 @@ namespace ServerStandIn
                 bool full = MySerializer.Deserialize<MSGC2S_REFRESHSTARREWARDQUEST>(body).nType == 1;
                 bool free = !full && role.BountyFreeRefresh > 0;
                 if (board == null || role.BountyStars >= FullStars
-                    || !free && !Carriage.Pay(c, (EMoneyList)Tables.Int(board, full ? "FullStarType" : "RefreshType"), Tables.Int(board, full ? "FullStarCost" : "RefreshCost")))
+                    || !free && !Wallet.Pay(c, (EMoneyList)Tables.Int(board, full ? "FullStarType" : "RefreshType"), (uint)Tables.Int(board, full ? "FullStarCost" : "RefreshCost")))
                 {
                     Log.Info(c.Name, "bounty star refresh refused (" + role.BountyStars + " star(s))");
                     return;
@@ -104,7 +104,7 @@ namespace ServerStandIn
             }
             else if (m == Of<MSGC2S_QSHELLOUTREWARDQUEST>())
             {
-                if (board == null || Quests.Met(c, run) || !Carriage.Pay(c, (EMoneyList)Tables.Int(board, "FinishType"), Tables.Int(board, "FinishCost")))
+                if (board == null || Quests.Met(c, run) || !Wallet.Pay(c, (EMoneyList)Tables.Int(board, "FinishType"), (uint)Tables.Int(board, "FinishCost")))
                 {
                     Log.Info(c.Name, "bounty finish-now refused");
                     return;
@@ -122,8 +122,7 @@ namespace ServerStandIn
                 ulong exp = Exp(board, role.BountyStars);
                 Quests.Finish(c, run);
                 string paid = Quests.AddExp(c, exp);
-                role.Gold += (uint)Tables.Int(board, "Gold");
-                Carriage.Money(c, EMoneyList.EML_GOLD, role.Gold);
+                Wallet.Gain(c, EMoneyList.EML_GOLD, (uint)Tables.Int(board, "Gold"));
                 role.BountyDone++;
                 role.BountyStars = 0;
                 Carriage.ScriptVar(c, UIXuanShang.DAY_Key_Finish, role.BountyDone);

@@ -87,7 +87,7 @@ namespace ServerStandIn
                 : c.Tables.Rows("carriage", "Quest").FirstOrDefault(g => Tables.Int(g, "MinLv") <= role.Level && role.Level <= Tables.Int(g, "MaxLv"));
             int cost = price == null ? 0 : Tables.Int(price, role.CarriageRefCount < prices.Count ? "cost" : "RefreshGem");
             int currency = price == null ? 0 : Tables.Int(price, role.CarriageRefCount < prices.Count ? "type" : "RefreshType");
-            if (table == null || Left(c) <= 0 || role.CarriageType >= 4 || !Pay(c, (EMoneyList)currency, cost))
+            if (table == null || Left(c) <= 0 || role.CarriageType >= 4 || cost > 0 && !Wallet.Pay(c, (EMoneyList)currency, (uint)cost))
             {
                 Log.Info(c.Name, "cart refresh refused (grade " + role.CarriageType + ", " + Left(c) + " escort(s) left, price " + cost + " of currency " + currency + ")");
                 return;
@@ -108,7 +108,7 @@ namespace ServerStandIn
             XElement quest = Quests.Offer(c, EQuestType.QUESTTYPE_CARRIAGE);
             XElement misc = c.Tables.Rows("carriage", "Misc").FirstOrDefault();
             if (quest == null || misc == null || Left(c) <= 0 || Quests.RunningOf(c, EQuestType.QUESTTYPE_CARRIAGE) != null
-                || insured && !Pay(c, EMoneyList.EML_GEM, Tables.Int(misc, "InsCost")))
+                || insured && !Wallet.Pay(c, EMoneyList.EML_GEM, (uint)Tables.Int(misc, "InsCost")))
             {
                 Log.Info(c.Name, "escort start refused (" + Left(c) + " escort(s) left)");
                 return;
@@ -140,8 +140,7 @@ namespace ServerStandIn
             ulong exp = grade == null || level == null ? 0 : (ulong)(Ratio(grade, "ExpRatio") * Tables.Int(level, "BaseExp"));
             uint gold = grade == null || level == null ? 0 : (uint)(Ratio(grade, "GoldRatio") * Tables.Int(level, "BaseGold"));
             string paid = exp > 0 ? Quests.AddExp(c, exp) : "no exp";
-            role.Coupons += gold;
-            Money(c, EMoneyList.EML_COUPONS, role.Coupons);
+            Wallet.Gain(c, EMoneyList.EML_COUPONS, gold);
             role.CarriageType = 1;
             Shape cart;
             lock (carts)
@@ -180,32 +179,6 @@ namespace ServerStandIn
         {
             float f;
             return float.TryParse((string)e.Attribute(attr), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out f) ? f : 0f;
-        }
-
-        /// <summary>Takes a price in coupons or gems from the role and sends the new amount; false when it has too little (a price of 0 is free).</summary>
-        public static bool Pay(Client c, EMoneyList currency, int cost)
-        {
-            if (cost <= 0)
-                return true;
-            RoleRecord role = c.Role;
-            uint have = currency == EMoneyList.EML_COUPONS ? role.Coupons : currency == EMoneyList.EML_GEM ? role.Gem : 0;
-            if (have < cost)
-                return false;
-            if (currency == EMoneyList.EML_COUPONS)
-                role.Coupons -= (uint)cost;
-            else
-                role.Gem -= (uint)cost;
-            Money(c, currency, have - (uint)cost);
-            return true;
-        }
-
-        /// <summary>A currency's new amount on the client (MSGS2C_SCRIPT_CHANGE_MONEYPRO → NetManager.OnChangeCurrency).</summary>
-        public static void Money(Client c, EMoneyList currency, uint value)
-        {
-            MSGS2C_SCRIPT_CHANGE_MONEYPRO r = new MSGS2C_SCRIPT_CHANGE_MONEYPRO();
-            r.nProType = (int)currency;
-            r.nProValue = value;
-            c.Send(r);
         }
 
         /// <summary>One of the role's script values on the client (MSGS2C_UPDATESCRIPTVAR → Player.ChangeDataValue): its name and value as strings.</summary>

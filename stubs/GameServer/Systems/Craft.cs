@@ -60,14 +60,14 @@ namespace ServerStandIn
             uint cost = (uint)Tables.Int(recipe, "cost_value2");
             for (uint i = 0; i < m.targetnum; i++)
             {
-                uint have = currency == EMoneyList.EML_GEM ? c.Role.Gem : currency == EMoneyList.EML_COUPONS ? c.Role.Coupons : c.Role.Gold;
+                uint have = Wallet.Have(c.Role, currency);
                 bool enough = target != null && have >= cost && recipe.Elements("Material").All(e => Bag.Count(c, (string)e.Attribute("goodsname")) >= Tables.Int(e, "goodsnum"));
                 if (!enough || Bag.FreePos(c.Role.Items, c.Role.BagSize) < 0 && Bag.Count(c, (string)target.Attribute("OrigName")) == 0)
                     break;
                 foreach (XElement e in recipe.Elements("Material"))
                     Bag.TakeByName(c, (string)e.Attribute("goodsname"), Tables.Int(e, "goodsnum"));
                 if (cost > 0)
-                    Bag.SetMoney(c, currency, have - cost);
+                    Wallet.Pay(c, currency, cost);
                 Bag.Give(c, (string)target.Attribute("OrigName"), 1);
                 result.succnum++;
             }

@@ -35,7 +35,7 @@ namespace ServerStandIn
         /// <summary>The mastery currency is not in the player data's money record: it is sent on entering.</summary>
         public override void Entered(Client c)
         {
-            Bag.SetMoney(c, EMoneyList.EML_SPCE_GOLD, c.Role.SpecGold);
+            Wallet.Gain(c, EMoneyList.EML_SPCE_GOLD, 0);
         }
 
         public override void Handle(Client c, byte param, byte type, byte[] body)
@@ -135,7 +135,7 @@ namespace ServerStandIn
                 Log.Info(c.Name, "strengthen " + (item == null ? "of no item" : "'" + item.Name + "'") + ": at its maximum or too little gold (" + c.Role.Gold + "/" + cost + ")");
                 return;
             }
-            Bag.SetMoney(c, EMoneyList.EML_GOLD, c.Role.Gold - (uint)cost);
+            Wallet.Pay(c, EMoneyList.EML_GOLD, (uint)cost);
             Bag.SetProp(item, EGOODS_ADDON_PRO.EGAP_UPGRADE_LEVEL, Tables.Int(next, "Level"));
             Update(c, item);
             MSGS2C_UPGRADERESULT result = new MSGS2C_UPGRADERESULT();
@@ -165,7 +165,7 @@ namespace ServerStandIn
                 Log.Info(c.Name, (gem != null ? "inlay" : "take out") + " in hole " + hole + ": no piece, no gem or too little gold (" + c.Role.Gold + "/" + cost + ")");
                 return;
             }
-            Bag.SetMoney(c, EMoneyList.EML_GOLD, c.Role.Gold - (uint)cost);
+            Wallet.Pay(c, EMoneyList.EML_GOLD, (uint)cost);
             if (gem != null)
             {
                 if (held != 0)
@@ -292,7 +292,7 @@ namespace ServerStandIn
                 Log.Info(c.Name, "polish hole: no piece, no free property, four holes or too few gems (" + c.Role.Gem + "/" + gems + ")");
                 return;
             }
-            Bag.SetMoney(c, gem ? EMoneyList.EML_GEM : EMoneyList.EML_COUPONS, (gem ? c.Role.Gem : c.Role.Coupons) - (uint)gems);
+            Wallet.Pay(c, gem ? EMoneyList.EML_GEM : EMoneyList.EML_COUPONS, (uint)gems);
             Bag.SetProp(item, EGOODS_ADDON_PRO.EGAP_PLSH_HOLE, holes + 1);
             Bag.SetProp(item, (EGOODS_ADDON_PRO)Tables.Int(prop, "Type"), Tables.Int(prop, "Value"));
             Update(c, item);
@@ -328,7 +328,7 @@ namespace ServerStandIn
             }
             Bag.TakeByName(c, (string)stuff.Attribute("OrigName"), stones);
             if (gems > 0)
-                Bag.SetMoney(c, EMoneyList.EML_GEM, c.Role.Gem - (uint)gems);
+                Wallet.Pay(c, EMoneyList.EML_GEM, (uint)gems);
             foreach (ItemAddon a in Polished(item).Where(a => !locks.Contains(a.Type)))
             {
                 XElement next = NextProp(c, item, a.Type);
@@ -462,7 +462,7 @@ namespace ServerStandIn
                 Log.Info(c.Name, "mastery of slot " + slot + ": nothing worn, no such type, at its highest level or too little (" + c.Role.SpecGold + "/" + cost + ")");
                 return;
             }
-            Bag.SetMoney(c, EMoneyList.EML_SPCE_GOLD, c.Role.SpecGold - cost);
+            Wallet.Pay(c, EMoneyList.EML_SPCE_GOLD, cost);
             Bag.SetProp(item, EGOODS_ADDON_PRO.EGAP_SPEC_LEVEL, level + 1);
             Update(c, item);
             c.Send(new MSG_LOGIC2C_SPEC_LEVEUP());

@@ -57,7 +57,7 @@ namespace ServerStandIn
             if ((param, (int)type) == Of<MSGC2S_NEWFASHION_BUY>())
             {
                 if (Tables.Int(row, "CanBuy") != 1 || r.Fashions.ContainsKey(index)
-                    || !GrowthMoney.Pay(c, (EMoneyList)Tables.Int(row, "PriceType"), (uint)Tables.Int(row, "Price")))
+                    || !Wallet.Pay(c, (EMoneyList)Tables.Int(row, "PriceType"), (uint)Tables.Int(row, "Price")))
                 {
                     Log.Info(c.Name, "fashion " + index + ": not bought");
                     return;

@@ -330,15 +330,6 @@ namespace ServerStandIn
                 o.Send(one);
         }
 
-        /// <summary>A money record change (MSGS2C_SCRIPT_CHANGE_MONEYPRO, NetManager.OnChangeCurrency).</summary>
-        public static void SendMoney(Client c, EMoneyList type, uint value)
-        {
-            MSGS2C_SCRIPT_CHANGE_MONEYPRO m = new MSGS2C_SCRIPT_CHANGE_MONEYPRO();
-            m.nProType = (int)type;
-            m.nProValue = value;
-            c.Send(m);
-        }
-
         // ---- the requests ----
 
         /// <summary>The guild list (SetTradeTJData): every guild, or those whose name holds the searched text.</summary>
@@ -397,10 +388,9 @@ namespace ServerStandIn
                 Snapshot(m, c.Role);
                 g.Members.Add(m);
                 c.Store.Guilds.Add(g);
-                c.Role.Gold -= (uint)gold;
+                Wallet.Pay(c, EMoneyList.EML_GOLD, (uint)gold);
                 AddLog(g, LogCreated, c.Role.Name, g.Name);
                 c.Save();
-                SendMoney(c, EMoneyList.EML_GOLD, c.Role.Gold);
                 SendSync(c, g);
                 SendWhole(c, g);
                 r.familyid = g.Id;

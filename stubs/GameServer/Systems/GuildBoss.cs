@@ -133,21 +133,15 @@ namespace ServerStandIn
             XElement price = boss.Elements("EnterCount").FirstOrDefault(e => Tables.Int(e, "count") == m.BossEnters + 1);
             EMoneyList costType = price == null ? EMoneyList.EML_GOLD : (EMoneyList)Tables.Int(price, "costtype");
             uint cost = price == null ? 0 : (uint)Tables.Int(price, "costvalue");
-            uint have = costType == EMoneyList.EML_GEM ? c.Role.Gem : costType == EMoneyList.EML_COUPONS ? c.Role.Coupons : c.Role.Gold;
+            uint have = Wallet.Have(c.Role, costType);
             if (m.BossEnters >= Tables.Int(boss, "maxentercount") || have < cost)
             {
                 Log.Info(c.Name, "guild boss room refused (" + m.BossEnters + " entries today)");
                 return;
             }
-            if (costType == EMoneyList.EML_GEM)
-                c.Role.Gem -= cost;
-            else if (costType == EMoneyList.EML_COUPONS)
-                c.Role.Coupons -= cost;
-            else
-                c.Role.Gold -= cost;
+            Wallet.Pay(c, costType, cost);
             m.BossEnters++;
             c.Save();
-            Guild.SendMoney(c, costType, have - cost);
             SendEnters(c, m);
 
             MSGS2C_RGNENTER room = new MSGS2C_RGNENTER();

@@ -62,7 +62,7 @@ namespace ServerStandIn
         /// <summary>On entering a map: the role's guild contribution (a money record the player data does not carry).</summary>
         public override void Entered(Client c)
         {
-            Guild.SendMoney(c, EMoneyList.EML_FAMILYCONT, c.Role.FamilyCont);
+            Wallet.Gain(c, EMoneyList.EML_FAMILYCONT, 0);
             lock (c.Store.Guilds)
             {
                 GuildRecord g = Guild.Of(c);
@@ -108,10 +108,9 @@ namespace ServerStandIn
                 Log.Info(c.Name, "guild skill " + skillId + " level " + level + ": refused");
                 return;
             }
-            c.Role.FamilyCont -= cost;
+            Wallet.Pay(c, EMoneyList.EML_FAMILYCONT, cost);
             m.Skills[skillId] = level + 1;
             c.Save();
-            Guild.SendMoney(c, EMoneyList.EML_FAMILYCONT, c.Role.FamilyCont);
             MSGS2C_FAMILY_UPDATESKILL up = new MSGS2C_FAMILY_UPDATESKILL();
             up.upSkill = Skill(skillId, level + 1);
             c.Send(up);
@@ -225,7 +224,7 @@ namespace ServerStandIn
                     Log.Info(c.Name, "dice roll refused (" + m.DiceRolls + "/" + max + " rolls, pending " + m.DiceRoll + ")");
                     return;
                 }
-                c.Role.Coupons -= cost;
+                Wallet.Pay(c, EMoneyList.EML_COUPONS, cost);
                 m.DiceRolls++;
                 m.DiceReplays = 0;
             }
@@ -234,7 +233,7 @@ namespace ServerStandIn
                 cost = ReplayCost(dice, m.DiceReplays + 1);
                 if (m.DiceRoll == 0 || c.Role.Gem < cost)
                     return;
-                c.Role.Gem -= cost;
+                Wallet.Pay(c, EMoneyList.EML_GEM, cost);
                 m.DiceReplays++;
             }
             Random rnd = new Random();
@@ -242,7 +241,6 @@ namespace ServerStandIn
             m.DiceRoll = faces.Aggregate(0, (n, f) => n * 10 + f);
             m.DiceRule = faces.GroupBy(f => f).Max(grp => grp.Count());
             c.Save();
-            Guild.SendMoney(c, rollType == 0 ? EMoneyList.EML_COUPONS : EMoneyList.EML_GEM, rollType == 0 ? c.Role.Coupons : c.Role.Gem);
             SendDiceVars(c, m);
             MSGS2C_FAMILY_DICE r = new MSGS2C_FAMILY_DICE();
             r.nRandNumber = m.DiceRoll;
@@ -271,13 +269,12 @@ namespace ServerStandIn
             XElement rule = Dice(c).Elements("List").Elements("Info").ElementAtOrDefault(m.DiceRule - 1);
             if (m.DiceRoll == 0 || rule == null)
                 return;
-            c.Role.Gold += (uint)Tables.Int(rule, "gold");
+            Wallet.Gain(c, EMoneyList.EML_GOLD, (uint)Tables.Int(rule, "gold"));
             m.DiceScore += Tables.Int(rule, "score");
             m.DiceRoll = 0;
             m.DiceRule = 0;
             m.DiceReplays = 0;
             c.Save();
-            Guild.SendMoney(c, EMoneyList.EML_GOLD, c.Role.Gold);
             SendDiceVars(c, m);
             MSG_LOGIC2C_FAMILYDICE_SCOREINFO score = new MSG_LOGIC2C_FAMILYDICE_SCOREINFO();
             score.selfscore = m.DiceScore;

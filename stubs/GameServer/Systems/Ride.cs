@@ -43,7 +43,7 @@ namespace ServerStandIn
             int count = Tables.Int(level, "StuffCount");
             XElement price = c.Tables.Rows("NoGoodConfig", "NoGood").FirstOrDefault(e => Tables.Int(e, "GoodIndex") == Tables.Int(level, "Stuffid"));
             uint gems = (uint)((price == null ? 0 : Tables.Int(price, "Price")) * count);
-            if (price == null || !GrowthMoney.Pay(c, EMoneyList.EML_GEM, gems))
+            if (price == null || !Wallet.Pay(c, EMoneyList.EML_GEM, gems))
                 return;
             r.RideExp += (uint)count;
             if (r.RideExp >= Tables.Int(level, "MaxPoint"))

@@ -60,7 +60,7 @@ namespace ServerStandIn
             {
                 bool free = table != null && role.TreasureRefCount < Tables.Int(table, "freeCount");
                 XElement price = c.Tables.Rows("treasure", "Count").LastOrDefault(r => Tables.Int(r, "count") <= role.TreasureRefCount + 1);
-                if (table == null || !free && (price == null || !Carriage.Pay(c, (EMoneyList)Tables.Int(price, "type"), Tables.Int(price, "cost"))))
+                if (table == null || !free && (price == null || !Wallet.Pay(c, (EMoneyList)Tables.Int(price, "type"), (uint)Tables.Int(price, "cost"))))
                 {
                     Log.Info(c.Name, "treasure refresh refused (" + role.TreasureRefCount + " used)");
                     return;
@@ -122,8 +122,7 @@ namespace ServerStandIn
             {
                 paid.Add(Quests.AddExp(c, (ulong)(Carriage.Ratio(q, "expfactor") * Tables.Int(level, "baseexp"))));
                 uint gold = (uint)(Carriage.Ratio(q, "goldfactor") * Tables.Int(level, "basegold"));
-                role.Gold += gold;
-                Carriage.Money(c, EMoneyList.EML_GOLD, role.Gold);
+                Wallet.Gain(c, EMoneyList.EML_GOLD, gold);
                 paid.Add(gold + " gold");
             }
             foreach (XElement g in q == null ? Enumerable.Empty<XElement>() : q.Elements("Goods").Where(g => Tables.Int(g, "minlevel") <= role.Level && role.Level <= Tables.Int(g, "maxlevel")))

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace ServerStandIn
 {
-    /// <summary>Gold, gem and coupons are the role's own fields; the other currencies sit in RoleRecord.Currencies by type.</summary>
+    /// <summary>Gold, gem, coupons, guild contribution and the mastery currency are the role's own fields; the other currencies sit in RoleRecord.Currencies by type.</summary>
     public static class Wallet
     {
         public static uint Have(RoleRecord r, EMoneyList type)
@@ -13,6 +13,8 @@ namespace ServerStandIn
                 case EMoneyList.EML_GOLD: return r.Gold;
                 case EMoneyList.EML_GEM: return r.Gem;
                 case EMoneyList.EML_COUPONS: return r.Coupons;
+                case EMoneyList.EML_FAMILYCONT: return r.FamilyCont;
+                case EMoneyList.EML_SPCE_GOLD: return r.SpecGold;
                 default: return r.Currencies.GetValueOrDefault((int)type);
             }
         }
@@ -22,29 +24,46 @@ namespace ServerStandIn
         {
             uint have = Have(c.Role, type);
             if (have < amount)
+            {
+                Log.Info(c.Name, type + ": " + amount + " asked, " + have + " held");
                 return false;
+            }
             Set(c, type, have - amount);
             return true;
         }
 
+        /// <summary>Adds the amount and tells the client the new sum (an amount of 0 only tells it).</summary>
         public static void Gain(Client c, EMoneyList type, uint amount)
         {
             Set(c, type, Have(c.Role, type) + amount);
         }
 
+        /// <summary>Adds the amount to a role that is not online (nobody to tell).</summary>
+        public static void Gain(RoleRecord r, EMoneyList type, uint amount)
+        {
+            Put(r, type, Have(r, type) + amount);
+        }
+
         private static void Set(Client c, EMoneyList type, uint value)
         {
-            switch (type)
-            {
-                case EMoneyList.EML_GOLD: c.Role.Gold = value; break;
-                case EMoneyList.EML_GEM: c.Role.Gem = value; break;
-                case EMoneyList.EML_COUPONS: c.Role.Coupons = value; break;
-                default: c.Role.Currencies[(int)type] = value; break;
-            }
+            Put(c.Role, type, value);
             MSGS2C_SCRIPT_CHANGE_MONEYPRO m = new MSGS2C_SCRIPT_CHANGE_MONEYPRO();
             m.nProType = (int)type;
             m.nProValue = value;
             c.Send(m);
+        }
+
+        private static void Put(RoleRecord r, EMoneyList type, uint value)
+        {
+            switch (type)
+            {
+                case EMoneyList.EML_GOLD: r.Gold = value; break;
+                case EMoneyList.EML_GEM: r.Gem = value; break;
+                case EMoneyList.EML_COUPONS: r.Coupons = value; break;
+                case EMoneyList.EML_FAMILYCONT: r.FamilyCont = value; break;
+                case EMoneyList.EML_SPCE_GOLD: r.SpecGold = value; break;
+                default: r.Currencies[(int)type] = value; break;
+            }
         }
     }
 }
