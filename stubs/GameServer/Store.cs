@@ -183,6 +183,8 @@ namespace ServerStandIn
         /// <summary>The team arena (Systems/ArenaPvp.cs): when each of the role's won and lost fights ended (Unix seconds).</summary>
         public List<uint> PvpWins { get; set; } = new List<uint>();
         public List<uint> PvpLosses { get; set; } = new List<uint>();
+        /// <summary>The flash-sale goods the role bought (Systems/PaidEvents.cs), by the sale's nSysID.</summary>
+        public Dictionary<int, int> Seckill { get; set; } = new Dictionary<int, int>();
     }
 
     /// <summary>An item in the role's bag: what the client's goods record (Goods.SetBaseInfo) is
