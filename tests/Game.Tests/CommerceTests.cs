@@ -5,7 +5,8 @@ using Xunit;
 public class CommerceTests : IClassFixture<CommerceTests.Customer>
 {
     /// <summary>Arden with 1000 gold (three rubies at 300, never five), 500 gems (a lottery draw's missing ticket is
-    /// 20), no lottery ticket and three moon crystals in the bag's first slot to put up for auction.</summary>
+    /// 20, a flash-sale ruby 30, never its box at 800), no lottery ticket and three moon crystals in the bag's first slot
+    /// to put up for auction.</summary>
     public class Customer : World
     {
         public Customer() : base(HeroWith("\"Gold\":1000,\"Gem\":500,\"Coupons\":100,"
@@ -21,6 +22,7 @@ public class CommerceTests : IClassFixture<CommerceTests.Customer>
     const string Sell = "_UIRoot/Center/UIAuction/UISell";
     const string Sure = "wait 1\ndump _UIRoot/Center/UIMessageTip\ncall _UIRoot/Center/UIMessageTip UI_Message _OnClick ButtonB\n";
     const string Tip = "wait 0.3\ndump _UIRoot/Center/UINormalTip\n";
+    const string Sale = "_UIRoot/Center/UISeckilling";
     readonly Customer world;
 
     public CommerceTests(Customer world)
@@ -79,6 +81,20 @@ public class CommerceTests : IClassFixture<CommerceTests.Customer>
 
         Assert.Contains("The price must be between 2 and 9999999 gems.", output);
         Assert.Contains("x moon_crystal put up for 90 gems", world.Game.ServerLog);
+        Assert.DoesNotContain("EXCEPTION", output);
+    }
+
+    [Fact]
+    public void TheFlashSaleSellsARubyForGems_NotTheBoxForTooFew()
+    {
+        string output = world.Run(TopRight + "Btn_Seckilling\nwait 1\ncall " + Sale + " UISeckilling _OnClick btn_Buy\nwait 1\n"
+            + "dump " + Sale + "/Panel/Grid/Item_SeckGoods1\ncall " + Sale + " UISeckilling _OnClick Item_SeckGoods2\n"
+            + "call " + Sale + " UISeckilling _OnClick btn_Buy\nwait 0.5\ndump _UIRoot/Center/UINoGoodTIp\n"
+            + "call _UIRoot/Center/UINoGoodTIp UINoGoodTip Hide\ncall " + Sale + " UISeckilling _OnClick btn_Close\n");
+
+        Assert.Contains("flash sale 1: bought 1, 2 left for the role, 49 in the server", world.Game.ServerLog);
+        Assert.Contains("LabLimit  [label \"You may buy 2, 49 left on the server\"]", output);
+        Assert.Contains("Lab_GTip  [label \"Not enough [5599ff]Gems[-].\"]", output);
         Assert.DoesNotContain("EXCEPTION", output);
     }
 }
