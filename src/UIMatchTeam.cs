@@ -110,6 +110,8 @@ public class UIMatchTeam : UIWindow
             // entries.
             if (i + 1 > infoMSG.num)
             {
+                // With no team leader among them the members fill slots 1 to num: a slot below curPlayer holds one.
+                if (i < curPlayer) continue;
                 playerInfo[i].myselfIcon.SetActive(false);
                 playerInfo[i].CaptainIcon.SetActive(false);
                 playerInfo[i].sprHead.gameObject.SetActive(false);
