@@ -1,14 +1,21 @@
 using System;
 using Xunit;
 
-/// <summary>Dungeons, the sealed battlefield, the level seal and the world bosses (jobs 63, 66-68); nothing here moves the role to another map.</summary>
-public class InstanceTests : IClassFixture<InstanceTests.Stocked>
+/// <summary>Dungeons, matchmaking, the sealed battlefield, the level seal and the world bosses (jobs 63-64, 66-68); only the
+/// matchmaking fixture's roles go into a room (and come back), since a room's entry would use up the Caves entry the sweep needs.</summary>
+public class InstanceTests : IClassFixture<InstanceTests.Stocked>, IClassFixture<InstanceTests.Matched>
 {
     /// <summary>Arden with seal stones and sweep tickets, and the Caves (room 501) cleared at grade A with one of today's two entries used.</summary>
     public class Stocked : World
     {
         public Stocked() : base(HeroWith("\"Items\":[{\"Id\":1,\"Pos\":0,\"Name\":\"seal_stone\",\"Amount\":3},{\"Id\":2,\"Pos\":1,\"Name\":\"sweep_ticket\",\"Amount\":3}],"
             + "\"Rooms\":{\"Day\":" + DateTime.UtcNow.ToString("yyyyMMdd") + ",\"Entries\":{\"day_entercount_copy_1\":1},\"Grades\":{\"501\":4},\"Times\":{\"501\":40}}")) { }
+    }
+
+    /// <summary>Arden, with all of today's Caves entries, and Bryn for a match between two players.</summary>
+    public class Matched : World
+    {
+        public Matched() : base(HeroState) { }
     }
 
     const string Boss = "_UIRoot/Center/UIWorldBOSS";
@@ -18,10 +25,12 @@ public class InstanceTests : IClassFixture<InstanceTests.Stocked>
     const string Row30 = "_UIRoot/Center/UIGameActive/UIDayTarget/ScrollView/Grid/30";
     const string Tip = "wait 0.3\ndump _UIRoot/Center/UINormalTip\n";
     readonly Stocked world;
+    readonly Matched matched;
 
-    public InstanceTests(Stocked world)
+    public InstanceTests(Stocked world, Matched matched)
     {
         this.world = world;
+        this.matched = matched;
     }
 
     [Fact]
@@ -84,6 +93,34 @@ public class InstanceTests : IClassFixture<InstanceTests.Stocked>
         Assert.Contains("Caves", output);
         Assert.Contains("Lab_Num  [label \"[FF0000]2/2[-]\"]", output);
         Assert.Contains("No entries left today", output);
+        Assert.DoesNotContain("EXCEPTION", output);
+    }
+
+    [Fact]
+    public void TwoRolesQueueForTheCaves_AgreeToTheMatch_EnterTogetherAndLeave()
+    {
+        const string Team = "_UIRoot/Center/UIMatchTeam";
+        const string Queue = "call _UIRoot/Right/UIRight UIRight _OnClick Btn_DayTarget\nwait 1\ncall " + Row30 + " Item_DayTargetactive _OnClick btn_GetReward\nwait 1\n"
+            + "call " + Copy + " UIActiveCopy _OnClick Btn_Enter\nwait 1\n";
+        const string Leave = "call _UIRoot/Left/UILeft UILeft_new OnClick Panel_Room\nwait 1\ncall _UIRoot/Center/UIMessageTip UI_Message _OnClick ButtonB\nwait 2\n"
+            + "call _UIRoot/Center/UINoCardResult UINoCardResult SendLevelRoom\nwait 3\ndump _UIRoot/TopRight/UITopRight/UITRM/LabelName\n";
+        GameSession.PlayerRun bryn = matched.Second();
+        int from = matched.Game.ServerLog.Length;
+        string output = matched.Run(Queue + "dump _UIRoot/Center/UIRoomMatch\n");
+        output += bryn.Run(Queue + "dump " + Team + "\n");
+        output += matched.Run("wait 1\ncall " + Team + " UIMatchTeam _OnClick Btn_Yes\nwait 1\n");
+        output += bryn.Run("wait 1\ndump " + Team + "/P2\ncall " + Team + " UIMatchTeam _OnClick Btn_Yes\nwait 3\ndump _UIRoot/Left/UILeft/Panel_Room\n" + Leave);
+        output += matched.Run("wait 3\n" + Leave);
+        string log = matched.Game.ServerLog.Substring(from);
+
+        Assert.Contains("match for room 501: Arden, Bryn", log);
+        Assert.Equal(2, GameSession.Count(log, "enters room 501"));
+        Assert.Matches("(?m)^UIRoomMatch\\s*$", output);
+        Assert.Contains("Label_Name  [label \"Arden\"]", output);
+        Assert.Contains("Label_Name  [label \"Bryn\"]", output);
+        Assert.Contains("state  [sprite agree_btn_00]", output);
+        Assert.Contains("Lab_Top  [label \"Leave the dungeon\"]", output);
+        Assert.Equal(2, GameSession.Count(output, "LabelName  [label \"Novice Village\"]"));
         Assert.DoesNotContain("EXCEPTION", output);
     }
 }
