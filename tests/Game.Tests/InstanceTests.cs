@@ -12,10 +12,10 @@ public class InstanceTests : IClassFixture<InstanceTests.Stocked>, IClassFixture
             + "\"Rooms\":{\"Day\":" + DateTime.UtcNow.ToString("yyyyMMdd") + ",\"Entries\":{\"day_entercount_copy_1\":1},\"Grades\":{\"501\":4},\"Times\":{\"501\":40}}")) { }
     }
 
-    /// <summary>Arden, with all of today's Caves entries, and Bryn for a match between two players.</summary>
+    /// <summary>Arden with all of today's Caves entries, a sword and the hit points to outlast the Goblin King, and Bryn for a match.</summary>
     public class Matched : World
     {
-        public Matched() : base(HeroState) { }
+        public Matched() : base(HeroWith(CombatTests.Sword + ",\"Hp\":10000,\"MaxHp\":10000")) { }
     }
 
     const string Boss = "_UIRoot/Center/UIWorldBOSS";
@@ -24,6 +24,11 @@ public class InstanceTests : IClassFixture<InstanceTests.Stocked>, IClassFixture
     /// <summary>The calendar's row of the Caves, whose go button opens the dungeon window.</summary>
     const string Row30 = "_UIRoot/Center/UIGameActive/UIDayTarget/ScrollView/Grid/30";
     const string Tip = "wait 0.3\ndump _UIRoot/Center/UINormalTip\n";
+    /// <summary>Into the Caves' queue from the calendar; out of the room by its left panel, through the result window.</summary>
+    const string Queue = "call _UIRoot/Right/UIRight UIRight _OnClick Btn_DayTarget\nwait 1\ncall " + Row30 + " Item_DayTargetactive _OnClick btn_GetReward\nwait 1\n"
+        + "call " + Copy + " UIActiveCopy _OnClick Btn_Enter\nwait 1\n";
+    const string Leave = "call _UIRoot/Left/UILeft UILeft_new OnClick Panel_Room\nwait 1\ncall _UIRoot/Center/UIMessageTip UI_Message _OnClick ButtonB\nwait 2\n"
+        + "dump _UIRoot/Center/UINoCardResult\ncall _UIRoot/Center/UINoCardResult UINoCardResult SendLevelRoom\nwait 3\ndump _UIRoot/TopRight/UITopRight/UITRM/LabelName\n";
     readonly Stocked world;
     readonly Matched matched;
 
@@ -100,10 +105,6 @@ public class InstanceTests : IClassFixture<InstanceTests.Stocked>, IClassFixture
     public void TwoRolesQueueForTheCaves_AgreeToTheMatch_EnterTogetherAndLeave()
     {
         const string Team = "_UIRoot/Center/UIMatchTeam";
-        const string Queue = "call _UIRoot/Right/UIRight UIRight _OnClick Btn_DayTarget\nwait 1\ncall " + Row30 + " Item_DayTargetactive _OnClick btn_GetReward\nwait 1\n"
-            + "call " + Copy + " UIActiveCopy _OnClick Btn_Enter\nwait 1\n";
-        const string Leave = "call _UIRoot/Left/UILeft UILeft_new OnClick Panel_Room\nwait 1\ncall _UIRoot/Center/UIMessageTip UI_Message _OnClick ButtonB\nwait 2\n"
-            + "call _UIRoot/Center/UINoCardResult UINoCardResult SendLevelRoom\nwait 3\ndump _UIRoot/TopRight/UITopRight/UITRM/LabelName\n";
         GameSession.PlayerRun bryn = matched.Second();
         int from = matched.Game.ServerLog.Length;
         string output = matched.Run(Queue + "dump _UIRoot/Center/UIRoomMatch\n");
@@ -121,6 +122,23 @@ public class InstanceTests : IClassFixture<InstanceTests.Stocked>, IClassFixture
         Assert.Contains("state  [sprite agree_btn_00]", output);
         Assert.Contains("Lab_Top  [label \"Leave the dungeon\"]", output);
         Assert.Equal(2, GameSession.Count(output, "LabelName  [label \"Novice Village\"]"));
+        Assert.DoesNotContain("EXCEPTION", output);
+    }
+
+    [Fact]
+    public void TheCavesEnteredAloneAndClearedByCombat_ShowTheGradeAndRewards()
+    {
+        const string Attack = "call _UIRoot/BottomRight/UIBottomRight UIBottomRight _OnClick btn_ChangeTarget\nwait 1\n" + CombatTests.Skill0;
+        int from = matched.Game.ServerLog.Length;
+        string output = matched.Run(Queue + "dump _UIRoot/Center/UIMessageTip\ncall _UIRoot/Center/UIMessageTip UI_Message _OnClick ButtonB\nwait 3\n"
+            + Attack + "wait 8\n" + Attack + "wait 100\n" + Leave);
+        string log = matched.Game.ServerLog.Substring(from);
+
+        Assert.Contains("No one else is waiting: go in alone?", output);
+        Assert.Matches("room 501 ends after \\d+ s: cleared, grade \\d, 2 reward", log);
+        Assert.Matches("(?m)^  win\\s*$", output);
+        Assert.Contains("SprIcon  [sprite Goods_20001]", output);
+        Assert.Contains("LabelName  [label \"Novice Village\"]", output);
         Assert.DoesNotContain("EXCEPTION", output);
     }
 }
