@@ -151,6 +151,7 @@ namespace ServerStandIn
                 Seen(c, Dead(ObjectType.NTYPE_PLAYER, c.Role.CharId, ObjectType.NTYPE_MONSTER, target.TempId, target.X, target.Z));
                 Drop(c, target);
                 Quests.Killed(c, target);
+                CopyRoom.Progress(c);
                 return;
             }
             StrikeBack(c, target);

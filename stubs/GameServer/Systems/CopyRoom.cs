@@ -87,6 +87,12 @@ namespace ServerStandIn
 
         public override void Loaded(Client c)
         {
+            Progress(c);
+        }
+
+        /// <summary>The left panel's leave target, the monsters defeated and the score HUD: on loading the room and on each kill (<see cref="Combat"/>).</summary>
+        public static void Progress(Client c)
+        {
             RoomRecord rr = c.Role.Rooms;
             if (rr.Room == 0 || rr.Room != c.Role.MapId || EntryVar(c.Tables, rr.Room) == null)
                 return;
