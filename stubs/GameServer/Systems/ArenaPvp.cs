@@ -19,6 +19,7 @@ namespace ServerStandIn
     /// (PVP_RESULT): no kills, each role's fight power as its damage, so the side with the higher
     /// power wins; kept on the roles (PvpWins, PvpLosses: the times), which the arena's page
     /// (PVP_MAININFO) counts for today and this week, its rank by this week's wins among the roles.
+    /// Then ENDMATCH, which alone frees the client's match state (or it could not sign up again).
     /// </summary>
     public class ArenaPvp : GameSystem
     {
@@ -195,6 +196,7 @@ namespace ServerStandIn
                 p.Send(r);
                 Log.Info(p.Name, "team arena: side " + m.Sides[p] + " of " + p.Role.Name + (m.Sides[p] == winner ? " wins" : " loses") + " (" + r.totalhurt1 + " to " + r.totalhurt2 + ")");
             }
+            End(m, m.Players);
         }
     }
 }
