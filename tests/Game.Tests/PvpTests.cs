@@ -117,3 +117,53 @@ public class PvpBattlefieldTests : IClassFixture<PvpBattlefieldTests.Two>
         Assert.DoesNotContain("EXCEPTION", mine + theirs);
     }
 }
+
+/// <summary>The team arena (job 70): both sign up, the match info window, both enter the arena's map, the stronger side wins.</summary>
+public class PvpTeamArenaTests : IClassFixture<PvpTeamArenaTests.Two>
+{
+    /// <summary>Arden (power 500) and Bryn (power 300), both in the map.</summary>
+    public class Two : World
+    {
+        public readonly GameSession.PlayerRun Other;
+
+        public Two() : base(HeroWith("\"Power\":500").Replace("\"Name\":\"Bryn\",", "\"Name\":\"Bryn\",\"Power\":300,"))
+        {
+            Other = Second();
+        }
+    }
+
+    const string Page = "_UIRoot/Center/UIArenaPVP";
+    const string Open = "call _UIRoot/Right/UIRight UIRight _OnClick Btn_DayTarget\nwait 2\n"
+        + "call _UIRoot/Center/UIGameActive/UIDayTarget/ScrollView/Grid/953 Item_DayTargetactive _OnClick btn_GetReward\nwait 3\n";
+    const string SignUp = "call " + Page + " UIArena_PVP _OnClick Btn_Enter\nwait 1\n";
+    const string Enter = "wait 1\ncall _UIRoot/Center/UIArenaPVPMatchTip UIArenaMatchTip EnterSelect Btn_OK\nwait 1\n";
+    readonly Two world;
+
+    public PvpTeamArenaTests(Two world)
+    {
+        this.world = world;
+    }
+
+    /// <summary>The fight lasts the pvparena table's lasttime, 10 s from Bryn's entering (the server's clock: 20 game
+    /// seconds); the result window then shows 10 game seconds and takes the role back.</summary>
+    [Fact]
+    public void TwoSignUp_SeeTheMatchInfo_EnterTheArena_AndThePageCountsTheWin()
+    {
+        string mine = world.Run(Open + SignUp);
+        string theirs = world.Other.Run(Open + SignUp);
+        mine += world.Run(Enter + "dump _UIRoot/Center/UIArenaPVPMatchInfo\n" + Open + SignUp + "dump _UIRoot/Center/UIMessageTip\n"
+            + "call _UIRoot/Center/UIMessageTip UI_Message _OnClick ButtonA\n");
+        theirs += world.Other.Run(Enter);
+        mine += world.Run("wait 21\ndump _UIRoot/Center/UIArenaPVPResult/Function\nwait 12\n" + Open + "dump " + Page + "/Function\ncall " + Page + " UIArena_PVP Hide\n");
+        theirs += world.Other.Run("wait 14\n");
+
+        Assert.Contains("team arena: Bryn sign up, 1 against 1", world.Game.ServerLog);
+        Assert.Contains("Lab_Name  [label \"Bryn\"]", mine);
+        Assert.Contains("You are already signed up for a match.", mine);
+        Assert.Contains("role 100002 enters map 704", world.Game.ServerLog);
+        Assert.Contains("team arena: side 1 of Arden wins (500 to 300)", world.Game.ServerLog);
+        Assert.Contains("Lab_Result1  [label \"Victory\"]", mine);
+        Assert.Contains("Lab_DayWin  [label \"1\"]", mine);
+        Assert.DoesNotContain("EXCEPTION", mine + theirs);
+    }
+}
