@@ -185,6 +185,10 @@ namespace ServerStandIn
         public List<uint> PvpLosses { get; set; } = new List<uint>();
         /// <summary>The flash-sale goods the role bought (Systems/PaidEvents.cs), by the sale's nSysID.</summary>
         public Dictionary<int, int> Seckill { get; set; } = new Dictionary<int, int>();
+        /// <summary>The role's prize-wheel draws (Systems/PaidEvents.cs), by the server's draw number, oldest first.</summary>
+        public List<int> LuckyDial { get; set; } = new List<int>();
+        /// <summary>The role's group-buy shares (Systems/PaidEvents.cs): the server's share number and when it was bought.</summary>
+        public Dictionary<int, uint> CloudBuy { get; set; } = new Dictionary<int, uint>();
     }
 
     /// <summary>An item in the role's bag: what the client's goods record (Goods.SetBaseInfo) is

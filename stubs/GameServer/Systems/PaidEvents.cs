@@ -1,4 +1,4 @@
-// Stand-in for the game's server: the paid events (jobs.md 56): the recharge and spending milestones asked for on entering the world, the paid level fund of the recharge-activity window and the flash sale (Setup/paidevents.xml).
+// Stand-in for the game's server: the paid events (jobs.md 56): the recharge and spending milestones asked for on entering the world, the paid level fund of the recharge-activity window, the flash sale, the prize wheel and the group buy (Setup/paidevents.xml).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -28,11 +28,27 @@ namespace ServerStandIn
     /// the server still has (ServerCount less all roles' purchases). A purchase (21/103 type 20 {id, count})
     /// within both is paid and given through Shop.Buy, kept on the role, and answered with type 37 {id,
     /// the role's remaining} and type 36 {id, the server's remaining} to every role online.
+    /// The prize wheel (UIQmKamPo, top-right Btn_LuckyDial; Setup/paidevents.xml LuckyDial) runs the server's day: on
+    /// entering its setup and the role's luck go (20/103 type 27) with the last 50 draws of all roles (type 29). A draw
+    /// (21/103 type 17) takes Cost of CostType; the role's d-th draw gives the top prize when d is a multiple of the draws
+    /// that fill the luck (MaxLucky / PerLucky, rounded up), else the wheel's prizes in turn (the real server's dice; the
+    /// stand-in rolls none); it is kept on the role by the server's draw number (RoleRecord.LuckyDial) and answered with
+    /// type 28 {goods, count, 1 top prize, the luck now} and type 30 {name, goods, count} to every role online.
+    /// The group buy (UICloudBuy, top-right Btn_CloudBuy; Setup/paidevents.xml CloudBuy) runs the server's day: on
+    /// entering its setup with the shares left in the round (type 43), the round's buyers (type 45), the rounds' winners
+    /// (type 50) and the role's shares (script variable PlayerCloudBuyCount). A share (21/103 type 22) takes Price of
+    /// PriceType, gives the Goods rows and is kept on the role by the server's share number (RoleRecord.CloudBuy, with its
+    /// time); answered with the script variable and type 49, and to every role online type 46 {the buyer} and type 48 {the
+    /// shares left}. The round is drawn when its last share is sold (the stand-in keeps no timer and rolls no dice): the
+    /// buyer of that share gets the big reward, type 51 {reward, time, buyer} and 47 (the buyers cleared) to every role.
     /// </summary>
     public class PaidEvents : GameSystem
     {
         private const int Bought = 0;
-        private static readonly XElement sale = XDocument.Load(Path.Combine(AppContext.BaseDirectory, "Setup", "paidevents.xml")).Root.Element("Seckill");
+        private static readonly XElement setup = XDocument.Load(Path.Combine(AppContext.BaseDirectory, "Setup", "paidevents.xml")).Root;
+        private static readonly XElement sale = setup.Element("Seckill");
+        private static readonly XElement dial = setup.Element("LuckyDial");
+        private static readonly XElement cloud = setup.Element("CloudBuy");
 
         public override IEnumerable<(byte Param, int Type)> Messages
         {
@@ -43,6 +59,8 @@ namespace ServerStandIn
                 yield return Of<MSGC2S_MC_LEVELFUND_PURCHASE>();
                 yield return Of<MSGC2S_MC_LEVELFUND_REWARD>();
                 yield return Of<MSGC2S_MC_SECKILL_BUY>();
+                yield return Of<MSGC2S_MC_LOTTERY_ONE>();
+                yield return Of<MSGC2S_MC_CLOUDBUY_BUY>();
             }
         }
 
@@ -59,6 +77,75 @@ namespace ServerStandIn
             list.data = sale.Elements("Goods").Select(g => SaleGoods(c, g)).ToArray();
             list.num = list.data.Length;
             c.Send(list);
+            MSGS2C_MC_LOTTERY_ALLINFO wheel = new MSGS2C_MC_LOTTERY_ALLINFO();
+            wheel.nStartTime = (int)day;
+            wheel.nEndTime = (int)day + 86400;
+            wheel.nCostType = Tables.Int(dial, "CostType");
+            wheel.nCostValue = Tables.Int(dial, "Cost");
+            wheel.nPerLucky = Tables.Int(dial, "PerLucky");
+            wheel.nCurLucky = c.Role.LuckyDial.Count % Fill() * wheel.nPerLucky;
+            wheel.nMaxLucky = (uint)Tables.Int(dial, "MaxLucky");
+            wheel.nSpeIndex = (uint)Tables.Int(dial, "SpeIndex");
+            wheel.nSpeCount = Tables.Int(dial, "SpeCount");
+            wheel.data = dial.Elements("Prize").Select(p => new ServerShowGood { nGoodsIndex = Tables.Int(p, "Goods"), nGoodsNum = Tables.Int(p, "Count") }).ToArray();
+            wheel.num = wheel.data.Length;
+            c.Send(wheel);
+            MSGS2C_MC_LOTTERY_RECORDLIST draws = new MSGS2C_MC_LOTTERY_RECORDLIST();
+            draws.data = c.Store.AllRoles().SelectMany(r => r.LuckyDial.Select((no, i) => (no, r.Name, Prize(i + 1)))).OrderBy(d => d.no).TakeLast(50)
+                .Select(d => new Qm_lotteryLOG { rolename = d.Name, goodsindex = (uint)d.Item3.Goods, goodscount = (uint)d.Item3.Count }).ToArray();
+            draws.num = draws.data.Length;
+            c.Send(draws);
+            List<(int No, uint Time, string Name)> shares = Shares(c);
+            int round = Tables.Int(cloud, "Shares");
+            MSGS2C_MC_CLOUDBUY_ACTIVITYINFO info = new MSGS2C_MC_CLOUDBUY_ACTIVITYINFO();
+            info.activeEndTime = info.nextrewardtime = (uint)(day + 86400);
+            info.serverremaincount = round - shares.Count % round;
+            info.speindex = (uint)Tables.Int(cloud, "SpeIndex");
+            info.specount = (uint)Tables.Int(cloud, "SpeCount");
+            info.spepricetype = Tables.Int(cloud, "SpePriceType");
+            info.speprice = Tables.Int(cloud, "SpePrice");
+            info.buypricetype = Tables.Int(cloud, "PriceType");
+            info.buyprice = Tables.Int(cloud, "Price");
+            info.goods = cloud.Elements("Goods").Select(g => new CouldGoods { goodsindex = Tables.Int(g, "Goods"), goodscount = Tables.Int(g, "Count") })
+                .Concat(Enumerable.Range(0, 4).Select(i => new CouldGoods())).Take(4).ToArray();
+            Rewards.ScriptVar(c, "PlayerCloudBuyCount", c.Role.CloudBuy.Count);
+            c.Send(info);
+            MSGS2C_MC_CLOUDBUY_BUYRECORDLIST buyers = new MSGS2C_MC_CLOUDBUY_BUYRECORDLIST();
+            buyers.rolename = shares.Skip(shares.Count - shares.Count % round).Select(s => new BuyCloudLogInfo { RoleName = s.Name }).ToArray();
+            buyers.num = buyers.rolename.Length;
+            c.Send(buyers);
+            MSGS2C_MC_CLOUDBUY_REWARDRECORDLIST winners = new MSGS2C_MC_CLOUDBUY_REWARDRECORDLIST();
+            winners.logs = shares.Where(s => s.No % round == 0).Select(Won).ToArray();
+            winners.num = winners.logs.Length;
+            c.Send(winners);
+        }
+
+        /// <summary>The draws that fill the wheel's luck: MaxLucky over PerLucky, rounded up.</summary>
+        private static int Fill()
+        {
+            int per = Math.Max(1, Tables.Int(dial, "PerLucky"));
+            return Math.Max(1, (Tables.Int(dial, "MaxLucky") + per - 1) / per);
+        }
+
+        /// <summary>A role's d-th draw of the wheel: the top prize every Fill() draws, else the wheel's prizes in turn.</summary>
+        private static (int Goods, int Count, int Top) Prize(int d)
+        {
+            if (d % Fill() == 0)
+                return (Tables.Int(dial, "SpeIndex"), Tables.Int(dial, "SpeCount"), 1);
+            XElement p = dial.Elements("Prize").ElementAt((d - 1) % dial.Elements("Prize").Count());
+            return (Tables.Int(p, "Goods"), Tables.Int(p, "Count"), 0);
+        }
+
+        /// <summary>All group-buy shares sold, by the server's share number: when and to whom.</summary>
+        private static List<(int No, uint Time, string Name)> Shares(Client c)
+        {
+            return c.Store.AllRoles().SelectMany(r => r.CloudBuy.Select(s => (s.Key, s.Value, r.Name))).OrderBy(s => s.Key).ToList();
+        }
+
+        /// <summary>A drawn group-buy round as the client lists it: the big reward, when and who got it (the last share's buyer).</summary>
+        private static CloudBuyLogInfo Won((int No, uint Time, string Name) share)
+        {
+            return new CloudBuyLogInfo { speindex = (uint)Tables.Int(cloud, "SpeIndex"), specount = (uint)Tables.Int(cloud, "SpeCount"), rewardtime = share.Time, rolename = share.Name };
         }
 
         /// <summary>A flash-sale row as the role sees it: what it may still buy and what the server still has.</summary>
@@ -142,6 +229,71 @@ namespace ServerStandIn
                 foreach (Client o in Systems.Others(c).Append(c))
                     o.Send(server);
                 Log.Info(c.Name, "flash sale " + buy.nSysID + ": bought " + buy.nBatchCount + ", " + mine.nPlayerRemainCount + " left for the role, " + server.nServerRemainCount + " in the server");
+                return;
+            }
+            if (m == Of<MSGC2S_MC_LOTTERY_ONE>())
+            {
+                int no = c.Store.AllRoles().Sum(r => r.LuckyDial.Count) + 1;
+                (int Goods, int Count, int Top) prize = Prize(c.Role.LuckyDial.Count + 1);
+                XElement goods = Bag.RowByIndex(c, prize.Goods);
+                if (goods == null || Bag.FreePos(c.Role.Items, c.Role.BagSize) < 0 || !Wallet.Pay(c, (EMoneyList)Tables.Int(dial, "CostType"), (uint)Tables.Int(dial, "Cost")))
+                {
+                    Log.Info(c.Name, "lucky dial draw: no prize, a full bag or too little money");
+                    return;
+                }
+                c.Role.LuckyDial.Add(no);
+                Bag.Give(c, (string)goods.Attribute("OrigName"), prize.Count);
+                c.Save();
+                MSGS2C_MC_LOTTERY_RESULT result = new MSGS2C_MC_LOTTERY_RESULT();
+                result.nGoodsIndex = prize.Goods;
+                result.nGoodsNum = prize.Count;
+                result.nSpeReward = prize.Top;
+                result.nLucky = c.Role.LuckyDial.Count % Fill() * Tables.Int(dial, "PerLucky");
+                c.Send(result);
+                MSGS2C_MC_LOTTERY_ADD add = new MSGS2C_MC_LOTTERY_ADD();
+                add.rolename = c.Role.Name;
+                add.goodsindex = (uint)prize.Goods;
+                add.goodscount = (uint)prize.Count;
+                foreach (Client o in Systems.Others(c).Append(c))
+                    o.Send(add);
+                Log.Info(c.Name, "lucky dial draw " + c.Role.LuckyDial.Count + ": " + prize.Count + " x goods " + prize.Goods + (prize.Top == 1 ? " (top prize)" : "") + ", luck " + result.nLucky + "/" + Tables.Int(dial, "MaxLucky"));
+                return;
+            }
+            if (m == Of<MSGC2S_MC_CLOUDBUY_BUY>())
+            {
+                List<(int No, uint Time, string Name)> shares = Shares(c);
+                int round = Tables.Int(cloud, "Shares");
+                if (Bag.FreePos(c.Role.Items, c.Role.BagSize) < 0 || !Wallet.Pay(c, (EMoneyList)Tables.Int(cloud, "PriceType"), (uint)Tables.Int(cloud, "Price")))
+                {
+                    Log.Info(c.Name, "group buy: a full bag or too little money");
+                    return;
+                }
+                (int No, uint Time, string Name) share = (shares.Count + 1, (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds(), c.Role.Name);
+                c.Role.CloudBuy[share.No] = share.Time;
+                foreach (XElement g in cloud.Elements("Goods"))
+                    Bag.Give(c, (string)Bag.RowByIndex(c, Tables.Int(g, "Goods")).Attribute("OrigName"), Tables.Int(g, "Count"));
+                if (share.No % round == 0)
+                    Bag.Give(c, (string)Bag.RowByIndex(c, Tables.Int(cloud, "SpeIndex")).Attribute("OrigName"), Tables.Int(cloud, "SpeCount"));
+                c.Save();
+                Rewards.ScriptVar(c, "PlayerCloudBuyCount", c.Role.CloudBuy.Count);
+                c.Send(new MSGS2C_MC_CLOUDBUY_BUYRETURN());
+                MSGS2C_MC_CLOUDBUY_ADDBUYRECORD buyer = new MSGS2C_MC_CLOUDBUY_ADDBUYRECORD();
+                buyer.rolename = c.Role.Name;
+                MSGS2C_MC_CLOUDBUY_ADDREWARDRECORD won = new MSGS2C_MC_CLOUDBUY_ADDREWARDRECORD();
+                won.LogInfo = Won(share);
+                MSGS2C_MC_CLOUDBUY_REMAINCOUNT left = new MSGS2C_MC_CLOUDBUY_REMAINCOUNT();
+                left.serverremaincount = round - share.No % round;
+                foreach (Client o in Systems.Others(c).Append(c))
+                {
+                    o.Send(buyer);
+                    if (share.No % round == 0)
+                    {
+                        o.Send(won);
+                        o.Send(new MSGS2C_MC_CLOUDBUY_CLEARBUYRECORD());
+                    }
+                    o.Send(left);
+                }
+                Log.Info(c.Name, "group buy share " + share.No + " for " + Tables.Int(cloud, "Price") + ", the role has " + c.Role.CloudBuy.Count + ", " + left.serverremaincount + " left in the round" + (share.No % round == 0 ? "; the round's big reward won" : ""));
                 return;
             }
             if (m == Of<MSGC2S_PRE_QUESTCUMUCOSTINFO>())
