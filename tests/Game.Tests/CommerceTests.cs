@@ -6,7 +6,7 @@ public class CommerceTests : IClassFixture<CommerceTests.Customer>
 {
     /// <summary>Arden with 1000 gold (three rubies at 300, never five), 500 gems (a lottery draw's missing ticket is
     /// 20, a flash-sale ruby 30, never its box at 800), no lottery ticket and three moon crystals in the bag's first slot
-    /// to put up for auction.</summary>
+    /// to put up for auction, 100 coupons (a prize-wheel draw is 60, never two; a group-buy share 10 gems).</summary>
     public class Customer : World
     {
         public Customer() : base(HeroWith("\"Gold\":1000,\"Gem\":500,\"Coupons\":100,"
@@ -23,6 +23,8 @@ public class CommerceTests : IClassFixture<CommerceTests.Customer>
     const string Sure = "wait 1\ndump _UIRoot/Center/UIMessageTip\ncall _UIRoot/Center/UIMessageTip UI_Message _OnClick ButtonB\n";
     const string Tip = "wait 0.3\ndump _UIRoot/Center/UINormalTip\n";
     const string Sale = "_UIRoot/Center/UISeckilling";
+    const string Wheel = "_UIRoot/Center/UIQmKamPo";
+    const string GroupBuy = "_UIRoot/Center/UICloudBuy";
     readonly Customer world;
 
     public CommerceTests(Customer world)
@@ -95,6 +97,33 @@ public class CommerceTests : IClassFixture<CommerceTests.Customer>
         Assert.Contains("flash sale 1: bought 1, 2 left for the role, 49 in the server", world.Game.ServerLog);
         Assert.Contains("LabLimit  [label \"You may buy 2, 49 left on the server\"]", output);
         Assert.Contains("Lab_GTip  [label \"Not enough [5599ff]Gems[-].\"]", output);
+        Assert.DoesNotContain("EXCEPTION", output);
+    }
+
+    [Fact]
+    public void TheWheelDrawsAPotionForCoupons_NotASecondForTooFew()
+    {
+        string output = world.Run(TopRight + "Btn_LuckyDial\nwait 1\ncall " + Wheel + " UIQmKamPo _OnClick Btn_Start\n" + Sure + "wait 1\n"
+            + "dump " + Wheel + "\ncall " + Wheel + " UIQmKamPo _OnClick Btn_Start\n" + Sure + "wait 0.5\ndump _UIRoot/Center/UINoGoodTIp\n"
+            + "call _UIRoot/Center/UINoGoodTIp UINoGoodTip Hide\ncall " + Wheel + " UIQmKamPo _OnClick Btn_Close\n");
+
+        Assert.Contains("lucky dial draw 1: 2 x goods 10001, luck 25/100", world.Game.ServerLog);
+        Assert.Contains("Reduced_value  [label \"25/100\"]", output);
+        Assert.Contains("Lab_Log(Clone)  [label \"Arden won [ffffff]Healing Potion[-] x2\"]", output);
+        Assert.Contains("Lab_GTip  [label \"Not enough [55ff55]Coupons[-].\"]", output);
+        Assert.DoesNotContain("EXCEPTION", output);
+    }
+
+    [Fact]
+    public void TheGroupBuySellsAShareForGems_AndHasNoWinnersYet()
+    {
+        string output = world.Run(TopRight + "Btn_CloudBuy\nwait 1\ncall " + GroupBuy + " UICloudBuy ShowRewardList\n" + Tip
+            + "call " + GroupBuy + " UICloudBuy TryToBuy\nwait 1\ndump " + GroupBuy + "\ncall " + GroupBuy + " UICloudBuy Hide\n");
+
+        Assert.Contains("group buy share 1 for 10, the role has 1, 2 left in the round", world.Game.ServerLog);
+        Assert.Contains("Lab_BuyNum  [label \"Your shares: 1\"]", output);
+        Assert.Contains("LabBuyLog  [label \"Arden bought a share\"]", output);
+        Assert.Contains("No round has been drawn yet.", output);
         Assert.DoesNotContain("EXCEPTION", output);
     }
 }
