@@ -107,7 +107,8 @@ public class InstanceTests : IClassFixture<InstanceTests.Stocked>, IClassFixture
         const string Team = "_UIRoot/Center/UIMatchTeam";
         GameSession.PlayerRun bryn = matched.Second();
         int from = matched.Game.ServerLog.Length;
-        string output = matched.Run(Queue + "dump _UIRoot/Center/UIRoomMatch\n");
+        string output = matched.Run(Queue + "dump _UIRoot/Center/UIRoomMatch\ncall _UIRoot/Center/UIRoomMatch UIRoomMatch _OnClick btn_Hide\nwait 0.3\n"
+            + "dump _UIRoot/Bottom/UIBottom/UIChat/BtnList\n");
         output += bryn.Run(Queue + "dump " + Team + "\n");
         output += matched.Run("wait 1\ncall " + Team + " UIMatchTeam _OnClick Btn_Yes\nwait 1\n");
         output += bryn.Run("wait 1\ndump " + Team + "/P2\ncall " + Team + " UIMatchTeam _OnClick Btn_Yes\nwait 3\ndump _UIRoot/Left/UILeft/Panel_Room\n" + Leave);
@@ -117,6 +118,8 @@ public class InstanceTests : IClassFixture<InstanceTests.Stocked>, IClassFixture
         Assert.Contains("match for room 501: Arden, Bryn", log);
         Assert.Equal(2, GameSession.Count(log, "enters room 501"));
         Assert.Matches("(?m)^UIRoomMatch\\s*$", output);
+        Assert.Contains("Lab_Name  [label \"Goblin Cave\"]", output);
+        Assert.Contains("Btn_Battle", output);
         Assert.Contains("Label_Name  [label \"Arden\"]", output);
         Assert.Contains("Label_Name  [label \"Bryn\"]", output);
         Assert.Contains("state  [sprite agree_btn_00]", output);
@@ -130,7 +133,7 @@ public class InstanceTests : IClassFixture<InstanceTests.Stocked>, IClassFixture
     {
         const string Attack = "call _UIRoot/BottomRight/UIBottomRight UIBottomRight _OnClick btn_ChangeTarget\nwait 1\n" + CombatTests.Skill0;
         int from = matched.Game.ServerLog.Length;
-        string output = matched.Run(Queue + "dump _UIRoot/Center/UIMessageTip\ncall _UIRoot/Center/UIMessageTip UI_Message _OnClick ButtonB\nwait 3\n"
+        string output = matched.Run(Queue + "wait 84\ndump _UIRoot/Center/UIMessageTip\ncall _UIRoot/Center/UIMessageTip UI_Message _OnClick ButtonB\nwait 3\n"
             + Attack + "wait 8\ndump _UIRoot/Left/UILeft/Panel_Room\n" + Attack + "wait 100\n" + Leave);
         string log = matched.Game.ServerLog.Substring(from);
 

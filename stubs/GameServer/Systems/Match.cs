@@ -1,6 +1,7 @@
 // Stand-in for the game's server: matching roles for a dungeon room (jobs.md 63-64): the queue, the match and going in.
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 
 namespace ServerStandIn
 {
@@ -13,14 +14,17 @@ namespace ServerStandIn
     /// type 6 {room, match, each role and whether it agreed} → UIMatchTeam) and answers it
     /// (MSGC2S_MATCHROOM_ENTER_ACK, type 3: 1 agree, 0 refuse, 2 the window closed); once every one
     /// agreed the match ends (MSGS2C_ENDMATCHROOM, type 8) and each enters the room
-    /// (<see cref="CopyRoom.Enter"/>); a refusal ends it for all. A role alone in the queue is
-    /// offered to go in alone (MSGS2C_MATCHROOM_ENTER_SIGNLE, type 5 → the client's prompt):
+    /// (<see cref="CopyRoom.Enter"/>); a refusal ends it for all. A role still alone in the queue after
+    /// <see cref="Wait"/> seconds is offered to go in alone (MSGS2C_MATCHROOM_ENTER_SIGNLE, type 5 → the client's prompt):
     /// going alone (MSGC2S_MATCHROOM_ENTER_SINGLE, type 5, oper 1) enters the room; cancelling
     /// (MSGC2S_MATCHROOM_CANCEL, type 4) leaves the queue (type 8).
     /// </summary>
     public class Match : GameSystem
     {
         private const int Alone = 1, Agree = 1;
+
+        /// <summary>The seconds a role waits alone before it may go in alone: the client's own count (DataManager.UpdateMatchTime's end of the match).</summary>
+        private const int Wait = 40;
 
         private class Entry
         {
@@ -30,11 +34,30 @@ namespace ServerStandIn
             /// <summary>The roles matched with this one (itself included), null while waiting.</summary>
             public List<Entry> Match;
             public bool Agreed;
+            public System.DateTime Since;
+            public bool Offered;
         }
 
         /// <summary>The roles in a queue or a match, by role id.</summary>
         private static readonly Dictionary<uint, Entry> queue = new Dictionary<uint, Entry>();
         private static int lastIndex;
+
+        /// <summary>Offers each role that waited alone <see cref="Wait"/> seconds to go in alone.</summary>
+        private readonly Timer clock = new Timer(_ =>
+        {
+            List<Entry> alone;
+            lock (queue)
+            {
+                alone = queue.Values.Where(e => e.Match == null && !e.Offered && (System.DateTime.UtcNow - e.Since).TotalSeconds >= Wait).ToList();
+                foreach (Entry e in alone)
+                    e.Offered = true;
+            }
+            foreach (Entry e in alone)
+            {
+                e.Client.Send(new MSGS2C_MATCHROOM_ENTER_SIGNLE { index = e.Room, matchindex = e.Index });
+                Log.Info(e.Client.Name, "match " + e.Index + " for room " + e.Room + ": alone in the queue " + Wait + " s, offered to go in alone");
+            }
+        }, null, 1000, 1000);
 
         public override IEnumerable<(byte Param, int Type)> Messages
         {
@@ -97,7 +120,7 @@ namespace ServerStandIn
         {
             if (!CopyRoom.CanEnter(c, room))
                 return;
-            Entry me = new Entry { Client = c, Room = room };
+            Entry me = new Entry { Client = c, Room = room, Since = System.DateTime.UtcNow };
             List<Client> online = Systems.Others(c);
             List<Entry> waiting;
             lock (queue)
@@ -112,8 +135,7 @@ namespace ServerStandIn
             c.Send(new MSGS2C_SYNCMATCHINFO { index = room, number = waiting.Count });
             if (waiting.Count == 1)
             {
-                c.Send(new MSGS2C_MATCHROOM_ENTER_SIGNLE { index = room, matchindex = me.Index });
-                Log.Info(c.Name, "match " + me.Index + " for room " + room + ": alone in the queue, offered to go in alone");
+                Log.Info(c.Name, "match " + me.Index + " for room " + room + ": alone in the queue");
                 return;
             }
             foreach (Entry e in waiting)
