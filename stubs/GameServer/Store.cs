@@ -189,6 +189,9 @@ namespace ServerStandIn
         public List<int> LuckyDial { get; set; } = new List<int>();
         /// <summary>The role's group-buy shares (Systems/PaidEvents.cs): the server's share number and when it was bought.</summary>
         public Dictionary<int, uint> CloudBuy { get; set; } = new Dictionary<int, uint>();
+        /// <summary>The gems the role spent (Wallet.Pay), by the server's day (UTC days since 1970), and the recharge and spending milestone tiers it claimed, by tier Id: the day of the claim (Systems/PaidEvents.cs).</summary>
+        public Dictionary<int, int> GemSpent { get; set; } = new Dictionary<int, int>();
+        public Dictionary<int, int> Milestones { get; set; } = new Dictionary<int, int>();
     }
 
     /// <summary>An item in the role's bag: what the client's goods record (Goods.SetBaseInfo) is

@@ -1,4 +1,4 @@
-// Stand-in for the game's server: the paid events (jobs.md 56): the recharge and spending milestones asked for on entering the world, the paid level fund of the recharge-activity window, the flash sale, the prize wheel and the group buy (Setup/paidevents.xml).
+// Stand-in for the game's server: the paid events (jobs.md 56): the recharge and spending milestones (window UIRecActives), the paid level fund of the recharge-activity window, the flash sale, the prize wheel and the group buy (Setup/paidevents.xml).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -13,10 +13,13 @@ namespace ServerStandIn
     /// (MSGC2S_PRE_QUESTCUMUCOSTINFO, 21/84 type 15), each for nType 1 (daily) and 0 (total). They are
     /// answered with MSGS2C_PRE_CUMURECHARGE (20/84 type 11, NetManager.OnReciveRechargeAI) and
     /// MSGS2C_PRE_CUMUCOST (20/84 type 18, NetManager.OnRecCostMsg) for the same nType
-    /// (UIRecActives.UIDayCumu/UITotalCumu, UIDayCost/UITotalCost). The milestones are the server's
-    /// event setup, of which the client ships no table, and the stand-in runs no event: no tiers, no
-    /// event time. The role has recharged and spent nothing (payment pays nothing; the store keeps no
-    /// spending), so both totals are 0.
+    /// (UIRecActives.UIDayCumu/UITotalCumu, UIDayCost/UITotalCost), the lists of the window UIRecActives
+    /// (class UIRechargeActive, top-right Btn_RecActives). The milestones are the server's setup (Setup/paidevents.xml Recharge
+    /// and Cost, of which the client ships no table) and run the server's day (UTC): each tier with its goods and 1 once
+    /// claimed (RoleRecord.Milestones, a daily tier claimed today), and the role's gems: payment pays nothing, so recharged
+    /// is 0; spent is today's or all the gems the role spent (Wallet.Pay keeps them by day, RoleRecord.GemSpent, and
+    /// sends both, 20/84 type 20). A claim (21/84 type 11 recharge, 16 spending {tier Id}) of a tier reached and not
+    /// claimed gives its goods and is kept (answer 20/84 type 12 / 19 {Type, Id}); else it is logged.
     /// The paid level fund (UIRechargeActivity's level fund page, the client's MiscConfig LevelFund):
     /// its state goes on entering (MSGS2C_MC_LEVELFUND_RWDLIST, 20/103 type 7: 0 once bought, then the
     /// levels claimed; RoleRecord.PaidFund); buying it (21/103 type 5) takes its costgem gems
@@ -61,6 +64,8 @@ namespace ServerStandIn
                 yield return Of<MSGC2S_MC_SECKILL_BUY>();
                 yield return Of<MSGC2S_MC_LOTTERY_ONE>();
                 yield return Of<MSGC2S_MC_CLOUDBUY_BUY>();
+                yield return Of<MSGC2S_PRE_GETCUMURECHARGEREWARD>();
+                yield return Of<MSGC2S_PRE_GETCUMUCOSTREWARD>();
             }
         }
 
@@ -164,6 +169,47 @@ namespace ServerStandIn
             goods.nOrigPrice = Tables.Int(g, "Price");
             goods.nNowPrice = Tables.Int(g, "NowPrice");
             return goods;
+        }
+
+        /// <summary>The server's day: UTC days since 1970.</summary>
+        private static int Today()
+        {
+            return (int)(DateTimeOffset.UtcNow.ToUnixTimeSeconds() / 86400);
+        }
+
+        /// <summary>The gems of a milestone kind counted for its Type (1 today, 0 all): recharging pays nothing, so the recharged gems are 0.</summary>
+        private static int Progress(RoleRecord r, string kind, int type)
+        {
+            if (kind == "Recharge")
+                return 0;
+            return type == 1 ? r.GemSpent.GetValueOrDefault(Today()) : r.GemSpent.Values.Sum();
+        }
+
+        /// <summary>A tier is claimed once: a daily one (Type 1) once a day.</summary>
+        private static bool Claimed(RoleRecord r, int id, int type)
+        {
+            return r.Milestones.TryGetValue(id, out int day) && (type != 1 || day == Today());
+        }
+
+        /// <summary>The milestone tiers of a kind and Type as the client lists them: flag 1 claimed, the goods in six slots (0 empty).</summary>
+        private static AccumulateInfo[] Tiers(RoleRecord r, string kind, int type)
+        {
+            return setup.Elements(kind).Where(e => Tables.Int(e, "Type") == type).Elements("Tier").Select(t => new AccumulateInfo
+            {
+                nID = Tables.Int(t, "Id"),
+                flag = Claimed(r, Tables.Int(t, "Id"), type) ? 1 : 0,
+                nNeedRecharge = (uint)Tables.Int(t, "Need"),
+                nGoodsIndex = t.Elements("Goods").Select(g => (uint)Tables.Int(g, "Goods")).Concat(new uint[6]).Take(6).ToArray(),
+                nGoodsCount = t.Elements("Goods").Select(g => (uint)Tables.Int(g, "Count")).Concat(new uint[6]).Take(6).ToArray(),
+            }).ToArray();
+        }
+
+        /// <summary>Gems the role spent (Wallet.Pay): kept by the day, and today's and the role's whole spending sent (20/84 type 20, nType 1 and 0); the payer saves.</summary>
+        public static void Spent(Client c, uint gems)
+        {
+            c.Role.GemSpent[Today()] = c.Role.GemSpent.GetValueOrDefault(Today()) + (int)gems;
+            foreach (int type in new[] { 1, 0 })
+                c.Send(new MSGS2C_PRE_UPDATECUMUCOST { nType = type, CostNum = (uint)Progress(c.Role, "Cost", type) });
         }
 
         public override void Handle(Client c, byte param, byte type, byte[] body)
@@ -300,18 +346,46 @@ namespace ServerStandIn
             {
                 MSGS2C_PRE_CUMUCOST cost = new MSGS2C_PRE_CUMUCOST();
                 cost.nType = MySerializer.Deserialize<MSGC2S_PRE_QUESTCUMUCOSTINFO>(body).nType;
-                cost.Info = new AccumulateInfo[0];
+                cost.nStartTime = (uint)Today() * 86400;
+                cost.nEndTime = cost.nStartTime + 86400;
+                cost.nTotalCostGem = (uint)Progress(c.Role, "Cost", cost.nType);
+                cost.Info = Tiers(c.Role, "Cost", cost.nType);
                 cost.num = cost.Info.Length;
                 c.Send(cost);
                 Log.Info(c.Name, "spending milestones (type " + cost.nType + "): " + cost.num + " tiers, spent " + cost.nTotalCostGem);
                 return;
             }
-            MSGS2C_PRE_CUMURECHARGE recharge = new MSGS2C_PRE_CUMURECHARGE();
-            recharge.nType = MySerializer.Deserialize<MSGC2S_PRE_QUESTCUMURECHARGEINFO>(body).nType;
-            recharge.Info = new AccumulateInfo[0];
-            recharge.num = recharge.Info.Length;
-            c.Send(recharge);
-            Log.Info(c.Name, "recharge milestones (type " + recharge.nType + "): " + recharge.num + " tiers, recharged " + recharge.nTotalRecharge);
+            if (m == Of<MSGC2S_PRE_QUESTCUMURECHARGEINFO>())
+            {
+                MSGS2C_PRE_CUMURECHARGE recharge = new MSGS2C_PRE_CUMURECHARGE();
+                recharge.nType = MySerializer.Deserialize<MSGC2S_PRE_QUESTCUMURECHARGEINFO>(body).nType;
+                recharge.nStartTime = (uint)Today() * 86400;
+                recharge.nEndTime = recharge.nStartTime + 86400;
+                recharge.nTotalRecharge = (uint)Progress(c.Role, "Recharge", recharge.nType);
+                recharge.Info = Tiers(c.Role, "Recharge", recharge.nType);
+                recharge.num = recharge.Info.Length;
+                c.Send(recharge);
+                Log.Info(c.Name, "recharge milestones (type " + recharge.nType + "): " + recharge.num + " tiers, recharged " + recharge.nTotalRecharge);
+                return;
+            }
+            string kind = m == Of<MSGC2S_PRE_GETCUMUCOSTREWARD>() ? "Cost" : "Recharge";
+            int id = kind == "Cost" ? MySerializer.Deserialize<MSGC2S_PRE_GETCUMUCOSTREWARD>(body).nID : MySerializer.Deserialize<MSGC2S_PRE_GETCUMURECHARGEREWARD>(body).nID;
+            XElement tier = setup.Elements(kind).Elements("Tier").FirstOrDefault(t => Tables.Int(t, "Id") == id);
+            int nType = Tables.Int(tier?.Parent ?? setup, "Type");
+            if (tier == null || Claimed(c.Role, id, nType) || Progress(c.Role, kind, nType) < Tables.Int(tier, "Need") || Bag.FreePos(c.Role.Items, c.Role.BagSize) < 0)
+            {
+                Log.Info(c.Name, kind + " milestone " + id + ": none, claimed, not reached or a full bag");
+                return;
+            }
+            foreach (XElement g in tier.Elements("Goods"))
+                Bag.Give(c, (string)Bag.RowByIndex(c, Tables.Int(g, "Goods")).Attribute("OrigName"), Tables.Int(g, "Count"));
+            c.Role.Milestones[id] = Today();
+            c.Save();
+            if (kind == "Cost")
+                c.Send(new MSGS2C_PRE_GETCUMUCOSTREWARD { nType = nType, nID = id });
+            else
+                c.Send(new MSGS2C_PRE_GETCUMURECHARGEREWARD { nType = nType, nID = id });
+            Log.Info(c.Name, kind + " milestone " + id + " (type " + nType + ", " + Tables.Int(tier, "Need") + " gems) claimed: " + string.Join(", ", tier.Elements("Goods").Select(g => Tables.Int(g, "Count") + " x goods " + Tables.Int(g, "Goods"))));
         }
     }
 }

@@ -29,6 +29,8 @@ namespace ServerStandIn
                 return false;
             }
             Set(c, type, have - amount);
+            if (type == EMoneyList.EML_GEM)
+                PaidEvents.Spent(c, amount);
             return true;
         }
 
