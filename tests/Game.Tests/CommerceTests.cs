@@ -6,7 +6,8 @@ public class CommerceTests : IClassFixture<CommerceTests.Customer>
 {
     /// <summary>Arden with 1000 gold (three rubies at 300, never five), 500 gems (a lottery draw's missing ticket is
     /// 20, a flash-sale ruby 30, never its box at 800), no lottery ticket and three moon crystals in the bag's first slot
-    /// to put up for auction, 100 coupons (a prize-wheel draw is 60, never two; a group-buy share 10 gems).</summary>
+    /// to put up for auction, 100 coupons (a prize-wheel draw is 60, never two; a group-buy share 10 gems; a mall ruby 30 gems, past the day's
+    /// 10-gem spending tier, never its 200-gem one).</summary>
     public class Customer : World
     {
         public Customer() : base(HeroWith("\"Gold\":1000,\"Gem\":500,\"Coupons\":100,"
@@ -25,6 +26,9 @@ public class CommerceTests : IClassFixture<CommerceTests.Customer>
     const string Sale = "_UIRoot/Center/UISeckilling";
     const string Wheel = "_UIRoot/Center/UIQmKamPo";
     const string GroupBuy = "_UIRoot/Center/UICloudBuy";
+    const string RecActives = "_UIRoot/Center/UIRecActives";
+    const string Tier = RecActives + "/UIRecActives/Panel/Item_Recharge";
+    const string Mall = "_UIRoot/Center/UIMall";
     readonly Customer world;
 
     public CommerceTests(Customer world)
@@ -124,6 +128,24 @@ public class CommerceTests : IClassFixture<CommerceTests.Customer>
         Assert.Contains("Lab_BuyNum  [label \"Your shares: 1\"]", output);
         Assert.Contains("LabBuyLog  [label \"Arden bought a share\"]", output);
         Assert.Contains("No round has been drawn yet.", output);
+        Assert.DoesNotContain("EXCEPTION", output);
+    }
+
+    [Fact]
+    public void GemsSpentInTheMallReachTheDaysFirstSpendingTier_NotTheSecond()
+    {
+        string output = world.Run(TopRight + "Btn_RecActives\nwait 1\ncall " + RecActives + " UIRechargeActive _OnClick DayCost\nwait 1\n"
+            + "call " + Tier + "1 Item_RecActive GoToMall\nwait 1\ncall " + Mall + " UIMall _OnClick Item_MallGoods2\n"
+            + "call " + Mall + " UIMall _OnClick btn_Buy\nwait 1\ncall " + Mall + " UIMall Hide\nwait 1\n"
+            + "call " + RecActives + " UIRechargeActive _OnClick DayCost\nwait 1\ndump " + Tier + "1\n"
+            + "call " + Tier + "1 Item_RecActive SendGetMsg\ncall " + Tier + "2 Item_RecActive SendGetMsg\nwait 1\n"
+            + "dump " + Tier + "1\ncall " + RecActives + " UIRechargeActive Hide\n");
+
+        Assert.Contains("LabRechargeInfo  [label \"Gems spent today: [96ff00]", output);
+        Assert.Contains("Btn_GetReward", output);
+        Assert.Contains("Cost milestone 301 (type 1, 10 gems) claimed: 2 x goods 10001, 1 x goods 20002", world.Game.ServerLog);
+        Assert.Contains("IsGet", output);
+        Assert.Contains("Cost milestone 302: none, claimed, not reached or a full bag", world.Game.ServerLog);
         Assert.DoesNotContain("EXCEPTION", output);
     }
 }
