@@ -73,12 +73,12 @@ public class UIRechargeActivity : UIWindow
         for (int i = 0; i < BtnList.childCount; i++)
         {
             // Child 0 is the monthly card, gated by function 25. Child i is gated by function
-            // 17+i: for example, child 2 uses 19, the level-fund switch also checked in
-            // CheckRedTip_LF, and children 4 to 7 use 21 to 24, matching the rebate checks.
+            // 18+i: for example, child 1 uses 19, the level-fund switch also checked in
+            // CheckRedTip_LF, and children 3 to 6 use 21 to 24, matching the rebate checks.
             if (i == 0)
                 BtnList.GetChild(i).gameObject.SetActive(DataManager.AppConfig.FunctionCanUse(25));//月卡功能
             else
-                BtnList.GetChild(i).gameObject.SetActive(DataManager.AppConfig.FunctionCanUse(17 + i));
+                BtnList.GetChild(i).gameObject.SetActive(DataManager.AppConfig.FunctionCanUse(18 + i));
         }
         BtnList.GetComponent<UIGrid>().repositionNow = true;
 

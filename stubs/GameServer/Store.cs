@@ -189,6 +189,8 @@ namespace ServerStandIn
         public List<int> LuckyDial { get; set; } = new List<int>();
         /// <summary>The role's group-buy shares (Systems/PaidEvents.cs): the server's share number and when it was bought.</summary>
         public Dictionary<int, uint> CloudBuy { get; set; } = new Dictionary<int, uint>();
+        /// <summary>The crystal dial's spins the role made (Systems/CrystalDial.cs; the script variable CrystalDialCount).</summary>
+        public int CrystalDialCount { get; set; }
     }
 
     /// <summary>An item in the role's bag: what the client's goods record (Goods.SetBaseInfo) is

@@ -143,6 +143,7 @@ namespace ServerStandIn
             new KfBattle(),
             new Battle(),
             new ArenaPvp(),
+            new CrystalDial(),
         };
 
         /// <summary>The clients that have entered a map, for the jobs between players.</summary>
