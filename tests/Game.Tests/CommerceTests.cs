@@ -6,7 +6,8 @@ public class CommerceTests : IClassFixture<CommerceTests.Customer>
 {
     /// <summary>Arden with 1000 gold (three rubies at 300, never five), 500 gems (a lottery draw's missing ticket is
     /// 20, a flash-sale ruby 30, never its box at 800), no lottery ticket and three moon crystals in the bag's first slot
-    /// to put up for auction, 100 coupons (a prize-wheel draw is 60, never two; a group-buy share 10 gems).</summary>
+    /// to put up for auction, 100 coupons (a prize-wheel draw is 60, never two; a group-buy share 10 gems; a crystal dial
+    /// spin 100 gems giving back 50, never the next at 600).</summary>
     public class Customer : World
     {
         public Customer() : base(HeroWith("\"Gold\":1000,\"Gem\":500,\"Coupons\":100,"
@@ -25,6 +26,8 @@ public class CommerceTests : IClassFixture<CommerceTests.Customer>
     const string Sale = "_UIRoot/Center/UISeckilling";
     const string Wheel = "_UIRoot/Center/UIQmKamPo";
     const string GroupBuy = "_UIRoot/Center/UICloudBuy";
+    const string Activity = "_UIRoot/Center/UIRechargeActivity";
+    const string Dial = Activity + "/UICrystalDial";
     readonly Customer world;
 
     public CommerceTests(Customer world)
@@ -124,6 +127,21 @@ public class CommerceTests : IClassFixture<CommerceTests.Customer>
         Assert.Contains("Lab_BuyNum  [label \"Your shares: 1\"]", output);
         Assert.Contains("LabBuyLog  [label \"Arden bought a share\"]", output);
         Assert.Contains("No round has been drawn yet.", output);
+        Assert.DoesNotContain("EXCEPTION", output);
+    }
+
+    [Fact]
+    public void TheCrystalDialSpinsForGems_NotTheNextForTooFew()
+    {
+        string output = world.Run(TopRight + "Btn_RechargeActivity\nwait 1\ncall " + Activity + " UIRechargeActivity _OnClick 3_BtnDial\n"
+            + "call " + Dial + " UICrystalDial TrySendGet\n" + Sure + "wait 10\ndump " + Dial + "\ncall " + Dial + " UICrystalDial ShowNext\n"
+            + "call " + Dial + " UICrystalDial TrySendGet\nwait 0.5\ndump _UIRoot/Center/UINoGoodTIp\n"
+            + "call _UIRoot/Center/UINoGoodTIp UINoGoodTip Hide\ncall " + Activity + " UIRechargeActivity Hide\n");
+
+        Assert.Contains("Lab_Tip  [label \"Spend 100 gems for a spin of the crystal dial?\"]", output);
+        Assert.Contains("crystal dial spin 1 for 100 gems: slot 1, 50 gems", world.Game.ServerLog);
+        Assert.Contains("LabResult  [label \"50\"]", output);
+        Assert.Contains("Lab_GTip  [label \"Not enough [5599ff]Gems[-].\"]", output);
         Assert.DoesNotContain("EXCEPTION", output);
     }
 }
