@@ -192,6 +192,8 @@ namespace ServerStandIn
         /// <summary>The gems the role spent (Wallet.Pay), by the server's day (UTC days since 1970), and the recharge and spending milestone tiers it claimed, by tier Id: the day of the claim (Systems/PaidEvents.cs).</summary>
         public Dictionary<int, int> GemSpent { get; set; } = new Dictionary<int, int>();
         public Dictionary<int, int> Milestones { get; set; } = new Dictionary<int, int>();
+        /// <summary>The crystal dial's spins the role made (Systems/CrystalDial.cs; the script variable CrystalDialCount).</summary>
+        public int CrystalDialCount { get; set; }
     }
 
     /// <summary>An item in the role's bag: what the client's goods record (Goods.SetBaseInfo) is
