@@ -189,6 +189,11 @@ namespace ServerStandIn
         public List<int> LuckyDial { get; set; } = new List<int>();
         /// <summary>The role's group-buy shares (Systems/PaidEvents.cs): the server's share number and when it was bought.</summary>
         public Dictionary<int, uint> CloudBuy { get; set; } = new Dictionary<int, uint>();
+        /// <summary>The cross-server battlefield's matches (Systems/KfBattle.cs) in season KfSeason: score, matches, wins, wins in a row.</summary>
+        public int KfScore { get; set; }
+        public int KfMatches { get; set; }
+        public int KfWins { get; set; }
+        public int KfStreak { get; set; }
     }
 
     /// <summary>An item in the role's bag: what the client's goods record (Goods.SetBaseInfo) is

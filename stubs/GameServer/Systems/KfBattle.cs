@@ -1,4 +1,4 @@
-// Stand-in for the game's server: the cross-server battlefield (MSERVERARENA, 21/123): honour, its season rewards and the season's world ranking.
+// Stand-in for the game's server: the cross-server battlefield (MSERVERARENA, 21/123): the match and its result, honour, its season rewards and the season's world ranking.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -8,16 +8,27 @@ namespace ServerStandIn
 {
     /// <summary>
     /// The cross-server battlefield's window (UIKFBattleField, the class UIKfzcSystem). Its battle page
-    /// in the client (UIKfbf_ZC) has no match button, so no match is ever asked for and the store keeps
-    /// none: no score, no matches, an empty world ranking. What the role has is its honour
-    /// (RoleRecord.KfHonour) and the honour rewards it took this season (KfHonours, of season KfSeason):
-    /// the season is the client's own rule, the multiserverarena table's SeasonList whose SeasonTime is
-    /// this month (year * 100 + month), and its HonorTarget rows are the rewards.
+    /// (UIKfbf_ZC) asks for a match (MATCH): the role waits (BEGINMATCH, the page's cancel: CANCELMATCH,
+    /// ENDMATCH) until a second role asks; then each gets the other as its foe (MATCHRESULT, ENDMATCH) and
+    /// goes onto the battlefield's map (mapconfig 705, usage 118), where the top bar gets the foe
+    /// (SUFFERINFO) and the round's time (FIGHTCTRL). No fight is played out on the server: after
+    /// FightSeconds the higher fight power wins (the other PvP systems' rule; equal is a draw), +20 score
+    /// and +20 honour for a win, -10 score for a loss (not below 0; the ranked arena's numbers, the
+    /// client's tables give none), kept on the role (KfScore, KfMatches, KfWins, KfStreak of season
+    /// KfSeason) and shown in the result (TOTALRESULT), whose countdown takes the role back (LEAVE).
+    /// The honour (RoleRecord.KfHonour) buys the honour rewards of this season (KfHonours): the season is
+    /// the client's own rule, the multiserverarena table's SeasonList whose SeasonTime is this month
+    /// (year * 100 + month), and its HonorTarget rows are the rewards.
     /// </summary>
     public class KfBattle : GameSystem
     {
         /// <summary>The tip for a reward that finds no room in the bag: the stand-in's text.</summary>
         private const int NoRoom = 950120;
+        private const int KfMap = 705;
+        /// <summary>The round's time and the result's countdown to leaving, in seconds: the stand-in's (no table gives them).</summary>
+        private const int FightSeconds = 10, LeaveSeconds = 10;
+        private const int WinScore = 20, LossScore = 10, WinHonour = 20;
+        private static readonly List<PvpMatch> matches = new List<PvpMatch>();
 
         public override IEnumerable<(byte Param, int Type)> Messages
         {
@@ -25,27 +36,136 @@ namespace ServerStandIn
             {
                 yield return Of<MSGC2S_MSERVERARENA_GETHONORREWARD>();
                 yield return Of<MSGC2S_MSERVERARENA_WORLDTOP100_LIST>();
+                yield return Of<MSGC2S_MSERVERARENA_MATCH>();
+                yield return Of<MSGC2S_MSERVERARENA_CANCELMATCH>();
+                yield return Of<MSGC2S_MSERVERARENA_LEAVE>();
             }
         }
 
-        /// <summary>On entering a map: the role's honour (HONORSCORE) and the honour rewards it took this season (HONORREWARD_LIST).</summary>
+        /// <summary>On entering a map: the role's honour rewards taken this season (HONORREWARD_LIST), its honour and score (HONORSCORE) and matches (WININFO).</summary>
         public override void Entered(Client c)
         {
-            MSGS2C_MSERVERARENA_HONORSCORE h = new MSGS2C_MSERVERARENA_HONORSCORE();
-            h.honor = c.Role.KfHonour;
-            c.Send(h);
             MSGS2C_MSERVERARENA_HONORREWARD_LIST l = new MSGS2C_MSERVERARENA_HONORREWARD_LIST();
             l.data = Taken(c).ToArray();
             l.num = l.data.Length;
             c.Send(l);
+            SendState(c);
+        }
+
+        private static void SendState(Client c)
+        {
+            MSGS2C_MSERVERARENA_HONORSCORE h = new MSGS2C_MSERVERARENA_HONORSCORE();
+            h.honor = c.Role.KfHonour;
+            h.score = c.Role.KfScore;
+            c.Send(h);
+            MSGS2C_MSERVERARENA_WININFO w = new MSGS2C_MSERVERARENA_WININFO();
+            w.paramcount = c.Role.KfMatches;
+            w.wincount = c.Role.KfWins;
+            w.conwincount = c.Role.KfStreak;
+            c.Send(w);
+        }
+
+        /// <summary>The battlefield's map loaded in a match: the foe to the top bar (SUFFERINFO), the round and its time (FIGHTCTRL).</summary>
+        public override void Loaded(Client c)
+        {
+            PvpMatch m = PvpMatch.Of(matches, c);
+            if (m == null || c.Role.MapId != KfMap)
+                return;
+            RoleRecord foe = Foe(m, c).Role;
+            MSGS2C_MSERVERARENA_SUFFERINFO s = new MSGS2C_MSERVERARENA_SUFFERINFO();
+            s.rolename = foe.Name;
+            s.level = (uint)foe.Level;
+            s.occ = foe.Occupation;
+            s.headpic = foe.Head;
+            c.Send(s);
+            MSGS2C_MSERVERARENA_FIGHTCTRL f = new MSGS2C_MSERVERARENA_FIGHTCTRL();
+            f.round = 1;
+            f.remaintime = FightSeconds;
+            c.Send(f);
         }
 
         public override void Handle(Client c, byte param, byte type, byte[] body)
         {
             if (type == Of<MSGC2S_MSERVERARENA_WORLDTOP100_LIST>().Type)
                 SendRanking(c, MySerializer.Deserialize<MSGC2S_MSERVERARENA_WORLDTOP100_LIST>(body).seasonid);
+            else if (type == Of<MSGC2S_MSERVERARENA_MATCH>().Type)
+                AskMatch(c);
+            else if (type == Of<MSGC2S_MSERVERARENA_CANCELMATCH>().Type)
+                Cancel(c);
+            else if (type == Of<MSGC2S_MSERVERARENA_LEAVE>().Type)
+                PvpMap.Leave(c);
             else
                 TakeReward(c, MySerializer.Deserialize<MSGC2S_MSERVERARENA_GETHONORREWARD>(body).honortargetid);
+        }
+
+        private static Client Foe(PvpMatch m, Client c)
+        {
+            return m.Players.First(o => o != c);
+        }
+
+        /// <summary>MATCH: the role waits for a foe (BEGINMATCH); with a second role waiting, each gets the other (MATCHRESULT), the wait ends (ENDMATCH) and both go onto the battlefield's map for FightSeconds.</summary>
+        private static void AskMatch(Client c)
+        {
+            if (PvpMatch.Of(matches, c) != null)
+                return;
+            Taken(c);
+            PvpMatch m = PvpMatch.Join(matches, KfMap, new List<Client> { c });
+            c.Send(new MSGS2C_MSERVERARENA_BEGINMATCH());
+            Log.Info(c.Name, "cross-server battlefield: " + c.Role.Name + " waits for a match");
+            if (m.Count(1) == 0 || m.Count(2) == 0)
+                return;
+            m.Begun = true;
+            foreach (Client p in m.Players)
+            {
+                RoleRecord foe = Foe(m, p).Role;
+                MSGS2C_MSERVERARENA_MATCHRESULT r = new MSGS2C_MSERVERARENA_MATCHRESULT();
+                r.rolename = foe.Name;
+                r.occ = foe.Occupation;
+                r.level = foe.Level;
+                r.score = foe.KfScore;
+                p.Send(r);
+                p.Send(new MSGS2C_MSERVERARENA_ENDMATCH());
+                PvpMap.Enter(p, KfMap);
+            }
+            Log.Info(c.Name, "cross-server battlefield: " + string.Join(" against ", m.Players.Select(p => p.Role.Name)));
+            m.EndAfter(matches, FightSeconds, Result);
+        }
+
+        /// <summary>CANCELMATCH: the waiting role off the queue (not once matched), ENDMATCH.</summary>
+        private static void Cancel(Client c)
+        {
+            PvpMatch m = PvpMatch.Of(matches, c);
+            if (m == null || m.Begun)
+                return;
+            lock (matches)
+                matches.Remove(m);
+            c.Send(new MSGS2C_MSERVERARENA_ENDMATCH());
+            Log.Info(c.Name, "cross-server battlefield: " + c.Role.Name + " stops waiting");
+        }
+
+        /// <summary>The round's end: the higher power wins (equal: a draw); the score, honour and matches kept; TOTALRESULT, then the new state.</summary>
+        private static void Result(PvpMatch m)
+        {
+            int winner = m.Winner;
+            foreach (Client p in m.Players)
+            {
+                RoleRecord r = p.Role;
+                MSGS2C_MSERVERARENA_TOTALRESULT t = new MSGS2C_MSERVERARENA_TOTALRESULT();
+                t.result = winner == 0 ? 3 : m.Sides[p] == winner ? 1 : 2;
+                t.score = t.result == 1 ? WinScore : t.result == 2 ? -Math.Min(LossScore, r.KfScore) : 0;
+                t.honor = t.result == 1 ? WinHonour : 0;
+                r.KfScore += t.score;
+                r.KfHonour += t.honor;
+                r.KfMatches++;
+                r.KfWins += t.result == 1 ? 1 : 0;
+                r.KfStreak = t.result == 1 ? r.KfStreak + 1 : 0;
+                t.conwincount = r.KfStreak;
+                t.remaintime = LeaveSeconds;
+                p.Save();
+                p.Send(t);
+                SendState(p);
+                Log.Info(p.Name, "cross-server battlefield: " + r.Name + (t.result == 1 ? " wins" : t.result == 2 ? " loses" : " draws") + " (power " + r.Power + " against " + Foe(m, p).Role.Power + "): score " + r.KfScore + ", honour " + r.KfHonour);
+            }
         }
 
         private static int SeasonId(Client c)
@@ -63,6 +183,7 @@ namespace ServerStandIn
             {
                 c.Role.KfSeason = season;
                 c.Role.KfHonours.Clear();
+                c.Role.KfScore = c.Role.KfMatches = c.Role.KfWins = c.Role.KfStreak = 0;
             }
             return c.Role.KfHonours;
         }
@@ -102,14 +223,24 @@ namespace ServerStandIn
             Log.Info(c.Name, "honour reward " + id + " of season " + c.Role.KfSeason + ": " + goods.Count + " goods to the bag of '" + c.Role.Name + "'");
         }
 
-        /// <summary>WORLDTOP100_LIST: the season asked for, with no ranked role (no match is kept), the role unranked.</summary>
+        /// <summary>WORLDTOP100_LIST: the roles with a match in the season asked for, by score (then id), the first 100, and the role's own place.</summary>
         private static void SendRanking(Client c, int season)
         {
+            Taken(c);
+            List<RoleRecord> ranked = c.Store.AllRoles().Where(o => o.KfSeason == season && o.KfMatches > 0).OrderByDescending(o => o.KfScore).ThenBy(o => o.CharId).ToList();
             MSGS2C_MSERVERARENA_WORLDTOP100_LIST m = new MSGS2C_MSERVERARENA_WORLDTOP100_LIST();
             m.seasonid = season;
-            m.data = new KFZCWORLDTOP100[0];
+            m.data = ranked.Take(100).Select((o, i) => new KFZCWORLDTOP100 { rank = i + 1, servername = string.Empty, rolename = o.Name, occ = o.Occupation, score = o.KfScore, fightpower = o.Power }).ToArray();
+            m.num = m.data.Length;
+            m.selfrank = ranked.FindIndex(o => o.CharId == c.Role.CharId) + 1;
+            if (m.selfrank > 0)
+            {
+                m.paramcount = c.Role.KfMatches;
+                m.wincount = c.Role.KfWins;
+                m.score = c.Role.KfScore;
+            }
             c.Send(m);
-            Log.Info(c.Name, "cross-server ranking of season " + season + ": no matches kept");
+            Log.Info(c.Name, "cross-server ranking of season " + season + ": " + m.num + " roles, " + c.Role.Name + " at " + m.selfrank);
         }
     }
 }
