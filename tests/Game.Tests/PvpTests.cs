@@ -167,3 +167,51 @@ public class PvpTeamArenaTests : IClassFixture<PvpTeamArenaTests.Two>
         Assert.DoesNotContain("EXCEPTION", mine + theirs);
     }
 }
+
+/// <summary>The cross-server battlefield's battle between two players (job 72): both ask for a match, fight on its map, and the stronger wins.</summary>
+public class PvpKfBattleTests : IClassFixture<PvpKfBattleTests.Two>
+{
+    /// <summary>Arden (power 500) and Bryn (power 300), both in the map.</summary>
+    public class Two : World
+    {
+        public readonly GameSession.PlayerRun Other;
+
+        public Two() : base(HeroWith("\"Power\":500").Replace("\"Name\":\"Bryn\",", "\"Name\":\"Bryn\",\"Power\":300,"))
+        {
+            Other = Second();
+        }
+    }
+
+    const string Kf = "_UIRoot/Center/UIKFBattleField";
+    const string Page = Kf + "/UIKfbf_ZC";
+    const string Open = "call _UIRoot/Right/UIRight UIRight _OnClick Btn_DayTarget\nwait 2\n"
+        + "call _UIRoot/Center/UIGameActive/UIDayTarget/ScrollView/Grid/951 Item_DayTargetactive _OnClick btn_GetReward\nwait 3\n";
+    const string Match = "call " + Page + " UIKfbf_ZC _OnClick Btn_Match\nwait 1\n";
+    readonly Two world;
+
+    public PvpKfBattleTests(Two world)
+    {
+        this.world = world;
+    }
+
+    /// <summary>The round lasts 10 s from the match (the server's clock: 20 game seconds); the result then shows 10 game
+    /// seconds and takes the role back, where the battle page opens again.</summary>
+    [Fact]
+    public void TwoAskForAMatch_FightOnItsMap_AndThePageShowsTheScore()
+    {
+        string mine = world.Run(Open + Match + "dump " + Page + "\n");
+        string theirs = world.Other.Run(Open + Match + "wait 3\n");
+        mine += world.Run("wait 3\ndump _UIRoot/Center/UIKfBattleField_Top\nwait 18\ndump _UIRoot/Center/UIKfBattleFResult\nwait 16\n"
+            + "dump " + Page + "\ncall " + Kf + " UIKfzcSystem Hide\n");
+        theirs += world.Other.Run("wait 30\ncall " + Kf + " UIKfzcSystem Hide\n");
+
+        Assert.Contains("Btn_Cancel", mine);
+        Assert.Contains("cross-server battlefield: Arden against Bryn", world.Game.ServerLog);
+        Assert.Contains("role 100002 enters map 705", world.Game.ServerLog);
+        Assert.Contains("LabelName  [label \"[FF0000]Bryn[-]\"]", mine);
+        Assert.Contains("cross-server battlefield: Arden wins (power 500 against 300): score 20, honour 20", world.Game.ServerLog);
+        Assert.Contains("labHonour  [label \"20\"]", mine);
+        Assert.Contains("Lab_Score  [label \"20\"]", mine);
+        Assert.DoesNotContain("EXCEPTION", mine + theirs);
+    }
+}
