@@ -3,8 +3,9 @@ using UnityEngine;
 /// <summary>
 /// Cross-server battlefield, battle page. The handlers raise these flags for the open page to redraw: refresh
 /// (buy count), bUpdataMatchInfo (match result), bUpdataMatchState (match begun or ended), RefreshTip (quest tip).
-/// It shows the role's season (score, honour, matches, win rate, streak), the foe a match found, and the match
-/// button (MSGC2S_MSERVERARENA_MATCH) or, while matching (CurrRankMatchState 1), the cancel button.
+/// It shows the role's season (score, honour, matches, win rate, streak), the matches left (the multiserverarena
+/// MiscInfo's script value shenyuCiSuVar) with the buy button (MSGC2S_MSERVERARENA_BUYCOUNT), the foe a match found,
+/// and the match button (MSGC2S_MSERVERARENA_MATCH) or, while matching (CurrRankMatchState 1), the cancel button.
 /// </summary>
 public class UIKfbf_ZC : MonoBehaviour
 {
@@ -20,6 +21,7 @@ public class UIKfbf_ZC : MonoBehaviour
     UILabel labNum;
     UILabel labOdds;
     UILabel labWinLS;
+    UILabel labCount;
     UILabel labMatch;
     GameObject btnMatch;
     GameObject btnCancel;
@@ -36,6 +38,7 @@ public class UIKfbf_ZC : MonoBehaviour
         labNum = transform.FindChild("Lab_Num").GetComponent<UILabel>();
         labOdds = transform.FindChild("Lab_Odds").GetComponent<UILabel>();
         labWinLS = transform.FindChild("Lab_WinLS").GetComponent<UILabel>();
+        labCount = transform.FindChild("Lab_Count").GetComponent<UILabel>();
         labMatch = transform.FindChild("Lab_Match").GetComponent<UILabel>();
         btnMatch = transform.FindChild("Btn_Match").gameObject;
         btnCancel = transform.FindChild("Btn_Cancel").gameObject;
@@ -65,6 +68,7 @@ public class UIKfbf_ZC : MonoBehaviour
         float odds = MyKFBattleFieldInfo.CurrRankAllNum <= 0 ? 0 : (float)MyKFBattleFieldInfo.CurrRankWinNum / (float)MyKFBattleFieldInfo.CurrRankAllNum;
         labOdds.text = Helper.DoubleToInt(odds * 100) + "%";
         labWinLS.text = MyKFBattleFieldInfo.CurrRankWinLSNum.ToString();
+        labCount.text = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetIntData(UnitySingleton<DataManager>.Instance.KfBattleFieldConfig.kfBattleFMiscInfo.shenyuCiSuVar).ToString();
     }
 
     void ShowMatchState()
@@ -90,6 +94,9 @@ public class UIKfbf_ZC : MonoBehaviour
         {
             case "Btn_Match":
                 UnitySingleton<NetManager>.Instance.SendMsg<MSGC2S_MSERVERARENA_MATCH>();
+                break;
+            case "Btn_Buy":
+                UnitySingleton<NetManager>.Instance.SendMsg<MSGC2S_MSERVERARENA_BUYCOUNT>();
                 break;
             case "Btn_Cancel":
                 MyKFBattleFieldInfo.SendCancelMatch();

@@ -194,6 +194,10 @@ namespace ServerStandIn
         public int KfMatches { get; set; }
         public int KfWins { get; set; }
         public int KfStreak { get; set; }
+        /// <summary>The cross-server battlefield's day (yyyyMMdd), its matches and the matches bought that day (Systems/KfBattle.cs).</summary>
+        public int KfDay { get; set; }
+        public int KfToday { get; set; }
+        public int KfBought { get; set; }
     }
 
     /// <summary>An item in the role's bag: what the client's goods record (Goods.SetBaseInfo) is

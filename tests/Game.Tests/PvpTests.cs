@@ -212,6 +212,7 @@ public class PvpKfBattleTests : IClassFixture<PvpKfBattleTests.Two>
         Assert.Contains("cross-server battlefield: Arden wins (power 500 against 300): score 20, honour 20", world.Game.ServerLog);
         Assert.Contains("labHonour  [label \"20\"]", mine);
         Assert.Contains("Lab_Score  [label \"20\"]", mine);
+        Assert.Contains("Lab_Count  [label \"4\"]", mine);
         Assert.DoesNotContain("EXCEPTION", mine + theirs);
     }
 }

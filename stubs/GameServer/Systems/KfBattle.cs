@@ -8,7 +8,9 @@ namespace ServerStandIn
 {
     /// <summary>
     /// The cross-server battlefield's window (UIKFBattleField, the class UIKfzcSystem). Its battle page
-    /// (UIKfbf_ZC) asks for a match (MATCH): the role waits (BEGINMATCH, the page's cancel: CANCELMATCH,
+    /// (UIKfbf_ZC) asks for a match (MATCH) while the role has matches left today (the multiserverarena
+    /// MiscInfo's InitCount and the ones bought, BUYCOUNT: up to MaxBuyCount at BuyCost gems, the gems the
+    /// stand-in's choice; KfDay, KfToday, KfBought, sent as the script values the MiscInfo names): the role waits (BEGINMATCH, the page's cancel: CANCELMATCH,
     /// ENDMATCH) until a second role asks; then each gets the other as its foe (MATCHRESULT, ENDMATCH) and
     /// goes onto the battlefield's map (mapconfig 705, usage 118), where the top bar gets the foe
     /// (SUFFERINFO) and the round's time (FIGHTCTRL). No fight is played out on the server: after
@@ -39,6 +41,7 @@ namespace ServerStandIn
                 yield return Of<MSGC2S_MSERVERARENA_MATCH>();
                 yield return Of<MSGC2S_MSERVERARENA_CANCELMATCH>();
                 yield return Of<MSGC2S_MSERVERARENA_LEAVE>();
+                yield return Of<MSGC2S_MSERVERARENA_BUYCOUNT>();
             }
         }
 
@@ -50,6 +53,47 @@ namespace ServerStandIn
             l.num = l.data.Length;
             c.Send(l);
             SendState(c);
+            SendCounts(c);
+        }
+
+        private static XElement Misc(Client c)
+        {
+            return c.Tables.Rows("multiserverarena", "MiscInfo").First();
+        }
+
+        /// <summary>The matches left today (a new day: none made, none bought).</summary>
+        private static int Left(Client c)
+        {
+            RoleRecord r = c.Role;
+            int today = int.Parse(DateTime.UtcNow.ToString("yyyyMMdd"));
+            if (r.KfDay != today)
+            {
+                r.KfDay = today;
+                r.KfToday = r.KfBought = 0;
+            }
+            return Tables.Int(Misc(c), "InitCount") + r.KfBought - r.KfToday;
+        }
+
+        private static void SendCounts(Client c)
+        {
+            Rewards.ScriptVar(c, (string)Misc(c).Attribute("shenyuCiSuVar"), Left(c));
+            Rewards.ScriptVar(c, (string)Misc(c).Attribute("goumaiCiSuVar"), c.Role.KfBought);
+        }
+
+        /// <summary>BUYCOUNT: below MaxBuyCount, BuyCost gems for one more match today; 20/123 type 4 after the new counts.</summary>
+        private static void Buy(Client c)
+        {
+            Left(c);
+            if (c.Role.KfBought >= Tables.Int(Misc(c), "MaxBuyCount") || !Wallet.Pay(c, EMoneyList.EML_GEM, (uint)Tables.Int(Misc(c), "BuyCost")))
+            {
+                Log.Info(c.Name, "cross-server battlefield: a match to buy refused, " + c.Role.KfBought + " bought today");
+                return;
+            }
+            c.Role.KfBought++;
+            c.Save();
+            SendCounts(c);
+            c.Send(new MSGS2C_MSERVERARENA_BUYCOUNT());
+            Log.Info(c.Name, "cross-server battlefield: " + c.Role.Name + " buys a match, " + Left(c) + " left today");
         }
 
         private static void SendState(Client c)
@@ -94,6 +138,8 @@ namespace ServerStandIn
                 Cancel(c);
             else if (type == Of<MSGC2S_MSERVERARENA_LEAVE>().Type)
                 PvpMap.Leave(c);
+            else if (type == Of<MSGC2S_MSERVERARENA_BUYCOUNT>().Type)
+                Buy(c);
             else
                 TakeReward(c, MySerializer.Deserialize<MSGC2S_MSERVERARENA_GETHONORREWARD>(body).honortargetid);
         }
@@ -108,6 +154,11 @@ namespace ServerStandIn
         {
             if (PvpMatch.Of(matches, c) != null)
                 return;
+            if (Left(c) <= 0)
+            {
+                Log.Info(c.Name, "cross-server battlefield: " + c.Role.Name + " has no match left today");
+                return;
+            }
             Taken(c);
             PvpMatch m = PvpMatch.Join(matches, KfMap, new List<Client> { c });
             c.Send(new MSGS2C_MSERVERARENA_BEGINMATCH());
@@ -125,6 +176,7 @@ namespace ServerStandIn
                 r.score = foe.KfScore;
                 p.Send(r);
                 p.Send(new MSGS2C_MSERVERARENA_ENDMATCH());
+                p.Role.KfToday++;
                 PvpMap.Enter(p, KfMap);
             }
             Log.Info(c.Name, "cross-server battlefield: " + string.Join(" against ", m.Players.Select(p => p.Role.Name)));
