@@ -10,8 +10,9 @@ namespace ServerStandIn
     /// The cross-server battlefield's window (UIKFBattleField, the class UIKfzcSystem). Its battle page
     /// (UIKfbf_ZC) asks for a match (MATCH) while the role has matches left today (the multiserverarena
     /// MiscInfo's InitCount and the ones bought, BUYCOUNT: up to MaxBuyCount at BuyCost gems, the gems the
-    /// stand-in's choice; KfDay, KfToday, KfBought, sent as the script values the MiscInfo names): the role waits (BEGINMATCH, the page's cancel: CANCELMATCH,
-    /// ENDMATCH) until a second role asks; then each gets the other as its foe (MATCHRESULT, ENDMATCH) and
+    /// stand-in's choice; KfDay, KfToday, KfBought, sent as the script values the MiscInfo names): the
+    /// role waits (BEGINMATCH, the page's cancel: CANCELMATCH, ENDMATCH) until a second role asks; then
+    /// each gets the other as its foe (MATCHRESULT, ENDMATCH) and
     /// goes onto the battlefield's map (mapconfig 705, usage 118), where the top bar gets the foe
     /// (SUFFERINFO) and the round's time (FIGHTCTRL). No fight is played out on the server: after
     /// FightSeconds the higher fight power wins (the other PvP systems' rule; equal is a draw), +20 score
