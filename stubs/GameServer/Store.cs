@@ -194,6 +194,15 @@ namespace ServerStandIn
         public Dictionary<int, int> Milestones { get; set; } = new Dictionary<int, int>();
         /// <summary>The crystal dial's spins the role made (Systems/CrystalDial.cs; the script variable CrystalDialCount).</summary>
         public int CrystalDialCount { get; set; }
+        /// <summary>The cross-server battlefield's matches (Systems/KfBattle.cs) in season KfSeason: score, matches, wins, wins in a row.</summary>
+        public int KfScore { get; set; }
+        public int KfMatches { get; set; }
+        public int KfWins { get; set; }
+        public int KfStreak { get; set; }
+        /// <summary>The cross-server battlefield's day (yyyyMMdd), its matches and the matches bought that day (Systems/KfBattle.cs).</summary>
+        public int KfDay { get; set; }
+        public int KfToday { get; set; }
+        public int KfBought { get; set; }
     }
 
     /// <summary>An item in the role's bag: what the client's goods record (Goods.SetBaseInfo) is
