@@ -29,7 +29,7 @@ public class TeamTests : IClassFixture<TeamTests.Friends>
             + "call _UIRoot/Center/UITeamAdmin UITeamAdmin _OnClick btn_CreateTeam\nwait 2\n"
             + "call _UIRoot/Center/UITeamAdmin UITeamAdmin _OnClick btnInvite\ncall _UIRoot/Center/UITeamAdmin UITeamAdmin _OnClick btnInvFriend\nwait 1\n"
             + "call _UIRoot/Center/UITeamAdmin/OtherInformation/PanelInvite/Grid/Item_TeamInfo(Clone) Team_InviteTeammate SendYaoQing\nwait 2\n");
-        string joined = world.Other.Run("call _UIRoot/Bottom/UIBottom UIBottom_new _OnClick BtnTeam\nwait 1\n"
+        string joined = world.Other.Run("wait 2\ncall _UIRoot/Bottom/UIBottom UIBottom_new _OnClick BtnTeam\nwait 1\n"
             + "call _UIRoot/Center/UITeamTip UITeamApplyTip SayYesJoin\nwait 2\ncall _UIRoot/Left/UILeft UILeft_new ShowTeam\nwait 1\ndump " + Panel + "\n");
         world.Other.Run("call _UIRoot/Left/UILeft UILeft_new OnClick Btn_LikiDuiwu\nwait 2\n");
         string left = world.Run("wait 2\ndump " + Panel + "\n");
