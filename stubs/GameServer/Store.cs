@@ -203,6 +203,9 @@ namespace ServerStandIn
         public int KfDay { get; set; }
         public int KfToday { get; set; }
         public int KfBought { get; set; }
+        /// <summary>The cross-server battlefield's wins of day KfDay and the daily goals claimed that day (Systems/KfBattle.cs).</summary>
+        public int KfDayWins { get; set; }
+        public List<int> KfDayTargets { get; set; } = new List<int>();
     }
 
     /// <summary>An item in the role's bag: what the client's goods record (Goods.SetBaseInfo) is

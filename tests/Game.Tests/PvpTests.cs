@@ -184,6 +184,8 @@ public class PvpKfBattleTests : IClassFixture<PvpKfBattleTests.Two>
 
     const string Kf = "_UIRoot/Center/UIKFBattleField";
     const string Page = Kf + "/UIKfbf_ZC";
+    /// <summary>The daily goals; opening it closes the battlefield's window (gameuiset OpenType 4).</summary>
+    const string Quest = "_UIRoot/Center/UIKfZcQuest";
     const string Open = "call _UIRoot/Right/UIRight UIRight _OnClick Btn_DayTarget\nwait 2\n"
         + "call _UIRoot/Center/UIGameActive/UIDayTarget/ScrollView/Grid/951 Item_DayTargetactive _OnClick btn_GetReward\nwait 3\n";
     const string Match = "call " + Page + " UIKfbf_ZC _OnClick Btn_Match\nwait 1\n";
@@ -195,14 +197,15 @@ public class PvpKfBattleTests : IClassFixture<PvpKfBattleTests.Two>
     }
 
     /// <summary>The round lasts 10 s from the match (the server's clock: 20 game seconds); the result then shows 10 game
-    /// seconds and takes the role back, where the battle page opens again.</summary>
+    /// seconds and takes the role back, where the battle page opens again; the match reaches the first daily goal, claimed.</summary>
     [Fact]
     public void TwoAskForAMatch_FightOnItsMap_AndThePageShowsTheScore()
     {
         string mine = world.Run(Open + Match + "dump " + Page + "\n");
         string theirs = world.Other.Run(Open + Match + "wait 3\n");
         mine += world.Run("wait 3\ndump _UIRoot/Center/UIKfBattleField_Top\nwait 18\ndump _UIRoot/Center/UIKfBattleFResult\nwait 16\n"
-            + "dump " + Page + "\ncall " + Kf + " UIKfzcSystem Hide\n");
+            + "dump " + Page + "\ncall " + Page + " UIKfbf_ZC _OnClick Btn_Quest\nwait 1\ncall " + Quest + "/Panel/Item_ZcQuest1 Item_ZcQuest SendMsg\nwait 1\n"
+            + "dump " + Quest + "/Panel/Item_ZcQuest1\ncall " + Quest + " UIKfZcQuest Hide\n");
         theirs += world.Other.Run("wait 30\ncall " + Kf + " UIKfzcSystem Hide\n");
 
         Assert.Contains("Btn_Cancel", mine);
@@ -213,6 +216,8 @@ public class PvpKfBattleTests : IClassFixture<PvpKfBattleTests.Two>
         Assert.Contains("labHonour  [label \"20\"]", mine);
         Assert.Contains("Lab_Score  [label \"20\"]", mine);
         Assert.Contains("Lab_Count  [label \"4\"]", mine);
+        Assert.Contains("daily goal 1 of the cross-server battlefield: 5 x hp_potion to the bag of 'Arden'", world.Game.ServerLog);
+        Assert.Contains("yetGet", mine);
         Assert.DoesNotContain("EXCEPTION", mine + theirs);
     }
 }

@@ -21,7 +21,9 @@ namespace ServerStandIn
     /// KfSeason) and shown in the result (TOTALRESULT), whose countdown takes the role back (LEAVE).
     /// The honour (RoleRecord.KfHonour) buys the honour rewards of this season (KfHonours): the season is
     /// the client's own rule, the multiserverarena table's SeasonList whose SeasonTime is this month
-    /// (year * 100 + month), and its HonorTarget rows are the rewards.
+    /// (year * 100 + month), and its HonorTarget rows are the rewards. The daily goals (UIKfZcQuest) are the
+    /// table's DayTarget rows: Type 1 the matches of today (KfToday), 2 the wins (KfDayWins); a reached one
+    /// claimed gives what its row shows, RewardHonor of goods RewardGoodsID, once a day (KfDayTargets).
     /// </summary>
     public class KfBattle : GameSystem
     {
@@ -43,6 +45,7 @@ namespace ServerStandIn
                 yield return Of<MSGC2S_MSERVERARENA_CANCELMATCH>();
                 yield return Of<MSGC2S_MSERVERARENA_LEAVE>();
                 yield return Of<MSGC2S_MSERVERARENA_BUYCOUNT>();
+                yield return Of<MSGC2S_MSERVERARENA_DAYTARGET_REWARD>();
             }
         }
 
@@ -55,6 +58,7 @@ namespace ServerStandIn
             c.Send(l);
             SendState(c);
             SendCounts(c);
+            SendGoals(c);
         }
 
         private static XElement Misc(Client c)
@@ -70,7 +74,8 @@ namespace ServerStandIn
             if (r.KfDay != today)
             {
                 r.KfDay = today;
-                r.KfToday = r.KfBought = 0;
+                r.KfToday = r.KfBought = r.KfDayWins = 0;
+                r.KfDayTargets.Clear();
             }
             return Tables.Int(Misc(c), "InitCount") + r.KfBought - r.KfToday;
         }
@@ -95,6 +100,50 @@ namespace ServerStandIn
             SendCounts(c);
             c.Send(new MSGS2C_MSERVERARENA_BUYCOUNT());
             Log.Info(c.Name, "cross-server battlefield: " + c.Role.Name + " buys a match, " + Left(c) + " left today");
+        }
+
+        private static IEnumerable<XElement> Goals(Client c)
+        {
+            return c.Tables.Rows("multiserverarena", "DayQuestReward").Elements("DayTarget");
+        }
+
+        /// <summary>A daily goal's value today: Type 1 the matches, 2 the wins.</summary>
+        private static int Reached(Client c, XElement goal)
+        {
+            Left(c);
+            return Tables.Int(goal, "Type") == 2 ? c.Role.KfDayWins : c.Role.KfToday;
+        }
+
+        /// <summary>DAYTARGET_LIST (20/123 type 10): each daily goal with the role's value today and whether it is claimed.</summary>
+        private static void SendGoals(Client c)
+        {
+            MSGS2C_MSERVERARENA_DAYTARGET_LIST l = new MSGS2C_MSERVERARENA_DAYTARGET_LIST();
+            l.data = Goals(c).Select(g => new KFZCDayTarget { targetid = Tables.Int(g, "ID"), curvalue = Reached(c, g), isget = c.Role.KfDayTargets.Contains(Tables.Int(g, "ID")) ? 1 : 0 }).ToArray();
+            l.num = l.data.Length;
+            c.Send(l);
+        }
+
+        /// <summary>DAYTARGET_REWARD: a goal reached today and not claimed: RewardHonor of goods RewardGoodsID into the bag, the goal kept as claimed; 20/123 type 11. Else logged, no answer.</summary>
+        private static void TakeGoal(Client c, int id)
+        {
+            XElement goal = Goals(c).FirstOrDefault(g => Tables.Int(g, "ID") == id);
+            if (goal == null || Reached(c, goal) < Tables.Int(goal, "NeedValue") || c.Role.KfDayTargets.Contains(id))
+            {
+                Log.Info(c.Name, "daily goal " + id + " refused: not reached or claimed");
+                return;
+            }
+            string name = (string)Bag.RowByIndex(c, Tables.Int(goal, "RewardGoodsID")).Attribute("OrigName");
+            if (!Bag.Give(c, name, Tables.Int(goal, "RewardHonor")))
+            {
+                Notice.Tip(c, NoRoom, TIPS_TYPE._System);
+                return;
+            }
+            c.Role.KfDayTargets.Add(id);
+            c.Save();
+            MSGS2C_MSERVERARENA_DAYTARGET_REWARD m = new MSGS2C_MSERVERARENA_DAYTARGET_REWARD();
+            m.targetid = id;
+            c.Send(m);
+            Log.Info(c.Name, "daily goal " + id + " of the cross-server battlefield: " + Tables.Int(goal, "RewardHonor") + " x " + name + " to the bag of '" + c.Role.Name + "'");
         }
 
         private static void SendState(Client c)
@@ -141,6 +190,8 @@ namespace ServerStandIn
                 PvpMap.Leave(c);
             else if (type == Of<MSGC2S_MSERVERARENA_BUYCOUNT>().Type)
                 Buy(c);
+            else if (type == Of<MSGC2S_MSERVERARENA_DAYTARGET_REWARD>().Type)
+                TakeGoal(c, MySerializer.Deserialize<MSGC2S_MSERVERARENA_DAYTARGET_REWARD>(body).targetid);
             else
                 TakeReward(c, MySerializer.Deserialize<MSGC2S_MSERVERARENA_GETHONORREWARD>(body).honortargetid);
         }
@@ -211,12 +262,14 @@ namespace ServerStandIn
                 r.KfHonour += t.honor;
                 r.KfMatches++;
                 r.KfWins += t.result == 1 ? 1 : 0;
+                r.KfDayWins += t.result == 1 ? 1 : 0;
                 r.KfStreak = t.result == 1 ? r.KfStreak + 1 : 0;
                 t.conwincount = r.KfStreak;
                 t.remaintime = LeaveSeconds;
                 p.Save();
                 p.Send(t);
                 SendState(p);
+                SendGoals(p);
                 Log.Info(p.Name, "cross-server battlefield: " + r.Name + (t.result == 1 ? " wins" : t.result == 2 ? " loses" : " draws") + " (power " + r.Power + " against " + Foe(m, p).Role.Power + "): score " + r.KfScore + ", honour " + r.KfHonour);
             }
         }
