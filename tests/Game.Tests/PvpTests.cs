@@ -205,7 +205,7 @@ public class PvpKfBattleTests : IClassFixture<PvpKfBattleTests.Two>
         string theirs = world.Other.Run(Open + Match + "wait 3\n");
         mine += world.Run("wait 3\ndump _UIRoot/Center/UIKfBattleField_Top\nwait 18\ndump _UIRoot/Center/UIKfBattleFResult\nwait 16\n"
             + "dump " + Page + "\ncall " + Page + " UIKfbf_ZC _OnClick Btn_Quest\nwait 1\ncall " + Quest + "/Panel/Item_ZcQuest1 Item_ZcQuest SendMsg\nwait 1\n"
-            + "dump " + Quest + "/Panel/Item_ZcQuest1\ncall " + Quest + " UIKfZcQuest Hide\n");
+            + "dump " + Quest + "/Panel/Item_ZcQuest1\ncall " + Quest + " UIKfZcQuest Hide\ndump " + Page + "\ncall " + Kf + " UIKfzcSystem Hide\n");
         theirs += world.Other.Run("wait 30\ncall " + Kf + " UIKfzcSystem Hide\n");
 
         Assert.Contains("Btn_Cancel", mine);
@@ -214,7 +214,7 @@ public class PvpKfBattleTests : IClassFixture<PvpKfBattleTests.Two>
         Assert.Contains("LabelName  [label \"[FF0000]Bryn[-]\"]", mine);
         Assert.Contains("cross-server battlefield: Arden wins (power 500 against 300): score 20, honour 20", world.Game.ServerLog);
         Assert.Contains("labHonour  [label \"20\"]", mine);
-        Assert.Contains("Lab_Score  [label \"20\"]", mine);
+        Assert.Equal(2, GameSession.Count(mine, "Lab_Score  [label \"20\"]"));
         Assert.Contains("Lab_Count  [label \"4\"]", mine);
         Assert.Contains("daily goal 1 of the cross-server battlefield: 5 x hp_potion to the bag of 'Arden'", world.Game.ServerLog);
         Assert.Contains("yetGet", mine);
