@@ -262,6 +262,12 @@ namespace ServerStandIn
             return c.Tables.Rows("goods", "GoodAttr").FirstOrDefault(e => Tables.Int(e, "Index") == index);
         }
 
+        /// <summary><see cref="Give"/> of the goods with that table Index.</summary>
+        public static bool GiveByIndex(Client c, int index, int n)
+        {
+            return Give(c, (string)RowByIndex(c, index).Attribute("OrigName"), n);
+        }
+
         /// <summary>A goods row's base property (its Base element of that type), 0 when it has none.</summary>
         public static int Addon(XElement row, EGOODS_ADDON_PRO type)
         {

@@ -76,7 +76,7 @@ namespace ServerStandIn
             fund.num = fund.data.Length;
             c.Send(fund);
             MSGS2C_MC_SECKILL_LIST list = new MSGS2C_MC_SECKILL_LIST();
-            long day = DateTimeOffset.UtcNow.ToUnixTimeSeconds() / 86400 * 86400;
+            long day = Recharge.Today() * 86400L;
             list.nStartTime = (uint)day;
             list.nEndTime = list.nRefreshTime = (uint)(day + 86400);
             list.data = sale.Elements("Goods").Select(g => SaleGoods(c, g)).ToArray();
@@ -171,24 +171,18 @@ namespace ServerStandIn
             return goods;
         }
 
-        /// <summary>The server's day: UTC days since 1970.</summary>
-        private static int Today()
-        {
-            return (int)(DateTimeOffset.UtcNow.ToUnixTimeSeconds() / 86400);
-        }
-
         /// <summary>The gems of a milestone kind counted for its Type (1 today, 0 all): recharging pays nothing, so the recharged gems are 0.</summary>
         private static int Progress(RoleRecord r, string kind, int type)
         {
             if (kind == "Recharge")
                 return 0;
-            return type == 1 ? r.GemSpent.GetValueOrDefault(Today()) : r.GemSpent.Values.Sum();
+            return type == 1 ? r.GemSpent.GetValueOrDefault(Recharge.Today()) : r.GemSpent.Values.Sum();
         }
 
         /// <summary>A tier is claimed once: a daily one (Type 1) once a day.</summary>
         private static bool Claimed(RoleRecord r, int id, int type)
         {
-            return r.Milestones.TryGetValue(id, out int day) && (type != 1 || day == Today());
+            return r.Milestones.TryGetValue(id, out int day) && (type != 1 || day == Recharge.Today());
         }
 
         /// <summary>The milestone tiers of a kind and Type as the client lists them: flag 1 claimed, the goods in six slots (0 empty).</summary>
@@ -207,7 +201,7 @@ namespace ServerStandIn
         /// <summary>Gems the role spent (Wallet.Pay): kept by the day, and today's and the role's whole spending sent (20/84 type 20, nType 1 and 0); the payer saves.</summary>
         public static void Spent(Client c, uint gems)
         {
-            c.Role.GemSpent[Today()] = c.Role.GemSpent.GetValueOrDefault(Today()) + (int)gems;
+            c.Role.GemSpent[Recharge.Today()] = c.Role.GemSpent.GetValueOrDefault(Recharge.Today()) + (int)gems;
             foreach (int type in new[] { 1, 0 })
                 c.Send(new MSGS2C_PRE_UPDATECUMUCOST { nType = type, CostNum = (uint)Progress(c.Role, "Cost", type) });
         }
@@ -317,9 +311,9 @@ namespace ServerStandIn
                 (int No, uint Time, string Name) share = (shares.Count + 1, (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds(), c.Role.Name);
                 c.Role.CloudBuy[share.No] = share.Time;
                 foreach (XElement g in cloud.Elements("Goods"))
-                    Bag.Give(c, (string)Bag.RowByIndex(c, Tables.Int(g, "Goods")).Attribute("OrigName"), Tables.Int(g, "Count"));
+                    Bag.GiveByIndex(c, Tables.Int(g, "Goods"), Tables.Int(g, "Count"));
                 if (share.No % round == 0)
-                    Bag.Give(c, (string)Bag.RowByIndex(c, Tables.Int(cloud, "SpeIndex")).Attribute("OrigName"), Tables.Int(cloud, "SpeCount"));
+                    Bag.GiveByIndex(c, Tables.Int(cloud, "SpeIndex"), Tables.Int(cloud, "SpeCount"));
                 c.Save();
                 Rewards.ScriptVar(c, "PlayerCloudBuyCount", c.Role.CloudBuy.Count);
                 c.Send(new MSGS2C_MC_CLOUDBUY_BUYRETURN());
@@ -346,7 +340,7 @@ namespace ServerStandIn
             {
                 MSGS2C_PRE_CUMUCOST cost = new MSGS2C_PRE_CUMUCOST();
                 cost.nType = MySerializer.Deserialize<MSGC2S_PRE_QUESTCUMUCOSTINFO>(body).nType;
-                cost.nStartTime = (uint)Today() * 86400;
+                cost.nStartTime = (uint)Recharge.Today() * 86400;
                 cost.nEndTime = cost.nStartTime + 86400;
                 cost.nTotalCostGem = (uint)Progress(c.Role, "Cost", cost.nType);
                 cost.Info = Tiers(c.Role, "Cost", cost.nType);
@@ -359,7 +353,7 @@ namespace ServerStandIn
             {
                 MSGS2C_PRE_CUMURECHARGE recharge = new MSGS2C_PRE_CUMURECHARGE();
                 recharge.nType = MySerializer.Deserialize<MSGC2S_PRE_QUESTCUMURECHARGEINFO>(body).nType;
-                recharge.nStartTime = (uint)Today() * 86400;
+                recharge.nStartTime = (uint)Recharge.Today() * 86400;
                 recharge.nEndTime = recharge.nStartTime + 86400;
                 recharge.nTotalRecharge = (uint)Progress(c.Role, "Recharge", recharge.nType);
                 recharge.Info = Tiers(c.Role, "Recharge", recharge.nType);
@@ -378,8 +372,8 @@ namespace ServerStandIn
                 return;
             }
             foreach (XElement g in tier.Elements("Goods"))
-                Bag.Give(c, (string)Bag.RowByIndex(c, Tables.Int(g, "Goods")).Attribute("OrigName"), Tables.Int(g, "Count"));
-            c.Role.Milestones[id] = Today();
+                Bag.GiveByIndex(c, Tables.Int(g, "Goods"), Tables.Int(g, "Count"));
+            c.Role.Milestones[id] = Recharge.Today();
             c.Save();
             if (kind == "Cost")
                 c.Send(new MSGS2C_PRE_GETCUMUCOSTREWARD { nType = nType, nID = id });

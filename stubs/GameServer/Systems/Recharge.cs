@@ -139,7 +139,8 @@ namespace ServerStandIn
             Log.Info(c.Name, "recharge order " + id + " for '" + product + "': handed to the client's SDK, unpaid (no gems)");
         }
 
-        private static int Today()
+        /// <summary>The server's day: UTC days since 1970.</summary>
+        public static int Today()
         {
             return (int)(DateTimeOffset.UtcNow.ToUnixTimeSeconds() / 86400);
         }
