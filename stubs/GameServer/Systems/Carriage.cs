@@ -20,8 +20,8 @@ namespace ServerStandIn
     /// MSGS2C_MISC_CARRIAGE {role, cart} → BtnCarriage). BtnCarriage asks for the cart
     /// (MSGC2S_MISC_CARRIAGE_TRANS) → MSGS2C_MISC_CARRIAGE_PATHWAY {its map and place}. Handing the
     /// escort in (Quests) pays the grade's ExpRatio x the level's BaseExp in experience and GoldRatio x
-    /// BaseGold in bound gold (coupons), as DataManager.GetCarriageExp shows them, and takes the cart
-    /// off (MSGS2C_RGNDELSHAPE, MSGS2C_MISC_CARRIAGE_DEL). Carts live in memory while the server runs;
+    /// BaseGold in bound gold (coupons), as DataManager.GetCarriageExp shows them, resets the grade to 1
+    /// (MSGS2C_MISC_CARRIAGE_REFRESH) and takes the cart off (MSGS2C_RGNDELSHAPE, MSGS2C_MISC_CARRIAGE_DEL). Carts live in memory while the server runs;
     /// the stand-in moves no cart (the role's walk is not followed on the server).
     /// </summary>
     public class Carriage : GameSystem
@@ -96,9 +96,7 @@ namespace ServerStandIn
             role.CarriageRefCount++;
             c.Save();
             ScriptVar(c, "CarriageRefCount", role.CarriageRefCount);
-            MSGS2C_MISC_CARRIAGE_REFRESH r = new MSGS2C_MISC_CARRIAGE_REFRESH();
-            r.nCarriageType = role.CarriageType;
-            c.Send(r);
+            SendGrade(c);
             Log.Info(c.Name, "cart refreshed to grade " + role.CarriageType + " for " + cost + " of currency " + currency);
         }
 
@@ -142,6 +140,7 @@ namespace ServerStandIn
             string paid = exp > 0 ? Quests.AddExp(c, exp) : "no exp";
             Wallet.Gain(c, EMoneyList.EML_COUPONS, gold);
             role.CarriageType = 1;
+            SendGrade(c);
             Shape cart;
             lock (carts)
                 if (carts.TryGetValue(role.CharId, out cart))
@@ -158,6 +157,14 @@ namespace ServerStandIn
             gone.RoleID = role.CharId;
             c.Send(gone);
             return paid + ", " + gold + " bound gold";
+        }
+
+        /// <summary>The role's cart grade (MSGS2C_MISC_CARRIAGE_REFRESH), the only message that sets it on the client after entering.</summary>
+        private static void SendGrade(Client c)
+        {
+            MSGS2C_MISC_CARRIAGE_REFRESH r = new MSGS2C_MISC_CARRIAGE_REFRESH();
+            r.nCarriageType = c.Role.CarriageType;
+            c.Send(r);
         }
 
         private static Shape Cart(RoleRecord role)
