@@ -207,8 +207,8 @@ namespace ServerStandIn
             {
                 if (s.Client != null && Systems.Dispatch(s.Client, body))
                     return;
-                // MSGC2S_BASEMSG: byType right after the 14-byte MSGC2LOGIC head.
-                string type = param == (byte)MSG_CMDC2LOGIC._MSG_CMDC2LOGIC_BASEMSG && body.Length > 14 ? " type " + body[14] : string.Empty;
+                // byType right after the 14-byte MSGC2LOGIC head.
+                string type = body.Length > 14 ? " type " + body[14] : string.Empty;
                 Log.Info(s.Wire.Name, "logic message " + cmd + "/" + param + type + " (" + body.Length + " bytes), not answered");
                 return;
             }

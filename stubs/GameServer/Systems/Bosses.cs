@@ -21,6 +21,8 @@ namespace ServerStandIn
     /// on the map (MSGS2C_LEADERWAR_ENTERREGION, type 3) and the damage rank (MSGS2C_LEADERWAR_HURTINFO,
     /// type 2), again with each boss state. The stand-in does not see who hits a boss (combat is
     /// another system's): a role's damage is the hit points the map's bosses lost since it came.
+    /// A boss killed (Combat) is kept in memory with its killer's name and time; the boss window's
+    /// kill log (MSGC2S_BOSS_DEATHLOG, type 5) is answered with them (MSGS2C_BOSS_DEATHLOG → UIWorldBoss).
     /// </summary>
     public class Bosses : GameSystem
     {
@@ -28,6 +30,8 @@ namespace ServerStandIn
 
         /// <summary>The hit points of each boss shape when each role came onto its map: (temp id, role id).</summary>
         private static readonly Dictionary<(uint, uint), ulong> seen = new Dictionary<(uint, uint), ulong>();
+        /// <summary>The kills of each boss (its Index) while the server runs.</summary>
+        private static readonly Dictionary<uint, List<BossKillLog>> kills = new Dictionary<uint, List<BossKillLog>>();
 
         public override IEnumerable<(byte Param, int Type)> Messages
         {
@@ -36,6 +40,7 @@ namespace ServerStandIn
                 yield return Of<MSGC2S_BOSS_STATUS>();
                 yield return Of<MSGC2S_SETINTREST>();
                 yield return Of<MSGC2S_MISC_CHUANSONG>();
+                yield return Of<MSGC2S_BOSS_DEATHLOG>();
             }
         }
 
@@ -45,6 +50,8 @@ namespace ServerStandIn
                 Follow(c, MySerializer.Deserialize<MSGC2S_SETINTREST>(body));
             else if ((param, type) == Of<MSGC2S_MISC_CHUANSONG>())
                 Go(c, MySerializer.Deserialize<MSGC2S_MISC_CHUANSONG>(body).type);
+            else if ((param, type) == Of<MSGC2S_BOSS_DEATHLOG>())
+                KillLog(c, MySerializer.Deserialize<MSGC2S_BOSS_DEATHLOG>(body).ucIndex);
             else
             {
                 MSGS2C_BOSS_STATUS r = new MSGS2C_BOSS_STATUS();
@@ -100,6 +107,33 @@ namespace ServerStandIn
             }
             Log.Info(c.Name, "goes to boss " + index + " (" + row.Attribute("OrcName")?.Value + ") on map " + Tables.Int(row, "MapID"));
             Regions.Enter(c, Tables.Int(row, "MapID"));
+        }
+
+        /// <summary>A monster killed by the role: when it is a boss of the leaderwar table on its map, the kill is kept for the kill log.</summary>
+        public static void Killed(Client c, Shape monster)
+        {
+            XElement row = c.Tables.Rows("leaderwar", "LeaderWar").FirstOrDefault(e => Tables.Int(e, "MapID") == monster.MapId && (string)e.Attribute("OrcName") == monster.Name);
+            if (row == null)
+                return;
+            lock (kills)
+            {
+                uint index = (uint)Tables.Int(row, "Index");
+                if (!kills.ContainsKey(index))
+                    kills[index] = new List<BossKillLog>();
+                kills[index].Add(new BossKillLog { KillTime = (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds(), KilledPlayerName = c.Role.Name });
+            }
+            Log.Info(c.Name, "kills boss " + monster.Name);
+        }
+
+        private static void KillLog(Client c, uint index)
+        {
+            MSGS2C_BOSS_DEATHLOG r = new MSGS2C_BOSS_DEATHLOG();
+            r.ucIndex = index;
+            lock (kills)
+                r.data = kills.TryGetValue(index, out List<BossKillLog> list) ? list.ToArray() : new BossKillLog[0];
+            r.num = r.data.Length;
+            c.Send(r);
+            Log.Info(c.Name, "kill log of boss " + index + ": " + r.num + " kill(s)");
         }
 
         /// <summary>The shapes on the role's map that are bosses of the leaderwar table.</summary>

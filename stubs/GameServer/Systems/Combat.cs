@@ -40,6 +40,8 @@ namespace ServerStandIn
         private static uint lastDrop;
         /// <summary>The items lying where monsters died, by drop id, and the role that may pick each up.</summary>
         private static readonly Dictionary<uint, (ItemRecord Item, uint Owner)> drops = new Dictionary<uint, (ItemRecord, uint)>();
+        /// <summary>The lead (sustained) skill each role is casting, by role id, until it stops.</summary>
+        private static readonly Dictionary<uint, SkillRecord> leading = new Dictionary<uint, SkillRecord>();
 
         public override IEnumerable<(byte Param, int Type)> Messages
         {
@@ -49,6 +51,7 @@ namespace ServerStandIn
                 yield return Of<MSGC2S_BUFFSHOW>();
                 yield return Of<MSGC2S_RELIVE_SELECT>();
                 yield return Of<MSGC2S_PICKUP>();
+                yield return Of<MSGC2S_STOPLEADSKILL>();
             }
         }
 
@@ -60,6 +63,8 @@ namespace ServerStandIn
                 Relive(c, MySerializer.Deserialize<MSGC2S_RELIVE_SELECT>(body).type);
             else if ((param, (int)type) == Of<MSGC2S_PICKUP>())
                 PickUp(c, MySerializer.Deserialize<MSGC2S_PICKUP>(body));
+            else if ((param, (int)type) == Of<MSGC2S_STOPLEADSKILL>())
+                StopLead(c);
             else
                 ShowBuffs(c);
         }
@@ -85,6 +90,11 @@ namespace ServerStandIn
             begin.nCasterFaceDir = m.fCastDir;
             Seen(c, begin);
             Log.Info(c.Name, "uses skill " + known.Id + " level " + known.Level + " on " + m.nTargetType + "/" + m.nTargetID);
+            lock (leading)
+                if ((string)level?.Ancestors("SKILL_COMMON_SKILL").FirstOrDefault()?.Attribute("SkillUseSustained") is "true" or "1")
+                    leading[r.CharId] = known;
+                else
+                    leading.Remove(r.CharId);
             if (level == null)
                 return;
             foreach (XElement add in level.Descendants("CASTER_RESULT").Elements("SKILLRESULT_BUFF_ADD"))
@@ -99,6 +109,31 @@ namespace ServerStandIn
             Client victim = m.nTargetType == (int)ObjectType.NTYPE_PLAYER ? Move.OnMap(c, false).FirstOrDefault(o => o.Role.CharId == (uint)m.nTargetID) : null;
             if (victim != null)
                 Hit(c, known, victim, damage);
+        }
+
+        /// <summary>
+        /// The client's stop of its lead skill (MSGC2S_STOPLEADSKILL, 21/54 type 4: auto-fight's last use, a tutorial
+        /// step): the skill ends for the roles on the map (MSGS2C_SKILLEND → Role.EndSkill). None of the skill
+        /// table's skills is a lead skill (SkillUseSustained), so mostly none runs and nothing is answered.
+        /// </summary>
+        private static void StopLead(Client c)
+        {
+            SkillRecord known;
+            lock (leading)
+                if (leading.TryGetValue(c.Role.CharId, out known))
+                    leading.Remove(c.Role.CharId);
+            if (known == null)
+            {
+                Log.Info(c.Name, "stop of the lead skill: none running, no answer");
+                return;
+            }
+            MSGS2C_SKILLEND end = new MSGS2C_SKILLEND();
+            end.nSkillID = known.Id;
+            end.nSkillLevel = known.Level;
+            end.nCasterType = (int)ObjectType.NTYPE_PLAYER;
+            end.nCasterID = c.Role.CharId;
+            Seen(c, end);
+            Log.Info(c.Name, "lead skill " + known.Id + " stopped");
         }
 
         /// <summary>
@@ -151,6 +186,7 @@ namespace ServerStandIn
                 Seen(c, Dead(ObjectType.NTYPE_PLAYER, c.Role.CharId, ObjectType.NTYPE_MONSTER, target.TempId, target.X, target.Z));
                 Drop(c, target);
                 Quests.Killed(c, target);
+                Bosses.Killed(c, target);
                 CopyRoom.Progress(c);
                 return;
             }

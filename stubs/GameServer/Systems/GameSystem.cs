@@ -144,6 +144,7 @@ namespace ServerStandIn
             new Battle(),
             new ArenaPvp(),
             new CrystalDial(),
+            new Scripts(),
         };
 
         /// <summary>The clients that have entered a map, for the jobs between players.</summary>

@@ -16,6 +16,8 @@ namespace ServerStandIn
     /// The month card (RechargeConfig MonthCard) and the level fund (MiscConfig LevelRecharge) are
     /// bought for gems and pay back coupons, a day or a level (the windows show coupons); their state (MSGS2C_MISC_MCARD_STATUS
     /// 20/77 type 95, MSGS2C_MISC_LVFUND_STATUS type 98) is sent on entering and kept on the role.
+    /// Closing the window tells the red point seen (MSGC2S_MISC_CLIENT_REDPOINT {RechargeConfig ShowRedTipID});
+    /// the shipped table names none (ShowRedTip empty), so there is no variable to clear and nothing is answered.
     /// </summary>
     public class Recharge : GameSystem
     {
@@ -31,6 +33,7 @@ namespace ServerStandIn
                 yield return Of<MSGC2S_MISC_REWARDMCARD>();
                 yield return Of<MSGC2S_MISC_INVESTLVFUND>();
                 yield return Of<MSGC2S_MISC_REWARDLVFUND>();
+                yield return Of<MSGC2S_MISC_CLIENT_REDPOINT>();
             }
         }
 
@@ -56,6 +59,8 @@ namespace ServerStandIn
             (byte, int) m = (param, type);
             if (m == Of<MSGC2S_MC_QUEST_REALMONEYBUY>())
                 Log.Info(c.Name, "limited offers of recharge channel " + MySerializer.Deserialize<MSGC2S_MC_QUEST_REALMONEYBUY>(body).retype + ": none run, no answer");
+            else if (m == Of<MSGC2S_MISC_CLIENT_REDPOINT>())
+                Log.Info(c.Name, "red point " + MySerializer.Deserialize<MSGC2S_MISC_CLIENT_REDPOINT>(body).nID + " seen (the window closed): the recharge table names no red point to clear (ShowRedTip empty), no answer");
             else if (m == Of<MSGC2S_RECHARGE_BUY>())
                 Order(c, MySerializer.Deserialize<MSGC2S_RECHARGE_BUY>(body).productID);
             else if (m == Of<MSGC2S_MISC_INVESTMCARD>())
