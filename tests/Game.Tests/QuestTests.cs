@@ -149,7 +149,7 @@ public class VillageChiefTests : IClassFixture<VillageChiefTests.Seeded>
     }
 }
 
-/// <summary>The escort (job 17): the Blacksmith's cart window, a refresh of the cart and the start.</summary>
+/// <summary>The escort (job 17): the Blacksmith's cart window, a refresh of the cart, the start, the hand-in at the Village Chief and the window again with the reset cart.</summary>
 public class EscortTests : IClassFixture<EscortTests.AtTheBlacksmith>
 {
     /// <summary>A new Arden standing by the Blacksmith, without gems.</summary>
@@ -167,13 +167,16 @@ public class EscortTests : IClassFixture<EscortTests.AtTheBlacksmith>
     }
 
     [Fact]
-    public void AFreeRefreshBettersTheCart_ThePaidOneWantsGems_AndTheEscortStarts()
+    public void AFreeRefreshBettersTheCart_ThePaidOneWantsGems_AndAfterTheHandInTheCartIsReset()
     {
         string output = world.Run(QuestPaths.Talk + QuestPaths.Choose + "NPCTalk0\nwait 1\ndump " + Cart + "/Function\n"
             + "call " + Cart + " UICarriage _OnClick Btn_Update\nwait 1\ndump " + Cart + "/Function\n"
             + "call " + Cart + " UICarriage _OnClick Btn_Update\nwait 0.5\ndump _UIRoot/Center/UINoGoodTIp\n"
             + "call _UIRoot/Center/UINoGoodTIp UINoGoodTip Hide\ncall " + Cart + " UICarriage _OnClick Btn_Start\nwait 3\n"
-            + "dump " + QuestPaths.Tracker + "\n" + QuestPaths.Choose + "Collider\nwait 0.5\n");
+            + "dump " + QuestPaths.Tracker + "\n" + QuestPaths.Choose + "Collider\nwait 0.5\n"
+            + QuestPaths.Talk + QuestPaths.Choose + "NPCTalk2\n" + QuestPaths.Scene + "call " + QuestPaths.Movie + " UITalkMovie _OnClick BtnGet\nwait 2\n"
+            + "call " + QuestPaths.Movie + " UITalkMovie Hide\ntouch 160 150 260 150 0.7\nwait 1\n"
+            + QuestPaths.Talk + QuestPaths.Choose + "NPCTalk0\nwait 1\ndump " + Cart + "/Function\ncall " + Cart + " UICarriage Hide\n");
 
         Assert.Contains("Blacksmith opens window UICarriage for quest 2/1", world.Game.ServerLog);
         Assert.Contains("Lab_Name  [label \"Wooden Cart\"]", output);
@@ -182,6 +185,8 @@ public class EscortTests : IClassFixture<EscortTests.AtTheBlacksmith>
         Assert.Contains("Not enough [5599ff]Gems[-].", output);
         Assert.Contains("'Arden' starts an escort with a grade 2 cart", world.Game.ServerLog);
         Assert.Contains("Label_Dec  [label \"Hand the cart over to the Village Chief\"]", output);
+        Assert.Contains("'Arden' hands in quest 2/1", world.Game.ServerLog);
+        Assert.Contains("Lab_Name  [label \"Wooden Cart\"]", output.Substring(output.IndexOf("> touch")));
         Assert.DoesNotContain("EXCEPTION", output);
     }
 }
