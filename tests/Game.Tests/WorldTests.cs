@@ -4,10 +4,11 @@ using Xunit;
 /// <summary>Entering the world: every message the client waits for is answered, the bag shows the seeded items.</summary>
 public class WorldTests : IClassFixture<WorldTests.Stocked>
 {
-    /// <summary>Arden with a potion, a sword and a gem in the bag.</summary>
+    /// <summary>Arden at level 2, the first coming feature reached and its guide shown on entering (a tutorial step, which
+    /// stops the lead skill), with a potion, a sword and a gem in the bag.</summary>
     public class Stocked : World
     {
-        public Stocked() : base(HeroWith("\"Items\":[{\"Id\":1,\"Pos\":0,\"Name\":\"hp_potion\",\"Amount\":20},"
+        public Stocked() : base(HeroWith("\"Level\":2,\"Exp\":100,\"Items\":[{\"Id\":1,\"Pos\":0,\"Name\":\"hp_potion\",\"Amount\":20},"
             + "{\"Id\":2,\"Pos\":1,\"Name\":\"sword_1\",\"Amount\":1},{\"Id\":3,\"Pos\":2,\"Name\":\"ruby_1\",\"Amount\":3}]")) { }
     }
 
@@ -23,6 +24,7 @@ public class WorldTests : IClassFixture<WorldTests.Stocked>
     {
         string log = world.Game.ServerLog;
         Assert.Contains("enters map 1", log);
+        Assert.Contains("stop of the lead skill", log);
         Assert.DoesNotContain("not answered", log);
         Assert.DoesNotContain("EXCEPTION", world.Entering);
         Assert.DoesNotContain("GoodsData Can't find id", world.Entering);
