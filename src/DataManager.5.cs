@@ -837,6 +837,16 @@ public partial class DataManager : UnitySingleton<DataManager>,IManager
         }
 
         ShowPlayerPackageFull(mP.PackegIsFull(PackageTYPE.P_Normal));
+        // The like and rating prompts open on the first map entry (FirstEnterScene sets NeedCheckTip): opened on the
+        // region-enter reply, still in the login scene, they were closed again by EnterMap_Pre's CloseAllUI.
+        if (mP.byLevel >= 39 && DataManager.AppConfig.FunctionCanUse((int)SystemOpenId.SId_FBThumbsUpReward) && mP.GetIntData("FBThumbsUpReward") == 0)
+        {
+            UnitySingleton<UIManager>.Instance.Open(UI_ID_NAME.UIFBDianZan);
+        }
+        else if (mP.byLevel >= 100 && DataManager.AppConfig.FunctionCanUse((int)SystemOpenId.SId_AppStoreEvaluateReward) && mP.GetIntData("AppstoreEvaluateReward") == 0)
+        {
+            UnitySingleton<UIManager>.Instance.Open(UI_ID_NAME.UIFiveStar);
+        }
         // Prompts when less than 3600 seconds of offline auto-fight time remain, for players at
         // level 60 or above.
         if (mP.GetIntData("OFFLINEAF_TIME") < 3600 && mP.byLevel >= 60)

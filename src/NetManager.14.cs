@@ -592,14 +592,6 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
         GetGameNet().Send(MySerializer.Serialize(msg2));
         if( UnitySingleton<PlayerManager>.Instance.MainPlayer != null)
         {
-            if (UnitySingleton<PlayerManager>.Instance.MainPlayer.byLevel >= 39 && DataManager.AppConfig.FunctionCanUse((int)SystemOpenId.SId_FBThumbsUpReward) && UnitySingleton<PlayerManager>.Instance.MainPlayer.GetIntData("FBThumbsUpReward") == 0)
-            {
-                UnitySingleton<UIManager>.Instance.Open(UI_ID_NAME.UIFBDianZan);
-            }
-            else if(UnitySingleton<PlayerManager>.Instance.MainPlayer.byLevel >= 100 && DataManager.AppConfig.FunctionCanUse((int)SystemOpenId.SId_AppStoreEvaluateReward) && UnitySingleton<PlayerManager>.Instance.MainPlayer.GetIntData("AppstoreEvaluateReward") == 0)
-            {
-                UnitySingleton<UIManager>.Instance.Open(UI_ID_NAME.UIFiveStar);
-            }
             //检测战盟战年兽系统推送开关
             MSGC2S_LEAGUE_WAR_SCREEN leageMsg = new MSGC2S_LEAGUE_WAR_SCREEN();
             leageMsg.nFirstLogin = 1;
