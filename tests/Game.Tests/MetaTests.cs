@@ -82,3 +82,30 @@ public class MetaTests : IClassFixture<MetaTests.Powered>
         Assert.DoesNotContain("EXCEPTION", output);
     }
 }
+
+/// <summary>The rating prompt (job 76): a level-100 role enters with AppConfig's switch 44 on, in a game of its own as the switch
+/// is set in its data before the player starts (the shipped AppConfig leaves it off).</summary>
+public class RatingPromptTests
+{
+    [Fact]
+    public void ALevelHundredRoleEntersWithItsLevel_AndTheRatingPromptStaysOpenInTheMap()
+    {
+        using (GameSession game = new GameSession(World.HeroWith("\"Level\":100,\"Exp\":4400000")))
+        {
+            foreach (string file in new[] { "AppConfig.unity3d", "web/AppConfig.xml" })
+            {
+                string path = System.IO.Path.Combine(game.Data, file);
+                string text = System.IO.File.ReadAllText(path).TrimEnd(' ').Replace("<Switch>", "<Switch>\n    <switchInfo ID=\"44\" On=\"1\" />");
+                System.IO.File.WriteAllText(path, System.Text.Encoding.UTF8.GetByteCount(text) % 8 == 0 ? text + " " : text);
+            }
+            using (GameSession.PlayerRun player = game.StartPlayer(World.Speed))
+            {
+                string output = World.Enter(player, "hero2", "pw1234") + player.Run("wait 2\ndump _UIRoot/TopLeft/UITopLeft/Fuction/LabelLV\ndump _UIRoot/Center/UIFiveStar\n");
+
+                Assert.Contains("LabelLV  [label \"100\"]", output);
+                Assert.Contains("UIFiveStar\n  UIBg", output.Replace("\r", ""));
+                Assert.DoesNotContain("EXCEPTION", output);
+            }
+        }
+    }
+}
