@@ -9,7 +9,7 @@ dotnet build stubs/GameServer/GameServer.csproj -v:q -nologo -clp:ErrorsOnly >&2
 state="${GAME_HOME:-$HOME/.game-standin}"
 mkdir -p "$state"
 dotnet stubs/GameServer/bin/Debug/net10.0/GameServer.dll --data src/StreamingAssets \
-  --http-root src/StreamingAssets/web --state "$state/server.json" > "$state/server.log" 2>&1 &
+  --http-root src/StreamingAssets/web --state "$state/server.json" ${GAME_CLOCK:+--clock "$GAME_CLOCK"} > "$state/server.log" 2>&1 &
 server=$!
 trap 'kill $server 2>/dev/null' EXIT
 sleep 1

@@ -306,7 +306,7 @@ namespace ServerStandIn
                 MaxHp = NewRole.Hp,
                 Mp = NewRole.Mp,
                 MaxMp = NewRole.Mp,
-                CreateTime = (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds(),
+                CreateTime = (uint)Clock.Unix.ToUnixTimeSeconds(),
             };
             RoleRecord made = ValidName(role.Name) ? store.AddRole(s.AccountId, role) : null;
             if (made == null)
@@ -357,7 +357,7 @@ namespace ServerStandIn
             if (!s.TimeSent)
             {
                 GameTimeTimerUserCmd time = new GameTimeTimerUserCmd();
-                time.qwGameTime = (ulong)DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+                time.qwGameTime = (ulong)Clock.Unix.ToUnixTimeMilliseconds();
                 time.dwTempID = 0;
                 s.Wire.SendMessage(time);
                 s.TimeSent = true;

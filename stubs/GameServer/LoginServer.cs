@@ -33,7 +33,7 @@ namespace ServerStandIn
                 do
                     id = BitConverter.ToUInt32(RandomNumberGenerator.GetBytes(4), 0);
                 while (id == 0 || tickets.ContainsKey(id));
-                tickets[id] = new Ticket { AccountId = accountId, ZoneId = zoneId, Until = DateTime.UtcNow.AddMinutes(5) };
+                tickets[id] = new Ticket { AccountId = accountId, ZoneId = zoneId, Until = Clock.UtcNow.AddMinutes(5) };
                 return id;
             }
         }
@@ -48,7 +48,7 @@ namespace ServerStandIn
                 if (!tickets.TryGetValue(loginTempId, out t))
                     return false;
                 tickets.Remove(loginTempId);
-                if (t.AccountId != accountId || t.Until < DateTime.UtcNow)
+                if (t.AccountId != accountId || t.Until < Clock.UtcNow)
                     return false;
                 zoneId = t.ZoneId;
                 return true;

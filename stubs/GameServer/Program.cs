@@ -74,7 +74,8 @@ namespace ServerStandIn
         public const string Usage =
             "GameServer [--login-port N] [--gateway-port N] [--http-port N (0: off)] [--http-root DIR]\n" +
             "           [--state FILE.json] [--data DIR (the client's data files: mapconfig, loadset)]\n" +
-            "           [--zone-id N] [--zone-name NAME] [--max-users N]";
+            "           [--zone-id N] [--zone-name NAME] [--max-users N]\n" +
+            "           [--clock TIME (UTC, e.g. 2026-01-05T12:00:00 or 12:00 today: the server's clock starts there)]";
 
         public static Options Parse(string[] args)
         {
@@ -109,6 +110,7 @@ namespace ServerStandIn
                     case "--zone-id": o.ZoneId = Number(a, value); break;
                     case "--zone-name": o.ZoneName = value; break;
                     case "--max-users": o.MaxUsers = Number(a, value); break;
+                    case "--clock": Clock.Offset = Time(a, value) - DateTime.UtcNow; break;
                     default: throw new ArgumentException("unknown option " + a);
                 }
             }
@@ -121,6 +123,14 @@ namespace ServerStandIn
             if (!int.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out n))
                 throw new ArgumentException(name + ": not a number: " + value);
             return n;
+        }
+
+        private static DateTime Time(string name, string value)
+        {
+            DateTime t;
+            if (!DateTime.TryParse(value, CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal | DateTimeStyles.AdjustToUniversal, out t))
+                throw new ArgumentException(name + ": not a time: " + value);
+            return t;
         }
 
         private static int Port(string name, string value, bool zeroOk)
@@ -139,7 +149,7 @@ namespace ServerStandIn
         public static void Info(string who, string text)
         {
             lock (sync)
-                Console.WriteLine(DateTime.Now.ToString("HH:mm:ss.fff", CultureInfo.InvariantCulture) + " [" + who + "] " + text);
+                Console.WriteLine(Clock.Now.ToString("HH:mm:ss.fff", CultureInfo.InvariantCulture) + " [" + who + "] " + text);
         }
     }
 }

@@ -18,7 +18,8 @@ public sealed class GameSession : IDisposable
     readonly StringBuilder serverLog = new StringBuilder();
     public string Data { get { return Path.Combine(dir, "data"); } }
 
-    public GameSession(string stateJson = null)
+    /// <param name="clock">the server's clock at start (its --clock: a UTC time), or null for the real clock</param>
+    public GameSession(string stateJson = null, string clock = null)
     {
         int login = FreePort(), gateway = FreePort(), http = FreePort();
         CopyDirectory(Path.Combine(AppContext.BaseDirectory, "StreamingAssets"), Data);
@@ -33,7 +34,7 @@ public sealed class GameSession : IDisposable
         string state = Path.Combine(dir, "server.json");
         if (stateJson != null) File.WriteAllText(state, stateJson);
         serverArgs = "--login-port " + login + " --gateway-port " + gateway + " --http-port " + http
-            + " --data \"" + Data + "\" --http-root \"" + Path.Combine(Data, "web") + "\" --state \"" + state + "\"";
+            + " --data \"" + Data + "\" --http-root \"" + Path.Combine(Data, "web") + "\" --state \"" + state + "\"" + (clock != null ? " --clock " + clock : "");
         StartServer();
     }
 

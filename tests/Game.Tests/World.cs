@@ -40,9 +40,10 @@ public class World : IDisposable
     /// <summary>Game seconds a real second: slow enough that the server's answers come within a test's waits on a busy machine.</summary>
     public const float Speed = 2;
 
-    protected World(string state)
+    /// <param name="clock">the server's clock at start (a UTC time), or null for the real clock</param>
+    protected World(string state, string clock = null)
     {
-        Game = new GameSession(state);
+        Game = new GameSession(state, clock);
         Player = Game.StartPlayer(Speed);
         Entering = Enter(Player, "hero2", "pw1234");
     }

@@ -183,7 +183,7 @@ namespace ServerStandIn
         private static ActivityRecord Today(RoleRecord role, Tables tables)
         {
             ActivityRecord a = role.Activity;
-            if (a.VitalityDay != Day(DateTime.Now))
+            if (a.VitalityDay != Day(Clock.Now))
             {
                 a.Missed.Clear();
                 if (a.VitalityDay != 0)
@@ -193,7 +193,7 @@ namespace ServerStandIn
                         if (final > a.Done.GetValueOrDefault(Tables.Int(act, "VitalityIndex")))
                             a.Missed[Tables.Int(act, "id")] = final - a.Done.GetValueOrDefault(Tables.Int(act, "VitalityIndex"));
                     }
-                a.VitalityDay = Day(DateTime.Now);
+                a.VitalityDay = Day(Clock.Now);
                 a.VitalitySteps.Clear();
                 a.Done.Clear();
             }
@@ -232,7 +232,7 @@ namespace ServerStandIn
         {
             XElement list = tables.Get("vitality")?.Element("Vitality");
             WelfareRecord w = role.Welfare;
-            int today = Day(DateTime.Now);
+            int today = Day(Clock.Now);
             return (list == null ? Enumerable.Empty<XElement>() : list.Elements("List")).Select(v =>
             {
                 int e = Tables.Int(v, "ScriptEnum");
@@ -286,9 +286,9 @@ namespace ServerStandIn
         private static ActivityRecord Quiz(RoleRecord role)
         {
             ActivityRecord a = role.Activity;
-            if (a.QuizDay != Day(DateTime.Now))
+            if (a.QuizDay != Day(Clock.Now))
             {
-                a.QuizDay = Day(DateTime.Now);
+                a.QuizDay = Day(Clock.Now);
                 a.QuizAsked = 0;
                 a.QuizRight = 0;
                 a.QuizGold = 0;
@@ -299,7 +299,7 @@ namespace ServerStandIn
         /// <summary>When the running time of the activity began (a Time, week -1 every day, for lasttime seconds; server UTC, as the client's activity clock); null when it does not run.</summary>
         private static DateTime? RunningSince(XElement act)
         {
-            DateTime now = DateTime.UtcNow;
+            DateTime now = Clock.UtcNow;
             return act?.Descendants("Time").Select(t => (Week: Tables.Int(t, "week"), Start: now.Date.AddHours(Tables.Int(t, "hour")).AddMinutes(Tables.Int(t, "min"))))
                 .Where(t => (t.Week == -1 || t.Week == (int)now.DayOfWeek) && now >= t.Start && now < t.Start.AddSeconds(Tables.Int(act, "lasttime")))
                 .Select(t => (DateTime?)t.Start).FirstOrDefault();

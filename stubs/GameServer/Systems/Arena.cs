@@ -140,7 +140,7 @@ namespace ServerStandIn
 
         private static void Today(Client c)
         {
-            int day = int.Parse(DateTime.UtcNow.ToString("yyyyMMdd"));
+            int day = int.Parse(Clock.UtcNow.ToString("yyyyMMdd"));
             if (c.Role.ArenaDay == day)
                 return;
             c.Role.ArenaDay = day;
@@ -245,7 +245,7 @@ namespace ServerStandIn
             r.ArenaScore += change;
             if (won)
                 r.ArenaWins++;
-            r.ArenaFights.Insert(0, new ArenaFight { RoleId = foe.CharId, Name = foe.Name, Occupation = foe.Occupation, Head = foe.Head, Won = won, Score = r.ArenaScore, Change = change, Time = (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds() });
+            r.ArenaFights.Insert(0, new ArenaFight { RoleId = foe.CharId, Name = foe.Name, Occupation = foe.Occupation, Head = foe.Head, Won = won, Score = r.ArenaScore, Change = change, Time = (uint)Clock.Unix.ToUnixTimeSeconds() });
             if (r.ArenaFights.Count > KeptFights)
                 r.ArenaFights.RemoveRange(KeptFights, r.ArenaFights.Count - KeptFights);
             c.Save();

@@ -60,7 +60,7 @@ namespace ServerStandIn
 
         private static DateTime WeekStart()
         {
-            DateTime today = DateTime.UtcNow.Date;
+            DateTime today = Clock.UtcNow.Date;
             return today.AddDays(-(((int)today.DayOfWeek + 6) % 7));
         }
 
@@ -170,7 +170,7 @@ namespace ServerStandIn
             teams.num = teams.data.Length;
             MSGS2C_PVP_REGIONSTATE fight = new MSGS2C_PVP_REGIONSTATE();
             fight.state = 2;
-            fight.time = (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds() + (uint)seconds;
+            fight.time = (uint)Clock.Unix.ToUnixTimeSeconds() + (uint)seconds;
             foreach (Client p in m.Players)
             {
                 PvpMap.Enter(p, m.MapId);
@@ -188,7 +188,7 @@ namespace ServerStandIn
             r.totalhurt2 = m.Power(2);
             r.data = m.Sides.Select(p => new PVPInfo { roleid = p.Key.Role.CharId, teamid = p.Value, headpic = p.Key.Role.Head, occ = p.Key.Role.Occupation, gender = p.Key.Role.Gender, szName = p.Key.Role.Name, servername = string.Empty, hurt = p.Key.Role.Power }).ToArray();
             r.num = r.data.Length;
-            uint now = (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            uint now = (uint)Clock.Unix.ToUnixTimeSeconds();
             foreach (Client p in m.Players)
             {
                 (m.Sides[p] == winner ? p.Role.PvpWins : p.Role.PvpLosses).Add(now);

@@ -60,7 +60,7 @@ namespace ServerStandIn
         public override void Handle(Client c, byte param, byte type, byte[] body)
         {
             (byte, int) m = (param, type);
-            uint now = (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            uint now = (uint)Clock.Unix.ToUnixTimeSeconds();
             if (m == Of<MSGC2S_QUESTAUCTION>())
             {
                 int kind = MySerializer.Deserialize<MSGC2S_QUESTAUCTION>(body).nType;

@@ -33,7 +33,7 @@ namespace ServerStandIn
 
         public override void Left(Client c)
         {
-            c.Role.LeftAt = (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            c.Role.LeftAt = (uint)Clock.Unix.ToUnixTimeSeconds();
             c.Save();
         }
 
@@ -42,7 +42,7 @@ namespace ServerStandIn
             RoleRecord r = c.Role;
             if (r.LeftAt == 0)
                 return;
-            uint now = (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            uint now = (uint)Clock.Unix.ToUnixTimeSeconds();
             uint away = now > r.LeftAt ? now - r.LeftAt : 0;
             uint since = r.LeftAt;
             r.LeftAt = 0;

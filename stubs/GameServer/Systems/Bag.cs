@@ -91,7 +91,7 @@ namespace ServerStandIn
             r.Mp = Math.Min(r.MaxMp, r.Mp + (uint)(mp * n));
             Take(c, item, n);
             answer.cResult = (byte)GOODSOPRET_RESULT.GOODSOPRET_SUCCESS;
-            answer.qUseTime = (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            answer.qUseTime = (uint)Clock.Unix.ToUnixTimeSeconds();
             c.Send(answer);
             Restore(c);
             Log.Info(c.Name, "used " + n + " '" + item.Name + "': hp " + r.Hp + "/" + r.MaxHp + ", mp " + r.Mp + "/" + r.MaxMp + ", " + item.Amount + " left");

@@ -50,7 +50,7 @@ namespace ServerStandIn
                 PvpMatch m = matches.FirstOrDefault(o => o.MapId == mapId && !o.Begun);
                 if (m == null)
                 {
-                    m = new PvpMatch { MapId = mapId, Begin = (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds() };
+                    m = new PvpMatch { MapId = mapId, Begin = (uint)Clock.Unix.ToUnixTimeSeconds() };
                     matches.Add(m);
                 }
                 int side = m.Count(1) <= m.Count(2) ? 1 : 2;
@@ -81,7 +81,7 @@ namespace ServerStandIn
         /// <summary>A role's fights today, from its kept fight times (Unix seconds).</summary>
         public static int Today(List<uint> times)
         {
-            DateTime today = DateTime.UtcNow.Date;
+            DateTime today = Clock.UtcNow.Date;
             return times.Count(t => DateTimeOffset.FromUnixTimeSeconds(t).UtcDateTime.Date == today);
         }
     }
@@ -234,7 +234,7 @@ namespace ServerStandIn
                 XElement reward = p.Tables.Rows("battleConfig", "Reward").FirstOrDefault();
                 string w = won ? "_W" : "_L";
                 uint gold = reward == null ? 0 : (uint)(Math.Pow(p.Role.Level, MapShapes.Float(reward, "goldP" + w)) * MapShapes.Float(reward, "goldF" + w) + Tables.Int(reward, "goldA" + w));
-                p.Role.BattleTimes.Add((uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds());
+                p.Role.BattleTimes.Add((uint)Clock.Unix.ToUnixTimeSeconds());
                 p.Save();
                 Wallet.Gain(p, EMoneyList.EML_EXPLOIT, (uint)exploit);
                 Wallet.Gain(p, EMoneyList.EML_GOLD, gold);

@@ -48,7 +48,7 @@ namespace ServerStandIn
             c.Send(info);
             if (c.Role.BeginEvents.PlayerGiftFrom == 0)
             {
-                c.Role.BeginEvents.PlayerGiftFrom = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+                c.Role.BeginEvents.PlayerGiftFrom = Clock.Unix.ToUnixTimeSeconds();
                 c.Save();
             }
             PlayerGiftInfo(c);
@@ -82,7 +82,7 @@ namespace ServerStandIn
                 return;
             }
             c.Role.BeginEvents.PlayerGifts++;
-            c.Role.BeginEvents.PlayerGiftFrom = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            c.Role.BeginEvents.PlayerGiftFrom = Clock.Unix.ToUnixTimeSeconds();
             Rewards.Give(c, gift);
             c.Save();
             Log.Info(c.Name, "new-player gift " + id + " claimed");
@@ -92,7 +92,7 @@ namespace ServerStandIn
         private static int EventDay(Client c)
         {
             DateTime created = DateTimeOffset.FromUnixTimeSeconds(c.Role.CreateTime).LocalDateTime.Date;
-            return (DateTime.Now.Date - created).Days + 1;
+            return (Clock.Now.Date - created).Days + 1;
         }
 
         private static int GiftState(Client c, int day)
@@ -107,7 +107,7 @@ namespace ServerStandIn
 
         private static int SecondsLeft(Client c, XElement gift)
         {
-            return (int)Math.Max(0, c.Role.BeginEvents.PlayerGiftFrom + Rewards.Int(gift, "Time") - DateTimeOffset.UtcNow.ToUnixTimeSeconds());
+            return (int)Math.Max(0, c.Role.BeginEvents.PlayerGiftFrom + Rewards.Int(gift, "Time") - Clock.Unix.ToUnixTimeSeconds());
         }
 
         /// <summary>Sends the next new-player gift and the seconds until it can be claimed; nothing when all are claimed.</summary>

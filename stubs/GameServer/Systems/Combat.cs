@@ -81,7 +81,7 @@ namespace ServerStandIn
             begin.nCasterID = r.CharId;
             begin.nTargetType = m.nTargetType;
             begin.nTargetID = (uint)m.nTargetID;
-            begin.nSkillUseTime = (ulong)DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+            begin.nSkillUseTime = (ulong)Clock.Unix.ToUnixTimeMilliseconds();
             begin.nCasterFaceDir = m.fCastDir;
             Seen(c, begin);
             Log.Info(c.Name, "uses skill " + known.Id + " level " + known.Level + " on " + m.nTargetType + "/" + m.nTargetID);
@@ -271,7 +271,7 @@ namespace ServerStandIn
         {
             XElement row = c.Tables.Rows("buff", "Level").FirstOrDefault(l => Tables.Int(l.Parent.Parent, "Id") == id && Tables.Int(l, "Level") == level);
             int ms = row == null ? 0 : Tables.Int(row, "LastTime");
-            uint now = (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            uint now = (uint)Clock.Unix.ToUnixTimeSeconds();
             BuffRecord b = new BuffRecord { Id = id, Level = level, End = now + (uint)(ms / 1000) };
             lock (buffs)
             {
@@ -313,7 +313,7 @@ namespace ServerStandIn
             lock (buffs)
                 list = buffs.TryGetValue(c.Role.CharId, out List<BuffRecord> l) ? l.ToList() : new List<BuffRecord>();
             // Item_BuffShow counts down from lastTime - begintime: the buff's end, and now.
-            uint now = (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            uint now = (uint)Clock.Unix.ToUnixTimeSeconds();
             MSGS2C_BUFFSHOW m = new MSGS2C_BUFFSHOW();
             m.buffdatas = list.Select(b => new BuffInfoMsg { id = (uint)b.Id, Level = b.Level, begintime = now, lastTime = (int)b.End, overlay = 1 }).ToArray();
             m.num = m.buffdatas.Length;

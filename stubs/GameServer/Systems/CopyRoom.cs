@@ -282,7 +282,7 @@ namespace ServerStandIn
 
         private static RoomRecord Today(RoleRecord r)
         {
-            int day = int.Parse(DateTime.UtcNow.ToString("yyyyMMdd", CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
+            int day = int.Parse(Clock.UtcNow.ToString("yyyyMMdd", CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
             if (r.Rooms.Day != day)
             {
                 r.Rooms.Day = day;
@@ -293,7 +293,7 @@ namespace ServerStandIn
 
         private static long Now()
         {
-            return DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            return Clock.Unix.ToUnixTimeSeconds();
         }
 
         private static MSGS2C_SHOWREGIONRECOUNTDIALOG Tip(int room, uint kind, uint text, string values)

@@ -192,7 +192,7 @@ namespace ServerStandIn
 
         public static uint Now()
         {
-            return (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            return (uint)Clock.Unix.ToUnixTimeSeconds();
         }
 
         private static void Snapshot(GuildMember m, RoleRecord r)

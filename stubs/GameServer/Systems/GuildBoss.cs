@@ -55,7 +55,7 @@ namespace ServerStandIn
 
         private static GuildMember Today(GuildMember m)
         {
-            int day = int.Parse(DateTime.UtcNow.ToString("yyyyMMdd"));
+            int day = int.Parse(Clock.UtcNow.ToString("yyyyMMdd"));
             if (m.BossDay != day)
             {
                 m.BossDay = day;

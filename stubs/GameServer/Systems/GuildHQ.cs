@@ -182,7 +182,7 @@ namespace ServerStandIn
         /// <summary>The member's dice record, its daily rolls started afresh on a new day.</summary>
         private static GuildMember Today(GuildMember m)
         {
-            int day = int.Parse(DateTime.UtcNow.ToString("yyyyMMdd"));
+            int day = int.Parse(Clock.UtcNow.ToString("yyyyMMdd"));
             if (m.DiceDay != day)
             {
                 m.DiceDay = day;

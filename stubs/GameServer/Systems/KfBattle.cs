@@ -70,7 +70,7 @@ namespace ServerStandIn
         private static int Left(Client c)
         {
             RoleRecord r = c.Role;
-            int today = int.Parse(DateTime.UtcNow.ToString("yyyyMMdd"));
+            int today = int.Parse(Clock.UtcNow.ToString("yyyyMMdd"));
             if (r.KfDay != today)
             {
                 r.KfDay = today;
@@ -276,7 +276,7 @@ namespace ServerStandIn
 
         private static int SeasonId(Client c)
         {
-            DateTime now = DateTime.UtcNow;
+            DateTime now = Clock.UtcNow;
             XElement season = c.Tables.Row("multiserverarena", "SeasonList", "SeasonTime", now.Year * 100 + now.Month);
             return season == null ? 0 : Tables.Int(season, "SeasonID");
         }

@@ -40,7 +40,7 @@ namespace ServerStandIn
                 m.level = Tables.Int(setup, "Level");
                 m.nextlevel = Tables.Int(setup, "NextLevel");
                 m.endtime = (int)(opened + Tables.Int(setup, "Days") * 86400L);
-                m.state = DateTimeOffset.UtcNow.ToUnixTimeSeconds() < m.endtime ? 1 : 0;
+                m.state = Clock.Unix.ToUnixTimeSeconds() < m.endtime ? 1 : 0;
                 m.curnum = c.Store.AllRoles().Count(r => r.Level >= m.level);
                 m.playernum = Tables.Int(setup, "Players");
                 m.expfactor = Tables.Int(setup, "ExpFactor");

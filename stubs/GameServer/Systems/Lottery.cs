@@ -81,7 +81,7 @@ namespace ServerStandIn
                 nCount = Tables.Int(p, "Count"),
             }).ToArray();
             answer.num = answer.data.Length;
-            uint now = (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            uint now = (uint)Clock.Unix.ToUnixTimeSeconds();
             foreach (LotteryReward_S2C prize in answer.data)
             {
                 XElement row = Bag.RowByIndex(c, prize.nGoodsIndex) ?? new XElement("none");

@@ -48,7 +48,7 @@ namespace ServerStandIn
             List<Entry> alone;
             lock (queue)
             {
-                alone = queue.Values.Where(e => e.Match == null && !e.Offered && (System.DateTime.UtcNow - e.Since).TotalSeconds >= Wait).ToList();
+                alone = queue.Values.Where(e => e.Match == null && !e.Offered && (Clock.UtcNow - e.Since).TotalSeconds >= Wait).ToList();
                 foreach (Entry e in alone)
                     e.Offered = true;
             }
@@ -120,7 +120,7 @@ namespace ServerStandIn
         {
             if (!CopyRoom.CanEnter(c, room))
                 return;
-            Entry me = new Entry { Client = c, Room = room, Since = System.DateTime.UtcNow };
+            Entry me = new Entry { Client = c, Room = room, Since = Clock.UtcNow };
             List<Client> online = Systems.Others(c);
             List<Entry> waiting;
             lock (queue)

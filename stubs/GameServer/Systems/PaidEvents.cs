@@ -308,7 +308,7 @@ namespace ServerStandIn
                     Log.Info(c.Name, "group buy: a full bag or too little money");
                     return;
                 }
-                (int No, uint Time, string Name) share = (shares.Count + 1, (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds(), c.Role.Name);
+                (int No, uint Time, string Name) share = (shares.Count + 1, (uint)Clock.Unix.ToUnixTimeSeconds(), c.Role.Name);
                 c.Role.CloudBuy[share.No] = share.Time;
                 foreach (XElement g in cloud.Elements("Goods"))
                     Bag.GiveByIndex(c, Tables.Int(g, "Goods"), Tables.Int(g, "Count"));

@@ -580,7 +580,7 @@ namespace ServerStandIn
 
         private static ulong Now()
         {
-            return (ulong)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            return (ulong)Clock.Unix.ToUnixTimeSeconds();
         }
     }
 }

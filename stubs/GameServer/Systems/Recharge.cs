@@ -142,7 +142,7 @@ namespace ServerStandIn
         /// <summary>The server's day: UTC days since 1970.</summary>
         public static int Today()
         {
-            return (int)(DateTimeOffset.UtcNow.ToUnixTimeSeconds() / 86400);
+            return (int)(Clock.Unix.ToUnixTimeSeconds() / 86400);
         }
 
         private static XElement MonthCard(Client c)

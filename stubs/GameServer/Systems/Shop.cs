@@ -93,7 +93,7 @@ namespace ServerStandIn
             XElement row = item == null ? null : Bag.Row(c, item.Name);
             ItemAddon end = item?.Addons.FirstOrDefault(a => a.Type == (int)EGOODS_ADDON_PRO.EGAP_ACTUAL_TIMEOUT);
             XElement again = row == null ? null : Bag.RowByIndex(c, Tables.Int(row, "RebuyGIndex") == 0 ? Tables.Int(row, "Index") : Tables.Int(row, "RebuyGIndex"));
-            if (end == null || end.Value > DateTimeOffset.UtcNow.ToUnixTimeSeconds() || again == null || !Wallet.Pay(c, EMoneyList.EML_GEM, (uint)Tables.Int(row, "XFCost")))
+            if (end == null || end.Value > Clock.Unix.ToUnixTimeSeconds() || again == null || !Wallet.Pay(c, EMoneyList.EML_GEM, (uint)Tables.Int(row, "XFCost")))
             {
                 Log.Info(c.Name, "buy again item " + id + ": not an item past its time or too few gems");
                 return;

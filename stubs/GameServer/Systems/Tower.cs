@@ -126,7 +126,7 @@ namespace ServerStandIn
         {
             RoomRecord rr = c.Role.Rooms;
             rr.Room = map;
-            rr.Since = System.DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            rr.Since = Clock.Unix.ToUnixTimeSeconds();
             rr.Over = false;
             foreach (Shape s in MapShapes.Of(c.Tables, map))
                 lock (s)

@@ -69,7 +69,7 @@ namespace ServerStandIn
         {
             lock (since)
                 if (!since.ContainsKey(c))
-                    since[c] = DateTime.Now;
+                    since[c] = Clock.Now;
             SignVars(c);
             Rewards.ScriptVar(c, "OnlineRewardTime_Day", OnlineToday(c));
             MSGS2C_MISC_ONLINEREWARDINFO online = new MSGS2C_MISC_ONLINEREWARDINFO();
@@ -131,7 +131,7 @@ namespace ServerStandIn
         private static WelfareRecord Month(Client c)
         {
             WelfareRecord w = c.Role.Welfare;
-            int month = Day(DateTime.Now) / 100;
+            int month = Day(Clock.Now) / 100;
             if (w.SignMonth != month)
             {
                 w.SignMonth = month;
@@ -150,13 +150,13 @@ namespace ServerStandIn
         private static int Missed(Client c)
         {
             WelfareRecord w = Month(c);
-            bool signedToday = w.SignDay == Day(DateTime.Now);
-            return Math.Max(0, Math.Min(DateTime.Now.Day - (signedToday ? 0 : 1), SignDays().Count) - w.SignCount);
+            bool signedToday = w.SignDay == Day(Clock.Now);
+            return Math.Max(0, Math.Min(Clock.Now.Day - (signedToday ? 0 : 1), SignDays().Count) - w.SignCount);
         }
 
         private static void SignVars(Client c)
         {
-            Rewards.ScriptVar(c, "NewMonthSignFlag_DAY", Month(c).SignDay == Day(DateTime.Now) ? 1 : 0);
+            Rewards.ScriptVar(c, "NewMonthSignFlag_DAY", Month(c).SignDay == Day(Clock.Now) ? 1 : 0);
             Rewards.ScriptVar(c, "MonthSign_ExtraCount", Missed(c));
         }
 
@@ -170,7 +170,7 @@ namespace ServerStandIn
             sign.szDesc = (string)setup.Attribute("Desc");
             sign.ucMaxSignCount = (byte)days.Count;
             sign.ucSignCount = (byte)w.SignCount;
-            DateTime now = DateTime.Now;
+            DateTime now = Clock.Now;
             sign.nBeginTime = (uint)new DateTimeOffset(new DateTime(now.Year, now.Month, 1)).ToUnixTimeSeconds();
             sign.nEndTime = (uint)new DateTimeOffset(new DateTime(now.Year, now.Month, 1).AddMonths(1)).ToUnixTimeSeconds();
             sign.nDayReward = Enumerable.Range(0, 30).Select(i => i < days.Count
@@ -198,7 +198,7 @@ namespace ServerStandIn
             WelfareRecord w = Month(c);
             List<XElement> days = SignDays();
             int cost = Tables.Int(c.Tables.Get("OtherSetting"), "BuQianCost");
-            bool ok = w.SignCount < days.Count && (type == Today ? w.SignDay != Day(DateTime.Now)
+            bool ok = w.SignCount < days.Count && (type == Today ? w.SignDay != Day(Clock.Now)
                 : type == MadeUp && Missed(c) > 0 && Wallet.Pay(c, EMoneyList.EML_GEM, (uint)cost));
             if (!ok)
             {
@@ -206,7 +206,7 @@ namespace ServerStandIn
                 return;
             }
             if (type == Today)
-                w.SignDay = Day(DateTime.Now);
+                w.SignDay = Day(Clock.Now);
             Rewards.Give(c, days[w.SignCount]);
             w.SignCount++;
             c.Save();
@@ -278,7 +278,7 @@ namespace ServerStandIn
             WelfareRecord w = c.Role.Welfare;
             lock (since)
             {
-                DateTime now = DateTime.Now;
+                DateTime now = Clock.Now;
                 DateTime start;
                 if (!since.TryGetValue(c, out start))
                     start = now;
@@ -320,7 +320,7 @@ namespace ServerStandIn
         private static int Day7Unlocked(Client c)
         {
             DateTime created = DateTimeOffset.FromUnixTimeSeconds(c.Role.CreateTime).LocalDateTime.Date;
-            return (DateTime.Now.Date - created).Days + 1;
+            return (Clock.Now.Date - created).Days + 1;
         }
 
         private static MSGS2C_DAY7_LIST Day7List(Client c, int day)
