@@ -241,7 +241,7 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
                 }
                 UnitySingleton<UIManager>.Instance.SetVipLevel();
                 UnitySingleton<UIManager>.Instance.UpDateVipExp();
-                if (UnitySingleton<UIManager>.Instance.HasThisUI(UI_ID_NAME.UIVip))
+                if (UnitySingleton<UIManager>.Instance.HasThisUI(UI_ID_NAME.UIRechargeSystem))
                 {
                     UIVipSystem.bRefreshUI = true;
                 }
@@ -262,7 +262,7 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
             {
                 UnitySingleton<PlayerManager>.Instance.MainPlayer.m_VipTime = respVipTime.nDueTime;
                 UnitySingleton<UIManager>.Instance.UpDateVipExp();
-                if (UnitySingleton<UIManager>.Instance.HasThisUI(UI_ID_NAME.UIVip))
+                if (UnitySingleton<UIManager>.Instance.HasThisUI(UI_ID_NAME.UIRechargeSystem))
                 {
                     UIVipSystem.bRefreshUI = true;
                 }

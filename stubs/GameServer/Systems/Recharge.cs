@@ -16,6 +16,10 @@ namespace ServerStandIn
     /// The month card (RechargeConfig MonthCard) and the level fund (MiscConfig LevelRecharge) are
     /// bought for gems and pay back coupons, a day or a level (the windows show coupons); their state (MSGS2C_MISC_MCARD_STATUS
     /// 20/77 type 95, MSGS2C_MISC_LVFUND_STATUS type 98) is sent on entering and kept on the role.
+    /// A VIP card (vip table CardType, MSGC2S_VIP_PURCHASE 21/46 type 1 {card type}) is bought for its gem Price:
+    /// the role's VIP time runs the card's Days more (from now when it has run out), and its VIP value is raised to
+    /// the level of the card's number (whose perks the card lists), sent as MSGS2C_UPDATEVIPVALUE and
+    /// MSGS2C_VIP_UPDATEDUETIME (20/46 types 1 and 2; the value first, so the time does not show a trial VIP meanwhile).
     /// </summary>
     public class Recharge : GameSystem
     {
@@ -31,6 +35,7 @@ namespace ServerStandIn
                 yield return Of<MSGC2S_MISC_REWARDMCARD>();
                 yield return Of<MSGC2S_MISC_INVESTLVFUND>();
                 yield return Of<MSGC2S_MISC_REWARDLVFUND>();
+                yield return Of<MSGC2S_VIP_PURCHASE>();
             }
         }
 
@@ -84,6 +89,8 @@ namespace ServerStandIn
                 c.Send(new MSGS2C_MISC_REWARDMCARD());
                 Log.Info(c.Name, "month card day " + day + ": " + coupons + " coupons");
             }
+            else if (m == Of<MSGC2S_VIP_PURCHASE>())
+                VipCard(c, MySerializer.Deserialize<MSGC2S_VIP_PURCHASE>(body).nType);
             else if (m == Of<MSGC2S_MISC_INVESTLVFUND>())
             {
                 int cost = MySerializer.Deserialize<MSGC2S_MISC_INVESTLVFUND>(body).nGemCost;
@@ -137,6 +144,29 @@ namespace ServerStandIn
             order.szextension = string.Empty;
             c.Send(order);
             Log.Info(c.Name, "recharge order " + id + " for '" + product + "': handed to the client's SDK, unpaid (no gems)");
+        }
+
+        private static void VipCard(Client c, int type)
+        {
+            XElement card = c.Tables.Row("vip", "CardType", "Type", type);
+            if (card == null || !Wallet.Pay(c, EMoneyList.EML_GEM, (uint)Tables.Int(card, "Price")))
+            {
+                Log.Info(c.Name, "VIP card " + type + ": no such card or too few gems");
+                return;
+            }
+            RoleRecord r = c.Role;
+            uint now = (uint)Clock.Unix.ToUnixTimeSeconds();
+            r.VipTime = Math.Max(r.VipTime, now) + (uint)Tables.Int(card, "Days") * 86400;
+            r.Vip = Math.Max(r.Vip, Tables.Int(c.Tables.Row("vip", "List", "Level", type), "AccValue"));
+            MSGS2C_UPDATEVIPVALUE value = new MSGS2C_UPDATEVIPVALUE();
+            value.nPlayerID = r.CharId;
+            value.nValue = r.Vip;
+            c.Send(value);
+            MSGS2C_VIP_UPDATEDUETIME due = (MSGS2C_VIP_UPDATEDUETIME)Activator.CreateInstance(typeof(MSGS2C_VIP_UPDATEDUETIME), true);
+            due.nPlayerID = r.CharId;
+            due.nDueTime = r.VipTime;
+            c.Send(due);
+            Log.Info(c.Name, "VIP card " + type + " bought: VIP " + r.Vip + " until " + r.VipTime);
         }
 
         /// <summary>The server's day: UTC days since 1970.</summary>
