@@ -45,13 +45,18 @@ public class MetaTests : IClassFixture<MetaTests.Powered>
     public void AReachedAchievementIsClaimed_AndNothingLeftGetsTheTip()
     {
         const string Achieve = "_UIRoot/Center/UIAchievement";
+        const string Bag = "_UIRoot/Center/UIRolePackage";
         string output = world.Run("call _UIRoot/Bottom/UIBottom UIBottom_new _OnClick Btn_Achieve\nwait 0.3\n"
             + "call " + Achieve + "/Panel_Achieve/Item_Achievement1 Item_Achieve GetReward\nwait 2.5\n"
             + "call " + Achieve + " UIAchievement _OnClick Btn_FlashReceive\nwait 2.5\ncall " + Achieve + " UIAchievement _OnClick Btn_FlashReceive\n" + Tip
-            + "call " + Achieve + " UIAchievement Hide\n");
+            + "call " + Achieve + " UIAchievement Hide\ncall _UIRoot/Bottom/UIBottom UIBottom_new _OnClick Btn_Package\nwait 1\n"
+            + "dump " + Bag + "/UIPackage/ItemsInPackage/Item_Goods1\ncall " + Bag + " UIRolePackage Hide\n");
 
         Assert.Contains("achievement 1/1 claimed", world.Game.ServerLog);
         Assert.Contains("There is no achievement reward to claim.", output);
+        // The three stages' medals (5, 10 and 10 of goods 34305) in the bag.
+        Assert.Contains("SprIcon  [sprite Goods_34305]", output);
+        Assert.Contains("Lab_BR  [label \"25\"]", output);
         Assert.DoesNotContain("EXCEPTION", output);
     }
 

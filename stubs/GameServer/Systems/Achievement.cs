@@ -11,7 +11,8 @@ namespace ServerStandIn
     /// A goal of the client's achievement table (List ScriptEnum/ScriptIdx, Queue Idx/FinalValue/Point)
     /// counts the role's stored value that its ScriptIdx names (a RoleRecord property: Level, Power,
     /// Gold...); it is reached when that value is at least FinalValue. The role keeps its reached goals
-    /// by the client's key (script * 100 + queue) with whether they are claimed, and its points.
+    /// by the client's key (script * 100 + queue) with whether they are claimed, and its points. A claim
+    /// puts the stage's Reward goods (Occ 0 or the role's occupation, as the client lists them) in the bag.
     /// </summary>
     public class Achievement : GameSystem
     {
@@ -51,6 +52,10 @@ namespace ServerStandIn
             if (ok)
             {
                 c.Role.Achievements[key] = true;
+                XElement queue = c.Tables.Rows("achievement", "List").Where(l => Tables.Int(l, "ScriptEnum") == key / 100)
+                    .SelectMany(l => l.Elements("Queue")).FirstOrDefault(q => Tables.Int(q, "Idx") == key % 100);
+                foreach (XElement reward in queue?.Elements("Reward").Where(e => Tables.Int(e, "Occ") == 0 || Tables.Int(e, "Occ") == c.Role.Occupation) ?? Enumerable.Empty<XElement>())
+                    Bag.GiveByIndex(c, Tables.Int(reward, "RewardIndex"), Tables.Int(reward, "Count"));
                 c.Save();
             }
             return ok;
