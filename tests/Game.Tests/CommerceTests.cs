@@ -8,11 +8,12 @@ public class CommerceTests : IClassFixture<CommerceTests.Customer>
     /// 20, a flash-sale ruby 30, never its box at 800), no lottery ticket and three moon crystals in the bag's first slot
     /// to put up for auction, 100 coupons (a prize-wheel draw is 60, never two; a group-buy share 10 gems; a mall ruby 30 gems;
     /// a crystal dial spin 100 gems giving back 50, never the next at 600: at most 190 gems spent, past the day's 10-gem
-    /// spending tier, never its 200-gem one).</summary>
+    /// spending tier, never its 200-gem one), and a moon crystal sold at auction before.</summary>
     public class Customer : World
     {
         public Customer() : base(HeroWith("\"Gold\":1000,\"Gem\":500,\"Coupons\":100,"
-            + "\"Items\":[{\"Id\":1,\"Pos\":0,\"Name\":\"moon_crystal\",\"Amount\":3}]")) { }
+            + "\"Items\":[{\"Id\":1,\"Pos\":0,\"Name\":\"moon_crystal\",\"Amount\":3}],"
+            + "\"AuctionLog\":[{\"GoodsIndex\":20501,\"Count\":1,\"Gems\":40,\"Time\":1765000000}]")) { }
     }
 
     const string TopRight = "call _UIRoot/TopRight/UITopRight/UITRB UITopRight_Btn _OnClick ";
@@ -86,10 +87,14 @@ public class CommerceTests : IClassFixture<CommerceTests.Customer>
             + "type " + Sell + "/InputCost 1\ncall " + Sell + " UIAuctionSell _OnClick Btn_Auction\n" + Tip
             + "type " + Sell + "/InputCost 90\ncall " + Sell + " UIAuctionSell _OnClick Btn_Auction\nwait 0.5\n"
             + "call _UIRoot/Center/UIAuction/UITip UIAuctionTip SendMsg\nwait 1\n"
+            + "call _UIRoot/Center/UIAuction UIAuction _OnClick Btn_Record\nwait 1\ndump _UIRoot/Center/UIAuction/UIBuy/Panel_Log\n"
             + "call _UIRoot/Center/UIAuction UIAuction _OnClick Btn_Close\ncall " + Bag + " UIRolePackage Hide\n");
 
         Assert.Contains("The price must be between 2 and 9999999 gems.", output);
         Assert.Contains("x moon_crystal put up for 90 gems", world.Game.ServerLog);
+        // The sale record's row: no tax, so its unit price reads the client's text for none.
+        Assert.Contains("Label_totalprice  [label \"40\"]", output);
+        Assert.Contains("Label_unitprice  [label \"None\"]", output);
         Assert.DoesNotContain("EXCEPTION", output);
     }
 
