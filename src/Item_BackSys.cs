@@ -79,6 +79,7 @@ public class Item_ActBack : MonoBehaviour
         labName = transform.FindChild("Lab_Name").GetComponent<UILabel>();
         labNum = transform.FindChild("Lab_Num").GetComponent<UILabel>();
         btnGet = transform.FindChild("Btn_Get").GetComponent<UIButton>();
+        EventDelegate.Set(btnGet.onClick, OnClickGet);
         for (int i = 0; i < MaxRewardNum; i++)
         {
             itemRewards[i] = transform.FindChild("Item_Good" + (i + 1)).GetComponent<Item_Good>();
@@ -125,7 +126,7 @@ public class Item_ActBack : MonoBehaviour
     }
 
     /// <summary>
-    /// The row's Btn_Get (wired by the prefab).
+    /// The row's Btn_Get (wired in Init).
     /// </summary>
     public void OnClickGet()
     {

@@ -1,18 +1,19 @@
 using System;
 using Xunit;
 
-/// <summary>The welfare hub, the newbie events and the activity calendar (jobs 58-60). The quiz (61) and the timed
-/// world events (62) run only at their times of the activities table (the quiz 12:00 and 20:00 UTC, the magic portal
-/// Wednesdays 19:00, the gold island Saturdays 21:00, each for 30 minutes) on the server's real clock: no test can
-/// reach them without changing those times, so they have none.</summary>
+/// <summary>The welfare hub, the newbie events and the activity calendar (jobs 58-60), with the server's clock at
+/// 15:00 UTC today, outside the quiz's times (12:00 and 20:00 UTC for 30 minutes; the quiz and the timed world events at
+/// their times are in TimedEventTests).</summary>
 public class WelfareTests : IClassFixture<WelfareTests.Newcomer>
 {
     /// <summary>Arden, created yesterday (day 2 of the new-server gift), with two of today's online rewards
-    /// claimed: 20 vitality points today, which reach the first vitality step without a sign-in.</summary>
+    /// claimed: 20 vitality points today, which reach the first vitality step without a sign-in; 10 gems, and a day
+    /// played long ago whose daily activities were left undone (retrievable today).</summary>
     public class Newcomer : World
     {
         public Newcomer() : base(HeroWith("\"CreateTime\":" + DateTimeOffset.UtcNow.AddDays(-1).ToUnixTimeSeconds()
-            + ",\"Welfare\":{\"OnlineDay\":" + DateTime.Now.ToString("yyyyMMdd") + ",\"OnlineSeconds\":600,\"OnlineRewards\":[60,600]}")) { }
+            + ",\"Welfare\":{\"OnlineDay\":" + DateTime.Now.ToString("yyyyMMdd") + ",\"OnlineSeconds\":600,\"OnlineRewards\":[60,600]},"
+            + "\"Gem\":10,\"Activity\":{\"VitalityDay\":20260101}"), "15:00") { }
     }
 
     const string Welfare = "_UIRoot/Center/UIWelfare";
@@ -61,23 +62,34 @@ public class WelfareTests : IClassFixture<WelfareTests.Newcomer>
     }
 
     [Fact]
+    public void AMissedSignInIsRetrievedForGems()
+    {
+        const string Back = Active + "/UIBackSystem/Panel/";
+        string output = world.Run("call _UIRoot/Right/UIRight UIRight _OnClick Btn_DayTarget\nwait 1\ncall " + Active + " UIGameActive _OnClick btn_Back\n"
+            + "wait 1\ndump " + Back + "Item_ActBack2\nclick " + Back + "Item_ActBack2/Btn_Get\nwait 0.5\ndump _UIRoot/Center/UISendBackSlider\n"
+            + "call _UIRoot/Center/UISendBackSlider UISendBackSlider SendBackMsg\nwait 0.5\ncall _UIRoot/Center/UIMessageTip UI_Message _OnClick ButtonB\n"
+            + "wait 1\ndump " + Back + "Item_ActBack2\ncall " + Active + " UIGameActive _OnClick btn_CloseActive\n");
+
+        Assert.Contains("Lab_Name  [label \"Daily sign-in (1 times to retrieve)\"]", output);
+        Assert.Contains("Lab_Cost  [label \"Cost: 2 gems (2 a time)\"]", output);
+        Assert.Contains("retrieval of activity 1 x1 for gems, 0 left", world.Game.ServerLog);
+        Assert.Contains("Btn_Get  [button disabled]", output);
+        Assert.DoesNotContain("EXCEPTION", output);
+    }
+
+    [Fact]
     public void TheCalendarListsTheDaysActivities_AVitalityStepIsClaimed_AndTheQuizIsClosedOutsideItsTime()
     {
-        // The quiz runs 12:00-12:30 and 20:00-20:30 UTC (activities.xml activity 13): only outside those times
-        // (with a margin for the test's own run) is joining it the mistake the client refuses.
-        DateTime now = DateTime.UtcNow;
-        bool quizMayRun = (now.Hour == 12 || now.Hour == 20) && now.Minute < 33 || (now.Hour == 11 || now.Hour == 19) && now.Minute >= 58;
         string output = world.Run("call _UIRoot/Right/UIRight UIRight _OnClick Btn_DayTarget\nwait 1\ndump " + Active + "/UIDayTarget\n"
             + "call " + Active + " UIGameActive _OnClick Btn_jieduan\nwait 0.5\nclick " + Active + "/UINextVitality/Reward1\nwait 1\n"
             + "call " + Active + " UIGameActive _OnClick btn_TimeActive\nwait 0.5\n"
-            + (quizMayRun ? "" : "call " + Active + "/UIDayTarget/ScrollView/Grid/13 Item_DayTargetactive _OnClick btn_GetReward\n" + Tip)
+            + "call " + Active + "/UIDayTarget/ScrollView/Grid/13 Item_DayTargetactive _OnClick btn_GetReward\n" + Tip
             + "call " + Active + " UIGameActive _OnClick btn_CloseActive\n");
 
         Assert.Contains("Lab_Name  [label \"Daily sign-in\"]", output);
         Assert.Contains("Lab_Name  [label \"Online rewards\"]", output);
         Assert.Contains("vitality step 1 claimed", world.Game.ServerLog);
-        if (!quizMayRun)
-            Assert.Contains("This activity is not open now", output);
+        Assert.Contains("This activity is not open now", output);
         Assert.DoesNotContain("EXCEPTION", output);
     }
 }
