@@ -172,3 +172,37 @@ public class CommerceTests : IClassFixture<CommerceTests.Customer>
         Assert.DoesNotContain("EXCEPTION", output);
     }
 }
+
+/// <summary>The VIP card (job 55), in its own world: the gems it spends would reach the commerce world's spending tiers.</summary>
+public class VipCardTests : IClassFixture<VipCardTests.Buyer>
+{
+    /// <summary>Arden with 150 gems: never a month card (300), a week card (100).</summary>
+    public class Buyer : World
+    {
+        public Buyer() : base(HeroWith("\"Gem\":150")) { }
+    }
+
+    readonly Buyer world;
+
+    public VipCardTests(Buyer world)
+    {
+        this.world = world;
+    }
+
+    [Fact]
+    public void AMonthCardIsTooDear_AWeekCardIsBoughtForGems()
+    {
+        const string Vip = "_UIRoot/Center/UIRechargeSystem/UIVip";
+        string output = world.Run("call _UIRoot/TopLeft/UITopLeft UITopLeft_New ShowVIP\nwait 1\ncall " + Vip + " UIVipSystem _OnClick BtnCard_2\n"
+            + "call " + Vip + " UIVipSystem _OnClick Btn_dredge\nwait 0.5\ndump _UIRoot/Center/UINoGoodTIp\ncall _UIRoot/Center/UINoGoodTIp UINoGoodTip Hide\n"
+            + "call " + Vip + " UIVipSystem _OnClick BtnCard_1\ncall " + Vip + " UIVipSystem _OnClick Btn_dredge\nwait 1\n"
+            + "dump " + Vip + "/HaveVip\ndump _UIRoot/TopLeft/UITopLeft/Btns/Btn_VIP\ncall _UIRoot/Center/UIRechargeSystem UIRechargeSyetem Hide\n");
+
+        Assert.Contains("VIP card 1 bought: VIP 100", world.Game.ServerLog);
+        // The VIP time running (green) and the VIP level on the top-left badge.
+        Assert.Contains("LabCountdown  [label \"[55ff55]", output);
+        Assert.Contains("LvL  [label \"1\"]", output);
+        Assert.Contains("Lab_GTip  [label \"Not enough [5599ff]Gems[-].\"]", output);
+        Assert.DoesNotContain("EXCEPTION", output);
+    }
+}
