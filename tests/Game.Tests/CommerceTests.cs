@@ -8,11 +8,12 @@ public class CommerceTests : IClassFixture<CommerceTests.Customer>
     /// 20, a flash-sale ruby 30, never its box at 800), no lottery ticket and three moon crystals in the bag's first slot
     /// to put up for auction, 100 coupons (a prize-wheel draw is 60, never two; a group-buy share 10 gems; a mall ruby 30 gems;
     /// a crystal dial spin 100 gems giving back 50, never the next at 600: at most 190 gems spent, past the day's 10-gem
-    /// spending tier, never its 200-gem one).</summary>
+    /// spending tier, never its 200-gem one), and a moon crystal sold at auction before.</summary>
     public class Customer : World
     {
         public Customer() : base(HeroWith("\"Gold\":1000,\"Gem\":500,\"Coupons\":100,"
-            + "\"Items\":[{\"Id\":1,\"Pos\":0,\"Name\":\"moon_crystal\",\"Amount\":3}]")) { }
+            + "\"Items\":[{\"Id\":1,\"Pos\":0,\"Name\":\"moon_crystal\",\"Amount\":3}],"
+            + "\"AuctionLog\":[{\"GoodsIndex\":20501,\"Count\":1,\"Gems\":40,\"Time\":1765000000}]")) { }
     }
 
     const string TopRight = "call _UIRoot/TopRight/UITopRight/UITRB UITopRight_Btn _OnClick ";
@@ -86,10 +87,14 @@ public class CommerceTests : IClassFixture<CommerceTests.Customer>
             + "type " + Sell + "/InputCost 1\ncall " + Sell + " UIAuctionSell _OnClick Btn_Auction\n" + Tip
             + "type " + Sell + "/InputCost 90\ncall " + Sell + " UIAuctionSell _OnClick Btn_Auction\nwait 0.5\n"
             + "call _UIRoot/Center/UIAuction/UITip UIAuctionTip SendMsg\nwait 1\n"
+            + "call _UIRoot/Center/UIAuction UIAuction _OnClick Btn_Record\nwait 1\ndump _UIRoot/Center/UIAuction/UIBuy/Panel_Log\n"
             + "call _UIRoot/Center/UIAuction UIAuction _OnClick Btn_Close\ncall " + Bag + " UIRolePackage Hide\n");
 
         Assert.Contains("The price must be between 2 and 9999999 gems.", output);
         Assert.Contains("x moon_crystal put up for 90 gems", world.Game.ServerLog);
+        // The sale record's row: no tax, so its unit price reads the client's text for none.
+        Assert.Contains("Label_totalprice  [label \"40\"]", output);
+        Assert.Contains("Label_unitprice  [label \"None\"]", output);
         Assert.DoesNotContain("EXCEPTION", output);
     }
 
@@ -163,6 +168,40 @@ public class CommerceTests : IClassFixture<CommerceTests.Customer>
         Assert.Contains("Lab_Tip  [label \"Spend 100 gems for a spin of the crystal dial?\"]", output);
         Assert.Contains("crystal dial spin 1 for 100 gems: slot 1, 50 gems", world.Game.ServerLog);
         Assert.Contains("LabResult  [label \"50\"]", output);
+        Assert.Contains("Lab_GTip  [label \"Not enough [5599ff]Gems[-].\"]", output);
+        Assert.DoesNotContain("EXCEPTION", output);
+    }
+}
+
+/// <summary>The VIP card (job 55), in its own world: the gems it spends would reach the commerce world's spending tiers.</summary>
+public class VipCardTests : IClassFixture<VipCardTests.Buyer>
+{
+    /// <summary>Arden with 150 gems: never a month card (300), a week card (100).</summary>
+    public class Buyer : World
+    {
+        public Buyer() : base(HeroWith("\"Gem\":150")) { }
+    }
+
+    readonly Buyer world;
+
+    public VipCardTests(Buyer world)
+    {
+        this.world = world;
+    }
+
+    [Fact]
+    public void AMonthCardIsTooDear_AWeekCardIsBoughtForGems()
+    {
+        const string Vip = "_UIRoot/Center/UIRechargeSystem/UIVip";
+        string output = world.Run("call _UIRoot/TopLeft/UITopLeft UITopLeft_New ShowVIP\nwait 1\ncall " + Vip + " UIVipSystem _OnClick BtnCard_2\n"
+            + "call " + Vip + " UIVipSystem _OnClick Btn_dredge\nwait 0.5\ndump _UIRoot/Center/UINoGoodTIp\ncall _UIRoot/Center/UINoGoodTIp UINoGoodTip Hide\n"
+            + "call " + Vip + " UIVipSystem _OnClick BtnCard_1\ncall " + Vip + " UIVipSystem _OnClick Btn_dredge\nwait 1\n"
+            + "dump " + Vip + "/HaveVip\ndump _UIRoot/TopLeft/UITopLeft/Btns/Btn_VIP\ncall _UIRoot/Center/UIRechargeSystem UIRechargeSyetem Hide\n");
+
+        Assert.Contains("VIP card 1 bought: VIP 100", world.Game.ServerLog);
+        // The VIP time running (green) and the VIP level on the top-left badge.
+        Assert.Contains("LabCountdown  [label \"[55ff55]", output);
+        Assert.Contains("LvL  [label \"1\"]", output);
         Assert.Contains("Lab_GTip  [label \"Not enough [5599ff]Gems[-].\"]", output);
         Assert.DoesNotContain("EXCEPTION", output);
     }

@@ -18,6 +18,10 @@ namespace ServerStandIn
     /// 20/77 type 95, MSGS2C_MISC_LVFUND_STATUS type 98) is sent on entering and kept on the role.
     /// Closing the window tells the red point seen (MSGC2S_MISC_CLIENT_REDPOINT {RechargeConfig ShowRedTipID});
     /// the shipped table names none (ShowRedTip empty), so there is no variable to clear and nothing is answered.
+    /// A VIP card (vip table CardType, MSGC2S_VIP_PURCHASE 21/46 type 1 {card type}) is bought for its gem Price:
+    /// the role's VIP time runs the card's Days more (from now when it has run out), and its VIP value is raised to
+    /// the level of the card's number (whose perks the card lists), sent as MSGS2C_UPDATEVIPVALUE and
+    /// MSGS2C_VIP_UPDATEDUETIME (20/46 types 1 and 2; the value first, so the time does not show a trial VIP meanwhile).
     /// </summary>
     public class Recharge : GameSystem
     {
@@ -34,6 +38,7 @@ namespace ServerStandIn
                 yield return Of<MSGC2S_MISC_INVESTLVFUND>();
                 yield return Of<MSGC2S_MISC_REWARDLVFUND>();
                 yield return Of<MSGC2S_MISC_CLIENT_REDPOINT>();
+                yield return Of<MSGC2S_VIP_PURCHASE>();
             }
         }
 
@@ -89,6 +94,8 @@ namespace ServerStandIn
                 c.Send(new MSGS2C_MISC_REWARDMCARD());
                 Log.Info(c.Name, "month card day " + day + ": " + coupons + " coupons");
             }
+            else if (m == Of<MSGC2S_VIP_PURCHASE>())
+                VipCard(c, MySerializer.Deserialize<MSGC2S_VIP_PURCHASE>(body).nType);
             else if (m == Of<MSGC2S_MISC_INVESTLVFUND>())
             {
                 int cost = MySerializer.Deserialize<MSGC2S_MISC_INVESTLVFUND>(body).nGemCost;
@@ -144,10 +151,33 @@ namespace ServerStandIn
             Log.Info(c.Name, "recharge order " + id + " for '" + product + "': handed to the client's SDK, unpaid (no gems)");
         }
 
+        private static void VipCard(Client c, int type)
+        {
+            XElement card = c.Tables.Row("vip", "CardType", "Type", type);
+            if (card == null || !Wallet.Pay(c, EMoneyList.EML_GEM, (uint)Tables.Int(card, "Price")))
+            {
+                Log.Info(c.Name, "VIP card " + type + ": no such card or too few gems");
+                return;
+            }
+            RoleRecord r = c.Role;
+            uint now = (uint)Clock.Unix.ToUnixTimeSeconds();
+            r.VipTime = Math.Max(r.VipTime, now) + (uint)Tables.Int(card, "Days") * 86400;
+            r.Vip = Math.Max(r.Vip, Tables.Int(c.Tables.Row("vip", "List", "Level", type), "AccValue"));
+            MSGS2C_UPDATEVIPVALUE value = new MSGS2C_UPDATEVIPVALUE();
+            value.nPlayerID = r.CharId;
+            value.nValue = r.Vip;
+            c.Send(value);
+            MSGS2C_VIP_UPDATEDUETIME due = (MSGS2C_VIP_UPDATEDUETIME)Activator.CreateInstance(typeof(MSGS2C_VIP_UPDATEDUETIME), true);
+            due.nPlayerID = r.CharId;
+            due.nDueTime = r.VipTime;
+            c.Send(due);
+            Log.Info(c.Name, "VIP card " + type + " bought: VIP " + r.Vip + " until " + r.VipTime);
+        }
+
         /// <summary>The server's day: UTC days since 1970.</summary>
         public static int Today()
         {
-            return (int)(DateTimeOffset.UtcNow.ToUnixTimeSeconds() / 86400);
+            return (int)(Clock.Unix.ToUnixTimeSeconds() / 86400);
         }
 
         private static XElement MonthCard(Client c)
