@@ -120,7 +120,7 @@ namespace ServerStandIn
                 uint index = (uint)Tables.Int(row, "Index");
                 if (!kills.ContainsKey(index))
                     kills[index] = new List<BossKillLog>();
-                kills[index].Add(new BossKillLog { KillTime = (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds(), KilledPlayerName = c.Role.Name });
+                kills[index].Add(new BossKillLog { KillTime = (uint)Clock.Unix.ToUnixTimeSeconds(), KilledPlayerName = c.Role.Name });
             }
             Log.Info(c.Name, "kills boss " + monster.Name);
         }
