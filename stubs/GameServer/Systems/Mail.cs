@@ -22,7 +22,7 @@ namespace ServerStandIn
     /// <summary>
     /// On entering, the role gets its mail list (type 1). Opening a mail marks it read and answers
     /// its text and attachment (3); taking the attachment puts the item in the bag (RoleRecord.Items,
-    /// the bag's add-goods message) and answers the mail's new state (5).
+    /// the bag's add-goods message) and answers the mail's new state (5); with a full bag it stays in the mail, unanswered.
     /// </summary>
     public class Mail : GameSystem
     {
@@ -71,6 +71,11 @@ namespace ServerStandIn
                 MailRecord mail = Find(c, MySerializer.Deserialize<MSGC2S_MAILRECORD_GETITEM>(body).mailid);
                 if (mail == null || mail.Item == null || mail.Taken)
                     return;
+                if (Bag.FreePos(c.Role.Items, c.Role.BagSize) < 0)
+                {
+                    Log.Info(c.Name, "mail " + mail.Id + ": attachment kept, the bag of '" + c.Role.Name + "' is full");
+                    return;
+                }
                 ItemRecord item = mail.Item;
                 Rewards.ToBag(c, item);
                 mail.Taken = true;
