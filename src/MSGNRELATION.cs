@@ -109,9 +109,8 @@ public class FriendInfo
                 return 0;
             }
 
-            // The float cast can lose precision on large times, and a logout time after the server
-            // time wraps around in the uint cast.
-            return (uint)((float)Global.ServerTime / 1000 - OffLineTime);
+            // A logout time after the server time wraps around in the uint cast.
+            return (uint)(Global.ServerTime / 1000 - OffLineTime);
         }
 
     }

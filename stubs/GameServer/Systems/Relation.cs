@@ -10,7 +10,8 @@ namespace ServerStandIn
     /// friend list (2, to both). Blocking a role takes it off the friend lists and puts it on the
     /// block list (2); removing sends 3. On entering, the role gets its friends with the waiting
     /// requests (7, a request marked by its applytime) and its block list. The recommend list is
-    /// the other roles online that are neither friends nor blocked.
+    /// the other roles online that are neither friends nor blocked. A friend offline shows when it
+    /// left (RoleRecord.LeftAt); its friends online are told when it leaves.
     /// </summary>
     public class Relation : GameSystem
     {
@@ -157,6 +158,18 @@ namespace ServerStandIn
             }
         }
 
+        /// <summary>A role leaving: its friends online get its offline time (MSGS2C_NRELATION_UPDATE, 20/63 → UpdateSocialInfo).</summary>
+        public override void Left(Client c)
+        {
+            MSGS2C_NRELATION_UPDATE u = new MSGS2C_NRELATION_UPDATE();
+            u.id = c.Role.CharId;
+            u.level = (uint)c.Role.Level;
+            u.offtime = (uint)System.DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            u.mapid = (uint)c.Role.MapId;
+            foreach (Client there in c.Role.Friends.Select(Online).Where(o => o != null))
+                there.Send(u);
+        }
+
         /// <summary>The client of that role when it is online, else null.</summary>
         internal static Client Online(uint charId)
         {
@@ -192,6 +205,7 @@ namespace ServerStandIn
             f.occStage = r.OccStage;
             f.headid = r.Head;
             f.mapid = (uint)r.MapId;
+            f.OffLineTime = Online(r.CharId) == null ? r.LeftAt : 0;
             return f;
         }
 
