@@ -780,12 +780,18 @@ public class TradeManager : UnitySingleton<TradeManager>,IManager
 
     public void SetPrayInfo(MSGS2C_FAMILY_PRAYINFO TradePrayMsg)
     {
-        
+        myTradePayInfo.scole = (int)TradePrayMsg.prayscore;
+        myTradePayInfo.nomalCount = (int)TradePrayMsg.goldcount;
+        myTradePayInfo.highCount = (int)TradePrayMsg.gemcount;
+        SetMaxPrayScole(myTradePayInfo.scole);
+        TradePrayLevel level = GetPrayLevel();
+        myTradePayInfo.scoleLevell = level == null ? 0 : level.scorelevel;
+        myTradePayInfo.buffAdd = level == null ? 0 : level.addexp;
     }
 
     public int GetPrayMaxCount()
     {
-       return 0;
+       return tradeConfig.pray.MaxBuyNum;
     }
 
     public bool HavePrayBunNum()

@@ -50,7 +50,7 @@ public class GuildTests : IClassFixture<GuildTests.Two>
     }
 }
 
-/// <summary>The guild's HQ, boss and war windows on a seeded guild (jobs 49-51).</summary>
+/// <summary>The guild's HQ, offerings, boss and war windows on a seeded guild (jobs 49-51).</summary>
 public class GuildHallTests : IClassFixture<GuildHallTests.Seeded>
 {
     /// <summary>Arden leads the Lions (funds 1500, one territory, boss scores) with 150 contribution; Bryn leads the Wolves.</summary>
@@ -96,6 +96,20 @@ public class GuildHallTests : IClassFixture<GuildHallTests.Seeded>
         Assert.Contains("The guild's supplies are too low.", output);
         Assert.Contains("Arden", output.Substring(output.IndexOf("dump _UIRoot/Center/UITradeBoss")));
         Assert.Contains("guild boss rank", world.Game.ServerLog);
+        Assert.DoesNotContain("EXCEPTION", output);
+    }
+
+    [Fact]
+    public void OfferingsAreMadeUpToTheDaysCount_ThenRefusedWithTheTip()
+    {
+        const string Altar = "_UIRoot/Center/UITradeSacrifice";
+        const string Offer = "call " + Altar + "/Item_Drink1 Item_TradeSacrifice Buy\nwait 1\n";
+        string output = world.Run(Open + "click " + Build + "/TradeBuild/textureBg/Item_Build4\nwait 2\n" + Offer + Offer + Offer
+            + "dump " + Altar + "\ncall " + Altar + "/Item_Drink1 Item_TradeSacrifice Buy\n" + Tip + "call " + Altar + " UITradeSacrifice _OnClick btnClose\n");
+
+        Assert.Contains("Offerings today: 3/3", output);
+        Assert.Contains("Lab_Exp  [label \"3/100\"]", output);
+        Assert.Contains("No offerings left today.", output);
         Assert.DoesNotContain("EXCEPTION", output);
     }
 

@@ -26,6 +26,8 @@ namespace ServerStandIn
         public List<int> Territories { get; set; } = new List<int>();
         /// <summary>Notes other guilds left on the guild's league board (GuildLeague.cs).</summary>
         public List<GuildNote> LeagueNotes { get; set; } = new List<GuildNote>();
+        /// <summary>The altar's offering score, one point an offering of any member (GuildHQ.cs).</summary>
+        public uint PrayScore { get; set; }
 
         public GuildMember Member(uint roleId)
         {
@@ -60,6 +62,10 @@ namespace ServerStandIn
         public uint BossScore { get; set; }
         public int BossDay { get; set; }
         public int BossEnters { get; set; }
+        /// <summary>The offerings (GuildHQ.cs): the day (yyyyMMdd) they count for, and those made that day for gold and for gems.</summary>
+        public int PrayDay { get; set; }
+        public int PrayGold { get; set; }
+        public int PrayGem { get; set; }
     }
 
     /// <summary>One log line: a language id and its %s arguments (joined with U+3000, as DataManager.GetString splits them).</summary>

@@ -10,6 +10,8 @@ namespace ServerStandIn
     {
         // MSGS2C_FAMILY_PRAYINFO.mType 1 opens the offering window's data (UITradeSacrifice.bOpen).
         private const byte PrayOpen = 1;
+        // mType 2 redraws it after an offering (UITradeSacrifice.bRefresh).
+        private const byte PrayDone = 2;
         // MSGC2S_FAMILY_UPGRADEBUILD.type 1 is the guild's own level (UITradeLevelUp.TryToUp).
         private const byte GuildLevel = 1;
 
@@ -21,6 +23,7 @@ namespace ServerStandIn
                 yield return Of<MSGC2S_FAMILY_UPGRADESKILL>();
                 yield return Of<MSGC2S_FAMILY_UPGRADEBUILD>();
                 yield return Of<MSGC2S_FAMILY_QUESTPRAYINFO>();
+                yield return Of<MSGC2S_FAMILY_PRAY>();
                 yield return Of<MSGC2S_FAMILY_QUESTDEPOTLIST>();
                 yield return Of<MSGC2S_FAMILY_DICE>();
                 yield return Of<MSGC2S_FAMILY_DICE_REWARD>();
@@ -44,7 +47,10 @@ namespace ServerStandIn
                         Upgrade(c, g, MySerializer.Deserialize<MSGC2S_FAMILY_UPGRADEBUILD>(body).type);
                         break;
                     case 0x19:
-                        SendPray(c, g);
+                        SendPray(c, g, PrayOpen);
+                        break;
+                    case 0x1a:
+                        Pray(c, g, MySerializer.Deserialize<MSGC2S_FAMILY_PRAY>(body).prayType);
                         break;
                     case 100:
                         SendDepot(c, g);
@@ -149,14 +155,63 @@ namespace ServerStandIn
             Log.Info(c.Name, "guild " + g.Id + " upgraded to level " + g.Level + " for " + need + ", funds left " + g.Money);
         }
 
-        /// <summary>The role's offering record (MSGS2C_FAMILY_PRAYINFO): nothing offered yet today.</summary>
-        private static void SendPray(Client c, GuildRecord g)
+        /// <summary>The altar's score and the role's offerings today (MSGS2C_FAMILY_PRAYINFO), and their count as the window reads it (the Pray row's NumScript).</summary>
+        private static void SendPray(Client c, GuildRecord g, byte mType)
         {
+            if (g == null)
+                return;
+            GuildMember m = PrayToday(g.Member(c.Role.CharId));
+            XElement pray = Guild.Config(c).Element("Pray") ?? new XElement("Pray");
+            Rewards.ScriptVar(c, (string)pray.Attribute("NumScript") ?? string.Empty, m.PrayGold + m.PrayGem);
             MSGS2C_FAMILY_PRAYINFO info = new MSGS2C_FAMILY_PRAYINFO();
-            info.mType = PrayOpen;
+            info.prayscore = g.PrayScore;
+            info.goldcount = (uint)m.PrayGold;
+            info.gemcount = (uint)m.PrayGem;
+            info.mType = mType;
             c.Send(info);
         }
-    
+
+        /// <summary>The member's offering record, its daily offerings started afresh on a new day.</summary>
+        private static GuildMember PrayToday(GuildMember m)
+        {
+            int day = int.Parse(DateTime.UtcNow.ToString("yyyyMMdd"));
+            if (m.PrayDay != day)
+            {
+                m.PrayDay = day;
+                m.PrayGold = 0;
+                m.PrayGem = 0;
+            }
+            return m;
+        }
+
+        /// <summary>
+        /// An offering (the Pray row's PGood of that Index): within the row's MaxBuyNum a day, its
+        /// Price in its PriceType paid; one point on the guild's altar (the tables give an offering no
+        /// score of its own).
+        /// </summary>
+        private static void Pray(Client c, GuildRecord g, byte index)
+        {
+            if (g == null)
+                return;
+            GuildMember m = PrayToday(g.Member(c.Role.CharId));
+            XElement pray = Guild.Config(c).Element("Pray") ?? new XElement("Pray");
+            XElement good = pray.Elements("PrayGood").Elements("PGood").FirstOrDefault(e => Tables.Int(e, "Index") == index);
+            EMoneyList type = (EMoneyList)Rewards.Int(good, "PriceType");
+            if (good == null || m.PrayGold + m.PrayGem >= Tables.Int(pray, "MaxBuyNum") || !Wallet.Pay(c, type, (uint)Tables.Int(good, "Price")))
+            {
+                Log.Info(c.Name, "offering " + index + " refused (" + (m.PrayGold + m.PrayGem) + " today)");
+                return;
+            }
+            if (type == EMoneyList.EML_GEM)
+                m.PrayGem++;
+            else
+                m.PrayGold++;
+            g.PrayScore++;
+            c.Save();
+            SendPray(c, g, PrayDone);
+            Log.Info(c.Name, "offering " + index + " for " + Tables.Int(good, "Price") + " " + type + ": " + (m.PrayGold + m.PrayGem) + " today, altar score " + g.PrayScore);
+        }
+
         /// <summary>
         /// The guild depot (UITradeDepot.SetData): the goods in it and its log. Goods reach it only from
         /// the bag (DONATEDEPOTGOODS), whose items this store does not keep, so it holds none.
