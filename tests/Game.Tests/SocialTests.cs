@@ -1,9 +1,9 @@
 using Xunit;
 
-/// <summary>Chat, friends, mail and invitation codes between two players in the world (jobs 42-45).</summary>
+/// <summary>Chat, friends, mail, invitation codes and red packets between two players in the world (jobs 42-45, 47).</summary>
 public class SocialTests : IClassFixture<SocialTests.Two>
 {
-    /// <summary>Arden (a one-slot bag, two mails carrying potions, and Cara, on a third account, long offline, as a friend) and Bryn, both in the map.</summary>
+    /// <summary>Arden (a one-slot bag, two mails carrying potions, and Cara, on a third account, long offline, as a friend) and Bryn (VIP time, 500 gems), both in the map and in the guild Lions.</summary>
     public class Two : World
     {
         public readonly GameSession.PlayerRun Other;
@@ -11,7 +11,10 @@ public class SocialTests : IClassFixture<SocialTests.Two>
         public Two() : base(HeroWith("\"BagSize\":1,\"Friends\":[100003],\"Mails\":[{\"Id\":1,\"From\":\"System\",\"Title\":\"Welcome\",\"Text\":\"Take these.\","
             + "\"SendTime\":\"2026-12-13 09:00\",\"Item\":{\"Id\":900001,\"Name\":\"hp_potion\",\"Amount\":5}},{\"Id\":2,\"From\":\"System\",\"Title\":\"More\","
             + "\"Text\":\"And these.\",\"SendTime\":\"2026-12-13 10:00\",\"Item\":{\"Id\":900002,\"Name\":\"hp_potion\",\"Amount\":3}}]}]},"
-            + "{\"Id\":1003,\"Name\":\"cara1\",\"Password\":\"pw3\",\"Roles\":[{\"CharId\":100003,\"Name\":\"Cara\",\"Occupation\":1,\"Level\":1,\"ZoneId\":1,\"MapId\":1,\"LeftAt\":1700000000,\"Friends\":[100001]"))
+            + "{\"Id\":1003,\"Name\":\"cara1\",\"Password\":\"pw3\",\"Roles\":[{\"CharId\":100003,\"Name\":\"Cara\",\"Occupation\":1,\"Level\":1,\"ZoneId\":1,\"MapId\":1,\"LeftAt\":1700000000,\"Friends\":[100001]")
+            .Replace("\"MaxMp\":100}]}]}", "\"MaxMp\":100,\"Gem\":500,\"Vip\":3,\"VipTime\":4000000000}]}]}")
+            .Replace("{\"NextAccountId\"", "{\"Guilds\":[{\"Id\":1,\"Name\":\"Lions\",\"LeaderId\":100001,"
+            + "\"Members\":[{\"RoleId\":100001,\"Name\":\"Arden\",\"Job\":3},{\"RoleId\":100002,\"Name\":\"Bryn\",\"Job\":1}]}],\"NextAccountId\""))
         {
             Other = Second();
         }
@@ -88,5 +91,25 @@ public class SocialTests : IClassFixture<SocialTests.Two>
         Assert.Contains("Enter an invitation code first.", theirs);
         Assert.Contains("Lab_N  [label \"Arden\"]", theirs);
         Assert.DoesNotContain("EXCEPTION", theirs);
+    }
+
+    [Fact]
+    public void ARedPacketFromAVipMemberIsGrabbedByAnother_AndOneWithoutVipGetsTheTip()
+    {
+        const string Packets = "_UIRoot/Center/UIHongBao";
+        const string Open = "call _UIRoot/Bottom/UIBottom UIBottom_new _OnClick Btn_Trade\nwait 2\ncall _UIRoot/Center/UITrade/UITradeManage UIMyTrade _OnClick Btn_TradeInfo\nwait 2\n"
+            + "call _UIRoot/Center/UITrade/UITradeManage/objTradeInfo UITradeMembers _OnClick BtnHongBao\nwait 1\n";
+        world.Other.Run(Open + "call " + Packets + " UIHongBao _OnClick btnSend\nwait 1\ntype " + Packets + "/UISend/Item_Value/InputValue 50\n"
+            + "call " + Packets + "/UISend UIHongBaoSend OnValueChange\ntype " + Packets + "/UISend/Item_Num/InputNum 2\ncall " + Packets + "/UISend UIHongBaoSend OnNumChange\n"
+            + "call " + Packets + "/UISend UIHongBaoSend _OnClick " + Packets + "/UISend/btnSend\nwait 2\ncall " + Packets + " UIHongBao _OnClick btnClose\n");
+        string mine = world.Run(Open + "call " + Packets + " UIHongBao _OnClick btnSend\nwait 0.3\ndump _UIRoot/Center/UINormalTip\n"
+            + "call " + Packets + " UIHongBao _OnClickItem " + Packets + "/Panel/Grid/item0\nwait 2\ndump " + Packets + "\ncall " + Packets + " UIHongBao _OnClick btnClose\n");
+
+        Assert.Contains("Only VIP members of a guild can send red packets.", mine);
+        Assert.Contains("red packet 1 from 'Bryn': 50 gems in 2 shares, 'Good fortune to all!'; gems left 450", world.Game.ServerLog);
+        Assert.Contains("labGet  [label \"25\"]", mine);
+        Assert.Contains("labInfo  [label \"2 shares of 50 gems, 1 left\"]", mine);
+        Assert.Contains("'Arden' grabs 25 gems of red packet 1 (1/2), gems now 25", world.Game.ServerLog);
+        Assert.DoesNotContain("EXCEPTION", mine);
     }
 }

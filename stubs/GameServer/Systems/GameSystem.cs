@@ -113,6 +113,7 @@ namespace ServerStandIn
             new GuildLeague(),
             new GuildWar(),
             new GuildBoss(),
+            new RedPacket(),
             new Bag(),
             new Equip(),
             new HpPool(),

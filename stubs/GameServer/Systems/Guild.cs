@@ -28,6 +28,8 @@ namespace ServerStandIn
         public List<GuildNote> LeagueNotes { get; set; } = new List<GuildNote>();
         /// <summary>The altar's offering score, one point an offering of any member (GuildHQ.cs).</summary>
         public uint PrayScore { get; set; }
+        /// <summary>The red packets its members sent (RedPacket.cs).</summary>
+        public List<RedPacketRecord> RedPackets { get; set; } = new List<RedPacketRecord>();
 
         public GuildMember Member(uint roleId)
         {
@@ -66,6 +68,9 @@ namespace ServerStandIn
         public int PrayDay { get; set; }
         public int PrayGold { get; set; }
         public int PrayGem { get; set; }
+        /// <summary>The red packets (RedPacket.cs): the day (yyyyMMdd) and the gems sent in packets that day.</summary>
+        public int RedDay { get; set; }
+        public int RedSent { get; set; }
     }
 
     /// <summary>One log line: a language id and its %s arguments (joined with U+3000, as DataManager.GetString splits them).</summary>
