@@ -53,10 +53,10 @@ public class GuildTests : IClassFixture<GuildTests.Two>
 /// <summary>The guild's HQ, offerings, boss and war windows on a seeded guild (jobs 49-51).</summary>
 public class GuildHallTests : IClassFixture<GuildHallTests.Seeded>
 {
-    /// <summary>Arden leads the Lions (funds 1500, one territory, boss scores) with 150 contribution; Bryn leads the Wolves.</summary>
+    /// <summary>Arden, with a sword, leads the Lions (funds 1500, one territory, boss scores) with 150 contribution; Bryn leads the Wolves.</summary>
     public class Seeded : World
     {
-        public Seeded() : base(HeroWith("\"Level\":10,\"Gold\":50000,\"FamilyCont\":150").Replace("{\"NextAccountId\"", "{\"Guilds\":["
+        public Seeded() : base(HeroWith("\"Level\":10,\"Gold\":50000,\"FamilyCont\":150," + CombatTests.Sword).Replace("{\"NextAccountId\"", "{\"Guilds\":["
             + "{\"Id\":1,\"Name\":\"Lions\",\"Level\":1,\"LeaderId\":100001,\"Notice\":\"Welcome\",\"Money\":1500,\"Tokens\":120,\"Territories\":[1],"
             + "\"OccupyCount\":1,\"Members\":[{\"RoleId\":100001,\"Name\":\"Arden\",\"Level\":10,\"Occupation\":1,\"Job\":3,\"BossScore\":150}]},"
             + "{\"Id\":2,\"Name\":\"Wolves\",\"Level\":1,\"LeaderId\":100002,\"Notice\":\"\",\"AutoJoin\":1,\"Tokens\":80,"
@@ -110,6 +110,21 @@ public class GuildHallTests : IClassFixture<GuildHallTests.Seeded>
         Assert.Contains("Offerings today: 3/3", output);
         Assert.Contains("Lab_Exp  [label \"3/100\"]", output);
         Assert.Contains("No offerings left today.", output);
+        Assert.DoesNotContain("EXCEPTION", output);
+    }
+
+    [Fact]
+    public void TheGuildBossIsFoughtInItsRoom_ItsDamageRanked_AndItsKillEndsTheFight()
+    {
+        string output = world.Run(Open + "click " + Build + "/TradeBuild/textureBg/Item_Build7\nwait 1\ncall _UIRoot/Center/UITradeBoss UITradeBoss _OnClick btn_Attack\nwait 4\n"
+            + CombatTests.BottomRight + "btn_ChangeTarget\nwait 1\n" + CombatTests.Skill0 + "wait 8\ndump _UIRoot/Center/UITradeBossHurt\n"
+            + "dump _UIRoot/Center/UIMessageTip\ncall _UIRoot/Center/UIMessageTip UI_Message _OnClick ButtonA\nwait 3\n");
+
+        Assert.Contains("role 100001 enters map 801 (resource 1501, usage 108)", world.Game.ServerLog);
+        Assert.Contains("guild boss killed in guild 1's room: score 410", world.Game.ServerLog);
+        Assert.Matches(@"Item_BossHurt1\s+Label_Name  \[label ""Arden""\]\s+Label_Hurt  \[label ""410""\]", output);
+        Assert.Contains("The guild boss is down! Your damage score 410", output);
+        Assert.Matches(@"role 100001 enters map 1 \(resource 1001, usage 0\)", world.Game.ServerLog);
         Assert.DoesNotContain("EXCEPTION", output);
     }
 

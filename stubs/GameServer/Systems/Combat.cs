@@ -146,6 +146,7 @@ namespace ServerStandIn
             }
             Seen(c, Hurt(ObjectType.NTYPE_PLAYER, c.Role.CharId, ObjectType.NTYPE_MONSTER, target.TempId, left, skill.Id, skill.Level, damage));
             Log.Info(c.Name, "hits " + target.Name + " " + target.TempId + " for " + damage + ": " + left + "/" + target.MaxHp + " left");
+            GuildBoss.Hit(c, damage, left);
             if (left == 0)
             {
                 Seen(c, Dead(ObjectType.NTYPE_PLAYER, c.Role.CharId, ObjectType.NTYPE_MONSTER, target.TempId, target.X, target.Z));

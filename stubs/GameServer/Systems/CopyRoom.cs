@@ -133,10 +133,7 @@ namespace ServerStandIn
             rr.Room = room;
             rr.Since = Now();
             rr.Over = false;
-            if (!Systems.Others(c).Any(o => o.Role.MapId == room))
-                foreach (Shape s in MapShapes.Of(c.Tables, room))
-                    lock (s)
-                        s.Hp = s.MaxHp;
+            Regions.Refill(c, room);
             Log.Info(c.Name, "enters room " + room + " (entry " + rr.Entries[entries] + " today)");
             return Regions.Enter(c, room);
         }
@@ -330,6 +327,15 @@ namespace ServerStandIn
             XElement map = Map(tables, mapId);
             XElement region = map == null ? null : map.Element("MAP_REGION_LIST")?.Element("REGION");
             return region == null ? 0 : Tables.Int(region, "REGIONAI");
+        }
+
+        /// <summary>Brings the map's monsters back to full when no other role is on it (a new run of an instance map).</summary>
+        public static void Refill(Client c, int mapId)
+        {
+            if (!Systems.Others(c).Any(o => o.Role.MapId == mapId))
+                foreach (Shape s in MapShapes.Of(c.Tables, mapId))
+                    lock (s)
+                        s.Hp = s.MaxHp;
         }
 
         /// <summary>Moves the role onto that map; false when the map is not in the table.</summary>

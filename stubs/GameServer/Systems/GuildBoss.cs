@@ -122,7 +122,8 @@ namespace ServerStandIn
         /// <summary>
         /// Entering the boss room: an officer of a guild, entries today below FamilyBoss maxentercount,
         /// the EnterCount row of this entry paid (costtype a money record). The role enters the boss room
-        /// on its map (scene usage FVE), and gets the room's damage rank and its own score.
+        /// (the mapconfig map of scene usage FVE, whose boss its spawn table places, brought back to full
+        /// when no other role is in it), and gets the room's damage rank and its own score.
         /// </summary>
         private static void Enter(Client c, GuildRecord g)
         {
@@ -144,18 +145,16 @@ namespace ServerStandIn
             c.Save();
             SendEnters(c, m);
 
-            MSGS2C_RGNENTER room = new MSGS2C_RGNENTER();
-            room.nMapID = c.Role.MapId;
-            room.nMapResID = c.Role.MapResId;
-            room.nRegionID = c.Role.RegionId;
-            room.nRegionResID = c.Role.MapResId;
-            room.fX = c.Role.X;
-            room.fZ = c.Role.Z;
-            room.usage = FveUsage;
-            room.occupationcountry = c.Role.Country;
-            room.dir = (int)c.Role.Dir;
-            c.Send(room);
+            int room = c.Tables.Rows("mapconfig", "MAP_ITEM").Select(e => Tables.Int(e, "MAPID")).FirstOrDefault(id => Regions.Usage(c.Tables, id) == FveUsage);
+            Regions.Refill(c, room);
+            Regions.Enter(c, room);
+            SendRoom(c, g, m);
+            Log.Info(c.Name, "enters guild " + g.Id + "'s boss room (entry " + m.BossEnters + " today, " + cost + " paid)");
+        }
 
+        /// <summary>The room's damage rank (members in the room today by score) and the role's own score.</summary>
+        private static void SendRoom(Client c, GuildRecord g, GuildMember m)
+        {
             MSGS2C_FVE_ROOMPLAYERRANK rank = new MSGS2C_FVE_ROOMPLAYERRANK();
             rank.selfscore = m.BossScore;
             rank.data = g.Members.Where(o => o.BossEnters > 0 && o.BossDay == m.BossDay).OrderByDescending(o => o.BossScore).Select((o, i) =>
@@ -172,7 +171,35 @@ namespace ServerStandIn
             MSGS2C_FVE_SCORE score = new MSGS2C_FVE_SCORE();
             score.score = m.BossScore;
             c.Send(score);
-            Log.Info(c.Name, "enters guild " + g.Id + "'s boss room (entry " + m.BossEnters + " today, " + cost + " paid), " + rank.num + " in the room");
+        }
+
+        /// <summary>
+        /// A hit on a monster in the boss room (Combat): the damage adds to the member's damage score,
+        /// and the room's rank and the score go out; the boss killed ends the fight (MSGS2C_FVE_FIGHTRESULT:
+        /// the member's score, the same for the day, the guild's total; the client's tip then leaves the room).
+        /// </summary>
+        public static void Hit(Client c, ulong damage, ulong left)
+        {
+            if (Regions.Usage(c.Tables, c.Role.MapId) != FveUsage)
+                return;
+            lock (c.Store.Guilds)
+            {
+                GuildRecord g = Guild.Of(c);
+                if (g == null)
+                    return;
+                GuildMember m = g.Member(c.Role.CharId);
+                m.BossScore += (uint)damage;
+                c.Save();
+                SendRoom(c, g, m);
+                if (left > 0)
+                    return;
+                MSGS2C_FVE_FIGHTRESULT end = new MSGS2C_FVE_FIGHTRESULT();
+                end.currscore = m.BossScore;
+                end.dayscore = m.BossScore;
+                end.dayfamilyscore = Score(g);
+                c.Send(end);
+                Log.Info(c.Name, "guild boss killed in guild " + g.Id + "'s room: score " + m.BossScore + ", guild " + end.dayfamilyscore);
+            }
         }
 
         /// <summary>The guild hunt's state (MSGS2C_FAMILY_HUNT_STATUS): hunts this week (none started: no hunt is open, the hunt's activity is closed), status 2 idle.</summary>
