@@ -174,7 +174,7 @@ namespace ServerStandIn
         /// <summary>The member's offering record, its daily offerings started afresh on a new day.</summary>
         private static GuildMember PrayToday(GuildMember m)
         {
-            int day = int.Parse(DateTime.UtcNow.ToString("yyyyMMdd"));
+            int day = int.Parse(Clock.UtcNow.ToString("yyyyMMdd"));
             if (m.PrayDay != day)
             {
                 m.PrayDay = day;

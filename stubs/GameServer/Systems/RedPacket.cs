@@ -190,7 +190,7 @@ namespace ServerStandIn
         /// <summary>The member's record, its gems sent started afresh on a new day.</summary>
         private static GuildMember Today(GuildMember m)
         {
-            int day = int.Parse(DateTime.UtcNow.ToString("yyyyMMdd"));
+            int day = int.Parse(Clock.UtcNow.ToString("yyyyMMdd"));
             if (m.RedDay != day)
             {
                 m.RedDay = day;

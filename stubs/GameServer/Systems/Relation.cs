@@ -164,7 +164,7 @@ namespace ServerStandIn
             MSGS2C_NRELATION_UPDATE u = new MSGS2C_NRELATION_UPDATE();
             u.id = c.Role.CharId;
             u.level = (uint)c.Role.Level;
-            u.offtime = (uint)System.DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            u.offtime = (uint)Clock.Unix.ToUnixTimeSeconds();
             u.mapid = (uint)c.Role.MapId;
             foreach (Client there in c.Role.Friends.Select(Online).Where(o => o != null))
                 there.Send(u);
