@@ -184,6 +184,7 @@ public class GamePlayer
         if (t.IsEnum) return Enum.Parse(t, s);
         if (t == typeof(GameObject)) return Find(s);
         if (typeof(Component).IsAssignableFrom(t)) return Find(s).GetComponent(t);
+        if (t == typeof(Vector3)) { float[] v = s.Split(',').Select(Number).ToArray(); return new Vector3(v[0], v[1], v[2]); }
         return System.Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
     }
 

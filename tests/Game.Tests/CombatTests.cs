@@ -1,4 +1,5 @@
 using System.Globalization;
+using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -36,8 +37,13 @@ public class CombatTests : IClassFixture<CombatTests.Armed>
     }
 
     [Fact]
-    public void TheJoystickAndATapOnTheGroundMoveTheRole_AndTheServerStoresWhereItStops()
+    public void ATapOnAMonsterSelectsIt_TheJoystickAndATapOnTheGroundMoveTheRole_AndTheServerStoresWhereItStops()
     {
+        // A monster the other tests have not killed: the wolves, then the goblin.
+        string monster = new[] { "M_3", "M_4", "M_5" }.First(m => Regex.IsMatch(world.Run("call DynamicObject/" + m + " Monster get_Hp\n"), "= [1-9]"));
+        string selected = Run(World.TapOn(world.Player, monster) + "wait 1\ndump _UIRoot/Top\n").Output;
+        Assert.Matches("LabelName  \\[label \"(Grey Wolf|Goblin)\"\\]\\s+LabLvl  \\[label \"[1-9]", selected);
+
         var (output, log) = Run(Position + "touch 160 150 160 250 1\nwait 1\n" + Position + "click _UIRoot/Other 800 250\nwait 3\n" + Position);
 
         MatchCollection at = Regex.Matches(output, @"= \(([-\d.]+), [-\d.]+, ([-\d.]+)\)");

@@ -1,14 +1,14 @@
 using Xunit;
 
-/// <summary>Chat, friends, mail and invitation codes between two players in the world (jobs 42-45).</summary>
+/// <summary>Chat, friends, the block list, mail and invitation codes between two players in the world (jobs 42-45), and inspecting the other (job 21).</summary>
 public class SocialTests : IClassFixture<SocialTests.Two>
 {
-    /// <summary>Arden (with a mail carrying five potions) and Bryn, both in the map.</summary>
+    /// <summary>Arden (power 120, with a mail carrying five potions) and Bryn, both in the map.</summary>
     public class Two : World
     {
-        public readonly GameSession.PlayerRun Other;
+        public GameSession.PlayerRun Other;
 
-        public Two() : base(HeroWith("\"Mails\":[{\"Id\":1,\"From\":\"System\",\"Title\":\"Welcome\",\"Text\":\"Take these.\","
+        public Two() : base(HeroWith("\"Power\":120,\"Mails\":[{\"Id\":1,\"From\":\"System\",\"Title\":\"Welcome\",\"Text\":\"Take these.\","
             + "\"SendTime\":\"2026-12-13 09:00\",\"Item\":{\"Id\":900001,\"Name\":\"hp_potion\",\"Amount\":5}}]"))
         {
             Other = Second();
@@ -16,6 +16,7 @@ public class SocialTests : IClassFixture<SocialTests.Two>
     }
 
     const string Social = "_UIRoot/Center/UISocialMail";
+    const string Top = "call _UIRoot/Top/UITop UITop _OnClick ";
     readonly Two world;
 
     public SocialTests(Two world)
@@ -79,5 +80,34 @@ public class SocialTests : IClassFixture<SocialTests.Two>
         Assert.Contains("Enter an invitation code first.", theirs);
         Assert.Contains("Lab_N  [label \"Arden\"]", theirs);
         Assert.DoesNotContain("EXCEPTION", theirs);
+    }
+
+    [Fact]
+    public void ATapOnTheOtherPlayerSelectsHim_AndItsLookButtonShowsHisLevelClassAndPower()
+    {
+        string theirs = world.Other.Run(World.TapOn(world.Other, "P_100001") + "wait 1\n" + Top + "Normal\n" + Top + "Btn_Look\nwait 2\n"
+            + "dump _UIRoot/Top\ndump _UIRoot/Center/UIOtherInfo\ncall _UIRoot/Center/UIOtherInfo UIOtherInfo Hide\n");
+
+        Assert.Contains("LabelName  [label \"Arden\"]", theirs);
+        Assert.Contains("inspect 100001 (Arden)", world.Game.ServerLog);
+        Assert.Contains("LabLvOcc  [label \"Lv.1  Warrior\"]", theirs);
+        Assert.Contains("Label_FP  [label \"120\"]", theirs);
+        Assert.DoesNotContain("EXCEPTION", theirs);
+    }
+
+    [Fact]
+    public void TheBlockButtonOfTheTappedPlayerPutsHimOnTheBlockList_StillThereAfterLoggingInAgain()
+    {
+        const string Blocked = "call _UIRoot/Bottom/UIBottom UIBottom_new _OnClick Btn_Social\nwait 2\ncall " + Social + "/PSocial UISocialNew _OnClick T_HMD\n"
+            + "wait 1\ndump " + Social + "/PSocial/RoleList\n";
+        string theirs = world.Other.Run(World.TapOn(world.Other, "P_100001") + "wait 1\n" + Top + "Normal\n" + Top + "Btn_Black\nwait 0.5\n"
+            + "call _UIRoot/Center/UIMessageTip UI_Message _OnClick ButtonB\nwait 2\n" + Blocked + "call " + Social + " UISocialMail _OnClick btnClose\n");
+        world.Other = world.Second("persistent3");
+        string again = world.Other.Run(Blocked);
+
+        Assert.Contains("'Bryn' blocks 'Arden'", world.Game.ServerLog);
+        Assert.Contains("labName  [label \"Arden\"]", theirs);
+        Assert.Contains("labName  [label \"Arden\"]", again);
+        Assert.DoesNotContain("EXCEPTION", theirs + again);
     }
 }

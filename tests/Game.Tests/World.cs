@@ -1,4 +1,6 @@
 using System;
+using System.Globalization;
+using System.Text.RegularExpressions;
 
 /// <summary>
 /// An entered world shared by the tests of one class (xunit's IClassFixture): the server stand-in with a seeded
@@ -78,15 +80,27 @@ public class World : IDisposable
         return Player.Run(commands);
     }
 
-    /// <summary>A second player, logged in with bob1 and in the same map.</summary>
-    public GameSession.PlayerRun Second()
+    /// <summary>A second player, logged in with bob1 and in the same map; called again with another PlayerPrefs
+    /// folder, the second player quits and logs in again.</summary>
+    public GameSession.PlayerRun Second(string persistent = "persistent2")
     {
-        second = Game.StartPlayer(Speed, "persistent2");
+        if (second != null) second.Dispose();
+        second = Game.StartPlayer(Speed, persistent);
         Enter(second, "bob1", "pw1");
         return second;
     }
 
     GameSession.PlayerRun second;
+
+    /// <summary>A tap on the map where the player's camera shows the shape (a child of DynamicObject: P_100002, M_3...),
+    /// 1.2 above its feet, the middle of its collider (empobj.prefab).</summary>
+    public static string TapOn(GameSession.PlayerRun player, string shape)
+    {
+        Match at = Regex.Match(player.Run("call DynamicObject/" + shape + " Transform get_position\n"), @"= \(([-\d.]+), ([-\d.]+), ([-\d.]+)\)");
+        string middle = at.Groups[1].Value + "," + (float.Parse(at.Groups[2].Value, CultureInfo.InvariantCulture) + 1.2f).ToString(CultureInfo.InvariantCulture) + "," + at.Groups[3].Value;
+        Match screen = Regex.Match(player.Run("call MainCamera Camera WorldToScreenPoint " + middle + "\n"), @"= \(([-\d.]+), ([-\d.]+),");
+        return "click _UIRoot/Other " + screen.Groups[1].Value + " " + screen.Groups[2].Value + "\n";
+    }
 
     public void Dispose()
     {

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): Physics queries (a ray hits the box colliders a scene places, such as a map's ground; nothing else is a physical shape), colliders and CharacterController.
+// Stand-in for the Unity engine (UnityEngine): Physics queries (a ray hits the box colliders a scene or prefab places, such as a map's ground or a role's shape; nothing else is a physical shape), colliders and CharacterController.
 namespace UnityEngine
 {
     public static class Physics
