@@ -85,7 +85,7 @@ public class SocialTests : IClassFixture<SocialTests.Two>
     [Fact]
     public void ATapOnTheOtherPlayerSelectsHim_AndItsLookButtonShowsHisLevelClassAndPower()
     {
-        string theirs = world.Other.Run(World.TapOn(world.Other, "P_100001") + "wait 1\n" + Top + "Normal\n" + Top + "Btn_Look\nwait 2\n"
+        string theirs = world.Other.Run(World.TapOn(world.Other, "P_100001") + "wait 1\n" + Top + "Normal\n" + Top + "Btn_Look\nwait 3\n"
             + "dump _UIRoot/Top\ndump _UIRoot/Center/UIOtherInfo\ncall _UIRoot/Center/UIOtherInfo UIOtherInfo Hide\n");
 
         Assert.Contains("LabelName  [label \"Arden\"]", theirs);
@@ -103,9 +103,12 @@ public class SocialTests : IClassFixture<SocialTests.Two>
         string theirs = world.Other.Run(World.TapOn(world.Other, "P_100001") + "wait 1\n" + Top + "Normal\n" + Top + "Btn_Black\nwait 0.5\n"
             + "call _UIRoot/Center/UIMessageTip UI_Message _OnClick ButtonB\nwait 2\n" + Blocked + "call " + Social + " UISocialMail _OnClick btnClose\n");
         world.Other = world.Second("persistent3");
-        string again = world.Other.Run(Blocked);
+        // Unblocked from the list again, as the other tests want Arden's lines to reach Bryn (UIChat.OnChat drops a blocked sender's).
+        string again = world.Other.Run(Blocked + "call " + Social + "/PSocial UISocialNew _OnCheckRoleInfo " + Social + "/PSocial/RoleList/Wrap/ItemRole0\n"
+            + "call " + Social + "/PSocial UISocialNew _OnClick p_del_hmd\nwait 2\ncall " + Social + " UISocialMail _OnClick btnClose\n");
 
         Assert.Contains("'Bryn' blocks 'Arden'", world.Game.ServerLog);
+        Assert.Contains("'Bryn' unblocks role 100001", world.Game.ServerLog);
         Assert.Contains("labName  [label \"Arden\"]", theirs);
         Assert.Contains("labName  [label \"Arden\"]", again);
         Assert.DoesNotContain("EXCEPTION", theirs + again);

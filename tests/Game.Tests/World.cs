@@ -96,7 +96,7 @@ public class World : IDisposable
     /// 1.2 above its feet, the middle of its collider (empobj.prefab).</summary>
     public static string TapOn(GameSession.PlayerRun player, string shape)
     {
-        Match at = Regex.Match(player.Run("call DynamicObject/" + shape + " Transform get_position\n"), @"= \(([-\d.]+), ([-\d.]+), ([-\d.]+)\)");
+        Match at = Regex.Match(player.Run("wait 1\ncall DynamicObject/" + shape + " Transform get_position\n"), @"= \(([-\d.]+), ([-\d.]+), ([-\d.]+)\)");
         string middle = at.Groups[1].Value + "," + (float.Parse(at.Groups[2].Value, CultureInfo.InvariantCulture) + 1.2f).ToString(CultureInfo.InvariantCulture) + "," + at.Groups[3].Value;
         Match screen = Regex.Match(player.Run("call MainCamera Camera WorldToScreenPoint " + middle + "\n"), @"= \(([-\d.]+), ([-\d.]+),");
         return "click _UIRoot/Other " + screen.Groups[1].Value + " " + screen.Groups[2].Value + "\n";
