@@ -1,14 +1,14 @@
 using Xunit;
 
-/// <summary>Chat, friends, mail, invitation codes and red packets between two players in the world (jobs 42-45, 47).</summary>
+/// <summary>Chat, friends, the block list, mail, invitation codes and red packets between two players in the world (jobs 42-45, 47), and inspecting the other (job 21).</summary>
 public class SocialTests : IClassFixture<SocialTests.Two>
 {
-    /// <summary>Arden (a one-slot bag, two mails carrying potions, and Cara, on a third account, long offline, as a friend) and Bryn (VIP time, 500 gems), both in the map and in the guild Lions.</summary>
+    /// <summary>Arden (power 120, a one-slot bag, two mails carrying potions, and Cara, on a third account, long offline, as a friend) and Bryn (VIP time, 500 gems), both in the map and in the guild Lions.</summary>
     public class Two : World
     {
-        public readonly GameSession.PlayerRun Other;
+        public GameSession.PlayerRun Other;
 
-        public Two() : base(HeroWith("\"BagSize\":1,\"Friends\":[100003],\"Mails\":[{\"Id\":1,\"From\":\"System\",\"Title\":\"Welcome\",\"Text\":\"Take these.\","
+        public Two() : base(HeroWith("\"Power\":120,\"BagSize\":1,\"Friends\":[100003],\"Mails\":[{\"Id\":1,\"From\":\"System\",\"Title\":\"Welcome\",\"Text\":\"Take these.\","
             + "\"SendTime\":\"2026-12-13 09:00\",\"Item\":{\"Id\":900001,\"Name\":\"hp_potion\",\"Amount\":5}},{\"Id\":2,\"From\":\"System\",\"Title\":\"More\","
             + "\"Text\":\"And these.\",\"SendTime\":\"2026-12-13 10:00\",\"Item\":{\"Id\":900002,\"Name\":\"hp_potion\",\"Amount\":3}}]}]},"
             + "{\"Id\":1003,\"Name\":\"cara1\",\"Password\":\"pw3\",\"Roles\":[{\"CharId\":100003,\"Name\":\"Cara\",\"Occupation\":1,\"Level\":1,\"ZoneId\":1,\"MapId\":1,\"LeftAt\":1700000000,\"Friends\":[100001]")
@@ -21,6 +21,7 @@ public class SocialTests : IClassFixture<SocialTests.Two>
     }
 
     const string Social = "_UIRoot/Center/UISocialMail";
+    const string Top = "call _UIRoot/Top/UITop UITop _OnClick ";
     readonly Two world;
 
     public SocialTests(Two world)
@@ -111,5 +112,37 @@ public class SocialTests : IClassFixture<SocialTests.Two>
         Assert.Contains("labInfo  [label \"2 shares of 50 gems, 1 left\"]", mine);
         Assert.Contains("'Arden' grabs 25 gems of red packet 1 (1/2), gems now 25", world.Game.ServerLog);
         Assert.DoesNotContain("EXCEPTION", mine);
+    }
+
+    [Fact]
+    public void ATapOnTheOtherPlayerSelectsHim_AndItsLookButtonShowsHisLevelClassAndPower()
+    {
+        string theirs = world.Other.Run(World.TapOn(world.Other, "P_100001") + "wait 1\n" + Top + "Normal\n" + Top + "Btn_Look\nwait 3\n"
+            + "dump _UIRoot/Top\ndump _UIRoot/Center/UIOtherInfo\ncall _UIRoot/Center/UIOtherInfo UIOtherInfo Hide\n");
+
+        Assert.Contains("LabelName  [label \"Arden\"]", theirs);
+        Assert.Contains("inspect 100001 (Arden)", world.Game.ServerLog);
+        Assert.Contains("LabLvOcc  [label \"Lv.1  Warrior\"]", theirs);
+        Assert.Contains("Label_FP  [label \"120\"]", theirs);
+        Assert.DoesNotContain("EXCEPTION", theirs);
+    }
+
+    [Fact]
+    public void TheBlockButtonOfTheTappedPlayerPutsHimOnTheBlockList_StillThereAfterLoggingInAgain()
+    {
+        const string Blocked = "call _UIRoot/Bottom/UIBottom UIBottom_new _OnClick Btn_Social\nwait 2\ncall " + Social + "/PSocial UISocialNew _OnClick T_HMD\n"
+            + "wait 1\ndump " + Social + "/PSocial/RoleList\n";
+        string theirs = world.Other.Run(World.TapOn(world.Other, "P_100001") + "wait 1\n" + Top + "Normal\n" + Top + "Btn_Black\nwait 0.5\n"
+            + "call _UIRoot/Center/UIMessageTip UI_Message _OnClick ButtonB\nwait 2\n" + Blocked + "call " + Social + " UISocialMail _OnClick btnClose\n");
+        world.Other = world.Second("persistent3");
+        // Unblocked from the list again, as the other tests want Arden's lines to reach Bryn (UIChat.OnChat drops a blocked sender's).
+        string again = world.Other.Run(Blocked + "call " + Social + "/PSocial UISocialNew _OnCheckRoleInfo " + Social + "/PSocial/RoleList/Wrap/ItemRole0\n"
+            + "call " + Social + "/PSocial UISocialNew _OnClick p_del_hmd\nwait 2\ncall " + Social + " UISocialMail _OnClick btnClose\n");
+
+        Assert.Contains("'Bryn' blocks 'Arden'", world.Game.ServerLog);
+        Assert.Contains("'Bryn' unblocks role 100001", world.Game.ServerLog);
+        Assert.Contains("labName  [label \"Arden\"]", theirs);
+        Assert.Contains("labName  [label \"Arden\"]", again);
+        Assert.DoesNotContain("EXCEPTION", theirs + again);
     }
 }
