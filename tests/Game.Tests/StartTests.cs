@@ -16,10 +16,12 @@ public class StartTests
         bool dataInitialized = false;
         AppState.AddListener(info => dataInitialized = true, EAppState._02_DataInitialize);
         string persistent = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
-        var player = new GamePlayer(new Options { Persistent = persistent, Speed = 0 });
+        // Paced as the World tests are: unpaced, the client's game-time timeouts could run out before a refused
+        // loopback connection came back on a busy machine, and the start stopped short of the data.
+        var player = new GamePlayer(new Options { Persistent = persistent, Speed = World.Speed });
 
         player.Start();
-        player.Wait(60);
+        for (int i = 0; i < 60 && GameObject.Find("_UIRoot/Center/UILogin/UIUserXY") == null; i++) player.Wait(1);
 
         Assert.True(dataInitialized);
         GameObject login = GameObject.Find("_UIRoot/Center/UILogin");
