@@ -82,7 +82,7 @@ public class CharacterTests : IClassFixture<CharacterTests.Grown>
         const string Ride = "_UIRoot/Center/UIRideSystem";
         string output = Run(OpenMain + "call " + Main + " UIRoleMainCtrl _OnClick Btn_Ride\nwait 1\ncall " + Ride + " UIRideSystem TryToUp\n" + NoGood
             + "call " + Ride + " UIRideSystem TryAutoUp\nwait 0.5\ncall _UIRoot/Center/UIMessageTip UI_Message _OnClick ButtonB\nwait 1\n"
-            + "dump " + Ride + "\n" + CloseMain, "mount level-up for 20 gems: level 2", "Not enough [55ff55]Mount Feed[-].");
+            + "dump " + Ride + "\n" + CloseMain, "mount level-up for 0 feed and 20 gems: level 2", "Not enough [55ff55]Mount Feed[-].");
         Assert.Contains("Label_LV  [label \"LV.2\"]", output);
     }
 

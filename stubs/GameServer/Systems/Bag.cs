@@ -398,7 +398,7 @@ namespace ServerStandIn
         /// <summary>An item id no item of the role has.</summary>
         public static uint NewId(RoleRecord r)
         {
-            return r.Items.Concat(r.Equips).Concat(r.Depot).Select(i => i.Id).DefaultIfEmpty(0u).Max() + 1;
+            return r.Items.Concat(r.Equips).Concat(r.Depot).Concat(r.OrnamentBag).Concat(r.Ornaments).Select(i => i.Id).DefaultIfEmpty(0u).Max() + 1;
         }
     }
 }

@@ -144,6 +144,9 @@ namespace ServerStandIn
             new Battle(),
             new ArenaPvp(),
             new CrystalDial(),
+            new MedalSystem(),
+            new WingSystem(),
+            new Ornament(),
         };
 
         /// <summary>The clients that have entered a map, for the jobs between players.</summary>
