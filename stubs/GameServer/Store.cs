@@ -210,6 +210,8 @@ namespace ServerStandIn
         public List<MedalRecord> Medals { get; set; } = new List<MedalRecord>();
         public List<ItemRecord> OrnamentBag { get; set; } = new List<ItemRecord>();
         public List<ItemRecord> Ornaments { get; set; } = new List<ItemRecord>();
+        /// <summary>The awakening stage's quests taken (the script variable OccStageStep, Systems/Awake.cs).</summary>
+        public int OccStageStep { get; set; }
     }
 
     /// <summary>An item in the role's bag: what the client's goods record (Goods.SetBaseInfo) is
