@@ -1,18 +1,21 @@
 using Xunit;
 
 /// <summary>
-/// The character growth windows (jobs 20, 23-28): the character sheet and knight rank, titles, fashion, the mount,
-/// the genie, wings and medals; each main action is stored by the server, and a cost the role can't pay gets the
-/// client's tip.
+/// The character growth windows (jobs 20, 22-28, 36): the character sheet and knight rank, the awakening, titles,
+/// fashion, the mount, the genie, wings, medals and accessories; each main action is stored by the server, and a cost
+/// the role can't pay gets the client's tip.
 /// </summary>
 public class CharacterTests : IClassFixture<CharacterTests.Grown>
 {
     /// <summary>Arden with free attribute points, power just short of the first knight rank, two titles, money and
-    /// gems for a fashion piece and a mount level, and essence for one genie form level.</summary>
+    /// gems for a fashion piece and a mount level, essence for one genie form level, feed for one mount level, feathers
+    /// for one pair of wings, the seal that activates the first medal, and a necklace in the accessory bag.</summary>
     public class Grown : World
     {
         public Grown() : base(HeroWith("\"PropPoints\":10,\"Props\":{\"1\":5,\"2\":3,\"3\":4,\"4\":2,\"14\":100,\"15\":100},\"Power\":28,"
-            + "\"Gold\":5000,\"Coupons\":600,\"Gem\":100,\"Titles\":[1,2],\"GenieEssence\":70")) { }
+            + "\"Gold\":5000,\"Coupons\":600,\"Gem\":100,\"Titles\":[1,2],\"GenieEssence\":70,\"Items\":[{\"Id\":1,\"Pos\":0,\"Name\":\"mount_feed\",\"Amount\":2},"
+            + "{\"Id\":2,\"Pos\":1,\"Name\":\"wing_feather\",\"Amount\":3},{\"Id\":3,\"Pos\":2,\"Name\":\"brave_seal\",\"Amount\":1}],"
+            + "\"OrnamentBag\":[{\"Id\":4,\"Pos\":0,\"Name\":\"silver_necklace\"}]")) { }
     }
 
     const string Bottom = "call _UIRoot/Bottom/UIBottom UIBottom_new _OnClick ";
@@ -77,13 +80,16 @@ public class CharacterTests : IClassFixture<CharacterTests.Grown>
     }
 
     [Fact]
-    public void TheMountLevelsUpPayingGemsForTheMissingFeed()
+    public void TheMountLevelsUpOnItsFeed_ThenPayingGemsForTheMissingFeed()
     {
         const string Ride = "_UIRoot/Center/UIRideSystem";
-        string output = Run(OpenMain + "call " + Main + " UIRoleMainCtrl _OnClick Btn_Ride\nwait 1\ncall " + Ride + " UIRideSystem TryToUp\n" + NoGood
+        string output = Run(OpenMain + "call " + Main + " UIRoleMainCtrl _OnClick Btn_Ride\nwait 1\ncall " + Ride + " UIRideSystem TryToUp\nwait 1\n"
+            + "call " + Ride + " UIRideSystem TryToUp\n" + NoGood
             + "call " + Ride + " UIRideSystem TryAutoUp\nwait 0.5\ncall _UIRoot/Center/UIMessageTip UI_Message _OnClick ButtonB\nwait 1\n"
-            + "dump " + Ride + "\n" + CloseMain, "mount level-up for 0 feed and 20 gems: level 2", "Not enough [55ff55]Mount Feed[-].");
+            + "dump " + Ride + "\n" + CloseMain, "mount level-up for 0 feed and 20 gems: level 2, 2 points", "Not enough [55ff55]Mount Feed[-].");
+        Assert.Contains("mount level-up for 2 feed and 0 gems: level 2, 0 points", world.Game.ServerLog);
         Assert.Contains("Label_LV  [label \"LV.2\"]", output);
+        Assert.Contains("LabUpExp  [label \"2/4\"]", output);
     }
 
     [Fact]
@@ -95,17 +101,46 @@ public class CharacterTests : IClassFixture<CharacterTests.Grown>
     }
 
     [Fact]
-    public void TheWingAndMedalWindowsNameTheMissingMaterial()
+    public void WingsAreMadeAndTheMedalActivated_UntilTheirMaterialRunsOut()
     {
         const string Make = "_UIRoot/Center/UIWIngSystem/UIWingMake";
+        const string SendMake = "call " + Make + " UIWingMake SendWingMake\n";
         string output = world.Run(Bottom + "Btn_WingSystem\nwait 1\ncall " + Make + " UIWingMake ClickMakeT " + Make + "/Panel/Table/Btn_O_1_0/tween/Btn_T_1_1\n"
-            + "wait 0.5\ncall " + Make + " UIWingMake SendWingMake\n" + NoGood + "dump " + Make + "/Panel\ncall _UIRoot/Center/UIWIngSystem UIWingSystem Hide\n"
-            + OpenMain + "call " + Main + " UIRoleMainCtrl _OnClick Btn_Medal\nwait 1\ndump _UIRoot/Center/UIMedal/Panel_Info\n"
-            + "call _UIRoot/Center/UIMedal UIMedal _OnClick Btn_UseMedal\n" + NoGood + CloseMain);
+            + "wait 0.5\n" + SendMake + "wait 1\n" + SendMake + NoGood + "dump " + Make + "/Panel\ncall _UIRoot/Center/UIWIngSystem UIWingSystem Hide\n"
+            + OpenMain + "call " + Main + " UIRoleMainCtrl _OnClick Btn_Medal\nwait 1\ncall _UIRoot/Center/UIMedal UIMedal _OnClick Btn_UseMedal\nwait 1\n"
+            + "dump _UIRoot/Center/UIMedal/Panel_Info\ncall _UIRoot/Center/UIMedal UIMedal _OnClick Btn_UseMedal\n" + NoGood + CloseMain);
+        Assert.Contains("wing recipe 1 made goods 990201", world.Game.ServerLog);
         Assert.Contains("LabTag  [label \"Feather Wings\"]", output);
         Assert.Contains("Not enough [55ff55]Wing Feather[-].", output);
-        Assert.Contains("Lab_MeName  [label \"Brave Medal\"]", output);
+        Assert.Contains("medal 1: level 1, 0 points", world.Game.ServerLog);
+        Assert.Matches("Lab_MeName  \\[label \"Brave Medal\"\\]\\s+Lab_MeLv  \\[label \"\\[55ff55\\]Level 1", output);
         Assert.Contains("Not enough [5599ff]Brave Seal[-].", output);
+        Assert.DoesNotContain("EXCEPTION", output);
+    }
+
+    [Fact]
+    public void TheAwakeningQuestIsTakenFromItsWindow_ReachedFromTheTracker()
+    {
+        const string Awake = "_UIRoot/Center/UIAwakeSystem";
+        string output = world.Run("call _UIRoot/Left/UILeft UILeft_new OnClick ItemQuest_2_4_501_1\nwait 1\ndump " + Awake + "\n"
+            + "call " + Awake + " UIAwakeSystem _OnClick Btn_GetQuest\nwait 1\ndump _UIRoot/Left/UILeft/Quest\n");
+        Assert.Contains("Label_Title  [label \"The First Awakening\"]", output);
+        Assert.Contains("'Arden' accepts quest 501/1", world.Game.ServerLog);
+        Assert.Matches("ItemQuest_2_3_501_1\\s+Label_TypeLvName  \\[label \"\\[Awakening\\] The First Awakening", output);
+        Assert.DoesNotContain("EXCEPTION", output);
+    }
+
+    [Fact]
+    public void AnAccessoryFromTheBagsAccessoryTabIsWornInItsSlot()
+    {
+        const string Tab = "_UIRoot/Center/UIRolePackage/UIPeiShi";
+        string output = world.Run(Bottom + "Btn_Package\nwait 1\ncall _UIRoot/Center/UIRolePackage UIRolePackage _OnClick TogglePeiS\nwait 1\n"
+            + "click " + Tab + "/UIMyGoodsPanel/Item_PeiS_1/Item_Goods4\nwait 1\ndump _UIRoot/Center/UIGoodTip/objEquip\n"
+            + "call _UIRoot/Center/UIGoodTip UIGoodsTips _OnClick Btn_PSput\nwait 1\ndump " + Tab + "/ItemPeiS/Item_PeiSInfo_2\n"
+            + "call _UIRoot/Center/UIRolePackage UIRolePackage Hide\n");
+        Assert.Contains("Lab_Pos  [label \"NecklaceTier 0\"]", output);
+        Assert.Contains("accessory silver_necklace worn in slot 2", world.Game.ServerLog);
+        Assert.Matches("Item_PeiSInfo_2\\s+Item_Good\\s+SprIcon  \\[sprite Goods_990501\\]", output);
         Assert.DoesNotContain("EXCEPTION", output);
     }
 }
