@@ -210,6 +210,9 @@ namespace ServerStandIn
         public List<MedalRecord> Medals { get; set; } = new List<MedalRecord>();
         public List<ItemRecord> OrnamentBag { get; set; } = new List<ItemRecord>();
         public List<ItemRecord> Ornaments { get; set; } = new List<ItemRecord>();
+        /// <summary>The accessory trainings of server day OrnamentTrainDay (Systems/Ornament.cs).</summary>
+        public int OrnamentTrainDay { get; set; }
+        public int OrnamentTrains { get; set; }
         /// <summary>The awakening stage's quests taken (the script variable OccStageStep, Systems/Awake.cs).</summary>
         public int OccStageStep { get; set; }
     }
