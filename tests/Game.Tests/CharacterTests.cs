@@ -139,7 +139,7 @@ public class CharacterTests : IClassFixture<CharacterTests.Grown>
             + "call _UIRoot/Center/UIGoodTip UIGoodsTips _OnClick Btn_PSput\nwait 1\ndump " + Tab + "/ItemPeiS/Item_PeiSInfo_2\n"
             + "click " + Tab + "/ItemPeiS/Item_PeiSInfo_2/Item_Good\nwait 1\ncall _UIRoot/Center/UIGoodTip UIGoodsTips _OnClick Btn_PSadd\nwait 1\n"
             + "call _UIRoot/Center/UIPeiShiAdd UIPeiShiAdd _OnClick Btn_HQ\n" + Tip + "call _UIRoot/Center/UIPeiShiAdd UIPeiShiAdd _OnClick Btn_Close\n");
-        Assert.Contains("Lab_Pos  [label \"NecklaceTier 0\"]", output);
+        Assert.Contains("Lab_Pos  [label \"NecklaceTier 1\"]", output);
         Assert.Contains("accessory silver_necklace worn in slot 2", world.Game.ServerLog);
         Assert.Matches("Item_PeiSInfo_2\\s+Item_Good\\s+SprIcon  \\[sprite Goods_990501\\]", output);
         Assert.Contains("Choose the accessories to train it with.", output);
