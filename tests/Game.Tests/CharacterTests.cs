@@ -122,8 +122,8 @@ public class CharacterTests : IClassFixture<CharacterTests.Grown>
     public void TheAwakeningQuestIsTakenFromItsWindow_ReachedFromTheTracker()
     {
         const string Awake = "_UIRoot/Center/UIAwakeSystem";
-        string output = world.Run("call _UIRoot/Left/UILeft UILeft_new OnClick ItemQuest_2_4_501_1\nwait 1\ndump " + Awake + "\n"
-            + "call " + Awake + " UIAwakeSystem _OnClick Btn_GetQuest\nwait 1\ndump _UIRoot/Left/UILeft/Quest\n");
+        string output = world.Run("wait 1\ncall _UIRoot/Left/UILeft UILeft_new OnClick ItemQuest_2_4_501_1\nwait 2\ndump " + Awake + "\n"
+            + "call " + Awake + " UIAwakeSystem _OnClick Btn_GetQuest\nwait 2\ndump _UIRoot/Left/UILeft/Quest\n");
         Assert.Contains("Label_Title  [label \"The First Awakening\"]", output);
         Assert.Contains("'Arden' accepts quest 501/1", world.Game.ServerLog);
         Assert.Matches("ItemQuest_2_3_501_1\\s+Label_TypeLvName  \\[label \"\\[Awakening\\] The First Awakening", output);
