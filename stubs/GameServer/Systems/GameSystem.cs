@@ -146,6 +146,9 @@ namespace ServerStandIn
             new ArenaPvp(),
             new CrystalDial(),
             new Scripts(),
+            new MedalSystem(),
+            new WingSystem(),
+            new Ornament(),
         };
 
         /// <summary>The clients that have entered a map, for the jobs between players.</summary>
