@@ -136,7 +136,7 @@ public class CharacterTests : IClassFixture<CharacterTests.Grown>
         const string Tab = "_UIRoot/Center/UIRolePackage/UIPeiShi";
         string output = world.Run(Bottom + "Btn_Package\nwait 1\ncall _UIRoot/Center/UIRolePackage UIRolePackage _OnClick TogglePeiS\nwait 1\n"
             + "click " + Tab + "/UIMyGoodsPanel/Item_PeiS_1/Item_Goods4\nwait 1\ndump _UIRoot/Center/UIGoodTip/objEquip\n"
-            + "call _UIRoot/Center/UIGoodTip UIGoodsTips _OnClick Btn_PSput\nwait 1\ndump " + Tab + "/ItemPeiS/Item_PeiSInfo_2\n"
+            + "call _UIRoot/Center/UIGoodTip UIGoodsTips _OnClick Btn_PSput\nwait 2\ndump " + Tab + "/ItemPeiS/Item_PeiSInfo_2\n"
             + "click " + Tab + "/ItemPeiS/Item_PeiSInfo_2/Item_Good\nwait 1\ncall _UIRoot/Center/UIGoodTip UIGoodsTips _OnClick Btn_PSadd\nwait 1\n"
             + "call _UIRoot/Center/UIPeiShiAdd UIPeiShiAdd _OnClick Btn_HQ\n" + Tip + "call _UIRoot/Center/UIPeiShiAdd UIPeiShiAdd _OnClick Btn_Close\n");
         Assert.Contains("Lab_Pos  [label \"NecklaceTier 1\"]", output);

@@ -1,3 +1,4 @@
+using System;
 using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -27,6 +28,16 @@ public class CombatTests : IClassFixture<CombatTests.Armed>
         this.world = world;
     }
 
+    /// <summary>The tap moved inside the player's 1280x720 screen (100 from its edges): the same tap when it is inside.</summary>
+    static string Toward(string tap)
+    {
+        string[] at = tap.Trim().Split(' ');
+        float x = float.Parse(at[2], CultureInfo.InvariantCulture), y = float.Parse(at[3], CultureInfo.InvariantCulture);
+        if (x >= 0 && x < 1280 && y >= 0 && y < 720) return tap;
+        return "click _UIRoot/Other " + Math.Clamp(x, 100, 1180).ToString(CultureInfo.InvariantCulture) + " "
+            + Math.Clamp(y, 100, 620).ToString(CultureInfo.InvariantCulture) + "\n";
+    }
+
     /// <summary>Runs the commands and returns what the player printed, and the server's log lines they brought.</summary>
     (string Output, string Log) Run(string commands)
     {
@@ -37,11 +48,18 @@ public class CombatTests : IClassFixture<CombatTests.Armed>
     }
 
     [Fact]
-    public void ATapOnAMonsterSelectsIt_TheJoystickAndATapOnTheGroundMoveTheRole_AndTheServerStoresWhereItStops()
+    public void TheJoystickAndATapOnTheGroundMoveTheRole_AndTheServerStoresWhereItStops()
     {
-        // A monster the other tests have not killed: the wolves, then the goblin.
+        // First a tap on a living wolf or goblin selects it; should the camera not show it, the role first walks towards it,
+        // by taps on the ground at the screen's edge.
         string monster = new[] { "M_3", "M_4", "M_5" }.First(m => Regex.IsMatch(world.Run("call DynamicObject/" + m + " Monster get_Hp\n"), "= [1-9]"));
-        string selected = Run(World.TapOn(world.Player, monster) + "wait 1\ndump _UIRoot/Top\n").Output;
+        string tap = World.TapOn(world.Player, monster);
+        for (int i = 0; i < 5 && Toward(tap) != tap; i++)
+        {
+            world.Run(Toward(tap) + "wait 3\n");
+            tap = World.TapOn(world.Player, monster);
+        }
+        string selected = Run(tap + "wait 1\ndump _UIRoot/Top\n").Output;
         Assert.Matches("LabelName  \\[label \"(Grey Wolf|Goblin)\"\\]\\s+LabLvl  \\[label \"[1-9]", selected);
 
         var (output, log) = Run(Position + "touch 160 150 160 250 1\nwait 1\n" + Position + "click _UIRoot/Other 800 250\nwait 3\n" + Position);

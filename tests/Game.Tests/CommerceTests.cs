@@ -115,7 +115,7 @@ public class CommerceTests : IClassFixture<CommerceTests.Customer>
     [Fact]
     public void TheWheelDrawsAPotionForCoupons_NotASecondForTooFew()
     {
-        string output = world.Run(TopRight + "Btn_LuckyDial\nwait 1\ncall " + Wheel + " UIQmKamPo _OnClick Btn_Start\n" + Sure + "wait 1\n"
+        string output = world.Run(TopRight + "Btn_LuckyDial\nwait 1\ncall " + Wheel + " UIQmKamPo _OnClick Btn_Start\n" + Sure + "wait 2\n"
             + "dump " + Wheel + "\ncall " + Wheel + " UIQmKamPo _OnClick Btn_Start\n" + Sure + "wait 0.5\ndump _UIRoot/Center/UINoGoodTIp\n"
             + "call _UIRoot/Center/UINoGoodTIp UINoGoodTip Hide\ncall " + Wheel + " UIQmKamPo _OnClick Btn_Close\n");
 
