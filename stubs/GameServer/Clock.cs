@@ -12,5 +12,8 @@ namespace ServerStandIn
         public static DateTime Now { get { return DateTime.Now + Offset; } }
 
         public static DateTimeOffset Unix { get { return DateTimeOffset.UtcNow + Offset; } }
+
+        /// <summary>Today as yyyyMMdd (UTC), the day the daily counts of the guild, arena and battlefield systems keep.</summary>
+        public static int Day { get { return int.Parse(UtcNow.ToString("yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture), System.Globalization.CultureInfo.InvariantCulture); } }
     }
 }

@@ -140,7 +140,7 @@ namespace ServerStandIn
 
         private static void Today(Client c)
         {
-            int day = int.Parse(Clock.UtcNow.ToString("yyyyMMdd"));
+            int day = Clock.Day;
             if (c.Role.ArenaDay == day)
                 return;
             c.Role.ArenaDay = day;

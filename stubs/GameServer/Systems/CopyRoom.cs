@@ -279,7 +279,7 @@ namespace ServerStandIn
 
         private static RoomRecord Today(RoleRecord r)
         {
-            int day = int.Parse(Clock.UtcNow.ToString("yyyyMMdd", CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
+            int day = Clock.Day;
             if (r.Rooms.Day != day)
             {
                 r.Rooms.Day = day;

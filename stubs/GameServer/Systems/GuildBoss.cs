@@ -55,7 +55,7 @@ namespace ServerStandIn
 
         private static GuildMember Today(GuildMember m)
         {
-            int day = int.Parse(Clock.UtcNow.ToString("yyyyMMdd"));
+            int day = Clock.Day;
             if (m.BossDay != day)
             {
                 m.BossDay = day;

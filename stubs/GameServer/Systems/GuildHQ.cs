@@ -174,7 +174,7 @@ namespace ServerStandIn
         /// <summary>The member's offering record, its daily offerings started afresh on a new day.</summary>
         private static GuildMember PrayToday(GuildMember m)
         {
-            int day = int.Parse(Clock.UtcNow.ToString("yyyyMMdd"));
+            int day = Clock.Day;
             if (m.PrayDay != day)
             {
                 m.PrayDay = day;
@@ -237,7 +237,7 @@ namespace ServerStandIn
         /// <summary>The member's dice record, its daily rolls started afresh on a new day.</summary>
         private static GuildMember Today(GuildMember m)
         {
-            int day = int.Parse(Clock.UtcNow.ToString("yyyyMMdd"));
+            int day = Clock.Day;
             if (m.DiceDay != day)
             {
                 m.DiceDay = day;

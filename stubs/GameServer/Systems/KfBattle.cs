@@ -70,7 +70,7 @@ namespace ServerStandIn
         private static int Left(Client c)
         {
             RoleRecord r = c.Role;
-            int today = int.Parse(Clock.UtcNow.ToString("yyyyMMdd"));
+            int today = Clock.Day;
             if (r.KfDay != today)
             {
                 r.KfDay = today;

@@ -190,7 +190,7 @@ namespace ServerStandIn
         /// <summary>The member's record, its gems sent started afresh on a new day.</summary>
         private static GuildMember Today(GuildMember m)
         {
-            int day = int.Parse(Clock.UtcNow.ToString("yyyyMMdd"));
+            int day = Clock.Day;
             if (m.RedDay != day)
             {
                 m.RedDay = day;
