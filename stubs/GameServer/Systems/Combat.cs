@@ -171,17 +171,18 @@ namespace ServerStandIn
         /// <summary>The role's hit on a monster; a dead monster drops, a living one strikes back.</summary>
         private static void Hit(Client c, SkillRecord skill, Shape target, ulong damage)
         {
-            ulong left;
+            ulong left, taken;
             lock (target)
             {
                 if (target.Hp == 0)
                     return;
-                target.Hp -= Math.Min(damage, target.Hp);
+                taken = Math.Min(damage, target.Hp);
+                target.Hp -= taken;
                 left = target.Hp;
             }
             Seen(c, Hurt(ObjectType.NTYPE_PLAYER, c.Role.CharId, ObjectType.NTYPE_MONSTER, target.TempId, left, skill.Id, skill.Level, damage));
             Log.Info(c.Name, "hits " + target.Name + " " + target.TempId + " for " + damage + ": " + left + "/" + target.MaxHp + " left");
-            GuildBoss.Hit(c, damage, left);
+            GuildBoss.Hit(c, taken, left);
             if (left == 0)
             {
                 Seen(c, Dead(ObjectType.NTYPE_PLAYER, c.Role.CharId, ObjectType.NTYPE_MONSTER, target.TempId, target.X, target.Z));

@@ -60,10 +60,11 @@ namespace ServerStandIn
         public int DiceRoll { get; set; }
         public int DiceRule { get; set; }
         public int DiceScore { get; set; }
-        /// <summary>The guild boss (GuildBoss.cs): the damage score, and the day (yyyyMMdd) and count of entries.</summary>
+        /// <summary>The guild boss (GuildBoss.cs): the damage score, and the day (yyyyMMdd), count of entries and damage score of that day.</summary>
         public uint BossScore { get; set; }
         public int BossDay { get; set; }
         public int BossEnters { get; set; }
+        public uint BossDayScore { get; set; }
         /// <summary>The offerings (GuildHQ.cs): the day (yyyyMMdd) they count for, and those made that day for gold and for gems.</summary>
         public int PrayDay { get; set; }
         public int PrayGold { get; set; }

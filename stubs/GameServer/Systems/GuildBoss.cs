@@ -60,6 +60,7 @@ namespace ServerStandIn
             {
                 m.BossDay = day;
                 m.BossEnters = 0;
+                m.BossDayScore = 0;
             }
             return m;
         }
@@ -174,9 +175,9 @@ namespace ServerStandIn
         }
 
         /// <summary>
-        /// A hit on a monster in the boss room (Combat): the damage adds to the member's damage score,
-        /// and the room's rank and the score go out; the boss killed ends the fight (MSGS2C_FVE_FIGHTRESULT:
-        /// the member's score, the same for the day, the guild's total; the client's tip then leaves the room).
+        /// A hit on a monster in the boss room (Combat): the hit points it took add to the member's damage score
+        /// and the day's, and the room's rank and the score go out; the boss killed ends the fight (MSGS2C_FVE_FIGHTRESULT:
+        /// the member's score, the day's, the guild's total; the client's tip then leaves the room).
         /// </summary>
         public static void Hit(Client c, ulong damage, ulong left)
         {
@@ -187,18 +188,19 @@ namespace ServerStandIn
                 GuildRecord g = Guild.Of(c);
                 if (g == null)
                     return;
-                GuildMember m = g.Member(c.Role.CharId);
+                GuildMember m = Today(g.Member(c.Role.CharId));
                 m.BossScore += (uint)damage;
+                m.BossDayScore += (uint)damage;
                 c.Save();
                 SendRoom(c, g, m);
                 if (left > 0)
                     return;
                 MSGS2C_FVE_FIGHTRESULT end = new MSGS2C_FVE_FIGHTRESULT();
                 end.currscore = m.BossScore;
-                end.dayscore = m.BossScore;
+                end.dayscore = m.BossDayScore;
                 end.dayfamilyscore = Score(g);
                 c.Send(end);
-                Log.Info(c.Name, "guild boss killed in guild " + g.Id + "'s room: score " + m.BossScore + ", guild " + end.dayfamilyscore);
+                Log.Info(c.Name, "guild boss killed in guild " + g.Id + "'s room: score " + m.BossScore + ", today " + m.BossDayScore + ", guild " + end.dayfamilyscore);
             }
         }
 
