@@ -53,12 +53,12 @@ public class GuildTests : IClassFixture<GuildTests.Two>
 /// <summary>The guild's HQ, offerings, boss and war windows on a seeded guild (jobs 49-51).</summary>
 public class GuildHallTests : IClassFixture<GuildHallTests.Seeded>
 {
-    /// <summary>Arden, with a sword, leads the Lions (funds 1500, one territory, boss scores) with 150 contribution; Bryn leads the Wolves.</summary>
+    /// <summary>Arden, with a sword, leads the Lions (funds 1500, one territory, boss scores, 60 of them on a past day) with 150 contribution; Bryn leads the Wolves.</summary>
     public class Seeded : World
     {
         public Seeded() : base(HeroWith("\"Level\":10,\"Gold\":50000,\"FamilyCont\":150," + CombatTests.Sword).Replace("{\"NextAccountId\"", "{\"Guilds\":["
             + "{\"Id\":1,\"Name\":\"Lions\",\"Level\":1,\"LeaderId\":100001,\"Notice\":\"Welcome\",\"Money\":1500,\"Tokens\":120,\"Territories\":[1],"
-            + "\"OccupyCount\":1,\"Members\":[{\"RoleId\":100001,\"Name\":\"Arden\",\"Level\":10,\"Occupation\":1,\"Job\":3,\"BossScore\":150}]},"
+            + "\"OccupyCount\":1,\"Members\":[{\"RoleId\":100001,\"Name\":\"Arden\",\"Level\":10,\"Occupation\":1,\"Job\":3,\"BossScore\":150,\"BossDay\":20200101,\"BossDayScore\":60}]},"
             + "{\"Id\":2,\"Name\":\"Wolves\",\"Level\":1,\"LeaderId\":100002,\"Notice\":\"\",\"AutoJoin\":1,\"Tokens\":80,"
             + "\"Members\":[{\"RoleId\":100002,\"Name\":\"Bryn\",\"Level\":1,\"Occupation\":2,\"Job\":3,\"BossScore\":40}]}],\"NextAccountId\"")) { }
     }
@@ -121,9 +121,10 @@ public class GuildHallTests : IClassFixture<GuildHallTests.Seeded>
             + "dump _UIRoot/Center/UIMessageTip\ncall _UIRoot/Center/UIMessageTip UI_Message _OnClick ButtonA\nwait 3\n");
 
         Assert.Contains("role 100001 enters map 801 (resource 1501, usage 108)", world.Game.ServerLog);
-        Assert.Contains("guild boss killed in guild 1's room: score 410", world.Game.ServerLog);
-        Assert.Matches(@"Item_BossHurt1\s+Label_Name  \[label ""Arden""\]\s+Label_Hurt  \[label ""410""\]", output);
-        Assert.Contains("The guild boss is down! Your damage score 410", output);
+        // The boss's 250 hit points, in hits of 20, add 250 to the 150 before; today's score starts again from them.
+        Assert.Contains("guild boss killed in guild 1's room: score 400, today 250", world.Game.ServerLog);
+        Assert.Matches(@"Item_BossHurt1\s+Label_Name  \[label ""Arden""\]\s+Label_Hurt  \[label ""400""\]", output);
+        Assert.Contains("The guild boss is down! Your damage score 400, today 250;", output);
         Assert.Matches(@"role 100001 enters map 1 \(resource 1001, usage 0\)", world.Game.ServerLog);
         Assert.DoesNotContain("EXCEPTION", output);
     }
