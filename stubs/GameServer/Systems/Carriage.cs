@@ -27,6 +27,8 @@ namespace ServerStandIn
     public class Carriage : GameSystem
     {
         private const string CartName = "SupplyCart";
+        /// <summary>The client's "No escorts left today." (UICarriage's own tip for a refresh with none left).</summary>
+        private const int NoEscortLeft = 150573;
         /// <summary>The carts on the maps, by role id.</summary>
         private static readonly Dictionary<uint, Shape> carts = new Dictionary<uint, Shape>();
 
@@ -108,6 +110,8 @@ namespace ServerStandIn
             if (quest == null || misc == null || Left(c) <= 0 || Quests.RunningOf(c, EQuestType.QUESTTYPE_CARRIAGE) != null
                 || insured && !Wallet.Pay(c, EMoneyList.EML_GEM, (uint)Tables.Int(misc, "InsCost")))
             {
+                if (Left(c) <= 0)
+                    Notice.Tip(c, NoEscortLeft, TIPS_TYPE._System);
                 Log.Info(c.Name, "escort start refused (" + Left(c) + " escort(s) left)");
                 return;
             }

@@ -67,6 +67,8 @@ namespace ServerStandIn
             uint gems = (uint)((need - have) * Tables.Int(board, "OneGoodsEqualGem"));
             if (Bag.FreePos(c.Role.Items, c.Role.BagSize) < 0 || !Wallet.Pay(c, EMoneyList.EML_GEM, gems))
             {
+                if (c.Role.Gem < gems)
+                    Notice.Tip(c, Notice.NoGems, TIPS_TYPE._System);
                 Log.Info(c.Name, "lottery " + m.type + ": " + have + "/" + need + " " + ticket + ", " + gems + " gems lacking (has " + c.Role.Gem + ") or a full bag");
                 return;
             }

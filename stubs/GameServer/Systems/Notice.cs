@@ -3,6 +3,9 @@ namespace ServerStandIn
 {
     public static class Notice
     {
+        /// <summary>The client's "Not enough gems." (UILotteryTip's own tip for a draw short of gems).</summary>
+        public const int NoGems = 92134;
+
         /// <summary>Shows the client's text of that id: _System in the middle of the screen (UINormalTip),
         /// ENOTICE_TALKBOX in a message window (UI_Message). 21/1 type 172.</summary>
         public static void Tip(Client c, int stringId, TIPS_TYPE type)

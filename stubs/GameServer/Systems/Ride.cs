@@ -53,6 +53,8 @@ namespace ServerStandIn
             uint gems = (uint)((price == null ? 0 : Tables.Int(price, "Price")) * (count - have));
             if (have < count && (ucType != 0 || price == null || !Wallet.Pay(c, EMoneyList.EML_GEM, gems)))
             {
+                if (ucType == 0 && price != null)
+                    Notice.Tip(c, Notice.NoGems, TIPS_TYPE._System);
                 Log.Info(c.Name, "mount level-up at level " + r.RideLevel + ": " + have + " of " + count + " feed");
                 return;
             }
