@@ -4,14 +4,14 @@ using Xunit;
 /// each main action is stored by the server, and what the player lacks or gets wrong gets the client's tip.</summary>
 public class CommerceTests : IClassFixture<CommerceTests.Customer>
 {
-    /// <summary>Arden with 1000 gold (three rubies at 300, never five), 500 gems (a lottery draw's missing ticket is
-    /// 20, a flash-sale ruby 30, never its box at 800), no lottery ticket and three moon crystals in the bag's first slot
-    /// to put up for auction, 100 coupons (a prize-wheel draw is 60, never two; a group-buy share 10 gems; a mall ruby 30 gems;
-    /// a crystal dial spin 100 gems giving back 50, never the next at 600: at most 190 gems spent, past the day's 10-gem
-    /// spending tier, never its 200-gem one), and a moon crystal sold at auction before.</summary>
+    /// <summary>Arden with 1000 gold (three rubies at 300, never five), 195 gems (a lottery draw's missing ticket is
+    /// 20, never ten draws' 180 after it; a flash-sale ruby 30, never its box at 800), no lottery ticket and three moon
+    /// crystals in the bag's first slot to put up for auction, 100 coupons (a prize-wheel draw is 60, never two; a group-buy
+    /// share 10 gems; a mall ruby 30 gems; a crystal dial spin 100 gems giving back 50, never the next at 600: at most 190
+    /// gems spent, past the day's 10-gem spending tier, never its 200-gem one), and a moon crystal sold at auction before.</summary>
     public class Customer : World
     {
-        public Customer() : base(HeroWith("\"Gold\":1000,\"Gem\":500,\"Coupons\":100,"
+        public Customer() : base(HeroWith("\"Gold\":1000,\"Gem\":195,\"Coupons\":100,"
             + "\"Items\":[{\"Id\":1,\"Pos\":0,\"Name\":\"moon_crystal\",\"Amount\":3}],"
             + "\"AuctionLog\":[{\"GoodsIndex\":20501,\"Count\":1,\"Gems\":40,\"Time\":1765000000}]")) { }
     }
@@ -69,13 +69,16 @@ public class CommerceTests : IClassFixture<CommerceTests.Customer>
     }
 
     [Fact]
-    public void ADrawWithoutATicketAsksForGems_AndDraws()
+    public void ADrawWithoutATicketAsksForGems_AndDraws_NotTenForTooFew()
     {
         string output = world.Run(TopRight + "Btn_Lottery\nwait 1\ncall " + Lottery + " UILottery _OnClick Lottery_Equip_1\n" + Sure
-            + "wait 2\ndump " + Lottery + "/UIGoods\ncall " + Lottery + " UILottery _OnClick Btn_CloseUI\ncall " + Lottery + " UILottery Hide\n");
+            + "wait 2\ndump " + Lottery + "/UIGoods\ncall " + Lottery + " UILottery _OnClick Btn_CloseUI\n"
+            + "call " + Lottery + " UILottery _OnClick Lottery_Equip_10\n" + Sure + "wait 1\ndump _UIRoot/Center/UINormalTip\ncall " + Lottery + " UILottery Hide\n");
 
         Assert.Contains("Lab_Tip  [label \"Not enough Lottery Ticket: spend 20 gems for the 1 missing?\"]", output);
         Assert.Contains("lottery 101 x1", world.Game.ServerLog);
+        Assert.Contains("lottery 101: 0/9 lottery_ticket, 180 gems lacking", world.Game.ServerLog);
+        Assert.Contains("sysBase  [hud \"Not enough gems.\"]", output);
         Assert.DoesNotContain("EXCEPTION", output);
     }
 
