@@ -337,8 +337,8 @@ namespace ServerStandIn
         public static bool Give(Client c, string name, int n)
         {
             RoleRecord r = c.Role;
-            int max = Math.Max(1, Tables.Int(Row(c, name) ?? new XElement("none"), "MaxNum"));
-            foreach (ItemRecord item in r.Items.Where(i => i.Name == name && i.Amount < max && i.Addons.Count == 0))
+            List<ItemRecord> stacks = Stacks(c, name, out int max);
+            foreach (ItemRecord item in stacks)
             {
                 int t = Math.Min(n, max - item.Amount);
                 if (t == 0)
@@ -354,6 +354,19 @@ namespace ServerStandIn
                 Put(c, item);
             }
             return n == 0;
+        }
+
+        /// <summary>The bag's stacks of that goods with room under its row's MaxNum (items with their own properties don't stack), and that MaxNum.</summary>
+        private static List<ItemRecord> Stacks(Client c, string name, out int max)
+        {
+            int m = max = Math.Max(1, Tables.Int(Row(c, name) ?? new XElement("none"), "MaxNum"));
+            return c.Role.Items.Where(i => i.Name == name && i.Amount < m && i.Addons.Count == 0).ToList();
+        }
+
+        /// <summary>Whether the bag takes the whole item: a free slot, or room on its stacks of it (goods without their own properties).</summary>
+        public static bool Takes(Client c, ItemRecord item)
+        {
+            return FreePos(c.Role.Items, c.Role.BagSize) >= 0 || item.Addons.Count == 0 && Stacks(c, item.Name, out int max).Sum(i => max - i.Amount) >= item.Amount;
         }
 
         /// <summary>Puts an item into the first free bag slot (the caller checked there is one).</summary>

@@ -21,8 +21,8 @@ namespace ServerStandIn
 
     /// <summary>
     /// On entering, the role gets its mail list (type 1). Opening a mail marks it read and answers
-    /// its text and attachment (3); taking the attachment puts the item in the bag (RoleRecord.Items,
-    /// the bag's add-goods message) and answers the mail's new state (5); with a full bag it stays in the mail, unanswered.
+    /// its text and attachment (3); taking the attachment puts the item in the bag (Rewards.ToBag: onto its stack there, or a free slot)
+    /// and answers the mail's new state (5); with no room for it in the bag it stays in the mail, unanswered.
     /// </summary>
     public class Mail : GameSystem
     {
@@ -71,7 +71,7 @@ namespace ServerStandIn
                 MailRecord mail = Find(c, MySerializer.Deserialize<MSGC2S_MAILRECORD_GETITEM>(body).mailid);
                 if (mail == null || mail.Item == null || mail.Taken)
                     return;
-                if (Bag.FreePos(c.Role.Items, c.Role.BagSize) < 0)
+                if (!Bag.Takes(c, mail.Item))
                 {
                     Log.Info(c.Name, "mail " + mail.Id + ": attachment kept, the bag of '" + c.Role.Name + "' is full");
                     return;
@@ -88,7 +88,7 @@ namespace ServerStandIn
                 got.itemid = item.Id;
                 got.accessory = ItemTaken;
                 c.Send(got);
-                Log.Info(c.Name, "mail " + mail.Id + ": " + item.Amount + " x " + item.Name + " to the bag of '" + c.Role.Name + "' at " + item.Pos);
+                Log.Info(c.Name, "mail " + mail.Id + ": " + item.Amount + " x " + item.Name + " to the bag of '" + c.Role.Name + "'");
             }
         }
 

@@ -353,7 +353,7 @@ namespace ServerStandIn
                     Amount = Math.Max(1, Tables.Int(g, "Number")),
                 };
                 Rewards.ToBag(c, item);
-                paid.Add(item.Amount + " x " + item.Name + " at " + item.Pos);
+                paid.Add(item.Amount + " x " + item.Name);
             }
             ulong exp = (ulong)(pay == null ? Enumerable.Empty<XElement>() : pay.Elements("Reward"))
                 .Where(r => Tables.Int(r, "Type") == (int)PayType.PAY_TYPE_EXP).Sum(r => Tables.Int(r, "Value"));

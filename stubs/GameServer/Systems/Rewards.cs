@@ -9,7 +9,7 @@ namespace ServerStandIn
 {
     /// <summary>
     /// The welfare and activity reward lists of the server's setup, and what a reward row
-    /// (Goods and Num, or Money and Num) gives: goods go to the first free bag slot (RoleRecord.Items,
+    /// (Goods and Num, or Money and Num) gives: goods go onto the bag's stacks of them, the rest to free bag slots (RoleRecord.Items,
     /// MSGS2C_ADDGOOD), money to the role's <see cref="Wallet"/>.
     /// </summary>
     public static class Rewards
@@ -56,16 +56,20 @@ namespace ServerStandIn
                 Amount = amount,
             };
             ToBag(c, item);
-            Log.Info(c.Name, amount + " x " + item.Name + " to the bag at " + item.Pos);
+            Log.Info(c.Name, amount + " x " + item.Name + " to the bag");
         }
 
-        /// <summary>Puts the item in the role's first free bag slot (a new item, id 0, gets an id no item of the role has)
-        /// and sends it to the client's bag.</summary>
+        /// <summary>Puts the item in the role's bag and sends it to the client's bag: goods without their own properties onto
+        /// the bag's stacks of them first (<see cref="Bag.Give"/>), the item itself in the first free slot (a new item, id 0,
+        /// gets an id no item of the role has).</summary>
         public static void ToBag(Client c, ItemRecord item)
         {
             if (item.Id == 0)
                 item.Id = Bag.NewId(c.Role);
-            Bag.Put(c, item);
+            if (item.Addons.Count > 0)
+                Bag.Put(c, item);
+            else
+                Bag.Give(c, item.Name, item.Amount);
         }
 
         /// <summary>Sets one of the role's script variables on the client (MSGS2C_UPDATESCRIPTVAR, Player.ChangeDataValue).</summary>
