@@ -3,14 +3,15 @@ using Xunit;
 /// <summary>Chat, friends, the block list, mail, invitation codes and red packets between two players in the world (jobs 42-45, 47), and inspecting the other (job 21).</summary>
 public class SocialTests : IClassFixture<SocialTests.Two>
 {
-    /// <summary>Arden (power 120, a one-slot bag, two mails carrying potions, and Cara, on a third account, long offline, as a friend) and Bryn (VIP time, 500 gems), both in the map and in the guild Lions.</summary>
+    /// <summary>Arden (power 120, a one-slot bag, two mails carrying potions and one wolf fangs, and Cara, on a third account, long offline, as a friend) and Bryn (VIP time, 500 gems), both in the map and in the guild Lions.</summary>
     public class Two : World
     {
         public GameSession.PlayerRun Other;
 
         public Two() : base(HeroWith("\"Power\":120,\"BagSize\":1,\"Friends\":[100003],\"Mails\":[{\"Id\":1,\"From\":\"System\",\"Title\":\"Welcome\",\"Text\":\"Take these.\","
             + "\"SendTime\":\"2026-12-13 09:00\",\"Item\":{\"Id\":900001,\"Name\":\"hp_potion\",\"Amount\":5}},{\"Id\":2,\"From\":\"System\",\"Title\":\"More\","
-            + "\"Text\":\"And these.\",\"SendTime\":\"2026-12-13 10:00\",\"Item\":{\"Id\":900002,\"Name\":\"hp_potion\",\"Amount\":3}}]}]},"
+            + "\"Text\":\"And these.\",\"SendTime\":\"2026-12-13 10:00\",\"Item\":{\"Id\":900002,\"Name\":\"hp_potion\",\"Amount\":3}},{\"Id\":3,\"From\":\"System\","
+            + "\"Title\":\"Fangs\",\"Text\":\"Two fangs.\",\"SendTime\":\"2026-12-13 11:00\",\"Item\":{\"Id\":900003,\"Name\":\"wolf_fang\",\"Amount\":2}}]}]},"
             + "{\"Id\":1003,\"Name\":\"cara1\",\"Password\":\"pw3\",\"Roles\":[{\"CharId\":100003,\"Name\":\"Cara\",\"Occupation\":1,\"Level\":1,\"ZoneId\":1,\"MapId\":1,\"LeftAt\":1700000000,\"Friends\":[100001]")
             .Replace("\"MaxMp\":100}]}]}", "\"MaxMp\":100,\"Gem\":500,\"Vip\":3,\"VipTime\":4000000000}]}]}")
             .Replace("{\"NextAccountId\"", "{\"Guilds\":[{\"Id\":1,\"Name\":\"Lions\",\"LeaderId\":100001,"
@@ -62,19 +63,22 @@ public class SocialTests : IClassFixture<SocialTests.Two>
     }
 
     [Fact]
-    public void ReadingAMailMarksItRead_AndItsAttachmentGoesToTheBag_NotIntoAFullOne()
+    public void ReadingAMailMarksItRead_AndItsAttachmentGoesToTheBag_OntoItsStack_NotIntoAFullOne()
     {
         string output = world.Run("call _UIRoot/Right/UIRight UIRight _OnClick Btn_Mail\nwait 2\n"
             + "call " + Social + "/PMail UIMailPanel _OnMailInfo " + Social + "/PMail/MailList/ItemMail0\nwait 2\n"
             + "call " + Social + "/PMail UIMailPanel _OnClick btnGet\nwait 2\n"
             + "call " + Social + "/PMail UIMailPanel _OnMailInfo " + Social + "/PMail/MailList/ItemMail1\nwait 2\n"
-            + "call " + Social + "/PMail UIMailPanel _OnClick btnGet\nwait 2\ndump " + Social + "/PMail/MailList/ItemMail1\ncall " + Social + " UISocialMail _OnClick btnClose\n"
+            + "call " + Social + "/PMail UIMailPanel _OnClick btnGet\nwait 2\n"
+            + "call " + Social + "/PMail UIMailPanel _OnMailInfo " + Social + "/PMail/MailList/ItemMail2\nwait 2\n"
+            + "call " + Social + "/PMail UIMailPanel _OnClick btnGet\nwait 2\ndump " + Social + "/PMail/MailList/ItemMail2\ncall " + Social + " UISocialMail _OnClick btnClose\n"
             + "call _UIRoot/Bottom/UIBottom UIBottom_new _OnClick Btn_Package\nwait 2\ndump _UIRoot/Center/UIRolePackage\n"
             + "call _UIRoot/Center/UIRolePackage UIRolePackage Hide\n");
 
         Assert.Contains("mail 1 'Welcome' read", world.Game.ServerLog);
-        Assert.Contains("Item_Goods900001", output);
-        Assert.Contains("mail 2: attachment kept, the bag of 'Arden' is full", world.Game.ServerLog);
+        Assert.Contains("mail 2: 3 x hp_potion to the bag of 'Arden'", world.Game.ServerLog);
+        Assert.Matches(@"Goods_10001\][^I]*Lab_BR  \[label ""8""\]", output);
+        Assert.Contains("mail 3: attachment kept, the bag of 'Arden' is full", world.Game.ServerLog);
         Assert.Matches(@"sprFujian\r?\n", output);
         Assert.DoesNotContain("EXCEPTION", output);
     }
