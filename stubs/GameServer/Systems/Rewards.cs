@@ -59,9 +59,9 @@ namespace ServerStandIn
             Log.Info(c.Name, amount + " x " + item.Name + " to the bag");
         }
 
-        /// <summary>Puts the item in the role's bag and sends it to the client's bag: goods without their own properties onto
-        /// the bag's stacks of them first (<see cref="Bag.Give"/>), the item itself in the first free slot (a new item, id 0,
-        /// gets an id no item of the role has).</summary>
+        /// <summary>Puts the item in the role's bag and sends it to the client's bag: goods without their own properties through
+        /// <see cref="Bag.Give"/> (onto the bag's stacks of them first, the rest in free slots), an item with its own properties
+        /// itself in the first free slot (a new item, id 0, gets an id no item of the role has).</summary>
         public static void ToBag(Client c, ItemRecord item)
         {
             if (item.Id == 0)
