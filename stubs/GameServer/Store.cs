@@ -215,6 +215,8 @@ namespace ServerStandIn
         public int OrnamentTrains { get; set; }
         /// <summary>The awakening stage's quests taken (the script variable OccStageStep, Systems/Awake.cs).</summary>
         public int OccStageStep { get; set; }
+        /// <summary>The evaluation types the role sent (Systems/Evaluate.cs): 1 the rating prompt, 2 the like prompt.</summary>
+        public List<int> Evaluations { get; set; } = new List<int>();
     }
 
     /// <summary>An item in the role's bag: what the client's goods record (Goods.SetBaseInfo) is

@@ -149,6 +149,7 @@ namespace ServerStandIn
             new MedalSystem(),
             new WingSystem(),
             new Ornament(),
+            new Evaluate(),
         };
 
         /// <summary>The clients that have entered a map, for the jobs between players.</summary>
