@@ -89,11 +89,11 @@ public class MetaTests : IClassFixture<MetaTests.Powered>
 }
 
 /// <summary>The rating prompt (job 76): a level-100 role enters with AppConfig's switch 44 on, in a game of its own as the switch
-/// is set in its data before the player starts (the shipped AppConfig leaves it off).</summary>
+/// is set in its data before the player starts (the shipped AppConfig leaves it off); it rates, and logs in again without the prompt.</summary>
 public class RatingPromptTests
 {
     [Fact]
-    public void ALevelHundredRoleEntersWithItsLevel_AndTheRatingPromptStaysOpenInTheMap()
+    public void ALevelHundredRoleEntersWithItsLevel_AndTheRatingPromptStaysOpenInTheMap_UntilItRates()
     {
         using (GameSession game = new GameSession(World.HeroWith("\"Level\":100,\"Exp\":4400000")))
         {
@@ -109,8 +109,19 @@ public class RatingPromptTests
 
                 Assert.Contains("LabelLV  [label \"100\"]", output);
                 Assert.Contains("UIFiveStar\n  UIBg", output.Replace("\r", ""));
+                output += player.Run("call _UIRoot/Center/UIFiveStar UIFiveStar TiaoZhuan\nwait 1\n");
                 Assert.DoesNotContain("EXCEPTION", output);
             }
+            // Logged in again (on another device, as the first remembers the account): the script value keeps the prompt away.
+            using (GameSession.PlayerRun player = game.StartPlayer(World.Speed, "persistent2"))
+            {
+                string output = World.Enter(player, "hero2", "pw1234") + player.Run("wait 2\ndump _UIRoot/Center/UIFiveStar\n");
+
+                Assert.Contains("no active object at _UIRoot/Center/UIFiveStar", output);
+                Assert.DoesNotContain("EXCEPTION", output);
+            }
+            Assert.Contains("evaluation type 1 kept: AppstoreEvaluateReward 1", game.ServerLog);
+            Assert.DoesNotContain("not answered", game.ServerLog);
         }
     }
 }
