@@ -202,6 +202,8 @@ public class VipCardTests : IClassFixture<VipCardTests.Buyer>
         // The VIP time running (green) and the VIP level on the top-left badge.
         Assert.Contains("LabCountdown  [label \"[55ff55]", output);
         Assert.Contains("LvL  [label \"1\"]", output);
+        // The growth lines read vip.xml's GrowUpInfo.
+        Assert.Contains("LabGrowUp  [label \"Grows 10 a day\"]", output);
         Assert.Contains("Lab_GTip  [label \"Not enough [5599ff]Gems[-].\"]", output);
         Assert.DoesNotContain("EXCEPTION", output);
     }
