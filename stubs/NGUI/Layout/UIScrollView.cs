@@ -113,12 +113,13 @@ public class UIScrollView : MonoBehaviour
 
 	/// <summary>
 	/// Scrolls so that the view shows this fraction of the content: x 0 = left edge, 1 = right edge; y 0 = top, 1 = bottom.
-	/// An axis the scroll view does not move along, or content that fits, stays where it is.
+	/// An axis the scroll view does not move along, or content that fits, stays where it is; so does all content of a
+	/// panel without a clip region, which shows it all.
 	/// </summary>
 	public virtual void SetDragAmount(float x, float y, bool updateScrollbars)
 	{
 		UIPanel p = panel;
-		if (p == null) return;
+		if (p == null || !p.hasClipping) return;
 		DisableSpring();
 		Bounds b = bounds;
 		if (b.min.x == b.max.x || b.min.y == b.max.y) return;
@@ -135,7 +136,7 @@ public class UIScrollView : MonoBehaviour
 		if (updateScrollbars) UpdateScrollbars(false);
 	}
 
-	/// <summary>Back to the start of the content: the top-left corner in view.</summary>
+	/// <summary>Back to the start of the content: the top-left corner in view (a panel without a clip region stays where it is).</summary>
 	public void ResetPosition()
 	{
 		mCalculatedBounds = false;
@@ -158,11 +159,12 @@ public class UIScrollView : MonoBehaviour
 		if (p != null && p.onClipMove != null) p.onClipMove(p);
 	}
 
-	/// <summary>Keeps the content inside the view: when it has scrolled past an end, springs back to it.</summary>
+	/// <summary>Keeps the content inside the view: when it has scrolled past an end, springs back to it. A panel without
+	/// a clip region shows all of its content, so it stays where it is.</summary>
 	public bool RestrictWithinBounds(bool instant)
 	{
 		UIPanel p = panel;
-		if (p == null) return false;
+		if (p == null || !p.hasClipping) return false;
 		Bounds b = bounds;
 		if (b.size.x == 0f && b.size.y == 0f) return false;
 		Vector4 clip = p.finalClipRegion;

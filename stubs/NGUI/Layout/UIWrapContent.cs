@@ -9,7 +9,7 @@ public class UIWrapContent : MonoBehaviour
 
 	/// <summary>Width or height of one row.</summary>
 	public int itemSize = 100;
-	/// <summary>Rows further than the view from its centre are hidden.</summary>
+	/// <summary>Rows outside the view are hidden; a panel without a clip region shows them all.</summary>
 	public bool cullContent = true;
 	/// <summary>Range of real indices; when both are equal the list has no ends.</summary>
 	public int minIndex = 0;
@@ -87,7 +87,7 @@ public class UIWrapContent : MonoBehaviour
 
 	/// <summary>
 	/// Moves each row that is more than half the list away from the view's centre to the other end (when its new
-	/// real index is in range), tells moved rows (every row the first time) their data, and hides rows out of view.
+	/// real index is in range), tells moved rows (every row the first time) their data, and hides rows out of a clipped panel's view.
 	/// </summary>
 	public virtual void WrapContent()
 	{
@@ -121,7 +121,7 @@ public class UIWrapContent : MonoBehaviour
 			}
 			else if (mFirstTime) UpdateItem(t, i);
 
-			if (cullContent)
+			if (cullContent && mPanel.hasClipping)
 			{
 				distance += (axis == 0 ? mPanel.clipOffset.x : mPanel.clipOffset.y) - mTrans.localPosition[axis];
 				if (!UICamera.IsPressed(t.gameObject))

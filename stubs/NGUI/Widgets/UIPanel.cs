@@ -76,10 +76,16 @@ public class UIPanel : UIRect
 		}
 	}
 
+	/// <summary>True when a clip region is set; a panel without one shows all of its content.</summary>
+	public bool hasClipping
+	{
+		get { return mClipRange.z > 0f && mClipRange.w > 0f; }
+	}
+
 	/// <summary>The size of the visible area: the clip region's, or the screen's when no region is set.</summary>
 	public Vector2 GetViewSize()
 	{
-		if (mClipRange.z > 0f && mClipRange.w > 0f) return new Vector2(mClipRange.z, mClipRange.w);
+		if (hasClipping) return new Vector2(mClipRange.z, mClipRange.w);
 		return new Vector2(Screen.width, Screen.height);
 	}
 
