@@ -9,13 +9,13 @@ public class CharacterTests : IClassFixture<CharacterTests.Grown>
 {
     /// <summary>Arden with free attribute points, power just short of the first knight rank, two titles, money and
     /// gems for a fashion piece and a mount level, essence for one genie form level, feed for one mount level, feathers
-    /// for one pair of wings, the seal that activates the first medal, and a necklace in the accessory bag.</summary>
+    /// for one pair of wings, the seal that activates the first medal, and a necklace and an earring in the accessory bag.</summary>
     public class Grown : World
     {
         public Grown() : base(HeroWith("\"PropPoints\":10,\"Props\":{\"1\":5,\"2\":3,\"3\":4,\"4\":2,\"14\":100,\"15\":100},\"Power\":28,"
             + "\"Gold\":5000,\"Coupons\":600,\"Gem\":100,\"Titles\":[1,2],\"GenieEssence\":70,\"Items\":[{\"Id\":1,\"Pos\":0,\"Name\":\"mount_feed\",\"Amount\":2},"
             + "{\"Id\":2,\"Pos\":1,\"Name\":\"wing_feather\",\"Amount\":3},{\"Id\":3,\"Pos\":2,\"Name\":\"brave_seal\",\"Amount\":1}],"
-            + "\"OrnamentBag\":[{\"Id\":4,\"Pos\":0,\"Name\":\"silver_necklace\"}]")) { }
+            + "\"OrnamentBag\":[{\"Id\":4,\"Pos\":0,\"Name\":\"silver_necklace\"},{\"Id\":5,\"Pos\":1,\"Name\":\"jade_earring\"}]")) { }
     }
 
     const string Bottom = "call _UIRoot/Bottom/UIBottom UIBottom_new _OnClick ";
@@ -96,8 +96,11 @@ public class CharacterTests : IClassFixture<CharacterTests.Grown>
     public void AGenieFormEvolvesWithEssence_UntilTheEssenceRunsOut()
     {
         const string Evo = "call _UIRoot/Center/UIGenie/UIGenieEvolution UIGenieEvolution ";
-        Run(Bottom + "Btn_Pet\nwait 1\ncall _UIRoot/Center/UIGenie UIGenie _OnClick ToggleEvolution\nwait 0.5\n" + Evo + "TryUpEvo\nwait 1\n"
-            + Evo + "TryUpEvo\n" + Tip + "call _UIRoot/Center/UIGenie UIGenie Hide\n", "genie form 1: level 2", "Not enough essence.");
+        string output = Run(Bottom + "Btn_Pet\nwait 1\ncall _UIRoot/Center/UIGenie UIGenie _OnClick ToggleEvolution\nwait 0.5\n" + Evo + "TryUpEvo\nwait 1\n"
+            + Evo + "TryUpEvo\n" + Tip + "call _UIRoot/Center/UIGenie UIGenie _OnClick ToggleUp\nwait 0.5\ncall _UIRoot/Center/UIGenie UIGenie _OnClick ToggleEvolution\n"
+            + "wait 0.5\ndump _UIRoot/Center/UIGenie/UIGenieEvolution/Panels\ncall _UIRoot/Center/UIGenie UIGenie Hide\n", "genie form 1: level 2", "Not enough essence.");
+        // Back from the other tab, the forms' list still shows every form.
+        Assert.Matches("Item_Genie_4\\s+Lab_Name  \\[label \"\\[Rare\\] Nymph\"\\]", output);
     }
 
     [Fact]
@@ -131,18 +134,26 @@ public class CharacterTests : IClassFixture<CharacterTests.Grown>
     }
 
     [Fact]
-    public void AnAccessoryFromTheBagsAccessoryTabIsWornInItsSlot_AndTrainingWantsOthersChosen()
+    public void AnAccessoryFromTheBagsAccessoryTabIsWornInItsSlot_TrainingListsTheOthersAndWantsOneChosen_AndTakenOffItIsListedAgain()
     {
         const string Tab = "_UIRoot/Center/UIRolePackage/UIPeiShi";
-        string output = world.Run(Bottom + "Btn_Package\nwait 1\ncall _UIRoot/Center/UIRolePackage UIRolePackage _OnClick TogglePeiS\nwait 1\n"
+        const string OpenTab = Bottom + "Btn_Package\nwait 1\ncall _UIRoot/Center/UIRolePackage UIRolePackage _OnClick TogglePeiS\nwait 1\n";
+        string output = world.Run(OpenTab
             + "click " + Tab + "/UIMyGoodsPanel/Item_PeiS_1/Item_Goods4\nwait 1\ndump _UIRoot/Center/UIGoodTip/objEquip\n"
             + "call _UIRoot/Center/UIGoodTip UIGoodsTips _OnClick Btn_PSput\nwait 2\ndump " + Tab + "/ItemPeiS/Item_PeiSInfo_2\n"
             + "click " + Tab + "/ItemPeiS/Item_PeiSInfo_2/Item_Good\nwait 1\ncall _UIRoot/Center/UIGoodTip UIGoodsTips _OnClick Btn_PSadd\nwait 1\n"
-            + "call _UIRoot/Center/UIPeiShiAdd UIPeiShiAdd _OnClick Btn_HQ\n" + Tip + "call _UIRoot/Center/UIPeiShiAdd UIPeiShiAdd _OnClick Btn_Close\n");
+            + "call _UIRoot/Center/UIPeiShiAdd UIPeiShiAdd _OnClick Btn_Type0\nwait 1\ndump _UIRoot/Center/UIPeiShiAdd/UIMyGoodsPanel\n"
+            + "call _UIRoot/Center/UIPeiShiAdd UIPeiShiAdd _OnClick Btn_HQ\n" + Tip + "call _UIRoot/Center/UIPeiShiAdd UIPeiShiAdd _OnClick Btn_Close\n"
+            + OpenTab + "click " + Tab + "/ItemPeiS/Item_PeiSInfo_2/Item_Good\nwait 1\ncall _UIRoot/Center/UIGoodTip UIGoodsTips _OnClick Btn_PSout\nwait 2\n"
+            + "dump " + Tab + "/UIMyGoodsPanel\ncall _UIRoot/Center/UIRolePackage UIRolePackage Hide\n");
         Assert.Contains("Lab_Pos  [label \"NecklaceTier 1\"]", output);
         Assert.Contains("accessory silver_necklace worn in slot 2", world.Game.ServerLog);
         Assert.Matches("Item_PeiSInfo_2\\s+Item_Good\\s+SprIcon  \\[sprite Goods_990501\\]", output);
+        // The training list, filled again by a type tab, shows the earring in its first row.
+        Assert.Matches("Item_PsAddList_1\\s+Item_Goods5\\s+Item_goods\\s+SprIcon  \\[sprite Goods_990502\\]", output);
         Assert.Contains("Choose the accessories to train it with.", output);
+        Assert.Contains("accessory silver_necklace taken off slot 2", world.Game.ServerLog);
+        Assert.Matches("Item_PeiS_1\\s+Item_Goods4\\s+SprIcon  \\[sprite Goods_990501\\]", output);
         Assert.DoesNotContain("EXCEPTION", output);
     }
 }
