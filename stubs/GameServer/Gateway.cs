@@ -107,7 +107,7 @@ namespace ServerStandIn
                     {
                         Interlocked.Increment(ref online);
                         counted = true;
-                        s.Client = new Client { Wire = wire, AccountId = s.AccountId, Store = store, Tables = tables };
+                        s.Client = new Client { Wire = wire, AccountId = s.AccountId, Store = store, Tables = tables, ServerName = id => id == opts.ZoneId ? Zone(0).szName : string.Empty };
                         SendRoleList(s);
                         byte[] body;
                         while ((body = wire.ReadFrame()) != null)
@@ -348,12 +348,8 @@ namespace ServerStandIn
             s.Entered = role;
             s.Wire.SendMessage(PlayerData.Answer(role, tables));
 
-            s.Wire.SendMessage(PlayerData.RegionEnter(role, role.MapId == map.MapId ? map.Usage : 0, 1));
-            Log.Info(s.Wire.Name, "role " + role.CharId + " '" + role.Name + "' enters map " + role.MapId + " (resource " + role.MapResId + ") at " + role.X + "," + role.Z);
-
-            s.Client.Role = role;
-            Systems.Entered(s.Client);
-
+            // The game time goes before the region-enter reply: the client checks its activities against it
+            // as soon as the map has loaded (SceneManager's SCENE_MAP, ActiveManager.StartCheck).
             if (!s.TimeSent)
             {
                 GameTimeTimerUserCmd time = new GameTimeTimerUserCmd();
@@ -361,7 +357,14 @@ namespace ServerStandIn
                 time.dwTempID = 0;
                 s.Wire.SendMessage(time);
                 s.TimeSent = true;
+                Log.Info(s.Wire.Name, "game time " + Clock.UtcNow.ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture) + " UTC sent");
             }
+
+            s.Wire.SendMessage(PlayerData.RegionEnter(role, role.MapId == map.MapId ? map.Usage : 0, 1));
+            Log.Info(s.Wire.Name, "role " + role.CharId + " '" + role.Name + "' enters map " + role.MapId + " (resource " + role.MapResId + ") at " + role.X + "," + role.Z);
+
+            s.Client.Role = role;
+            Systems.Entered(s.Client);
         }
 
         private void HandleTime(Session s, byte param, byte[] body)

@@ -409,6 +409,8 @@ namespace ServerStandIn
                         c.Send(pos);
                     }
                 XElement way = act.Element("GOWAY");
+                if (Tables.Int(way, "UIID") == (int)UI_ID_NAME.UIGoldIsland)
+                    Regions.SendEnd(c, start.Value.AddSeconds(Tables.Int(act, "lasttime")));
                 c.Send(new MSGS2C_SCRIPT_OPEN_INTERFACE { UI_ID = Tables.Int(way, "UIID"), nSubType = Tables.Int(way, "SpecialType"), nSubType2 = Tables.Int(way, "SpecialType2") });
                 Log.Info(c.Name, "timed event " + id + " runs since " + start + " UTC: window " + Tables.Int(way, "UIID") + " opened");
             }

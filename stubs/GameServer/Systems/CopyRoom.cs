@@ -88,6 +88,16 @@ namespace ServerStandIn
         public override void Loaded(Client c)
         {
             Progress(c);
+            Life(c);
+        }
+
+        /// <summary>In a dungeon room or the tower, its end: the run's start and the seconds of its map's region LIFETIME (mapconfig); on loading the room and on each tower floor.</summary>
+        public static void Life(Client c)
+        {
+            RoomRecord rr = c.Role.Rooms;
+            int life = Regions.LifeTime(c.Tables, rr.Room);
+            if (rr.Room != 0 && rr.Room == c.Role.MapId && life > 0)
+                Regions.SendEnd(c, DateTimeOffset.FromUnixTimeSeconds(rr.Since + life).UtcDateTime);
         }
 
         /// <summary>The left panel's leave target, the monsters defeated and the score HUD: on loading the room and on each kill (<see cref="Combat"/>).</summary>
@@ -327,6 +337,25 @@ namespace ServerStandIn
             XElement map = Map(tables, mapId);
             XElement region = map == null ? null : map.Element("MAP_REGION_LIST")?.Element("REGION");
             return region == null ? 0 : Tables.Int(region, "REGIONAI");
+        }
+
+        /// <summary>The map's region LIFETIME (mapconfig, GameMaps' MapLifeTime): the seconds a run of the room lasts, 0 for none.</summary>
+        public static int LifeTime(Tables tables, int mapId)
+        {
+            XElement region = Map(tables, mapId)?.Element("MAP_REGION_LIST")?.Element("REGION");
+            return region == null ? 0 : Tables.Int(region, "LIFETIME");
+        }
+
+        /// <summary>
+        /// The end of the role's room or event (MSGS2C_COPYROOM_INFO, COPYROOM_MESSAGE.LIFETIME: NetManager.OnRoomLifeTime
+        /// sets Global.LifeTime, which UIGoldIsland and UIDuplicateScore read, and starts UITop's countdown in the scenes
+        /// it counts down in); the room index is the map's (a room's RoomIndex is its MAPID), isfirst 1 (entering the run).
+        /// </summary>
+        public static void SendEnd(Client c, DateTime end)
+        {
+            long at = new DateTimeOffset(end, TimeSpan.Zero).ToUnixTimeSeconds();
+            c.Send(new MSGS2C_COPYROOM_INFO { roomindex = c.Role.MapId, endtime = (uint)at, isfirst = 1 });
+            Log.Info(c.Name, "room info on map " + c.Role.MapId + ": ends at " + end.ToString("HH:mm:ss", CultureInfo.InvariantCulture) + " UTC, " + (at - Clock.Unix.ToUnixTimeSeconds()) + " s left");
         }
 
         /// <summary>Brings the map's monsters back to full when no other role is on it (a new run of an instance map).</summary>

@@ -16,6 +16,8 @@ namespace ServerStandIn
         public RoleRecord Role;
         public Store Store;
         public Tables Tables;
+        /// <summary>A zone's name as the server list names it (<see cref="Gateway.Zone"/>), by zone id; empty for a zone it does not list.</summary>
+        public Func<int, string> ServerName;
 
         public string Name { get { return Wire.Name; } }
 

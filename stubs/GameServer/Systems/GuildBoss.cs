@@ -48,6 +48,16 @@ namespace ServerStandIn
             }
         }
 
+        /// <summary>Once the boss room has loaded: its end, the close of the day's boss time (FamilyBoss Hour, Minite, LastTime, as UITradeBoss counts it).</summary>
+        public override void Loaded(Client c)
+        {
+            if (Regions.Usage(c.Tables, c.Role.MapId) != FveUsage)
+                return;
+            XElement boss = Boss(c);
+            DateTime open = Clock.UtcNow.Date.AddHours(Tables.Int(boss, "Hour")).AddMinutes(Tables.Int(boss, "Minite"));
+            Regions.SendEnd(c, (open > Clock.UtcNow ? open.AddDays(-1) : open).AddSeconds(Tables.Int(boss, "LastTime")));
+        }
+
         private static XElement Boss(Client c)
         {
             return Guild.Config(c).Element("FamilyBoss") ?? new XElement("FamilyBoss");

@@ -111,6 +111,7 @@ namespace ServerStandIn
             e.nFamilyNowCount = (uint)g.Members.Count;
             e.cFamilyName = g.Name;
             e.cChairName = leader == null ? string.Empty : leader.Name;
+            e.cServerName = c.ServerName(c.Store.FindRole(r => r.CharId == g.LeaderId)?.ZoneId ?? 0);
             return e;
         }
     }

@@ -85,6 +85,7 @@ namespace ServerStandIn
             foreach (Shape s in MapShapes.Of(c.Tables, map))
                 c.Send(MapSystem.AddShape(s));
             c.Send(new MSGS2C_RIDES_NEXTLAYER { curLayer = c.Role.Tower.Cur, needeffect = 1 });
+            CopyRoom.Life(c);
             Log.Info(c.Name, "goes on to floor " + c.Role.Tower.Cur);
         }
 
