@@ -134,10 +134,11 @@ public class InstanceTests : IClassFixture<InstanceTests.Stocked>, IClassFixture
         const string Attack = "call _UIRoot/BottomRight/UIBottomRight UIBottomRight _OnClick btn_ChangeTarget\nwait 1\n" + CombatTests.Skill0;
         int from = matched.Game.ServerLog.Length;
         string output = matched.Run(Queue + "wait 84\ndump _UIRoot/Center/UIMessageTip\ncall _UIRoot/Center/UIMessageTip UI_Message _OnClick ButtonB\nwait 3\n"
-            + Attack + "wait 8\ndump _UIRoot/Left/UILeft/Panel_Room\n" + Attack + "wait 100\n" + Leave);
+            + "dump _UIRoot/Top/UITop/RoomCountdown\n" + Attack + "wait 8\ndump _UIRoot/Left/UILeft/Panel_Room\n" + Attack + "wait 100\n" + Leave);
         string log = matched.Game.ServerLog.Substring(from);
 
         Assert.Contains("No one else is waiting: go in alone?", output);
+        Assert.Matches("Lab  \\[label \"Time left: 9min\\d+ s\"\\]", output);
         Assert.Contains("Monsters defeated: 1/2", output);
         Assert.Matches("room 501 ends after \\d+ s: cleared, grade \\d, 2 reward", log);
         Assert.Matches("(?m)^  win\\s*$", output);

@@ -20,9 +20,12 @@ public class QuizTests : IClassFixture<QuizTests.AtNoon>
     public void TheQuizButtonOpensTheQuiz_ARightAnswerEarnsGold_AWrongOneNone()
     {
         const string QA = "_UIRoot/Center/UIQA";
+        // Right after entering: the HUD's quiz button, shown by the client's activity check on entering the map against the game time.
+        string hud = world.Run("dump _UIRoot/TopRight/UITopRight/UITRB/Btn_Function/Btn_QA\n");
         string output = world.Run("call _UIRoot/TopRight/UITopRight/UITRB/Btn_Function/Btn_QA UIQABtn _OnClick\nwait 2\ndump " + QA + "/o1/labQ\n"
             + "call " + QA + " UIQA _OnAnswer 2\nwait 3\ncall " + QA + " UIQA _OnAnswer 1\nwait 3\ndump " + QA + "\ncall " + QA + " UIQA _OnClose\n");
 
+        Assert.Matches("Btn_QA\\s+lab  \\[label \"00:[12]\\d:\\d\\d\"\\]", hud);
         Assert.Contains("labQ  [label \"How many days does the month sign-in reward at most?\"]", output);
         Assert.Contains("quiz answer 2 to 1: right, 1/1, 100 gold", world.Game.ServerLog);
         Assert.Contains("quiz answer 1 to 2: wrong, 1/2, 100 gold", world.Game.ServerLog);
@@ -56,7 +59,7 @@ public class MagicPortalTests : IClassFixture<MagicPortalTests.OnWednesday>
 
         Assert.Contains("timed event 21 runs since", world.Game.ServerLog);
         Assert.Contains("LabName  [label \"Bronze portal\"]", output);
-        Assert.Contains("LabTime  [label \"Ends in ", output);
+        Assert.Matches("LabTime  \\[label \"Ends in [12]\\dmin", output);
         Assert.DoesNotContain("EXCEPTION", output);
     }
 }
@@ -89,6 +92,7 @@ public class GuildLeagueTests : IClassFixture<GuildLeagueTests.OnTuesday>
             + "call _UIRoot/Center/UITrade UITrade Hide\n");
 
         Assert.Contains("LabName  [label \"[ffffff]Wolves(Bronze league)[-]\"]", output);
+        Assert.Contains("LabSever  [label \"[ffffff]Local[-]\"]", output);
         Assert.Contains("bg  [sprite button_24]", output);
         Assert.Contains("UIKFInvite", output.Substring(output.IndexOf("_OnClick Btn_Invite")));
         Assert.DoesNotContain("The league's sign-up is over.", output);
