@@ -43,7 +43,7 @@ namespace ServerStandIn
     /// room's map, whose monsters come back to full; once the map is loaded the room's tips
     /// (MSGS2C_SHOWREGIONRECOUNTDIALOG: the left panel's leave target and the monsters defeated)
     /// and the score HUD (MSGS2C_COPYROOM_UPDATESCORE: the grade now, its end times, the wave = the
-    /// spawn areas cleared + 1 of their count) go out. Leaving (MSGC2S_LEAVECOPYROOM, 21/1 type 77)
+    /// spawn areas cleared + 1 of their count) and the room's end (<see cref="Life"/>) go out. Leaving (MSGC2S_LEAVECOPYROOM, 21/1 type 77)
     /// first ends the run with its result (MSGS2C_ROOMSTATISINFO → UINoCardResult): cleared when
     /// every monster of the map is dead (combat is another system's; the stand-in reads the
     /// shapes' hit points), the grade by the time taken, the room's goods into the bag; the
