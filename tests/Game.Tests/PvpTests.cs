@@ -42,11 +42,11 @@ public class PvpArenaTests : IClassFixture<PvpArenaTests.Armed>
 /// <summary>The cross-server battlefield's honour rewards (job 72): the seeded honour, a reward into the bag, one with no room.</summary>
 public class PvpHonourTests : IClassFixture<PvpHonourTests.Honoured>
 {
-    /// <summary>Arden with 350 honour (both targets reached) and 39 potions in the 40-slot bag.</summary>
+    /// <summary>Arden with 350 honour (both targets reached) and 39 wolf fangs in the 40-slot bag (the first reward's potions take the last slot).</summary>
     public class Honoured : World
     {
         public Honoured() : base(HeroWith("\"KfHonour\":350,\"Items\":["
-            + string.Join(",", Enumerable.Range(0, 39).Select(i => "{\"Id\":" + (i + 1) + ",\"Pos\":" + i + ",\"Name\":\"hp_potion\",\"Amount\":1}")) + "]")) { }
+            + string.Join(",", Enumerable.Range(0, 39).Select(i => "{\"Id\":" + (i + 1) + ",\"Pos\":" + i + ",\"Name\":\"wolf_fang\",\"Amount\":1}")) + "]")) { }
     }
 
     const string Kf = "_UIRoot/Center/UIKFBattleField";
