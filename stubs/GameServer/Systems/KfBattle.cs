@@ -318,8 +318,7 @@ namespace ServerStandIn
             foreach (XElement g in goods)
             {
                 XElement row = c.Tables.Row("goods", "GoodAttr", "Index", Tables.Int(g, "Index"));
-                uint itemId = c.Role.Items.Select(i => i.Id).DefaultIfEmpty(0u).Max() + 1;
-                Rewards.ToBag(c, new ItemRecord { Id = itemId, Name = (string)row.Attribute("OrigName"), Amount = Tables.Int(g, "Count") });
+                Rewards.ToBag(c, new ItemRecord { Name = (string)row.Attribute("OrigName"), Amount = Tables.Int(g, "Count") });
             }
             taken.Add(id);
             c.Save();

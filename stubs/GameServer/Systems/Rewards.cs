@@ -64,10 +64,12 @@ namespace ServerStandIn
         /// itself in the first free slot (a new item, id 0, gets an id no item of the role has).</summary>
         public static void ToBag(Client c, ItemRecord item)
         {
-            if (item.Id == 0)
-                item.Id = Bag.NewId(c.Role);
             if (item.Addons.Count > 0)
+            {
+                if (item.Id == 0)
+                    item.Id = Bag.NewId(c.Role);
                 Bag.Put(c, item);
+            }
             else
                 Bag.Give(c, item.Name, item.Amount);
         }
