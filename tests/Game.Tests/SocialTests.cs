@@ -71,7 +71,7 @@ public class SocialTests : IClassFixture<SocialTests.Two>
             + "call " + Social + "/PMail UIMailPanel _OnMailInfo " + Social + "/PMail/MailList/ItemMail1\nwait 2\n"
             + "call " + Social + "/PMail UIMailPanel _OnClick btnGet\nwait 2\n"
             + "call " + Social + "/PMail UIMailPanel _OnMailInfo " + Social + "/PMail/MailList/ItemMail2\nwait 2\n"
-            + "call " + Social + "/PMail UIMailPanel _OnClick btnGet\nwait 2\ndump " + Social + "/PMail/MailList/ItemMail2\ncall " + Social + " UISocialMail _OnClick btnClose\n"
+            + "call " + Social + "/PMail UIMailPanel _OnClick btnGet\nwait 0.3\ndump _UIRoot/Center/UINormalTip\nwait 2\ndump " + Social + "/PMail/MailList/ItemMail2\ncall " + Social + " UISocialMail _OnClick btnClose\n"
             + "call _UIRoot/Bottom/UIBottom UIBottom_new _OnClick Btn_Package\nwait 2\ndump _UIRoot/Center/UIRolePackage\n"
             + "call _UIRoot/Center/UIRolePackage UIRolePackage Hide\n");
 
@@ -79,6 +79,7 @@ public class SocialTests : IClassFixture<SocialTests.Two>
         Assert.Contains("mail 2: 3 x hp_potion to the bag of 'Arden'", world.Game.ServerLog);
         Assert.Matches(@"Goods_10001\][^I]*Lab_BR  \[label ""8""\]", output);
         Assert.Contains("mail 3: attachment kept, the bag of 'Arden' is full", world.Game.ServerLog);
+        Assert.Contains("sysBase  [hud \"Your bag is full\"]", output);
         Assert.Matches(@"sprFujian\r?\n", output);
         Assert.DoesNotContain("EXCEPTION", output);
     }

@@ -22,7 +22,7 @@ namespace ServerStandIn
     /// <summary>
     /// On entering, the role gets its mail list (type 1). Opening a mail marks it read and answers
     /// its text and attachment (3); taking the attachment puts the item in the bag (Rewards.ToBag: onto its stack there, or a free slot)
-    /// and answers the mail's new state (5); with no room for it in the bag it stays in the mail, unanswered.
+    /// and answers the mail's new state (5); with no room for it in the bag it stays in the mail, with the client's full-bag tip.
     /// </summary>
     public class Mail : GameSystem
     {
@@ -31,6 +31,8 @@ namespace ServerStandIn
         /// <summary>MailInfo.nState and accessory values (UIMailPanel).</summary>
         private const int Unread = 1, WasRead = 2;
         private const ushort NoItem = 0, HasItem = 1, ItemTaken = 2;
+        /// <summary>The client's "Your bag is full" (DataManager.ShowPlayerPackageFull's text).</summary>
+        private const int BagFull = 500123;
 
         public override IEnumerable<(byte Param, int Type)> Messages
         {
@@ -74,6 +76,7 @@ namespace ServerStandIn
                 if (!Bag.Takes(c, mail.Item))
                 {
                     Log.Info(c.Name, "mail " + mail.Id + ": attachment kept, the bag of '" + c.Role.Name + "' is full");
+                    Notice.Tip(c, BagFull, TIPS_TYPE._System);
                     return;
                 }
                 ItemRecord item = mail.Item;
