@@ -31,6 +31,8 @@ public class QuizTests : IClassFixture<QuizTests.AtNoon>
         Assert.Contains("quiz answer 1 to 2: wrong, 1/2, 100 gold", world.Game.ServerLog);
         Assert.Contains("labGold  [label \"Gold 100\"]", output);
         Assert.Contains("labQnum  [label \"Question 3\"]", output);
+        Assert.Contains("SprIcon  [sprite Goods_35039]", output);
+        Assert.Contains("SprIcon  [sprite Goods_35040]", output);
         Assert.DoesNotContain("EXCEPTION", output);
     }
 }
