@@ -138,24 +138,28 @@ namespace ServerStandIn
         public List<QuestLogRecord> QuestLog { get; set; } = new List<QuestLogRecord>();
         /// <summary>The coming features (newFunction table) whose reward the role claimed (Systems/Guide.cs).</summary>
         public List<int> NewFunctions { get; set; } = new List<int>();
-        /// <summary>The escort (Systems/Carriage.cs): the cart grade the role will take (1-4), the escorts and grade refreshes it used.</summary>
+        /// <summary>The escort (Systems/Carriage.cs): the cart grade the role will take (1-4), the escorts and grade refreshes it used on day CarriageDay (yyyyMMdd).</summary>
         public int CarriageType { get; set; } = 1;
         public int CarriageCount { get; set; }
         public int CarriageRefCount { get; set; }
-        /// <summary>The bounty (Systems/Bounty.cs): the running bounty's stars and free star refreshes left, the bounties claimed.</summary>
+        public int CarriageDay { get; set; }
+        /// <summary>The bounty (Systems/Bounty.cs): the running bounty's stars and free star refreshes left, the bounties claimed on day BountyDay (yyyyMMdd).</summary>
         public int BountyStars { get; set; }
         public int BountyFreeRefresh { get; set; }
         public int BountyDone { get; set; }
-        /// <summary>The treasure hunt (Systems/Treasure.cs): the four treasures' qualities (empty until first sent), the one hunted (1-4, 0 none), the hunts done, the refreshes used, the final reward taken.</summary>
+        public int BountyDay { get; set; }
+        /// <summary>The treasure hunt (Systems/Treasure.cs): the four treasures' qualities (empty until first sent), the one hunted (1-4, 0 none), the hunts done, the refreshes used and the final reward taken on day TreasureDay (yyyyMMdd).</summary>
         public List<int> Treasures { get; set; } = new List<int>();
         public int TreasurePos { get; set; }
         public int TreasureCount { get; set; }
         public int TreasureRefCount { get; set; }
         public int TreasureRewardState { get; set; }
-        /// <summary>Adventures (Systems/Adventure.cs): each adventure's stars and cohesion, the one under way (0 none), the adventure quests handed in.</summary>
+        public int TreasureDay { get; set; }
+        /// <summary>Adventures (Systems/Adventure.cs): each adventure's stars and cohesion, the one under way (0 none), the adventure quests handed in on day AdventureDay (yyyyMMdd).</summary>
         public List<AdventureRecord> Adventures { get; set; } = new List<AdventureRecord>();
         public int AdventureId { get; set; }
         public int AdventureCount { get; set; }
+        public int AdventureDay { get; set; }
         /// <summary>The bosses the role follows (leaderwar Index, Systems/Bosses.cs).</summary>
         public List<uint> BossFollows { get; set; } = new List<uint>();
         /// <summary>Where the role stood in the world before it went onto an instance map, null in the world (Systems/CopyRoom.cs).</summary>

@@ -149,13 +149,13 @@ public class VillageChiefTests : IClassFixture<VillageChiefTests.Seeded>
     }
 }
 
-/// <summary>The escort (job 17): the Blacksmith's cart window, a refresh of the cart, the start, the hand-in at the Village Chief and the window again with the reset cart.</summary>
+/// <summary>The escort (job 17): the Blacksmith's cart window, a refresh of the cart, the start (the day's one escort used and handed in on an earlier day), the hand-in at the Village Chief and the window again with the reset cart.</summary>
 public class EscortTests : IClassFixture<EscortTests.AtTheBlacksmith>
 {
-    /// <summary>A new Arden standing by the Blacksmith, without gems.</summary>
+    /// <summary>A new Arden standing by the Blacksmith, without gems, whose escort of the day went on 1 January 2020.</summary>
     public class AtTheBlacksmith : World
     {
-        public AtTheBlacksmith() : base(HeroWith("\"X\":19,\"Z\":17.5")) { }
+        public AtTheBlacksmith() : base(HeroWith("\"X\":19,\"Z\":17.5,\"CarriageCount\":1,\"CarriageDay\":20200101,\"QuestLog\":[{\"Group\":2,\"Id\":1,\"Done\":1,\"FinishTime\":1577880000}]")) { }
     }
 
     const string Cart = "_UIRoot/Center/UICarriage";

@@ -42,7 +42,7 @@ namespace ServerStandIn
 
         public override void Entered(Client c)
         {
-            RoleRecord role = c.Role;
+            RoleRecord role = Today(c.Role);
             RecordWriter w = new RecordWriter();
             w.Int(role.AdventureId);
             w.Int(role.Adventures.Count);
@@ -66,7 +66,7 @@ namespace ServerStandIn
 
         public override void Handle(Client c, byte param, byte type, byte[] body)
         {
-            RoleRecord role = c.Role;
+            RoleRecord role = Today(c.Role);
             XElement table = c.Tables.Get("adventure");
             if ((param, (int)type) == Of<MSGC2S_MISC_ADVENTURE_PATHWAYNPC>())
             {
@@ -123,7 +123,7 @@ namespace ServerStandIn
         /// <summary>An adventure quest handed in: its cohesion, the stars it reaches, the adventure ended.</summary>
         public static string Finish(Client c, XElement quest)
         {
-            RoleRecord role = c.Role;
+            RoleRecord role = Today(c.Role);
             int id = Tables.Int(quest, "Adventure");
             AdventureRecord a = role.Adventures.FirstOrDefault(e => e.Id == id);
             if (a == null)
@@ -139,6 +139,18 @@ namespace ServerStandIn
             XElement table = c.Tables.Get("adventure");
             Carriage.ScriptVar(c, (string)table.Attribute("script"), role.AdventureCount);
             return "adventure " + id + ": cohesion " + a.Cohesion + ", " + a.Star + " star(s)";
+        }
+
+        /// <summary>The role, its adventure quests handed in started afresh on a new day.</summary>
+        private static RoleRecord Today(RoleRecord r)
+        {
+            int day = Clock.Day;
+            if (r.AdventureDay != day)
+            {
+                r.AdventureDay = day;
+                r.AdventureCount = 0;
+            }
+            return r;
         }
 
         private static XElement Npc(Client c, int id)

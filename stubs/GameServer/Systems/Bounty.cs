@@ -37,7 +37,7 @@ namespace ServerStandIn
 
         public override void Entered(Client c)
         {
-            Carriage.ScriptVar(c, UIXuanShang.DAY_Key_Finish, c.Role.BountyDone);
+            Carriage.ScriptVar(c, UIXuanShang.DAY_Key_Finish, Today(c.Role).BountyDone);
         }
 
         /// <summary>A bounty taken: one star and the board's free refreshes.</summary>
@@ -49,7 +49,7 @@ namespace ServerStandIn
 
         public override void Handle(Client c, byte param, byte type, byte[] body)
         {
-            RoleRecord role = c.Role;
+            RoleRecord role = Today(c.Role);
             QuestRecord run = Quests.RunningOf(c, EQuestType.QUESTTYPE_BOUNTY);
             XElement board = run == null ? null : Quests.Row(c, run).Element("Bounty");
             (byte, int) m = (param, type);
@@ -129,6 +129,18 @@ namespace ServerStandIn
                 c.Save();
                 Log.Info(c.Name, "'" + role.Name + "' claims bounty " + run.Group + "/" + run.Id + ": " + paid + ", " + Tables.Int(board, "Gold") + " gold; " + role.BountyDone + " claimed");
             }
+        }
+
+        /// <summary>The role, its bounties claimed started afresh on a new day.</summary>
+        private static RoleRecord Today(RoleRecord r)
+        {
+            int day = Clock.Day;
+            if (r.BountyDay != day)
+            {
+                r.BountyDay = day;
+                r.BountyDone = 0;
+            }
+            return r;
         }
 
         /// <summary>The Star row's experience for that many stars.</summary>

@@ -52,12 +52,13 @@ namespace ServerStandIn
 
         public override void Entered(Client c)
         {
-            ScriptVar(c, "CarriageCount", c.Role.CarriageCount);
+            ScriptVar(c, "CarriageCount", Today(c.Role).CarriageCount);
             ScriptVar(c, "CarriageRefCount", c.Role.CarriageRefCount);
         }
 
         public override void Handle(Client c, byte param, byte type, byte[] body)
         {
+            Today(c.Role);
             (byte, int) m = (param, type);
             if (m == Of<MSGC2S_MISC_CARRIAGE_REFRESH>())
                 Refresh(c);
@@ -176,6 +177,18 @@ namespace ServerStandIn
             Shape cart;
             lock (carts)
                 return carts.TryGetValue(role.CharId, out cart) ? cart : null;
+        }
+
+        /// <summary>The role, its escorts and refreshes used started afresh on a new day.</summary>
+        private static RoleRecord Today(RoleRecord r)
+        {
+            int day = Clock.Day;
+            if (r.CarriageDay != day)
+            {
+                r.CarriageDay = day;
+                r.CarriageCount = r.CarriageRefCount = 0;
+            }
+            return r;
         }
 
         /// <summary>The escorts left: the table's TotalCount less the role's.</summary>

@@ -93,7 +93,7 @@ namespace ServerStandIn
                 foreach (QuestLogRecord l in g)
                 {
                     w.Int(l.Id);
-                    w.Int(l.Done);
+                    w.Int(Done(Find(tables, l.Group, l.Id), l));
                     w.ULong(l.FinishTime);
                     w.ULong(l.AcceptTime);
                 }
@@ -456,7 +456,7 @@ namespace ServerStandIn
             QuestLogRecord log = role.QuestLog.FirstOrDefault(l => l.Group == run.Group && l.Id == run.Id);
             if (log == null)
                 role.QuestLog.Add(log = new QuestLogRecord { Group = run.Group, Id = run.Id });
-            log.Done++;
+            log.Done = Done(Find(c.Tables, run.Group, run.Id), log) + 1;
             log.AcceptTime = run.AcceptTime;
             log.FinishTime = Now();
             MSGS2C_SHELLQUESTOUT r = new MSGS2C_SHELLQUESTOUT();
@@ -547,9 +547,15 @@ namespace ServerStandIn
         /// <summary>Handed in fewer times than it may be taken again (RedoTimes, none by default), its pre-quests handed in and the role's level enough.</summary>
         private static bool CanAccept(RoleRecord role, XElement q)
         {
-            return !role.QuestLog.Any(l => l.Group == GroupOf(q) && l.Id == Tables.Int(q, "ID") && l.Done > Tables.Int(q, "RedoTimes") - 1)
+            return !role.QuestLog.Any(l => l.Group == GroupOf(q) && l.Id == Tables.Int(q, "ID") && Done(q, l) > Tables.Int(q, "RedoTimes") - 1)
                 && q.Elements("PreQuest").All(p => role.QuestLog.Any(l => l.Group == Tables.Int(p, "Group") && l.Id == Tables.Int(p, "Quest")))
                 && role.Level >= Tables.Int(q, "Level");
+        }
+
+        /// <summary>The times a logged quest was handed in; of one that may be taken again (RedoTimes), today's only, as the client's ReCheckQuestLog starts them afresh on a new day.</summary>
+        private static int Done(XElement q, QuestLogRecord l)
+        {
+            return Rewards.Int(q, "RedoTimes") > 0 && DateTimeOffset.FromUnixTimeSeconds((long)l.FinishTime).UtcDateTime.Date != Clock.UtcNow.Date ? 0 : l.Done;
         }
 
         private static bool Met(XElement q, QuestRecord run)

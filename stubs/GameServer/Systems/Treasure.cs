@@ -43,7 +43,7 @@ namespace ServerStandIn
                 c.Save();
             }
             SendList(c);
-            Carriage.ScriptVar(c, "TreasureCount", c.Role.TreasureCount);
+            Carriage.ScriptVar(c, "TreasureCount", Today(c.Role).TreasureCount);
             Carriage.ScriptVar(c, "TreasureRefCount", c.Role.TreasureRefCount);
             Carriage.ScriptVar(c, "TreasureRewardState", c.Role.TreasureRewardState);
             MSGS2C_TREASURE_UPDATECURPOS pos = new MSGS2C_TREASURE_UPDATECURPOS();
@@ -53,7 +53,7 @@ namespace ServerStandIn
 
         public override void Handle(Client c, byte param, byte type, byte[] body)
         {
-            RoleRecord role = c.Role;
+            RoleRecord role = Today(c.Role);
             XElement table = c.Tables.Get("treasure");
             (byte, int) m = (param, type);
             if (m == Of<MSGC2S_TREASURE_REFRESH>())
@@ -113,7 +113,7 @@ namespace ServerStandIn
         /// <summary>The hunt's pay (its quest handed in): the treasure's quality factors on the level's base experience and gold, its item rewards; the hunt counted and ended.</summary>
         public static string Finish(Client c)
         {
-            RoleRecord role = c.Role;
+            RoleRecord role = Today(c.Role);
             int quality = role.TreasurePos > 0 && role.TreasurePos <= role.Treasures.Count ? role.Treasures[role.TreasurePos - 1] : 0;
             XElement q = c.Tables.Rows("treasure", "Quality").FirstOrDefault(e => Tables.Int(e, "quality") == quality);
             XElement level = c.Tables.Rows("treasure", "Level").FirstOrDefault(e => Tables.Int(e, "level") == role.Level);
@@ -140,6 +140,18 @@ namespace ServerStandIn
             pos.pos = 0;
             c.Send(pos);
             return "treasure of quality " + quality + ": " + string.Join(", ", paid) + "; " + role.TreasureCount + " hunt(s)";
+        }
+
+        /// <summary>The role, its hunts, refreshes and final reward started afresh on a new day.</summary>
+        private static RoleRecord Today(RoleRecord r)
+        {
+            int day = Clock.Day;
+            if (r.TreasureDay != day)
+            {
+                r.TreasureDay = day;
+                r.TreasureCount = r.TreasureRefCount = r.TreasureRewardState = 0;
+            }
+            return r;
         }
 
         private static void SendList(Client c)
