@@ -163,6 +163,33 @@ public class TravelTests : IClassFixture<TravelTests.Grown>
     }
 }
 
+/// <summary>The offline hang-up (job 10): Arden at level 22, away an hour, past the levels of map 1's monsters (MonsterInMap 1-5, 3-8).</summary>
+public class OfflineHangUpTests : IClassFixture<OfflineHangUpTests.Away>
+{
+    public class Away : World
+    {
+        public Away() : base(HeroWith("\"Level\":22,\"LeftAt\":" + (DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 3600))) { }
+    }
+
+    readonly Away world;
+
+    public OfflineHangUpTests(Away world)
+    {
+        this.world = world;
+    }
+
+    [Fact]
+    public void AnHourAwayIsSettledOnTheHardestMonsterReached_AndTheSummaryShowsOnceTheMapIsLoaded()
+    {
+        string output = world.Run("dump _UIRoot/Center/UIOfflineResult\n");
+
+        Assert.Matches(@"away 36\d\d s hunting Goblin: 5400 experience", world.Game.ServerLog);
+        Assert.Contains("LabelLevel  [label \"Lv.22\"]", output);
+        Assert.Contains("LabelExp  [label \"5K\"]", output);
+        Assert.DoesNotContain("EXCEPTION", world.Entering + output);
+    }
+}
+
 /// <summary>PK mode (job 12) and the weapon skills want (job 9), between two level-10 roles: Arden wears a sword, Bryn nothing.</summary>
 public class PkTests : IClassFixture<PkTests.Two>
 {

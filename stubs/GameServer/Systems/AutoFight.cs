@@ -9,11 +9,12 @@ namespace ServerStandIn
     /// <summary>
     /// Auto-fight (jobs.md 10). Auto-fight itself is the client's (Player.AutoFightAI picks the
     /// nearest monster and uses the skills, which Combat answers); the offline play settings are
-    /// the settings window's. The server keeps when a role leaves (LeftAt) and, when it enters the
-    /// world again, settles the time away as offline hang-up on its map: whole minutes away times
-    /// the experience a minute (OneMiniteExp) of the client's MiscConfig MonsterInMap entry for
-    /// that map whose levels (CommandMinLevel..CommandMaxLevel) suit the role, the hardest first as
-    /// the client sorts them; the experience goes to the role (MSGS2C_ADDPLAYEREXP, 20/1 type 22)
+    /// the settings window's. The server keeps when a role leaves (LeftAt) and, when it has loaded
+    /// its map again (so that the summary's window outlives the scene load), settles the time away
+    /// as offline hang-up on its map: whole minutes away times the experience a minute
+    /// (OneMiniteExp) of the client's MiscConfig MonsterInMap entry for that map whose
+    /// CommandMinLevel the role has reached (as GetPlayerCommandAutoFightName picks, with no upper
+    /// bound), the hardest first as the client sorts them; the experience goes to the role (MSGS2C_ADDPLAYEREXP, 20/1 type 22)
     /// and the summary to the client (MSGS2C_SETTLEMENTOFFLINEAF, 20/1 type 201 →
     /// NetManager.OnAutoFightInfoData → UIOfflineResult). Levels are not raised here (a level-up,
     /// Role.ChangeLevel, reads the function-limit, adventure and effect tables of the character's
@@ -37,7 +38,7 @@ namespace ServerStandIn
             c.Save();
         }
 
-        public override void Entered(Client c)
+        public override void Loaded(Client c)
         {
             RoleRecord r = c.Role;
             if (r.LeftAt == 0)
@@ -48,7 +49,7 @@ namespace ServerStandIn
             r.LeftAt = 0;
             c.Save();
             XElement hunt = c.Tables.Rows("MiscConfig", "MDBInfo")
-                .Where(m => Tables.Int(m, "MapID") == r.MapId && Tables.Int(m, "CommandMinLevel") <= r.Level && r.Level <= Tables.Int(m, "CommandMaxLevel"))
+                .Where(m => Tables.Int(m, "MapID") == r.MapId && Tables.Int(m, "CommandMinLevel") <= r.Level)
                 .OrderBy(m => Tables.Int(m, "CommandDefense")).ThenBy(m => Tables.Int(m, "CommandMinLevel")).LastOrDefault();
             if (hunt == null || away < 60)
             {
