@@ -316,6 +316,11 @@ public class UIMailPanel : MonoBehaviour
             btnDel.color = selectID > 0 ? Color.white : Color.gray;
             tCheck.gameObject.SetActive(selectID != 0);
         }
+        if (_UpdateMailUnread)
+        {
+            _UpdateMailUnread_ = false;
+            UpdateUnread();
+        }
         if (_UpdateHasFujian)
         {
             btnGetAll.color = _hasFujian ? Color.white : Color.gray;

@@ -65,8 +65,8 @@ public class SocialTests : IClassFixture<SocialTests.Two>
     [Fact]
     public void ReadingAMailMarksItRead_AndItsAttachmentGoesToTheBag_OntoItsStack_NotIntoAFullOne()
     {
-        string output = world.Run("call _UIRoot/Right/UIRight UIRight _OnClick Btn_Mail\nwait 2\n"
-            + "call " + Social + "/PMail UIMailPanel _OnMailInfo " + Social + "/PMail/MailList/ItemMail0\nwait 2\n"
+        string output = world.Run("call _UIRoot/Right/UIRight UIRight _OnClick Btn_Mail\nwait 2\ndump " + Social + "/PMail/lab_count\n"
+            + "call " + Social + "/PMail UIMailPanel _OnMailInfo " + Social + "/PMail/MailList/ItemMail0\nwait 2\ndump " + Social + "/PMail/lab_count\n"
             + "call " + Social + "/PMail UIMailPanel _OnClick btnGet\nwait 2\n"
             + "call " + Social + "/PMail UIMailPanel _OnMailInfo " + Social + "/PMail/MailList/ItemMail1\nwait 2\n"
             + "call " + Social + "/PMail UIMailPanel _OnClick btnGet\nwait 2\n"
@@ -75,7 +75,9 @@ public class SocialTests : IClassFixture<SocialTests.Two>
             + "call _UIRoot/Bottom/UIBottom UIBottom_new _OnClick Btn_Package\nwait 2\ndump _UIRoot/Center/UIRolePackage\n"
             + "call _UIRoot/Center/UIRolePackage UIRolePackage Hide\n");
 
+        Assert.Contains("lab_count  [label \"Unread 3 / 3\"]", output);
         Assert.Contains("mail 1 'Welcome' read", world.Game.ServerLog);
+        Assert.Contains("lab_count  [label \"Unread 2 / 3\"]", output);
         Assert.Contains("mail 2: 3 x hp_potion to the bag of 'Arden'", world.Game.ServerLog);
         Assert.Matches(@"Goods_10001\][^I]*Lab_BR  \[label ""8""\]", output);
         Assert.Contains("mail 3: attachment kept, the bag of 'Arden' is full", world.Game.ServerLog);
