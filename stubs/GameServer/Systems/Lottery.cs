@@ -69,6 +69,8 @@ namespace ServerStandIn
             {
                 if (c.Role.Gem < gems)
                     Notice.Tip(c, Notice.NoGems, TIPS_TYPE._System);
+                else
+                    Notice.Tip(c, Notice.BagFull, TIPS_TYPE._System);
                 Log.Info(c.Name, "lottery " + m.type + ": " + have + "/" + need + " " + ticket + ", " + gems + " gems lacking (has " + c.Role.Gem + ") or a full bag");
                 return;
             }

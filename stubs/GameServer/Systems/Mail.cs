@@ -31,8 +31,6 @@ namespace ServerStandIn
         /// <summary>MailInfo.nState and accessory values (UIMailPanel).</summary>
         private const int Unread = 1, WasRead = 2;
         private const ushort NoItem = 0, HasItem = 1, ItemTaken = 2;
-        /// <summary>The client's "Your bag is full" (DataManager.ShowPlayerPackageFull's text).</summary>
-        private const int BagFull = 500123;
 
         public override IEnumerable<(byte Param, int Type)> Messages
         {
@@ -76,7 +74,7 @@ namespace ServerStandIn
                 if (!Bag.Takes(c, mail.Item))
                 {
                     Log.Info(c.Name, "mail " + mail.Id + ": attachment kept, the bag of '" + c.Role.Name + "' is full");
-                    Notice.Tip(c, BagFull, TIPS_TYPE._System);
+                    Notice.Tip(c, Notice.BagFull, TIPS_TYPE._System);
                     return;
                 }
                 ItemRecord item = mail.Item;

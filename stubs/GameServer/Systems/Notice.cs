@@ -5,6 +5,8 @@ namespace ServerStandIn
     {
         /// <summary>The client's "Not enough gems." (UILotteryTip's own tip for a draw short of gems).</summary>
         public const int NoGems = 92134;
+        /// <summary>The client's "Your bag is full" (DataManager.ShowPlayerPackageFull's text).</summary>
+        public const int BagFull = 500123;
 
         /// <summary>Shows the client's text of that id: _System in the middle of the screen (UINormalTip),
         /// ENOTICE_TALKBOX in a message window (UI_Message). 21/1 type 172.</summary>
