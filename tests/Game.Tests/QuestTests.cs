@@ -226,3 +226,32 @@ public class AdventureTests : IClassFixture<AdventureTests.WolvesSlain>
         Assert.DoesNotContain("EXCEPTION", output);
     }
 }
+
+/// <summary>The Village Chief's talk window (job 13) for a role with six choices there: the server sends the window's five.</summary>
+public class NpcTalkTests : IClassFixture<NpcTalkTests.SixChoices>
+{
+    /// <summary>Arden at level 5 by the Village Chief, the first quest handed in, the escort running (he is its end) and adventure 1 under way.</summary>
+    public class SixChoices : World
+    {
+        public SixChoices() : base(HeroWith("\"Level\":5,\"Exp\":1500,\"X\":13,\"Z\":17.5,\"NewFunctions\":[1],\"AdventureId\":1,"
+            + "\"QuestLog\":[{\"Group\":1,\"Id\":1,\"Done\":1}],\"Quests\":[{\"Group\":2,\"Id\":1,\"Vars\":{\"VillageChief\":0}}]")) { }
+    }
+
+    readonly SixChoices world;
+
+    public NpcTalkTests(SixChoices world)
+    {
+        this.world = world;
+    }
+
+    [Fact]
+    public void SixChoicesAtTheChief_ShowTheWindowsFiveSlots()
+    {
+        string output = world.Run(QuestPaths.Talk + "dump _UIRoot/Center/UINpcTalk\n");
+
+        Assert.Contains("talks with VillageChief 1: quest 1/3 state 4, quest 201/1 state 4, quest 301/1 state 0, quest 401/1 state 4, quest 2/1 state 1", world.Game.ServerLog);
+        Assert.DoesNotContain("quest 501/1", world.Game.ServerLog);
+        Assert.Contains("Label  [label \"The Supply Cart\"]", output);
+        Assert.DoesNotContain("EXCEPTION", output);
+    }
+}

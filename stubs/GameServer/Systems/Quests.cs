@@ -54,6 +54,8 @@ namespace ServerStandIn
         private const int ChoiceHandIn = 1, ChoiceDoing = 3, ChoiceAccept = 4;
         /// <summary>MSGS2C_OPENNEWTALKBOX.ucStyle of the NPC talk window (UIManager.ShowNpcTalk).</summary>
         private const byte TalkWindow = 1;
+        /// <summary>The talk window's five choice slots (UINPCTalk.item): the choices past them are not sent.</summary>
+        private const int TalkSlots = 5;
 
         public override IEnumerable<(byte Param, int Type)> Messages
         {
@@ -216,10 +218,10 @@ namespace ServerStandIn
             r.ucStyle = TalkWindow;
             r._talk = (uint)c.Tables.Rows("quest", "Npc").Where(n => (string)n.Attribute("Name") == npc.Name).Select(n => Tables.Int(n, "Talk")).FirstOrDefault();
             r._talkParams = string.Empty;
-            r.data = choices.ToArray();
+            r.data = choices.Take(TalkSlots).ToArray();
             r.num = r.data.Length;
             c.Send(r);
-            Log.Info(c.Name, "talks with " + npc.Name + " " + npc.TempId + ": " + string.Join(", ", choices.Select(i => "quest " + i._param_4 + "/" + i._param_5 + " state " + i._param_3)));
+            Log.Info(c.Name, "talks with " + npc.Name + " " + npc.TempId + ": " + string.Join(", ", r.data.Select(i => "quest " + i._param_4 + "/" + i._param_5 + " state " + i._param_3)));
         }
 
         /// <summary>A quest's record for the client's accept dialog (nType 1), path-finding (2) or quest window (0).</summary>
