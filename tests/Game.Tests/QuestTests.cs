@@ -97,11 +97,11 @@ public class TutorialTests : IClassFixture<World>
 /// <summary>The Village Chief's boards (jobs 14, 16): the bounty's stars and the treasure hunt.</summary>
 public class VillageChiefTests : IClassFixture<VillageChiefTests.Seeded>
 {
-    /// <summary>Arden at level 2 by the Village Chief, the first two quests handed in and its feature claimed, a one-star
+    /// <summary>Arden at level 22 by the Village Chief, the first two quests handed in and its feature claimed, a one-star
     /// wolf bounty running with three free refreshes, and 50 gems.</summary>
     public class Seeded : World
     {
-        public Seeded() : base(HeroWith("\"Level\":2,\"Exp\":100,\"X\":13,\"Z\":17.5,\"Gem\":50,\"NewFunctions\":[1],"
+        public Seeded() : base(HeroWith("\"Level\":22,\"Exp\":100,\"X\":13,\"Z\":17.5,\"Gem\":50,\"NewFunctions\":[1],"
             + "\"QuestLog\":[{\"Group\":1,\"Id\":1,\"Done\":1},{\"Group\":1,\"Id\":2,\"Done\":1}],"
             + "\"Quests\":[{\"Group\":201,\"Id\":1,\"Vars\":{\"GreyWolf\":0}}],\"BountyStars\":1,\"BountyFreeRefresh\":3")) { }
     }
@@ -134,10 +134,11 @@ public class VillageChiefTests : IClassFixture<VillageChiefTests.Seeded>
     public void TheChiefOpensTheTreasureHunt_AndARefreshRaisesTheTreasures()
     {
         const string Treasures = "_UIRoot/Center/UIAncientTreasures";
-        string output = world.Run(QuestPaths.Talk + "dump _UIRoot/Center/UINpcTalk\n" + QuestPaths.Choose + "NPCTalk0\nwait 1\ndump " + Treasures + "\n"
+        string output = world.Run(QuestPaths.Talk + "dump _UIRoot/Center/UINpcTalk\n" + QuestPaths.Choose + "NPCTalk1\nwait 1\ndump " + Treasures + "\n"
             + "call " + Treasures + " UIAncientTreasures RefreshQuset\nwait 0.5\ndump " + QuestPaths.Message + "\n"
             + "call " + QuestPaths.Message + " UI_Message _OnClick ButtonB\nwait 1\ndump " + Treasures + "/Item_ATreasures4\n"
-            + "call " + Treasures + " UIAncientTreasures Hide\n");
+            + "call " + Treasures + "/Item_ATreasures4 Item_AncientTreasure GetQuest\nwait 3\n"
+            + "call _UIRoot/Center/UITreasuresQuest UITreasuresQuest Hide\nwait 1\n" + QuestPaths.Choose + "Collider\nwait 0.5\n");
 
         Assert.Contains("Label  [label \"Ancient Treasures\"]", output);
         Assert.Contains("VillageChief opens window UIAncientTreasures for quest 301/1", world.Game.ServerLog);
@@ -145,6 +146,8 @@ public class VillageChiefTests : IClassFixture<VillageChiefTests.Seeded>
         Assert.Contains("Lab_Tip  [label \"Refresh the treasures for free? (2 left)\"]", output);
         Assert.Contains("treasures refreshed (free): qualities 2,3,4,5", world.Game.ServerLog);
         Assert.Contains("LabName  [label \"Legendary Treasure\"]", output);
+        Assert.Contains("'Arden' hunts treasure 4 (quality 5)", world.Game.ServerLog);
+        Assert.Contains("'Arden' hands in quest 301/1: treasure of quality 5: 3450 exp, 3400 gold", world.Game.ServerLog);
         Assert.DoesNotContain("EXCEPTION", output);
     }
 }
