@@ -163,17 +163,24 @@ public class TravelTests : IClassFixture<TravelTests.Grown>
     }
 }
 
-/// <summary>The offline hang-up (job 10): Arden at level 22, away an hour, past the levels of map 1's monsters (MonsterInMap 1-5, 3-8).</summary>
-public class OfflineHangUpTests : IClassFixture<OfflineHangUpTests.Away>
+/// <summary>Arden at level 22, past the levels of the first tables: the offline hang-up (job 10) after an hour away, beyond map 1's
+/// monsters (MonsterInMap levels 1-5, 3-8), and the become-stronger grades (job 20, StrongerDetail a row a level).</summary>
+public class LevelTwentyTwoTests : IClassFixture<LevelTwentyTwoTests.Away>
 {
     public class Away : World
     {
-        public Away() : base(HeroWith("\"Level\":22,\"LeftAt\":" + (DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 3600))) { }
+        /// <summary>The offline summary as it stood on entering, before a test's window closes it.</summary>
+        public readonly string Summary;
+
+        public Away() : base(HeroWith("\"Level\":22,\"LeftAt\":" + (DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 3600)))
+        {
+            Summary = Run("dump _UIRoot/Center/UIOfflineResult\n");
+        }
     }
 
     readonly Away world;
 
-    public OfflineHangUpTests(Away world)
+    public LevelTwentyTwoTests(Away world)
     {
         this.world = world;
     }
@@ -181,12 +188,21 @@ public class OfflineHangUpTests : IClassFixture<OfflineHangUpTests.Away>
     [Fact]
     public void AnHourAwayIsSettledOnTheHardestMonsterReached_AndTheSummaryShowsOnceTheMapIsLoaded()
     {
-        string output = world.Run("dump _UIRoot/Center/UIOfflineResult\n");
-
         Assert.Matches(@"away 36\d\d s hunting Goblin: 5400 experience", world.Game.ServerLog);
-        Assert.Contains("LabelLevel  [label \"Lv.22\"]", output);
-        Assert.Contains("LabelExp  [label \"5K\"]", output);
-        Assert.DoesNotContain("EXCEPTION", world.Entering + output);
+        Assert.Contains("LabelLevel  [label \"Lv.22\"]", world.Summary);
+        Assert.Contains("LabelExp  [label \"5K\"]", world.Summary);
+        Assert.DoesNotContain("EXCEPTION", world.Entering + world.Summary);
+    }
+
+    [Fact]
+    public void TheBecomeStrongerWindowAimsAtTheLevelsGrades()
+    {
+        string output = world.Run("call _UIRoot/Bottom/UIBottom UIBottom_new _OnClick Btn_HeadShow\nwait 1\n"
+            + "call _UIRoot/Center/UIRoleProperty UIRoleProperty OnClick Btn_ShowKnight\nwait 0.5\n"
+            + "call _UIRoot/Center/UIRoleProperty/UIKnight UIKnight GoBQ\nwait 1\ndump _UIRoot/Center/UIBeStrong\n");
+
+        Assert.Contains("Lab_Tip_2  [label \"Aim for 110\"]", output);
+        Assert.DoesNotContain("EXCEPTION", output);
     }
 }
 
