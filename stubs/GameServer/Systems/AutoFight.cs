@@ -14,8 +14,8 @@ namespace ServerStandIn
     /// as offline hang-up on its map: whole minutes away times the experience a minute
     /// (OneMiniteExp) of the client's MiscConfig MonsterInMap entry for that map whose
     /// CommandMinLevel the role has reached (as GetPlayerCommandAutoFightName picks, with no upper
-    /// bound), the hardest first as the client sorts them; the experience goes to the role (MSGS2C_ADDPLAYEREXP, 20/1 type 22)
-    /// and the summary to the client (MSGS2C_SETTLEMENTOFFLINEAF, 20/1 type 201 →
+    /// bound), the hardest first as the client sorts them; the experience goes to the role
+    /// (MSGS2C_ADDPLAYEREXP, 20/1 type 22) and the summary to the client (MSGS2C_SETTLEMENTOFFLINEAF, 20/1 type 201 →
     /// NetManager.OnAutoFightInfoData → UIOfflineResult). Levels are not raised here (a level-up,
     /// Role.ChangeLevel, reads the function-limit, adventure and effect tables of the character's
     /// growth); no hang-up time is left over (the client ships no such allowance); nothing dies
