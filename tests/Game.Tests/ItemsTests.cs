@@ -101,4 +101,16 @@ public class ItemsTests : IClassFixture<ItemsTests.Stocked>
         Assert.Contains("Not enough [55ff55]Coupons[-].", output);
         Assert.DoesNotContain("EXCEPTION", output);
     }
+
+    [Fact]
+    public void TheGemBonusWindowMeasuresTheWornGear_AndListsTheFirstBonus()
+    {
+        string output = world.Run("call _UIRoot/Bottom/UIBottom UIBottom_new _OnClick Btn_Package\nwait 1\n"
+            + "call " + Bag + "/UIRoleEquip UIRoleEquip _OnClick btnStone\nwait 0.5\ndump _UIRoot/Center/UIActivate\n"
+            + "call _UIRoot/Center/UIActivate UIActivate _OnClick Btn_Close\nwait 0.5\n");
+
+        Assert.Contains("Lab_Not  [label \"Gem bonus not reached: the gems in your worn gear are 0 levels in all.\"]", output);
+        Assert.Matches("Lab_Down  \\[label \"Gem levels in worn gear: 0. The next bonus at 1.\"\\]\\s+Lab_PropLeft  \\[label \"Attack \\+10\"\\]", output);
+        Assert.DoesNotContain("EXCEPTION", output);
+    }
 }
