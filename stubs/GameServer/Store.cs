@@ -127,6 +127,8 @@ namespace ServerStandIn
         public List<SkillRecord> Skills { get; set; } = new List<SkillRecord>();
         /// <summary>When the role last left the world (Unix seconds), 0 once its time away is settled.</summary>
         public uint LeftAt { get; set; }
+        /// <summary>The offline experience gathered and not yet claimed (Systems/AutoFight.cs).</summary>
+        public int OfflineExp { get; set; }
         /// <summary>The PK mode (EPKState) and the PK value (Systems/Pk.cs).</summary>
         public byte PkState { get; set; }
         public int PkValue { get; set; }

@@ -164,7 +164,8 @@ public class TravelTests : IClassFixture<TravelTests.Grown>
 }
 
 /// <summary>Arden at level 22, past the levels of the first tables: the offline hang-up (job 10) after an hour away, beyond map 1's
-/// monsters (MonsterInMap levels 1-5, 3-8), and the become-stronger grades (job 20, StrongerDetail a row a level).</summary>
+/// monsters (MonsterInMap levels 1-5, 3-8), the offline experience of that hour (150 gold for its gold claim), and the become-stronger
+/// grades (job 20, StrongerDetail a row a level).</summary>
 public class LevelTwentyTwoTests : IClassFixture<LevelTwentyTwoTests.Away>
 {
     public class Away : World
@@ -172,7 +173,7 @@ public class LevelTwentyTwoTests : IClassFixture<LevelTwentyTwoTests.Away>
         /// <summary>The offline summary as it stood on entering, before a test's window closes it.</summary>
         public readonly string Summary;
 
-        public Away() : base(HeroWith("\"Level\":22,\"LeftAt\":" + (DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 3600)))
+        public Away() : base(HeroWith("\"Level\":22,\"Gold\":150,\"LeftAt\":" + (DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 3600)))
         {
             Summary = Run("dump _UIRoot/Center/UIOfflineResult\n");
         }
@@ -192,6 +193,24 @@ public class LevelTwentyTwoTests : IClassFixture<LevelTwentyTwoTests.Away>
         Assert.Contains("LabelLevel  [label \"Lv.22\"]", world.Summary);
         Assert.Contains("LabelExp  [label \"5K\"]", world.Summary);
         Assert.DoesNotContain("EXCEPTION", world.Entering + world.Summary);
+    }
+
+    [Fact]
+    public void TheHoursOfflineExperienceIsClaimedOnceForGold_AtTheGoldMultiplier()
+    {
+        const string Offline = "_UIRoot/Center/UIOfflineExp";
+        string output = world.Run("dump _UIRoot/Bottom/UIBottom/UIChat/BtnList\ncall _UIRoot/Bottom/UIBottom UIBottom_new _OnClick BtnOffline\nwait 1\n"
+            + "dump " + Offline + "\ncall " + Offline + " UIOfflineExp _OnClick Btn_Get_G\nwait 1\ndump _UIRoot/Bottom/UIBottom/UIChat/BtnList\n");
+
+        int exp = int.Parse(Regex.Match(world.Game.ServerLog, @"offline experience: 6\d min away at 20 a minute, (\d+) unclaimed").Groups[1].Value);
+        int last = output.LastIndexOf("BtnList");
+        Assert.Contains("BtnOffline", output.Substring(0, last));
+        Assert.Contains("LabExp_N  [label \"" + exp + "\"]", output);
+        Assert.Matches("LabExp_G  \\[label \"" + (int)(exp * 1.5f) + "\"\\]\\s+LabVip  \\[label \"\"\\]\\s+LabNum  \\[label \"100\"\\]", output);
+        Assert.Contains("LabExp_C  [label \"" + exp * 2 + "\"]", output);
+        Assert.Contains("offline experience claimed at grade 1 for 100 eMONEY_GOLD: " + (int)(exp * 1.5f) + " exp", world.Game.ServerLog);
+        Assert.DoesNotContain("BtnOffline", output.Substring(last));
+        Assert.DoesNotContain("EXCEPTION", output);
     }
 
     [Fact]
