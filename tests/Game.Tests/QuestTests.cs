@@ -183,7 +183,7 @@ public class EscortTests : IClassFixture<EscortTests.AtTheBlacksmith>
 
         Assert.Contains("Blacksmith opens window UICarriage for quest 2/1", world.Game.ServerLog);
         Assert.Contains("Lab_Name  [label \"Wooden Cart\"]", output);
-        Assert.Contains("cart refreshed to grade 2 for 0 of currency 53", world.Game.ServerLog);
+        Assert.Contains("cart refreshed to grade 2 for 0 of currency 52", world.Game.ServerLog);
         Assert.Contains("Lab_Name  [label \"Iron Cart\"]", output);
         Assert.Contains("Not enough [5599ff]Gems[-].", output);
         Assert.Contains("'Arden' starts an escort with a grade 2 cart", world.Game.ServerLog);

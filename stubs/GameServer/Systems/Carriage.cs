@@ -1,4 +1,4 @@
-// Stand-in for the game's server: the escort (jobs.md 17): the escort window the cart NPC opens, a cart's grade refresh, starting an escort (its quest and its cart), finding the cart, and the pay at the end.
+// Stand-in for the game's server: the escort (jobs.md 17): the escort window the cart NPC opens, a cart's grade refresh, starting an escort (its quest and its cart), finding the cart, the pay at the end and the way back to the escort's NPC.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -18,7 +18,9 @@ namespace ServerStandIn
     /// escorts are left (Misc TotalCount) takes the escort quest (QUESTADD), the insurance's gems, and
     /// makes the cart (a SupplyCart shape where the role stands: add-shape, then
     /// MSGS2C_MISC_CARRIAGE {role, cart} → BtnCarriage). BtnCarriage asks for the cart
-    /// (MSGC2S_MISC_CARRIAGE_TRANS) → MSGS2C_MISC_CARRIAGE_PATHWAY {its map and place}. Handing the
+    /// (MSGC2S_MISC_CARRIAGE_TRANS) → MSGS2C_MISC_CARRIAGE_PATHWAY {its map and place}; the transfer
+    /// prompt after a hand-in (MSGC2S_MISC_CARRIAGE_TRANSBACK) the same way to the escort quest's
+    /// giving NPC (on the role's map, else the first map that has it). Handing the
     /// escort in (Quests) pays the grade's ExpRatio x the level's BaseExp in experience and GoldRatio x
     /// BaseGold in bound gold (coupons), as DataManager.GetCarriageExp shows them, resets the grade to 1
     /// (MSGS2C_MISC_CARRIAGE_REFRESH) and takes the cart off (MSGS2C_RGNDELSHAPE, MSGS2C_MISC_CARRIAGE_DEL). Carts live in memory while the server runs;
@@ -39,6 +41,7 @@ namespace ServerStandIn
                 yield return Of<MSGC2S_MISC_CARRIAGE_REFRESH>();
                 yield return Of<MSGC2S_MISC_CARRIAGE_START>();
                 yield return Of<MSGC2S_MISC_CARRIAGE_TRANS>();
+                yield return Of<MSGC2S_MISC_CARRIAGE_TRANSBACK>();
             }
         }
 
@@ -64,21 +67,31 @@ namespace ServerStandIn
                 Refresh(c);
             else if (m == Of<MSGC2S_MISC_CARRIAGE_START>())
                 Start(c, MySerializer.Deserialize<MSGC2S_MISC_CARRIAGE_START>(body).ins != 0);
+            else if (m == Of<MSGC2S_MISC_CARRIAGE_TRANS>())
+                Pathway(c, Cart(c.Role), "find cart");
             else
             {
-                Shape cart = Cart(c.Role);
-                if (cart == null)
-                {
-                    Log.Info(c.Name, "find cart: '" + c.Role.Name + "' has none");
-                    return;
-                }
-                MSGS2C_MISC_CARRIAGE_PATHWAY r = new MSGS2C_MISC_CARRIAGE_PATHWAY();
-                r.nMapID = cart.MapId;
-                r.fTitleX = cart.X;
-                r.fTitleZ = cart.Z;
-                c.Send(r);
-                Log.Info(c.Name, "find cart " + cart.TempId + ": map " + cart.MapId + " at " + cart.X + "," + cart.Z);
+                string giver = (string)c.Tables.Rows("quest", "Quest").FirstOrDefault(q => Tables.Int(q, "Type") == (int)EQuestType.QUESTTYPE_CARRIAGE)?.Attribute("GetNpc");
+                Shape npc = new[] { c.Role.MapId }.Concat(c.Tables.Rows("mapconfig", "MAP_ITEM").Select(e => Tables.Int(e, "MAPID")))
+                    .Select(id => MapShapes.Of(c.Tables, id).FirstOrDefault(s => s.Name == giver)).FirstOrDefault(s => s != null);
+                Pathway(c, npc, "back to escort NPC " + giver);
             }
+        }
+
+        /// <summary>Sends the role on its way to the shape (MSGS2C_MISC_CARRIAGE_PATHWAY → Player.FindCarriage); none: logged, no answer.</summary>
+        private static void Pathway(Client c, Shape to, string what)
+        {
+            if (to == null)
+            {
+                Log.Info(c.Name, what + ": '" + c.Role.Name + "' has none to go to");
+                return;
+            }
+            MSGS2C_MISC_CARRIAGE_PATHWAY r = new MSGS2C_MISC_CARRIAGE_PATHWAY();
+            r.nMapID = to.MapId;
+            r.fTitleX = to.X;
+            r.fTitleZ = to.Z;
+            c.Send(r);
+            Log.Info(c.Name, what + " " + to.TempId + ": map " + to.MapId + " at " + to.X + "," + to.Z);
         }
 
         private static void Refresh(Client c)
