@@ -148,6 +148,8 @@ namespace ServerStandIn
         public int BountyFreeRefresh { get; set; }
         public int BountyDone { get; set; }
         public int BountyDay { get; set; }
+        /// <summary>The bounty board's auto-star tick (1 on).</summary>
+        public int BountyAutoStar { get; set; }
         /// <summary>The treasure hunt (Systems/Treasure.cs): the four treasures' qualities (empty until first sent), the one hunted (1-4, 0 none), the hunts done, the refreshes used and the final reward taken on day TreasureDay (yyyyMMdd).</summary>
         public List<int> Treasures { get; set; } = new List<int>();
         public int TreasurePos { get; set; }

@@ -29,6 +29,8 @@ namespace ServerStandIn
                 yield return Of<MSGC2S_DEPOT_OUT>();
                 yield return Of<MSGC2S_DECOMPOSE_OPT>();
                 yield return Of<MSGC2S_CONTAINER_EXPAND>();
+                yield return Of<MSGC2S_CLEARUPPACKET>();
+                yield return Of<MSGC2S_SPLITGOOD>();
             }
         }
 
@@ -60,6 +62,10 @@ namespace ServerStandIn
                 foreach (uint id in d.data.Take((int)d.num))
                     Decompose(c, id);
             }
+            else if (m == Of<MSGC2S_CLEARUPPACKET>())
+                SortOut(c, MySerializer.Deserialize<MSGC2S_CLEARUPPACKET>(body).nType == (byte)PLAYER_EXTEND_ID.PE_STORE);
+            else if (m == Of<MSGC2S_SPLITGOOD>())
+                Split(c, MySerializer.Deserialize<MSGC2S_SPLITGOOD>(body));
             else
                 Expand(c, MySerializer.Deserialize<MSGC2S_CONTAINER_EXPAND>(body));
             c.Save();
@@ -249,12 +255,80 @@ namespace ServerStandIn
             Log.Info(c.Name, "bag expanded to " + r.BagSize + " for " + have + " " + stuffName + " and " + gems + " gems");
         }
 
+        /// <summary>
+        /// Sort (UI_Package Btn_SortOut, nType 0; the depot's Btn_SortOutStore, nType 9): the client has no order of
+        /// its own for the bag, so the plainest: by the goods row's Type, then its Index, the bigger stack first.
+        /// In the bag, stacks of goods without their own properties are merged up to the row's MaxNum first (20/54
+        /// type 4 and 5); the client reads no amount change in the depot, so the depot is only reordered. Then
+        /// 20/1 type 122 MSGS2C_CLEARUPPACKET {container, count, {item id, slot}} → NetManager.OnEarupPacket.
+        /// </summary>
+        private static void SortOut(Client c, bool depot)
+        {
+            List<ItemRecord> items = depot ? c.Role.Depot : c.Role.Items;
+            if (!depot)
+                foreach (ItemRecord item in items.Where(i => i.Addons.Count == 0).ToList())
+                {
+                    int max = Math.Max(1, RowInt(c, item.Name, "MaxNum"));
+                    ItemRecord onto = items.FirstOrDefault(i => i != item && i.Name == item.Name && i.Addons.Count == 0 && i.Amount < max && items.IndexOf(i) < items.IndexOf(item));
+                    int t = onto == null ? 0 : Math.Min(item.Amount, max - onto.Amount);
+                    if (t == 0)
+                        continue;
+                    onto.Amount += t;
+                    Amount(c, onto);
+                    Take(c, item, t);
+                }
+            List<ItemRecord> sorted = items.OrderBy(i => RowInt(c, i.Name, "Type"))
+                .ThenBy(i => RowInt(c, i.Name, "Index")).ThenByDescending(i => i.Amount).ToList();
+            RecordWriter w = new RecordWriter();
+            w.Int(sorted.Count);
+            for (int pos = 0; pos < sorted.Count; pos++)
+            {
+                sorted[pos].Pos = pos;
+                w.UInt(sorted[pos].Id);
+                w.Byte((byte)pos);
+            }
+            MSGS2C_CLEARUPPACKET sort = new MSGS2C_CLEARUPPACKET();
+            sort.type = (int)(depot ? PLAYER_EXTEND_ID.PE_STORE : PLAYER_EXTEND_ID.PE_PACKAGE);
+            sort.data = w.ToArray();
+            sort.num = sort.data.Length;
+            c.Send(sort);
+            Log.Info(c.Name, (depot ? "depot" : "bag") + " sorted: " + string.Join(", ", sorted.Select(i => i.Amount + " " + i.Name)));
+        }
+
+        /// <summary>
+        /// Split (item tip Btn_CF → UIBatchGoods → Player.TrySpitGoods): nCount of a bag stack go to a new item in the
+        /// first free slot (20/54 type 4 the stack's amount, type 1 the new item); no free slot: the client's full-bag
+        /// tip. The window offers 1 to the stack's amount less one (a stack of 1 has no Btn_CF).
+        /// </summary>
+        private static void Split(Client c, MSGC2S_SPLITGOOD m)
+        {
+            ItemRecord item = c.Role.Items.FirstOrDefault(i => i.Id == m.nGoodID);
+            if (item == null || m.nCount < 1 || m.nCount >= item.Amount || FreePos(c.Role.Items, c.Role.BagSize) < 0)
+            {
+                Log.Info(c.Name, "split " + m.nCount + " of item " + m.nGoodID + ": " + (item == null ? "not in the bag" : item.Amount + " held, bag " + c.Role.Items.Count + "/" + c.Role.BagSize));
+                if (item != null && m.nCount >= 1 && m.nCount < item.Amount)
+                    Notice.Tip(c, Notice.BagFull, TIPS_TYPE._System);
+                return;
+            }
+            item.Amount -= m.nCount;
+            Amount(c, item);
+            ItemRecord part = new ItemRecord { Id = NewId(c.Role), Name = item.Name, Amount = m.nCount, Addons = item.Addons.Select(a => new ItemAddon { Type = a.Type, Value = a.Value }).ToList() };
+            Put(c, part);
+            Log.Info(c.Name, "split '" + item.Name + "': " + item.Amount + " in slot " + item.Pos + ", " + part.Amount + " in slot " + part.Pos + " (item " + part.Id + ")");
+        }
+
         // ---- shared by the item systems (Equip, Craft, HpPool) ----
 
         /// <summary>The goods table row of an item, by OrigName; null when there is none.</summary>
         public static XElement Row(Client c, string name)
         {
             return c.Tables.Rows("goods", "GoodAttr").FirstOrDefault(e => (string)e.Attribute("OrigName") == name);
+        }
+
+        /// <summary>An attribute of an item's goods row, 0 when it has no row.</summary>
+        private static int RowInt(Client c, string name, string attr)
+        {
+            return Tables.Int(Row(c, name) ?? new XElement("none"), attr);
         }
 
         public static XElement RowByIndex(Client c, int index)
@@ -359,7 +433,7 @@ namespace ServerStandIn
         /// <summary>The bag's stacks of that goods with room under its row's MaxNum (items with their own properties don't stack), and that MaxNum.</summary>
         private static List<ItemRecord> Stacks(Client c, string name, out int max)
         {
-            int m = max = Math.Max(1, Tables.Int(Row(c, name) ?? new XElement("none"), "MaxNum"));
+            int m = max = Math.Max(1, RowInt(c, name, "MaxNum"));
             return c.Role.Items.Where(i => i.Name == name && i.Amount < m && i.Addons.Count == 0).ToList();
         }
 

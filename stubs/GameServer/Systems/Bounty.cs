@@ -18,7 +18,8 @@ namespace ServerStandIn
     /// for FinishCost meets its goals (Quests.Complete: 20/23 type 9 and 7, and 20/70 type 4 → the
     /// claim button). Claiming (21/70 type 4) a bounty whose goals are met hands it in (20/23 type
     /// 10) and pays its stars' experience and its gold; the bounties claimed are the script value
-    /// RewardQ_Day (the board's n/20).
+    /// RewardQ_Day (the board's n/20). The board's auto-star tick (21/70 type 6 {0/1}) is kept on the role
+    /// (BountyAutoStar) and sent on entering and when changed: 20/70 type 6 MSGS2C_AUTO_UPDATE_STAR → the tick.
     /// </summary>
     public class Bounty : GameSystem
     {
@@ -32,12 +33,14 @@ namespace ServerStandIn
                 yield return Of<MSGC2S_REFRESHSTARREWARDQUEST>();
                 yield return Of<MSGC2S_QSHELLOUTREWARDQUEST>();
                 yield return Of<MSGC2S_ACHIEVEREWARDQUEST>();
+                yield return Of<MSGC2S_AUTO_UPDATE_STAR>();
             }
         }
 
         public override void Entered(Client c)
         {
             Carriage.ScriptVar(c, UIXuanShang.DAY_Key_Finish, Today(c.Role).BountyDone);
+            c.Send(new MSGS2C_AUTO_UPDATE_STAR { nState = c.Role.BountyAutoStar });
         }
 
         /// <summary>A bounty taken: one star and the board's free refreshes.</summary>
@@ -101,6 +104,13 @@ namespace ServerStandIn
                 r.nPayFreshCost = Tables.Int(board, "RefreshCost");
                 c.Send(r);
                 Log.Info(c.Name, "bounty stars: " + role.BountyStars + (free ? " (free, " + role.BountyFreeRefresh + " left)" : ""));
+            }
+            else if (m == Of<MSGC2S_AUTO_UPDATE_STAR>())
+            {
+                role.BountyAutoStar = MySerializer.Deserialize<MSGC2S_AUTO_UPDATE_STAR>(body).nState == 0 ? 0 : 1;
+                c.Save();
+                c.Send(new MSGS2C_AUTO_UPDATE_STAR { nState = role.BountyAutoStar });
+                Log.Info(c.Name, "bounty auto-star " + (role.BountyAutoStar == 1 ? "on" : "off"));
             }
             else if (m == Of<MSGC2S_QSHELLOUTREWARDQUEST>())
             {

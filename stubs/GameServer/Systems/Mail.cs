@@ -21,7 +21,7 @@ namespace ServerStandIn
 
     /// <summary>
     /// On entering, the role gets its mail list (type 1). Opening a mail marks it read and answers
-    /// its text and attachment (3); taking the attachment puts the item in the bag (Rewards.ToBag: onto its stack there, or a free slot)
+    /// its text and attachment (3); deleting takes mails off the role (4); taking the attachment puts the item in the bag (Rewards.ToBag: onto its stack there, or a free slot)
     /// and answers the mail's new state (5); with no room for it in the bag it stays in the mail, with the client's full-bag tip.
     /// </summary>
     public class Mail : GameSystem
@@ -38,6 +38,7 @@ namespace ServerStandIn
             {
                 yield return Of<MSGC2S_MAILRECORD_REQUEST>();
                 yield return Of<MSGC2S_MAILRECORD_GETITEM>();
+                yield return Of<MSGC2S_MAILRECORD_DELQUEST>();
             }
         }
 
@@ -66,6 +67,8 @@ namespace ServerStandIn
                 c.Send(content);
                 Log.Info(c.Name, "mail " + mail.Id + " '" + mail.Title + "' read by '" + c.Role.Name + "'");
             }
+            else if (type == 2)
+                Delete(c, MySerializer.Deserialize<MSGC2S_MAILRECORD_DELQUEST>(body));
             else if (type == 3)
             {
                 MailRecord mail = Find(c, MySerializer.Deserialize<MSGC2S_MAILRECORD_GETITEM>(body).mailid);
@@ -91,6 +94,24 @@ namespace ServerStandIn
                 c.Send(got);
                 Log.Info(c.Name, "mail " + mail.Id + ": " + item.Amount + " x " + item.Name + " to the bag of '" + c.Role.Name + "'");
             }
+        }
+
+        /// <summary>
+        /// Delete (UIMailPanel btnDel: delType 0, the selected mail, whose waiting attachment the client confirmed;
+        /// btnDelAll: delType 1, every mail with no attachment waiting): taken off the role, 20/6 type 4
+        /// MSGS2C_MAILRECORD_DEL {delType, the ids} → UIMailPanel.OnDeletEmail.
+        /// </summary>
+        private static void Delete(Client c, MSGC2S_MAILRECORD_DELQUEST m)
+        {
+            List<MailRecord> gone = c.Role.Mails.Where(x => m.delType == 0 ? x.Id == m.mailid : x.Item == null || x.Taken).ToList();
+            c.Role.Mails.RemoveAll(gone.Contains);
+            c.Save();
+            MSGS2C_MAILRECORD_DEL del = new MSGS2C_MAILRECORD_DEL();
+            del.delType = m.delType;
+            del.ids = gone.Select(x => x.Id).ToArray();
+            del.num = del.ids.Length;
+            c.Send(del);
+            Log.Info(c.Name, "mail deleted: " + (gone.Count == 0 ? "none (no mail " + m.mailid + ")" : string.Join(", ", gone.Select(x => x.Id + " '" + x.Title + "'"))));
         }
 
         private static MailRecord Find(Client c, uint id)
