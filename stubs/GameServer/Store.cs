@@ -111,6 +111,11 @@ namespace ServerStandIn
         /// <summary>The mount's level (from 1, the first of ridelist) and points (Systems/Ride.cs).</summary>
         public uint RideLevel { get; set; } = 1;
         public uint RideExp { get; set; }
+        /// <summary>The mount's look (a ridelist RideModel Rank) or skin (a RideFashion FashionID) in use, 0 none; riding or not; the souls fed (soul id -> feeds); the skins unlocked (id -> level).</summary>
+        public uint RideUse { get; set; }
+        public bool RideOn { get; set; }
+        public Dictionary<uint, int> RideSouls { get; set; } = new Dictionary<uint, int>();
+        public Dictionary<uint, uint> RideSkins { get; set; } = new Dictionary<uint, uint>();
         /// <summary>The titles owned, the one used and the one shown (Systems/Title.cs).</summary>
         public List<uint> Titles { get; set; } = new List<uint>();
         public uint UseTitleId { get; set; }
@@ -124,6 +129,8 @@ namespace ServerStandIn
         public uint GenieUseEvo { get; set; } = 1;
         public uint GenieEssence { get; set; }
         public Dictionary<uint, uint> GenieEvos { get; set; } = new Dictionary<uint, uint> { { 1, 1 } };
+        /// <summary>The genie's souls fed (petgenie PetSoul id -> feeds).</summary>
+        public Dictionary<uint, int> GenieSouls { get; set; } = new Dictionary<uint, int>();
         public List<SkillRecord> Skills { get; set; } = new List<SkillRecord>();
         /// <summary>When the role last left the world (Unix seconds), 0 once its time away is settled.</summary>
         public uint LeftAt { get; set; }

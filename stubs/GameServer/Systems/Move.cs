@@ -16,7 +16,7 @@ namespace ServerStandIn
     /// move towards its corner; MSGS2C_LOGIC2C_SHAPEMOVE_STOP, 20/4 type 2 → OnOtherStop). Type 10,
     /// the map window's question for the lines, goes to MapTravel. Roles on one map see each other:
     /// when a client has loaded a map it gets the roles there (MSGS2C_RGNADDSHAPE, 20/1 type 4, type
-    /// 100, the player record of their base properties, what they wear and their PK mode) and they
+    /// 100, the player record of their base properties, what they wear, their PK mode and their mount) and they
     /// get it; a role that leaves the map or the world goes from theirs (MSGS2C_RGNDELSHAPE, 20/1
     /// type 5).
     /// </summary>
@@ -119,6 +119,7 @@ namespace ServerStandIn
                 (ECBINARYDATAWITHCLIENT.ECB_BASEPROPERTY, PlayerData.BaseProperty(r)),
                 (ECBINARYDATAWITHCLIENT.ECB_EQUIPMENT, PlayerData.Items(r.Equips)),
                 (ECBINARYDATAWITHCLIENT.ECB_PKDATA, Pk.Record(r)),
+                (ECBINARYDATAWITHCLIENT.ECB_RIDE_BRIEF, RideSystem.Brief(r)),
             });
             return MapSystem.AddShape(ObjectType.NTYPE_PLAYER, r.CharId, r.X, r.Z, r.Speed, r.RegionId, record);
         }

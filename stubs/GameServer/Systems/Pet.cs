@@ -11,7 +11,8 @@ namespace ServerStandIn
     /// current level's Adv row asks (MaxEsse) for the next level, up to AdvMLevel; unlocking a form of
     /// UnLockType 1 (MSGC2S_PET_EVOUNLOCK) needs its UnLockPreID form at UnLockPreLv; an unlocked form at
     /// UseModeNeedLevel can be put in use (MSGC2S_PET_CHANGE_EVO). The essence comes from decomposing goods,
-    /// which the store does not keep.
+    /// which the store does not keep. A soul (petgenie PetSoul) is fed as the mount's are (RideSystem.Feed, 21/2 type 6 →
+    /// 20/2 type 6 MSGS2C_PET_FEED_SOUL), once its UnLockPreID form (when not 0) is unlocked.
     /// </summary>
     public class PetSystem : GameSystem
     {
@@ -22,6 +23,7 @@ namespace ServerStandIn
                 yield return Of<MSGC2S_PET_EVOLUTION>();
                 yield return Of<MSGC2S_PET_EVOUNLOCK>();
                 yield return Of<MSGC2S_PET_CHANGE_EVO>();
+                yield return Of<MSGC2S_PET_FEED_SOUL>();
             }
         }
 
@@ -32,7 +34,7 @@ namespace ServerStandIn
             w.UInt(role.GenieExp);
             w.UInt(role.GenieUseEvo);
             w.UInt(role.GenieEssence);
-            w.Int(0);                           // souls fed
+            RideSystem.Souls(w, role.GenieSouls);
             w.Int(role.GenieEvos.Count);
             foreach (KeyValuePair<uint, uint> e in role.GenieEvos)
             {
@@ -46,6 +48,16 @@ namespace ServerStandIn
         public override void Handle(Client c, byte param, byte type, byte[] body)
         {
             RoleRecord r = c.Role;
+            if ((param, (int)type) == Of<MSGC2S_PET_FEED_SOUL>())
+            {
+                uint soulId = MySerializer.Deserialize<MSGC2S_PET_FEED_SOUL>(body).nSoulID;
+                XElement soul = c.Tables.Row("petgenie", "PetSoul", "SoulID", soulId);
+                uint pre = soul == null ? 0 : (uint)Tables.Int(soul, "UnLockPreID");
+                int n = RideSystem.Feed(c, soul, r.GenieSouls, pre == 0 || r.GenieEvos.ContainsKey(pre));
+                if (n > 0)
+                    c.Send(new MSGS2C_PET_FEED_SOUL { nSoulID = soulId, nCurCount = n });
+                return;
+            }
             uint id = MySerializer.Deserialize<MSGC2S_PET_EVOLUTION>(body).nEvoID;
             XElement evo = c.Tables.Rows("petgenie", "PetEvo").FirstOrDefault(e => Tables.Int(e, "ID") == id);
             r.GenieEvos.TryGetValue(id, out uint level);
