@@ -93,6 +93,25 @@ public class CharacterTests : IClassFixture<CharacterTests.Grown>
     }
 
     [Fact]
+    public void TheRoleGetsOnItsMountInTheLookPutInUse_AndOffAgain()
+    {
+        const string Ride = "_UIRoot/Center/UIRideSystem";
+        const string Dump = "wait 1\ndump " + Ride + "/RideUp\ndump DynamicObject/P_100001\n";
+        string output = Run(OpenMain + "call " + Main + " UIRoleMainCtrl _OnClick Btn_Ride\nwait 1\ncall " + Ride + " UIRideSystem ShowRideIllsuion\nwait 0.5\n"
+            + "click " + Ride + "/UIRideFashion/Panel_Illusion/Item_RI_1\nwait 0.5\ncall " + Ride + "/UIRideFashion UIRideFashion ChangeModelMsg\nwait 1\n"
+            + "dump " + Ride + "/UIRideFashion/Panel_Illusion\ncall " + Ride + " UIRideSystem CloseRideIllsuion\ncall " + Ride + " UIRideSystem TryODRide\n" + Dump
+            + "call " + Ride + " UIRideSystem TryODRide\n" + Dump + CloseMain, "'Arden' gets off the mount (look 1)", "Lab_State  [label \"Current\"]");
+        string[] parts = output.Split("TryODRide");
+
+        Assert.Contains("mount look 1 in use", world.Game.ServerLog);
+        Assert.Contains("'Arden' gets on the mount (look 1)", world.Game.ServerLog);
+        Assert.Contains("Btn_RideDown", parts[1]);
+        Assert.Contains("  RidePos", parts[1]);
+        Assert.Contains("Btn_RideOn", parts[2]);
+        Assert.DoesNotContain("  RidePos", parts[2]);
+    }
+
+    [Fact]
     public void AGenieFormEvolvesWithEssence_UntilTheEssenceRunsOut()
     {
         const string Evo = "call _UIRoot/Center/UIGenie/UIGenieEvolution UIGenieEvolution ";

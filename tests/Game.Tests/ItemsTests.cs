@@ -8,7 +8,7 @@ using Xunit;
 public class ItemsTests : IClassFixture<ItemsTests.Stocked>
 {
     /// <summary>
-    /// Arden at 250 of 999 hit points with potions, wolf fangs and three rubies in a bag of six slots, an iron sword at +8
+    /// Arden at 250 of 999 hit points with potions, wolf fangs, three rubies and two stacks of seal stones in a bag of six slots, an iron sword at +8
     /// worn, 140 gold and no gems or coupons. A potion (+200) and the reserve (500, given below half the hit points) each
     /// heal whichever runs first; the gold pays the +9 (90), a compose (20) and a reserve potion (10) in any order, with
     /// or without the fangs' 15, and never the +10 (100) after the +9.
@@ -17,7 +17,7 @@ public class ItemsTests : IClassFixture<ItemsTests.Stocked>
     {
         public Stocked() : base(HeroWith("\"Hp\":250,\"MaxHp\":999,\"Gold\":140,\"BagSize\":6,"
             + "\"Items\":[{\"Id\":1,\"Pos\":0,\"Name\":\"hp_potion\",\"Amount\":20},{\"Id\":2,\"Pos\":1,\"Name\":\"wolf_fang\",\"Amount\":5},"
-            + "{\"Id\":3,\"Pos\":2,\"Name\":\"ruby_1\",\"Amount\":3}],"
+            + "{\"Id\":3,\"Pos\":2,\"Name\":\"ruby_1\",\"Amount\":3},{\"Id\":5,\"Pos\":5,\"Name\":\"seal_stone\",\"Amount\":2},{\"Id\":6,\"Pos\":3,\"Name\":\"seal_stone\",\"Amount\":3}],"
             + "\"Equips\":[{\"Id\":4,\"Pos\":1,\"Name\":\"sword_1\",\"Amount\":1,\"Addons\":[{\"Type\":6001,\"Value\":8}]}]")) { }
     }
 
@@ -41,6 +41,12 @@ public class ItemsTests : IClassFixture<ItemsTests.Stocked>
     string Logged(string pattern)
     {
         return Regex.Match(world.Game.ServerLog, pattern).Groups[1].Value;
+    }
+
+    /// <summary>A bag slot of the dump (Item_Goods and the item's id) whose count shows that label.</summary>
+    static string Slot(string id, string label)
+    {
+        return "  Item_Goods" + id + @"\r?\n(?:    .*\r?\n)*?    Lab_BR  \[label """ + label + @"""\]";
     }
 
     [Fact]
@@ -99,6 +105,21 @@ public class ItemsTests : IClassFixture<ItemsTests.Stocked>
         Assert.Matches("health reserve gave 500 hp: (750|950)/999", world.Game.ServerLog);
         Assert.Contains("LabProNum  [label \"" + Logged("health reserve gave 500 hp: (\\d+)/999") + "/999\"]", output);
         Assert.Contains("Not enough [55ff55]Coupons[-].", output);
+        Assert.DoesNotContain("EXCEPTION", output);
+    }
+
+    [Fact]
+    public void SortingMergesTheSealStonesAfterTheOtherGoods_AndAStackOfFiveSplitsIntoThreeAndTwo()
+    {
+        string output = world.Run("call _UIRoot/Bottom/UIBottom UIBottom_new _OnClick Btn_Package\nwait 1\ncall " + Bag + "/UIPackage UI_Package OnClick Btn_SortOut\nwait 1\n"
+            + "dump " + Goods + "\nclick " + Goods + "/Item_Goods5\nwait 0.5\ncall _UIRoot/Center/UIGoodTip UIGoodsTips _OnClick Btn_CF\nwait 0.5\n"
+            + "call _UIRoot/Center/UIBatchGoods UIBatchGoods AddOne\ncall _UIRoot/Center/UIBatchGoods UIBatchGoods DisposOnClick\nwait 1\ndump " + Goods + "\n"
+            + "call " + Bag + " UIRolePackage Hide\n");
+        string part = Logged(@"split 'seal_stone': 3 in slot \d+, 2 in slot \d+ \(item (\d+)\)");
+
+        Assert.Matches(@"bag sorted: \d+ hp_potion, [^\n]*, 5 seal_stone\r?\n", world.Game.ServerLog);
+        // After the sort the merged stack shows 5; after the split it shows 3, the new stack beside it 2.
+        Assert.Matches(Slot("5", "5") + "(?s:.*)" + Slot("5", "3") + @"\r?\n" + Slot(part, "2"), output);
         Assert.DoesNotContain("EXCEPTION", output);
     }
 }

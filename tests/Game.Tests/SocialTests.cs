@@ -3,7 +3,7 @@ using Xunit;
 /// <summary>Chat, friends, the block list, mail, invitation codes and red packets between two players in the world (jobs 42-45, 47), and inspecting the other (job 21).</summary>
 public class SocialTests : IClassFixture<SocialTests.Two>
 {
-    /// <summary>Arden (power 120, a one-slot bag, two mails carrying potions and one wolf fangs, and Cara, on a third account, long offline, as a friend) and Bryn (VIP time, 500 gems), both in the map and in the guild Lions.</summary>
+    /// <summary>Arden (power 120, a one-slot bag, two mails carrying potions and one wolf fangs, and Cara, on a third account, long offline, as a friend) and Bryn (VIP time, 500 gems, a mail without attachment), both in the map and in the guild Lions.</summary>
     public class Two : World
     {
         public GameSession.PlayerRun Other;
@@ -13,7 +13,8 @@ public class SocialTests : IClassFixture<SocialTests.Two>
             + "\"Text\":\"And these.\",\"SendTime\":\"2026-12-13 10:00\",\"Item\":{\"Id\":900002,\"Name\":\"hp_potion\",\"Amount\":3}},{\"Id\":3,\"From\":\"System\","
             + "\"Title\":\"Fangs\",\"Text\":\"Two fangs.\",\"SendTime\":\"2026-12-13 11:00\",\"Item\":{\"Id\":900003,\"Name\":\"wolf_fang\",\"Amount\":2}}]}]},"
             + "{\"Id\":1003,\"Name\":\"cara1\",\"Password\":\"pw3\",\"Roles\":[{\"CharId\":100003,\"Name\":\"Cara\",\"Occupation\":1,\"Level\":1,\"ZoneId\":1,\"MapId\":1,\"LeftAt\":1700000000,\"Friends\":[100001]")
-            .Replace("\"MaxMp\":100}]}]}", "\"MaxMp\":100,\"Gem\":500,\"Vip\":3,\"VipTime\":4000000000}]}]}")
+            .Replace("\"MaxMp\":100}]}]}", "\"MaxMp\":100,\"Gem\":500,\"Vip\":3,\"VipTime\":4000000000,\"Mails\":[{\"Id\":1,\"From\":\"System\","
+            + "\"Title\":\"Old news\",\"Text\":\"Nothing attached.\",\"SendTime\":\"2026-12-13 08:00\"}]}]}]}")
             .Replace("{\"NextAccountId\"", "{\"Guilds\":[{\"Id\":1,\"Name\":\"Lions\",\"LeaderId\":100001,"
             + "\"Members\":[{\"RoleId\":100001,\"Name\":\"Arden\",\"Job\":3},{\"RoleId\":100002,\"Name\":\"Bryn\",\"Job\":1}]}],\"NextAccountId\""))
         {
@@ -150,6 +151,24 @@ public class SocialTests : IClassFixture<SocialTests.Two>
         Assert.Contains("'Bryn' unblocks role 100001", world.Game.ServerLog);
         Assert.Contains("labName  [label \"Arden\"]", theirs);
         Assert.Contains("labName  [label \"Arden\"]", again);
+        Assert.DoesNotContain("EXCEPTION", theirs + again);
+    }
+
+    [Fact]
+    public void ADeletedMailIsGone_AlsoAfterLoggingInAgain()
+    {
+        const string Mail = "call _UIRoot/Right/UIRight UIRight _OnClick Btn_Mail\nwait 2\n";
+        const string Close = "call " + Social + " UISocialMail _OnClick btnClose\n";
+        string theirs = world.Other.Run(Mail + "dump " + Social + "/PMail/MailList\ncall " + Social + "/PMail UIMailPanel _OnMailInfo " + Social + "/PMail/MailList/ItemMail0\n"
+            + "wait 1\ncall " + Social + "/PMail UIMailPanel _OnClick btnDel\nwait 1\ndump " + Social + "/PMail/lab_count\n" + Close);
+        world.Other = world.Second("persistent4");
+        string again = world.Other.Run(Mail + "dump " + Social + "/PMail\n" + Close);
+
+        Assert.Contains("labTitle  [label \"Old news\"]", theirs);
+        Assert.Contains("mail deleted: 1 'Old news'", world.Game.ServerLog);
+        Assert.Contains("lab_count  [label \"Unread 0 / 0\"]", theirs);
+        Assert.Contains("lab_count  [label \"Unread 0 / 0\"]", again);
+        Assert.DoesNotContain("Old news", again);
         Assert.DoesNotContain("EXCEPTION", theirs + again);
     }
 }
