@@ -74,6 +74,11 @@ namespace ServerStandIn
         public int StigmataLevel { get; set; }
         public ulong StigmataExp { get; set; }
         public List<BeastRecord> Beasts { get; set; } = new List<BeastRecord>();
+        /// <summary>The beasts' gear (Systems/Beast.cs), worn and in the gear bag, and the assist places opened beyond the first three.</summary>
+        public List<BeastGear> BeastGear { get; set; } = new List<BeastGear>();
+        public int BeastPlaces { get; set; }
+        /// <summary>The wing level, souls and JL attributes (Systems/Wing.cs).</summary>
+        public WingRecord Wing { get; set; } = new WingRecord();
         public GodRageRecord GodRage { get; set; } = new GodRageRecord();
         public OfflineSetting Offline { get; set; }
         public SafeLock Safe { get; set; }

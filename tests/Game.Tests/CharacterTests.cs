@@ -9,13 +9,13 @@ public class CharacterTests : IClassFixture<CharacterTests.Grown>
 {
     /// <summary>Arden with free attribute points, power just short of the first knight rank, two titles, money and
     /// gems for a fashion piece and a mount level, essence for one genie form level, feed for one mount level, feathers
-    /// for one pair of wings, the seal that activates the first medal, and a necklace and an earring in the accessory bag.</summary>
+    /// for one pair of wings and one wing level-up, worn wings, the seal that activates the first medal, and a necklace and an earring in the accessory bag.</summary>
     public class Grown : World
     {
         public Grown() : base(HeroWith("\"PropPoints\":10,\"Props\":{\"1\":5,\"2\":3,\"3\":4,\"4\":2,\"14\":100,\"15\":100},\"Power\":28,"
             + "\"Gold\":5000,\"Coupons\":600,\"Gem\":100,\"Titles\":[1,2],\"GenieEssence\":70,\"Items\":[{\"Id\":1,\"Pos\":0,\"Name\":\"mount_feed\",\"Amount\":2},"
-            + "{\"Id\":2,\"Pos\":1,\"Name\":\"wing_feather\",\"Amount\":3},{\"Id\":3,\"Pos\":2,\"Name\":\"brave_seal\",\"Amount\":1}],"
-            + "\"OrnamentBag\":[{\"Id\":4,\"Pos\":0,\"Name\":\"silver_necklace\"},{\"Id\":5,\"Pos\":1,\"Name\":\"jade_earring\"}]")) { }
+            + "{\"Id\":2,\"Pos\":1,\"Name\":\"wing_feather\",\"Amount\":4},{\"Id\":3,\"Pos\":2,\"Name\":\"brave_seal\",\"Amount\":1}],"
+            + "\"Equips\":[{\"Id\":6,\"Pos\":11,\"Name\":\"feather_wings\"}],\"OrnamentBag\":[{\"Id\":4,\"Pos\":0,\"Name\":\"silver_necklace\"},{\"Id\":5,\"Pos\":1,\"Name\":\"jade_earring\"}]")) { }
     }
 
     const string Bottom = "call _UIRoot/Bottom/UIBottom UIBottom_new _OnClick ";
@@ -104,17 +104,23 @@ public class CharacterTests : IClassFixture<CharacterTests.Grown>
     }
 
     [Fact]
-    public void WingsAreMadeAndTheMedalActivated_UntilTheirMaterialRunsOut()
+    public void WingsAreMadeAndUpgradedAndTheMedalActivated_UntilTheirMaterialRunsOut()
     {
         const string Make = "_UIRoot/Center/UIWIngSystem/UIWingMake";
         const string SendMake = "call " + Make + " UIWingMake SendWingMake\n";
+        const string Up = "_UIRoot/Center/UIWIngSystem/UIWingSystemUp";
+        const string SendUp = "call " + Up + " UIWingSystemUpgrade TryToUp\n";
         string output = world.Run(Bottom + "Btn_WingSystem\nwait 1\ncall " + Make + " UIWingMake ClickMakeT " + Make + "/Panel/Table/Btn_O_1_0/tween/Btn_T_1_1\n"
-            + "wait 0.5\n" + SendMake + "wait 1\n" + SendMake + NoGood + "dump " + Make + "/Panel\ncall _UIRoot/Center/UIWIngSystem UIWingSystem Hide\n"
+            + "wait 0.5\n" + SendMake + "wait 1\n" + SendMake + NoGood + "dump " + Make + "/Panel\n"
+            + "call _UIRoot/Center/UIWIngSystem UIWingSystem _OnClick ToggleUpgrade\nwait 0.5\n" + SendUp + "wait 1\ndump " + Up + "/LabUpExp\n" + SendUp + NoGood
+            + "call _UIRoot/Center/UIWIngSystem UIWingSystem Hide\n"
             + OpenMain + "call " + Main + " UIRoleMainCtrl _OnClick Btn_Medal\nwait 1\ncall _UIRoot/Center/UIMedal UIMedal _OnClick Btn_UseMedal\nwait 1\n"
             + "dump _UIRoot/Center/UIMedal/Panel_Info\ncall _UIRoot/Center/UIMedal UIMedal _OnClick Btn_UseMedal\n" + NoGood + CloseMain);
         Assert.Contains("wing recipe 1 made goods 990201", world.Game.ServerLog);
         Assert.Contains("LabTag  [label \"Feather Wings\"]", output);
-        Assert.Contains("Not enough [55ff55]Wing Feather[-].", output);
+        Assert.Equal(2, output.Split("Not enough [55ff55]Wing Feather[-].").Length - 1);
+        Assert.Contains("wing level-up with goods 990002: level 0, 10 exp", world.Game.ServerLog);
+        Assert.Contains("LabUpExp  [label \"10/100\"]", output);
         Assert.Contains("medal 1: level 1, 0 points", world.Game.ServerLog);
         Assert.Matches("Lab_MeName  \\[label \"Brave Medal\"\\]\\s+Lab_MeLv  \\[label \"\\[55ff55\\]Level 1", output);
         Assert.Contains("Not enough [5599ff]Brave Seal[-].", output);
