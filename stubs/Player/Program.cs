@@ -167,6 +167,12 @@ public class GamePlayer
         string[] args = a.Length > 3 ? a[3].Split(' ') : new string[0];
         MethodInfo m = comp.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
             .FirstOrDefault(x => x.Name == a[2] && x.GetParameters().Length == args.Length);
+        if (m == null && args.Length > 1)
+        {
+            // One argument with spaces in it, e.g. a button named "Btn_ allDischarge".
+            args = new[] { a[3] };
+            m = comp.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance).FirstOrDefault(x => x.Name == a[2] && x.GetParameters().Length == 1);
+        }
         if (m == null) throw new MissingMethodException(a[1], a[2]);
         object[] values = m.GetParameters().Select((p, i) => Convert(args[i], p.ParameterType)).ToArray();
         object result = m.Invoke(comp, values);

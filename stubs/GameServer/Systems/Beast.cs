@@ -174,7 +174,9 @@ namespace ServerStandIn
                 return;
             }
             Removed(c, new[] { g.Id });
-            TakeOff(c, Worn(c, beast).Where(x => Pos(c, x) == Pos(c, g)).ToList(), false);
+            List<BeastGear> there = Worn(c, beast).Where(x => Pos(c, x) == Pos(c, g)).ToList();
+            if (there.Count > 0)
+                TakeOff(c, there, false);
             g.Beast = beast;
             c.Send(new MSGS2C_MA_EQUIP_UP { nID = beast, nPos = Pos(c, g), nIndex = g.Id, nBaseIndex = (uint)g.Index, nLevel = g.Level, nPoint = g.Exp, data = new SSPropertyBase[0] });
             Log.Info(c.Name, "beast " + beast + " wears gear " + g.Id + " (goods " + g.Index + ") in slot " + Pos(c, g));
@@ -305,7 +307,7 @@ namespace ServerStandIn
             c.Send(new MSGS2C_MA_COMPOSE { result = made ? 1 : 0 });
         }
 
-        public static uint NewId(RoleRecord r)
+        private static uint NewId(RoleRecord r)
         {
             return r.BeastGear.Select(g => g.Id).DefaultIfEmpty(0u).Max() + 1;
         }
