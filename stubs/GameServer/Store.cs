@@ -221,6 +221,8 @@ namespace ServerStandIn
         public int OccStageStep { get; set; }
         /// <summary>The evaluation types the role sent (Systems/Evaluate.cs): 1 the rating prompt, 2 the like prompt.</summary>
         public List<int> Evaluations { get; set; } = new List<int>();
+        /// <summary>The talents learned, by talent id (talentskillconfig), with their levels (Systems/Talent.cs).</summary>
+        public Dictionary<int, int> Talents { get; set; } = new Dictionary<int, int>();
     }
 
     /// <summary>An item in the role's bag: what the client's goods record (Goods.SetBaseInfo) is

@@ -152,6 +152,7 @@ namespace ServerStandIn
             new WingSystem(),
             new Ornament(),
             new Evaluate(),
+            new Talent(),
         };
 
         /// <summary>The clients that have entered a map, for the jobs between players.</summary>
