@@ -223,6 +223,8 @@ namespace ServerStandIn
         public List<int> Evaluations { get; set; } = new List<int>();
         /// <summary>The talents learned, by talent id (talentskillconfig), with their levels (Systems/Talent.cs).</summary>
         public Dictionary<int, int> Talents { get; set; } = new Dictionary<int, int>();
+        /// <summary>The elemental skills' runes, in the rune bag or a skill's hole (Systems/EleSkill.cs).</summary>
+        public List<EleRune> EleRunes { get; set; } = new List<EleRune>();
     }
 
     /// <summary>An item in the role's bag: what the client's goods record (Goods.SetBaseInfo) is

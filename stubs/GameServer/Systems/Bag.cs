@@ -68,8 +68,9 @@ namespace ServerStandIn
         /// <summary>
         /// Use: the goods row's restore properties (EGAP_RESTORE_HP/MP, per item used) go onto the
         /// role's hit and mana points, capped at their maximum, and its EGAP_RESTORE_HP_RECHARGE into
-        /// the health reserve (HpPool); the items are taken. Goods with none of these (a box's
-        /// contents are the server's setup) are refused (cResult 0).
+        /// the health reserve (HpPool); the items are taken. A rune goods becomes an elemental rune
+        /// (EleSkill.Use). Goods with none of these (a box's contents are the server's setup) are
+        /// refused (cResult 0).
         /// </summary>
         private static void Use(Client c, MSGC2S_USEGOOD m)
         {
@@ -80,6 +81,12 @@ namespace ServerStandIn
             MSGS2C_PLAYERUSEGOOD answer = new MSGS2C_PLAYERUSEGOOD();
             answer.nPlayerID = (int)r.CharId;
             answer.unGoodIndex = (uint)Tables.Int(row ?? new XElement("none"), "Index");
+            if (item != null && EleSkill.Use(c, item, row))
+            {
+                answer.cResult = (byte)GOODSOPRET_RESULT.GOODSOPRET_SUCCESS;
+                c.Send(answer);
+                return;
+            }
             if (hp == 0 && mp == 0 && reserve == 0)
             {
                 c.Send(answer);

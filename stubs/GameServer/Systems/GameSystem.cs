@@ -153,6 +153,7 @@ namespace ServerStandIn
             new Ornament(),
             new Evaluate(),
             new Talent(),
+            new EleSkill(),
         };
 
         /// <summary>The clients that have entered a map, for the jobs between players.</summary>
