@@ -133,6 +133,42 @@ public class CombatTests : IClassFixture<CombatTests.Armed>
     }
 }
 
+/// <summary>The talents (job 11) of a level-12 role, whose talent tab (open from level 10) gives it three points: a point goes in,
+/// and the talent and the points left are there after logging in again; in a game of its own, as it logs in twice.</summary>
+public class TalentTests
+{
+    const string Talent = "_UIRoot/Center/UISkill/ObjTF";
+    const string Open = "call _UIRoot/Bottom/UIBottom UIBottom_new _OnClick Btn_Skill\nwait 1\ncall _UIRoot/Center/UISkill UISkill _OnClick Btn_TF\nwait 1\n";
+
+    [Fact]
+    public void ATalentPointGoesIn_AndTheTalentAndThePointsLeftAreKeptAfterLoggingInAgain()
+    {
+        using (GameSession game = new GameSession(World.HeroWith("\"Level\":12")))
+        {
+            using (GameSession.PlayerRun player = game.StartPlayer(World.Speed))
+            {
+                string output = World.Enter(player, "hero2", "pw1234") + player.Run(Open + "dump " + Talent + "/Lab_TalentNum\n"
+                    + "call " + Talent + " UIMySkillTalent TrySendLearnMsg\nwait 1\ndump " + Talent + "/Lab_TalentNum\n");
+
+                Assert.Contains("Lab_TalentNum  [label \"3\"]", output);
+                Assert.Contains("Lab_TalentNum  [label \"2\"]", output);
+                Assert.DoesNotContain("EXCEPTION", output);
+            }
+            // Logged in again (on another device, as the first remembers the account).
+            using (GameSession.PlayerRun player = game.StartPlayer(World.Speed, "persistent2"))
+            {
+                string output = World.Enter(player, "hero2", "pw1234") + player.Run(Open + "dump " + Talent + "\n");
+
+                Assert.Contains("Lab_TalentNum  [label \"2\"]", output);
+                Assert.Matches(@"ItemTalent_101\s+tranCheck\s+sprIcon  \[sprite Talent_101\]\s+sprJT  \[sprite \]\s+Label_Lv  \[label ""1/2""\]", output);
+                Assert.DoesNotContain("EXCEPTION", output);
+            }
+            Assert.Contains("talent 101 to level 1, 2 points left", game.ServerLog);
+            Assert.DoesNotContain("not answered", game.ServerLog);
+        }
+    }
+}
+
 /// <summary>The world map's teleport (job 8), for a role of the level map 2 wants; in its own game, as it leaves the start map.</summary>
 public class TravelTests : IClassFixture<TravelTests.Grown>
 {
