@@ -152,6 +152,8 @@ namespace ServerStandIn
             new WingSystem(),
             new Ornament(),
             new Evaluate(),
+            new Talent(),
+            new EleSkill(),
         };
 
         /// <summary>The clients that have entered a map, for the jobs between players.</summary>
