@@ -10,8 +10,9 @@ namespace ServerStandIn
     /// each unlocked form (petgenie PetEvo). Evolving a form (MSGC2S_PET_EVOLUTION) spends the essence its
     /// current level's Adv row asks (MaxEsse) for the next level, up to AdvMLevel; unlocking a form of
     /// UnLockType 1 (MSGC2S_PET_EVOUNLOCK) needs its UnLockPreID form at UnLockPreLv; an unlocked form at
-    /// UseModeNeedLevel can be put in use (MSGC2S_PET_CHANGE_EVO). The essence comes from decomposing goods,
-    /// which the store does not keep.
+    /// UseModeNeedLevel can be put in use (MSGC2S_PET_CHANGE_EVO). Devouring goods (MSGC2S_PET_DEVOUR) gives the
+    /// genie experience, decomposing them (MSGC2S_PET_ESSEDECOMPOSE) essence: their goods rows' EGAP_PET_EXP /
+    /// EGAP_PET_ESSE times the amount.
     /// </summary>
     public class PetSystem : GameSystem
     {
@@ -22,6 +23,8 @@ namespace ServerStandIn
                 yield return Of<MSGC2S_PET_EVOLUTION>();
                 yield return Of<MSGC2S_PET_EVOUNLOCK>();
                 yield return Of<MSGC2S_PET_CHANGE_EVO>();
+                yield return Of<MSGC2S_PET_DEVOUR>();
+                yield return Of<MSGC2S_PET_ESSEDECOMPOSE>();
             }
         }
 
@@ -46,6 +49,11 @@ namespace ServerStandIn
         public override void Handle(Client c, byte param, byte type, byte[] body)
         {
             RoleRecord r = c.Role;
+            if ((param, (int)type) == Of<MSGC2S_PET_DEVOUR>() || (param, (int)type) == Of<MSGC2S_PET_ESSEDECOMPOSE>())
+            {
+                Feed(c, (param, (int)type) == Of<MSGC2S_PET_DEVOUR>(), MySerializer.Deserialize<MSGC2S_PET_DEVOUR>(body).nGoodList);
+                return;
+            }
             uint id = MySerializer.Deserialize<MSGC2S_PET_EVOLUTION>(body).nEvoID;
             XElement evo = c.Tables.Rows("petgenie", "PetEvo").FirstOrDefault(e => Tables.Int(e, "ID") == id);
             r.GenieEvos.TryGetValue(id, out uint level);
@@ -90,6 +98,50 @@ namespace ServerStandIn
             }
             Log.Info(c.Name, "genie form " + id + ": level " + r.GenieEvos[id] + ", in use " + r.GenieUseEvo + ", essence " + r.GenieEssence);
             c.Save();
+        }
+
+        /// <summary>
+        /// The bag items named are taken and their goods rows' EGAP_PET_EXP (devour) or EGAP_PET_ESSE (essence)
+        /// times the amount added: essence answered 2/3 {essence}; experience raises the level while it reaches
+        /// the petgenie PetInfo List row's Exp of the level, below MaxLevel, answered 2/2 {level, experience}.
+        /// </summary>
+        private static void Feed(Client c, bool devour, uint[] ids)
+        {
+            RoleRecord r = c.Role;
+            EGOODS_ADDON_PRO kind = devour ? EGOODS_ADDON_PRO.EGAP_PET_EXP : EGOODS_ADDON_PRO.EGAP_PET_ESSE;
+            uint gain = 0;
+            foreach (ItemRecord item in r.Items.Where(i => ids.Contains(i.Id)).ToList())
+            {
+                int each = Bag.Addon(Bag.Row(c, item.Name), kind);
+                if (each <= 0)
+                    continue;
+                gain += (uint)(each * item.Amount);
+                Bag.Take(c, item, item.Amount);
+            }
+            if (gain == 0)
+            {
+                Log.Info(c.Name, "genie " + (devour ? "devour" : "essence") + ": no such goods");
+                return;
+            }
+            if (devour)
+            {
+                XElement info = c.Tables.Rows("petgenie", "PetInfo").FirstOrDefault();
+                XElement row;
+                r.GenieExp += gain;
+                while (r.GenieLevel < Tables.Int(info, "MaxLevel") && (row = Tables.Child(info, "List", "Level", r.GenieLevel)) != null && r.GenieExp >= Tables.Int(row, "Exp"))
+                {
+                    r.GenieExp -= (uint)Tables.Int(row, "Exp");
+                    r.GenieLevel++;
+                }
+                c.Send(new MSGS2C_PET_DEVOUR { nLevel = r.GenieLevel, nCurExp = r.GenieExp });
+            }
+            else
+            {
+                r.GenieEssence += gain;
+                c.Send(new MSGS2C_PET_ESSEDECOMPOSE { nCurEsse = r.GenieEssence });
+            }
+            c.Save();
+            Log.Info(c.Name, "genie " + (devour ? "devoured" : "took essence from") + " goods for " + gain + ": level " + r.GenieLevel + ", experience " + r.GenieExp + ", essence " + r.GenieEssence);
         }
     }
 }
