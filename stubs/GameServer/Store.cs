@@ -104,6 +104,8 @@ namespace ServerStandIn
         public int HpReserveAt { get; set; } = 50;
         /// <summary>The mastery currency (EML_SPCE_GOLD), which the mastery tab spends.</summary>
         public uint SpecGold { get; set; }
+        /// <summary>The mastery tab's foster level (zhuanjing HULingInfo, ECB_SPEC; Systems/Equip.cs).</summary>
+        public int FosterLevel { get; set; }
         /// <summary>Attributes by FightShapePropType id, and the free points to assign (Systems/Property.cs).</summary>
         public Dictionary<int, uint> Props { get; set; } = new Dictionary<int, uint>();
         public uint PropPoints { get; set; }

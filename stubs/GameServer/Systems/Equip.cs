@@ -29,7 +29,17 @@ namespace ServerStandIn
                 yield return Of<MSGC2S_SUIT_RECAST>();
                 yield return Of<MSGC2S_MISC_REFINE_LEVEL_UP>();
                 yield return Of<MSGC2S_SPEC_LEVUEUP>();
+                yield return Of<MSGC2S_UPGRADESTONE>();
+                yield return Of<MSGC2S_ZHULING_LEVUEUP>();
             }
+        }
+
+        /// <summary>ECB_SPEC as Player.DeserializeZhuanJingSystem reads it: the foster level.</summary>
+        public override IEnumerable<(ECBINARYDATAWITHCLIENT Type, byte[] Data)> Records(RoleRecord role, Tables tables)
+        {
+            RecordWriter w = new RecordWriter();
+            w.Int(role.FosterLevel);
+            yield return (ECBINARYDATAWITHCLIENT.ECB_SPEC, w.ToArray());
         }
 
         /// <summary>The mastery currency is not in the player data's money record: it is sent on entering.</summary>
@@ -71,6 +81,10 @@ namespace ServerStandIn
                 Refine(c, MySerializer.Deserialize<MSGC2S_MISC_REFINE_LEVEL_UP>(body));
             else if (m == Of<MSGC2S_SPEC_LEVUEUP>())
                 Mastery(c, MySerializer.Deserialize<MSGC2S_SPEC_LEVUEUP>(body).m_type);
+            else if (m == Of<MSGC2S_UPGRADESTONE>())
+                UpgradeGem(c, MySerializer.Deserialize<MSGC2S_UPGRADESTONE>(body));
+            else if (m == Of<MSGC2S_ZHULING_LEVUEUP>())
+                Foster(c);
             c.Save();
         }
 
@@ -467,6 +481,51 @@ namespace ServerStandIn
             Update(c, item);
             c.Send(new MSG_LOGIC2C_SPEC_LEVEUP());
             Log.Info(c.Name, "mastery of '" + item.Name + "' to level " + (level + 1) + " for " + cost + ", " + c.Role.SpecGold + " left");
+        }
+
+        /// <summary>
+        /// Gem upgrade: the inlay table's InlayUp row whose Sourse is the gem in that hole and whose Target was
+        /// asked costs its Gem gems (as UIInlayUp checks); the hole then holds the Target. Answered with the
+        /// piece's update and 20/17 type 1 MSGS2C_INLAY_RESULT {3, 1}.
+        /// </summary>
+        private static void UpgradeGem(Client c, MSGC2S_UPGRADESTONE m)
+        {
+            ItemRecord item = Piece(c, m.nEquipID);
+            XElement holeRow = c.Tables.Row("inlay", "InlayHole", "Pos", m.nHolePos);
+            EGOODS_ADDON_PRO prop = (EGOODS_ADDON_PRO)(holeRow == null ? 0 : Tables.Int(holeRow, "ServerVID"));
+            int held = item == null ? 0 : Bag.Prop(item, prop);
+            XElement up = c.Tables.Rows("inlay", "InlayUp").FirstOrDefault(e => held != 0 && Tables.Int(e, "Sourse") == held && Tables.Int(e, "Target") == m.nTargetID);
+            if (up == null || !Wallet.Pay(c, EMoneyList.EML_GEM, (uint)Tables.Int(up, "Gem")))
+            {
+                Log.Info(c.Name, "gem upgrade in hole " + m.nHolePos + ": no such gem or upgrade, or too few gems (" + c.Role.Gem + ")");
+                return;
+            }
+            Bag.SetProp(item, prop, (int)m.nTargetID);
+            Update(c, item);
+            MSGS2C_INLAY_RESULT result = new MSGS2C_INLAY_RESULT();
+            result.nOperType = 3;
+            result.nResult = 1;
+            c.Send(result);
+            Log.Info(c.Name, "gem " + held + " in hole " + m.nHolePos + " of '" + item.Name + "' upgraded to " + m.nTargetID + " for " + Tables.Int(up, "Gem") + " gems, " + c.Role.Gem + " left");
+        }
+
+        /// <summary>
+        /// Fostering: the zhuanjing HULingInfo row of the role's foster level costs its needNum of the mastery
+        /// currency (as UIZJFoster checks), below MaxLevel; the level goes up by one, 20/131 type 1
+        /// MSG_LOGIC2C_ZHULING_LEVEUP {level}.
+        /// </summary>
+        private static void Foster(Client c)
+        {
+            XElement info = c.Tables.Rows("zhuanjing", "HULingInfo").FirstOrDefault();
+            XElement row = Tables.Child(info, "HuLing", "level", c.Role.FosterLevel);
+            if (row == null || c.Role.FosterLevel >= Tables.Int(info, "MaxLevel") || !Wallet.Pay(c, EMoneyList.EML_SPCE_GOLD, (uint)Tables.Int(row, "needNum")))
+            {
+                Log.Info(c.Name, "foster level " + c.Role.FosterLevel + ": at its highest or too little mastery currency (" + c.Role.SpecGold + ")");
+                return;
+            }
+            c.Role.FosterLevel++;
+            c.Send(new MSG_LOGIC2C_ZHULING_LEVEUP { levuep = c.Role.FosterLevel });
+            Log.Info(c.Name, "foster to level " + c.Role.FosterLevel + " for " + Tables.Int(row, "needNum") + ", " + c.Role.SpecGold + " left");
         }
     }
 }
