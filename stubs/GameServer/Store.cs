@@ -73,6 +73,10 @@ namespace ServerStandIn
         public Dictionary<int, int> Relics { get; set; } = new Dictionary<int, int>();
         public int StigmataLevel { get; set; }
         public ulong StigmataExp { get; set; }
+        /// <summary>The stigmata's StairsStarInfo Seq reached, its star experience and its skills' levels by id (Systems/Stigmata.cs).</summary>
+        public int StigmataSeq { get; set; } = 1;
+        public ulong StigmataStarExp { get; set; }
+        public Dictionary<int, int> StigmataSkills { get; set; } = new Dictionary<int, int>();
         public List<BeastRecord> Beasts { get; set; } = new List<BeastRecord>();
         public GodRageRecord GodRage { get; set; } = new GodRageRecord();
         public OfflineSetting Offline { get; set; }
