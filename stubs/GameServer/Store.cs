@@ -71,6 +71,8 @@ namespace ServerStandIn
         public List<GearRecord> Molings { get; set; } = new List<GearRecord>();
         /// <summary>The relics activated, by index, with their levels.</summary>
         public Dictionary<int, int> Relics { get; set; } = new Dictionary<int, int>();
+        /// <summary>Each awakened relic's HLPropList values, in the table's order (Systems/Relic.cs).</summary>
+        public Dictionary<int, List<int>> RelicSpirits { get; set; } = new Dictionary<int, List<int>>();
         public int StigmataLevel { get; set; }
         public ulong StigmataExp { get; set; }
         /// <summary>The stigmata's StairsStarInfo Seq reached, its star experience and its skills' levels by id (Systems/Stigmata.cs).</summary>

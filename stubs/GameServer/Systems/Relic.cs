@@ -1,4 +1,4 @@
-// Stand-in for the game's server: the relics (圣物, 21/129): activate and level up, from the client's shengwuConfig table.
+// Stand-in for the game's server: the relics (圣物, 21/129): activate, level up, decompose and awaken, from the client's shengwuConfig table.
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
@@ -13,13 +13,15 @@ namespace ServerStandIn
             {
                 yield return Of<MSGC2S_SHENGWU_ACTIVATE>();
                 yield return Of<MSGC2S_SHENGWU_LVUP>();
+                yield return Of<MSGC2S_SHENGWU_DECOMPOSE>();
+                yield return Of<MSGC2S_SHENGWU_HUANLING>();
             }
         }
 
         /// <summary>
         /// ECB_SHENGWU as Player.DeserializeShengWuInfo reads it: every relic of the table (the window
         /// looks each one up), its level from RoleRecord.Relics (0: not activated) and, once activated,
-        /// its awakening properties at 0 (none awakened).
+        /// its awakening properties (0 before the first awakening).
         /// </summary>
         public override IEnumerable<(ECBINARYDATAWITHCLIENT Type, byte[] Data)> Records(RoleRecord role, Tables tables)
         {
@@ -32,11 +34,12 @@ namespace ServerStandIn
                 List<XElement> props = level > 0 && r.Element("HLPropList") != null ? r.Element("HLPropList").Elements("Property").ToList() : new List<XElement>();
                 w.Int(Tables.Int(r, "index"));
                 w.Int(level);
+                List<int> values = role.RelicSpirits.GetValueOrDefault(Tables.Int(r, "index")) ?? new List<int>();
                 w.UInt((uint)props.Count);
-                foreach (XElement p in props)
+                for (int i = 0; i < props.Count; i++)
                 {
-                    w.Int(Tables.Int(p, "Type"));
-                    w.Int(0);
+                    w.Int(Tables.Int(props[i], "Type"));
+                    w.Int(i < values.Count ? values[i] : 0);
                 }
             }
             yield return (ECBINARYDATAWITHCLIENT.ECB_SHENGWU, w.ToArray());
@@ -48,6 +51,8 @@ namespace ServerStandIn
             {
                 case 1: Activate(c, MySerializer.Deserialize<MSGC2S_SHENGWU_ACTIVATE>(body).index); break;
                 case 3: LevelUp(c, MySerializer.Deserialize<MSGC2S_SHENGWU_LVUP>(body).index); break;
+                case 2: Decompose(c, MySerializer.Deserialize<MSGC2S_SHENGWU_DECOMPOSE>(body).data); break;
+                case 4: Awaken(c, MySerializer.Deserialize<MSGC2S_SHENGWU_HUANLING>(body).index); break;
             }
         }
 
@@ -101,6 +106,66 @@ namespace ServerStandIn
             m.level = level + 1;
             c.Send(m);
             Log.Info(c.Name, "relic " + index + " to level " + (level + 1) + " for " + string.Join(", ", costs.Select(k => k.Amount + " of currency " + (int)k.Type)));
+        }
+
+        /// <summary>
+        /// Each bag item named whose goods the DecomposeList lists is taken whole for addswhb1-4 a piece of the
+        /// relic currencies (EML_SWHB1-4); 20/129 type 4.
+        /// </summary>
+        private static void Decompose(Client c, uint[] ids)
+        {
+            uint[] gain = new uint[4];
+            foreach (ItemRecord item in c.Role.Items.Where(i => ids.Contains(i.Id)).ToList())
+            {
+                XElement row = Bag.Row(c, item.Name);
+                XElement m = row == null ? null : c.Tables.Row("shengwuConfig", "Material", "goodsindex", Tables.Int(row, "Index"));
+                if (m == null)
+                    continue;
+                for (int k = 0; k < 4; k++)
+                    gain[k] += (uint)(Tables.Int(m, "addswhb" + (k + 1)) * item.Amount);
+                Bag.Take(c, item, item.Amount);
+            }
+            if (gain.Sum(g => g) == 0)
+            {
+                Log.Info(c.Name, "relic decompose: nothing to decompose");
+                return;
+            }
+            for (int k = 0; k < 4; k++)
+                if (gain[k] > 0)
+                    Wallet.Gain(c, EMoneyList.EML_SWHB1 + k, gain[k]);
+            c.Save();
+            c.Send(new MSGS2C_SHENGWU_DECOMPOSE());
+            Log.Info(c.Name, "relic decompose gave currency " + string.Join("/", gain));
+        }
+
+        /// <summary>
+        /// An activated relic's awakening takes each HLInfo's hlneedNum of its hlgoodid goods (as UISwHL checks);
+        /// the real server rolls the properties, the stand-in raises each HLPropList property by its InitValue,
+        /// up to its MaxValue. 20/129 type 3 {index, the properties}.
+        /// </summary>
+        private static void Awaken(Client c, int index)
+        {
+            XElement row = RelicRow(c, index);
+            List<(string Name, int Count)> costs = row == null ? new List<(string, int)>() : row.Elements("HLInfo")
+                .Select(e => ((string)Bag.RowByIndex(c, Tables.Int(e, "hlgoodid"))?.Attribute("OrigName"), Tables.Int(e, "hlneedNum"))).ToList();
+            if (row == null || c.Role.Relics.GetValueOrDefault(index) < 1 || costs.Any(k => Bag.Count(c, k.Name) < k.Count))
+            {
+                Log.Info(c.Name, "relic " + index + " awakening refused");
+                return;
+            }
+            foreach ((string Name, int Count) k in costs)
+                Bag.TakeByName(c, k.Name, k.Count);
+            List<XElement> props = row.Element("HLPropList")?.Elements("Property").ToList() ?? new List<XElement>();
+            List<int> values = c.Role.RelicSpirits.GetValueOrDefault(index) ?? new List<int>();
+            values = props.Select((p, i) => System.Math.Min((i < values.Count ? values[i] : 0) + Tables.Int(p, "InitValue"), Tables.Int(p, "MaxValue"))).ToList();
+            c.Role.RelicSpirits[index] = values;
+            c.Save();
+            MSGS2C_SHENGWU_HUANLING m = new MSGS2C_SHENGWU_HUANLING();
+            m.index = index;
+            m.data = props.Select((p, i) => new SwPropertyBase { Type = Tables.Int(p, "Type"), Value = values[i] }).ToArray();
+            m.num = m.data.Length;
+            c.Send(m);
+            Log.Info(c.Name, "relic " + index + " awakened: " + string.Join(", ", values));
         }
     }
 }
