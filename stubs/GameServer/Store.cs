@@ -125,6 +125,9 @@ namespace ServerStandIn
         public uint ShowTitleId { get; set; }
         /// <summary>The fashion pieces owned (index -> star) and worn (EFashionPos -> index) (Systems/Fashion.cs).</summary>
         public Dictionary<uint, int> Fashions { get; set; } = new Dictionary<uint, int>();
+        /// <summary>The fashion's extra level and experience, from decomposed pieces (newfashion ExtraProp).</summary>
+        public int FashionLevel { get; set; }
+        public int FashionExp { get; set; }
         public Dictionary<int, uint> FashionWorn { get; set; } = new Dictionary<int, uint>();
         /// <summary>The genie: level, experience, the form in use, essence and each unlocked form's level (the first form from the start) (Systems/Pet.cs).</summary>
         public uint GenieLevel { get; set; }
