@@ -230,6 +230,9 @@ namespace ServerStandIn
         public int OrnamentTrains { get; set; }
         /// <summary>The awakening stage's quests taken (the script variable OccStageStep, Systems/Awake.cs).</summary>
         public int OccStageStep { get; set; }
+        /// <summary>The fourth awakening's constellation stars lit and the fifth's stars lit (Systems/Awake.cs).</summary>
+        public int OccConstellation { get; set; }
+        public int OccFiveStars { get; set; }
         /// <summary>The evaluation types the role sent (Systems/Evaluate.cs): 1 the rating prompt, 2 the like prompt.</summary>
         public List<int> Evaluations { get; set; } = new List<int>();
     }
