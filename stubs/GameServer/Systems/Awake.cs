@@ -75,10 +75,16 @@ namespace ServerStandIn
             }
             if (!Wallet.Pay(c, (EMoneyList)Tables.Int(table, "UpCostType"), (uint)Tables.Int(table, "UpCostVal")))
                 return;
-            r.OccStage++;
+            StageUp(c);
+        }
+
+        /// <summary>The role's OccStage + 1, kept, answered 20/77 type 90 {stage, role}.</summary>
+        private static void StageUp(Client c)
+        {
+            c.Role.OccStage++;
             c.Save();
-            Log.Info(c.Name, "awakening stage " + r.OccStage);
-            c.Send(new MSGS2C_MISC_OCCSTAGEUP { nOccStage = r.OccStage, nPlayerID = r.CharId });
+            Log.Info(c.Name, "awakening stage " + c.Role.OccStage);
+            c.Send(new MSGS2C_MISC_OCCSTAGEUP { nOccStage = c.Role.OccStage, nPlayerID = c.Role.CharId });
         }
 
         private static void Constellation(Client c)
@@ -112,11 +118,8 @@ namespace ServerStandIn
                 c.Send(new MSGS2C_MISC((byte)MSG2C_MISC_TYPE.SubMSG2C_MISC_AUTO_UPDATE_FORMATION));
                 return;
             }
-            // The stage-up closes the window, so it is not told to redraw.
-            r.OccStage = 4;
-            c.Save();
-            Log.Info(c.Name, "awakening stage 4");
-            c.Send(new MSGS2C_MISC_OCCSTAGEUP { nOccStage = r.OccStage, nPlayerID = r.CharId });
+            // The stage-up (to 4) closes the window, so it is not told to redraw.
+            StageUp(c);
         }
 
         private static void FiveStar(Client c)
