@@ -9,12 +9,14 @@ public class CharacterTests : IClassFixture<CharacterTests.Grown>
 {
     /// <summary>Arden with free attribute points, power just short of the first knight rank, two titles, money and
     /// gems for a fashion piece and a mount level, essence for one genie form level, feed for one mount level, feathers
-    /// for one pair of wings, the seal that activates the first medal, and a necklace and an earring in the accessory bag.</summary>
+    /// for one pair of wings, the seal that activates the first medal, two genie feeds (60 genie experience each) and a
+    /// necklace and an earring in the accessory bag.</summary>
     public class Grown : World
     {
         public Grown() : base(HeroWith("\"PropPoints\":10,\"Props\":{\"1\":5,\"2\":3,\"3\":4,\"4\":2,\"14\":100,\"15\":100},\"Power\":28,"
             + "\"Gold\":5000,\"Coupons\":600,\"Gem\":100,\"Titles\":[1,2],\"GenieEssence\":70,\"Items\":[{\"Id\":1,\"Pos\":0,\"Name\":\"mount_feed\",\"Amount\":2},"
-            + "{\"Id\":2,\"Pos\":1,\"Name\":\"wing_feather\",\"Amount\":3},{\"Id\":3,\"Pos\":2,\"Name\":\"brave_seal\",\"Amount\":1}],"
+            + "{\"Id\":2,\"Pos\":1,\"Name\":\"wing_feather\",\"Amount\":3},{\"Id\":3,\"Pos\":2,\"Name\":\"brave_seal\",\"Amount\":1},"
+            + "{\"Id\":6,\"Pos\":3,\"Name\":\"genie_feed\",\"Amount\":2,\"Addons\":[{\"Type\":2514,\"Value\":60}]}],"
             + "\"OrnamentBag\":[{\"Id\":4,\"Pos\":0,\"Name\":\"silver_necklace\"},{\"Id\":5,\"Pos\":1,\"Name\":\"jade_earring\"}]")) { }
     }
 
@@ -104,6 +106,17 @@ public class CharacterTests : IClassFixture<CharacterTests.Grown>
     }
 
     [Fact]
+    public void TheGenieDevoursItsFeedForALevel_AndNothingLeftToChooseGetsTheTip()
+    {
+        const string Genie = "call _UIRoot/Center/UIGenie UIGenie ";
+        const string Eat = "call _UIRoot/Center/UIGenie/GoodsOperate UIGenieDecompose SendEatMsg\n";
+        string output = Run(Bottom + "Btn_Pet\nwait 1\n" + Genie + "ShowUpDecompose\nwait 0.5\n" + Eat + "wait 1\ndump _UIRoot/Center/UIGenie/UIGenieBase\n"
+            + Genie + "ShowUpDecompose\nwait 0.5\n" + Eat + Tip + Genie + "Hide\n", "genie devoured goods for 120: level 1, experience 20", "Choose the items to devour first.");
+        Assert.Contains("Label_LV  [label \"Lv.1\"]", output);
+        Assert.Contains("LabUpExp  [label \"20/300\"]", output);
+    }
+
+    [Fact]
     public void WingsAreMadeAndTheMedalActivated_UntilTheirMaterialRunsOut()
     {
         const string Make = "_UIRoot/Center/UIWIngSystem/UIWingMake";
@@ -155,5 +168,44 @@ public class CharacterTests : IClassFixture<CharacterTests.Grown>
         Assert.Contains("accessory silver_necklace taken off slot 2", world.Game.ServerLog);
         Assert.Matches("Item_PeiS_1\\s+Item_Goods4\\s+SprIcon  \\[sprite Goods_990501\\]", output);
         Assert.DoesNotContain("EXCEPTION", output);
+    }
+}
+
+/// <summary>
+/// The fourth and fifth awakenings (job 22): Arden at level 100 after the third, with eleven of the constellation's
+/// twelve stars lit, the three star stones the twelfth takes and one awakening crystal, the fifth stage's first star.
+/// </summary>
+public class AwakeningTests : IClassFixture<AwakeningTests.Awakened>
+{
+    public class Awakened : World
+    {
+        public Awakened() : base(HeroWith("\"Level\":100,\"OccStage\":3,\"OccConstellation\":11,"
+            + "\"Items\":[{\"Id\":1,\"Pos\":0,\"Name\":\"star_stone\",\"Amount\":3},{\"Id\":2,\"Pos\":1,\"Name\":\"awakening_crystal\",\"Amount\":1}]")) { }
+    }
+
+    readonly Awakened world;
+
+    public AwakeningTests(Awakened world)
+    {
+        this.world = world;
+    }
+
+    [Fact]
+    public void TheLastConstellationStarFinishesTheFourthAwakening_AndTheFifthLightsAStarForItsCrystal()
+    {
+        const string Awake = "_UIRoot/Center/UIAwakeSystem";
+        const string Open = "call _UIRoot/TopRight/UITopRight/UITRB UITopRight_Btn _OnClick Btn_Awake\nwait 1\n";
+        const string Star = "call " + Awake + " UIAwakeSystem _OnClick Btn_5DL\nwait 0.5\ncall " + Awake + "/Awake5Star UIAwake5Star SendDL\n";
+        string output = world.Run(Open + "call " + Awake + " UIAwakeSystem _OnClick Btn_Awake4\nwait 1\ndump " + Awake + "/Constellation/Lab_Odds\n"
+            + "call " + Awake + " UIAwakeSystem _OnClick Btn_DL\nwait 2\ndump _UIRoot/Center/UIOccSuccess/LabDes\ncall _UIRoot/Center/UIOccSuccess UIOccSuccess Hide\n"
+            + Open + Star + "wait 1\ndump " + Awake + "/Awake5\n" + Star + "wait 0.5\ndump _UIRoot/Center/UINoGoodTIp\n");
+        Assert.Contains("Stars lit 11/12", output);
+        Assert.Contains("constellation star 12 lit for 3 star_stone", world.Game.ServerLog);
+        Assert.Contains("LabDes  [label \"Fourth awakening\"]", output);
+        Assert.Contains("fifth awakening star 1 lit for 1 awakening_crystal", world.Game.ServerLog);
+        Assert.Matches("Lab_Before  \\[label \"Titan\"\\][\\s\\S]*Lab_Tip2  \\[label \"Stars lit \\[ff0000\\]1\\[-\\]/6\"\\]", output);
+        Assert.Contains("Not enough [cc66ff]Awakening Crystal[-].", output);
+        Assert.DoesNotContain("EXCEPTION", output);
+        Assert.DoesNotContain("Not find this id string", output);
     }
 }

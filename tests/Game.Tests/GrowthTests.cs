@@ -6,7 +6,8 @@ using Xunit;
 /// </summary>
 public class GrowthTests : IClassFixture<GrowthTests.Grown>
 {
-    /// <summary>Arden with runes, an album card, an elder general, demon spirits, beasts and the currencies they take.</summary>
+    /// <summary>Arden with runes, an album card, an elder general, demon spirits, beasts, the currencies they take and ten
+    /// stigmata dust (the 500 star experience of the first star-up).</summary>
     public class Grown : World
     {
         public Grown() : base(HeroWith("\"Gold\":5000,\"Currencies\":{\"0\":400,\"8\":120,\"10\":60,\"12\":40,\"17\":120,\"24\":25},"
@@ -14,7 +15,8 @@ public class GrowthTests : IClassFixture<GrowthTests.Grown>
             + "\"Cards\":[{\"Id\":101,\"Have\":1,\"Level\":0}],\"Elders\":[{\"Id\":1,\"Potentials\":{}}],"
             + "\"Molings\":[{\"Id\":1,\"Index\":5001,\"Level\":1},{\"Id\":2,\"Index\":5002,\"Level\":1},{\"Id\":3,\"Index\":5003,\"Level\":1}],"
             + "\"StigmataExp\":450,\"Beasts\":[{\"Id\":1,\"Open\":true,\"Use\":true},{\"Id\":2,\"Open\":true,\"Use\":true},"
-            + "{\"Id\":3,\"Open\":true,\"Use\":false},{\"Id\":4,\"Open\":true,\"Use\":false}]")) { }
+            + "{\"Id\":3,\"Open\":true,\"Use\":false},{\"Id\":4,\"Open\":true,\"Use\":false}],"
+            + "\"Items\":[{\"Id\":1,\"Pos\":0,\"Name\":\"stigmata_dust\",\"Amount\":10}]")) { }
     }
 
     const string Bottom = "call _UIRoot/Bottom/UIBottom UIBottom_new _OnClick ";
@@ -88,6 +90,19 @@ public class GrowthTests : IClassFixture<GrowthTests.Grown>
             + "call " + QH + " UISwQH _SendMsg\nwait 1\ncall " + QH + " UISwQH _SendMsg\n" + Tip, "relic 101 to level 2", "Not enough relic currency.");
         Run("call " + Main + " UIRoleMainCtrl _OnClick Btn_ShengHen\nwait 1\n" + LvUp + LvUp + LvUp + "dump _UIRoot/Center/UINormalTip\n"
             + "call " + Main + " UIRoleMainCtrl Hide\n", "stigmata to level 2", "Not enough stigmata experience.");
+    }
+
+    [Fact]
+    public void StigmataDustBecomesStarExperienceForAStarUp_AndTheNextStarWantsMore()
+    {
+        const string Up = "_UIRoot/Center/UIShenghen/UISHShengjie";
+        const string StarUp = "call " + Up + " UISHshengjie _OnClick Btn_SJ\n";
+        string output = Run(Bottom + "Btn_HeadShow\nwait 1\ncall _UIRoot/Center/UIRoleMain UIRoleMainCtrl _OnClick Btn_ShengHen\nwait 1\n"
+            + "call _UIRoot/Center/UIShenghen UIshenghen _OnClick Btn_shengjie\nwait 0.5\ncall " + Up + " UISHshengjie _OnClick Btn_FJ\nwait 0.5\n"
+            + "call " + Up + "/UISHfenjie UISHfenjie _Onclick Btn_OK\nwait 1\n" + StarUp + "wait 1\ndump " + Up + "/Obj_Bar\n" + StarUp + Tip
+            + "call _UIRoot/Center/UIRoleMain UIRoleMainCtrl Hide\n", "stigmata star-up to seq 2 for 500 star experience", "Not enough star experience.");
+        Assert.Contains("stigmata dust gave 500 star experience", world.Game.ServerLog);
+        Assert.Contains("Lab_num  [label \"0/800\"]", output);
     }
 
     [Fact]

@@ -9,16 +9,17 @@ public class ItemsTests : IClassFixture<ItemsTests.Stocked>
 {
     /// <summary>
     /// Arden at 250 of 999 hit points with potions, wolf fangs and three rubies in a bag of six slots, an iron sword at +8
-    /// worn, 140 gold and no gems or coupons. A potion (+200) and the reserve (500, given below half the hit points) each
+    /// worn with a ruby in its first hole, 140 gold, 10 gems (one gem upgrade's, never a bag slot's 40), no coupons and
+    /// 40 mastery points (one foster level's 30). A potion (+200) and the reserve (500, given below half the hit points) each
     /// heal whichever runs first; the gold pays the +9 (90), a compose (20) and a reserve potion (10) in any order, with
     /// or without the fangs' 15, and never the +10 (100) after the +9.
     /// </summary>
     public class Stocked : World
     {
-        public Stocked() : base(HeroWith("\"Hp\":250,\"MaxHp\":999,\"Gold\":140,\"BagSize\":6,"
+        public Stocked() : base(HeroWith("\"Hp\":250,\"MaxHp\":999,\"Gold\":140,\"Gem\":10,\"SpecGold\":40,\"BagSize\":6,"
             + "\"Items\":[{\"Id\":1,\"Pos\":0,\"Name\":\"hp_potion\",\"Amount\":20},{\"Id\":2,\"Pos\":1,\"Name\":\"wolf_fang\",\"Amount\":5},"
             + "{\"Id\":3,\"Pos\":2,\"Name\":\"ruby_1\",\"Amount\":3}],"
-            + "\"Equips\":[{\"Id\":4,\"Pos\":1,\"Name\":\"sword_1\",\"Amount\":1,\"Addons\":[{\"Type\":6001,\"Value\":8}]}]")) { }
+            + "\"Equips\":[{\"Id\":4,\"Pos\":1,\"Name\":\"sword_1\",\"Amount\":1,\"Addons\":[{\"Type\":6001,\"Value\":8},{\"Type\":6003,\"Value\":20101}]}]")) { }
     }
 
     const string Bag = "_UIRoot/Center/UIRolePackage";
@@ -70,6 +71,28 @@ public class ItemsTests : IClassFixture<ItemsTests.Stocked>
         Assert.Contains("strengthened 'sword_1' to +9 for 90 gold", world.Game.ServerLog);
         Assert.Contains("LabmLV  [label \"+9\"]", output);
         Assert.Contains("Not enough [ffffff]Gold[-].", output);
+        Assert.DoesNotContain("EXCEPTION", output);
+    }
+
+    [Fact]
+    public void TheInlaidRubyIsUpgradedForGems_AndTheFosterLevelRisesForMasteryPoints_UntilEachRunsShort()
+    {
+        const string Equip = "_UIRoot/Center/UIEquipment";
+        const string Hole = Equip + "/UIInlay/Equip/StoneList/Item_InlayStone1";
+        const string UpGem = "click " + Hole + "\nwait 0.5\nclick " + Equip + "/UIInlay/OperaPanel/Panel_O/Item_Stone1\nwait 0.5\n"
+            + "call " + Equip + "/UIInlay/UIStoneUp UIInlayUp TryToUp\n";
+        const string Foster = "call " + Equip + "/UIMastery/UIZJFoster UIZJFoster _SendMsg\n";
+        string output = world.Run("call _UIRoot/Bottom/UIBottom UIBottom_new _OnClick Btn_Forging\nwait 1\ncall " + Equip + " UIEquipment _OnClick Btn_Inlay\nwait 1\n"
+            + UpGem + "wait 1\ndump " + Hole + "\n" + UpGem + NoGood + "call _UIRoot/Bottom/UIBottom UIBottom_new _OnClick Btn_Forging\nwait 1\n"
+            + "call " + Equip + " UIEquipment _OnClick Btn_ZJ\nwait 1\ncall " + Equip + "/UIMastery UIMastery _Onclick Btn_XH\nwait 0.5\n" + Foster + "wait 1\n"
+            + "dump " + Equip + "/UIMastery/UIZJFoster\n" + Foster + "wait 0.2\ndump _UIRoot/Center/UINormalTip\ncall " + Equip + " UIEquipment Hide\n");
+
+        Assert.Contains("gem 20101 in hole 1 of 'sword_1' upgraded to 20102 for 10 gems, 0 left", world.Game.ServerLog);
+        Assert.Contains("Label_InlayInfo  [label \"[5599ff]Ruby II[-]\"]", output);
+        Assert.Contains("Not enough [5599ff]Gems[-].", output);
+        Assert.Contains("foster to level 1 for 30, 10 left", world.Game.ServerLog);
+        Assert.Contains("Lab_lv  [label \"Lv.1\"]", output);
+        Assert.Contains("Not enough mastery points", output);
         Assert.DoesNotContain("EXCEPTION", output);
     }
 
