@@ -71,8 +71,14 @@ namespace ServerStandIn
         public List<GearRecord> Molings { get; set; } = new List<GearRecord>();
         /// <summary>The relics activated, by index, with their levels.</summary>
         public Dictionary<int, int> Relics { get; set; } = new Dictionary<int, int>();
+        /// <summary>Each awakened relic's HLPropList values, in the table's order (Systems/Relic.cs).</summary>
+        public Dictionary<int, List<int>> RelicSpirits { get; set; } = new Dictionary<int, List<int>>();
         public int StigmataLevel { get; set; }
         public ulong StigmataExp { get; set; }
+        /// <summary>The stigmata's StairsStarInfo Seq reached, its star experience and its skills' levels by id (Systems/Stigmata.cs).</summary>
+        public int StigmataSeq { get; set; } = 1;
+        public ulong StigmataStarExp { get; set; }
+        public Dictionary<int, int> StigmataSkills { get; set; } = new Dictionary<int, int>();
         public List<BeastRecord> Beasts { get; set; } = new List<BeastRecord>();
         /// <summary>The beasts' gear (Systems/Beast.cs), worn and in the gear bag, and the assist places opened beyond the first three.</summary>
         public List<BeastGear> BeastGear { get; set; } = new List<BeastGear>();
@@ -109,6 +115,8 @@ namespace ServerStandIn
         public int HpReserveAt { get; set; } = 50;
         /// <summary>The mastery currency (EML_SPCE_GOLD), which the mastery tab spends.</summary>
         public uint SpecGold { get; set; }
+        /// <summary>The mastery tab's foster level (zhuanjing HULingInfo, ECB_SPEC; Systems/Equip.cs).</summary>
+        public int FosterLevel { get; set; }
         /// <summary>Attributes by FightShapePropType id, and the free points to assign (Systems/Property.cs).</summary>
         public Dictionary<int, uint> Props { get; set; } = new Dictionary<int, uint>();
         public uint PropPoints { get; set; }
@@ -127,6 +135,9 @@ namespace ServerStandIn
         public uint ShowTitleId { get; set; }
         /// <summary>The fashion pieces owned (index -> star) and worn (EFashionPos -> index) (Systems/Fashion.cs).</summary>
         public Dictionary<uint, int> Fashions { get; set; } = new Dictionary<uint, int>();
+        /// <summary>The fashion's extra level and experience, from decomposed pieces (newfashion ExtraProp).</summary>
+        public int FashionLevel { get; set; }
+        public int FashionExp { get; set; }
         public Dictionary<int, uint> FashionWorn { get; set; } = new Dictionary<int, uint>();
         /// <summary>The genie: level, experience, the form in use, essence and each unlocked form's level (the first form from the start) (Systems/Pet.cs).</summary>
         public uint GenieLevel { get; set; }
@@ -235,6 +246,9 @@ namespace ServerStandIn
         public int OrnamentTrains { get; set; }
         /// <summary>The awakening stage's quests taken (the script variable OccStageStep, Systems/Awake.cs).</summary>
         public int OccStageStep { get; set; }
+        /// <summary>The fourth awakening's constellation stars lit and the fifth's stars lit (Systems/Awake.cs).</summary>
+        public int OccConstellation { get; set; }
+        public int OccFiveStars { get; set; }
         /// <summary>The evaluation types the role sent (Systems/Evaluate.cs): 1 the rating prompt, 2 the like prompt.</summary>
         public List<int> Evaluations { get; set; } = new List<int>();
         /// <summary>The talents learned, by talent id (talentskillconfig), with their levels (Systems/Talent.cs).</summary>
