@@ -68,6 +68,8 @@ namespace ServerStandIn
         public List<GearRecord> Runes { get; set; } = new List<GearRecord>();
         public List<CardRecord> Cards { get; set; } = new List<CardRecord>();
         public List<ElderRecord> Elders { get; set; } = new List<ElderRecord>();
+        /// <summary>The battlefield generals in use (Systems/Elder.cs).</summary>
+        public List<int> ElderEquips { get; set; } = new List<int>();
         public List<GearRecord> Molings { get; set; } = new List<GearRecord>();
         /// <summary>The relics activated, by index, with their levels.</summary>
         public Dictionary<int, int> Relics { get; set; } = new Dictionary<int, int>();

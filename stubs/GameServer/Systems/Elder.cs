@@ -16,7 +16,11 @@ namespace ServerStandIn
     {
         public override IEnumerable<(byte Param, int Type)> Messages
         {
-            get { yield return Of<MSGC2S_ELDER_POTENLEVELUP>(); }
+            get
+            {
+                yield return Of<MSGC2S_ELDER_POTENLEVELUP>();
+                yield return Of<MSGC2S_ELDER_EQUIP>();
+            }
         }
 
         /// <summary>ECB_ELDERS as Player.SetElderScrollData reads it.</summary>
@@ -35,11 +39,46 @@ namespace ServerStandIn
                 }
             }
             yield return (ECBINARYDATAWITHCLIENT.ECB_ELDERS, w.ToArray());
+            RecordWriter worn = new RecordWriter();
+            worn.Int(role.ElderEquips.Count);
+            foreach (int id in role.ElderEquips)
+                worn.Int(id);
+            yield return (ECBINARYDATAWITHCLIENT.ECB_ELDER_EQUIP, worn.ToArray());
         }
 
         public override void Handle(Client c, byte param, byte type, byte[] body)
         {
-            LevelUp(c, MySerializer.Deserialize<MSGC2S_ELDER_POTENLEVELUP>(body));
+            if ((param, (int)type) == Of<MSGC2S_ELDER_EQUIP>())
+                Equip(c, MySerializer.Deserialize<MSGC2S_ELDER_EQUIP>(body));
+            else
+                LevelUp(c, MySerializer.Deserialize<MSGC2S_ELDER_POTENLEVELUP>(body));
+        }
+
+        /// <summary>
+        /// Puts a battlefield general (ElderConfig Type 4) the role has open in use (nOptType 1), at
+        /// most two at once as UIElderBaseSkill checks, or out of use (2); 20/elder type 4 {elder, opt}.
+        /// </summary>
+        private void Equip(Client c, MSGC2S_ELDER_EQUIP m)
+        {
+            List<int> worn = c.Role.ElderEquips;
+            bool on = m.nOptType == (int)EEquipOpt.EO_EQUIP;
+            XElement elder = c.Tables.Row("ElderConfig", "Elder", "ElderID", m.nElderID);
+            if (elder == null || Tables.Int(elder, "Type") != 4 || !c.Role.Elders.Any(x => x.Id == m.nElderID)
+                || (on ? worn.Contains(m.nElderID) || worn.Count >= 2 : !worn.Contains(m.nElderID)))
+            {
+                Log.Info(c.Name, "elder " + m.nElderID + " equip " + m.nOptType + " refused");
+                return;
+            }
+            if (on)
+                worn.Add(m.nElderID);
+            else
+                worn.Remove(m.nElderID);
+            c.Save();
+            MSGS2C_ELDER_EQUIP r = new MSGS2C_ELDER_EQUIP();
+            r.nElderID = m.nElderID;
+            r.nOptType = m.nOptType;
+            c.Send(r);
+            Log.Info(c.Name, "elder " + m.nElderID + (on ? " in use" : " out of use") + "; in use: " + string.Join(",", worn));
         }
 
         /// <summary>
