@@ -51,6 +51,37 @@ namespace ServerStandIn
             return true;
         }
 
+        /// <summary>A ComposeList recipe's materials: the role's best item of each Material's index (attribute attr), none taken twice.</summary>
+        public static List<GearRecord> Materials(List<GearRecord> items, XElement recipe, string attr)
+        {
+            List<GearRecord> used = new List<GearRecord>();
+            foreach (XElement mat in recipe.Elements("Material"))
+            {
+                GearRecord best = items.Where(r => r.Index == Tables.Int(mat, attr) && !used.Contains(r)).OrderByDescending(r => r.Level).FirstOrDefault();
+                if (best != null)
+                    used.Add(best);
+            }
+            return used;
+        }
+
+        /// <summary>The level that experience reaches from level 1 on a row's LevelInfo NextExp steps (the make windows' GetlevelByExp).</summary>
+        public static int LevelByExp(XElement row, uint exp)
+        {
+            int level = 1;
+            foreach (XElement l in row == null ? Enumerable.Empty<XElement>() : row.Elements("LevelInfo"))
+            {
+                int next = Tables.Int(l, "NextExp");
+                if (next == 0)
+                    break;
+                if (exp >= next)
+                {
+                    level = Tables.Int(l, "Level") + 1;
+                    exp -= (uint)next;
+                }
+            }
+            return level;
+        }
+
         /// <summary>The items of the first num ids of a decompose request that are not worn.</summary>
         public static List<GearRecord> Unworn(List<GearRecord> items, int[] ids, int num)
         {
@@ -229,14 +260,7 @@ namespace ServerStandIn
         {
             XElement recipe = c.Tables.Row("totem", "Compose", "ListID", listId);
             MSGS2C_RUNE_COMPOSE reply = new MSGS2C_RUNE_COMPOSE();
-            List<GearRecord> used = new List<GearRecord>();
-            if (Open(recipe, "TowerLayerLimit"))
-                foreach (XElement mat in recipe.Elements("Material"))
-                {
-                    GearRecord best = c.Role.Runes.Where(r => r.Index == Tables.Int(mat, "RuneIndex") && !used.Contains(r)).OrderByDescending(r => r.Level).FirstOrDefault();
-                    if (best != null)
-                        used.Add(best);
-                }
+            List<GearRecord> used = Open(recipe, "TowerLayerLimit") ? GearRecord.Materials(c.Role.Runes, recipe, "RuneIndex") : new List<GearRecord>();
             XElement cost = recipe == null ? null : recipe.Element("MaterialCurrency");
             if (recipe == null || used.Count < recipe.Elements("Material").Count() || used.Any(r => r.Pos > 0)
                 || (cost != null && !Wallet.Pay(c, (EMoneyList)Tables.Int(cost, "CostType"), (uint)Tables.Int(cost, "CostValue"))))
@@ -248,19 +272,7 @@ namespace ServerStandIn
             }
             int target = Tables.Int(recipe, "TargetIndex");
             uint exp = (uint)used.Sum(r => { XElement l = LevelRow(c, r.Index, r.Level); return l == null ? 0 : Tables.Int(l, "SwallowExp"); });
-            int level = 1;
-            XElement rune = RuneRow(c, target);
-            foreach (XElement l in rune == null ? Enumerable.Empty<XElement>() : rune.Elements("LevelInfo"))
-            {
-                int next = Tables.Int(l, "NextExp");
-                if (next == 0)
-                    break;
-                if (exp >= next)
-                {
-                    level = Tables.Int(l, "Level") + 1;
-                    exp -= (uint)next;
-                }
-            }
+            int level = GearRecord.LevelByExp(RuneRow(c, target), exp);
             Remove(c, used);
             GearRecord made = Add(c, target, level, 0);
             c.Save();
