@@ -135,6 +135,7 @@ namespace ServerStandIn
         public WelfareRecord Welfare { get; set; } = new WelfareRecord();
         public ActivityRecord Activity { get; set; } = new ActivityRecord();
         public BeginEventsRecord BeginEvents { get; set; } = new BeginEventsRecord();
+        public SpiritRecord Spirit { get; set; } = new SpiritRecord();
         /// <summary>Quests (Systems/Quests.cs): the running quests, and the log of the quests handed in.</summary>
         public List<QuestRecord> Quests { get; set; } = new List<QuestRecord>();
         public List<QuestLogRecord> QuestLog { get; set; } = new List<QuestLogRecord>();

@@ -45,9 +45,7 @@ namespace ServerStandIn
     /// map has loaded), the
     /// magic portal's with its portals first (20/1 type 180 SYNCSHAPEPOS, Setup/welfare.xml
     /// MagicPortal); the gold island's counts are the role's script variables, which the store
-    /// keeps none of. The spirit info (MSGC2S_MISC_SPIRIT_INFO, 21/77 type 78, on each map and
-    /// from UIShenge) is answered with MSGS2C_MISC_SPIRIT_INFO (20/77 type 106, NetManager.OnShenge
-    /// → UIShenge.SetData): the store keeps no spirit of a role: level 0, no points.
+    /// keeps none of. The day's vitality points are also the spirit's points (<see cref="Spirit"/>).
     /// </summary>
     public class Activities : GameSystem
     {
@@ -58,7 +56,6 @@ namespace ServerStandIn
         {
             get
             {
-                yield return Of<MSGC2S_MISC_SPIRIT_INFO>();
                 yield return Of<MSGC2S_MISC_VITALITYREWARD>();
                 yield return Of<MSGC2S_RETRIEVE_GETREWARD>();
                 yield return Of<MSGC2S_QUESTASKANSWER>();
@@ -152,11 +149,7 @@ namespace ServerStandIn
                 c.Save();
                 c.Send(new MSGS2C_MISC_VITALITY_REWARD { nVitalityID = m.nScriptIdx, nType = ClaimStep });
                 Log.Info(c.Name, "vitality step " + m.nScriptIdx + " claimed");
-                return;
             }
-            MSGS2C_MISC_SPIRIT_INFO r = new MSGS2C_MISC_SPIRIT_INFO();
-            c.Send(r);
-            Log.Info(c.Name, "spirit: level " + r.nLevel + ", " + r.nPoint + " points");
         }
 
         /// <summary>Tells the client that a vitality entry was done again, and which steps its points now reach.</summary>
@@ -241,7 +234,8 @@ namespace ServerStandIn
             }).ToList();
         }
 
-        private static int Points(RoleRecord role, Tables tables)
+        /// <summary>The day's vitality points.</summary>
+        public static int Points(RoleRecord role, Tables tables)
         {
             XElement list = tables.Get("vitality")?.Element("Vitality");
             return Entries(role, tables).Sum(e =>

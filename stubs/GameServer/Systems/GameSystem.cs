@@ -88,6 +88,7 @@ namespace ServerStandIn
             new PaidEvents(),
             new Recharge(),
             new Activities(),
+            new Spirit(),
             new Bosses(),
             new MapSystem(),
             new Chat(),
