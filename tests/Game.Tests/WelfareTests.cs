@@ -50,7 +50,7 @@ public class WelfareTests : IClassFixture<WelfareTests.Newcomer>
     [Fact]
     public void TheNewServerGiftListsItsDays_AndTodaysIsClaimed()
     {
-        string output = world.Run(TopRight + "Btn_BeginActive\nwait 1\ndump " + Begin + "/UIBeginGift/Panel_Info\n"
+        string output = world.Run(TopRight + "Btn_BeginActive\nwait 1\ncall " + Begin + " UIBeginActive _OnClick btn_Gift\nwait 0.5\ndump " + Begin + "/UIBeginGift/Panel_Info\n"
             + "call " + Begin + "/UIBeginGift UIBeginGift _OnClick Btn_Get\nwait 1\ndump " + Begin + "/UIBeginGift/Slider\n"
             + "call " + Begin + " UIBeginActive _OnClick btn_Close\n");
 
@@ -58,6 +58,20 @@ public class WelfareTests : IClassFixture<WelfareTests.Newcomer>
         Assert.Contains("Lab_day  [label \"Day 3\"]", output);
         Assert.Contains("new-server gift day 2 claimed", world.Game.ServerLog);
         Assert.Contains("Reduced_value  [label \"1/3\"]", output);
+        Assert.DoesNotContain("EXCEPTION", output);
+    }
+
+    [Fact]
+    public void TheEndedLevelRaceRewardsItsFirst_AndALaterRaceIsLocked()
+    {
+        const string Party = Begin + "/UIPartyActive/Panel_Achieve/Item_Party1";
+        string output = world.Run(TopRight + "Btn_BeginActive\nwait 1\ncall " + Party + " Item_PartyActive _OnClick Btn_Get\nwait 1\ndump " + Party + "\n"
+            + "call " + Begin + " UIBeginActive _OnClick SecondPartyBtn_6\n" + Tip + "call " + Begin + " UIBeginActive _OnClick btn_Close\n");
+
+        Assert.Contains("party race 1: rank 1, rows 1=1,3=0,10=0", world.Game.ServerLog);
+        Assert.Contains("party race 1 reward 1 claimed", world.Game.ServerLog);
+        Assert.Contains("YesReward", output);
+        Assert.Contains("This race opens on day 3 of the server.", output);
         Assert.DoesNotContain("EXCEPTION", output);
     }
 

@@ -14,6 +14,8 @@ namespace ServerStandIn
         /// <summary>The new-player gifts claimed, and when the next one's wait began (Unix seconds; 0 not yet).</summary>
         public int PlayerGifts { get; set; }
         public long PlayerGiftFrom { get; set; }
+        /// <summary>The party race rewards claimed: race id × 100 + reward row id.</summary>
+        public List<int> PartyClaimed { get; set; } = new List<int>();
     }
 
     /// <summary>
@@ -24,7 +26,12 @@ namespace ServerStandIn
     /// role's occupation and 20/77 type 75). The new-player gifts of the server's setup
     /// (Setup/welfare.xml NewPlayerGift) come one after the other, each its Time seconds after the
     /// one before (20/77 type 65 with the seconds left; 21/77 type 25 {id} claims it when they are
-    /// up).
+    /// up). The party races (the client's BeginActive PartyInfo rows, by the role's event day, sent
+    /// as MISC_STARTSERVERDAY 20/77 type 94 on entering): 21/118 type 1 {race, 0} → 20/118 type 1 the
+    /// role's rank among all roles of the store (race 1 by level, 6 by power) and each reward row's
+    /// state once the race has ended (a row covers the ranks above the row before up to its id: 1
+    /// claimable, 2 claimed); {race, 1} → 20/118 type 3 the top ten; 21/118 type 2 {race, row} gives a
+    /// claimable row's rewards (20/118 type 2, and the red points 20/118 type 4, also on entering).
     /// </summary>
     public class BeginEvents : GameSystem
     {
@@ -36,6 +43,8 @@ namespace ServerStandIn
             {
                 yield return Of<MSGC2S_MISC_AREAGIFT_GET>();
                 yield return Of<MSGC2S_MISC_GETFIRSTONLINEREWARD>();
+                yield return Of<MSGC2S_BEGINACT_QUERYINFO>();
+                yield return Of<MSGC2S_BEGINACT_REWARD>();
             }
         }
 
@@ -52,11 +61,27 @@ namespace ServerStandIn
                 c.Save();
             }
             PlayerGiftInfo(c);
+            c.Send(new MSGS2C_MISC_STARTSERVERDAY { nStartServerDay = EventDay(c) });
+            PartyRedPoints(c);
             Log.Info(c.Name, "new-server gift: day " + EventDay(c) + " of " + info.num + ", " + c.Role.BeginEvents.GiftDays.Count + " claimed; new-player gifts claimed " + c.Role.BeginEvents.PlayerGifts);
         }
 
         public override void Handle(Client c, byte param, byte type, byte[] body)
         {
+            if ((param, (int)type) == Of<MSGC2S_BEGINACT_QUERYINFO>())
+            {
+                MSGC2S_BEGINACT_QUERYINFO q = MySerializer.Deserialize<MSGC2S_BEGINACT_QUERYINFO>(body);
+                if (q.ucRank == 1)
+                    PartyRanks(c, q.nInfoID);
+                else
+                    PartyInfo(c, q.nInfoID);
+                return;
+            }
+            if ((param, (int)type) == Of<MSGC2S_BEGINACT_REWARD>())
+            {
+                PartyReward(c, MySerializer.Deserialize<MSGC2S_BEGINACT_REWARD>(body));
+                return;
+            }
             if ((param, (int)type) == Of<MSGC2S_MISC_AREAGIFT_GET>())
             {
                 int day = MySerializer.Deserialize<MSGC2S_MISC_AREAGIFT_GET>(body).day;
@@ -87,6 +112,98 @@ namespace ServerStandIn
             c.Save();
             Log.Info(c.Name, "new-player gift " + id + " claimed");
             PlayerGiftInfo(c);
+        }
+
+        private static XElement Race(Client c, int id)
+        {
+            return c.Tables.Row("BeginActive", "PartyInfo", "id", id);
+        }
+
+        /// <summary>The race's value of a role: race 1 its level, else its power (race 6; the races the client draws).</summary>
+        private static int RaceValue(RoleRecord r, int id)
+        {
+            return id == 1 ? r.Level : r.Power;
+        }
+
+        /// <summary>All roles of the store by the race's value, highest first.</summary>
+        private static List<RoleRecord> Ranking(Client c, int id)
+        {
+            return c.Store.AllRoles().OrderByDescending(r => RaceValue(r, id)).ThenBy(r => r.CharId).ToList();
+        }
+
+        private static int RankOf(Client c, int id)
+        {
+            return Ranking(c, id).FindIndex(r => r.CharId == c.Role.CharId) + 1;
+        }
+
+        /// <summary>A reward row's state: 2 claimed; once the race has ended, 1 for the row of the role's rank; else 0.</summary>
+        private static byte RowState(Client c, XElement race, int row)
+        {
+            int id = Tables.Int(race, "id");
+            if (c.Role.BeginEvents.PartyClaimed.Contains(id * 100 + row))
+                return 2;
+            int rank = RankOf(c, id);
+            int covers = race.Elements("List").Select(l => Tables.Int(l, "id")).Where(l => l >= rank).DefaultIfEmpty(0).Min();
+            return (byte)(EventDay(c) > Tables.Int(race, "EndDay") && covers == row ? 1 : 0);
+        }
+
+        private static void PartyInfo(Client c, int id)
+        {
+            XElement race = Race(c, id);
+            if (race == null)
+            {
+                Log.Info(c.Name, "party race " + id + " not in the table");
+                return;
+            }
+            MSGS2C_BEGINACT_INFO m = new MSGS2C_BEGINACT_INFO();
+            m.nInfoID = id;
+            m.nRank = RankOf(c, id);
+            m.nValue = RaceValue(c.Role, id);
+            m.data = race.Elements("List").Select(l => new BeginPartyTarget { nListID = Tables.Int(l, "id"), nFlag = RowState(c, race, Tables.Int(l, "id")) }).ToArray();
+            m.num = m.data.Length;
+            c.Send(m);
+            Log.Info(c.Name, "party race " + id + ": rank " + m.nRank + ", rows " + string.Join(",", m.data.Select(d => d.nListID + "=" + d.nFlag)));
+        }
+
+        private static void PartyRanks(Client c, int id)
+        {
+            MSGS2C_BEGINACT_RANKINFO m = new MSGS2C_BEGINACT_RANKINFO();
+            m.nInfoID = id;
+            m.nRank = RankOf(c, id);
+            m.data = Ranking(c, id).Take(10).Select((r, i) => new BeginActRankinfo { rank = i + 1, roleid = r.CharId, szRoleName = r.Name, value = (uint)RaceValue(r, id) }).ToArray();
+            m.num = m.data.Length;
+            c.Send(m);
+        }
+
+        private static void PartyReward(Client c, MSGC2S_BEGINACT_REWARD m)
+        {
+            XElement race = Race(c, m.nInfoID);
+            XElement row = race == null ? null : Tables.Child(race, "List", "id", m.nListID);
+            if (row == null || RowState(c, race, m.nListID) != 1)
+            {
+                Log.Info(c.Name, "party race " + m.nInfoID + " reward " + m.nListID + " refused");
+                return;
+            }
+            c.Role.BeginEvents.PartyClaimed.Add(m.nInfoID * 100 + m.nListID);
+            foreach (XElement g in row.Elements("Reward").Where(g => Tables.Int(g, "Occ") == 0 || Tables.Int(g, "Occ") == c.Role.Occupation))
+                Rewards.Give(c, new XElement("Reward", new XAttribute("Goods", Tables.Int(g, "Index")), new XAttribute("Num", Tables.Int(g, "Count"))));
+            c.Save();
+            c.Send(new MSGS2C_BEGINACT_REWARD { nInfoID = m.nInfoID, nListID = m.nListID });
+            PartyRedPoints(c);
+            Log.Info(c.Name, "party race " + m.nInfoID + " reward " + m.nListID + " claimed");
+        }
+
+        /// <summary>Each race's red point: 1 a reward to claim, 2 claimed, 0 none.</summary>
+        private static void PartyRedPoints(Client c)
+        {
+            MSGS2C_BEGINACT_REDPOINT m = new MSGS2C_BEGINACT_REDPOINT();
+            m.data = c.Tables.Rows("BeginActive", "PartyInfo").Select(race =>
+            {
+                List<byte> states = race.Elements("List").Select(l => RowState(c, race, Tables.Int(l, "id"))).ToList();
+                return new BeginActRedTipState { nInfoID = Tables.Int(race, "id"), nState = (byte)(states.Contains(1) ? 1 : states.Contains(2) ? 2 : 0) };
+            }).ToArray();
+            m.num = m.data.Length;
+            c.Send(m);
         }
 
         private static int EventDay(Client c)
