@@ -31,6 +31,10 @@ namespace ServerStandIn
         public int Room { get; set; }
         public long Since { get; set; }
         public bool Over { get; set; }
+        /// <summary>When the next run of a dungeon may start (Unix seconds), by its AcCopy cooldownscriptvar.</summary>
+        public Dictionary<string, long> Cooldowns { get; set; } = new Dictionary<string, long>();
+        /// <summary>The room whose run the role left by logging out before its end (0: none), offered to re-enter once.</summary>
+        public int Rejoin { get; set; }
     }
 
     /// <summary>
@@ -52,6 +56,20 @@ namespace ServerStandIn
     /// takes the radisnew cost and an entry and pays the room's goods (MSGS2C_COPYROOM_NEW_RAIDS_RESULT).
     /// UI_Room's fastest record (MSGC2S_COPYROOM_GETFASTRECORD, type 5) is the fastest clear of the store.
     /// In the tower (<see cref="Tower"/>) the first leave gives the floor's result instead.
+    /// An AcCopy's extras: a role whose VIP runs may buy as many entries a day as its VIP level's
+    /// privilege Bvip gives (vip.xml Func; MSGC2S_COPYROOM_VIPBUYCOUNT, 21/74 type 8), the num-th for
+    /// its buyInfo cost in gems (coupons when gems are short, as UICopyRoomVipBuy allows), counted
+    /// in buyData and added to the entries (20/74 type 7 PURCHASECOUNT); once the day's free entries
+    /// (Num) are used, each run's end starts its cooldown before the next (bought) entry (the row's
+    /// cooldown seconds, sent as cooldownscriptvar: the end's Unix time), during
+    /// which it is not entered, and which 50 gems or coupons clear (UIActiveCopy's price;
+    /// MSGC2S_COPYROOM_CLEARCOOLDOWN, type 9); its first clear of the day makes its JoinReward 1, and
+    /// MSGC2S_MISC_FBDAILYREWARD (21/77 type 68) then gives the AcCopy's goods and makes it 2. After
+    /// each the window is refreshed (20/77 type 137, 20/74 type 9). A role that logged out in a room
+    /// before its run ended is taken back to the world on logging in and, once its map is loaded,
+    /// offered the run again (20/74 type 1 REENTER {1}: the one return; {0}: the run's time is up);
+    /// MSGC2S_COPYROOM_REENTER (21/74 type 3, the prompt's OK) takes it back into the room, its run
+    /// and entries as they were.
     /// </summary>
     public class CopyRoom : GameSystem
     {
@@ -66,6 +84,10 @@ namespace ServerStandIn
                 yield return Of<MSGC2S_LEAVECOPYROOM>();
                 yield return Of<MSGC2S_COPYROOM_RAIDS_NEW>();
                 yield return Of<MSGC2S_COPYROOM_GETFASTRECORD>();
+                yield return Of<MSGC2S_COPYROOM_VIPBUYCOUNT>();
+                yield return Of<MSGC2S_COPYROOM_CLEARCOOLDOWN>();
+                yield return Of<MSGC2S_MISC_FBDAILYREWARD>();
+                yield return Of<MSGC2S_COPYROOM_REENTER>();
             }
         }
 
@@ -74,6 +96,7 @@ namespace ServerStandIn
             if (c.Role.Back != null && !Regions.Moving(c))
             {
                 Log.Info(c.Name, "role " + c.Role.CharId + " came back on instance map " + c.Role.MapId + ": back to the world");
+                c.Role.Rooms.Rejoin = c.Role.Rooms.Room == c.Role.MapId && !c.Role.Rooms.Over ? c.Role.Rooms.Room : 0;
                 c.Role.Rooms.Room = 0;
                 Regions.Leave(c);
                 return;
@@ -83,12 +106,51 @@ namespace ServerStandIn
                 Rewards.ScriptVar(c, v, c.Role.Rooms.Entries.GetValueOrDefault(v));
             foreach (XElement r in c.Tables.Rows("radisnew", "Radis"))
                 Rewards.ScriptVar(c, (string)r.Attribute("Grade"), c.Role.Rooms.Grades.GetValueOrDefault(Tables.Int(r, "RoomIndex")));
+            foreach (XElement a in c.Tables.Rows("RoomConfigure", "AcCopy"))
+            {
+                foreach (string v in new[] { (string)a.Attribute("buyData"), (string)a.Attribute("JoinReward") }.Where(v => !string.IsNullOrEmpty(v)))
+                    Rewards.ScriptVar(c, v, c.Role.Rooms.Entries.GetValueOrDefault(v));
+                string cd = (string)a.Attribute("cooldownscriptvar");
+                if (!string.IsNullOrEmpty(cd))
+                    Rewards.ScriptVar(c, cd, (int)c.Role.Rooms.Cooldowns.GetValueOrDefault(cd));
+            }
         }
 
         public override void Loaded(Client c)
         {
             Progress(c);
             Life(c);
+            RoomRecord rr = c.Role.Rooms;
+            if (rr.Rejoin != 0 && c.Role.Back == null)
+            {
+                int left = RunLeft(c, rr.Rejoin);
+                c.Send(new MSGS2C_COPYROOM_REENTER { remaincount = left > 0 ? 1 : 0 });
+                Log.Info(c.Name, "run of room " + rr.Rejoin + " left unfinished: " + (left > 0 ? left + " s left, offered again" : "its time is up"));
+                if (left <= 0)
+                    rr.Rejoin = 0;
+                c.Save();
+            }
+        }
+
+        /// <summary>The seconds left of the role's run of that room (its start + the map's LIFETIME).</summary>
+        private static int RunLeft(Client c, int room)
+        {
+            return (int)Math.Max(0, c.Role.Rooms.Since + Regions.LifeTime(c.Tables, room) - Now());
+        }
+
+        private static void Rejoin(Client c)
+        {
+            RoomRecord rr = c.Role.Rooms;
+            int room = rr.Rejoin;
+            if (room == 0 || c.Role.Back != null || RunLeft(c, room) <= 0)
+            {
+                Log.Info(c.Name, "re-entry refused: no unfinished run left");
+                return;
+            }
+            rr.Rejoin = 0;
+            rr.Room = room;
+            Log.Info(c.Name, "re-enters room " + room + ", " + RunLeft(c, room) + " s left");
+            Regions.Enter(c, room);
         }
 
         /// <summary>In a dungeon room or the tower, its end: the run's start and the seconds of its map's region LIFETIME (mapconfig); on loading the room and on each tower floor.</summary>
@@ -128,6 +190,14 @@ namespace ServerStandIn
                 Sweep(c, MySerializer.Deserialize<MSGC2S_COPYROOM_RAIDS_NEW>(body).nCopyRoomIndex);
             else if ((param, type) == Of<MSGC2S_COPYROOM_GETFASTRECORD>())
                 Fastest(c, MySerializer.Deserialize<MSGC2S_COPYROOM_GETFASTRECORD>(body).index);
+            else if ((param, type) == Of<MSGC2S_COPYROOM_VIPBUYCOUNT>())
+                VipBuy(c, MySerializer.Deserialize<MSGC2S_COPYROOM_VIPBUYCOUNT>(body).index);
+            else if ((param, type) == Of<MSGC2S_COPYROOM_CLEARCOOLDOWN>())
+                ClearCooldown(c, MySerializer.Deserialize<MSGC2S_COPYROOM_CLEARCOOLDOWN>(body).index);
+            else if ((param, type) == Of<MSGC2S_MISC_FBDAILYREWARD>())
+                DailyReward(c, MySerializer.Deserialize<MSGC2S_MISC_FBDAILYREWARD>(body).nRoomIndex);
+            else if ((param, type) == Of<MSGC2S_COPYROOM_REENTER>())
+                Rejoin(c);
             else
                 Leave(c);
         }
@@ -152,9 +222,9 @@ namespace ServerStandIn
         public static bool CanEnter(Client c, int room)
         {
             string entries = EntryVar(c.Tables, room);
-            if (Regions.Map(c.Tables, room) != null && entries != null && Today(c.Role).Entries.GetValueOrDefault(entries) < MaxEntries(c.Tables, room))
+            if (Regions.Map(c.Tables, room) != null && entries != null && Today(c.Role).Entries.GetValueOrDefault(entries) < MaxEntries(c, room) && CooldownLeft(c, room) == 0)
                 return true;
-            Log.Info(c.Name, "room " + room + " refused: not a room of the tables or no entry left today");
+            Log.Info(c.Name, "room " + room + " refused: not a room of the tables, no entry left today or cooling down");
             return false;
         }
 
@@ -200,6 +270,7 @@ namespace ServerStandIn
                     Rewards.ScriptVar(c, (string)radis.Attribute("Grade"), rr.Grades[rr.Room]);
             }
             rr.Over = true;
+            Ended(c, rr.Room, m.ucRet == 1);
             c.Save();
             c.Send(m);
             Log.Info(c.Name, "room " + rr.Room + " ends after " + time + " s: " + (m.ucRet == 1 ? "cleared, grade " + m.ucStageid + ", " + m.num + " reward(s)" : "not cleared (" + dead + "/" + shapes.Count + " monsters dead)"));
@@ -211,7 +282,7 @@ namespace ServerStandIn
             XElement radis = c.Tables.Row("radisnew", "Radis", "RoomIndex", room);
             string entries = EntryVar(c.Tables, room);
             string cost = radis == null ? null : Loot.Name(c.Tables, Tables.Int(radis, "CostGoodsIndex"));
-            if (radis == null || entries == null || !rr.Grades.ContainsKey(room) || rr.Entries.GetValueOrDefault(entries) >= MaxEntries(c.Tables, room)
+            if (radis == null || entries == null || !rr.Grades.ContainsKey(room) || rr.Entries.GetValueOrDefault(entries) >= MaxEntries(c, room)
                 || c.Role.Level < Tables.Int(radis, "LevelLimit") || cost == null || !Bag.TakeByName(c, cost, Tables.Int(radis, "CostGoodsNum")))
             {
                 Log.Info(c.Name, "sweep of room " + room + " refused: not cleared, no entry left, level or cost");
@@ -267,10 +338,113 @@ namespace ServerStandIn
             return (string)(Copy(tables, room) ?? RoomRow(tables, room))?.Attribute("scriptvar");
         }
 
-        private static int MaxEntries(Tables tables, int room)
+        /// <summary>The entries a day: the AcCopy's Num and, while the role's VIP runs, the entries it bought today (else the table's challengeNum).</summary>
+        private static int MaxEntries(Client c, int room)
         {
-            XElement copy = Copy(tables, room);
-            return copy != null ? Tables.Int(copy, "Num") : Tables.Int(tables.Get("RoomConfigure"), "challengeNum");
+            XElement copy = Copy(c.Tables, room);
+            if (copy == null)
+                return Tables.Int(c.Tables.Get("RoomConfigure"), "challengeNum");
+            string bought = (string)copy.Attribute("buyData");
+            return Tables.Int(copy, "Num") + (VipCount(c, 0) >= 0 && !string.IsNullOrEmpty(bought) ? Today(c.Role).Entries.GetValueOrDefault(bought) : 0);
+        }
+
+        /// <summary>
+        /// The count of a VIP privilege (vip.xml Func Index) for the role, as MyVip.GetVipCountByIndex
+        /// reads it: -1 when its VIP time has run out (or it has none); else its VIP level's (the last
+        /// List whose AccValue its VIP value reaches), or the CardType 0 row's for a role with VIP time
+        /// and no level.
+        /// </summary>
+        private static int VipCount(Client c, int privilege)
+        {
+            if (c.Role.VipTime <= Now())
+                return -1;
+            XElement level = c.Tables.Rows("vip", "List").LastOrDefault(l => Tables.Int(l, "AccValue") <= c.Role.Vip) ?? c.Tables.Row("vip", "CardType", "Type", 0);
+            return Tables.Int(Tables.Child(level, "Func", "Index", privilege), "Count");
+        }
+
+        /// <summary>Pays gems, or coupons when the gems are short (the dungeon window's own check).</summary>
+        private static bool PayGemsOrCoupons(Client c, int cost)
+        {
+            return Wallet.Pay(c, Wallet.Have(c.Role, EMoneyList.EML_GEM) >= cost ? EMoneyList.EML_GEM : EMoneyList.EML_COUPONS, (uint)cost);
+        }
+
+        /// <summary>The seconds left of the room's AcCopy cooldown (0: none).</summary>
+        private static long CooldownLeft(Client c, int room)
+        {
+            string cd = (string)Copy(c.Tables, room)?.Attribute("cooldownscriptvar");
+            return string.IsNullOrEmpty(cd) ? 0 : Math.Max(0, c.Role.Rooms.Cooldowns.GetValueOrDefault(cd) - Now());
+        }
+
+        /// <summary>A run of the room ended: its AcCopy's cooldown starts once the free entries are used, and a clear earns the day's JoinReward.</summary>
+        private static void Ended(Client c, int room, bool cleared)
+        {
+            XElement copy = Copy(c.Tables, room);
+            string cd = (string)copy?.Attribute("cooldownscriptvar");
+            if (!string.IsNullOrEmpty(cd) && Tables.Int(copy, "cooldown") > 0 && c.Role.Rooms.Entries.GetValueOrDefault(EntryVar(c.Tables, room)) >= Tables.Int(copy, "Num"))
+            {
+                c.Role.Rooms.Cooldowns[cd] = Now() + Tables.Int(copy, "cooldown");
+                Rewards.ScriptVar(c, cd, (int)c.Role.Rooms.Cooldowns[cd]);
+            }
+            string join = (string)copy?.Attribute("JoinReward");
+            if (cleared && !string.IsNullOrEmpty(join) && Today(c.Role).Entries.GetValueOrDefault(join) == 0)
+            {
+                c.Role.Rooms.Entries[join] = 1;
+                Rewards.ScriptVar(c, join, 1);
+            }
+        }
+
+        private static void VipBuy(Client c, int room)
+        {
+            XElement copy = Copy(c.Tables, room);
+            string bought = (string)copy?.Attribute("buyData");
+            int done = string.IsNullOrEmpty(bought) ? 0 : Today(c.Role).Entries.GetValueOrDefault(bought);
+            XElement price = copy?.Elements("buyInfo").FirstOrDefault(b => Tables.Int(b, "num") == done + 1);
+            if (string.IsNullOrEmpty(bought) || done >= VipCount(c, Tables.Int(copy, "Bvip")) || price == null || !PayGemsOrCoupons(c, Tables.Int(price, "cost")))
+            {
+                Log.Info(c.Name, "extra entry of room " + room + " refused: no VIP, none left to buy or too few gems");
+                return;
+            }
+            c.Role.Rooms.Entries[bought] = done + 1;
+            c.Save();
+            Rewards.ScriptVar(c, bought, done + 1);
+            c.Send(new MSGS2C_COPYROOM_BUYCOUNT());
+            Log.Info(c.Name, "buys extra entry " + (done + 1) + " of room " + room + " for " + Tables.Int(price, "cost"));
+        }
+
+        private static void ClearCooldown(Client c, int room)
+        {
+            const int Price = 50;
+            string cd = (string)Copy(c.Tables, room)?.Attribute("cooldownscriptvar");
+            if (CooldownLeft(c, room) == 0 || !PayGemsOrCoupons(c, Price))
+            {
+                Log.Info(c.Name, "cooldown of room " + room + " not cleared: none running or too few gems");
+                return;
+            }
+            c.Role.Rooms.Cooldowns[cd] = 0;
+            c.Save();
+            Rewards.ScriptVar(c, cd, 0);
+            c.Send(new MSGS2C_COPYROOM_CLEARCOOLDOWN());
+            Log.Info(c.Name, "clears the cooldown of room " + room + " for " + Price);
+        }
+
+        private static void DailyReward(Client c, int room)
+        {
+            XElement copy = Copy(c.Tables, room);
+            string join = (string)copy?.Attribute("JoinReward");
+            if (string.IsNullOrEmpty(join) || Today(c.Role).Entries.GetValueOrDefault(join) != 1)
+            {
+                Log.Info(c.Name, "daily reward of room " + room + " refused: not earned today or claimed");
+                return;
+            }
+            c.Role.Rooms.Entries[join] = 2;
+            List<string> given = new List<string>();
+            foreach (XElement g in copy.Elements("goods"))
+                if (Loot.Name(c.Tables, Tables.Int(g, "index")) != null && Bag.Give(c, Loot.Name(c.Tables, Tables.Int(g, "index")), Tables.Int(g, "num")))
+                    given.Add(Tables.Int(g, "num") + " x " + Tables.Int(g, "index"));
+            c.Save();
+            Rewards.ScriptVar(c, join, 2);
+            c.Send(new MSGS2C_MISC((byte)MSG2C_MISC_TYPE.SubMSG2C_ACTIVITY_COPY_PROGRESS));
+            Log.Info(c.Name, "daily reward of room " + room + ": " + string.Join(", ", given));
         }
 
         /// <summary>The seconds of the grades S, A, B, C (the Room row's List score).</summary>
