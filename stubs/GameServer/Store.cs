@@ -141,6 +141,8 @@ namespace ServerStandIn
         public List<QuestLogRecord> QuestLog { get; set; } = new List<QuestLogRecord>();
         /// <summary>The coming features (newFunction table) whose reward the role claimed (Systems/Guide.cs).</summary>
         public List<int> NewFunctions { get; set; } = new List<int>();
+        /// <summary>The guides of map spots the role has had (Systems/Guide.cs).</summary>
+        public List<int> Guides { get; set; } = new List<int>();
         /// <summary>The escort (Systems/Carriage.cs): the cart grade the role will take (1-4), the escorts and grade refreshes it used on day CarriageDay (yyyyMMdd).</summary>
         public int CarriageType { get; set; } = 1;
         public int CarriageCount { get; set; }
