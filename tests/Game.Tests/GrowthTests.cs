@@ -101,3 +101,41 @@ public class GrowthTests : IClassFixture<GrowthTests.Grown>
         Assert.Contains("beast 1 recalled; 2 of 3 assisting", world.Game.ServerLog);
     }
 }
+
+/// <summary>Demon-spirit compose and split (job 35), on spirits of their own: the other spirit test decomposes the growth fixture's.</summary>
+public class SpiritComposeTests : IClassFixture<SpiritComposeTests.Materials>
+{
+    /// <summary>Arden with the two spirits of the first recipe and its 30 spirit stones, no more.</summary>
+    public class Materials : World
+    {
+        public Materials() : base(HeroWith("\"Currencies\":{\"12\":30},\"Molings\":[{\"Id\":1,\"Index\":5001,\"Level\":1},{\"Id\":2,\"Index\":5003,\"Level\":1}]")) { }
+    }
+
+    readonly Materials world;
+
+    public SpiritComposeTests(Materials world)
+    {
+        this.world = world;
+    }
+
+    [Fact]
+    public void TwoSpiritsComposeIntoOne_WhichSplitsBack_AndNoStonesLeftGetTheTip()
+    {
+        const string Mol = "_UIRoot/Center/UIMoling";
+        const string Bag = Mol + "/UIMolInfo/UIMyGoodsPanel/Item_Mols_1/Item_myMol_1";
+        const string Tip = "_UIRoot/Center/UIGoodTip UIGoodsTips _OnClick ";
+        string output = world.Run("call _UIRoot/Bottom/UIBottom UIBottom_new _OnClick Btn_MolSystem\nwait 1\nclick " + Bag + "\nwait 0.5\n"
+            + "call " + Tip + "Btn_MolMake\nwait 1\ncall " + Mol + "/UIMolMake UIMolMake TryToMake\nwait 1\n"
+            + "call " + Mol + "/UIMolMake UIMolMake TryToMake\nwait 0.5\ndump _UIRoot/Center/UINoGoodTIp\ncall _UIRoot/Center/UINoGoodTIp UINoGoodTip Hide\n"
+            + "call " + Mol + " UIMol _OnClick ToggleMolInfo\nwait 1\nclick " + Bag + "\nwait 0.5\ncall " + Tip + "Btn_MolCF\nwait 0.5\n"
+            + "dump _UIRoot/Center/UIMessageTip\ncall _UIRoot/Center/UIMessageTip UI_Message _OnClick ButtonB\nwait 1\n"
+            + "dump " + Mol + "/UIMolInfo/UIMyGoodsPanel/Item_Mols_1\ncall " + Mol + " UIMol Hide\n");
+
+        Assert.Contains("demon spirit compose 1: spirit 36601 level 1 from 5001, 5003", world.Game.ServerLog);
+        Assert.Contains("Not enough [55ff55]Spirit stones[-].", output);
+        Assert.Contains("Split [cc66ff]Inferno Lord[-]? You get back [55ff55]Ember Imp[-] and [5599ff]Blaze Fiend[-]", output);
+        Assert.Contains("(index 36601) split into 5001, 5003", world.Game.ServerLog);
+        Assert.Contains("SprIcon  [sprite mol_5003]", output);
+        Assert.DoesNotContain("EXCEPTION", output);
+    }
+}

@@ -147,3 +147,47 @@ public class InstanceTests : IClassFixture<InstanceTests.Stocked>, IClassFixture
         Assert.DoesNotContain("EXCEPTION", output);
     }
 }
+
+/// <summary>A VIP's dungeon extras (job 63): the Caves' daily reward, a bought entry and the cooldown, for a role whose free entries are used.</summary>
+public class DungeonVipTests : IClassFixture<DungeonVipTests.Vip>
+{
+    /// <summary>Arden at VIP 1 (one entry to buy a day) with 200 gems, both free Caves entries used, a clear today and the
+    /// cooldown the last run started.</summary>
+    public class Vip : World
+    {
+        public Vip() : base(HeroWith("\"Vip\":100,\"VipTime\":" + DateTimeOffset.UtcNow.AddDays(30).ToUnixTimeSeconds() + ",\"Gem\":200,"
+            + "\"Rooms\":{\"Day\":" + DateTime.UtcNow.ToString("yyyyMMdd") + ",\"Entries\":{\"day_entercount_copy_1\":2,\"day_joinreward_copy_1\":1},"
+            + "\"Cooldowns\":{\"cooldown_copy_1\":" + DateTimeOffset.UtcNow.AddMinutes(5).ToUnixTimeSeconds() + "}}")) { }
+    }
+
+    const string Copy = "_UIRoot/Center/UIActiveCopy";
+    const string Open = "call _UIRoot/Right/UIRight UIRight _OnClick Btn_DayTarget\nwait 1\n"
+        + "call _UIRoot/Center/UIGameActive/UIDayTarget/ScrollView/Grid/30 Item_DayTargetactive _OnClick btn_GetReward\nwait 1\n";
+    readonly Vip world;
+
+    public DungeonVipTests(Vip world)
+    {
+        this.world = world;
+    }
+
+    [Fact]
+    public void TheDailyRewardIsClaimedOnce_AnEntryIsBought_AndTheCooldownCleared()
+    {
+        string output = world.Run(Open + "call " + Copy + " UIActiveCopy _OnClick JoinReward\nwait 1\ncall " + Copy + " UIActiveCopy _OnClick JoinReward\n"
+            + "wait 0.3\ndump _UIRoot/Center/UINormalTip\ncall " + Copy + " UIActiveCopy _OnClick Btn_AddNum\nwait 0.5\ndump " + Copy + "/BuyInfo\n"
+            + "call " + Copy + "/BuyInfo UICopyRoomVipBuy _OnClick btn_buy\nwait 1\ncall " + Copy + " UIActiveCopy Hide\nwait 0.5\n" + Open
+            + "dump " + Copy + "\ncall " + Copy + " UIActiveCopy _OnClick Btn_CDT\nwait 0.5\ncall _UIRoot/Center/UIMessageTip UI_Message _OnClick ButtonB\n"
+            + "wait 1\ndump " + Copy + "\ncall " + Copy + " UIActiveCopy Hide\nwait 0.5\ncall _UIRoot/Center/UIGameActive UIGameActive Hide\nwait 0.3\n");
+
+        Assert.Contains("daily reward of room 501: 5 x 10001, 2 x 20001", world.Game.ServerLog);
+        Assert.Contains("Today's reward has been claimed.", output);
+        Assert.Contains("Entries bought today at VIP 1: [55ff55]0/1[-]", output);
+        Assert.Contains("buys extra entry 1 of room 501 for 20", world.Game.ServerLog);
+        Assert.Contains("Lab_Num  [label \"[55ff55]2/3[-]\"]", output);
+        Assert.Contains("LabDes  [label \"Next run in ", output);
+        Assert.Contains("clears the cooldown of room 501 for 50", world.Game.ServerLog);
+        Assert.Contains("objAlready", output);
+        Assert.DoesNotContain("EXCEPTION", output);
+    }
+}
+
