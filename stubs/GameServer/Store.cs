@@ -136,6 +136,9 @@ namespace ServerStandIn
         public ActivityRecord Activity { get; set; } = new ActivityRecord();
         public BeginEventsRecord BeginEvents { get; set; } = new BeginEventsRecord();
         public SpiritRecord Spirit { get; set; } = new SpiritRecord();
+        /// <summary>The Sky Isle's floors cleared and the floor of the run under way (Systems/SkyIsle.cs).</summary>
+        public int SkyFloors { get; set; }
+        public int SkyRun { get; set; }
         /// <summary>Quests (Systems/Quests.cs): the running quests, and the log of the quests handed in.</summary>
         public List<QuestRecord> Quests { get; set; } = new List<QuestRecord>();
         public List<QuestLogRecord> QuestLog { get; set; } = new List<QuestLogRecord>();

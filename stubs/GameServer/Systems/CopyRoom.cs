@@ -271,6 +271,8 @@ namespace ServerStandIn
             }
             rr.Over = true;
             Ended(c, rr.Room, m.ucRet == 1);
+            if (m.ucRet == 1)
+                SkyIsle.Cleared(c, rr.Room);
             c.Save();
             c.Send(m);
             Log.Info(c.Name, "room " + rr.Room + " ends after " + time + " s: " + (m.ucRet == 1 ? "cleared, grade " + m.ucStageid + ", " + m.num + " reward(s)" : "not cleared (" + dead + "/" + shapes.Count + " monsters dead)"));
@@ -288,8 +290,7 @@ namespace ServerStandIn
                 Log.Info(c.Name, "sweep of room " + room + " refused: not cleared, no entry left, level or cost");
                 return;
             }
-            rr.Entries[entries] = rr.Entries.GetValueOrDefault(entries) + 1;
-            Rewards.ScriptVar(c, entries, rr.Entries[entries]);
+            Count(c, room);
             MSGS2C_COPYROOM_NEW_RAIDS_RESULT m = new MSGS2C_COPYROOM_NEW_RAIDS_RESULT();
             m.nRoomIndex = room;
             m.nCoinType = -1;
@@ -298,6 +299,15 @@ namespace ServerStandIn
             c.Save();
             c.Send(m);
             Log.Info(c.Name, "sweeps room " + room + " (entry " + rr.Entries[entries] + " today): " + string.Join(", ", m.data.Select(g => g.nDropGoodsNumber + " x " + g.nDropGoodsIndex)));
+        }
+
+        /// <summary>Counts an entry of the room today without a run (a sweep), and tells the client.</summary>
+        public static void Count(Client c, int room)
+        {
+            string entries = EntryVar(c.Tables, room);
+            RoomRecord rr = Today(c.Role);
+            rr.Entries[entries] = rr.Entries.GetValueOrDefault(entries) + 1;
+            Rewards.ScriptVar(c, entries, rr.Entries[entries]);
         }
 
         private static void Fastest(Client c, int room)

@@ -141,6 +141,7 @@ namespace ServerStandIn
             new LevelSeal(),
             new Seal(),
             new CopyRoom(),
+            new SkyIsle(),
             new Match(),
             new Tower(),
             new Arena(),
