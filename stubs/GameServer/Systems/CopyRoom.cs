@@ -68,6 +68,7 @@ namespace ServerStandIn
     /// each the window is refreshed (20/77 type 137, 20/74 type 9). A role that logged out in a room
     /// before its run ended is taken back to the world on logging in and, once its map is loaded,
     /// offered the run again (20/74 type 1 REENTER {1}: the one return; {0}: the run's time is up);
+    /// MSGC2S_COPYROOM_ENTER (21/74 type 1 {room}: UIJLLC's enter) enters the room as a match does;
     /// MSGC2S_COPYROOM_REENTER (21/74 type 3, the prompt's OK) takes it back into the room, its run
     /// and entries as they were.
     /// </summary>
@@ -88,6 +89,7 @@ namespace ServerStandIn
                 yield return Of<MSGC2S_COPYROOM_CLEARCOOLDOWN>();
                 yield return Of<MSGC2S_MISC_FBDAILYREWARD>();
                 yield return Of<MSGC2S_COPYROOM_REENTER>();
+                yield return Of<MSGC2S_COPYROOM_ENTER>();
             }
         }
 
@@ -198,6 +200,8 @@ namespace ServerStandIn
                 DailyReward(c, MySerializer.Deserialize<MSGC2S_MISC_FBDAILYREWARD>(body).nRoomIndex);
             else if ((param, type) == Of<MSGC2S_COPYROOM_REENTER>())
                 Rejoin(c);
+            else if ((param, type) == Of<MSGC2S_COPYROOM_ENTER>())
+                Enter(c, MySerializer.Deserialize<MSGC2S_COPYROOM_ENTER>(body).index);
             else
                 Leave(c);
         }
