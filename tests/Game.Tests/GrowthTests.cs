@@ -6,12 +6,12 @@ using Xunit;
 /// </summary>
 public class GrowthTests : IClassFixture<GrowthTests.Grown>
 {
-    /// <summary>Arden with runes, an album card, an elder general, demon spirits, beasts and the currencies they take.</summary>
+    /// <summary>Arden with runes, an album card, an elder general and three battlefield generals (one in use), demon spirits, beasts and the currencies they take.</summary>
     public class Grown : World
     {
         public Grown() : base(HeroWith("\"Gold\":5000,\"Currencies\":{\"0\":400,\"8\":120,\"10\":60,\"12\":40,\"17\":120,\"24\":25},"
             + "\"Runes\":[{\"Id\":1,\"Index\":1001,\"Level\":1},{\"Id\":2,\"Index\":1002,\"Level\":1},{\"Id\":3,\"Index\":1001,\"Level\":1}],"
-            + "\"Cards\":[{\"Id\":101,\"Have\":1,\"Level\":0}],\"Elders\":[{\"Id\":1,\"Potentials\":{}}],"
+            + "\"Cards\":[{\"Id\":101,\"Have\":1,\"Level\":0}],\"Elders\":[{\"Id\":1,\"Potentials\":{}},{\"Id\":11},{\"Id\":12},{\"Id\":13}],\"ElderEquips\":[12],"
             + "\"Molings\":[{\"Id\":1,\"Index\":5001,\"Level\":1},{\"Id\":2,\"Index\":5002,\"Level\":1},{\"Id\":3,\"Index\":5003,\"Level\":1}],"
             + "\"StigmataExp\":450,\"Beasts\":[{\"Id\":1,\"Open\":true,\"Use\":true},{\"Id\":2,\"Open\":true,\"Use\":true},"
             + "{\"Id\":3,\"Open\":true,\"Use\":false},{\"Id\":4,\"Open\":true,\"Use\":false}]")) { }
@@ -62,6 +62,18 @@ public class GrowthTests : IClassFixture<GrowthTests.Grown>
         const string UpSkill = "call _UIRoot/Center/UIElderScrolls/Elder/ObjUpSkill UIElderSkillUP UpSkill\n";
         Run("call _UIRoot/Right/UIRight UIRight _OnClick Btn_Elder\nwait 1\n" + UpSkill + "wait 1\n" + UpSkill + "wait 1\n" + UpSkill + Tip
             + "call _UIRoot/Center/UIElderScrolls UIElderScrolls Hide\n", "elder 1 potential 1 to level 2", "Not enough experience.");
+    }
+
+    [Fact]
+    public void ABattlefieldGeneralIsPutInUse_AndAThirdGetsTheTip()
+    {
+        const string Elders = "_UIRoot/Center/UIElderScrolls";
+        const string Use = "call " + Elders + "/Elder/ObjBaseSkill UIElderBaseSkill _OnClick Btn_qiyong\n";
+        string output = Run("call _UIRoot/Right/UIRight UIRight _OnClick Btn_Elder\nwait 1\ncall " + Elders + " UIElderScrolls _OnClick Toggle4\nwait 1\n"
+            + Use + "wait 1\nclick " + Elders + "/Elder/PanelElders/Item_Elder3\nwait 0.5\n" + Use + "wait 0.3\ndump _UIRoot/Center/UIMessageTip\n"
+            + "call _UIRoot/Center/UIMessageTip UI_Message _OnClick ButtonA\ndump " + Elders + "/Elder/PanelElders\ncall " + Elders + " UIElderScrolls Hide\n",
+            "elder 11 in use; in use: 12,11", "Two battlefield generals are in use already: stop using one first.");
+        Assert.Equal(2, GameSession.Count(output, "LabState  [label \"In use\"]"));
     }
 
     [Fact]
