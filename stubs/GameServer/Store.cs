@@ -68,6 +68,8 @@ namespace ServerStandIn
         public List<GearRecord> Runes { get; set; } = new List<GearRecord>();
         public List<CardRecord> Cards { get; set; } = new List<CardRecord>();
         public List<ElderRecord> Elders { get; set; } = new List<ElderRecord>();
+        /// <summary>The battlefield generals in use (Systems/Elder.cs).</summary>
+        public List<int> ElderEquips { get; set; } = new List<int>();
         public List<GearRecord> Molings { get; set; } = new List<GearRecord>();
         /// <summary>The relics activated, by index, with their levels.</summary>
         public Dictionary<int, int> Relics { get; set; } = new Dictionary<int, int>();
@@ -158,11 +160,17 @@ namespace ServerStandIn
         public WelfareRecord Welfare { get; set; } = new WelfareRecord();
         public ActivityRecord Activity { get; set; } = new ActivityRecord();
         public BeginEventsRecord BeginEvents { get; set; } = new BeginEventsRecord();
+        public SpiritRecord Spirit { get; set; } = new SpiritRecord();
+        /// <summary>The Sky Isle's floors cleared and the floor of the run under way (Systems/SkyIsle.cs).</summary>
+        public int SkyFloors { get; set; }
+        public int SkyRun { get; set; }
         /// <summary>Quests (Systems/Quests.cs): the running quests, and the log of the quests handed in.</summary>
         public List<QuestRecord> Quests { get; set; } = new List<QuestRecord>();
         public List<QuestLogRecord> QuestLog { get; set; } = new List<QuestLogRecord>();
         /// <summary>The coming features (newFunction table) whose reward the role claimed (Systems/Guide.cs).</summary>
         public List<int> NewFunctions { get; set; } = new List<int>();
+        /// <summary>The guides of map spots the role has had (Systems/Guide.cs).</summary>
+        public List<int> Guides { get; set; } = new List<int>();
         /// <summary>The escort (Systems/Carriage.cs): the cart grade the role will take (1-4), the escorts and grade refreshes it used on day CarriageDay (yyyyMMdd).</summary>
         public int CarriageType { get; set; } = 1;
         public int CarriageCount { get; set; }

@@ -6,13 +6,13 @@ using Xunit;
 /// </summary>
 public class GrowthTests : IClassFixture<GrowthTests.Grown>
 {
-    /// <summary>Arden with runes, an album card, an elder general, demon spirits, beasts, the currencies they take and ten
-    /// stigmata dust (the 500 star experience of the first star-up).</summary>
+    /// <summary>Arden with runes, an album card, an elder general and three battlefield generals (one in use), demon spirits,
+    /// beasts, the currencies they take and ten stigmata dust (the 500 star experience of the first star-up).</summary>
     public class Grown : World
     {
         public Grown() : base(HeroWith("\"Gold\":5000,\"Currencies\":{\"0\":400,\"8\":120,\"10\":60,\"12\":40,\"17\":120,\"24\":25},"
             + "\"Runes\":[{\"Id\":1,\"Index\":1001,\"Level\":1},{\"Id\":2,\"Index\":1002,\"Level\":1},{\"Id\":3,\"Index\":1001,\"Level\":1}],"
-            + "\"Cards\":[{\"Id\":101,\"Have\":1,\"Level\":0}],\"Elders\":[{\"Id\":1,\"Potentials\":{}}],"
+            + "\"Cards\":[{\"Id\":101,\"Have\":1,\"Level\":0}],\"Elders\":[{\"Id\":1,\"Potentials\":{}},{\"Id\":11},{\"Id\":12},{\"Id\":13}],\"ElderEquips\":[12],"
             + "\"Molings\":[{\"Id\":1,\"Index\":5001,\"Level\":1},{\"Id\":2,\"Index\":5002,\"Level\":1},{\"Id\":3,\"Index\":5003,\"Level\":1}],"
             + "\"StigmataExp\":450,\"Beasts\":[{\"Id\":1,\"Open\":true,\"Use\":true},{\"Id\":2,\"Open\":true,\"Use\":true},"
             + "{\"Id\":3,\"Open\":true,\"Use\":false},{\"Id\":4,\"Open\":true,\"Use\":false}],"
@@ -67,6 +67,18 @@ public class GrowthTests : IClassFixture<GrowthTests.Grown>
     }
 
     [Fact]
+    public void ABattlefieldGeneralIsPutInUse_AndAThirdGetsTheTip()
+    {
+        const string Elders = "_UIRoot/Center/UIElderScrolls";
+        const string Use = "call " + Elders + "/Elder/ObjBaseSkill UIElderBaseSkill _OnClick Btn_qiyong\n";
+        string output = Run("call _UIRoot/Right/UIRight UIRight _OnClick Btn_Elder\nwait 1\ncall " + Elders + " UIElderScrolls _OnClick Toggle4\nwait 1\n"
+            + Use + "wait 1\nclick " + Elders + "/Elder/PanelElders/Item_Elder3\nwait 0.5\n" + Use + "wait 0.3\ndump _UIRoot/Center/UIMessageTip\n"
+            + "call _UIRoot/Center/UIMessageTip UI_Message _OnClick ButtonA\ndump " + Elders + "/Elder/PanelElders\ncall " + Elders + " UIElderScrolls Hide\n",
+            "elder 11 in use; in use: 12,11", "Two battlefield generals are in use already: stop using one first.");
+        Assert.Equal(2, GameSession.Count(output, "LabState  [label \"In use\"]"));
+    }
+
+    [Fact]
     public void AWornDemonSpiritLevelsUp_AndNothingLeftToDecomposeGetsTheTip()
     {
         const string Mol = "_UIRoot/Center/UIMoling/UIMolInfo";
@@ -114,5 +126,43 @@ public class GrowthTests : IClassFixture<GrowthTests.Grown>
             + "click " + Assist + "/ScrollView/Item_Dogz1\nwait 0.5\ncall " + Assist + " UISSInfo _OnClick Btn_recall\nwait 1\ndump " + Assist + "/Lab_num\n",
             "beast 3 assists; 3 of 3 assisting", "No assist place is free: recall a beast first.");
         Assert.Contains("beast 1 recalled; 2 of 3 assisting", world.Game.ServerLog);
+    }
+}
+
+/// <summary>Demon-spirit compose and split (job 35), on spirits of their own: the other spirit test decomposes the growth fixture's.</summary>
+public class SpiritComposeTests : IClassFixture<SpiritComposeTests.Materials>
+{
+    /// <summary>Arden with the two spirits of the first recipe and its 30 spirit stones, no more.</summary>
+    public class Materials : World
+    {
+        public Materials() : base(HeroWith("\"Currencies\":{\"12\":30},\"Molings\":[{\"Id\":1,\"Index\":5001,\"Level\":1},{\"Id\":2,\"Index\":5003,\"Level\":1}]")) { }
+    }
+
+    readonly Materials world;
+
+    public SpiritComposeTests(Materials world)
+    {
+        this.world = world;
+    }
+
+    [Fact]
+    public void TwoSpiritsComposeIntoOne_WhichSplitsBack_AndNoStonesLeftGetTheTip()
+    {
+        const string Mol = "_UIRoot/Center/UIMoling";
+        const string Bag = Mol + "/UIMolInfo/UIMyGoodsPanel/Item_Mols_1/Item_myMol_1";
+        const string Tip = "_UIRoot/Center/UIGoodTip UIGoodsTips _OnClick ";
+        string output = world.Run("call _UIRoot/Bottom/UIBottom UIBottom_new _OnClick Btn_MolSystem\nwait 1\nclick " + Bag + "\nwait 0.5\n"
+            + "call " + Tip + "Btn_MolMake\nwait 1\ncall " + Mol + "/UIMolMake UIMolMake TryToMake\nwait 1\n"
+            + "call " + Mol + "/UIMolMake UIMolMake TryToMake\nwait 0.5\ndump _UIRoot/Center/UINoGoodTIp\ncall _UIRoot/Center/UINoGoodTIp UINoGoodTip Hide\n"
+            + "call " + Mol + " UIMol _OnClick ToggleMolInfo\nwait 1\nclick " + Bag + "\nwait 0.5\ncall " + Tip + "Btn_MolCF\nwait 0.5\n"
+            + "dump _UIRoot/Center/UIMessageTip\ncall _UIRoot/Center/UIMessageTip UI_Message _OnClick ButtonB\nwait 1\n"
+            + "dump " + Mol + "/UIMolInfo/UIMyGoodsPanel/Item_Mols_1\ncall " + Mol + " UIMol Hide\n");
+
+        Assert.Contains("demon spirit compose 1: spirit 36601 level 1 from 5001, 5003", world.Game.ServerLog);
+        Assert.Contains("Not enough [55ff55]Spirit stones[-].", output);
+        Assert.Contains("Split [cc66ff]Inferno Lord[-]? You get back [55ff55]Ember Imp[-] and [5599ff]Blaze Fiend[-]", output);
+        Assert.Contains("(index 36601) split into 5001, 5003", world.Game.ServerLog);
+        Assert.Contains("SprIcon  [sprite mol_5003]", output);
+        Assert.DoesNotContain("EXCEPTION", output);
     }
 }
