@@ -412,8 +412,8 @@ namespace ServerStandIn
         /// <summary>
         /// Adds experience to the role (20/1 type 22 MSGS2C_ADDPLAYEREXP {total, added}) and raises its
         /// level while its total reaches the next level's Experience in the client's level table
-        /// (playerexp), each level with 20/1 type 23 MSGS2C_PLAYERLEVELUP; the caller saves. Returns what
-        /// it did, for the log.
+        /// (playerexp), each level with 20/1 type 23 MSGS2C_PLAYERLEVELUP and the talent points left (Talent.SendPoints);
+        /// the caller saves. Returns what it did, for the log.
         /// </summary>
         public static string AddExp(Client c, ulong exp)
         {
@@ -437,6 +437,7 @@ namespace ServerStandIn
                 up.usBaseMaxHp = role.MaxHp;
                 up.usBaseMaxMp = (ushort)role.MaxMp;
                 c.Send(up);
+                Talent.SendPoints(c);
                 done += ", level " + role.Level;
             }
             return done;

@@ -43,6 +43,12 @@ namespace ServerStandIn
 
         public override void Entered(Client c)
         {
+            SendPoints(c);
+        }
+
+        /// <summary>The points left, on entering and at each level the role gains (Quests.AddExp).</summary>
+        public static void SendPoints(Client c)
+        {
             c.Send(new MSGS2C_NG_POINT { nPoint = Points(c.Role, c.Tables) });
         }
 
