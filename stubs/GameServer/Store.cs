@@ -187,6 +187,8 @@ namespace ServerStandIn
         /// <summary>The team arena (Systems/ArenaPvp.cs): when each of the role's won and lost fights ended (Unix seconds).</summary>
         public List<uint> PvpWins { get; set; } = new List<uint>();
         public List<uint> PvpLosses { get; set; } = new List<uint>();
+        /// <summary>The day (yyyyMMdd) the team arena's day reward was last taken.</summary>
+        public int PvpRewardDay { get; set; }
         /// <summary>The flash-sale goods the role bought (Systems/PaidEvents.cs), by the sale's nSysID.</summary>
         public Dictionary<int, int> Seckill { get; set; } = new Dictionary<int, int>();
         /// <summary>The role's prize-wheel draws (Systems/PaidEvents.cs), by the server's draw number, oldest first.</summary>

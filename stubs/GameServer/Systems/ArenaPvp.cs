@@ -20,6 +20,9 @@ namespace ServerStandIn
     /// power wins; kept on the roles (PvpWins, PvpLosses: the times), which the arena's page
     /// (PVP_MAININFO) counts for today and this week, its rank by this week's wins among the roles.
     /// Then ENDMATCH, which alone frees the client's match state (or it could not sign up again).
+    /// The day's reward (the page's rewardstate 1, PVP_GETREWARD): once the day's fights are over (the
+    /// page's three losses, or the wins of the last DayReward row), not yet taken today (PvpRewardDay):
+    /// the DayReward row of the day's wins into the bag; PVP_GETREWARDRESULT and the page again.
     /// </summary>
     public class ArenaPvp : GameSystem
     {
@@ -35,11 +38,14 @@ namespace ServerStandIn
                 yield return Of<MSGC2S_PVP_CANCELMATCH>();
                 yield return Of<MSGC2S_PVP_ENTERSELECT>();
                 yield return Of<MSGC2S_PVP_GETMAININFO>();
+                yield return Of<MSGC2S_PVP_GETREWARD>();
             }
         }
 
         public override void Handle(Client c, byte param, byte type, byte[] body)
         {
+            if ((param, (int)type) == Of<MSGC2S_PVP_GETREWARD>())
+                Reward(c);
             if (param == Of<MSGC2S_PVP_GETMAININFO>().Param)
             {
                 SendPage(c);
@@ -81,8 +87,37 @@ namespace ServerStandIn
             m.weekwincount = ThisWeek(r.PvpWins);
             m.weeklosecount = ThisWeek(r.PvpLosses);
             m.rank = ranked.FindIndex(o => o.CharId == r.CharId) + 1;
+            m.rewardstate = DayReward(c) != null ? 1 : 0;
             c.Send(m);
             Log.Info(c.Name, "team arena: " + r.Name + " " + m.daywincount + " won, " + m.daylosecount + " lost today, rank " + m.rank);
+        }
+
+        private const int LossesADay = 3;
+
+        /// <summary>The DayReward row of the day's wins when the day's fights are over and its reward not taken; else null.</summary>
+        private static XElement DayReward(Client c)
+        {
+            RoleRecord r = c.Role;
+            List<XElement> rows = c.Tables.Rows("pvparena", "List").Where(e => e.Parent.Name == "DayReward").ToList();
+            int wins = PvpMatch.Today(r.PvpWins);
+            bool over = PvpMatch.Today(r.PvpLosses) >= LossesADay || (rows.Count > 0 && wins >= rows.Max(e => Tables.Int(e, "wincount")));
+            return over && r.PvpRewardDay != Clock.Day ? rows.FirstOrDefault(e => Tables.Int(e, "wincount") == wins) : null;
+        }
+
+        private static void Reward(Client c)
+        {
+            XElement row = DayReward(c);
+            if (row == null)
+            {
+                Log.Info(c.Name, "team arena reward refused: the day's fights are not over or its reward was taken");
+                return;
+            }
+            c.Role.PvpRewardDay = Clock.Day;
+            foreach (XElement g in row.Elements("Reward"))
+                Bag.GiveByIndex(c, Tables.Int(g, "index"), Tables.Int(g, "count"));
+            c.Save();
+            c.Send(new MSGS2C_PVP_GETREWARDRESULT());
+            Log.Info(c.Name, "team arena: the reward of " + Tables.Int(row, "wincount") + " wins today taken");
         }
 
         private static void SignUp(Client c)

@@ -23,6 +23,9 @@ namespace ServerStandIn
     /// another system's): a role's damage is the hit points the map's bosses lost since it came.
     /// A boss killed (Combat) is kept in memory with its killer's name and time; the boss window's
     /// kill log (MSGC2S_BOSS_DEATHLOG, type 5) is answered with them (MSGS2C_BOSS_DEATHLOG → UIWorldBoss).
+    /// So is what such a kill dropped (Combat's one item): the boss window's drop log (MSGC2S_BOSS_DROPLOG,
+    /// type 6) is answered with MSGS2C_BOSS_DROPLOG (→ UIWorldLog), the newest first, each {1 item dropped,
+    /// the time, the killer, the map's MAP_NAME__ and the boss's NameIndex texts, the goods record}.
     /// </summary>
     public class Bosses : GameSystem
     {
@@ -32,6 +35,8 @@ namespace ServerStandIn
         private static readonly Dictionary<(uint, uint), ulong> seen = new Dictionary<(uint, uint), ulong>();
         /// <summary>The kills of each boss (its Index) while the server runs.</summary>
         private static readonly Dictionary<uint, List<BossKillLog>> kills = new Dictionary<uint, List<BossKillLog>>();
+        /// <summary>The bosses' drops while the server runs, the newest last.</summary>
+        private static readonly List<(uint Time, string Killer, int Map, int Boss, ItemRecord Item)> drops = new List<(uint, string, int, int, ItemRecord)>();
 
         public override IEnumerable<(byte Param, int Type)> Messages
         {
@@ -41,6 +46,7 @@ namespace ServerStandIn
                 yield return Of<MSGC2S_SETINTREST>();
                 yield return Of<MSGC2S_MISC_CHUANSONG>();
                 yield return Of<MSGC2S_BOSS_DEATHLOG>();
+                yield return Of<MSGC2S_BOSS_DROPLOG>();
             }
         }
 
@@ -52,6 +58,8 @@ namespace ServerStandIn
                 Go(c, MySerializer.Deserialize<MSGC2S_MISC_CHUANSONG>(body).type);
             else if ((param, type) == Of<MSGC2S_BOSS_DEATHLOG>())
                 KillLog(c, MySerializer.Deserialize<MSGC2S_BOSS_DEATHLOG>(body).ucIndex);
+            else if ((param, type) == Of<MSGC2S_BOSS_DROPLOG>())
+                DropLog(c);
             else
             {
                 MSGS2C_BOSS_STATUS r = new MSGS2C_BOSS_STATUS();
@@ -110,7 +118,7 @@ namespace ServerStandIn
         }
 
         /// <summary>A monster killed by the role: when it is a boss of the leaderwar table on its map, the kill is kept for the kill log.</summary>
-        public static void Killed(Client c, Shape monster)
+        public static void Killed(Client c, Shape monster, ItemRecord dropped)
         {
             XElement row = c.Tables.Rows("leaderwar", "LeaderWar").FirstOrDefault(e => Tables.Int(e, "MapID") == monster.MapId && (string)e.Attribute("OrcName") == monster.Name);
             if (row == null)
@@ -121,6 +129,8 @@ namespace ServerStandIn
                 if (!kills.ContainsKey(index))
                     kills[index] = new List<BossKillLog>();
                 kills[index].Add(new BossKillLog { KillTime = (uint)Clock.Unix.ToUnixTimeSeconds(), KilledPlayerName = c.Role.Name });
+                if (dropped != null)
+                    drops.Add(((uint)Clock.Unix.ToUnixTimeSeconds(), c.Role.Name, Rewards.Int(c.Tables.Row("mapconfig", "MAP_ITEM", "MAPID", monster.MapId), "MAP_NAME__"), Tables.Int(row, "NameIndex"), dropped));
             }
             Log.Info(c.Name, "kills boss " + monster.Name);
         }
@@ -134,6 +144,29 @@ namespace ServerStandIn
             r.num = r.data.Length;
             c.Send(r);
             Log.Info(c.Name, "kill log of boss " + index + ": " + r.num + " kill(s)");
+        }
+
+        private static void DropLog(Client c)
+        {
+            RecordWriter w = new RecordWriter();
+            lock (kills)
+            {
+                w.Int(drops.Count);
+                for (int i = drops.Count - 1; i >= 0; i--)
+                {
+                    w.Int(1);
+                    w.UInt(drops[i].Time);
+                    w.String(drops[i].Killer);
+                    w.Int(drops[i].Map);
+                    w.Int(drops[i].Boss);
+                    PlayerData.Goods(w, drops[i].Item);
+                }
+            }
+            MSGS2C_BOSS_DROPLOG r = new MSGS2C_BOSS_DROPLOG();
+            r.data = w.ToArray();
+            r.num = r.data.Length;
+            c.Send(r);
+            Log.Info(c.Name, "boss drop log: " + drops.Count + " drop(s)");
         }
 
         /// <summary>The shapes on the role's map that are bosses of the leaderwar table.</summary>

@@ -186,9 +186,9 @@ namespace ServerStandIn
             if (left == 0)
             {
                 Seen(c, Dead(ObjectType.NTYPE_PLAYER, c.Role.CharId, ObjectType.NTYPE_MONSTER, target.TempId, target.X, target.Z));
-                Drop(c, target);
+                ItemRecord dropped = Drop(c, target);
                 Quests.Killed(c, target);
-                Bosses.Killed(c, target);
+                Bosses.Killed(c, target, dropped);
                 CopyRoom.Progress(c);
                 return;
             }
@@ -244,12 +244,12 @@ namespace ServerStandIn
             Log.Info(c.Name, "revives with " + r.Hp + " hit points");
         }
 
-        /// <summary>A killed monster drops the first item of the goods table its level allows (Goodlevel), pickable by its killer.</summary>
-        private static void Drop(Client c, Shape monster)
+        /// <summary>A killed monster drops the first item of the goods table its level allows (Goodlevel), pickable by its killer; the item dropped, or null.</summary>
+        private static ItemRecord Drop(Client c, Shape monster)
         {
             XElement goods = c.Tables.Rows("goods", "GoodAttr").FirstOrDefault(g => Tables.Int(g, "Goodlevel") <= monster.Level);
             if (goods == null)
-                return;
+                return null;
             uint id;
             ItemRecord item = new ItemRecord { Name = (string)goods.Attribute("OrigName") };
             lock (drops)
@@ -271,6 +271,7 @@ namespace ServerStandIn
             drop.num = drop.data.Length;
             c.Send(drop);
             Log.Info(c.Name, monster.Name + " " + monster.TempId + " dies and drops " + item.Name + " (drop " + id + ")");
+            return item;
         }
 
         /// <summary>

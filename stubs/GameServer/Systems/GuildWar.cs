@@ -1,12 +1,20 @@
 // Stand-in for the game's server: the territory and city war (NEWFVF, 21/111; the territory owners, 20/62 MISC): who holds each map and the city, the war's groups and its bid list.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
 
 namespace ServerStandIn
 {
+    /// <summary>
+    /// The territory and city war. The world level (MISC_WORLDLEVEL, 21/77 type 69, from the war's
+    /// rewards and the character sheet) is the real server's number: the stand-in's is the average
+    /// level of the ten highest stored roles, its exp bonus (nFactor, percent) the role's levels below it.
+    /// </summary>
     public class GuildWar : GameSystem
     {
+        private const int WorldLevelRoles = 10;
+
         // MSGS2C_NEWFVF_LEAGUEINFO.type 0: the guilds entered, not yet fighting (UIMyTradeWar.SetNomalData).
         private const byte NotStarted = 0;
         // UIMyTradeWar shows four groups of four guilds.
@@ -17,11 +25,21 @@ namespace ServerStandIn
             get
             {
                 yield return Of<MSGC2S_NEWFVF_QUESTFVFINFO>();
+                yield return Of<MSGC2S_MISC_WORLDLEVEL>();
             }
         }
 
         public override void Handle(Client c, byte param, byte type, byte[] body)
         {
+            if ((param, (int)type) == Of<MSGC2S_MISC_WORLDLEVEL>())
+            {
+                MSGS2C_MISC_WORLDLEVEL w = new MSGS2C_MISC_WORLDLEVEL();
+                w.nWorldLevel = (uint)Math.Round(c.Store.AllRoles().Select(r => r.Level).OrderByDescending(l => l).Take(WorldLevelRoles).DefaultIfEmpty(1).Average());
+                w.nFactor = Math.Max(0, (int)w.nWorldLevel - c.Role.Level);
+                c.Send(w);
+                Log.Info(c.Name, "world level " + w.nWorldLevel + ", exp bonus " + w.nFactor + "%");
+                return;
+            }
             lock (c.Store.Guilds)
             {
                 GuildRecord mine = Guild.Of(c);

@@ -22,6 +22,11 @@ namespace ServerStandIn
         /// <summary>Claimed seven-day rewards: day * 100 + target id (0 for the day's own reward).</summary>
         public List<int> Day7Claims { get; set; } = new List<int>();
         public List<string> GiftCodes { get; set; } = new List<string>();
+        /// <summary>The day (yyyyMMdd) of the prayer counts, the gold and exp prayers paid that day, when the next free gold prayer comes (Unix seconds).</summary>
+        public int PrayDay { get; set; }
+        public int PrayGold { get; set; }
+        public int PrayExp { get; set; }
+        public uint PrayFreeAt { get; set; }
     }
 
     /// <summary>
@@ -33,7 +38,11 @@ namespace ServerStandIn
     /// rewards (21/103 type 1, 2). Online rewards (21/77 type 22; MSGS2C_MISC_ONLINEREWARDINFO and the
     /// script variable OnlineRewardTime_Day on entering). Seven-day targets (21/108 type 1, 2; the
     /// unlocked day and the days with something to claim on entering). Gift codes (1/95) answered
-    /// with a message box.
+    /// with a message box. The daily prayer (21/77 MISC_WELPRAY, 0 gold, 1 exp; MiscConfig WelPray): a gold
+    /// prayer is free once a day (the next at the server's midnight, UTC), else, as an exp prayer, the
+    /// day's next row's CostGem gems within MaxGoldNum/MaxExpNum (the VIP extras are not counted); gold
+    /// is the row's RewardValue, exp the next level's need × the band's rate as UIPrayWelfare shows it;
+    /// MSGS2C_MISC_WELPRAY {type} and the script variables WPrayG, WPrayE, WPrayGF.
     /// </summary>
     public class Welfare : GameSystem
     {
@@ -57,6 +66,7 @@ namespace ServerStandIn
                 yield return Of<MSGC2S_DAY7_LIST>();
                 yield return Of<MSGC2S_DAY7_REWARD>();
                 yield return Of<MSGC2S_CHECKCARD>();
+                yield return Of<MSGC2S_MISC_WELPRAY>();
             }
         }
 
@@ -71,6 +81,7 @@ namespace ServerStandIn
                 if (!since.ContainsKey(c))
                     since[c] = Clock.Now;
             SignVars(c);
+            PrayVars(c);
             Rewards.ScriptVar(c, "OnlineRewardTime_Day", OnlineToday(c));
             MSGS2C_MISC_ONLINEREWARDINFO online = new MSGS2C_MISC_ONLINEREWARDINFO();
             XElement setup = Rewards.Setup("Online").First();
@@ -121,8 +132,69 @@ namespace ServerStandIn
                 MSGC2S_DAY7_REWARD r = MySerializer.Deserialize<MSGC2S_DAY7_REWARD>(body);
                 Day7Claim(c, r.nDayID, r.nTargetID);
             }
+            else if (m == Of<MSGC2S_MISC_WELPRAY>())
+                Pray(c, MySerializer.Deserialize<MSGC2S_MISC_WELPRAY>(body).nType);
             else
                 GiftCode(c, MySerializer.Deserialize<MSGC2S_CHECKCARD>(body).szCard);
+        }
+
+        // ---- daily prayer
+
+        private static WelfareRecord PrayToday(Client c)
+        {
+            WelfareRecord w = c.Role.Welfare;
+            if (w.PrayDay != Clock.Day)
+            {
+                w.PrayDay = Clock.Day;
+                w.PrayGold = 0;
+                w.PrayExp = 0;
+            }
+            return w;
+        }
+
+        private static void PrayVars(Client c)
+        {
+            WelfareRecord w = PrayToday(c);
+            Rewards.ScriptVar(c, "WPrayG", w.PrayGold);
+            Rewards.ScriptVar(c, "WPrayE", w.PrayExp);
+            Rewards.ScriptVar(c, "WPrayGF", (int)w.PrayFreeAt);
+        }
+
+        private static void Pray(Client c, int type)
+        {
+            WelfareRecord w = PrayToday(c);
+            XElement pray = c.Tables.Get("MiscConfig")?.Element("WelPray");
+            bool gold = type == 0;
+            bool free = gold && Clock.Unix.ToUnixTimeSeconds() >= w.PrayFreeAt;
+            int done = gold ? w.PrayGold : w.PrayExp;
+            XElement row = pray?.Elements(gold ? "Gold" : "Exp").FirstOrDefault(e => Tables.Int(e, "Num") == done + 1);
+            XElement band = pray?.Elements("ExpCalc").FirstOrDefault(e => Tables.Int(e, "MinLv") <= c.Role.Level && c.Role.Level <= Tables.Int(e, "MaxLv"));
+            if (row == null || (!gold && band == null) || (!free && done >= Tables.Int(pray, gold ? "MaxGoldNum" : "MaxExpNum")) || (!free && !Wallet.Pay(c, EMoneyList.EML_GEM, (uint)Tables.Int(row, "CostGem"))))
+            {
+                Log.Info(c.Name, "prayer " + type + " refused: " + done + " made today, no row, band, prayer or gems left");
+                return;
+            }
+            string got;
+            if (gold)
+            {
+                Wallet.Gain(c, EMoneyList.EML_GOLD, (uint)Tables.Int(row, "RewardValue"));
+                got = Tables.Int(row, "RewardValue") + " gold";
+                if (free)
+                    w.PrayFreeAt = (uint)new DateTimeOffset(Clock.UtcNow.Date.AddDays(1)).ToUnixTimeSeconds();
+                else
+                    w.PrayGold++;
+            }
+            else
+            {
+                Dictionary<int, ulong> need = c.Tables.Rows("playerexp", "Exp").ToDictionary(x => Tables.Int(x, "Level"), x => (ulong)Tables.Int(x, "RExperience"));
+                ulong rate = (ulong)(Tables.Int(band, "Ratio") - (c.Role.Level - Tables.Int(band, "MinLv")) * Tables.Int(band, "ReduceRatio"));
+                got = Quests.AddExp(c, need.GetValueOrDefault(c.Role.Level) * rate / 1000000);
+                w.PrayExp++;
+            }
+            c.Save();
+            PrayVars(c);
+            c.Send(new MSGS2C_MISC_WELPRAY { nType = type });
+            Log.Info(c.Name, "prayer " + type + (free ? " (free)" : "") + ": " + got + "; " + w.PrayGold + " gold, " + w.PrayExp + " exp prayers today");
         }
 
         // ---- month sign-in
