@@ -83,6 +83,10 @@ namespace ServerStandIn
         public List<string> RechargeOrders { get; set; } = new List<string>();
         public int MonthCardStart { get; set; }
         public List<int> MonthCardClaimed { get; set; } = new List<int>();
+        /// <summary>The VIP invest: the server day (Recharge.Today) it was bought (0 none), the role's level then, the days claimed.</summary>
+        public int VipInvestStart { get; set; }
+        public int VipInvestLevel { get; set; }
+        public List<int> VipInvestClaimed { get; set; } = new List<int>();
         public int LevelFundGem { get; set; }
         public Dictionary<int, int> LevelFundTaken { get; set; } = new Dictionary<int, int>();
         /// <summary>The role's treasure draws (Systems/Lottery.cs), oldest first.</summary>

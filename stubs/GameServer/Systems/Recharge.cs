@@ -22,6 +22,12 @@ namespace ServerStandIn
     /// the role's VIP time runs the card's Days more (from now when it has run out), and its VIP value is raised to
     /// the level of the card's number (whose perks the card lists), sent as MSGS2C_UPDATEVIPVALUE and
     /// MSGS2C_VIP_UPDATEDUETIME (20/46 types 1 and 2; the value first, so the time does not show a trial VIP meanwhile).
+    /// The VIP invest (MiscConfig VIPInvest, the Invest tier of the role's level; its status MSGS2C_MISC_VIPINVEST_STATUS
+    /// on entering, as the month card's): bought (MISC_BUYVIPINVEST, 21/77 type 87) for the tier's GemCost gems while
+    /// none runs (its VIP level is the client's check), it runs MaxDay days from the day bought (day 1), at the level
+    /// then; each day's RewardDay goods are claimed that day (MISC_REWARDVIPINVEST, type 88). Answers MSGS2C_MISC_VIPINVEST_RESULT
+    /// and MSGS2C_MISC_VIPINVEST_DAYREWARD (20/77 types 118, 119); the status again before the first (the client keeps
+    /// the level bought at from it).
     /// </summary>
     public class Recharge : GameSystem
     {
@@ -39,6 +45,8 @@ namespace ServerStandIn
                 yield return Of<MSGC2S_MISC_REWARDLVFUND>();
                 yield return Of<MSGC2S_MISC_CLIENT_REDPOINT>();
                 yield return Of<MSGC2S_VIP_PURCHASE>();
+                yield return Of<MSGC2S_MISC_BUYVIPINVEST>();
+                yield return Of<MSGC2S_MISC_REWARDVIPINVEST>();
             }
         }
 
@@ -56,6 +64,18 @@ namespace ServerStandIn
                 .SetValue(fund, c.Role.LevelFundTaken.Select(t => new ServerGrandFund(t.Key, t.Value)).ToArray());
             fund.num = c.Role.LevelFundTaken.Count;
             c.Send(fund);
+            SendInvest(c);
+        }
+
+        /// <summary>The VIP invest's status: its day (-1 none), the level it was bought at, the days claimed.</summary>
+        private static void SendInvest(Client c)
+        {
+            MSGS2C_MISC_VIPINVEST_STATUS invest = new MSGS2C_MISC_VIPINVEST_STATUS();
+            invest.curday = InvestDay(c);
+            invest.buylevel = c.Role.VipInvestLevel;
+            invest.data = invest.curday == NoCard ? new int[0] : c.Role.VipInvestClaimed.ToArray();
+            invest.num = invest.data.Length;
+            c.Send(invest);
         }
 
         public override void Handle(Client c, byte param, byte type, byte[] body)
@@ -93,6 +113,36 @@ namespace ServerStandIn
                 Wallet.Gain(c, EMoneyList.EML_COUPONS, coupons);
                 c.Send(new MSGS2C_MISC_REWARDMCARD());
                 Log.Info(c.Name, "month card day " + day + ": " + coupons + " coupons");
+            }
+            else if (m == Of<MSGC2S_MISC_BUYVIPINVEST>())
+            {
+                XElement tier = Invest(c, r.Level);
+                if (tier == null || InvestDay(c) != NoCard || !Wallet.Pay(c, EMoneyList.EML_GEM, (uint)Tables.Int(tier, "GemCost")))
+                {
+                    Log.Info(c.Name, "VIP invest: no tier, running or too few gems");
+                    return;
+                }
+                r.VipInvestStart = Today();
+                r.VipInvestLevel = r.Level;
+                r.VipInvestClaimed.Clear();
+                SendInvest(c);
+                c.Send(new MSGS2C_MISC_VIPINVEST_RESULT());
+                Log.Info(c.Name, "VIP invest bought at level " + r.Level + ", day 1");
+            }
+            else if (m == Of<MSGC2S_MISC_REWARDVIPINVEST>())
+            {
+                int day = InvestDay(c);
+                XElement rewards = Tables.Child(Invest(c, r.VipInvestLevel), "RewardDay", "day", day);
+                if (day == NoCard || r.VipInvestClaimed.Contains(day) || rewards == null)
+                {
+                    Log.Info(c.Name, "VIP invest day " + day + ": nothing to claim");
+                    return;
+                }
+                r.VipInvestClaimed.Add(day);
+                foreach (XElement g in rewards.Elements("InvestReward"))
+                    Bag.GiveByIndex(c, Tables.Int(g, "GoodsIndex"), Tables.Int(g, "GoodsNum"));
+                c.Send(new MSGS2C_MISC_VIPINVEST_DAYREWARD());
+                Log.Info(c.Name, "VIP invest day " + day + ": its goods to the bag");
             }
             else if (m == Of<MSGC2S_VIP_PURCHASE>())
                 VipCard(c, MySerializer.Deserialize<MSGC2S_VIP_PURCHASE>(body).nType);
@@ -191,6 +241,19 @@ namespace ServerStandIn
             int day = Today() - c.Role.MonthCardStart + 1;
             int last = MonthCard(c)?.Elements("MonthCI").Max(e => Tables.Int(e, "day")) ?? 0;
             return c.Role.MonthCardStart == 0 || day > last ? NoCard : day;
+        }
+
+        /// <summary>The VIP invest tier of a level, or null.</summary>
+        private static XElement Invest(Client c, int level)
+        {
+            return c.Tables.Rows("MiscConfig", "Invest").FirstOrDefault(e => Tables.Int(e, "minLevel") <= level && level <= Tables.Int(e, "MaxLevel"));
+        }
+
+        /// <summary>The VIP invest's day (1 the day it was bought), -1 when none runs (past the tier's MaxDay).</summary>
+        private static int InvestDay(Client c)
+        {
+            int day = Today() - c.Role.VipInvestStart + 1;
+            return c.Role.VipInvestStart == 0 || day > Tables.Int(Invest(c, c.Role.VipInvestLevel) ?? new XElement("Invest"), "MaxDay") ? NoCard : day;
         }
 
         /// <summary>The level fund tier of that gem cost, or null.</summary>
