@@ -96,6 +96,10 @@ namespace ServerStandIn
         public List<string> RechargeOrders { get; set; } = new List<string>();
         public int MonthCardStart { get; set; }
         public List<int> MonthCardClaimed { get; set; } = new List<int>();
+        /// <summary>The VIP invest: the server day (Recharge.Today) it was bought (0 none), the role's level then, the days claimed.</summary>
+        public int VipInvestStart { get; set; }
+        public int VipInvestLevel { get; set; }
+        public List<int> VipInvestClaimed { get; set; } = new List<int>();
         public int LevelFundGem { get; set; }
         public Dictionary<int, int> LevelFundTaken { get; set; } = new Dictionary<int, int>();
         /// <summary>The role's treasure draws (Systems/Lottery.cs), oldest first.</summary>
@@ -222,6 +226,8 @@ namespace ServerStandIn
         /// <summary>The team arena (Systems/ArenaPvp.cs): when each of the role's won and lost fights ended (Unix seconds).</summary>
         public List<uint> PvpWins { get; set; } = new List<uint>();
         public List<uint> PvpLosses { get; set; } = new List<uint>();
+        /// <summary>The day (yyyyMMdd) the team arena's day reward was last taken.</summary>
+        public int PvpRewardDay { get; set; }
         /// <summary>The flash-sale goods the role bought (Systems/PaidEvents.cs), by the sale's nSysID.</summary>
         public Dictionary<int, int> Seckill { get; set; } = new Dictionary<int, int>();
         /// <summary>The role's prize-wheel draws (Systems/PaidEvents.cs), by the server's draw number, oldest first.</summary>
