@@ -58,6 +58,8 @@ namespace ServerStandIn
         public List<uint> Friends { get; set; } = new List<uint>();
         public List<uint> Blacks { get; set; } = new List<uint>();
         public List<uint> FriendAsks { get; set; } = new List<uint>();
+        /// <summary>Join requests to the role's team are accepted at once (Systems/Team.cs).</summary>
+        public bool TeamAutoAgree { get; set; }
         /// <summary>The role's mail (Systems/Mail.cs).</summary>
         public List<MailRecord> Mails { get; set; } = new List<MailRecord>();
         /// <summary>Invitation codes (Systems/Invite.cs): the role whose code this role bound, and the roles that bound this role's code.</summary>

@@ -40,4 +40,25 @@ public class TeamTests : IClassFixture<TeamTests.Friends>
         Assert.Contains("leaves", world.Game.ServerLog);
         Assert.DoesNotContain("EXCEPTION", joined + left);
     }
+
+    [Fact]
+    public void ARoleJoinsThroughTheRecommendedList_AndItsLeaderAccepts()
+    {
+        const string Panel = "_UIRoot/Left/UILeft/Panel_Team", Admin = "_UIRoot/Center/UITeamAdmin";
+        const string Open = "call _UIRoot/Left/UILeft UILeft_new ShowTeam\nwait 1\ncall _UIRoot/Left/UILeft UILeft_new OnClick Item_No\nwait 1\n";
+        world.Run("call _UIRoot/Left/UILeft UILeft_new OnClick Btn_LikiDuiwu\nwait 2\n");
+        world.Other.Run(Open + "call " + Admin + " UITeamAdmin _OnClick btn_CreateTeam\nwait 2\n");
+        string list = world.Run(Open + "call " + Admin + " UITeamAdmin _OnClick btn_ConveniTeam\nwait 2\ndump " + Admin + "/ApplyForTeam/PanelInfo\n"
+            + "call " + Admin + "/ApplyForTeam/PanelInfo/Grid/Item_TeamInfo(Clone) Item_AppTInfo SendShengQing\nwait 2\n");
+        string leader = world.Other.Run("wait 2\ncall " + Admin + " UITeamAdmin _OnClick btnAskList\nwait 1\n"
+            + "call " + Admin + "/OtherInformation/UIApply/PanelApply/Grid/Item_TeamInfo(Clone) Item_ApplyPlayer _OnClick btn_yes\nwait 2\ndump " + Panel + "\n");
+        string joined = world.Run("wait 2\ndump " + Panel + "\ncall _UIRoot/Left/UILeft UILeft_new OnClick Btn_LikiDuiwu\nwait 2\n");
+        world.Other.Run("call _UIRoot/Left/UILeft UILeft_new OnClick Btn_LikiDuiwu\nwait 2\n");
+
+        Assert.Matches(@"Item_TeamInfo\(Clone\)\s+Label_Name  \[label ""Bryn""\]", list);
+        Assert.Contains("Item_Team100001", leader);
+        Assert.Contains("Item_Team100001", joined);
+        Assert.Contains("Item_Team100002", joined);
+        Assert.DoesNotContain("EXCEPTION", list + leader + joined);
+    }
 }

@@ -55,5 +55,28 @@ namespace ServerStandIn
                 o.Send(line);
             Log.Info(c.Name, "chat " + channel + " from '" + c.Role.Name + "' (" + m.num + " bytes) to " + to.Count + " player(s)");
         }
+
+        /// <summary>A world line from c carrying a link (UIChatInfo.SetData: the type, an empty text, the link's record) to everyone online.</summary>
+        public static void World(Client c, ChatDataType type, byte[] link)
+        {
+            RecordWriter data = new RecordWriter();
+            data.Byte((byte)type);
+            data.Int(0);
+            data.Int(link.Length);
+            data.Bytes(link);
+            MSGS2C_NEWCHAT line = new MSGS2C_NEWCHAT();
+            line.nType = (int)ECHATTYPE.CHAT_WORLD;
+            line.nSenderID = (int)c.Role.CharId;
+            line.level = (uint)c.Role.Level;
+            line.strSenderName = c.Role.Name;
+            line.strTargetName = string.Empty;
+            line.data = data.ToArray();
+            line.num = line.data.Length;
+            List<Client> to = Systems.Others(c);
+            to.Add(c);
+            foreach (Client o in to)
+                o.Send(line);
+            Log.Info(c.Name, "world link " + type + " from '" + c.Role.Name + "' to " + to.Count + " player(s)");
+        }
     }
 }

@@ -9,13 +9,14 @@ namespace ServerStandIn
         public const int BagFull = 500123;
 
         /// <summary>Shows the client's text of that id: _System in the middle of the screen (UINormalTip),
-        /// ENOTICE_TALKBOX in a message window (UI_Message). 21/1 type 172.</summary>
-        public static void Tip(Client c, int stringId, TIPS_TYPE type)
+        /// ENOTICE_TALKBOX in a message window (UI_Message), its %s filled from args (split at U+3000). 21/1 type 172.</summary>
+        public static void Tip(Client c, int stringId, TIPS_TYPE type, string args = "")
         {
             MSGS2C_STRINGTABLEFORMATNOTIFY m = new MSGS2C_STRINGTABLEFORMATNOTIFY();
             m.notifyType = (byte)type;
             m.stringid = stringId;
-            m.data = new byte[0];
+            m.data = CONST.MyEncoding.GetBytes(args);
+            m.num = m.data.Length;
             Log.Info(c.Name, "tip " + stringId + " (" + type + ")");
             c.Send(m);
         }
