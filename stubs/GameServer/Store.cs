@@ -95,6 +95,9 @@ namespace ServerStandIn
         public List<AuctionLogRecord> AuctionLog { get; set; } = new List<AuctionLogRecord>();
         /// <summary>Guild contribution (EML_FAMILYCONT), spent on guild skills (Systems/GuildHQ.cs).</summary>
         public uint FamilyCont { get; set; }
+        /// <summary>Guild invitations are refused (the script variable ShieldFamilyInvite), and the day (yyyyMMdd) the guild's daily reward was taken (Systems/Guild.cs, GuildHQ.cs).</summary>
+        public bool ShieldFamilyInvite { get; set; }
+        public int FamilyRewardDay { get; set; }
         /// <summary>Worn equipment: Pos is the EQUIP_POS slot.</summary>
         public List<ItemRecord> Equips { get; set; } = new List<ItemRecord>();
         /// <summary>The depot's items: Pos is the depot slot.</summary>

@@ -53,14 +53,14 @@ public class GuildTests : IClassFixture<GuildTests.Two>
 /// <summary>The guild's HQ, offerings, boss and war windows on a seeded guild (jobs 49-51).</summary>
 public class GuildHallTests : IClassFixture<GuildHallTests.Seeded>
 {
-    /// <summary>Arden, with a sword, leads the Lions (funds 1500, one territory, boss scores, 60 of them on a past day) with 150 contribution; Bryn leads the Wolves.</summary>
+    /// <summary>Arden, with a sword, leads the Lions (funds 1500, one territory, boss scores, 60 of them on a past day) with 150 contribution; Cato, of no account, leads the Wolves, which take everyone; Bryn has no guild.</summary>
     public class Seeded : World
     {
         public Seeded() : base(HeroWith("\"Level\":10,\"Gold\":50000,\"FamilyCont\":150," + CombatTests.Sword).Replace("{\"NextAccountId\"", "{\"Guilds\":["
             + "{\"Id\":1,\"Name\":\"Lions\",\"Level\":1,\"LeaderId\":100001,\"Notice\":\"Welcome\",\"Money\":1500,\"Tokens\":120,\"Territories\":[1],"
             + "\"OccupyCount\":1,\"Members\":[{\"RoleId\":100001,\"Name\":\"Arden\",\"Level\":10,\"Occupation\":1,\"Job\":3,\"BossScore\":150,\"BossDay\":20200101,\"BossDayScore\":60}]},"
-            + "{\"Id\":2,\"Name\":\"Wolves\",\"Level\":1,\"LeaderId\":100002,\"Notice\":\"\",\"AutoJoin\":1,\"Tokens\":80,"
-            + "\"Members\":[{\"RoleId\":100002,\"Name\":\"Bryn\",\"Level\":1,\"Occupation\":2,\"Job\":3,\"BossScore\":40}]}],\"NextAccountId\"")) { }
+            + "{\"Id\":2,\"Name\":\"Wolves\",\"Level\":1,\"LeaderId\":100005,\"Notice\":\"\",\"AutoJoin\":1,\"Tokens\":80,"
+            + "\"Members\":[{\"RoleId\":100005,\"Name\":\"Cato\",\"Level\":1,\"Occupation\":2,\"Job\":3,\"BossScore\":40}]}],\"NextAccountId\"")) { }
     }
 
     const string Build = "_UIRoot/Center/UITrade/UITradeManage/UITradeBuild";
@@ -127,6 +127,37 @@ public class GuildHallTests : IClassFixture<GuildHallTests.Seeded>
         Assert.Contains("The guild boss is down! Your damage score 400, today 250;", output);
         Assert.Matches(@"role 100001 enters map 1 \(resource 1001, usage 0\)", world.Game.ServerLog);
         Assert.DoesNotContain("EXCEPTION", output);
+    }
+
+    [Fact]
+    public void TheDailyRewardIsPaidOnce_ThenRefusedWithTheTip()
+    {
+        string output = world.Run(Open + "dump " + Build + "/Btn_QD\ncall " + Build + " UITradeActive GetDailyReward\nwait 2\ndump " + Build + "/Btn_QD\n"
+            + "call " + Build + " UITradeActive GetDailyReward\n" + Tip);
+
+        Assert.Matches(@"Btn_QD\r?\n  sprRedTip", output);
+        Assert.Contains("guild daily reward: 100 contribution", world.Game.ServerLog);
+        Assert.Matches(@"Btn_QD\r?\n>", output);
+        Assert.Contains("You have taken today's guild reward.", output);
+        Assert.DoesNotContain("EXCEPTION", output);
+    }
+
+    [Fact]
+    public void AGuildIsJoinedByQuickJoin_ThenLeft()
+    {
+        const string Manage = "_UIRoot/Center/UITrade/UITradeManage";
+        GameSession.PlayerRun bryn = world.Second();
+        string joined = bryn.Run(Open + "call _UIRoot/Center/UITrade/UITradeList UITradeList _OnClick btn_QuickJoin\nwait 3\ncall " + Manage + " UIMyTrade _OnClick Btn_TradeInfo\nwait 2\n"
+            + "dump " + Manage + "/objTradeInfo\ncall " + Manage + " UIMyTrade _OnClick Btn_TradeList\nwait 2\n"
+            + "call " + Manage + "/UIOtherTradeList UITradeSocialInfo OnClick Btn_OireTrade\nwait 1\ncall _UIRoot/Center/UIMessageTip UI_Message _OnClick ButtonB\nwait 3\n");
+        string left = bryn.Run("dump _UIRoot/Center/UITrade\n");
+
+        Assert.Contains("Bryn joins guild 2 'Wolves' (2 members)", world.Game.ServerLog);
+        Assert.Contains("Cato", joined);
+        Assert.Contains("'Bryn' leaves guild 2 'Wolves' (1 left)", world.Game.ServerLog);
+        Assert.Contains("UITradeList", left);
+        Assert.DoesNotContain("UITradeManage", left);
+        Assert.DoesNotContain("EXCEPTION", joined + left);
     }
 
     [Fact]

@@ -17,6 +17,8 @@ namespace ServerStandIn
         public byte AutoJoin { get; set; }
         /// <summary>The guild's funds (building upgrades).</summary>
         public uint Money { get; set; }
+        /// <summary>The hunt's supplies in the guild's stores (GuildHQ.cs).</summary>
+        public uint Foods { get; set; }
         public List<GuildMember> Members { get; set; } = new List<GuildMember>();
         public List<GuildMember> Applicants { get; set; } = new List<GuildMember>();
         public List<GuildLog> Log { get; set; } = new List<GuildLog>();
@@ -98,6 +100,9 @@ namespace ServerStandIn
         public const uint LogJoined = 100256;
         public const uint LogNotice = 100257;
         public const uint LogLevel = 100275;
+        /// <summary>The stand-in's log text "%s left the guild" and tip "No guild takes new members at once now." (the client names none).</summary>
+        public const uint LogLeft = 100590;
+        private const int NoQuickJoin = 100591;
 
         // FAMILYERRORCODE as MSGS2C_FAMILY_CREATERESULT.result.
         private const byte Succeed = 1, LevelLow = 2, MoneyLow = 3, HasGuild = 4, NameRepeat = 5;
@@ -116,6 +121,14 @@ namespace ServerStandIn
                 yield return Of<MSGC2S_FAMILY_APPLYANSWER>();
                 yield return Of<MSGC2S_FAMILY_CHANGEVERIFYTYPE>();
                 yield return Of<MSGC2S_FAMILY_CHANGENOTICE>();
+                yield return Of<MSGC2S_FAMILY_FASTJOIN>();
+                yield return Of<MSGC2S_FAMILY_RECRUIT>();
+                yield return Of<MSGC2S_FAMILY_INVITE>();
+                yield return Of<MSGC2S_FAMILY_INVITEANSWER>();
+                yield return Of<MSGC2S_FAMILY_LEAVE>();
+                yield return Of<MSGC2S_FAMILY_SHIELDINVITESET>();
+                yield return Of<MSGC2S_FAMILY_QUESTALLLIST>();
+                yield return Of<MSGC2S_FAMILY_SEARCH2>();
             }
         }
 
@@ -149,6 +162,33 @@ namespace ServerStandIn
                     case 0x15:
                         ChangeNotice(c, MySerializer.Deserialize<MSGC2S_FAMILY_CHANGENOTICE>(body));
                         break;
+                    case 5:
+                        QuickJoin(c);
+                        break;
+                    case 9:
+                        Recruit(c);
+                        break;
+                    case 10:
+                        Invite(c, MySerializer.Deserialize<MSGC2S_FAMILY_INVITE>(body).beInvitedID);
+                        break;
+                    case 11:
+                        InviteAnswer(c, MySerializer.Deserialize<MSGC2S_FAMILY_INVITEANSWER>(body));
+                        break;
+                    case 12:
+                        Leave(c);
+                        break;
+                    case 0x18:
+                        c.Role.ShieldFamilyInvite = MySerializer.Deserialize<MSGC2S_FAMILY_SHIELDINVITESET>(body).isshield == 1;
+                        c.Save();
+                        Rewards.ScriptVar(c, "ShieldFamilyInvite", c.Role.ShieldFamilyInvite ? 1 : 0);
+                        Log.Info(c.Name, "guild invitations shielded: " + c.Role.ShieldFamilyInvite);
+                        break;
+                    case 0x2a:
+                        SendOthers(c, MySerializer.Deserialize<MSGC2S_FAMILY_QUESTALLLIST>(body).relation == 0 ? string.Empty : null);
+                        break;
+                    case 0x2b:
+                        SendOthers(c, (MySerializer.Deserialize<MSGC2S_FAMILY_SEARCH2>(body).szName ?? string.Empty).TrimEnd('\0'));
+                        break;
                 }
             }
         }
@@ -160,6 +200,7 @@ namespace ServerStandIn
             {
                 GuildRecord g = Of(c);
                 SendSync(c, g);
+                Rewards.ScriptVar(c, "ShieldFamilyInvite", c.Role.ShieldFamilyInvite ? 1 : 0);
                 if (g == null)
                     return;
                 GuildMember m = g.Member(c.Role.CharId);
@@ -267,6 +308,7 @@ namespace ServerStandIn
             info.rank = Ranked(c.Store).IndexOf(g) + 1;
             info.money = (int)g.Money;
             info.ucautojoin = g.AutoJoin;
+            info.foodscount = g.Foods;
             info.flcontributeweek = (uint)g.Members.Sum(m => m.Contribute);
             c.Send(info);
         }
@@ -539,6 +581,126 @@ namespace ServerStandIn
             foreach (Client o in OnlineMembers(g))
                 o.Send(n);
             Log.Info(c.Name, "guild " + g.Id + " notice: '" + g.Notice + "'");
+        }
+
+        /// <summary>Quick join: the first guild by rank that takes everyone (auto-join) and has room; none: the stand-in's tip.</summary>
+        private void QuickJoin(Client c)
+        {
+            GuildRecord g = Of(c) != null ? null : Ranked(c.Store).FirstOrDefault(o => o.AutoJoin == 1 && o.Members.Count < MaxMembers(c, o.Level));
+            if (g == null)
+            {
+                Notice.Tip(c, NoQuickJoin, TIPS_TYPE._System);
+                return;
+            }
+            GuildMember a = new GuildMember();
+            Snapshot(a, c.Role);
+            Join(c.Store, g, a);
+        }
+
+        /// <summary>An officer's call for members: a world chat line with the guild's link (its apply link).</summary>
+        private void Recruit(Client c)
+        {
+            GuildRecord g = Of(c);
+            if (g == null || g.Member(c.Role.CharId).Job < (byte)FAMILYJOB.FAMILYJOB_ADJUTANT)
+                return;
+            RecordWriter link = new RecordWriter();
+            link.Int((int)g.Id);
+            link.String(g.Name);
+            Chat.World(c, ChatDataType.CLIENT_LINK_FAMILY_RECRUIT, link.ToArray());
+        }
+
+        /// <summary>An invitation to the guild for an online role with no guild that does not shield them.</summary>
+        private void Invite(Client c, uint roleId)
+        {
+            GuildRecord g = Of(c);
+            Client to = OnlineRole(roleId);
+            if (g == null || to == null || Of(to) != null || to.Role.ShieldFamilyInvite)
+            {
+                Log.Info(c.Name, "guild invitation to " + roleId + ": refused (no guild, not online, in a guild or shielded)");
+                return;
+            }
+            MSGS2C_FAMILY_INVITE m = new MSGS2C_FAMILY_INVITE();
+            m.familyid = g.Id;
+            m.szFamilyName = g.Name;
+            m.inviterid = c.Role.CharId;
+            m.szInviterName = c.Role.Name;
+            m.famliyLevel = (byte)g.Level;
+            to.Send(m);
+            Log.Info(c.Name, "'" + c.Role.Name + "' invites '" + to.Role.Name + "' to guild " + g.Id);
+        }
+
+        /// <summary>The invitee's answer: 1 joins the inviter's guild when it has room.</summary>
+        private void InviteAnswer(Client c, MSGC2S_FAMILY_INVITEANSWER m)
+        {
+            GuildRecord g = Find(c.Store, m.inviterid);
+            if (m.answer != 1 || g == null || Of(c) != null || g.Members.Count >= MaxMembers(c, g.Level))
+            {
+                Log.Info(c.Name, "guild invitation of " + m.inviterid + ": answer " + m.answer + ", not joined");
+                return;
+            }
+            GuildMember a = new GuildMember();
+            Snapshot(a, c.Role);
+            Join(c.Store, g, a);
+        }
+
+        /// <summary>
+        /// The role leaves: it gets "guild gone" and its summary, the others the member's removal. A
+        /// leader hands the guild to the member of the highest job (then contribution); the last one out
+        /// ends the guild.
+        /// </summary>
+        private void Leave(Client c)
+        {
+            GuildRecord g = Of(c);
+            if (g == null)
+                return;
+            g.Members.Remove(g.Member(c.Role.CharId));
+            if (g.Members.Count == 0)
+                c.Store.Guilds.Remove(g);
+            else if (g.LeaderId == c.Role.CharId)
+            {
+                GuildMember next = g.Members.OrderByDescending(o => o.Job).ThenByDescending(o => o.Contribute).First();
+                next.Job = (byte)FAMILYJOB.FAMILYJOB_SHAIKH;
+                g.LeaderId = next.RoleId;
+            }
+            c.Save();
+            c.Send(new MSGS2C_FAMILY_DESTROY());
+            SendSync(c, null);
+            if (g.Members.Count > 0)
+            {
+                AddLog(g, LogLeft, c.Role.Name);
+                MSGS2C_FAMILY_REMOVEMEMBER rm = new MSGS2C_FAMILY_REMOVEMEMBER();
+                rm.roleid = c.Role.CharId;
+                foreach (Client o in OnlineMembers(g))
+                {
+                    o.Send(rm);
+                    o.Send(Members(g.Members));
+                    SendInfo(o, g);
+                }
+            }
+            Log.Info(c.Name, "'" + c.Role.Name + "' leaves guild " + g.Id + " '" + g.Name + "' (" + g.Members.Count + " left)");
+        }
+
+        /// <summary>The other guilds (the guild window's other-guilds tab, TradeSocialInfo): every one (search null: none, as no
+        /// relations between guilds are kept), or those whose name holds the text; each with its rank, no relation.</summary>
+        private void SendOthers(Client c, string search)
+        {
+            GuildRecord mine = Of(c);
+            List<GuildRecord> ranked = Ranked(c.Store);
+            MSGS2C_FAMILY_ALLLIST list = new MSGS2C_FAMILY_ALLLIST();
+            list.data = ranked.Where(g => g != mine && search != null && g.Name.Contains(search)).Select(g => new TradeSocialInfo
+            {
+                familyid = g.Id,
+                familyName = g.Name,
+                LeaderID = g.LeaderId,
+                szLeaderName = g.Member(g.LeaderId) == null ? string.Empty : g.Member(g.LeaderId).Name,
+                familylevel = (byte)g.Level,
+                number = (byte)g.Members.Count,
+                maxnumber = (byte)MaxMembers(c, g.Level),
+                rank = (uint)(ranked.IndexOf(g) + 1),
+            }).ToArray();
+            list.num = list.data.Length;
+            c.Send(list);
+            Log.Info(c.Name, "other guilds ('" + search + "'): " + list.num);
         }
     }
 }

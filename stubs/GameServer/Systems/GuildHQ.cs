@@ -27,6 +27,8 @@ namespace ServerStandIn
                 yield return Of<MSGC2S_FAMILY_QUESTDEPOTLIST>();
                 yield return Of<MSGC2S_FAMILY_DICE>();
                 yield return Of<MSGC2S_FAMILY_DICE_REWARD>();
+                yield return Of<MSGC2S_FAMILY_GETDAYREWARD>();
+                yield return Of<MSGC2S_FAMILY_UPPER_FOODS>();
             }
         }
 
@@ -61,6 +63,12 @@ namespace ServerStandIn
                     case 0x21:
                         TakeDice(c, g);
                         break;
+                    case 0x25:
+                        DayReward(c, g);
+                        break;
+                    case 0x31:
+                        Foods(c, g);
+                        break;
                 }
             }
         }
@@ -75,6 +83,47 @@ namespace ServerStandIn
                 if (g != null)
                     SendDiceVars(c, Today(g.Member(c.Role.CharId)));
             }
+            Rewards.ScriptVar(c, "familydayrewardstate", c.Role.FamilyRewardDay == Clock.Day ? 1 : 0);
+        }
+
+        /// <summary>
+        /// The guild's daily reward, once a day (UTC) a member: the guild contribution of its level's FamilyBase
+        /// daycostres (the one amount a day the table gives; the client shows none), the script value
+        /// familydayrewardstate 1 and the reward's message (20/10 type 33), which redraws the HQ's red tip.
+        /// </summary>
+        private static void DayReward(Client c, GuildRecord g)
+        {
+            if (g == null || c.Role.FamilyRewardDay == Clock.Day)
+            {
+                Log.Info(c.Name, "guild daily reward: " + (g == null ? "no guild" : "taken today"));
+                return;
+            }
+            XElement row = Guild.Config(c).Elements("FamilyBase").FirstOrDefault(e => Tables.Int(e, "level") == g.Level);
+            uint cont = row == null ? 0 : (uint)Tables.Int(row, "daycostres");
+            c.Role.FamilyRewardDay = Clock.Day;
+            Wallet.Gain(c, EMoneyList.EML_FAMILYCONT, cont);
+            c.Save();
+            Rewards.ScriptVar(c, "familydayrewardstate", 1);
+            c.Send(new MSGS2C_FAMILY(33));
+            Log.Info(c.Name, "guild daily reward: " + cont + " contribution, " + c.Role.FamilyCont + " now");
+        }
+
+        /// <summary>The hunt's supplies (HuntBoss costfoodid goods) the role holds go into the guild's stores, one each; REFRESHINFO (foodscount) to the members online.</summary>
+        private static void Foods(Client c, GuildRecord g)
+        {
+            XElement hunt = Guild.Config(c).Element("HuntBoss");
+            XElement food = hunt == null ? null : Bag.RowByIndex(c, Tables.Int(hunt, "costfoodid"));
+            int n = food == null ? 0 : Bag.Count(c, (string)food.Attribute("OrigName"));
+            if (g == null || n == 0 || !Bag.TakeByName(c, (string)food.Attribute("OrigName"), n))
+            {
+                Log.Info(c.Name, "guild supplies: none handed in");
+                return;
+            }
+            g.Foods += (uint)n;
+            c.Save();
+            foreach (Client o in Guild.OnlineMembers(g))
+                Guild.SendInfo(o, g);
+            Log.Info(c.Name, "guild supplies: " + n + " handed in, guild " + g.Id + " holds " + g.Foods);
         }
 
         private static TradeServerskill Skill(int id, int level)
