@@ -58,6 +58,10 @@ namespace ServerStandIn
         public List<uint> Friends { get; set; } = new List<uint>();
         public List<uint> Blacks { get; set; } = new List<uint>();
         public List<uint> FriendAsks { get; set; } = new List<uint>();
+        /// <summary>Friend requests need approval (the client's FriendNeedCensor), and the intimacy with each other role by its id (Systems/Relation.cs); the charm value (Systems/Charm.cs).</summary>
+        public bool FriendNeedCensor { get; set; }
+        public Dictionary<uint, int> Intimacy { get; set; } = new Dictionary<uint, int>();
+        public long Charm { get; set; }
         /// <summary>Join requests to the role's team are accepted at once (Systems/Team.cs).</summary>
         public bool TeamAutoAgree { get; set; }
         /// <summary>The role's mail (Systems/Mail.cs).</summary>

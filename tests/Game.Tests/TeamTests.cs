@@ -1,6 +1,7 @@
 using Xunit;
 
-/// <summary>A team between two friends (job 46): made, an invitation accepted, both in the panel, one leaves.</summary>
+/// <summary>A team between two friends (job 46): made, an invitation accepted, both in the panel, one leaves; joined through the
+/// recommended list; and the friend menu's power comparison (job 43).</summary>
 public class TeamTests : IClassFixture<TeamTests.Friends>
 {
     /// <summary>Arden and Bryn, friends, both in the map.</summary>
@@ -60,5 +61,22 @@ public class TeamTests : IClassFixture<TeamTests.Friends>
         Assert.Contains("Item_Team100001", joined);
         Assert.Contains("Item_Team100002", joined);
         Assert.DoesNotContain("EXCEPTION", list + leader + joined);
+    }
+
+    [Fact]
+    public void TheFriendMenusCompareOpensTheComparisonWithTheFriendsPower()
+    {
+        const string Social = "_UIRoot/Center/UISocialMail";
+        // The friend rows are drawn when a tab is shown; the first showing can come before the list's rows are set up, so tap the friends tab again.
+        string output = world.Run("call _UIRoot/Bottom/UIBottom UIBottom_new _OnClick Btn_Social\nwait 1\ncall " + Social + "/PSocial UISocialNew _OnClick T_CR\nwait 1\n"
+            + "call " + Social + "/PSocial UISocialNew _OnClick T_HY\nwait 1\n"
+            + "call " + Social + "/PSocial UISocialNew _OnCheckRoleInfo " + Social + "/PSocial/RoleList/Wrap/ItemRole0\n"
+            + "call " + Social + "/PSocial UISocialNew _OnClick p_compareFinghting\nwait 2\ndump _UIRoot/Center/UICompareFP\n"
+            + "call _UIRoot/Center/UICompareFP UICompareZL Hide\n");
+
+        Assert.Contains("compare with 100002 (Bryn): power 0", world.Game.ServerLog);
+        Assert.Matches(@"lab_friendName  \[label ""Bryn""\]\s+lab_allZL  \[label ""Total power: 0""\]", output);
+        Assert.Contains("lab_ZLState  [label \"Strengthen gear to +5([ff0000]0[-]/5)\"]", output);
+        Assert.DoesNotContain("EXCEPTION", output);
     }
 }

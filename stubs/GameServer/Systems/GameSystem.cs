@@ -93,6 +93,7 @@ namespace ServerStandIn
             new Chat(),
             new Team(),
             new Relation(),
+            new Charm(),
             new Mail(),
             new Invite(),
             new Totem(),

@@ -290,7 +290,7 @@ namespace ServerStandIn
             sync.familylevel = g == null ? 0 : (uint)g.Level;
             sync.szFamilyName = g == null ? string.Empty : g.Name;
             sync.szFamilyJob = g == null ? (byte)0 : g.Member(c.Role.CharId).Job;
-            sync.friendapplyallow = 1; // the client's default (DataManager.FriendNeedCensor false)
+            sync.friendapplyallow = c.Role.FriendNeedCensor ? 0 : 1; // the role's friend approval setting (Relation.cs)
             c.Send(sync);
         }
 

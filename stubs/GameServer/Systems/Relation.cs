@@ -11,7 +11,10 @@ namespace ServerStandIn
     /// block list (2); removing sends 3. On entering, the role gets its friends with the waiting
     /// requests (7, a request marked by its applytime) and its block list. The recommend list is
     /// the other roles online that are neither friends nor blocked. A friend offline shows when it
-    /// left (RoleRecord.LeftAt); its friends online are told when it leaves.
+    /// left (RoleRecord.LeftAt); its friends online are told when it leaves. The approval setting
+    /// (type 7) flips and is kept on the role (its flag also goes with the guild summary on entering).
+    /// Intimacy between two roles is kept on both (Intimacy, by the other's id): asked (19) it is
+    /// sent back; a gift of flowers (20) adds the intimacy table's Flower AddValue a flower to both.
     /// </summary>
     public class Relation : GameSystem
     {
@@ -27,6 +30,9 @@ namespace ServerStandIn
                 yield return Of<MSGC2S_NRELATION_DEL>();
                 yield return Of<MSGC2S_NRELATION_FRIENDS_RECOMMENDREQ>();
                 yield return Of<MSGC2S_NRELATION_FRIENDS_SEARCH>();
+                yield return Of<MSGC2S_NRELATION_FRIEND_APPLYALLOWED>();
+                yield return Of<MSGC2S_NRELATION_INTIMACY>();
+                yield return Of<MSGC2S_NRELATION_FLOWER_ADD_INTIMACY>();
             }
         }
 
@@ -153,6 +159,42 @@ namespace ServerStandIn
                         answer.serchData = found == null ? new FriendRecommendInfo { szCharName = string.Empty } : Recommend(found);
                         c.Send(answer);
                         Log.Info(c.Name, "friend search '" + name + "': " + (found == null ? "none" : "role " + found.CharId));
+                        break;
+                    }
+                case 7:
+                    me.FriendNeedCensor = !me.FriendNeedCensor;
+                    c.Save();
+                    c.Send(new MSGS2C_NRELATION_FRIEND_APPLYALLOWED { allowedflag = me.FriendNeedCensor ? 0u : 1u });
+                    Log.Info(c.Name, "friend requests need approval: " + me.FriendNeedCensor);
+                    break;
+                case 19:
+                    {
+                        uint id = MySerializer.Deserialize<MSGC2S_NRELATION_INTIMACY>(body).nID;
+                        c.Send(new MSGS2C_NRELATION_INTIMACY { nID = id, nIntimacyValue = me.Intimacy.GetValueOrDefault(id) });
+                        Log.Info(c.Name, "intimacy with " + id + ": " + me.Intimacy.GetValueOrDefault(id));
+                        break;
+                    }
+                case 20:
+                    {
+                        MSGC2S_NRELATION_FLOWER_ADD_INTIMACY m = MySerializer.Deserialize<MSGC2S_NRELATION_FLOWER_ADD_INTIMACY>(body);
+                        System.Xml.Linq.XElement flower = c.Tables.Row("intimacy", "Flower", "GoodsIndex", m.nGoodsIndex);
+                        System.Xml.Linq.XElement goods = Bag.RowByIndex(c, m.nGoodsIndex);
+                        RoleRecord other = c.Store.FindRole(r => r.CharId == m.nFriendID);
+                        if (flower == null || goods == null || other == null || !me.Friends.Contains(other.CharId) || m.nCount <= 0
+                            || !Bag.TakeByName(c, (string)goods.Attribute("OrigName"), m.nCount))
+                        {
+                            Log.Info(c.Name, "flowers " + m.nGoodsIndex + " x" + m.nCount + " to " + m.nFriendID + ": refused");
+                            return;
+                        }
+                        int value = me.Intimacy.GetValueOrDefault(other.CharId) + Tables.Int(flower, "AddValue") * m.nCount;
+                        me.Intimacy[other.CharId] = value;
+                        other.Intimacy[me.CharId] = value;
+                        c.Save();
+                        c.Send(new MSGS2C_NRELATION_UPDATE_INTIMACY { nFriendID = other.CharId, nValue = value, nAddType = 1, nFlowerIndex = m.nGoodsIndex });
+                        Client there = Online(other.CharId);
+                        if (there != null)
+                            there.Send(new MSGS2C_NRELATION_UPDATE_INTIMACY { nFriendID = me.CharId, nValue = value, nAddType = 1, nFlowerIndex = m.nGoodsIndex });
+                        Log.Info(c.Name, "'" + me.Name + "' gives " + m.nCount + " flower(s) to '" + other.Name + "': intimacy " + value);
                         break;
                     }
             }
