@@ -69,6 +69,8 @@ namespace ServerStandIn
         /// <summary>Invitation codes (Systems/Invite.cs): the role whose code this role bound, and the roles that bound this role's code.</summary>
         public uint InvitedBy { get; set; }
         public List<uint> Invitees { get; set; } = new List<uint>();
+        /// <summary>The welfare invitation rewards taken: 0 the bound role's, type x 100 + index a goal's (Systems/Invite.cs).</summary>
+        public List<int> InviteRewards { get; set; } = new List<int>();
         /// <summary>The other currencies (EMoneyList values below EML_MAX), by type.</summary>
         public Dictionary<int, uint> Currencies { get; set; } = new Dictionary<int, uint>();
         public List<GearRecord> Runes { get; set; } = new List<GearRecord>();
