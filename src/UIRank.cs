@@ -744,11 +744,20 @@ public class UIRankTitle : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Clears both flags and returns false.
+	/// RewardTip: the main player holds a rank title; RedTip (returned): one of them is not taken yet (state 0).
 	/// </summary>
 	public static bool CheckRedTip()
 	{
         UIRankTitle.RewardTip = false;
-        return UIRankTitle.RedTip = false;
+        UIRankTitle.RedTip = false;
+        foreach (RankTitleServerInfo info in UnitySingleton<DataManager>.Instance.rankTitleList)
+        {
+            if (info.roleid == UnitySingleton<PlayerManager>.Instance.MainPlayerID)
+            {
+                UIRankTitle.RewardTip = true;
+                UIRankTitle.RedTip |= info.state == 0;
+            }
+        }
+        return UIRankTitle.RedTip;
 	}
 }

@@ -126,6 +126,8 @@ namespace ServerStandIn
         public List<uint> Titles { get; set; } = new List<uint>();
         public uint UseTitleId { get; set; }
         public uint ShowTitleId { get; set; }
+        /// <summary>The rank lists (ERANKLIST) whose rank title the role took (Systems/Rank.cs).</summary>
+        public List<int> RankTitles { get; set; } = new List<int>();
         /// <summary>The fashion pieces owned (index -> star) and worn (EFashionPos -> index) (Systems/Fashion.cs).</summary>
         public Dictionary<uint, int> Fashions { get; set; } = new Dictionary<uint, int>();
         public Dictionary<int, uint> FashionWorn { get; set; } = new Dictionary<int, uint>();

@@ -65,12 +65,12 @@ public class MetaTests : IClassFixture<MetaTests.Powered>
     {
         string output = world.Run("call _UIRoot UIManager Open UIArena\nwait 0.5\ncall _UIRoot/Center/UIArena UIArena _OnClick Btn_Rank\nwait 0.5\n"
             + "call _UIRoot/Center/UIRank UIRank _OnClick LBtn_2\nwait 0.5\ndump _UIRoot/Center/UIRank\n"
-            + "call _UIRoot/Center/UIRank UIRank _OnClick Btn_Title\nwait 0.5\ndump _UIRoot/Center/UIMessageTip\n"
-            + "call _UIRoot/Center/UIMessageTip UI_Message _OnClick ButtonA\ncall _UIRoot/Center/UIRank UIRank Hide\n");
+            + "call _UIRoot/Center/UIRank UIRank _OnClick Btn_Title\nwait 0.5\ndump _UIRoot/Center/UIRank/UITitle\ncall _UIRoot/Center/UIRank UIRank Hide\n");
 
         Assert.Contains("Lab_Name  [label \"Arden\"]", output);
         Assert.Contains("Lab_MyRank  [label \"My rank: 1\"]", output);
-        Assert.Contains("There are no rank titles yet.", output);
+        // The rank titles: the first of the level list holds its title (MiscConfig RankTitle).
+        Assert.Matches(@"Lab_Name  \[label ""Highest level""\]\s+Lab_Player  \[label ""\w+""\]", output);
         Assert.DoesNotContain("EXCEPTION", output);
     }
 
