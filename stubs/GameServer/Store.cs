@@ -104,6 +104,8 @@ namespace ServerStandIn
         /// <summary>Guild invitations are refused (the script variable ShieldFamilyInvite), and the day (yyyyMMdd) the guild's daily reward was taken (Systems/Guild.cs, GuildHQ.cs).</summary>
         public bool ShieldFamilyInvite { get; set; }
         public int FamilyRewardDay { get; set; }
+        /// <summary>The day (yyyyMMdd) the city owner's daily reward was taken (Systems/GuildWar.cs).</summary>
+        public int FvfRewardDay { get; set; }
         /// <summary>Worn equipment: Pos is the EQUIP_POS slot.</summary>
         public List<ItemRecord> Equips { get; set; } = new List<ItemRecord>();
         /// <summary>The depot's items: Pos is the depot slot.</summary>

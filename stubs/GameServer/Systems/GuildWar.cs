@@ -17,11 +17,40 @@ namespace ServerStandIn
             get
             {
                 yield return Of<MSGC2S_NEWFVF_QUESTFVFINFO>();
+                yield return Of<MSGC2S_NEWFVF_REWARD>();
             }
+        }
+
+        /// <summary>The city's owner: the guild that took it most often (none: null).</summary>
+        private static GuildRecord Owner(Store store)
+        {
+            return store.Guilds.Where(g => g.OccupyCount > 0).OrderByDescending(g => g.OccupyCount).FirstOrDefault();
         }
 
         public override void Handle(Client c, byte param, byte type, byte[] body)
         {
+            // The city owner's daily reward (type 0, UITradeBattle): once a UTC day a member of the owning guild gets the
+            // TradeConfig TardeBattle WinnerReward goods; the script value FVFDailyRwd 1 and 20/111 type 13 (the red tip redrawn).
+            if ((param, type) == Of<MSGC2S_NEWFVF_REWARD>())
+            {
+                lock (c.Store.Guilds)
+                {
+                    GuildRecord mine = Guild.Of(c);
+                    if (MySerializer.Deserialize<MSGC2S_NEWFVF_REWARD>(body).nRewardType != 0 || mine == null || mine != Owner(c.Store) || c.Role.FvfRewardDay == Clock.Day)
+                    {
+                        Log.Info(c.Name, "city owner's reward: refused (not the owner's member, taken today or an allotment)");
+                        return;
+                    }
+                    c.Role.FvfRewardDay = Clock.Day;
+                    foreach (XElement r in Guild.Config(c).Elements("TardeBattle").Elements("WinnerReward"))
+                        Bag.GiveByIndex(c, Tables.Int(r, "goodIndex"), Tables.Int(r, "goodNum"));
+                    c.Save();
+                    Rewards.ScriptVar(c, "FVFDailyRwd", 1);
+                    c.Send(new MSGS2C_NEWFVF((byte)NEWFVF_MSG_TYPE.NEWFVF_REWARD_SELECT));
+                    Log.Info(c.Name, "city owner's daily reward taken");
+                }
+                return;
+            }
             lock (c.Store.Guilds)
             {
                 GuildRecord mine = Guild.Of(c);
@@ -40,6 +69,7 @@ namespace ServerStandIn
                 list.data = c.Tables.Rows("territory", "PkArea").Select(e => Territory(c.Store, Tables.Int(e, "mapid"))).ToArray();
             list.num = list.data.Length;
             c.Send(list);
+            Rewards.ScriptVar(c, "FVFDailyRwd", c.Role.FvfRewardDay == Clock.Day ? 1 : 0);
         }
 
         private static MyTradeOccupiedInfo Territory(Store store, int mapId)
@@ -74,7 +104,7 @@ namespace ServerStandIn
         /// <summary>The city (NEWFVF_BASE_INFO): the guild that took it most often holds it; its leader is the lord.</summary>
         private static void SendCity(Client c)
         {
-            GuildRecord owner = c.Store.Guilds.Where(g => g.OccupyCount > 0).OrderByDescending(g => g.OccupyCount).FirstOrDefault();
+            GuildRecord owner = Owner(c.Store);
             GuildMember lord = owner == null ? null : owner.Member(owner.LeaderId);
             MSGS2C_NEWFVF_ALLINFO city = new MSGS2C_NEWFVF_ALLINFO();
             city.nOwnerFamilyID = owner == null ? 0 : owner.Id;
