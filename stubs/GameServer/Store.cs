@@ -58,11 +58,19 @@ namespace ServerStandIn
         public List<uint> Friends { get; set; } = new List<uint>();
         public List<uint> Blacks { get; set; } = new List<uint>();
         public List<uint> FriendAsks { get; set; } = new List<uint>();
+        /// <summary>Friend requests need approval (the client's FriendNeedCensor), and the intimacy with each other role by its id (Systems/Relation.cs); the charm value (Systems/Charm.cs).</summary>
+        public bool FriendNeedCensor { get; set; }
+        public Dictionary<uint, int> Intimacy { get; set; } = new Dictionary<uint, int>();
+        public long Charm { get; set; }
+        /// <summary>Join requests to the role's team are accepted at once (Systems/Team.cs).</summary>
+        public bool TeamAutoAgree { get; set; }
         /// <summary>The role's mail (Systems/Mail.cs).</summary>
         public List<MailRecord> Mails { get; set; } = new List<MailRecord>();
         /// <summary>Invitation codes (Systems/Invite.cs): the role whose code this role bound, and the roles that bound this role's code.</summary>
         public uint InvitedBy { get; set; }
         public List<uint> Invitees { get; set; } = new List<uint>();
+        /// <summary>The welfare invitation rewards taken: 0 the bound role's, type x 100 + index a goal's (Systems/Invite.cs).</summary>
+        public List<int> InviteRewards { get; set; } = new List<int>();
         /// <summary>The other currencies (EMoneyList values below EML_MAX), by type.</summary>
         public Dictionary<int, uint> Currencies { get; set; } = new Dictionary<int, uint>();
         public List<GearRecord> Runes { get; set; } = new List<GearRecord>();
@@ -110,6 +118,11 @@ namespace ServerStandIn
         public List<AuctionLogRecord> AuctionLog { get; set; } = new List<AuctionLogRecord>();
         /// <summary>Guild contribution (EML_FAMILYCONT), spent on guild skills (Systems/GuildHQ.cs).</summary>
         public uint FamilyCont { get; set; }
+        /// <summary>Guild invitations are refused (the script variable ShieldFamilyInvite), and the day (yyyyMMdd) the guild's daily reward was taken (Systems/Guild.cs, GuildHQ.cs).</summary>
+        public bool ShieldFamilyInvite { get; set; }
+        public int FamilyRewardDay { get; set; }
+        /// <summary>The day (yyyyMMdd) the city owner's daily reward was taken (Systems/GuildWar.cs).</summary>
+        public int FvfRewardDay { get; set; }
         /// <summary>Worn equipment: Pos is the EQUIP_POS slot.</summary>
         public List<ItemRecord> Equips { get; set; } = new List<ItemRecord>();
         /// <summary>The depot's items: Pos is the depot slot.</summary>
@@ -139,6 +152,8 @@ namespace ServerStandIn
         public List<uint> Titles { get; set; } = new List<uint>();
         public uint UseTitleId { get; set; }
         public uint ShowTitleId { get; set; }
+        /// <summary>The rank lists (ERANKLIST) whose rank title the role took (Systems/Rank.cs).</summary>
+        public List<int> RankTitles { get; set; } = new List<int>();
         /// <summary>The fashion pieces owned (index -> star) and worn (EFashionPos -> index) (Systems/Fashion.cs).</summary>
         public Dictionary<uint, int> Fashions { get; set; } = new Dictionary<uint, int>();
         /// <summary>The fashion's extra level and experience, from decomposed pieces (newfashion ExtraProp).</summary>
