@@ -66,7 +66,7 @@ public class UIAchieveReach : UIWindow
             bShow = true;
             labName.text = UnitySingleton<DataManager>.Instance.GetString(info.StringID);
             labPoint.text = info.Point.ToString();
-            labReward.text = UnitySingleton<DataManager>.Instance.GetString(info.TextID);
+            labReward.text = string.Format(UnitySingleton<DataManager>.Instance.GetString(info.TextID), info.FinalValue);
             Icon.spriteName = info.Icon;
 
             // Removed only after the labels are filled, so the shown goal is the one taken off.
