@@ -123,6 +123,10 @@ namespace ServerStandIn
         public int FamilyRewardDay { get; set; }
         /// <summary>The day (yyyyMMdd) the city owner's daily reward was taken (Systems/GuildWar.cs).</summary>
         public int FvfRewardDay { get; set; }
+        /// <summary>The guild quests (Systems/GuildQuest.cs): the day (yyyyMMdd) they count for, the quests handed in that day (familyDQ) and the turntable rewards taken (familyTQ).</summary>
+        public int FamilyQuestDay { get; set; }
+        public int FamilyQuests { get; set; }
+        public int FamilyTurns { get; set; }
         /// <summary>Worn equipment: Pos is the EQUIP_POS slot.</summary>
         public List<ItemRecord> Equips { get; set; } = new List<ItemRecord>();
         /// <summary>The depot's items: Pos is the depot slot.</summary>

@@ -114,6 +114,7 @@ namespace ServerStandIn
             new Auction(),
             new Guild(),
             new GuildHQ(),
+            new GuildQuest(),
             new GuildLeague(),
             new GuildWar(),
             new GuildBoss(),

@@ -201,7 +201,7 @@ namespace ServerStandIn
                 int state = 0;
                 if (run != null && (string)q.Attribute("SendNpc") == npc.Name)
                     state = Met(q, run) ? ChoiceHandIn : ChoiceDoing;
-                else if (run == null && (string)q.Attribute("GetNpc") == npc.Name && CanAccept(c.Role, q) && Adventure.Allows(c, q))
+                else if (run == null && (string)q.Attribute("GetNpc") == npc.Name && CanAccept(c.Role, q) && Allows(c, q))
                     state = ChoiceAccept;
                 if (state == 0)
                     continue;
@@ -250,7 +250,7 @@ namespace ServerStandIn
         {
             XElement q = Find(c.Tables, (int)m.groupID, (int)m.questID);
             Shape npc = MapShapes.Find(m.npcID);
-            if (q == null || Running(c.Role, (int)m.groupID, (int)m.questID) != null || !CanAccept(c.Role, q) || !Adventure.Allows(c, q)
+            if (q == null || Running(c.Role, (int)m.groupID, (int)m.questID) != null || !CanAccept(c.Role, q) || !Allows(c, q)
                 || m.npcID != 0 && (npc == null || npc.Name != (string)q.Attribute("GetNpc")))
             {
                 Log.Info(c.Name, "accept of quest " + m.groupID + "/" + m.questID + " at npc " + m.npcID + " refused");
@@ -342,6 +342,12 @@ namespace ServerStandIn
                 Log.Info(c.Name, "hand-in of quest " + m.groupID + "/" + m.questID + " at npc " + m.npcID + " refused");
                 return;
             }
+            HandOver(c, q, run);
+        }
+
+        /// <summary>Pays a running quest whose goals are met (its goods, experience and its system's reward), logs it (<see cref="Finish"/>) and saves.</summary>
+        public static void HandOver(Client c, XElement q, QuestRecord run)
+        {
             RoleRecord role = c.Role;
             List<string> paid = new List<string>();
             XElement pay = q.Element("Pay");
@@ -367,6 +373,8 @@ namespace ServerStandIn
                 paid.Add(Treasure.Finish(c));
             if (Tables.Int(q, "Type") == (int)EQuestType.QUESTTYPE_ADVENTURE)
                 paid.Add(Adventure.Finish(c, q));
+            if (Tables.Int(q, "Type") == (int)EQuestType.QUESTTYPE_FAMILY || Tables.Int(q, "Type") == (int)EQuestType.QUESTTYPE_FAMILYTTable)
+                paid.Add(GuildQuest.Finish(c, q));
             Finish(c, run);
             c.Save();
             Log.Info(c.Name, "'" + role.Name + "' hands in quest " + run.Group + "/" + run.Id + ": " + string.Join(", ", paid));
@@ -545,6 +553,12 @@ namespace ServerStandIn
                 w.Int(Tables.Int(r, "Type"));
                 w.ULong((ulong)Tables.Int(r, "Value"));
             }
+        }
+
+        /// <summary>An adventure quest while its adventure is under way, a guild quest while the role's guild and daily count allow it.</summary>
+        private static bool Allows(Client c, XElement q)
+        {
+            return Adventure.Allows(c, q) && GuildQuest.Allows(c, q);
         }
 
         /// <summary>Handed in fewer times than it may be taken again (RedoTimes, none by default), its pre-quests handed in and the role's level enough.</summary>
