@@ -693,7 +693,7 @@ public class TDepotLog
 		{
 			// time is in seconds since the Unix epoch. 621355968000000000 is that epoch in .NET
 			// ticks, and each second is 10,000,000 ticks.
-			DateTime st = new DateTime(621355968000000000 + time * 10000000);
+			DateTime st = new DateTime(621355968000000000 + time * 10000000L);
 			return st.ToString(DataManager.Instance.GetString(510606));
 		}
 	}

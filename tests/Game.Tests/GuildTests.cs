@@ -53,10 +53,10 @@ public class GuildTests : IClassFixture<GuildTests.Two>
 /// <summary>The guild's HQ, offerings, boss and war windows on a seeded guild (jobs 49-51).</summary>
 public class GuildHallTests : IClassFixture<GuildHallTests.Seeded>
 {
-    /// <summary>Arden, with a sword, leads the Lions (funds 1500, one territory, boss scores, 60 of them on a past day) with 150 contribution; Cato, of no account, leads the Wolves, which take everyone; Bryn has no guild.</summary>
+    /// <summary>Arden, with a sword and a guild blade (for the depot) in the bag, leads the Lions (funds 1500, one territory, boss scores, 60 of them on a past day) with 150 contribution; Cato, of no account, leads the Wolves, which take everyone; Bryn has no guild.</summary>
     public class Seeded : World
     {
-        public Seeded() : base(HeroWith("\"Level\":10,\"Gold\":50000,\"FamilyCont\":150," + CombatTests.Sword).Replace("{\"NextAccountId\"", "{\"Guilds\":["
+        public Seeded() : base(HeroWith("\"Level\":10,\"Gold\":50000,\"FamilyCont\":150,\"Items\":[{\"Id\":501,\"Pos\":20,\"Name\":\"guild_blade\"}]," + CombatTests.Sword).Replace("{\"NextAccountId\"", "{\"Guilds\":["
             + "{\"Id\":1,\"Name\":\"Lions\",\"Level\":1,\"LeaderId\":100001,\"Notice\":\"Welcome\",\"Money\":1500,\"Tokens\":120,\"Territories\":[1],"
             + "\"OccupyCount\":1,\"Members\":[{\"RoleId\":100001,\"Name\":\"Arden\",\"Level\":10,\"Occupation\":1,\"Job\":3,\"BossScore\":150,\"BossDay\":20200101,\"BossDayScore\":60}]},"
             + "{\"Id\":2,\"Name\":\"Wolves\",\"Level\":1,\"LeaderId\":100005,\"Notice\":\"\",\"AutoJoin\":1,\"Tokens\":80,"
@@ -158,6 +158,20 @@ public class GuildHallTests : IClassFixture<GuildHallTests.Seeded>
         Assert.Contains("UITradeList", left);
         Assert.DoesNotContain("UITradeManage", left);
         Assert.DoesNotContain("EXCEPTION", joined + left);
+    }
+
+    [Fact]
+    public void AnEquipmentPieceIsDonatedToTheDepot_ForItsDepotPoints()
+    {
+        const string Depot = Build + "/TradeDepot";
+        string output = world.Run(Open + "click " + Build + "/TradeBuild/textureBg/Item_Build2\nwait 1\ncall " + Depot + " UITradeDepot _OnClick Btn_JX\nwait 1\n"
+            + "click " + Depot + "/UIDonate/ItemsDonate/Item_De_1\nwait 1\ncall _UIRoot/Center/UIGoodTip UIGoodsTips _OnClick Btn_JX\nwait 1\n"
+            + "dump " + Depot + "/Obj0\ndump " + Depot + "/PanelLog\ncall " + Depot + " UITradeDepot _OnClick BtnClose\n");
+
+        Assert.Contains("depot donation: guild_blade for 640 depot points", world.Game.ServerLog);
+        Assert.Contains("LabCurScore  [label \"640\"]", output);
+        Assert.Contains("Arden: Donate [cc66ff]Guild Blade", output);
+        Assert.DoesNotContain("EXCEPTION", output);
     }
 
     [Fact]

@@ -32,6 +32,9 @@ namespace ServerStandIn
         public uint PrayScore { get; set; }
         /// <summary>The red packets its members sent (RedPacket.cs).</summary>
         public List<RedPacketRecord> RedPackets { get; set; } = new List<RedPacketRecord>();
+        /// <summary>The depot (GuildHQ.cs): the goods donated, each under its own base index, and its log.</summary>
+        public List<DepotGoods> Depot { get; set; } = new List<DepotGoods>();
+        public List<DepotLog> DepotLog { get; set; } = new List<DepotLog>();
 
         public GuildMember Member(uint roleId)
         {
@@ -74,6 +77,22 @@ namespace ServerStandIn
         /// <summary>The red packets (RedPacket.cs): the day (yyyyMMdd) and the gems sent in packets that day.</summary>
         public int RedDay { get; set; }
         public int RedSent { get; set; }
+    }
+
+    /// <summary>A depot entry: its base index (the client's key for it) and the item.</summary>
+    public class DepotGoods
+    {
+        public uint Base { get; set; }
+        public ItemRecord Item { get; set; }
+    }
+
+    /// <summary>A depot log line as TDepotLog reads it: type 0 donated, 1 exchanged, 2 cleared; the goods index and the member.</summary>
+    public class DepotLog
+    {
+        public int Type { get; set; }
+        public uint Time { get; set; }
+        public uint Goods { get; set; }
+        public string User { get; set; } = string.Empty;
     }
 
     /// <summary>One log line: a language id and its %s arguments (joined with U+3000, as DataManager.GetString splits them).</summary>

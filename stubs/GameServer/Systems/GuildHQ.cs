@@ -25,6 +25,9 @@ namespace ServerStandIn
                 yield return Of<MSGC2S_FAMILY_QUESTPRAYINFO>();
                 yield return Of<MSGC2S_FAMILY_PRAY>();
                 yield return Of<MSGC2S_FAMILY_QUESTDEPOTLIST>();
+                yield return Of<MSGC2S_FAMILY_DONATEDEPOTGOODS>();
+                yield return Of<MSGC2S_FAMILY_EXCHANGEDEPOTGOODS>();
+                yield return Of<MSGC2S_FAMILY_DELETEDEPOTLIST>();
                 yield return Of<MSGC2S_FAMILY_DICE>();
                 yield return Of<MSGC2S_FAMILY_DICE_REWARD>();
                 yield return Of<MSGC2S_FAMILY_GETDAYREWARD>();
@@ -57,6 +60,15 @@ namespace ServerStandIn
                     case 100:
                         SendDepot(c, g);
                         break;
+                    case 101:
+                        Donate(c, g, MySerializer.Deserialize<MSGC2S_FAMILY_DONATEDEPOTGOODS>(body).goodsid);
+                        break;
+                    case 102:
+                        Exchange(c, g, MySerializer.Deserialize<MSGC2S_FAMILY_EXCHANGEDEPOTGOODS>(body));
+                        break;
+                    case 103:
+                        Clear(c, g, MySerializer.Deserialize<MSGC2S_FAMILY_DELETEDEPOTLIST>(body).goodsIndex);
+                        break;
                     case 0x20:
                         Roll(c, g, MySerializer.Deserialize<MSGC2S_FAMILY_DICE>(body).nType);
                         break;
@@ -77,6 +89,7 @@ namespace ServerStandIn
         public override void Entered(Client c)
         {
             Wallet.Gain(c, EMoneyList.EML_FAMILYCONT, 0);
+            Wallet.Gain(c, EMoneyList.EML_FAMILYDEPOT, 0);
             lock (c.Store.Guilds)
             {
                 GuildRecord g = Guild.Of(c);
@@ -261,19 +274,152 @@ namespace ServerStandIn
             Log.Info(c.Name, "offering " + index + " for " + Tables.Int(good, "Price") + " " + type + ": " + (m.PrayGold + m.PrayGem) + " today, altar score " + g.PrayScore);
         }
 
-        /// <summary>
-        /// The guild depot (UITradeDepot.SetData): the goods in it and its log. Goods reach it only from
-        /// the bag (DONATEDEPOTGOODS), whose items this store does not keep, so it holds none.
-        /// </summary>
+        // ---- the depot (UITradeDepot, UITradeDepotGoods) ----
+
+        /// <summary>Goods.StepValue: an equipment piece's donation value by its step, rated by its quality (Goods.GetDonorValue).</summary>
+        private static readonly int[] StepValue = { 0, 0, 0, 0, 640, 990, 1490, 2170, 3090, 4300, 5880, 7860, 9410, 11510, 13740, 17400 };
+        /// <summary>The depot's built-in entry (UITradeDepot.TheFirstIndex) and its price in depot points a unit (AskDH).</summary>
+        private const int CrateIndex = 100074;
+        private const uint CratePrice = 2000;
+        // TDepotLog.type: donated, exchanged, cleared.
+        private const int LogDonated = 0, LogExchanged = 1, LogCleared = 2;
+
+        /// <summary>The guild depot (UITradeDepot.SetData): its goods (base index, goods index, base index, the item) and its log.</summary>
         private static void SendDepot(Client c, GuildRecord g)
         {
             RecordWriter w = new RecordWriter();
-            w.Int(0);                       // goods
-            w.Int(0);                       // log lines
+            List<DepotGoods> goods = g == null ? new List<DepotGoods>() : g.Depot;
+            w.Int(goods.Count);
+            foreach (DepotGoods d in goods)
+            {
+                w.UInt(d.Base);
+                w.UInt(GoodsIndex(c, d.Item));
+                w.UInt(d.Base);
+                w.Bytes(Bag.GoodsBytes(d.Item));
+            }
+            List<DepotLog> log = g == null ? new List<DepotLog>() : g.DepotLog;
+            w.Int(log.Count);
+            foreach (DepotLog l in log)
+            {
+                w.Int(l.Type);
+                w.UInt(l.Time);
+                w.UInt(l.Goods);
+                w.String(l.User);
+            }
             MSGS2C_FAMILY_SENDDEPOTLIST list = new MSGS2C_FAMILY_SENDDEPOTLIST();
             list.data = w.ToArray();
             list.num = list.data.Length;
             c.Send(list);
+        }
+
+        /// <summary>
+        /// A bag equipment piece that qualifies (Goods.CanDonor: not bound, not upgraded; quality and step at
+        /// least 4, a star unless a type 5, 9 or 10) goes into the depot; its donation value in depot
+        /// points (EML_FAMILYDEPOT) to the role; UPDATEDEPOTGOODS {added} to the members online.
+        /// </summary>
+        private static void Donate(Client c, GuildRecord g, uint id)
+        {
+            ItemRecord item = c.Role.Items.FirstOrDefault(i => i.Id == id);
+            int value = item == null || Bag.Prop(item, EGOODS_ADDON_PRO.EGAP_BIND_STATE) != 0 || Bag.Prop(item, EGOODS_ADDON_PRO.EGAP_UPGRADE_LEVEL) > 0 ? 0 : DonorValue(Bag.Row(c, item.Name));
+            if (g == null || value == 0)
+            {
+                Log.Info(c.Name, "depot donation of item " + id + ": " + (g == null ? "no guild" : "not donatable"));
+                return;
+            }
+            c.Role.Items.Remove(item);
+            Bag.Remove(c, item, PLAYER_EXTEND_ID.PEI_PACKET);
+            DepotGoods d = new DepotGoods { Base = g.Depot.Select(e => e.Base).DefaultIfEmpty(0u).Max() + 1, Item = item };
+            g.Depot.Add(d);
+            Wallet.Gain(c, EMoneyList.EML_FAMILYDEPOT, (uint)value);
+            DepotChanged(c, g, d, LogDonated);
+            c.Save();
+            Log.Info(c.Name, "depot donation: " + item.Name + " for " + value + " depot points, " + Wallet.Have(c.Role, EMoneyList.EML_FAMILYDEPOT) + " now");
+        }
+
+        /// <summary>
+        /// nType 1: a depot piece for its donation value in depot points (the value its tip shows) into the bag,
+        /// UPDATEDEPOTGOODS {removed} to the members online; nType 0: num of the built-in entry
+        /// (goods 100074) for 2000 points each. Too few points: the client's tip 97863.
+        /// </summary>
+        private static void Exchange(Client c, GuildRecord g, MSGC2S_FAMILY_EXCHANGEDEPOTGOODS m)
+        {
+            DepotGoods d = g == null || m.nType != 1 ? null : g.Depot.FirstOrDefault(e => e.Base == m.baseindex);
+            uint price = d == null ? CratePrice * (uint)Math.Max(0, m.num) : (uint)DonorValue(Bag.Row(c, d.Item.Name));
+            if (g == null || price == 0 || (d == null ? !Bag.Takes(c, new ItemRecord { Name = CrateName(c), Amount = m.num }) : !Bag.Takes(c, d.Item)))
+            {
+                Log.Info(c.Name, "depot exchange " + m.nType + "/" + m.baseindex + " x " + m.num + ": no guild, no such goods or no room");
+                return;
+            }
+            if (!Wallet.Pay(c, EMoneyList.EML_FAMILYDEPOT, price))
+            {
+                Notice.Tip(c, 97863, TIPS_TYPE._System);
+                return;
+            }
+            if (d == null)
+                Bag.Give(c, CrateName(c), m.num);
+            else
+            {
+                g.Depot.Remove(d);
+                d.Item.Id = Bag.NewId(c.Role);
+                Bag.Put(c, d.Item);
+                DepotChanged(c, g, d, LogExchanged);
+            }
+            c.Save();
+            Log.Info(c.Name, "depot exchange: " + (d == null ? m.num + " x " + CrateName(c) : d.Item.Name) + " for " + price + " depot points");
+        }
+
+        /// <summary>An officer (job at least adjutant, as Btn_BatchClean asks) clears the checked depot goods: UPDATEDEPOTGOODS {removed} each.</summary>
+        private static void Clear(Client c, GuildRecord g, uint[] bases)
+        {
+            List<DepotGoods> gone = g == null || g.Member(c.Role.CharId).Job < (byte)FAMILYJOB.FAMILYJOB_ADJUTANT ? new List<DepotGoods>()
+                : g.Depot.Where(e => (bases ?? new uint[0]).Contains(e.Base)).ToList();
+            foreach (DepotGoods d in gone)
+            {
+                g.Depot.Remove(d);
+                DepotChanged(c, g, d, LogCleared);
+            }
+            c.Save();
+            Log.Info(c.Name, "depot clear: " + gone.Count + " of " + (bases ?? new uint[0]).Length + " goods cleared");
+        }
+
+        /// <summary>A depot entry added (donated) or gone, with its log line, to the members online (UITradeDepot.SetDataUpdate).</summary>
+        private static void DepotChanged(Client c, GuildRecord g, DepotGoods d, int type)
+        {
+            DepotLog l = new DepotLog { Type = type, Time = Guild.Now(), Goods = GoodsIndex(c, d.Item), User = c.Role.Name };
+            g.DepotLog.Add(l);
+            MSGS2C_FAMILY_UPDATEDEPOTGOODS u = new MSGS2C_FAMILY_UPDATEDEPOTGOODS();
+            u.nType = type == LogDonated ? 0 : 1;
+            u.baseindex = d.Base;
+            u.nLogType = type;
+            u.strUserName = l.User;
+            u.flog_time = l.Time;
+            u.goodsindex = l.Goods;
+            u.data = type == LogDonated ? Bag.GoodsBytes(d.Item) : new byte[0];
+            u.num = u.data.Length;
+            foreach (Client o in Guild.OnlineMembers(g))
+                o.Send(u);
+        }
+
+        /// <summary>Goods.GetDonorValue of a goods row: 0 below quality or step 4, or without a star (types 5, 9, 10 need none).</summary>
+        private static int DonorValue(XElement row)
+        {
+            int quality = row == null || Tables.Int(row, "Type") != (int)GOODS_TYPE.GT_EQUIPMENT ? 0 : Tables.Int(row, "Quality");
+            int step = row == null ? 0 : Tables.Int(row, "StepLv");
+            int type = row == null ? 0 : Tables.Int(row, "EquipType");
+            if (quality < 4 || quality > 6 || step < 4 || step >= StepValue.Length || Tables.Int(row, "StarLv") < 1 && type != 5 && type != 9 && type != 10)
+                return 0;
+            float rate = quality == 4 ? 1 : quality == 5 ? 5.657f : 11.352f;
+            return (int)(rate * StepValue[step]) / 10 * 10;
+        }
+
+        private static uint GoodsIndex(Client c, ItemRecord item)
+        {
+            return (uint)Tables.Int(Bag.Row(c, item.Name) ?? new XElement("none"), "Index");
+        }
+
+        private static string CrateName(Client c)
+        {
+            return (string)Bag.RowByIndex(c, CrateIndex).Attribute("OrigName");
         }
 
         // ---- the dice (UITradeDice, DiceList in TradeConfig) ----
