@@ -527,6 +527,12 @@ namespace ServerStandIn
             return region == null ? 0 : Tables.Int(region, "REGIONAI");
         }
 
+        /// <summary>The first mapconfig map of that REGIONAI, 0 for none.</summary>
+        public static int OfUsage(Tables tables, int usage)
+        {
+            return tables.Rows("mapconfig", "MAP_ITEM").Select(e => Tables.Int(e, "MAPID")).FirstOrDefault(id => Usage(tables, id) == usage);
+        }
+
         /// <summary>The map's region LIFETIME (mapconfig, GameMaps' MapLifeTime): the seconds a run of the room lasts, 0 for none.</summary>
         public static int LifeTime(Tables tables, int mapId)
         {

@@ -156,7 +156,7 @@ namespace ServerStandIn
             c.Save();
             SendEnters(c, m);
 
-            int room = c.Tables.Rows("mapconfig", "MAP_ITEM").Select(e => Tables.Int(e, "MAPID")).FirstOrDefault(id => Regions.Usage(c.Tables, id) == FveUsage);
+            int room = Regions.OfUsage(c.Tables, (int)FveUsage);
             Regions.Refill(c, room);
             Regions.Enter(c, room);
             SendRoom(c, g, m);

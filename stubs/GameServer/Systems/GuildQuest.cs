@@ -1,4 +1,4 @@
-// Stand-in for the game's server: the guild quests (FAMILY, 21/9): their daily counts, the turntable reward, the quick finish.
+// Stand-in for the game's server: the guild quests (FAMILY, 21/9): their daily counts, the turntable reward, the quick finish; the guild's grounds.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -10,6 +10,8 @@ namespace ServerStandIn
     {
         // The quick finish's price (UIQuest.FlashGet, "Spend {0} gems?"); coupons when the gems fall short, as the client allows.
         private const uint FlashGet = 10;
+        // The guild's grounds' scene usage (ServerSceneType.REGIONAI_TYPE_FAMILY).
+        private const int FamilyUsage = 106;
 
         public override IEnumerable<(byte Param, int Type)> Messages
         {
@@ -17,6 +19,7 @@ namespace ServerStandIn
             {
                 yield return Of<MSGC2S_FAMILY_TURNTABLEQUEST>();
                 yield return Of<MSGC2S_FAMILY_QFINSHQUEST>();
+                yield return Of<MSGC2S_FAMILY_ENTERREGION>();
             }
         }
 
@@ -26,6 +29,8 @@ namespace ServerStandIn
             {
                 if (type == 50)
                     Turntable(c);
+                else if (type == 30)
+                    EnterGrounds(c);
                 else
                     QuickFinish(c);
             }
@@ -93,6 +98,20 @@ namespace ServerStandIn
             Quests.Complete(c, run);
             Quests.HandOver(c, Quests.Row(c, run), run);
             c.Send(new MSGS2C_FAMILY_QFINSHQUEST());
+        }
+
+        /// <summary>The grounds building's prompt (UITradeActive, building type 7): a member goes to the guild's grounds, the mapconfig map of the family scene (it leaves as from a room).</summary>
+        private static void EnterGrounds(Client c)
+        {
+            int map = Regions.OfUsage(c.Tables, FamilyUsage);
+            if (Guild.Of(c) == null || map == 0 || c.Role.MapId == map)
+            {
+                Log.Info(c.Name, "guild grounds refused: no guild, no grounds map or there already");
+                return;
+            }
+            Regions.Enter(c, map);
+            c.Save();
+            Log.Info(c.Name, "enters the guild grounds (map " + map + ")");
         }
 
         private static int Contribution(XElement q)
