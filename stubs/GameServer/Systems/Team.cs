@@ -162,7 +162,6 @@ namespace ServerStandIn
                             }
                             if (join == null)
                                 join = Create(inviter, 0, 0, 0);
-                            join.Members.Add(c);
                             Join(c, join);
                             break;
                         }
