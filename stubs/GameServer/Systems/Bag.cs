@@ -275,8 +275,7 @@ namespace ServerStandIn
             if (!depot)
                 foreach (ItemRecord item in items.Where(i => i.Addons.Count == 0).ToList())
                 {
-                    int max = Math.Max(1, RowInt(c, item.Name, "MaxNum"));
-                    ItemRecord onto = items.FirstOrDefault(i => i != item && i.Name == item.Name && i.Addons.Count == 0 && i.Amount < max && items.IndexOf(i) < items.IndexOf(item));
+                    ItemRecord onto = Stacks(c, item.Name, out int max).FirstOrDefault(i => items.IndexOf(i) < items.IndexOf(item));
                     int t = onto == null ? 0 : Math.Min(item.Amount, max - onto.Amount);
                     if (t == 0)
                         continue;
@@ -310,10 +309,11 @@ namespace ServerStandIn
         private static void Split(Client c, MSGC2S_SPLITGOOD m)
         {
             ItemRecord item = c.Role.Items.FirstOrDefault(i => i.Id == m.nGoodID);
-            if (item == null || m.nCount < 1 || m.nCount >= item.Amount || FreePos(c.Role.Items, c.Role.BagSize) < 0)
+            bool asked = item != null && m.nCount >= 1 && m.nCount < item.Amount;
+            if (!asked || FreePos(c.Role.Items, c.Role.BagSize) < 0)
             {
                 Log.Info(c.Name, "split " + m.nCount + " of item " + m.nGoodID + ": " + (item == null ? "not in the bag" : item.Amount + " held, bag " + c.Role.Items.Count + "/" + c.Role.BagSize));
-                if (item != null && m.nCount >= 1 && m.nCount < item.Amount)
+                if (asked)
                     Notice.Tip(c, Notice.BagFull, TIPS_TYPE._System);
                 return;
             }
@@ -347,6 +347,13 @@ namespace ServerStandIn
         public static bool GiveByIndex(Client c, int index, int n)
         {
             return Give(c, (string)RowByIndex(c, index).Attribute("OrigName"), n);
+        }
+
+        /// <summary><see cref="TakeByName"/> of the goods with that table Index; false (nothing taken) when no goods row has it.</summary>
+        public static bool TakeByIndex(Client c, int index, int n)
+        {
+            XElement row = RowByIndex(c, index);
+            return row != null && TakeByName(c, (string)row.Attribute("OrigName"), n);
         }
 
         /// <summary>A goods row's base property (its Base element of that type), 0 when it has none.</summary>

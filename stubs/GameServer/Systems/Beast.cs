@@ -261,8 +261,7 @@ namespace ServerStandIn
         {
             XElement add = c.Tables.Rows("mythicalanimals", "AddMaxCount").FirstOrDefault();
             XElement row = c.Tables.Row("mythicalanimals", "count", "curSSNum", Assists(c.Role));
-            XElement goods = row == null ? null : Bag.RowByIndex(c, Tables.Int(row, "goodsIndex"));
-            if (goods == null || c.Role.BeastPlaces >= Tables.Int(add, "canAddMaxCount") || !Bag.TakeByName(c, (string)goods.Attribute("OrigName"), Tables.Int(row, "needCount")))
+            if (row == null || c.Role.BeastPlaces >= Tables.Int(add, "canAddMaxCount") || !Bag.TakeByIndex(c, Tables.Int(row, "goodsIndex"), Tables.Int(row, "needCount")))
             {
                 Log.Info(c.Name, "beast assist place refused");
                 return;

@@ -39,8 +39,7 @@ namespace ServerStandIn
             RoleRecord to = c.Store.FindRole(o => o.CharId == m.id);
             XElement row = c.Tables.Rows("CharmValue", "Info").Where(e => Tables.Int(e, "Type") == kind)
                 .Elements("Goods").FirstOrDefault(e => Tables.Int(e, "GoodsID") == m.goodsid);
-            XElement goods = Bag.RowByIndex(c, m.goodsid);
-            if (to == null || row == null || goods == null || !Bag.TakeByName(c, (string)goods.Attribute("OrigName"), 1))
+            if (to == null || row == null || !Bag.TakeByIndex(c, m.goodsid, 1))
             {
                 Log.Info(c.Name, "charm goods " + m.goodsid + " to " + m.id + ": refused");
                 return;

@@ -129,8 +129,10 @@ namespace ServerStandIn
                 c.Send(new MSGS2C_COPYROOM_REENTER { remaincount = left > 0 ? 1 : 0 });
                 Log.Info(c.Name, "run of room " + rr.Rejoin + " left unfinished: " + (left > 0 ? left + " s left, offered again" : "its time is up"));
                 if (left <= 0)
+                {
                     rr.Rejoin = 0;
-                c.Save();
+                    c.Save();
+                }
             }
         }
 
@@ -359,21 +361,21 @@ namespace ServerStandIn
             if (copy == null)
                 return Tables.Int(c.Tables.Get("RoomConfigure"), "challengeNum");
             string bought = (string)copy.Attribute("buyData");
-            return Tables.Int(copy, "Num") + (VipCount(c, 0) >= 0 && !string.IsNullOrEmpty(bought) ? Today(c.Role).Entries.GetValueOrDefault(bought) : 0);
+            return Tables.Int(copy, "Num") + (c.Role.VipTime > Now() && !string.IsNullOrEmpty(bought) ? Today(c.Role).Entries.GetValueOrDefault(bought) : 0);
         }
 
         /// <summary>
         /// The count of a VIP privilege (vip.xml Func Index) for the role, as MyVip.GetVipCountByIndex
         /// reads it: -1 when its VIP time has run out (or it has none); else its VIP level's (the last
         /// List whose AccValue its VIP value reaches), or the CardType 0 row's for a role with VIP time
-        /// and no level.
+        /// and no level; 0 when that row has no such privilege.
         /// </summary>
         private static int VipCount(Client c, int privilege)
         {
             if (c.Role.VipTime <= Now())
                 return -1;
             XElement level = c.Tables.Rows("vip", "List").LastOrDefault(l => Tables.Int(l, "AccValue") <= c.Role.Vip) ?? c.Tables.Row("vip", "CardType", "Type", 0);
-            return Tables.Int(Tables.Child(level, "Func", "Index", privilege), "Count");
+            return Rewards.Int(Tables.Child(level, "Func", "Index", privilege), "Count");
         }
 
         /// <summary>Pays gems, or coupons when the gems are short (the dungeon window's own check).</summary>
@@ -453,8 +455,11 @@ namespace ServerStandIn
             c.Role.Rooms.Entries[join] = 2;
             List<string> given = new List<string>();
             foreach (XElement g in copy.Elements("goods"))
-                if (Loot.Name(c.Tables, Tables.Int(g, "index")) != null && Bag.Give(c, Loot.Name(c.Tables, Tables.Int(g, "index")), Tables.Int(g, "num")))
+            {
+                string name = Loot.Name(c.Tables, Tables.Int(g, "index"));
+                if (name != null && Bag.Give(c, name, Tables.Int(g, "num")))
                     given.Add(Tables.Int(g, "num") + " x " + Tables.Int(g, "index"));
+            }
             c.Save();
             Rewards.ScriptVar(c, join, 2);
             c.Send(new MSGS2C_MISC((byte)MSG2C_MISC_TYPE.SubMSG2C_ACTIVITY_COPY_PROGRESS));

@@ -178,10 +178,9 @@ namespace ServerStandIn
                     {
                         MSGC2S_NRELATION_FLOWER_ADD_INTIMACY m = MySerializer.Deserialize<MSGC2S_NRELATION_FLOWER_ADD_INTIMACY>(body);
                         System.Xml.Linq.XElement flower = c.Tables.Row("intimacy", "Flower", "GoodsIndex", m.nGoodsIndex);
-                        System.Xml.Linq.XElement goods = Bag.RowByIndex(c, m.nGoodsIndex);
                         RoleRecord other = c.Store.FindRole(r => r.CharId == m.nFriendID);
-                        if (flower == null || goods == null || other == null || !me.Friends.Contains(other.CharId) || m.nCount <= 0
-                            || !Bag.TakeByName(c, (string)goods.Attribute("OrigName"), m.nCount))
+                        if (flower == null || other == null || !me.Friends.Contains(other.CharId) || m.nCount <= 0
+                            || !Bag.TakeByIndex(c, m.nGoodsIndex, m.nCount))
                         {
                             Log.Info(c.Name, "flowers " + m.nGoodsIndex + " x" + m.nCount + " to " + m.nFriendID + ": refused");
                             return;

@@ -52,12 +52,7 @@ namespace ServerStandIn
             RecordWriter w = new RecordWriter();
             w.UInt(r.Level);
             w.ULong(r.Exp);
-            w.Int(r.Souls.Count);
-            foreach (KeyValuePair<uint, int> s in r.Souls)
-            {
-                w.UInt(s.Key);
-                w.Int(s.Value);
-            }
+            RideSystem.Souls(w, r.Souls);
             yield return (ECBINARYDATAWITHCLIENT.ECB_WING, w.ToArray());
             List<XElement> jl = tables.Rows("winglist", "WingProperty").ToList();
             w = new RecordWriter();
@@ -99,7 +94,7 @@ namespace ServerStandIn
         private static void Make(Client c, MSGC2S_WING_COMPOSE req)
         {
             XElement recipe = c.Tables.Row("winglist", "ComposeList", "ListID", req.nListID);
-            bool made = recipe != null && Take(c, Tables.Int(recipe, "StuffID"), Tables.Int(recipe, "StuffCount"));
+            bool made = recipe != null && Bag.TakeByIndex(c, Tables.Int(recipe, "StuffID"), Tables.Int(recipe, "StuffCount"));
             if (made)
             {
                 int result = int.Parse(((string)recipe.Attribute("ResultItems")).Split('_')[0]);
@@ -109,13 +104,6 @@ namespace ServerStandIn
             else
                 Log.Info(c.Name, "wing recipe " + req.nListID + ": materials short");
             c.Send(new MSGS2C_WING_COMPOSE { nResult = (byte)(made ? 1 : 0) });
-        }
-
-        /// <summary>Takes n of the goods of that table Index from the bag; false (nothing taken) when it holds fewer.</summary>
-        private static bool Take(Client c, int index, int n)
-        {
-            XElement stuff = Bag.RowByIndex(c, index);
-            return stuff != null && Bag.TakeByName(c, (string)stuff.Attribute("OrigName"), n);
         }
 
         /// <summary>
@@ -134,7 +122,7 @@ namespace ServerStandIn
             List<XElement> tiers = row == null ? new List<XElement>() : row.Elements("Recast").ToList();
             int t = tiers.FindIndex(e => worth < Tables.Int(e, "MaxFightPwr"));
             XElement tier = t < 0 ? null : tiers[Math.Max(0, t - 1)];
-            bool done = tier != null && Take(c, Tables.Int(tier, "StuffID"), Tables.Int(tier, "StuffCount"));
+            bool done = tier != null && Bag.TakeByIndex(c, Tables.Int(tier, "StuffID"), Tables.Int(tier, "StuffCount"));
             if (done)
             {
                 Bag.SetProp(wing, EGOODS_ADDON_PRO.EGAP_WING_HP, Math.Min(Tables.Int(tier, "MaxHp"), Tables.Int(row, "MaxHP")));
@@ -158,7 +146,7 @@ namespace ServerStandIn
             WingRecord r = c.Role.Wing;
             ItemRecord wing = c.Role.Equips.FirstOrDefault(i => i.Pos == (int)EQUIP_POS.EPOS_WINGS);
             XElement feed = c.Tables.Row("winglist", "wingUpGood", "stuffID", stuff);
-            if (wing != null && Bag.Prop(wing, EGOODS_ADDON_PRO.EGAP_ACTUAL_TIMEOUT) == 0 && feed != null && Next(c, r.Level) > 0 && Take(c, (int)stuff, 1))
+            if (wing != null && Bag.Prop(wing, EGOODS_ADDON_PRO.EGAP_ACTUAL_TIMEOUT) == 0 && feed != null && Next(c, r.Level) > 0 && Bag.TakeByIndex(c, (int)stuff, 1))
             {
                 r.Exp += (ulong)Tables.Int(feed, "stuffExp");
                 for (ulong next = Next(c, r.Level); next > 0 && r.Exp >= next; next = Next(c, r.Level))
@@ -181,15 +169,13 @@ namespace ServerStandIn
         }
 
         /// <summary>A soul (UIWingSystemJP's rows, WingSoul): below its MaxUseNum and at its NeedWingLevel, StuffCount of
-        /// Stuffid make one more use. 67/4 {soul, uses}.</summary>
+        /// Stuffid make one more use, as the mount's souls are fed (RideSystem.Feed). 67/4 {soul, uses}.</summary>
         private static void Soul(Client c, uint id)
         {
             WingRecord r = c.Role.Wing;
             XElement row = c.Tables.Row("winglist", "WingSoul", "SoulID", id);
+            RideSystem.Feed(c, row, r.Souls, row != null && r.Level >= Tables.Int(row, "NeedWingLevel"));
             r.Souls.TryGetValue(id, out int used);
-            if (row != null && used < Tables.Int(row, "MaxUseNum") && r.Level >= Tables.Int(row, "NeedWingLevel") && Take(c, Tables.Int(row, "Stuffid"), Tables.Int(row, "StuffCount")))
-                r.Souls[id] = ++used;
-            Log.Info(c.Name, "wing soul " + id + ": " + used + " uses");
             c.Send(new MSGS2C_WING_FEED_SOUL { nSoulID = id, nCurCount = used });
         }
 
@@ -213,14 +199,14 @@ namespace ServerStandIn
             int max = row == null ? 0 : Tables.Int(row, "MaxLevel");
             if (activate)
             {
-                if (row != null && j.Level == 0 && Take(c, Tables.Int(row, "jhIndex"), Tables.Int(row, "Neednum")))
+                if (row != null && j.Level == 0 && Bag.TakeByIndex(c, Tables.Int(row, "jhIndex"), Tables.Int(row, "Neednum")))
                     j.Level = 1;
                 c.Send(new MSGS2C_WING_JIHUO { listid = (uint)id, level = j.Level });
             }
             else
             {
                 XElement cai = row == null ? null : Tables.Child(c.Tables.Row("winglist", "CaiLiao", "Type", Tables.Int(row, "qhType")), "Good", "gdIndex", goods);
-                if (cai != null && j.Level > 0 && j.Level < max && Take(c, goods, 1))
+                if (cai != null && j.Level > 0 && j.Level < max && Bag.TakeByIndex(c, goods, 1))
                 {
                     j.Exp += (ulong)Tables.Int(cai, "AddValue");
                     for (XElement lv = Tables.Child(row, "Level", "ID", j.Level); lv != null && j.Level < max && j.Exp >= (ulong)Tables.Int(lv, "Needexp"); lv = Tables.Child(row, "Level", "ID", j.Level))
