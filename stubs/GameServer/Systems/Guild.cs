@@ -286,10 +286,16 @@ namespace ServerStandIn
             return c.Tables.Get("TradeConfig") ?? new XElement("TradeCon");
         }
 
+        /// <summary>The TradeConfig FamilyBase row of that guild level, or null.</summary>
+        public static XElement LevelRow(Client c, int level)
+        {
+            return Config(c).Elements("FamilyBase").FirstOrDefault(e => Tables.Int(e, "level") == level);
+        }
+
         /// <summary>Members a guild of that level holds (TradeConfig FamilyBase maxMembers).</summary>
         public static int MaxMembers(Client c, int level)
         {
-            XElement row = Config(c).Elements("FamilyBase").FirstOrDefault(e => Tables.Int(e, "level") == level);
+            XElement row = LevelRow(c, level);
             return row == null ? 0 : Tables.Int(row, "maxMembers");
         }
 
@@ -681,12 +687,13 @@ namespace ServerStandIn
                 next.Job = (byte)FAMILYJOB.FAMILYJOB_SHAIKH;
                 g.LeaderId = next.RoleId;
             }
+            if (g.Members.Count > 0)
+                AddLog(g, LogLeft, c.Role.Name);
             c.Save();
             c.Send(new MSGS2C_FAMILY_DESTROY());
             SendSync(c, null);
             if (g.Members.Count > 0)
             {
-                AddLog(g, LogLeft, c.Role.Name);
                 MSGS2C_FAMILY_REMOVEMEMBER rm = new MSGS2C_FAMILY_REMOVEMEMBER();
                 rm.roleid = c.Role.CharId;
                 foreach (Client o in OnlineMembers(g))

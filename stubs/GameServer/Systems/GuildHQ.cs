@@ -111,7 +111,7 @@ namespace ServerStandIn
                 Log.Info(c.Name, "guild daily reward: " + (g == null ? "no guild" : "taken today"));
                 return;
             }
-            XElement row = Guild.Config(c).Elements("FamilyBase").FirstOrDefault(e => Tables.Int(e, "level") == g.Level);
+            XElement row = Guild.LevelRow(c, g.Level);
             uint cont = row == null ? 0 : (uint)Tables.Int(row, "daycostres");
             c.Role.FamilyRewardDay = Clock.Day;
             Wallet.Gain(c, EMoneyList.EML_FAMILYCONT, cont);
@@ -193,7 +193,7 @@ namespace ServerStandIn
         {
             if (g == null || buildType != GuildLevel || g.Member(c.Role.CharId).Job < (byte)FAMILYJOB.FAMILYJOB_ADJUTANT)
                 return;
-            XElement row = Guild.Config(c).Elements("FamilyBase").FirstOrDefault(e => Tables.Int(e, "level") == g.Level);
+            XElement row = Guild.LevelRow(c, g.Level);
             uint need = row == null ? 0 : (uint)Tables.Int(row, "UpNeedres");
             if (need == 0 || g.Money < need)
             {
