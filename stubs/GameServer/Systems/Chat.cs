@@ -1,6 +1,7 @@
 // Stand-in for the game's server: chat (MSGC2S_NEWCHAT, 21/1 type 84), handed on as MSGS2C_NEWCHAT (20/1 type 173).
 using System.Collections.Generic;
 using System.Linq;
+using System.Xml.Linq;
 
 namespace ServerStandIn
 {
@@ -21,6 +22,8 @@ namespace ServerStandIn
         {
             MSGC2S_NEWCHAT m = MySerializer.Deserialize<MSGC2S_NEWCHAT>(body);
             ECHATTYPE channel = (ECHATTYPE)m.nType;
+            if (channel == ECHATTYPE.CHAT_SPEAKER && !PaySpeaker(c))
+                return;
             MSGS2C_NEWCHAT line = new MSGS2C_NEWCHAT();
             line.nType = m.nType;
             line.nSenderType = m.nSenderType;
@@ -54,6 +57,27 @@ namespace ServerStandIn
             foreach (Client o in to)
                 o.Send(line);
             Log.Info(c.Name, "chat " + channel + " from '" + c.Role.Name + "' (" + m.num + " bytes) to " + to.Count + " player(s)");
+        }
+
+        /// <summary>
+        /// A speaker line takes OtherSetting ChatSpeaker's goods (GoodName) from the bag or, with none, its
+        /// NoGoodConfig Price (GoodIndex) in gems, as UIChat's Btn_Speaker prompts; false (nothing taken) when neither.
+        /// </summary>
+        private static bool PaySpeaker(Client c)
+        {
+            XElement speaker = c.Tables.Rows("OtherSetting", "ChatSpeaker").FirstOrDefault();
+            XElement price = c.Tables.Row("NoGoodConfig", "NoGood", "GoodIndex", Rewards.Int(speaker, "GoodIndex"));
+            string name = (string)speaker?.Attribute("GoodName") ?? string.Empty;
+            bool taken = Bag.TakeByName(c, name, 1);
+            if (!taken && (price == null || !Wallet.Pay(c, EMoneyList.EML_GEM, (uint)Tables.Int(price, "Price"))))
+            {
+                Notice.Tip(c, Notice.NoGems, TIPS_TYPE._System);
+                Log.Info(c.Name, "speaker line from '" + c.Role.Name + "': no " + name + " and too few gems, not sent");
+                return false;
+            }
+            c.Save();
+            Log.Info(c.Name, "speaker line from '" + c.Role.Name + "': " + (taken ? "one " + name + " taken" : Tables.Int(price, "Price") + " gems paid, " + c.Role.Gem + " left"));
+            return true;
         }
 
         /// <summary>A world line from c carrying a link (UIChatInfo.SetData: the type, an empty text, the link's record) to everyone online.</summary>
