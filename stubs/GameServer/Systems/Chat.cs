@@ -10,6 +10,7 @@ namespace ServerStandIn
     /// level from the role: a world or speaker line to everyone online, a private line to the role
     /// of that name and back to the sender (UISocialNew keys it by the other party), a team line to
     /// the sender's team; a line on another channel (guild, league, cross-server) to the sender alone.
+    /// A speaker line goes out only once paid (<see cref="PaySpeaker"/>).
     /// </summary>
     public class Chat : GameSystem
     {
