@@ -172,3 +172,37 @@ public class SocialTests : IClassFixture<SocialTests.Two>
         Assert.DoesNotContain("EXCEPTION", theirs + again);
     }
 }
+
+/// <summary>The chat speaker (job 42): in a game of its own, as it needs a role of the speaker's level with gems of its own.</summary>
+public class SpeakerTests : IClassFixture<SpeakerTests.Loud>
+{
+    /// <summary>Arden at level 10 (OtherSetting ChatSpeaker's LevelLimit), with its first feature claimed (no guide over the prompt) and 15 gems: one speaker line at NoGoodConfig's 10.</summary>
+    public class Loud : World
+    {
+        public Loud() : base(HeroWith("\"Level\":10,\"NewFunctions\":[1],\"Gem\":15")) { }
+    }
+
+    const string Chat = "_UIRoot/Center/UIChat";
+    const string Open = "call _UIRoot/Bottom/UIBottom UIBottom_new _OnClick btnChat\nwait 1\n";
+    readonly Loud world;
+
+    public SpeakerTests(Loud world)
+    {
+        this.world = world;
+    }
+
+    [Fact]
+    public void TheSpeakerIsPaidInGems_AndWithTooFewGemsTheNoGoodsTipShows()
+    {
+        string output = world.Run(Open + "type " + Chat + "/bg1/Input Hear ye all\ncall " + Chat + " UIChat _OnClick Btn_Speaker\nwait 1\n"
+            + "dump _UIRoot/Center/UIMessageTip\ncall _UIRoot/Center/UIMessageTip UI_Message _OnClick ButtonB\nwait 2\n" + Open + "dump " + Chat + "/ChatList\n"
+            + "type " + Chat + "/bg1/Input Once more\ncall " + Chat + " UIChat _OnClick Btn_Speaker\nwait 1\ndump _UIRoot/Center/UINoGoodTIp\n"
+            + "call _UIRoot/Center/UINoGoodTIp UINoGoodTip Hide\ncall " + Chat + " UIChat Hide\n");
+
+        Assert.Contains("Lab_Tip  [label \"You have no speaker. Pay 10 gems to send this message to the whole server?\"]", output);
+        Assert.Contains("speaker line from 'Arden': 10 gems paid, 5 left", world.Game.ServerLog);
+        Assert.Contains("[u]Arden[/u]: [cc66ff]Hear ye all", output);
+        Assert.Contains("Lab_GTip  [label \"Not enough [55ff55]Speaker Horn[-].\"]", output);
+        Assert.DoesNotContain("EXCEPTION", output);
+    }
+}
