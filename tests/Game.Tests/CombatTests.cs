@@ -169,6 +169,37 @@ public class TalentTests
     }
 }
 
+/// <summary>The potion drunk at low hit points (job 41): Arden at 20 of 1000 with five potions, below the offline settings' 80
+/// percent, drinks one every few seconds (OtherSetting's AutoHP row, +200 each) until above it; in a game of its own, as it heals.</summary>
+public class LowHpTests : IClassFixture<LowHpTests.Wounded>
+{
+    public class Wounded : World
+    {
+        public Wounded() : base(HeroWith("\"Hp\":20,\"MaxHp\":1000,\"Items\":[{\"Id\":2,\"Pos\":1,\"Name\":\"hp_potion\",\"Amount\":5}]")) { }
+    }
+
+    readonly Wounded world;
+
+    public LowHpTests(Wounded world)
+    {
+        this.world = world;
+    }
+
+    [Fact]
+    public void BelowTheSettingsPercentAPotionIsDrunkFromTheBag()
+    {
+        string output = world.Run("call _UIRoot/Bottom/UIBottom UIBottom_new _OnClick Btn_Package\nwait 1\n"
+            + "dump _UIRoot/Center/UIRolePackage/UIPackage/ItemsInPackage/Item_Goods2\ndump _UIRoot/TopLeft/UITopLeft/RoleBar/SliderHp\n");
+
+        string left = Regex.Match(output, @"Lab_BR  \[label ""(\d)""\]").Groups[1].Value;
+        string hp = Regex.Match(output, @"LabProNum  \[label ""(\d+)/1K""\]").Groups[1].Value;
+        Assert.True(left != "" && int.Parse(left) < 5, output);
+        Assert.Contains("used 1 'hp_potion': hp " + hp + "/1000, mp 100/100, " + left + " left", world.Game.ServerLog);
+        Assert.DoesNotContain("EXCEPTION", world.Entering + output);
+        Assert.DoesNotContain("sells no goods", world.Game.ServerLog);
+    }
+}
+
 /// <summary>The world map's teleport (job 8), for a role of the level map 2 wants; in its own game, as it leaves the start map.</summary>
 public class TravelTests : IClassFixture<TravelTests.Grown>
 {

@@ -12,11 +12,13 @@ public class ItemsTests : IClassFixture<ItemsTests.Stocked>
     /// worn with a ruby in its first hole, 140 gold, 10 gems (one gem upgrade's, never a bag slot's 40), no coupons and
     /// 40 mastery points (one foster level's 30). A potion (+200) and the reserve (500, given below half the hit points) each
     /// heal whichever runs first; the gold pays the +9 (90), a compose (20) and a reserve potion (10) in any order, with
-    /// or without the fangs' 15, and never the +10 (100) after the +9.
+    /// or without the fangs' 15, and never the +10 (100) after the +9. Its offline settings drink a potion below 20 percent
+    /// of the hit points, so none is drunk by itself at 25.
     /// </summary>
     public class Stocked : World
     {
         public Stocked() : base(HeroWith("\"Hp\":250,\"MaxHp\":999,\"Gold\":140,\"Gem\":10,\"SpecGold\":40,\"BagSize\":6,"
+            + "\"Offline\":{\"Hp\":20,\"Mp\":80,\"Buy\":1,\"Pick\":[1,1,1,1,1,1,1,1]},"
             + "\"Items\":[{\"Id\":1,\"Pos\":0,\"Name\":\"hp_potion\",\"Amount\":20},{\"Id\":2,\"Pos\":1,\"Name\":\"wolf_fang\",\"Amount\":5},"
             + "{\"Id\":3,\"Pos\":2,\"Name\":\"ruby_1\",\"Amount\":3},{\"Id\":5,\"Pos\":5,\"Name\":\"seal_stone\",\"Amount\":2},{\"Id\":6,\"Pos\":3,\"Name\":\"seal_stone\",\"Amount\":3}],"
             + "\"Equips\":[{\"Id\":4,\"Pos\":1,\"Name\":\"sword_1\",\"Amount\":1,\"Addons\":[{\"Type\":6001,\"Value\":8},{\"Type\":6003,\"Value\":20101}]}]")) { }
