@@ -71,7 +71,7 @@ public class WelfareTests : IClassFixture<WelfareTests.Newcomer>
         Assert.Contains("party race 1: rank 1, rows 1=1,3=0,10=0", world.Game.ServerLog);
         Assert.Contains("party race 1 reward 1 claimed", world.Game.ServerLog);
         Assert.Contains("YesReward", output);
-        Assert.Contains("This race opens on day 3 of the server.", output);
+        Assert.Contains("This race opens on day 7 of the server.", output);
         Assert.DoesNotContain("EXCEPTION", output);
     }
 

@@ -28,7 +28,7 @@ namespace ServerStandIn
     /// one before (20/77 type 65 with the seconds left; 21/77 type 25 {id} claims it when they are
     /// up). The party races (the client's BeginActive PartyInfo rows, by the role's event day, sent
     /// as MISC_STARTSERVERDAY 20/77 type 94 on entering): 21/118 type 1 {race, 0} → 20/118 type 1 the
-    /// role's rank among all roles of the store (race 1 by level, 6 by power) and each reward row's
+    /// role's rank among all roles of the store (by the race's value: RaceValue) and each reward row's
     /// state once the race has ended (a row covers the ranks above the row before up to its id: 1
     /// claimable, 2 claimed); {race, 1} → 20/118 type 3 the top ten; 21/118 type 2 {race, row} gives a
     /// claimable row's rewards (20/118 type 2, and the red points 20/118 type 4, also on entering).
@@ -119,16 +119,28 @@ namespace ServerStandIn
             return c.Tables.Row("BeginActive", "PartyInfo", "id", id);
         }
 
-        /// <summary>The race's value of a role: race 1 its level, else its power (race 6; the races the client draws).</summary>
-        private static int RaceValue(RoleRecord r, int id)
+        /// <summary>The race's value of a role, as UIPartyActive.ShowRightLab names each race: 1 its level, 2 its guild's
+        /// level, 3 its mount's level, 4 the gems it recharged (none: the payment stand-in pays nothing), 5 the levels
+        /// (goods Goodlevel) of the gems in its worn gear's inlay holes, else its power (6).</summary>
+        private static int RaceValue(Client c, RoleRecord r, int id)
         {
-            return id == 1 ? r.Level : r.Power;
+            switch (id)
+            {
+                case 1: return r.Level;
+                case 2: return Guild.Find(c.Store, r.CharId)?.Level ?? 0;
+                case 3: return (int)r.RideLevel;
+                case 4: return 0;
+                case 5:
+                    return r.Equips.Sum(e => c.Tables.Rows("inlay", "InlayHole").Select(h => Bag.Prop(e, (EGOODS_ADDON_PRO)Tables.Int(h, "ServerVID")))
+                        .Where(g => g != 0).Sum(g => Tables.Int(Bag.RowByIndex(c, g) ?? new XElement("none"), "Goodlevel")));
+                default: return r.Power;
+            }
         }
 
         /// <summary>All roles of the store by the race's value, highest first.</summary>
         private static List<RoleRecord> Ranking(Client c, int id)
         {
-            return c.Store.AllRoles().OrderByDescending(r => RaceValue(r, id)).ThenBy(r => r.CharId).ToList();
+            return c.Store.AllRoles().OrderByDescending(r => RaceValue(c, r, id)).ThenBy(r => r.CharId).ToList();
         }
 
         private static int RankOf(Client c, int id)
@@ -158,7 +170,7 @@ namespace ServerStandIn
             MSGS2C_BEGINACT_INFO m = new MSGS2C_BEGINACT_INFO();
             m.nInfoID = id;
             m.nRank = RankOf(c, id);
-            m.nValue = RaceValue(c.Role, id);
+            m.nValue = RaceValue(c, c.Role, id);
             m.data = race.Elements("List").Select(l => new BeginPartyTarget { nListID = Tables.Int(l, "id"), nFlag = RowState(c, race, Tables.Int(l, "id")) }).ToArray();
             m.num = m.data.Length;
             c.Send(m);
@@ -170,7 +182,7 @@ namespace ServerStandIn
             MSGS2C_BEGINACT_RANKINFO m = new MSGS2C_BEGINACT_RANKINFO();
             m.nInfoID = id;
             m.nRank = RankOf(c, id);
-            m.data = Ranking(c, id).Take(10).Select((r, i) => new BeginActRankinfo { rank = i + 1, roleid = r.CharId, szRoleName = r.Name, value = (uint)RaceValue(r, id) }).ToArray();
+            m.data = Ranking(c, id).Take(10).Select((r, i) => new BeginActRankinfo { rank = i + 1, roleid = r.CharId, szRoleName = r.Name, value = (uint)RaceValue(c, r, id) }).ToArray();
             m.num = m.data.Length;
             c.Send(m);
         }
