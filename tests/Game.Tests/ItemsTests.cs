@@ -8,7 +8,8 @@ using Xunit;
 public class ItemsTests : IClassFixture<ItemsTests.Stocked>
 {
     /// <summary>
-    /// Arden at 250 of 999 hit points with potions, wolf fangs, three rubies and two stacks of seal stones in a bag of six slots, an iron sword at +8
+    /// Arden at 250 of 999 hit points with potions, wolf fangs, three rubies and two stacks of seal stones in a bag of six slots, two part
+    /// stacks of potions (5 and 4) in the depot, an iron sword at +8
     /// worn with a ruby in its first hole, 140 gold, 10 gems (one gem upgrade's, never a bag slot's 40), no coupons and
     /// 40 mastery points (one foster level's 30). A potion (+200) and the reserve (500, given below half the hit points) each
     /// heal whichever runs first; the gold pays the +9 (90), a compose (20) and a reserve potion (10) in any order, with
@@ -19,6 +20,7 @@ public class ItemsTests : IClassFixture<ItemsTests.Stocked>
         public Stocked() : base(HeroWith("\"Hp\":250,\"MaxHp\":999,\"Gold\":140,\"Gem\":10,\"SpecGold\":40,\"BagSize\":6,"
             + "\"Items\":[{\"Id\":1,\"Pos\":0,\"Name\":\"hp_potion\",\"Amount\":20},{\"Id\":2,\"Pos\":1,\"Name\":\"wolf_fang\",\"Amount\":5},"
             + "{\"Id\":3,\"Pos\":2,\"Name\":\"ruby_1\",\"Amount\":3},{\"Id\":5,\"Pos\":5,\"Name\":\"seal_stone\",\"Amount\":2},{\"Id\":6,\"Pos\":3,\"Name\":\"seal_stone\",\"Amount\":3}],"
+            + "\"Depot\":[{\"Id\":7,\"Pos\":0,\"Name\":\"hp_potion\",\"Amount\":5},{\"Id\":8,\"Pos\":1,\"Name\":\"hp_potion\",\"Amount\":4}],"
             + "\"Equips\":[{\"Id\":4,\"Pos\":1,\"Name\":\"sword_1\",\"Amount\":1,\"Addons\":[{\"Type\":6001,\"Value\":8},{\"Type\":6003,\"Value\":20101}]}]")) { }
     }
 
@@ -156,6 +158,18 @@ public class ItemsTests : IClassFixture<ItemsTests.Stocked>
         Assert.Matches(@"bag sorted: \d+ hp_potion, [^\n]*, 5 seal_stone\r?\n", world.Game.ServerLog);
         // After the sort the merged stack shows 5; after the split it shows 3, the new stack beside it 2.
         Assert.Matches(Slot("5", "5") + "(?s:.*)" + Slot("5", "3") + @"\r?\n" + Slot(part, "2"), output);
+        Assert.DoesNotContain("EXCEPTION", output);
+    }
+
+    [Fact]
+    public void SortingTheDepotMergesItsTwoPotionStacks()
+    {
+        string output = world.Run("call _UIRoot/Bottom/UIBottom UIBottom_new _OnClick Btn_Package\nwait 1\ncall " + Bag + " UIRolePackage _OnClick ToggleDepot\nwait 1\n"
+            + "call " + Bag + "/UIDepot UIDepot _OnClick Btn_SortOutStore\nwait 1\ndump " + Bag + "/UIDepot/GoodsList\ncall " + Bag + " UIRolePackage Hide\n");
+
+        Assert.Matches(@"depot sorted: 9 hp_potion\r?\n", world.Game.ServerLog);
+        // The depot's first slot (Item_Goods1) shows the merged stack.
+        Assert.Matches(Slot("1", "9"), output);
         Assert.DoesNotContain("EXCEPTION", output);
     }
 }

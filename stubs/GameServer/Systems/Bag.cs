@@ -265,24 +265,23 @@ namespace ServerStandIn
         /// <summary>
         /// Sort (UI_Package Btn_SortOut, nType 0; the depot's Btn_SortOutStore, nType 9): the client has no order of
         /// its own for the bag, so the plainest: by the goods row's Type, then its Index, the bigger stack first.
-        /// In the bag, stacks of goods without their own properties are merged up to the row's MaxNum first (20/54
-        /// type 4 and 5); the client reads no amount change in the depot, so the depot is only reordered. Then
+        /// Stacks of goods without their own properties are merged up to the row's MaxNum first (20/54 type 4 and 5,
+        /// container 1 the bag's, 9 the depot's). Then
         /// 20/1 type 122 MSGS2C_CLEARUPPACKET {container, count, {item id, slot}} → NetManager.OnEarupPacket.
         /// </summary>
         private static void SortOut(Client c, bool depot)
         {
             List<ItemRecord> items = depot ? c.Role.Depot : c.Role.Items;
-            if (!depot)
-                foreach (ItemRecord item in items.Where(i => i.Addons.Count == 0).ToList())
-                {
-                    ItemRecord onto = Stacks(c, item.Name, out int max).FirstOrDefault(i => items.IndexOf(i) < items.IndexOf(item));
-                    int t = onto == null ? 0 : Math.Min(item.Amount, max - onto.Amount);
-                    if (t == 0)
-                        continue;
-                    onto.Amount += t;
-                    Amount(c, onto);
-                    Take(c, item, t);
-                }
+            foreach (ItemRecord item in items.Where(i => i.Addons.Count == 0).ToList())
+            {
+                ItemRecord onto = Stacks(c, item.Name, out int max, items).FirstOrDefault(i => items.IndexOf(i) < items.IndexOf(item));
+                int t = onto == null ? 0 : Math.Min(item.Amount, max - onto.Amount);
+                if (t == 0)
+                    continue;
+                onto.Amount += t;
+                Amount(c, onto);
+                Take(c, item, t);
+            }
             List<ItemRecord> sorted = items.OrderBy(i => RowInt(c, i.Name, "Type"))
                 .ThenBy(i => RowInt(c, i.Name, "Index")).ThenByDescending(i => i.Amount).ToList();
             RecordWriter w = new RecordWriter();
@@ -390,7 +389,7 @@ namespace ServerStandIn
             return c.Role.Items.Where(i => i.Name == name).Sum(i => i.Amount);
         }
 
-        /// <summary>Takes n of a bag item (its stack shrinks or goes), telling the client.</summary>
+        /// <summary>Takes n of a bag (or depot) item (its stack shrinks or goes), telling the client.</summary>
         public static void Take(Client c, ItemRecord item, int n)
         {
             item.Amount -= n;
@@ -399,8 +398,9 @@ namespace ServerStandIn
                 Amount(c, item);
                 return;
             }
+            Remove(c, item, Container(c, item));
             c.Role.Items.Remove(item);
-            Remove(c, item, PLAYER_EXTEND_ID.PEI_PACKET);
+            c.Role.Depot.Remove(item);
         }
 
         /// <summary>Takes n of that goods from the bag's stacks; false (nothing taken) when it holds fewer.</summary>
@@ -425,7 +425,7 @@ namespace ServerStandIn
         public static bool Give(Client c, string name, int n)
         {
             RoleRecord r = c.Role;
-            List<ItemRecord> stacks = Stacks(c, name, out int max);
+            List<ItemRecord> stacks = Stacks(c, name, out int max, r.Items);
             foreach (ItemRecord item in stacks)
             {
                 int t = Math.Min(n, max - item.Amount);
@@ -444,17 +444,17 @@ namespace ServerStandIn
             return n == 0;
         }
 
-        /// <summary>The bag's stacks of that goods with room under its row's MaxNum (items with their own properties don't stack), and that MaxNum.</summary>
-        private static List<ItemRecord> Stacks(Client c, string name, out int max)
+        /// <summary>The bag's (or depot's) stacks of that goods with room under its row's MaxNum (items with their own properties don't stack), and that MaxNum.</summary>
+        private static List<ItemRecord> Stacks(Client c, string name, out int max, List<ItemRecord> items)
         {
             int m = max = Math.Max(1, RowInt(c, name, "MaxNum"));
-            return c.Role.Items.Where(i => i.Name == name && i.Amount < m && i.Addons.Count == 0).ToList();
+            return items.Where(i => i.Name == name && i.Amount < m && i.Addons.Count == 0).ToList();
         }
 
         /// <summary>Whether the bag takes the whole item: a free slot, or room on its stacks of it (goods without their own properties).</summary>
         public static bool Takes(Client c, ItemRecord item)
         {
-            return FreePos(c.Role.Items, c.Role.BagSize) >= 0 || item.Addons.Count == 0 && Stacks(c, item.Name, out int max).Sum(i => max - i.Amount) >= item.Amount;
+            return FreePos(c.Role.Items, c.Role.BagSize) >= 0 || item.Addons.Count == 0 && Stacks(c, item.Name, out int max, c.Role.Items).Sum(i => max - i.Amount) >= item.Amount;
         }
 
         /// <summary>Puts an item into the first free bag slot (the caller checked there is one).</summary>
@@ -481,10 +481,16 @@ namespace ServerStandIn
         private static void Amount(Client c, ItemRecord item)
         {
             MSGS2C_AMOUNTCHANGED amount = new MSGS2C_AMOUNTCHANGED();
-            amount.nContainerType = (uint)PLAYER_EXTEND_ID.PEI_PACKET;
+            amount.nContainerType = (uint)Container(c, item);
             amount.nID = item.Id;
             amount.nAmount = (uint)item.Amount;
             c.Send(amount);
+        }
+
+        /// <summary>The container that holds the item: the depot (9) or the bag (1).</summary>
+        private static PLAYER_EXTEND_ID Container(Client c, ItemRecord item)
+        {
+            return c.Role.Depot.Contains(item) ? PLAYER_EXTEND_ID.PEI_DEPOT : PLAYER_EXTEND_ID.PEI_PACKET;
         }
 
         /// <summary>The lowest slot below size that no item holds, -1 when all are taken.</summary>
