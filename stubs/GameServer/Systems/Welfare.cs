@@ -186,9 +186,10 @@ namespace ServerStandIn
             }
             else
             {
-                Dictionary<int, ulong> need = c.Tables.Rows("playerexp", "Exp").ToDictionary(x => Tables.Int(x, "Level"), x => (ulong)Tables.Int(x, "RExperience"));
+                XElement next = c.Tables.Row("playerexp", "Exp", "Level", c.Role.Level);
+                ulong need = next == null ? 0 : (ulong)Tables.Int(next, "RExperience");
                 ulong rate = (ulong)(Tables.Int(band, "Ratio") - (c.Role.Level - Tables.Int(band, "MinLv")) * Tables.Int(band, "ReduceRatio"));
-                got = Quests.AddExp(c, need.GetValueOrDefault(c.Role.Level) * rate / 1000000);
+                got = Quests.AddExp(c, need * rate / 1000000);
                 w.PrayExp++;
             }
             c.Save();
