@@ -18,7 +18,7 @@ public enum EMyColor
 	Yellow = YELLOW,
 	_FFFF00 = 8,
 	GRAY = 9,
-	_767676 = 8,
+	_767676 = 9,
 	WHITE = White,
 	GREEN = Green,
 	BLUE = Blue,
