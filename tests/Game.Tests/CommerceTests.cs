@@ -174,6 +174,18 @@ public class CommerceTests : IClassFixture<CommerceTests.Customer>
         Assert.Contains("Lab_GTip  [label \"Not enough [5599ff]Gems[-].\"]", output);
         Assert.DoesNotContain("EXCEPTION", output);
     }
+
+    [Fact]
+    public void TheLevelFundsRowsBeforeBuyingShowNoClaim()
+    {
+        string output = world.Run(TopRight + "Btn_RechargeActivity\nwait 1\ncall " + Activity + " UIRechargeActivity _OnClick 2_BtnLvFund\nwait 1\n"
+            + "dump " + Activity + "/UIMisc/PanelReward\ncall " + Activity + " UIRechargeActivity Hide\n");
+
+        Assert.Contains("Label_Des  [label \"Reach level 10\"]", output);
+        Assert.DoesNotContain("btn_Get", output);
+        Assert.DoesNotContain("sprIsGet", output);
+        Assert.DoesNotContain("EXCEPTION", output);
+    }
 }
 
 /// <summary>The VIP card (job 55), in its own world: the gems it spends would reach the commerce world's spending tiers.</summary>
