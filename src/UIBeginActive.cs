@@ -555,10 +555,10 @@ public class UIBeginActive : UIWindow
             {
                 if (UIPartyActive.partyActID == id)
                     return;
-                todayActiveID = id;
                 ApPartyInfo config = DataManager.Instance.GetApPartyInfoByID(id);
                 if (config.GetOpenState(DataManager.Instance.nStartServerDay))
                 {
+                    todayActiveID = id;
                     SendBeginParty(id);
                 }
                 else

@@ -62,16 +62,23 @@ public class WelfareTests : IClassFixture<WelfareTests.Newcomer>
     }
 
     [Fact]
-    public void TheEndedLevelRaceRewardsItsFirst_AndALaterRaceIsLocked()
+    public void TheEndedLevelRaceRewardsItsFirst_AndALaterRaceIsLocked_LeavingThePartyTabOnTheOpenRace()
     {
         const string Party = Begin + "/UIPartyActive/Panel_Achieve/Item_Party1";
         string output = world.Run(TopRight + "Btn_BeginActive\nwait 1\ncall " + Party + " Item_PartyActive _OnClick Btn_Get\nwait 1\ndump " + Party + "\n"
-            + "call " + Begin + " UIBeginActive _OnClick SecondPartyBtn_6\n" + Tip + "call " + Begin + " UIBeginActive _OnClick btn_Close\n");
+            + "call " + Begin + " UIBeginActive _OnClick SecondPartyBtn_6\n" + Tip);
+        int from = world.Game.ServerLog.Length;
+        output += world.Run("call " + Begin + " UIBeginActive _OnClick btn_Gift\nwait 0.5\ncall " + Begin + " UIBeginActive _OnClick btn_Party\nwait 1\n"
+            + "call " + Begin + " UIBeginActive _OnClick btn_Close\n");
+        string log = world.Game.ServerLog.Substring(from);
 
         Assert.Contains("party race 1: rank 1, rows 1=1,3=0,10=0", world.Game.ServerLog);
         Assert.Contains("party race 1 reward 1 claimed", world.Game.ServerLog);
         Assert.Contains("YesReward", output);
         Assert.Contains("This race opens on day 7 of the server.", output);
+        // The party tab again asks for the open race, not the locked one.
+        Assert.Contains("party race 1: rank 1", log);
+        Assert.DoesNotContain("party race 6", log);
         Assert.DoesNotContain("EXCEPTION", output);
     }
 
