@@ -28,8 +28,8 @@ namespace ServerStandIn
     {
         // The client's texts for the safety lock are 199931-199951 and 900193-900211; the ones its
         // code does not show are the server's: these two are the stand-in's tips for a wrong entry.
-        public const int WrongPassword = 900197;
-        public const int WrongAnswer = 900198;
+        public const int WrongPassword = 900204;
+        public const int WrongAnswer = 900205;
 
         public override IEnumerable<(byte Param, int Type)> Messages
         {
