@@ -53,12 +53,12 @@ public class GuildTests : IClassFixture<GuildTests.Two>
 /// <summary>The guild's HQ, offerings, boss and war windows on a seeded guild (jobs 49-51).</summary>
 public class GuildHallTests : IClassFixture<GuildHallTests.Seeded>
 {
-    /// <summary>Arden, with a sword and a guild blade (for the depot) in the bag, leads the Lions (funds 1500, one territory, boss scores, 60 of them on a past day) with 150 contribution; Cato, of no account, leads the Wolves, which take everyone; Bryn has no guild.</summary>
+    /// <summary>Arden, with a sword and a guild blade (for the depot) in the bag, leads the Lions (funds 1500, one territory, boss scores, 160 of them in the guild's last boss fight, on a past day, unclaimed) with 150 contribution; Cato, of no account, leads the Wolves, which take everyone; Bryn has no guild.</summary>
     public class Seeded : World
     {
         public Seeded() : base(HeroWith("\"Level\":10,\"Gold\":50000,\"FamilyCont\":150,\"Items\":[{\"Id\":501,\"Pos\":20,\"Name\":\"guild_blade\"}]," + CombatTests.Sword).Replace("{\"NextAccountId\"", "{\"Guilds\":["
             + "{\"Id\":1,\"Name\":\"Lions\",\"Level\":1,\"LeaderId\":100001,\"Notice\":\"Welcome\",\"Money\":1500,\"Tokens\":120,\"Territories\":[1],"
-            + "\"OccupyCount\":1,\"Members\":[{\"RoleId\":100001,\"Name\":\"Arden\",\"Level\":10,\"Occupation\":1,\"Job\":3,\"BossScore\":150,\"BossDay\":20200101,\"BossDayScore\":60}]},"
+            + "\"OccupyCount\":1,\"Members\":[{\"RoleId\":100001,\"Name\":\"Arden\",\"Level\":10,\"Occupation\":1,\"Job\":3,\"BossScore\":150,\"BossDay\":20200101,\"BossEnters\":1,\"BossDayScore\":160}]},"
             + "{\"Id\":2,\"Name\":\"Wolves\",\"Level\":1,\"LeaderId\":100005,\"Notice\":\"\",\"AutoJoin\":1,\"Tokens\":80,"
             + "\"Members\":[{\"RoleId\":100005,\"Name\":\"Cato\",\"Level\":1,\"Occupation\":2,\"Job\":3,\"BossScore\":40}]}],\"NextAccountId\"")) { }
     }
@@ -123,10 +123,32 @@ public class GuildHallTests : IClassFixture<GuildHallTests.Seeded>
         Assert.Contains("role 100001 enters map 801 (resource 1501, usage 108)", world.Game.ServerLog);
         // The boss's 250 hit points, in hits of 20, add 250 to the 150 before; today's score starts again from them.
         Assert.Contains("guild boss killed in guild 1's room: score 400, today 250", world.Game.ServerLog);
-        Assert.Matches(@"Item_BossHurt1\s+Label_Name  \[label ""Arden""\]\s+Label_Hurt  \[label ""400""\]", output);
+        // The room shows today's score, its next stage's chest (500) at half; the first stage's (100) was given on the way.
+        Assert.Matches(@"Item_BossHurt1\s+Label_Name  \[label ""Arden""\]\s+Label_Hurt  \[label ""250""\]", output);
+        Assert.Matches(@"sliReward  \[slider 0.5\]\r?\n  ObjReward\r?\n    sprIcon  \[sprite box_2\]", output);
+        Assert.Matches(@"guild boss stage 1 reached \(today's score \d+\): 1 x gift_box to the bag", world.Game.ServerLog);
         Assert.Contains("The guild boss is down! Your damage score 400, today 250;", output);
         Assert.Matches(@"role 100001 enters map 1 \(resource 1001, usage 0\)", world.Game.ServerLog);
         Assert.DoesNotContain("EXCEPTION", output);
+    }
+
+    [Fact]
+    public void TheGuildBossRewardOfTheLastFightIsClaimedOnce()
+    {
+        const string Boss = "_UIRoot/Center/UITradeBoss";
+        const string Bag = "_UIRoot/Center/UIRolePackage";
+        string output = world.Run(Open + "click " + Build + "/TradeBuild/textureBg/Item_Build7\nwait 1\ndump " + Boss + "/ObjGetReward\n"
+            + "call " + Boss + " UITradeBoss _OnClick btn_GetReward\nwait 2\ncall " + Boss + " UITradeBoss _OnClick btn_GetReward\n" + Tip
+            + "call " + Boss + " UITradeBoss Hide\ncall _UIRoot/Bottom/UIBottom UIBottom_new _OnClick Btn_Package\nwait 1\n");
+        string bag = world.Run("dump " + Bag + "/UIPackage/ItemsInPackage\ncall " + Bag + " UIRolePackage Hide\n");
+
+        // Rank B (100-499) of the guild's score in its last fight, whichever of the seeded fight (160) and the room's (250) it is.
+        Assert.Contains("SprIcon  [sprite Goods_20102]", output.Substring(output.IndexOf("dump " + Boss + "/ObjGetReward")));
+        Assert.Matches(@"guild boss reward of fight \d+ \(guild score \d+, rank B\): 1 x ruby_2 to the bag", world.Game.ServerLog);
+        Assert.Equal(1, GameSession.Count(world.Game.ServerLog, "guild boss reward of fight"));
+        Assert.Equal(1, GameSession.Count(bag, "Goods_20102"));
+        Assert.Matches(@"SprIcon  \[sprite Goods_20102\]\r?\n(?:    .*\r?\n)*?    Lab_BR  \[label """"\]", bag);
+        Assert.DoesNotContain("EXCEPTION", output + bag);
     }
 
     [Fact]

@@ -65,11 +65,13 @@ namespace ServerStandIn
         public int DiceRoll { get; set; }
         public int DiceRule { get; set; }
         public int DiceScore { get; set; }
-        /// <summary>The guild boss (GuildBoss.cs): the damage score, and the day (yyyyMMdd), count of entries and damage score of that day.</summary>
+        /// <summary>The guild boss (GuildBoss.cs): the damage score, and the day (yyyyMMdd), count of entries and damage score of that day;
+        /// the boss day (a fight) whose reward the member claimed.</summary>
         public uint BossScore { get; set; }
         public int BossDay { get; set; }
         public int BossEnters { get; set; }
         public uint BossDayScore { get; set; }
+        public int BossClaimDay { get; set; }
         /// <summary>The offerings (GuildHQ.cs): the day (yyyyMMdd) they count for, and those made that day for gold and for gems.</summary>
         public int PrayDay { get; set; }
         public int PrayGold { get; set; }
