@@ -147,6 +147,8 @@ namespace ServerStandIn
                 yield return Of<MSGC2S_FAMILY_INVITE>();
                 yield return Of<MSGC2S_FAMILY_INVITEANSWER>();
                 yield return Of<MSGC2S_FAMILY_LEAVE>();
+                yield return Of<MSGC2S_FAMILY_DESTORY>();
+                yield return Of<MSGC2S_FAMILY_CANCELDESTROY>();
                 yield return Of<MSGC2S_FAMILY_SHIELDINVITESET>();
                 yield return Of<MSGC2S_FAMILY_QUESTALLLIST>();
                 yield return Of<MSGC2S_FAMILY_SEARCH2>();
@@ -197,6 +199,12 @@ namespace ServerStandIn
                         break;
                     case 12:
                         Leave(c);
+                        break;
+                    case 13:
+                        Disband(c);
+                        break;
+                    case 14:
+                        CancelDisband(c);
                         break;
                     case 0x18:
                         c.Role.ShieldFamilyInvite = MySerializer.Deserialize<MSGC2S_FAMILY_SHIELDINVITESET>(body).isshield == 1;
@@ -706,6 +714,42 @@ namespace ServerStandIn
                 }
             }
             Log.Info(c.Name, "'" + c.Role.Name + "' leaves guild " + g.Id + " '" + g.Name + "' (" + g.Members.Count + " left)");
+        }
+
+        /// <summary>
+        /// The leader disbands the guild (UITradeMembers Btn_Dissolve → OK) at once, as the client reads no pending
+        /// disband: the members online get "guild gone" and their summary, and the guild leaves the store.
+        /// </summary>
+        private void Disband(Client c)
+        {
+            GuildRecord g = Of(c);
+            if (g == null || g.LeaderId != c.Role.CharId)
+            {
+                Log.Info(c.Name, "disband guild: refused (not a leader)");
+                return;
+            }
+            List<Client> online = OnlineMembers(g);
+            c.Store.Guilds.Remove(g);
+            c.Save();
+            foreach (Client o in online)
+            {
+                o.Send(new MSGS2C_FAMILY_DESTROY());
+                SendSync(o, null);
+            }
+            Log.Info(c.Name, "'" + c.Role.Name + "' disbands guild " + g.Id + " '" + g.Name + "' (" + g.Members.Count + " members)");
+        }
+
+        /// <summary>Stopping a disband (Btn_Solve → OK): none is pending, as a disband is at once; the leader's guild stands, its info again.</summary>
+        private void CancelDisband(Client c)
+        {
+            GuildRecord g = Of(c);
+            if (g == null || g.LeaderId != c.Role.CharId)
+            {
+                Log.Info(c.Name, "stop disbanding guild: refused (not a leader)");
+                return;
+            }
+            SendInfo(c, g);
+            Log.Info(c.Name, "stop disbanding guild " + g.Id + " '" + g.Name + "': none pending, the guild stands");
         }
 
         /// <summary>The other guilds (the guild window's other-guilds tab, TradeSocialInfo): every one (search null: none, as no
