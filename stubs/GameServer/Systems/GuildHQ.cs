@@ -469,12 +469,11 @@ namespace ServerStandIn
                 int max = misc == null ? 1 : Tables.Int(misc, "daiylycount");
                 XElement row = dice.Elements("CostInfo").Elements("Cost").FirstOrDefault(e => Tables.Int(e, "count") == m.DiceRolls + 1);
                 cost = row == null ? 0 : (uint)Tables.Int(row, "costbindgem");
-                if (m.DiceRoll != 0 || m.DiceRolls >= max || c.Role.Coupons < cost)
+                if (m.DiceRoll != 0 || m.DiceRolls >= max || !Wallet.Pay(c, EMoneyList.EML_COUPONS, cost))
                 {
                     Log.Info(c.Name, "dice roll refused (" + m.DiceRolls + "/" + max + " rolls, pending " + m.DiceRoll + ")");
                     return;
                 }
-                Wallet.Pay(c, EMoneyList.EML_COUPONS, cost);
                 m.DiceRolls++;
                 m.DiceReplays = 0;
             }

@@ -55,12 +55,11 @@ namespace ServerStandIn
             EMoneyList currency = (EMoneyList)(row == null ? 0 : Tables.Int(row, "costType"));
             long cost = row == null ? 0 : (long)Tables.Int(row, "cost") * m.goodsnum;
             uint have = Wallet.Have(c.Role, currency);
-            if (row == null || m.goodsnum <= 0 || cost > have || Bag.FreePos(c.Role.Items, c.Role.BagSize) < 0 && Bag.Count(c, name) == 0)
+            if (row == null || m.goodsnum <= 0 || Bag.FreePos(c.Role.Items, c.Role.BagSize) < 0 && Bag.Count(c, name) == 0 || !Wallet.Pay(c, currency, (uint)cost))
             {
                 Log.Info(c.Name, "buy " + m.goodsnum + " of goods " + m.goodsindex + " for the reserve: no such potion, no room or too little money (" + have + "/" + cost + ")");
                 return;
             }
-            Wallet.Pay(c, currency, (uint)cost);
             Bag.Give(c, name, m.goodsnum);
             c.Send(new MSGS2C_BUY_STOREHP_GOODS());
             Log.Info(c.Name, "bought " + m.goodsnum + " '" + name + "' for " + cost + " of currency " + (int)currency);

@@ -40,6 +40,7 @@ namespace ServerStandIn
                     lPriceType = (byte)Tables.Int(g, "PriceType"),
                     dwOrigPrice = (uint)Tables.Int(g, "Price"),
                     dwNowPrice = (uint)Tables.Int(g, "NowPrice"),
+                    dwVipLimit = (byte)Tables.Int(g, "VipLimit"),
                     dwAmountLimit = NoLimit,
                     dwCheckCode = (uint)(i + 1),
                 }).ToArray();

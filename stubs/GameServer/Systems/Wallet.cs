@@ -19,10 +19,16 @@ namespace ServerStandIn
             }
         }
 
-        /// <summary>Takes the amount and tells the client the new sum; false (nothing taken) when the role has less.</summary>
+        /// <summary>Takes the amount and tells the client the new sum; false (nothing taken) when the role has less. Coupons short: the whole cost in gems at the coupon goods' NoGoodConfig Price each, as UIManager.TryGoodTip prompts (not at no price).</summary>
         public static bool Pay(Client c, EMoneyList type, uint amount)
         {
             uint have = Have(c.Role, type);
+            uint price = type == EMoneyList.EML_COUPONS && have < amount ? (uint)Rewards.Int(c.Tables.Row("NoGoodConfig", "NoGood", "GoodIndex", Rewards.Int(c.Tables.Row("loadset", "Currency", "type", (int)type), "GoodsIndex")), "Price") : 0;
+            if (price > 0)
+            {
+                Log.Info(c.Name, type + ": " + amount + " asked, " + have + " held: " + amount * price + " gems instead");
+                return Pay(c, EMoneyList.EML_GEM, amount * price);
+            }
             if (have < amount)
             {
                 Log.Info(c.Name, type + ": " + amount + " asked, " + have + " held");
