@@ -44,7 +44,7 @@ public class QuestTests : IClassFixture<World>
             + "call _UIRoot/Bottom/UIBottom UIBottom_new _OnClick Btn_Package\nwait 2\ndump _UIRoot/Center/UIRolePackage/UIPackage/ItemsInPackage\n"
             + "call _UIRoot/Center/UIRolePackage UIRolePackage Hide\n");
 
-        Assert.Contains("Label_TypeLvName  [label \"Maintenance[Lv.1] A Word with the Smith[-]\"]", output);
+        Assert.Contains("Label_TypeLvName  [label \"[Main] [Lv.1] A Word with the Smith[-]\"]", output);
         Assert.Contains("Label_Dec  [label \"See the Village Chief\"]", output);
         Assert.Contains("Label_Dec  [label \"Reach level 5 to take it\"]", output);
         string scene = QuestPaths.Between(output, "dump " + QuestPaths.Movie, "call");
@@ -52,7 +52,7 @@ public class QuestTests : IClassFixture<World>
         Assert.Contains("SprIcon  [sprite Goods_10001]", scene);
         Assert.Contains("'Arden' accepts quest 1/1", world.Game.ServerLog);
         Assert.Contains("'Arden' hands in quest 1/1: 2 x hp_potion", world.Game.ServerLog);
-        Assert.Contains("Label_TypeLvName  [label \"Maintenance[Lv.1] Wolves at the Gate[-]\"]", output);
+        Assert.Contains("Label_TypeLvName  [label \"[Main] [Lv.1] Wolves at the Gate[-]\"]", output);
         string bag = QuestPaths.Between(output, "dump _UIRoot/Center/UIRolePackage", "call");
         Assert.Contains("SprIcon  [sprite Goods_10001]", bag);
         Assert.Contains("Lab_BR  [label \"2\"]", bag);
