@@ -114,11 +114,15 @@ public class GuildHallTests : IClassFixture<GuildHallTests.Seeded>
     }
 
     [Fact]
-    public void TheGuildBossIsFoughtInItsRoom_ItsDamageRanked_AndItsKillEndsTheFight()
+    public void TheGuildBossIsFoughtInItsRoom_ItsDamageRanked_ItsKillEndsTheFight_AndItIsEnteredAgainTheSameDay()
     {
-        string output = world.Run(Open + "click " + Build + "/TradeBuild/textureBg/Item_Build7\nwait 1\ncall _UIRoot/Center/UITradeBoss UITradeBoss _OnClick btn_Attack\nwait 4\n"
+        // A fight in the room, its kill's tip, and the map again with the quest tracker; leaving the room opens the boss window again.
+        const string Fight = "call _UIRoot/Center/UITradeBoss UITradeBoss _OnClick btn_Attack\nwait 4\ncall _UIRoot UIManager HasThisUI UITradeBossHurt\n"
             + CombatTests.BottomRight + "btn_ChangeTarget\nwait 1\n" + CombatTests.Skill0 + "wait 8\ndump _UIRoot/Center/UITradeBossHurt\n"
-            + "dump _UIRoot/Center/UIMessageTip\ncall _UIRoot/Center/UIMessageTip UI_Message _OnClick ButtonA\nwait 3\n");
+            + "dump _UIRoot/Center/UIMessageTip\ncall _UIRoot/Center/UIMessageTip UI_Message _OnClick ButtonA\nwait 3\ndump " + QuestPaths.Tracker + "\n";
+        const string Tracked = "Label_TypeLvName  [label \"[Main] [Lv.1] A Word with the Smith[-]\"]";
+        string output = world.Run(Open + "click " + Build + "/TradeBuild/textureBg/Item_Build7\nwait 1\n" + Fight);
+        string again = world.Run(Fight);
 
         Assert.Contains("role 100001 enters map 801 (resource 1501, usage 108)", world.Game.ServerLog);
         // The boss's 250 hit points, in hits of 20, add 250 to the 150 before; today's score starts again from them.
@@ -129,7 +133,13 @@ public class GuildHallTests : IClassFixture<GuildHallTests.Seeded>
         Assert.Matches(@"guild boss stage 1 reached \(today's score \d+\): 1 x gift_box to the bag", world.Game.ServerLog);
         Assert.Contains("The guild boss is down! Your damage score 400, today 250;", output);
         Assert.Matches(@"role 100001 enters map 1 \(resource 1001, usage 0\)", world.Game.ServerLog);
-        Assert.DoesNotContain("EXCEPTION", output);
+        Assert.Contains(Tracked, output);
+        // The second entry of the day costs its 1000 gold; the damage window opens again, and the tracker is back after it.
+        Assert.Contains("enters guild 1's boss room (entry 2 today, 1000 paid)", world.Game.ServerLog);
+        Assert.Matches(@"HasThisUI UITradeBossHurt\r?\n= True", again);
+        Assert.Contains("The guild boss is down! Your damage score 650, today 500;", again);
+        Assert.Contains(Tracked, again);
+        Assert.DoesNotContain("EXCEPTION", output + again);
     }
 
     [Fact]
@@ -142,12 +152,13 @@ public class GuildHallTests : IClassFixture<GuildHallTests.Seeded>
             + "call " + Boss + " UITradeBoss Hide\ncall _UIRoot/Bottom/UIBottom UIBottom_new _OnClick Btn_Package\nwait 1\n");
         string bag = world.Run("dump " + Bag + "/UIPackage/ItemsInPackage\ncall " + Bag + " UIRolePackage Hide\n");
 
-        // Rank B (100-499) of the guild's score in its last fight, whichever of the seeded fight (160) and the room's (250) it is.
-        Assert.Contains("SprIcon  [sprite Goods_20102]", output.Substring(output.IndexOf("dump " + Boss + "/ObjGetReward")));
-        Assert.Matches(@"guild boss reward of fight \d+ \(guild score \d+, rank B\): 1 x ruby_2 to the bag", world.Game.ServerLog);
+        // The rank of the guild's score in its last fight: B (100-499) for the seeded fight (160) or the room's first (250), A (500 on) after its second.
+        string goods = world.Game.ServerLog.Contains("today 500") ? "Goods_20103" : "Goods_20102";
+        Assert.Contains("SprIcon  [sprite " + goods + "]", output.Substring(output.IndexOf("dump " + Boss + "/ObjGetReward")));
+        Assert.Matches(@"guild boss reward of fight \d+ \(guild score \d+, rank [AB]\): 1 x ruby_[23] to the bag", world.Game.ServerLog);
         Assert.Equal(1, GameSession.Count(world.Game.ServerLog, "guild boss reward of fight"));
-        Assert.Equal(1, GameSession.Count(bag, "Goods_20102"));
-        Assert.Matches(@"SprIcon  \[sprite Goods_20102\]\r?\n(?:    .*\r?\n)*?    Lab_BR  \[label """"\]", bag);
+        Assert.Equal(1, GameSession.Count(bag, goods));
+        Assert.Matches(@"SprIcon  \[sprite " + goods + @"\]\r?\n(?:    .*\r?\n)*?    Lab_BR  \[label """"\]", bag);
         Assert.DoesNotContain("EXCEPTION", output + bag);
     }
 
