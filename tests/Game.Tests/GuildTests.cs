@@ -1,6 +1,6 @@
 using Xunit;
 
-/// <summary>The guild between two players (job 48): made, applied to, accepted, its notice changed.</summary>
+/// <summary>The guild between two players (job 48): made, applied to, accepted, its notice changed, disbanded.</summary>
 public class GuildTests : IClassFixture<GuildTests.Two>
 {
     /// <summary>Arden at level 10 with the gold a guild costs, and Bryn, both in the map.</summary>
@@ -24,7 +24,7 @@ public class GuildTests : IClassFixture<GuildTests.Two>
     }
 
     [Fact]
-    public void AGuildIsMade_AnApplicantAccepted_AndItsNoticeChanged()
+    public void AGuildIsMade_AnApplicantAccepted_ItsNoticeChanged_AndItIsDisbanded()
     {
         const string Create = Trade + "/UITradeList/UICreate";
         // A level-10 role enters with the new-feature guide up, which holds message boxes back: tap it as it asks.
@@ -40,13 +40,21 @@ public class GuildTests : IClassFixture<GuildTests.Two>
             + "type " + Manage + "/objTradeInfo/Input_Notice Welcome to the Lions\ncall " + Manage + "/objTradeInfo UITradeMembers _OnClick btnSetNotice\nwait 3\n"
             + "call " + Manage + " UIMyTrade _OnClick Btn_TradeLog\nwait 2\ndump " + Manage + "/UITradeLog\n");
         string theirs = world.Other.Run("wait 2\ncall " + Manage + " UIMyTrade _OnClick Btn_TradeInfo\nwait 3\ndump " + Manage + "/objTradeInfo\n");
+        // The leader disbands the guild: both guild windows go back to the guild list.
+        string disband = world.Run("call " + Manage + " UIMyTrade _OnClick Btn_TradeInfo\nwait 1\ncall " + Manage + "/objTradeInfo UITradeMembers _OnClick Btn_Dissolve\nwait 0.5\n"
+            + "dump _UIRoot/Center/UIMessageTip\ncall _UIRoot/Center/UIMessageTip UI_Message _OnClick ButtonB\nwait 3\ndump " + Trade + "\n");
+        string theirsAfter = world.Other.Run("wait 1\ndump " + Trade + "\n");
 
         Assert.Contains("Enter a guild name.", mine);
         Assert.Contains("create guild 'Lions': result 1", world.Game.ServerLog);
         Assert.Contains("Bryn joins guild 1 'Lions' (2 members)", world.Game.ServerLog);
         Assert.Contains("Bryn joined the guild", mine);
         Assert.Contains("Welcome to the Lions", theirs);
-        Assert.DoesNotContain("EXCEPTION", mine + theirs);
+        Assert.Contains("Lab_Tip  [label \"Disband the guild?\"]", disband);
+        Assert.Contains("'Arden' disbands guild 1 'Lions' (2 members)", world.Game.ServerLog);
+        Assert.Contains("UITradeList", disband.Substring(disband.IndexOf("dump " + Trade)));
+        Assert.DoesNotContain("UITradeManage", theirsAfter);
+        Assert.DoesNotContain("EXCEPTION", mine + theirs + disband + theirsAfter);
     }
 }
 

@@ -722,12 +722,9 @@ namespace ServerStandIn
         /// </summary>
         private void Disband(Client c)
         {
-            GuildRecord g = Of(c);
-            if (g == null || g.LeaderId != c.Role.CharId)
-            {
-                Log.Info(c.Name, "disband guild: refused (not a leader)");
+            GuildRecord g = Led(c, "disband guild");
+            if (g == null)
                 return;
-            }
             List<Client> online = OnlineMembers(g);
             c.Store.Guilds.Remove(g);
             c.Save();
@@ -739,15 +736,24 @@ namespace ServerStandIn
             Log.Info(c.Name, "'" + c.Role.Name + "' disbands guild " + g.Id + " '" + g.Name + "' (" + g.Members.Count + " members)");
         }
 
-        /// <summary>Stopping a disband (Btn_Solve → OK): none is pending, as a disband is at once; the leader's guild stands, its info again.</summary>
-        private void CancelDisband(Client c)
+        /// <summary>The guild the role leads, or null (logged as the action refused).</summary>
+        private GuildRecord Led(Client c, string action)
         {
             GuildRecord g = Of(c);
             if (g == null || g.LeaderId != c.Role.CharId)
             {
-                Log.Info(c.Name, "stop disbanding guild: refused (not a leader)");
-                return;
+                Log.Info(c.Name, action + ": refused (not a leader)");
+                return null;
             }
+            return g;
+        }
+
+        /// <summary>Stopping a disband (Btn_Solve → OK): none is pending, as a disband is at once; the leader's guild stands, its info again.</summary>
+        private void CancelDisband(Client c)
+        {
+            GuildRecord g = Led(c, "stop disbanding guild");
+            if (g == null)
+                return;
             SendInfo(c, g);
             Log.Info(c.Name, "stop disbanding guild " + g.Id + " '" + g.Name + "': none pending, the guild stands");
         }
