@@ -282,7 +282,9 @@ public class UIShenShouQH : MonoBehaviour {
         if (deA.Quality > deB.Quality)
             return 1;
         else if (deA.Quality == deB.Quality) {
-            if (deA.EquipPos >= deB.EquipPos)
+            if (deA.EquipPos == deB.EquipPos)
+                return 0;
+            if (deA.EquipPos > deB.EquipPos)
                 return -1;
             else
                 return 1;

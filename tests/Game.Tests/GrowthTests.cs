@@ -1,3 +1,4 @@
+using System.Linq;
 using Xunit;
 
 /// <summary>
@@ -126,6 +127,36 @@ public class GrowthTests : IClassFixture<GrowthTests.Grown>
             + "click " + Assist + "/ScrollView/Item_Dogz1\nwait 0.5\ncall " + Assist + " UISSInfo _OnClick Btn_recall\nwait 1\ndump " + Assist + "/Lab_num\n",
             "beast 3 assists; 3 of 3 assisting", "No assist place is free: recall a beast first.");
         Assert.Contains("beast 1 recalled; 2 of 3 assisting", world.Game.ServerLog);
+    }
+}
+
+/// <summary>The beasts' full gear bag (job 37): its corner tip, whose button opens the strengthen tab of the assisting beast over the pieces.</summary>
+public class BeastBagTests : IClassFixture<BeastBagTests.Full>
+{
+    /// <summary>Arden with beast 1 assisting and the 84 pieces of gear that fill its bag, of two kinds.</summary>
+    public class Full : World
+    {
+        public Full() : base(HeroWith("\"Beasts\":[{\"Id\":1,\"Open\":true,\"Use\":true}],\"BeastGear\":["
+            + string.Join(",", Enumerable.Range(0, 84).Select(i => "{\"Id\":" + (1000 + i) + ",\"Index\":" + (36401 + i % 2) + "}")) + "]")) { }
+    }
+
+    readonly Full world;
+
+    public BeastBagTests(Full world)
+    {
+        this.world = world;
+    }
+
+    [Fact]
+    public void AFullBagIsToldInTheCorner_AndItsButtonShowsThePiecesToFeed()
+    {
+        string output = world.Run("dump _UIRoot/BottomRight/UIEquipTip\ncall _UIRoot/BottomRight/UIEquipTip UIGtip_BR UseGoods\nwait 2\n"
+            + "dump _UIRoot/Center/UIshenshou/UI_intensify/panel_packbag/Item_goodsList1\n");
+
+        Assert.Contains("LabeName  [label \"Your beast gear bag is full\"]", output);
+        // The bag's sort puts pieces of one kind side by side, each equal to itself (a sort that found one unequal threw).
+        Assert.Matches(@"Item_SSgood1\r?\n\s+SprIcon  \[sprite Goods_3640[12]\]", output);
+        Assert.DoesNotContain("EXCEPTION", output);
     }
 }
 
