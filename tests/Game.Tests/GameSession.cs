@@ -18,7 +18,11 @@ public sealed class GameSession : IDisposable
     readonly StringBuilder serverLog = new StringBuilder();
     public string Data { get { return Path.Combine(dir, "data"); } }
 
-    /// <param name="clock">the server's clock at start (its --clock: a UTC time), or null for the real clock</param>
+    /// <summary>The server's clock at start when a test gives none: 03:00 UTC of the day the tests began, an hour when no
+    /// timed event of activities.xml runs on any weekday; the seeds' times follow it.</summary>
+    public static readonly DateTime Clock = DateTime.UtcNow.Date.AddHours(3);
+
+    /// <param name="clock">the server's clock at start (its --clock: a UTC time), or null for <see cref="Clock"/></param>
     public GameSession(string stateJson = null, string clock = null)
     {
         int login = FreePort(), gateway = FreePort(), http = FreePort();
@@ -34,7 +38,7 @@ public sealed class GameSession : IDisposable
         string state = Path.Combine(dir, "server.json");
         if (stateJson != null) File.WriteAllText(state, stateJson);
         serverArgs = "--login-port " + login + " --gateway-port " + gateway + " --http-port " + http
-            + " --data \"" + Data + "\" --http-root \"" + Path.Combine(Data, "web") + "\" --state \"" + state + "\"" + (clock != null ? " --clock " + clock : "");
+            + " --data \"" + Data + "\" --http-root \"" + Path.Combine(Data, "web") + "\" --state \"" + state + "\" --clock " + (clock ?? Clock.ToString("s"));
         StartServer();
     }
 

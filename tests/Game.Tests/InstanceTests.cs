@@ -9,7 +9,7 @@ public class InstanceTests : IClassFixture<InstanceTests.Stocked>, IClassFixture
     public class Stocked : World
     {
         public Stocked() : base(HeroWith("\"Items\":[{\"Id\":1,\"Pos\":0,\"Name\":\"seal_stone\",\"Amount\":3},{\"Id\":2,\"Pos\":1,\"Name\":\"sweep_ticket\",\"Amount\":3}],"
-            + "\"Rooms\":{\"Day\":" + DateTime.UtcNow.ToString("yyyyMMdd") + ",\"Entries\":{\"day_entercount_copy_1\":1},\"Grades\":{\"501\":4},\"Times\":{\"501\":40}}")) { }
+            + "\"Rooms\":{\"Day\":" + GameSession.Clock.ToString("yyyyMMdd") + ",\"Entries\":{\"day_entercount_copy_1\":1},\"Grades\":{\"501\":4},\"Times\":{\"501\":40}}")) { }
     }
 
     /// <summary>Arden with all of today's Caves entries, a sword and the hit points to outlast the Goblin King, and Bryn for a match.</summary>
@@ -155,9 +155,9 @@ public class DungeonVipTests : IClassFixture<DungeonVipTests.Vip>
     /// cooldown the last run started.</summary>
     public class Vip : World
     {
-        public Vip() : base(HeroWith("\"Vip\":100,\"VipTime\":" + DateTimeOffset.UtcNow.AddDays(30).ToUnixTimeSeconds() + ",\"Gem\":200,"
-            + "\"Rooms\":{\"Day\":" + DateTime.UtcNow.ToString("yyyyMMdd") + ",\"Entries\":{\"day_entercount_copy_1\":2,\"day_joinreward_copy_1\":1},"
-            + "\"Cooldowns\":{\"cooldown_copy_1\":" + DateTimeOffset.UtcNow.AddMinutes(5).ToUnixTimeSeconds() + "}}")) { }
+        public Vip() : base(HeroWith("\"Vip\":100,\"VipTime\":" + new DateTimeOffset(GameSession.Clock.AddDays(30)).ToUnixTimeSeconds() + ",\"Gem\":200,"
+            + "\"Rooms\":{\"Day\":" + GameSession.Clock.ToString("yyyyMMdd") + ",\"Entries\":{\"day_entercount_copy_1\":2,\"day_joinreward_copy_1\":1},"
+            + "\"Cooldowns\":{\"cooldown_copy_1\":" + new DateTimeOffset(GameSession.Clock.AddMinutes(5)).ToUnixTimeSeconds() + "}}")) { }
     }
 
     const string Copy = "_UIRoot/Center/UIActiveCopy";

@@ -9,7 +9,7 @@ public class PvpArenaTests : IClassFixture<PvpArenaTests.Armed>
     public class Armed : World
     {
         public Armed() : base(HeroWith("\"Power\":500,\"Equips\":[{\"Id\":9,\"Pos\":1,\"Name\":\"sword_1\"}],\"Currencies\":{\"5\":1},"
-            + "\"ArenaDay\":" + DateTime.UtcNow.ToString("yyyyMMdd")).Replace("\"Name\":\"Bryn\",", "\"Name\":\"Bryn\",\"Power\":300,\"ArenaScore\":10,")) { }
+            + "\"ArenaDay\":" + GameSession.Clock.ToString("yyyyMMdd")).Replace("\"Name\":\"Bryn\",", "\"Name\":\"Bryn\",\"Power\":300,\"ArenaScore\":10,")) { }
     }
 
     const string Arena = "_UIRoot/Center/UIArena";

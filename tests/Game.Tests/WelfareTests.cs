@@ -2,7 +2,7 @@ using System;
 using Xunit;
 
 /// <summary>The welfare hub, the newbie events and the activity calendar (jobs 58-60), with the server's clock at
-/// 15:00 UTC today, outside the quiz's times (12:00 and 20:00 UTC for 30 minutes; the quiz and the timed world events at
+/// 15:00 UTC of the fixture's day, outside the quiz's times (12:00 and 20:00 UTC for 30 minutes; the quiz and the timed world events at
 /// their times are in TimedEventTests).</summary>
 public class WelfareTests : IClassFixture<WelfareTests.Newcomer>
 {
@@ -11,9 +11,12 @@ public class WelfareTests : IClassFixture<WelfareTests.Newcomer>
     /// played long ago whose daily activities were left undone (retrievable today).</summary>
     public class Newcomer : World
     {
-        public Newcomer() : base(HeroWith("\"CreateTime\":" + DateTimeOffset.UtcNow.AddDays(-1).ToUnixTimeSeconds()
-            + ",\"Welfare\":{\"OnlineDay\":" + DateTime.Now.ToString("yyyyMMdd") + ",\"OnlineSeconds\":600,\"OnlineRewards\":[60,600]},"
-            + "\"Gem\":10,\"Activity\":{\"VitalityDay\":20260101}"), "15:00") { }
+        public Newcomer() : base(HeroWith("\"CreateTime\":" + new DateTimeOffset(At.AddDays(-1)).ToUnixTimeSeconds()
+            + ",\"Welfare\":{\"OnlineDay\":" + At.ToLocalTime().ToString("yyyyMMdd") + ",\"OnlineSeconds\":600,\"OnlineRewards\":[60,600]},"
+            + "\"Gem\":10,\"Activity\":{\"VitalityDay\":20260101}"), At.ToString("s")) { }
+
+        /// <summary>The server's clock at start: 15:00 UTC of the fixture's day.</summary>
+        static readonly DateTime At = GameSession.Clock.Date.AddHours(15);
     }
 
     const string Welfare = "_UIRoot/Center/UIWelfare";

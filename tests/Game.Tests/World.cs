@@ -42,7 +42,7 @@ public class World : IDisposable
     /// <summary>Game seconds a real second: slow enough that the server's answers come within a test's waits on a busy machine.</summary>
     public const float Speed = 2;
 
-    /// <param name="clock">the server's clock at start (a UTC time), or null for the real clock</param>
+    /// <param name="clock">the server's clock at start (a UTC time), or null for the fixture's (GameSession.Clock)</param>
     protected World(string state, string clock = null)
     {
         Game = new GameSession(state, clock);
