@@ -240,7 +240,7 @@ public class LevelTwentyTwoTests : IClassFixture<LevelTwentyTwoTests.Away>
         /// <summary>The offline summary as it stood on entering, before a test's window closes it.</summary>
         public readonly string Summary;
 
-        public Away() : base(HeroWith("\"Level\":22,\"Gold\":150,\"LeftAt\":" + (new DateTimeOffset(GameSession.Clock).ToUnixTimeSeconds() - 3600)))
+        public Away() : base(HeroWith("\"Level\":22,\"Gold\":150,\"LeftAt\":" + (GameSession.Clock.ToUnixTimeSeconds() - 3600)))
         {
             Summary = Run("dump _UIRoot/Center/UIOfflineResult\n");
         }

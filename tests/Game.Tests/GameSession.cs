@@ -20,7 +20,7 @@ public sealed class GameSession : IDisposable
 
     /// <summary>The server's clock at start when a test gives none: 03:00 UTC of the day the tests began, an hour when no
     /// timed event of activities.xml runs on any weekday; the seeds' times follow it.</summary>
-    public static readonly DateTime Clock = DateTime.UtcNow.Date.AddHours(3);
+    public static readonly DateTimeOffset Clock = new DateTimeOffset(DateTime.UtcNow.Date.AddHours(3));
 
     /// <param name="clock">the server's clock at start (its --clock: a UTC time), or null for <see cref="Clock"/></param>
     public GameSession(string stateJson = null, string clock = null)

@@ -155,9 +155,9 @@ public class DungeonVipTests : IClassFixture<DungeonVipTests.Vip>
     /// cooldown the last run started.</summary>
     public class Vip : World
     {
-        public Vip() : base(HeroWith("\"Vip\":100,\"VipTime\":" + new DateTimeOffset(GameSession.Clock.AddDays(30)).ToUnixTimeSeconds() + ",\"Gem\":200,"
+        public Vip() : base(HeroWith("\"Vip\":100,\"VipTime\":" + GameSession.Clock.AddDays(30).ToUnixTimeSeconds() + ",\"Gem\":200,"
             + "\"Rooms\":{\"Day\":" + GameSession.Clock.ToString("yyyyMMdd") + ",\"Entries\":{\"day_entercount_copy_1\":2,\"day_joinreward_copy_1\":1},"
-            + "\"Cooldowns\":{\"cooldown_copy_1\":" + new DateTimeOffset(GameSession.Clock.AddMinutes(5)).ToUnixTimeSeconds() + "}}")) { }
+            + "\"Cooldowns\":{\"cooldown_copy_1\":" + GameSession.Clock.AddMinutes(5).ToUnixTimeSeconds() + "}}")) { }
     }
 
     const string Copy = "_UIRoot/Center/UIActiveCopy";

@@ -11,12 +11,12 @@ public class WelfareTests : IClassFixture<WelfareTests.Newcomer>
     /// played long ago whose daily activities were left undone (retrievable today).</summary>
     public class Newcomer : World
     {
-        public Newcomer() : base(HeroWith("\"CreateTime\":" + new DateTimeOffset(At.AddDays(-1)).ToUnixTimeSeconds()
+        public Newcomer() : base(HeroWith("\"CreateTime\":" + At.AddDays(-1).ToUnixTimeSeconds()
             + ",\"Welfare\":{\"OnlineDay\":" + At.ToLocalTime().ToString("yyyyMMdd") + ",\"OnlineSeconds\":600,\"OnlineRewards\":[60,600]},"
             + "\"Gem\":10,\"Activity\":{\"VitalityDay\":20260101}"), At.ToString("s")) { }
 
         /// <summary>The server's clock at start: 15:00 UTC of the fixture's day.</summary>
-        static readonly DateTime At = GameSession.Clock.Date.AddHours(15);
+        static readonly DateTimeOffset At = GameSession.Clock.AddHours(12);
     }
 
     const string Welfare = "_UIRoot/Center/UIWelfare";
