@@ -385,6 +385,7 @@ public class ActiveManager : UnitySingleton<ActiveManager>, IManager
         // These resets come first so that the early returns leave no stale state from the last
         // check.
         actives[pos].ActiveSpcial = 0;
+        actives[pos].isOpenOneDay = false;
         int activeState = -1;
 
         actives[pos].ActiveState = -1;
@@ -502,6 +503,7 @@ public class ActiveManager : UnitySingleton<ActiveManager>, IManager
                                 continue;
 
                             actives[pos].ActiveState = 2;
+                            activeState = 2;
 
                             // Keeps the nearest slot still to come. Two refresh points are queued:
                             // the 10-minute notice and the start itself.
