@@ -233,10 +233,11 @@ public class AssetBundleManager : MonoBehaviour
     private static Dictionary<string, string> m_DownloadingErrors = new Dictionary<string, string>();
     private static List<AssetBundleLoadOperation> m_InProgressOperations = new List<AssetBundleLoadOperation>();
     private static Dictionary<string, string[]> m_Dependencies = new Dictionary<string, string[]>();
+    private static Dictionary<string, int> m_PendingReferences = new Dictionary<string, int>();
     protected static bool LoadAssetBundleInternal(string assetBundleName)
     {
         // A loaded bundle gains one reference per request; a request made while it is still
-        // downloading adds none.
+        // downloading is counted once the download finishes.
         if (m_LoadedAssetBundles.ContainsKey(assetBundleName) && m_LoadedAssetBundles[assetBundleName] != null)
         {
             m_LoadedAssetBundles[assetBundleName].ReferencedCount++;
@@ -245,8 +246,13 @@ public class AssetBundleManager : MonoBehaviour
 
         if (m_DownloadingWWWs.ContainsKey(assetBundleName))
         {
+            int pending;
+            m_PendingReferences.TryGetValue(assetBundleName, out pending);
+            m_PendingReferences[assetBundleName] = pending + 1;
             return true;
         }
+
+        m_DownloadingErrors.Remove(assetBundleName);
 
         WWW www = null;
         // The URL is the resolved storage path followed by the bundle name, for example the local
@@ -321,9 +327,10 @@ public class AssetBundleManager : MonoBehaviour
                 foreach (var keyValue in m_DownloadingWWWs)
                 {
                     // The error is checked before isDone, so failed downloads are never stored as
-                    // loaded bundles, and each error is recorded only once per name.
+                    // loaded bundles, and each error is recorded only once per download.
                     if (keyValue.Value.error != null)
                     {
+                        m_PendingReferences.Remove(keyValue.Key);
                         if (!m_DownloadingErrors.ContainsKey(keyValue.Key))
                         {
                             m_DownloadingErrors.Add(keyValue.Key, keyValue.Value.error);
@@ -338,7 +345,14 @@ public class AssetBundleManager : MonoBehaviour
 
                     if (keyValue.Value.isDone)
                     {
-                        m_LoadedAssetBundles.Add(keyValue.Key, new LoadedAssetBundle(keyValue.Key, keyValue.Value.assetBundle));
+                        LoadedAssetBundle loaded = new LoadedAssetBundle(keyValue.Key, keyValue.Value.assetBundle);
+                        int pending;
+                        if (m_PendingReferences.TryGetValue(keyValue.Key, out pending))
+                        {
+                            loaded.ReferencedCount += pending;
+                            m_PendingReferences.Remove(keyValue.Key);
+                        }
+                        m_LoadedAssetBundles.Add(keyValue.Key, loaded);
                         keysToRemove.Add(keyValue.Key);
                         continue;
                     }
@@ -411,8 +425,14 @@ public class AssetBundleManager : MonoBehaviour
     // Unload an AssetBundle and its dependencies.
     public static void UnloadAssetBundle(string assetBundleName)
     {
+        string error;
+        LoadedAssetBundle bundle = GetLoadedAssetBundle(assetBundleName, out error);
+        bool stillReferenced = bundle != null && bundle.ReferencedCount > 1;
         UnloadAssetBundleInternal(assetBundleName);
-        UnloadDependencies(assetBundleName);
+        if (!stillReferenced)
+        {
+            UnloadDependencies(assetBundleName);
+        }
     }
 
 
