@@ -21,6 +21,7 @@ public class AssetsXml
 	{
 		get
 		{
+			vesions.Clear();
 			if (vesions.Count != AssetsList.Count)
 			{
 				foreach (AssetsData data in AssetsList)
