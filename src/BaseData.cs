@@ -289,6 +289,7 @@ public class AppLocalization
     public static void LoadAtlas()
     {
         localization_assets.Clear();
+        localizationAssets.Clear();
         my_atlas.Clear();
         LoadZone();
 
