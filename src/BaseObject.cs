@@ -312,15 +312,15 @@ public class BaseObject : MonoBehaviour
     }
 
     /// <summary>
-    /// Pooled models go back to the pool under their asset name, so ModelAssetName must still hold
-    /// the name that loaded objMainModel when this runs. It is cleared only afterwards. Models made
+    /// Pooled player bodies go back to the pool under basemode, the name that loaded objMainModel.
+    /// ModelAssetName is cleared afterwards. Models made
     /// from a GraphicsID set bDestroyMain and are destroyed instead.
     /// </summary>
     protected void DestroyMainModel()
     {
         if (!bDestroyMain)
         {
-            PoolManager.Instance.BackPool(ModelAssetName, objMainModel);
+            PoolManager.Instance.BackPool(basemode, objMainModel);
         }
         else
         {
@@ -330,8 +330,9 @@ public class BaseObject : MonoBehaviour
 
         SetModelState(ModelState.None);
         // Clearing the name also resets the "@" check in GetMonsterEquip. The cached models array
-        // is not reset, though, so a later "@" model reuses the first parse.
+        // is reset too, so a later "@" model is parsed again.
         ModelAssetName = string.Empty;
+        models = null;
         animator = null;
 
     }
