@@ -777,7 +777,7 @@ public partial class Building : Role
 		}
 		if (UnitySingleton<DataManager>.Instance.PlayerWantUse != 0)
 		{
-			if (UnitySingleton<DataManager>.Instance.GetMainPlayerSkill(base.CurWantSkillID) != null)
+			if (UnitySingleton<DataManager>.Instance.GetMainPlayerSkill(UnitySingleton<DataManager>.Instance.PlayerWantUse) != null)
 			{
 				this.UseSkill(UnitySingleton<DataManager>.Instance.PlayerWantUse, UnitySingleton<DataManager>.Instance.GetMainPlayerSkill(UnitySingleton<DataManager>.Instance.PlayerWantUse).SkillLv);
 			}
@@ -1102,6 +1102,11 @@ public partial class Building : Role
 	/// </summary>
 	public int NextArea(int tagetareaid)
 	{
+		return this.NextArea(tagetareaid, new List<int>());
+	}
+
+	private int NextArea(int tagetareaid, List<int> visited)
+	{
 		if (tagetareaid == SceneManager.curAreaID)
 		{
 			if (LOG.LogError)
@@ -1125,13 +1130,18 @@ public partial class Building : Role
 				return tagetareaid;
 			}
 		}
+		visited.Add(tagetareaid);
 		foreach (int areaId in UnitySingleton<DataManager>.Instance.MapAreaInfo[SceneManager.CurMapID].Keys)
 		{
 			foreach (AreaItem item in UnitySingleton<DataManager>.Instance.GetMapAreaList(SceneManager.CurMapID, areaId))
 			{
-				if (item.nextid == tagetareaid)
+				if (item.nextid == tagetareaid && !visited.Contains(areaId))
 				{
-					return this.NextArea(areaId);
+					int next = this.NextArea(areaId, visited);
+					if (next != 0)
+					{
+						return next;
+					}
 				}
 			}
 		}
