@@ -914,7 +914,7 @@ public partial class DataManager : UnitySingleton<DataManager>, IManager
                         || (m.checkShowByVar.questvar != null && m.checkShowByVar.questvar.groupid != 0
                         && m.checkShowByVar.questvar.questid != 0))
                     {
-                        if (m.checkShowByVar != null && m.checkShowByVar.questvar.groupid != 0 && m.checkShowByVar.questvar.questid != 0)
+                        if (m.checkShowByVar != null && m.checkShowByVar.questvar != null && m.checkShowByVar.questvar.groupid != 0 && m.checkShowByVar.questvar.questid != 0)
 						{
 							if(UnitySingleton<QuestManager>.Instance.GetQuestState(m.checkShowByVar.questvar.questid,m.checkShowByVar.questvar.groupid) == (EQuestState)m.checkShowByVar.questvar.var)
 							{
