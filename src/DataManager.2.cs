@@ -1088,8 +1088,7 @@ public partial class DataManager : UnitySingleton<DataManager>, IManager
     public bool JudgeVipUpgrade(int vipValueBefore, int vipValueAfter)
     {
         // Moving from 0 to at least 60 counts as an upgrade without a table lookup. Otherwise, if
-        // vipValueBefore is below every threshold its lookup returns null and the comparison
-        // throws.
+        // vipValueBefore is below every threshold, reaching any level counts as an upgrade.
         if (vipValueBefore == 0 && vipValueAfter >= 60)
         {
             return true;
@@ -1097,6 +1096,10 @@ public partial class DataManager : UnitySingleton<DataManager>, IManager
         if (GetVipLevelByValue(vipValueAfter) == null)
         {
             return false;
+        }
+        if (GetVipLevelByValue(vipValueBefore) == null)
+        {
+            return true;
         }
         if (GetVipLevelByValue(vipValueAfter).Level > GetVipLevelByValue(vipValueBefore).Level)
         {
@@ -1178,8 +1181,8 @@ public partial class DataManager : UnitySingleton<DataManager>, IManager
 
     public int GetOfflineValue(int currLv)
     {
-        // Indexes by currLv directly, unlike GetInfoByCurrLv which subtracts one.
-        return xmlvip.VipList[currLv].GetVipCountByIndex(13);
+        // Uses the same level-to-entry mapping as GetInfoByCurrLv.
+        return GetInfoByCurrLv(currLv).GetVipCountByIndex(13);
     }
     #region 首日礼包
 
