@@ -466,8 +466,11 @@ public partial class DataManager : UnitySingleton<DataManager>,IManager
                 break;
             }
         }
-        // nSelectIndx stays -1 when no spot qualifies, so this reads index -2 and throws; at least
-        // one candidate must meet the level and defence tests before this line.
+        // nSelectIndx stays -1 when no spot qualifies, and then no spot is recommended.
+        if (nSelectIndx < 0)
+        {
+            return string.Empty;
+        }
         return newMD[nSelectIndx - 1].orgname;
     }
 
