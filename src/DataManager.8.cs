@@ -181,10 +181,9 @@ public partial class DataManager : UnitySingleton<DataManager>, IManager
 	/// <returns>false 不能打开</returns>
 	public bool UICanOpen( int UIID )
 	{
-		// UICanOpen checks its id against the function table (FunctionLimitIndex), not
-		// UILimitIndex, and always shows a tip when the check fails; only _UICanOpen consults the
-		// per-screen table.
-		return _FunctionCanUse( UIID, true );
+		// UICanOpen checks its id against the per-screen table (UILimitIndex) and always shows a
+		// tip when the check fails.
+		return _UICanOpen( UIID, true );
 	}
 
 	/// <summary>
