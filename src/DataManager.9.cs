@@ -954,8 +954,10 @@ public partial class DataManager : UnitySingleton<DataManager>, IManager
             {
                 if (f1.id > f2.id)
                     return 1;
-                else
+                else if (f1.id < f2.id)
                     return -1;
+                else
+                    return 0;
             }
             else
             {
@@ -1454,6 +1456,10 @@ public partial class DataManager : UnitySingleton<DataManager>, IManager
             {
                 return -1;
             }
+            else if (a.OutTime == b.OutTime)
+            {
+                return 0;
+            }
         }
         return 1;
     }
@@ -1471,8 +1477,10 @@ public partial class DataManager : UnitySingleton<DataManager>, IManager
     {
         if (a.level > b.level)
             return -1;
-        else
+        else if (a.level < b.level)
             return 1;
+        else
+            return 0;
     }
 
     int ComperLine(FriendInfo a, FriendInfo b)
