@@ -36,9 +36,12 @@ public class DropEp : MonoBehaviour
         {//回收掉总碎片
             UnitySingleton<PoolManager>.Instance.BackPool("DropEP", gameObject);
         }
+        else
+        {
+            Destroy(gameObject);
+        }
         //显示碎片增加
         UnitySingleton<UIManager>.Instance.ShowEpEffect();
-        Destroy(gameObject);
     }
 
 
@@ -53,7 +56,7 @@ public class DropEp : MonoBehaviour
         }
         else
         {
-            // EndThis destroys the object even after handing it back to the pool.
+            // EndThis either hands the object back to the pool or destroys it.
             EndThis();
         }
 
