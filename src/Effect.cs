@@ -169,6 +169,7 @@ public class Effect : BaseObject {
                     bezier = new Bezier(myTransform.position + Vector3.up * 0.2f, target.position, fspeed, new Vector2(0, besizerDis), HelperCurve.OffsetDirection.Right);
                     break;
                 default:
+                    BesierType = 0;
                     break;
 
             }
