@@ -372,9 +372,8 @@ public class EffectManager : UnitySingleton<EffectManager>,IManager
             eff.AddBillBoard(tranBIllTarget);
         }
 		eff.SetEffectData(effectID, myPos, effectIndex, LastT, loop);
-		// An all-zero quaternion rather than identity. The quat argument is ignored for effects
-		// bound to a role.
-		eff.transform.localRotation = new Quaternion(0, 0, 0, 0);
+		// The quat argument sets the local rotation for effects bound to a role.
+		eff.transform.localRotation = quat;
 		eff.transform.localScale = Vector3.one * fScale;
 		UnitySingleton<SoundManager>.Instance.PlaySoundForce(soundID, false);
 
