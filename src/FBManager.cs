@@ -177,8 +177,8 @@ public class FBManager : UnitySingleton<FBManager>,IManager{
 	}
 
 	/// <summary>
-	/// Replaces the friend list. Backslashes are stripped before decoding, so escaped characters in
-	/// the JSON are lost. Any parse error is swallowed, leaving the friends read so far, and the
+	/// Replaces the friend list. Escaped slashes are unescaped before decoding; other escapes are
+	/// left for the decoder. Any parse error is swallowed, leaving the friends read so far, and the
 	/// mail view is still flagged to refresh.
 	/// </summary>
 	public void Init( string json )
@@ -188,7 +188,7 @@ public class FBManager : UnitySingleton<FBManager>,IManager{
 
 		try
 		{
-			json = json.Replace("\\", string.Empty);
+			json = json.Replace("\\/", "/");
 			Hashtable result = MyJson.jsonDecode(json) as Hashtable;
 			if (result != null && result.Contains("friends"))
 			{
