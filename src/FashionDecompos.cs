@@ -60,8 +60,8 @@ public class FashionDecompos : MonoBehaviour
 		goodsList.Clear ();
 		checks.Clear ();
 		goodsList = PlayerManager.Instance.MainPlayer.GetFashionDecompos ();
-		for (int i = 0; i < goodsList.Count; i++) {
-			// Every listed item starts ticked.
+		for (int i = 0; i < goodsList.Count && i < MAX_PAGE * OnePageNum; i++) {
+			// Every item that a page can show starts ticked.
 			checks[goodsList[i].ID] = goodsList[i].GoodIndex;
 		}
 		gameObject.SetActive (true);
