@@ -572,9 +572,9 @@ public int PackegPos
 		for (var i = 0; i < 6; i++)
 		{
 			var property = GetAddon((EGOODS_ADDON_PRO)(indextstar + i));
-			// Any inlay addon that is present counts, even one with value 0, because the test is
-			// >= 0.
-			if (property != null&&property.Value >= 0)
+			// Any inlay addon that is present with a non-zero value counts; an empty hole (0) does
+			// not.
+			if (property != null&&property.Value != 0)
 			{
 				return true;
 			}
