@@ -229,9 +229,9 @@ public class GoodsData
         switch (sex)
         {
             case EGENDER.GENDER_FEMALE:
-                return ModelidMale;
+                return Modelid;
             case EGENDER.GENDER_MALE:
-                return ModelidFemale;
+                return ModelidMale;
             default:
                 return -1;
         }
