@@ -547,7 +547,8 @@ public class HUDHead : MonoBehaviour
         {
             // With a title sprite shown, the carriage icon is raised 45 so it clears the title;
             // with no title id no lookup is done.
-            spr1.transform.localPosition = (!(DataManager.Instance.GetRoleTitleByID((int)this.thisPayerTitleID).SpiritName == string.Empty)) ? new Vector3(0f, this.labShow.printedSize.y - 4f + 45f, 0f) : new Vector3(0f, this.labShow.printedSize.y - 4f, 0f);
+            RoleTitleInfo roleTitleByID = DataManager.Instance.GetRoleTitleByID((int)this.thisPayerTitleID);
+            spr1.transform.localPosition = (roleTitleByID != null && !(roleTitleByID.SpiritName == string.Empty)) ? new Vector3(0f, this.labShow.printedSize.y - 4f + 45f, 0f) : new Vector3(0f, this.labShow.printedSize.y - 4f, 0f);
         }
     }
 
