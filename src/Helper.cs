@@ -3140,7 +3140,7 @@ public class Helper : MySingleton<Helper>
     // 将字典转换为java的properties格式
     public static AndroidJavaObject DictToJavaProperties(Dictionary<string, string> dict)
     {
-        AndroidJavaObject productProperties = new AndroidJavaObject("java.util.Map");
+        AndroidJavaObject productProperties = new AndroidJavaObject("java.util.Properties");
         {
             IntPtr PUT_METHOD_ID = AndroidJNIHelper.GetMethodID(productProperties.GetRawClass(), "setProperty", "(Ljava/lang/String;Ljava/lang/String;)Ljava/lang/Object;");
             object[] _args = new object[2];
