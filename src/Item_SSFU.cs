@@ -91,6 +91,7 @@ public class Item_SSFU : MonoBehaviour
     /// </summary>
     public void SetGoods(SSEquipServer good)
     {
+        InitComopnent();
         ssgd = good;
         if (ssgd == null)
         {
