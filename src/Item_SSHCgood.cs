@@ -32,6 +32,7 @@ public class Item_SSHCgood : MonoBehaviour
     public void Hide()
     {
         goods = null;
+        bInit = false;
         base.gameObject.SetActive(false);
     }
 
