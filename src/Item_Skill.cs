@@ -260,7 +260,12 @@ public class Item_Skill : MonoBehaviour
         if (useTime > 0.1f)
             bCoolDown = false;
         else
+        {
+            labCDTime.text = string.Empty;
+            nowShowCDTime = 0;
             bCoolDown = true;
+            skillSlider.fillAmount = 0f;
+        }
     }
 
     private void _UpdateClickTIme()
@@ -290,8 +295,7 @@ public class Item_Skill : MonoBehaviour
     #region 按钮点击事件处理
     void OnPress(bool isPressed)
     {
-        // The release branch also runs on presses blocked by the click guard, which can stop a
-        // sustained skill.
+        // Presses blocked by the click guard do nothing; only a release runs the release branch.
         if (isPressed && bCanClick)
         {
             if (pressEffect != null)
@@ -345,7 +349,7 @@ public class Item_Skill : MonoBehaviour
                 }
             }
         }
-        else
+        else if (!isPressed)
         {
             // Releasing a sustained skill clears the pending skill and tells the server to stop
             // channelling.
