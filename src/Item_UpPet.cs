@@ -85,6 +85,7 @@ public class Item_UpPet : MonoBehaviour
             // If the goods lookup fails, gIndex stays 0 and GoodsIsFull keeps its previous value.
             if (gd != null)
             {
+                sprIcon.enabled = true;
                 sprIcon.spriteName = gd.IconName;
                 Helper.SetGoodQualityName(sprQuan, gd.Quality);
                 labName.text = gd.GetName(true);
