@@ -250,6 +250,7 @@ public class TransferManager : MonoBehaviour
 			TransferQuest("TransCouponQuest"+curQuestType.ToString(), "TransGemQuest"+curQuestType.ToString());
 		}else{
 			UnitySingleton<UIManager>.Instance.ShowTip(TIPS_TYPE._System, UnitySingleton<DataManager>.Instance.GetString(530018));
+			gID = qID = 0;
 		}
 	}
 	/// <summary>
@@ -305,6 +306,7 @@ public class TransferManager : MonoBehaviour
 			}
 		}else{
 			tranWayType = 4;
+			gID = qID = 0;
 				UnitySingleton<UIManager>.Instance.ShowMyMessageTip(MessageTipType.MessageCanel,
 			                                                    string.Format(UnitySingleton<DataManager>.Instance.GetString(100131)),
 			                                                    MessageDisposType.Recharge,null,null);
@@ -378,6 +380,8 @@ public class TransferManager : MonoBehaviour
 						}
 					}
 					SendTransferQuestMsg();
+				}else{
+					gID = qID = 0;
 				}
 				break;
 			}
