@@ -15,10 +15,17 @@ public static class MSGTEST
         int size = Marshal.SizeOf(obj);
 
         byte[] bytes = new byte[size];
-        // The array is not pinned here, so the address is only meaningful while the GC does not
-        // move bytes.
-        IntPtr structPtr = Marshal.UnsafeAddrOfPinnedArrayElement(bytes, 0);
-        Marshal.StructureToPtr(obj, structPtr, true);
+        // The array is pinned here, so the address stays valid while the structure is written.
+        GCHandle handle = GCHandle.Alloc(bytes, GCHandleType.Pinned);
+        try
+        {
+            IntPtr structPtr = Marshal.UnsafeAddrOfPinnedArrayElement(bytes, 0);
+            Marshal.StructureToPtr(obj, structPtr, true);
+        }
+        finally
+        {
+            handle.Free();
+        }
 
         return bytes;   
 
@@ -29,8 +36,16 @@ public static class MSGTEST
      /// </summary>
      public static T Bytes2Struct<T>(byte[] bytes)
      {
-         IntPtr structPtr = Marshal.UnsafeAddrOfPinnedArrayElement(bytes, 0);            
-         return (T)Marshal.PtrToStructure(structPtr, typeof(T));
+         GCHandle handle = GCHandle.Alloc(bytes, GCHandleType.Pinned);
+         try
+         {
+             IntPtr structPtr = Marshal.UnsafeAddrOfPinnedArrayElement(bytes, 0);            
+             return (T)Marshal.PtrToStructure(structPtr, typeof(T));
+         }
+         finally
+         {
+             handle.Free();
+         }
      }
 }
 public class PersonChild
@@ -49,7 +64,8 @@ public class PersonChild
         int pos = 0;
 
         BitConverter.GetBytes(card).CopyTo(bytes, pos); pos += 8;
-        CONST.MyEncoding.GetBytes(Name).CopyTo(bytes, pos); pos += 4;
+        byte[] nameBytes = CONST.MyEncoding.GetBytes(Name ?? "");
+        Array.Copy(nameBytes, 0, bytes, pos, Math.Min(nameBytes.Length, 16)); pos += 4;
         return bytes;
     }
 }
@@ -88,7 +104,8 @@ public class Persontest
             childs[i].ToBytes().CopyTo(bytes, pos); pos += 24;
         }
         
-        CONST.MyEncoding.GetBytes(s).CopyTo(bytes, pos); pos += 15;
+        byte[] sBytes = CONST.MyEncoding.GetBytes(s);
+        Array.Copy(sBytes, 0, bytes, pos, Math.Min(sBytes.Length, 15)); pos += 15;
         BitConverter.GetBytes(Id).CopyTo(bytes, pos); pos += 4;
         return bytes;
     }
