@@ -823,10 +823,9 @@ public class MSGC2S_FAMILY_EXCHANGEDEPOTGOODS : MSGC2S_FAMILY
 public class MSGC2S_FAMILY_DELETEDEPOTLIST : MSGC2S_FAMILY
 {
     /// <summary>
-    /// num is linked to the array named "data", but the array in this message is goodsIndex, so the
-    /// count and the array are linked only by order.
+    /// num counts the entries in goodsIndex, the array that follows it.
     /// </summary>
-    [MemberAttribute(0, "data")]
+    [MemberAttribute(0, "goodsIndex")]
     public int num;
 
     [MemberAttribute(1, null)]
