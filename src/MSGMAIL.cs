@@ -94,7 +94,7 @@ public class MSGS2C_MAILRECORD_DEL:MSGS2C_MAILRECORD
     /// <summary>
     /// num counts the entries in the ids array.
     /// </summary>
-    [Member(1, "mailid")]
+    [Member(1, "ids")]
     public Int32 num;
     [Member(2)]
     public UInt32[] ids;
