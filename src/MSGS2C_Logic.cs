@@ -1198,8 +1198,9 @@ public class MSGS2C_MC_LEVEL_QUERY : MSGS2C_MC
 			if (rA.nLevel > rB.nLevel)
 				return 1;
 		}
-		// Also reached when SortIndex of rA is greater than that of rB, so that case compares as
-		// equal rather than as 1.
+		if (rA.SortIndex > rB.SortIndex)
+			return 1;
+		// Reached only when both SortIndex and nLevel are equal.
 		return 0;
 	}
 }
