@@ -29,9 +29,9 @@ public class MSGS2C_THOUSAND : MSGLOGIC2C
 public class MSGS2C_RIDES_FIGHTRESULT : MSGS2C_THOUSAND
 {
     /// <summary>
-    /// This count belongs to the data array, although the Member argument names "reward".
+    /// This count belongs to the data array, which the Member argument names.
     /// </summary>
-    [Member(0, "reward")]
+    [Member(0, "data")]
     public byte num;
     [Member(1)]
     public int curlayer;
