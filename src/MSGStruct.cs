@@ -140,7 +140,7 @@ public class MSGS2C_ACHIEVEMENT_ALLREWARD : MSGS2C_ACHIEVEMENT
 	/// The string argument names the array field whose length this count gives. Here it is
 	/// achieveInfo, not a field called data, so keep the name in step if the array is renamed.
 	/// </summary>
-	[MemberAttribute(0, "data")]
+	[MemberAttribute(0, "achieveInfo")]
 	public int num = 0;
 
 	/// <summary>
