@@ -120,9 +120,9 @@ public class Mail_InviteFriend : MonoBehaviour {
 	void SetItemData(int itemPos, int LinePos)
 	{
 		List<FBFriends> showDataList = new List<FBFriends>();
-		// Collects up to OneLineCount + 1 entries starting at this row, so each row receives one
-		// entry beyond its own three when that many remain.
-		for (int i = 0; i < OneLineCount + 1; i++)
+		// Collects up to OneLineCount entries starting at this row, so each row receives only its
+		// own three when that many remain.
+		for (int i = 0; i < OneLineCount; i++)
 		{
 			if (OneLineCount * LinePos + i >= showList.Count)
 			{
