@@ -1194,10 +1194,9 @@ public class MSGC2S_MA_COMPOSE : MSGC2S_MA
     public int listid;
 
     /// <summary>
-    /// The count names "data", yet the array field in this class is nEqID. The link is by name, so
-    /// check which field the serializer pairs num with before changing either name.
+    /// The count names "nEqID", the array field in this class, which follows it.
     /// </summary>
-    [Member(1, "data")]
+    [Member(1, "nEqID")]
     public int num;
 
     [Member(2)]
