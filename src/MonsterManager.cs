@@ -181,7 +181,8 @@ public class MonsterManager : UnitySingleton<MonsterManager>, IManager
     /// </summary>
     public Monster GetMonster(string oldname, int type)
     {
-        if (oldID != 0 && GetMonster(oldID) != null && type == 3)
+        if (oldID != 0 && GetMonster(oldID) != null && type == 3 &&
+            GetMonster(oldID).OrgName.Equals(oldname) && GetMonster(oldID).m_MonsterType == (long)type)
         {
             return GetMonster(oldID);
         }
