@@ -346,10 +346,10 @@ public class MSGC2S_PROPERTY_ASSIGNPOINT : MSGC2S_PROPERTY
     [Member(0)]
     public UInt32 EquipID;//装备ID
     /// <summary>
-    /// num is set by hand and is separate from mInfo. Set it to the number of entries in mInfo
-    /// before sending.
+    /// num is set by hand; the attribute names mInfo alongside it. Set it to the number of entries
+    /// in mInfo before sending.
     /// </summary>
-    [Member(1, "data")]
+    [Member(1, "mInfo")]
     public UInt32 num;
     /// <summary>
     /// mInfo starts out null. Assign an array before sending.
