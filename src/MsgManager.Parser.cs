@@ -303,10 +303,10 @@ public class MSGS2C_TOTEM_UPDATEPOSINFO : MSGS2C_TOTEM
 public class MSGS2C_TOTEM_LOTTERY : MSGS2C_TOTEM
 {
     /// <summary>
-    /// The count names "rewar", but the array it sizes is data. The other counted messages in this
+    /// The count names data, the array it sizes. The other counted messages in this
     /// file name the array that follows.
     /// </summary>
-    [Member(0, "rewar")]
+    [Member(0, "data")]
     public int num = 0;
 
     [Member(1)]
