@@ -108,6 +108,7 @@ public class MyScriptController : MonoBehaviour
 		if (SceneManager.CurClientSceneType == ClientSceneType.SCENE_LOADING)
 		{
 			if (LOG.LogError) UnityEngine.Debug.LogError("正在Loading界面，无法播放");
+			return;
 		}
 		if (startScript)
 		{
@@ -362,7 +363,7 @@ public class MyScriptController : MonoBehaviour
 		// before 3500 ms counts as done, and temptime is then turned back into seconds (3.5).
 		if (bRefreshTalk)
 		{
-			if (nextIndex>1)
+			if (nextIndex>0)
 				temptime = steps[nextIndex - 1].DelayTime + talkTime;
 			else
 				temptime = talkTime;
