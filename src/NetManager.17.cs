@@ -287,13 +287,13 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager {
 
             if (UnitySingleton<DataManager>.Instance.AuctionAllList.ContainsKey(auctionList.nType))
             {
-                // The dictionary stores the same list object as AuctionGoodsList, not a copy, so a
-                // later Clear on AuctionGoodsList also empties the list stored here.
-                UnitySingleton<DataManager>.Instance.AuctionAllList[auctionList.nType] = UnitySingleton<DataManager>.Instance.AuctionGoodsList;
+                // The dictionary stores a copy of AuctionGoodsList, so a later Clear on
+                // AuctionGoodsList leaves the list stored here as it is.
+                UnitySingleton<DataManager>.Instance.AuctionAllList[auctionList.nType] = new List<AuctionInfo>(UnitySingleton<DataManager>.Instance.AuctionGoodsList);
             }
             else
             {
-                UnitySingleton<DataManager>.Instance.AuctionAllList.Add(auctionList.nType, UnitySingleton<DataManager>.Instance.AuctionGoodsList);
+                UnitySingleton<DataManager>.Instance.AuctionAllList.Add(auctionList.nType, new List<AuctionInfo>(UnitySingleton<DataManager>.Instance.AuctionGoodsList));
             }
             binaryDeserialize = null;
         }
