@@ -284,7 +284,7 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
         }
         
         UnitySingleton<UIManager>.Instance.ShowMainEffect(194,new Vector3(0, 270f, 0), 1f);
-        if (q.m_nQuestType == EQuestType.QUESTTYPE_CARRIAGE)
+        if (q != null && q.m_nQuestType == EQuestType.QUESTTYPE_CARRIAGE)
         {
             UnitySingleton<PlayerManager>.Instance.MainPlayer.CarriageQuestGID = 0;
             UnitySingleton<PlayerManager>.Instance.MainPlayer.CarriageQuestQID = 0;
@@ -299,7 +299,7 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
                 UnitySingleton<UIManager>.Instance.ShowMyMessageTip(MessageTipType.MessageCanel, 150409, 
                     MessageDisposType.CarriageTransfer);
         }
-        else if (q.m_nQuestType == EQuestType.QUESTTYPE_ADVENTURE)
+        else if (q != null && q.m_nQuestType == EQuestType.QUESTTYPE_ADVENTURE)
         {
             if (UnitySingleton<PlayerManager>.Instance.MainPlayer.GetIntData(UnitySingleton<DataManager>.Instance.adventureConfig.script)
                 < UnitySingleton<DataManager>.Instance.adventureConfig.totalcount)
@@ -319,7 +319,7 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
                 SceneManager.CurServerSceneType != ServerSceneType.ROOM_USAGE_LOADBALANCE &&
                 SceneManager.CurServerSceneType != ServerSceneType.ROOM_USAGE_DIMEN &&
 						SceneManager.CurServerSceneType != ServerSceneType.ROOM_USAGE_SPECIALCOPY &&
-                q.m_nQuestType == EQuestType.QUESTTYPE_MAIN 
+                q != null && q.m_nQuestType == EQuestType.QUESTTYPE_MAIN 
             && UnitySingleton<UIManager>.Instance.HasThisUI(UI_ID_NAME.UILeft))
         {
             UILeft_new.bZhuXianAdd = true;
@@ -331,7 +331,7 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
         // When the submitted quest names a next step, a detail query with nType 2 is sent. Its
         // reply comes back through OnQuestGetDetail, case 2, which starts path-finding to that
         // quest.
-        if (q.m_nNextPathGroupid != 0 && q.m_nNextPathQuestid != 0)
+        if (q != null && q.m_nNextPathGroupid != 0 && q.m_nNextPathQuestid != 0)
         {
             MSGC2S_QUERYQUESTDETAIL detail = new MSGC2S_QUERYQUESTDETAIL();
             detail.groupID = (uint)q.m_nNextPathGroupid;
