@@ -769,7 +769,8 @@ public partial class NetManager : UnitySingleton<NetManager>,IManager
                 break;
             case E_NRELATION_TYPE.NRELATION_ENEMY:
                 UnitySingleton<DataManager>.Instance.FoeAddList.Clear();
-                // Enemy entries are appended to FoeList. The list cleared above is FoeAddList.
+                UnitySingleton<DataManager>.Instance.FoeList.Clear();
+                // Enemy entries are appended to FoeList. FoeAddList and FoeList are both cleared above.
                 for (int i = 0; i < msg.data.Length; i++)
                 {
                     UnitySingleton<DataManager>.Instance.FoeList.Add(msg.data[i]);
