@@ -801,13 +801,10 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
                 UICreateRole_new.NewPlayerID = 0;
                 SDKManager.LoginPlayerInfo(ExtraGameType.TYPE_CREATE_ROLE, cmd.charInfo[i]);
             }
-            // If no last zone is remembered, the rest of the loop body is skipped. Characters are
-            // then neither listed nor counted toward the max level, although a default choice may
-            // already be set.
+            // If no last zone is remembered, the default choice is kept. Characters are still
+            // listed and counted toward the max level.
             RemberLastLogin lastZone = LoginInfo.GetLastZone(LoginInfo.Accid.ToString());
-            if (lastZone == null)
-                continue;
-            if (lastZone.roleid == cmd.charInfo[i].CharID && cmd.charInfo[i].CharID != 0)
+            if (lastZone != null && lastZone.roleid == cmd.charInfo[i].CharID && cmd.charInfo[i].CharID != 0)
             {
                 lastChoseID = cmd.charInfo[i].CharID;
                 lastChoseUserInfo = cmd.charInfo[i];
