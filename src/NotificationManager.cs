@@ -112,16 +112,24 @@ public class NotificationManager : UnitySingleton<NotificationManager>, IManager
 
         DateTime now = Helper.GetServerUTCTime();
 
-        // Skips entries the player has turned off in local settings. Each time entry is registered
-        // under the same entry ID.
+        // Skips entries the player has turned off in local settings. The first time entry is registered
+        // under the entry ID; further time entries get IDs above the largest entry ID.
+        int extraId = 0;
+        for (int i = 0; i < noConfig.niList.Count; i++)
+            extraId = Math.Max(extraId, noConfig.niList[i].ID);
+
         for (int i = 0; i < noConfig.niList.Count; i++)
         {
+            int firstExtra = extraId;
+            extraId += Math.Max(0, noConfig.niList[i].timeList.Count - 1);
+
             if (!LocalSetting.GetActiveNotificationState(noConfig.niList[i].scriptStr))
                 continue;
 
             for (int j = 0; j < noConfig.niList[i].timeList.Count; j++)
             {
                 NotificationTime ntime = noConfig.niList[i].timeList[j];
+                int notifyId = j == 0 ? noConfig.niList[i].ID : firstExtra + j;
 
                 //每天通知
                 if (ntime.WeekDay < 0)
@@ -136,7 +144,7 @@ public class NotificationManager : UnitySingleton<NotificationManager>, IManager
                         settTime = settTime.AddDays(1);
                     }
 
-                    Register(noConfig.niList[i].ID, UnitySingleton<DataManager>.Instance.GetString(noConfig.niList[i].DescID), settTime, true);
+                    Register(notifyId, UnitySingleton<DataManager>.Instance.GetString(noConfig.niList[i].DescID), settTime, true);
                 }
                 else//每周通知
                 {
@@ -165,7 +173,7 @@ public class NotificationManager : UnitySingleton<NotificationManager>, IManager
                         }
                     }
 
-                    Register(noConfig.niList[i].ID, UnitySingleton<DataManager>.Instance.GetString(noConfig.niList[i].DescID), settTime, false);
+                    Register(notifyId, UnitySingleton<DataManager>.Instance.GetString(noConfig.niList[i].DescID), settTime, false);
                 }
             }
         }
