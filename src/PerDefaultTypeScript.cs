@@ -713,12 +713,11 @@ public class PlayerYsRuneInfo
         //属性赋值
         for (int i = 0; i < BaseProList.Count; ++i)
         {
-            // A type already present is updated in place, so an extra property sharing a base
-            // property's type overwrites that entry's values rather than adding a second entry.
+            // A type already present has its entry replaced, so an extra property sharing a base
+            // property's type takes that entry's place rather than adding a second entry.
             if (thisMyItem.additionIndex.ContainsKey((EGOODS_ADDON_PRO)(BaseProList[i].Type)))
             {
-                thisMyItem.additionIndex[(EGOODS_ADDON_PRO)(BaseProList[i].Type)].Value = BaseProList[i].Value;
-                thisMyItem.additionIndex[(EGOODS_ADDON_PRO)(BaseProList[i].Type)].YsRuneNextValue = BaseProList[i].YsRuneNextValue;
+                thisMyItem.additionIndex[(EGOODS_ADDON_PRO)(BaseProList[i].Type)] = BaseProList[i];
             }
             else
             {
@@ -731,8 +730,7 @@ public class PlayerYsRuneInfo
         {
             if (thisMyItem.additionIndex.ContainsKey((EGOODS_ADDON_PRO)(ExceProList[i].Type)))
             {
-                thisMyItem.additionIndex[(EGOODS_ADDON_PRO)(ExceProList[i].Type)].Value = ExceProList[i].Value;
-                thisMyItem.additionIndex[(EGOODS_ADDON_PRO)(ExceProList[i].Type)].YsRuneNextValue = ExceProList[i].YsRuneNextValue;
+                thisMyItem.additionIndex[(EGOODS_ADDON_PRO)(ExceProList[i].Type)] = ExceProList[i];
             }
             else
             {
