@@ -141,8 +141,8 @@ public class Pet : Role
         player = UnitySingleton<PlayerManager>.Instance.GetPlayer(p_id);
         mID = p_id;
 
-        // With no owner loaded, the pet stays hidden and FixedUpdate starts the 5 second removal
-        // countdown.
+        // With no owner loaded, the pet's model stays hidden and FixedUpdate starts the 5 second
+        // removal countdown.
         PetHaveMaster = player != null;
 
         if (player != null)
@@ -158,7 +158,8 @@ public class Pet : Role
         Type = ObjectType.NTYPE_PET;
         
         SetCurPos(m_fPosX, m_fPosZ, true);
-        gameObject.SetActive(PetHaveMaster);
+        gameObject.SetActive(true);
+        SetModelShow();
     }
 
     public void UpdateInfo(PetShowData pd)
@@ -194,7 +195,7 @@ public class Pet : Role
     public void SetModelShow()
     {
         if(objMainModel != null)
-            objMainModel.SetActive(UnitySingleton<PlayerManager>.Instance.NeedShow(mID) || IsLoginPet);
+            objMainModel.SetActive((PetHaveMaster && UnitySingleton<PlayerManager>.Instance.NeedShow(mID)) || IsLoginPet);
     }
     #endregion 模型显示状态
 
