@@ -63,7 +63,7 @@ public class PetManager : UnitySingleton<PetManager>, IManager
     }
 
     /// <summary>
-    /// Every pet is destroyed before the dictionary is emptied; mainPet is not cleared here.
+    /// Every pet is destroyed before the dictionary is emptied; mainPet is cleared as well.
     /// </summary>
     public void RemoveAll()
     {
@@ -73,6 +73,7 @@ public class PetManager : UnitySingleton<PetManager>, IManager
                 p.Death();
         }
         pets.Clear();
+        mainPet = null;
     }
 
     public void DelPet(uint pID)
