@@ -308,8 +308,7 @@ public partial class Player : Role
             petEquip.upLevel = c_serializer.ReadUInt();
             petEquip.EquipPos = c_serializer.ReadUInt();
             petEquip.masterPetID = c_serializer.ReadUInt();
-            // Quality is looked up from config at load time; equipment added through
-            // AddPetEquipServer does not get it set.
+            // Quality is looked up from config at load time; AddPetEquipServer does the same.
             petEquip.Quality = UnitySingleton<DataManager>.Instance.GetPetEQuipQuality((int)petEquip.eIndex);
             petEquips.Add(petEquip);
         }
@@ -327,6 +326,7 @@ public partial class Player : Role
         petEquip.EquipPos = aQP.equipos;
         // A newly gained equip always starts unassigned to any pet.
         petEquip.masterPetID = 0;
+        petEquip.Quality = UnitySingleton<DataManager>.Instance.GetPetEQuipQuality((int)petEquip.eIndex);
         petEquips.Add(petEquip);
     }
     /// <summary>
@@ -353,9 +353,8 @@ public partial class Player : Role
             {
                 petEquips[i].upLevel = upLevel;
                 UIPetEquipStren.UpdateThis = true;
-                // This dereferences UIPet.CurShowPet, so it expects a pet to be selected in the
-                // pet UI.
-                if (petEquips[i].masterPetID == UIPet.CurShowPet.ID)
+                // The detail refresh applies only when a pet is selected in the pet UI.
+                if (UIPet.CurShowPet != null && petEquips[i].masterPetID == UIPet.CurShowPet.ID)
                 {
                     UIPetDetailInfo.bNeedRefreshPetData = true;
                 }
@@ -397,7 +396,7 @@ public partial class Player : Role
             {
                 // Either branch sets bSelEquip; the current-pet branch also requests a detail
                 // refresh.
-                if (petEquips[i].masterPetID == UIPet.CurShowPet.ID)
+                if (UIPet.CurShowPet != null && petEquips[i].masterPetID == UIPet.CurShowPet.ID)
                 {
                     UIPetDetailInfo.bNeedRefreshPetData = true;
                     UIPet.bSelEquip = true;
@@ -1060,9 +1059,6 @@ public partial class Player : Role
                     // CPoint 0 here leaves AchieveCurPoint at 0 until the total is read at the end
                     // of the data.
                     AchieveReached(ScriptEnum, QueueIdx, 0);
-                    // AchieveReached already counts this item, so each loaded item adds 2 to
-                    // achieveFinishNum.
-                    achieveFinishNum++;
                 }
             }
             else if (!achieveFinishList.ContainsKey(ScriptEnum))
