@@ -471,9 +471,9 @@ public partial class Player : Role
             Goods goods = GetEquipment(tmpPos);
             if (goods == null)
                 continue;
-            // Holes 1 through 6 inclusive are read; a value of 0 means an empty hole, and a
+            // Holes 1 through 5 are read here; a value of 0 means an empty hole, and a
             // non-zero value is the rune's goods index.
-            for (EGOODS_ADDON_PRO tmpAdd = EGOODS_ADDON_PRO.EGAP_INLAY_HOLE_1; tmpAdd <= EGOODS_ADDON_PRO.EGAP_INLAY_HOLE_6; tmpAdd++)
+            for (EGOODS_ADDON_PRO tmpAdd = EGOODS_ADDON_PRO.EGAP_INLAY_HOLE_1; tmpAdd <= EGOODS_ADDON_PRO.EGAP_INLAY_HOLE_5; tmpAdd++)
             {
                 int Value = goods.GetAddValue(tmpAdd);
                 if (Value == 0)
@@ -496,8 +496,8 @@ public partial class Player : Role
             if (HegData == null)
                 continue;
             upTLevel = upTLevel + HegData.GoodLevel;
-            // The core rune in hole 6 is counted a second time here, after the loop above has
-            // already included hole 6, so its level and fight power are added twice.
+            // The core rune in hole 6 is counted here, once, since the loop above stops before
+            // hole 6.
             for (int i = 0; i < HegData.addInfo.Count; i++)
             {
                 FP = FP+ MySingleton<Helper>.Instance.GetFightPower(nOccupation, HegData.addInfo[i].Type, HegData.addInfo[i].Value,false);
