@@ -985,6 +985,8 @@ public partial class Player : Role
 				if (runeid > 0)
 				{
 					MyTotemRuneInfo myruneinfo = GetRuneByID(runeid);
+					if (null == myruneinfo)
+						continue;
 					float tempFap = UnitySingleton<DataManager>.Instance.GetRuneLevelFightPower(pro, myruneinfo.TotemRuneIndex, myruneinfo.TotemRuneLevel);
 					Fap += tempFap;
 				}
@@ -1004,6 +1006,8 @@ public partial class Player : Role
                 if (runeid > 0)
                 {
                     MyTotemRuneInfo myruneinfo = GetRuneByID(runeid);
+                    if (null == myruneinfo)
+                        continue;
                     // Counts runes at or above the given quality, not only that exact quality.
                     if (myruneinfo.RuneQuality>=quality)
                     {
