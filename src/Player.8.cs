@@ -1209,19 +1209,45 @@ public partial class Player : Role
 
         // Keys come from MapAreaInfo for the current map, and GetMapAreaList is asked for each of
         // them. A key whose list is null makes this foreach throw.
+        HashSet<int> visitedAreas = new HashSet<int> { tagetareaid };
         foreach (int i in UnitySingleton<DataManager>.Instance.MapAreaInfo[SceneManager.CurMapID].Keys)
         {
             foreach (var item in UnitySingleton<DataManager>.Instance.GetMapAreaList(SceneManager.CurMapID, i))
             {
                 // Recursion walks backwards: find an area i that has a portal into the target,
-                // then route toward i instead. There is no visited set, so a portal cycle that
-                // never reaches the current area keeps recursing until the stack overflows.
-                if (item.nextid == tagetareaid)return NextArea(i);
+                // then route toward i instead. Areas already searched are skipped, so portal
+                // cycles end the search instead of recursing forever.
+                if (item.nextid == tagetareaid)
+                {
+                    int hop = NextAreaBackward(i, visitedAreas);
+                    if (hop != 0) return hop;
+                }
             }
         }
         // The log prints the field targetAreaID, not the tagetareaid parameter, so the two may
         // differ.
         if (LOG.LogError) Debug.LogError("not find this AreaID " + targetAreaID + " 的传送门");
+        return 0;
+    }
+
+    private int NextAreaBackward(int tagetareaid, HashSet<int> visited)
+    {
+        if (!visited.Add(tagetareaid)) return 0;
+        foreach (AreaItem areaitem in UnitySingleton<DataManager>.Instance.GetMapAreaList(SceneManager.CurMapID, SceneManager.curAreaID))
+        {
+            if (areaitem.nextid == tagetareaid) return tagetareaid;
+        }
+        foreach (int i in UnitySingleton<DataManager>.Instance.MapAreaInfo[SceneManager.CurMapID].Keys)
+        {
+            foreach (var item in UnitySingleton<DataManager>.Instance.GetMapAreaList(SceneManager.CurMapID, i))
+            {
+                if (item.nextid == tagetareaid)
+                {
+                    int hop = NextAreaBackward(i, visited);
+                    if (hop != 0) return hop;
+                }
+            }
+        }
         return 0;
     }
 }
