@@ -142,6 +142,7 @@ public class PlayerManager : UnitySingleton<PlayerManager> ,IManager
 	public void CreateArenaStatue()
 	{
 		GameObject go = (GameObject)UnitySingleton<PoolManager>.Instance.GetPool("empobj").GetObject();
+		go.SetActive(true);
 		uint playerID = 7777;
 		go.name = "S_" + playerID;
 		go.layer = LayerMask.NameToLayer("Player");
