@@ -258,6 +258,7 @@ class QuestManager : UnitySingleton<QuestManager>, IManager
                          qPre = null;
                      }
                      //|| 是.
+                     if (ispde)
                      for (int pre = 0; pre < qInfo.m_vPreorQuests.Count; pre++)
                      {
                          QuestLogItem qPre = GetQuestLog(qInfo.m_vPreorQuests[pre].questID, qInfo.m_vPreorQuests[pre].groupID);
@@ -381,6 +382,7 @@ class QuestManager : UnitySingleton<QuestManager>, IManager
                             qPre = null;
                         }
                         //|| 是.
+                        if (ispde)
                         for (int pre = 0; pre < qInfo.m_vPreorQuests.Count; pre++)
                         {
                             QuestLogItem qPre = GetQuestLog(qInfo.m_vPreorQuests[pre].questID, qInfo.m_vPreorQuests[pre].groupID);
