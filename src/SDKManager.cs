@@ -199,8 +199,8 @@ public class SDKManager : MonoBehaviour
         form.AddField("uname", CurLoginAcc.sdkUsername);
         form.AddField("roleid", roleID.ToString());
         form.AddField("rolename", roleName);
-        // Only TTSDK and TTAndroid get past the check above, so this always sends 1.
-        form.AddField("type", BaseData.appSDKType == APPSDKType.TTAndroid || BaseData.appSDKType == APPSDKType.TTSDK ? 1 : 2); // 设备类型1 安卓设备 ,2 苹果设备
+        // Only TTSDK and TTAndroid get past the check above, so this sends 1 for TTAndroid and 2 for TTSDK.
+        form.AddField("type", BaseData.appSDKType == APPSDKType.TTAndroid ? 1 : 2); // 设备类型1 安卓设备 ,2 苹果设备
         form.AddField("sign", signStr);
 
         App.Instance.StartCoroutine(_SendTTCreateRole(form));
@@ -245,7 +245,7 @@ public class SDKManager : MonoBehaviour
         form.AddField("sid", LoginInfo.CurChoseServerId);
         form.AddField("uid", CurLoginAcc.sdkUserID);
         form.AddField("uname", CurLoginAcc.sdkUsername);
-        form.AddField("type", BaseData.appSDKType == APPSDKType.TTAndroid || BaseData.appSDKType == APPSDKType.TTSDK ? 1 : 2); // 设备类型1 安卓设备 ,2 苹果设备
+        form.AddField("type", BaseData.appSDKType == APPSDKType.TTAndroid ? 1 : 2); // 设备类型1 安卓设备 ,2 苹果设备
         form.AddField("sign", signStr);
 
         App.Instance.StartCoroutine(_SendTTLoginLog(form));
@@ -299,7 +299,7 @@ public class SDKManager : MonoBehaviour
         form.AddField("uoid", orderID);
         form.AddField("money", productPrice);
         form.AddField("nums", currencyNum);
-        form.AddField("type", BaseData.appSDKType == APPSDKType.TTAndroid || BaseData.appSDKType == APPSDKType.TTSDK ? 1 : 2); // 设备类型1 安卓设备 ,2 苹果设备
+        form.AddField("type", BaseData.appSDKType == APPSDKType.TTAndroid ? 1 : 2); // 设备类型1 安卓设备 ,2 苹果设备
         form.AddField("rid", roleID);
         form.AddField("rname", roleName);
         form.AddField("sign", signStr);
@@ -873,7 +873,8 @@ public class SDKManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Escape first lets the UI hide a panel, and the kit's SDKExit is then always called as well.
+    /// Escape first lets the UI hide a panel, and the kit's SDKExit is then always called as well
+    /// unless the app runs in single-player mode (None), where no kit exists.
     /// A prompt is shown only when neither handled the key.
     /// </summary>
     void Update()
@@ -881,7 +882,7 @@ public class SDKManager : MonoBehaviour
         if (Input.GetKeyUp(KeyCode.Escape))
         {
             bool ret = UIManager.Instance.ReturnKeyCodeHide();
-            if (!sdk.SDKExit() && !ret)
+            if (!(BaseData.appSDKType != APPSDKType.None && sdk.SDKExit()) && !ret)
             {
                 // Without a channel, Escape prompts a return to login, but only on the map scene
                 // and only while no script is running.
