@@ -103,15 +103,14 @@ public class SceneInfo
 
     public int GetI(Vector3 pos)
     {
-        // No division by guidSize, so the index equals the world offset only when the grid size is
-        // 1.
-        return Helper.DoubleToInt(pos.x - topLeft.x);
+        // The world offset is divided by guidSize to give the column index.
+        return Helper.DoubleToInt((pos.x - topLeft.x) / guidSize);
     }
 
     public int GetJ(Vector3 pos)
     {
-        // The z offset is not negated, unlike GetPosZ.
-        return Helper.DoubleToInt(pos.z - topLeft.z);
+        // The z offset is negated, matching GetPosZ.
+        return Helper.DoubleToInt((topLeft.z - pos.z) / guidSize);
     }
 
     public bool Init(string name)
