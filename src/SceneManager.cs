@@ -318,10 +318,9 @@ public class SceneManager : UnitySingleton<SceneManager>, IManager
 
         CurMapRotationY = GetMapRotationY();
         CurMapInfo = GetCurMapInfo();
-        // GetCurMapInfo returns null when CurMapID is not in the map list, and this dereference
-        // runs before the null check further down; a map ID missing from the config stops the rest
-        // of scene setup.
-        if (CurMapInfo.SoundID != 0)
+        // GetCurMapInfo returns null when CurMapID is not in the map list; the map-specific steps
+        // below are skipped in that case and the rest of scene setup still runs.
+        if (CurMapInfo != null && CurMapInfo.SoundID != 0)
         {
             UnitySingleton<SoundManager>.Instance.PlaySound(CurMapInfo.SoundID, true);
         }
@@ -350,9 +349,12 @@ public class SceneManager : UnitySingleton<SceneManager>, IManager
         MyScriptController.SetRegionChange();
 
         // The area width and height come from the map's region info and are applied on every map
-        // entry, replacing the values of the previous map.
-        MySingleton<ObjectManager>.Instance.nAreaWidth = CurMapInfo.Rlist.regioninfo.AreaWidth;
-        MySingleton<ObjectManager>.Instance.nAreaHigth = CurMapInfo.Rlist.regioninfo.AreaHigth;
+        // entry found in the map list, replacing the values of the previous map.
+        if (CurMapInfo != null)
+        {
+            MySingleton<ObjectManager>.Instance.nAreaWidth = CurMapInfo.Rlist.regioninfo.AreaWidth;
+            MySingleton<ObjectManager>.Instance.nAreaHigth = CurMapInfo.Rlist.regioninfo.AreaHigth;
+        }
  
         // The load-complete message goes out only after the map info, area size and player
         // position are applied, so any server messages that follow land on a prepared scene.
