@@ -29,7 +29,7 @@ public class SerializerHelper
             int len = ReadInt(data, index, out outIndex);
             index = outIndex;
             outIndex = outIndex + len;
-            if (len > 0 && outIndex <= data.Length)
+            if (len >= 0 && outIndex <= data.Length)
             {
                 return CONST.MyEncoding.GetString(data, index, len);
             }
