@@ -367,14 +367,14 @@ public class UISSEquipBag : MonoBehaviour
             MaxItemLine = MaxItemNum;
 
         Init();
+
+        // SortPos is set before ShowUIListData draws the rows, so the shown order is already
+        // sorted.
+        SortPos = sPos;
+        curBagList.Sort(SortBagEquip);
         ShowUIListData();
 
         SetCurSSUseEq(curShowSSid);
-
-        // SortPos is set after ShowUIListData has already drawn the rows, so the sorted order only
-        // appears on the next refill.
-        SortPos = sPos;
-        curBagList.Sort(SortBagEquip);
 
         gameObject.SetActive(true);
     }
@@ -761,6 +761,10 @@ public class UISSEquipBag : MonoBehaviour
         {
             IsRefreshBag = false;
             curBagList = UnitySingleton<PlayerManager>.Instance.MainPlayer.CheckShowEquipListInBag(filterQuality, filterStar, filterQuality != 0, filterStar == 0);
+            int bagCount = UnitySingleton<PlayerManager>.Instance.MainPlayer.CheckShowEquipListInBag(0, 0, false, true).Count;
+            MaxItemLine = bagCount % OneLineCount == 0 ? (bagCount / OneLineCount) : (bagCount / OneLineCount + 1);
+            if (MaxItemLine < MaxItemNum)
+                MaxItemLine = MaxItemNum;
             ShowUIListData();
         }
 
