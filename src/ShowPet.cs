@@ -144,6 +144,7 @@ public class UIPetShowModel : UIWindow
     {
         if (modelPool == null)
         {
+            loadEnd = true;
             if(LOG.LogError)
                 Debug.LogError("创建模型错误：" + curPetModleName);
             return;
@@ -220,6 +221,8 @@ public class UIPetShowModel : UIWindow
         GameObject tempEffect = request.GetAsset<GameObject>();
         if (tempEffect != null)
         {
+            if (effectPet != null)
+                GameObject.Destroy(effectPet);
             effectPet = (GameObject)GameObject.Instantiate(tempEffect);
             effectPet.transform.parent = transform;
             effectPet.transform.localPosition = new Vector3(0, 0, -100);
