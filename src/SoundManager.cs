@@ -475,6 +475,7 @@ public class SoundManager : UnitySingleton<SoundManager>, IManager
 
         source.clip = clip;
         source.loop = loop;
+        source.mute = false;
         if (LocalSetting.SysSetting.CloseMusic == true)
         {
             source.mute = true;
@@ -558,7 +559,7 @@ public class SoundManager : UnitySingleton<SoundManager>, IManager
     }
 
     /// <summary>
-    /// Resumes the listener, but sources muted by SoundSilent are not unmuted here.
+    /// Resumes the listener and unmutes the sources muted by SoundSilent.
     /// </summary>
     public void CancelMute()
     {
@@ -567,6 +568,8 @@ public class SoundManager : UnitySingleton<SoundManager>, IManager
         {
             if (curSoundList[i] == null || curSoundList[i].clip == null)
                 curSoundList.RemoveAt(i);
+            else
+                curSoundList[i].mute = false;
         }
     }
     /// <summary>
