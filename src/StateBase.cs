@@ -78,9 +78,10 @@ public abstract class StateBase : IState
     {
         if (StateEvents.ContainsKey(state) && StateEvents[state] != null)
         {
-            for (int i = 0; i < StateEvents[state].Count; ++i)
+            StateEventHandler[] handlers = StateEvents[state].ToArray();
+            for (int i = 0; i < handlers.Length; ++i)
             {
-                StateEvents[state][i](info);
+                handlers[i](info);
             }
         }
     }
