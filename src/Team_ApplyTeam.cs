@@ -167,8 +167,15 @@ public class Team_ApplyTeam : MonoBehaviour
         int iCount = BtnInfoGrid.transform.childCount;
         if (wantShowType == 0)
         {
-            // Child 0 is taken as the "all" button, which relies on the old buttons being gone.
-            BtnInfoGrid.transform.GetChild(0).GetComponent<UIToggle>().value = true;
+            // The last child named ItemTarget_1 is the newly created "all" button.
+            for (int i = iCount - 1; i >= 0; i--)
+            {
+                if (BtnInfoGrid.transform.GetChild(i).name == "ItemTarget_1")
+                {
+                    BtnInfoGrid.transform.GetChild(i).GetComponent<UIToggle>().value = true;
+                    return;
+                }
+            }
             return;
         }
         for (int i = 0; i < iCount; i++)
