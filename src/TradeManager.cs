@@ -276,7 +276,6 @@ public class TradeManager : UnitySingleton<TradeManager>,IManager
         // 城主信息
         TradeWarCityOwnerPlayerID = MsgInfo.nRoleID;
         SetTradeWarCityOwner(MsgInfo.data);
-        TradeWarCityOwnerData = null;
     }
 
     public void SetTradeWarCityOwner(byte[] p)
