@@ -96,12 +96,21 @@ public class UIAchievement : UIWindow
     public void ShowData()
     {
         List<AchievementList> firstList = UnitySingleton<DataManager>.Instance.achieveConfig.achievementList;
+        firstCheck.parent = transform;
+        secondCheck.parent = transform;
+        for (int i = 0; i < firstBtnList.Count; i++)
+        {
+            GameObject.Destroy(firstBtnList[i].gameObject);
+        }
+        firstBtnList.Clear();
+        secondBtnList.Clear();
+        curAchieveType = 0;
+        curAttainType = 0;
         fBtnList.Clear();
         Transform parentF =transform.FindChild("Panel_btn/Tabel").transform;
         for (int i = 0; i < firstList.Count; i++)
         {
-            // New tabs are created on every Show and never removed, so firstBtnList keeps growing
-            // across shows.
+            // New tabs are created on every Show; the previous ones are destroyed first.
             Item_AchieveFBtn curBtn = GameObject.Instantiate(objFBtn).GetComponent<Item_AchieveFBtn>() as Item_AchieveFBtn;
             curBtn.transform.parent = parentF;
             // Tabs stack 80 units apart from y 280.
@@ -233,6 +242,10 @@ public class UIAchievement : UIWindow
             else if (a.ScriptEnum == b.ScriptEnum && a.Idx < b.Idx)
             {
                 return -1;
+            }
+            else if (a.ScriptEnum == b.ScriptEnum && a.Idx == b.Idx)
+            {
+                return 0;
             }
         }
         return 1;
