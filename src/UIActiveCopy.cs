@@ -89,6 +89,7 @@ public class UIActiveCopy : UIWindow
             maxNum += PlayerManager.Instance.MainPlayer.GetIntData(CurrAcCopyInfo.ItemVar);
         }
         Lab_Num.text = needNum + "/" + maxNum;
+        numState = needNum < maxNum;
         Lab_Num.text = needNum >= maxNum ? MyColor.GetColor(Lab_Num.text, EMyColor.Red) : MyColor.GetColor(Lab_Num.text, EMyColor.Green);
         if(CurrAcCopyInfo.ActiveID == DataManager.Instance.KFQY_ActiveID()){
             Lab_Num.text = DataManager.Instance.GetString(540098);
@@ -192,6 +193,10 @@ public class UIActiveCopy : UIWindow
         // It is cleared before loading, so a failed lookup leaves no stale dungeon behind.
         CurrAcCopyInfo = null;
         ShowCopyInfo(WantShowID);
+        if (CurrAcCopyInfo == null)
+        {
+            return;
+        }
         base.Show();
     }
 
@@ -224,8 +229,8 @@ public class UIActiveCopy : UIWindow
         {
             maxNum += PlayerManager.Instance.MainPlayer.GetIntData(Data.ItemVar);
         }
-        // numState is what CheckQualification reads to allow entering. It is only recomputed here,
-        // when the window is filled.
+        // numState is what CheckQualification reads to allow entering. It is recomputed here, when
+        // the window is filled, and in RefurbishAcNum.
         numState = needNum < maxNum;
         // Used counts above the maximum are shown as max/max. For example, 7 used of 5 shows "5/5"
         // in red.
@@ -242,6 +247,8 @@ public class UIActiveCopy : UIWindow
         // used up anyway.
         if (string.IsNullOrEmpty(Data.cooldownscriptvar) || needNum >= maxNum)
         {
+            RoomCountdown = 0;
+            bUpdateCDT = false;
             Btn_CDT.SetActive(false);
         }
         else
@@ -327,6 +334,8 @@ public class UIActiveCopy : UIWindow
 
          Btn_MatchEnter.SetActive(Data.bMatchInto == 1);
          Btn_Sweep.SetActive(Data.canSweep == 1);
+         Helper.SetBtnSprite(sprSweep, EBTN_TYPE.BTN_GREEN);
+         sweepCollider.enabled = true;
          // Below the level limit the sweep button only looks grey; GoSweep still runs and shows
          // the limit message.
          if (!DataManager.Instance.DungeonLevelLimitCheck(wantGoRoomIndex, PlayerManager.Instance.MainPlayer.byLevel))

@@ -149,7 +149,7 @@ public class InstanceTests : IClassFixture<InstanceTests.Stocked>, IClassFixture
 }
 
 /// <summary>A VIP's dungeon extras (job 63): the Caves' daily reward, a bought entry and the cooldown, for a role whose free entries are used.</summary>
-public class DungeonVipTests : IClassFixture<DungeonVipTests.Vip>
+public class DungeonVipTests : IClassFixture<DungeonVipTests.Vip>, IClassFixture<DungeonVipTests.Spent>
 {
     /// <summary>Arden at VIP 1 (one entry to buy a day) with 200 gems, both free Caves entries used, a clear today and the
     /// cooldown the last run started.</summary>
@@ -160,14 +160,23 @@ public class DungeonVipTests : IClassFixture<DungeonVipTests.Vip>
             + "\"Cooldowns\":{\"cooldown_copy_1\":" + GameSession.Clock.AddMinutes(5).ToUnixTimeSeconds() + "}}")) { }
     }
 
+    /// <summary>Arden at VIP 1 with 200 gems and both free Caves entries used, the last run's cooldown over.</summary>
+    public class Spent : World
+    {
+        public Spent() : base(HeroWith("\"Vip\":100,\"VipTime\":" + GameSession.Clock.AddDays(30).ToUnixTimeSeconds() + ",\"Gem\":200,"
+            + "\"Rooms\":{\"Day\":" + GameSession.Clock.ToString("yyyyMMdd") + ",\"Entries\":{\"day_entercount_copy_1\":2}}")) { }
+    }
+
     const string Copy = "_UIRoot/Center/UIActiveCopy";
     const string Open = "call _UIRoot/Right/UIRight UIRight _OnClick Btn_DayTarget\nwait 1\n"
         + "call _UIRoot/Center/UIGameActive/UIDayTarget/ScrollView/Grid/30 Item_DayTargetactive _OnClick btn_GetReward\nwait 1\n";
     readonly Vip world;
+    readonly Spent spent;
 
-    public DungeonVipTests(Vip world)
+    public DungeonVipTests(Vip world, Spent spent)
     {
         this.world = world;
+        this.spent = spent;
     }
 
     [Fact]
@@ -187,6 +196,19 @@ public class DungeonVipTests : IClassFixture<DungeonVipTests.Vip>
         Assert.Contains("LabDes  [label \"Next run in ", output);
         Assert.Contains("clears the cooldown of room 501 for 50", world.Game.ServerLog);
         Assert.Contains("objAlready", output);
+        Assert.DoesNotContain("EXCEPTION", output);
+    }
+
+    [Fact]
+    public void AnEntryBoughtWithTheWindowOpen_LetsTheRoleEnterAtOnce()
+    {
+        string output = spent.Run(Open + "call " + Copy + " UIActiveCopy _OnClick Btn_AddNum\nwait 0.5\ncall " + Copy + "/BuyInfo UICopyRoomVipBuy _OnClick btn_buy\n"
+            + "wait 1\ncall " + Copy + " UIActiveCopy _OnClick Btn_Enter\nwait 0.3\ndump _UIRoot/Center/UINormalTip\n"
+            + "wait 84\ncall _UIRoot/Center/UIMessageTip UI_Message _OnClick ButtonB\nwait 3\n");
+
+        Assert.Contains("buys extra entry 1 of room 501 for 20", spent.Game.ServerLog);
+        Assert.DoesNotContain("No entries left today", output);
+        Assert.Contains("enters room 501 (entry 3 today)", spent.Game.ServerLog);
         Assert.DoesNotContain("EXCEPTION", output);
     }
 }
