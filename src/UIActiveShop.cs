@@ -116,8 +116,8 @@ public class UIActiveShop : UIWindow
         uint uTime = curMsg.unstarttime;
         uint uTimeEnd = curMsg.unendtime;
         // Times are in seconds, multiplied to milliseconds for the helper.
-        System.DateTime sTime = Helper.GetServerUTCTime(uTime * 1000); 
-        System.DateTime eTime = Helper.GetServerUTCTime(uTimeEnd * 1000);
+        System.DateTime sTime = Helper.GetServerUTCTime((long)uTime * 1000); 
+        System.DateTime eTime = Helper.GetServerUTCTime((long)uTimeEnd * 1000);
         labTime.text = string.Format(UnitySingleton<DataManager>.Instance.GetString(900257),sTime.Year,sTime.Month,sTime.Day,sTime.ToString("HH:mm"),eTime.Year,eTime.Month,eTime.Day,eTime.ToString("HH:mm"));
         labState.text = UnitySingleton<DataManager>.Instance.GetString(900258);
         GetPriceInfo();
@@ -159,7 +159,7 @@ public class UIActiveShop : UIWindow
             showList.Count / OneLineCount;
 
         // A goods chosen in the list takes precedence; otherwise the first goods (lIdx 1) is
-        // selected. This requires showList to be non-empty.
+        // selected. An empty showList leaves no limit.
         if (wantBuyGoodlidx > 0)
         {
             curlidx = wantBuyGoodlidx;
@@ -175,7 +175,7 @@ public class UIActiveShop : UIWindow
         else
         {
             curlidx = 1;
-            if (showList[0].limittype > 0)
+            if (showList.Count > 0 && showList[0].limittype > 0)
             {
                 maxCanBuy = showList[0].limitnum;
             }
@@ -289,7 +289,7 @@ public class UIActiveShop : UIWindow
                 {
                     uiBuyTip.ShowUI(wantBuyGood, (uint)curBuyNum);
                 }
-                else
+                else if (showList.Count > 0)
                 {
                     uiBuyTip.ShowUI(showList[0], (uint)curBuyNum);
                 }
