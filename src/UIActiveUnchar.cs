@@ -53,11 +53,16 @@ public class UIActiveUnchar : UIWindow
     }
 
     /// <summary>
-    /// Clones the template once per configured map; calling this again adds a second set of clones
-    /// to items.
+    /// Clones the template once per configured map; clones from a previous call are destroyed
+    /// and removed from items first.
     /// </summary>
     void SetUIData()
     {
+        for (int i = 0; i < items.Count; i++)
+        {
+            GameObject.Destroy(items[i].gameObject);
+        }
+        items.Clear();
         GameObject objChaos = transform.FindChild("Item_Unchared").gameObject;
         for (int i = 0; i < UnitySingleton<DataManager>.Instance.miscConfig.mjInfos.Count; i++)
         {
