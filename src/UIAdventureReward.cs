@@ -54,6 +54,15 @@ public class UIAdventureReward : UIWindow
         }
         // Buttons are cloned on every Show, and each clone's red tip is appended to redTipList,
         // which is indexed by character id minus one.
+        check.parent = transform;
+        for (int i = 0; i < redTipList.Count; i++)
+        {
+            GameObject old = redTipList[i].transform.parent.gameObject;
+            old.transform.parent = null;
+            GameObject.Destroy(old);
+        }
+        redTipList.Clear();
+        checkList.Clear();
         for (int i = 0; i < config.NpcList.Count; i++)
         {
             GameObject go = GameObject.Instantiate(itemBtn) as GameObject;
