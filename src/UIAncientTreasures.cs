@@ -145,7 +145,7 @@ public class UIAncientTreasures : UIWindow
         InitComponent();
         SetUIData();
         //如果刷新过，则播放刷新动画
-        if (UnitySingleton<PlayerManager>.Instance.MainPlayer.GetCurTreasuresPos() == 0)
+        if (UnitySingleton<PlayerManager>.Instance.MainPlayer != null && UnitySingleton<PlayerManager>.Instance.MainPlayer.GetCurTreasuresPos() == 0)
         {
             ShowRefresh();
         }
