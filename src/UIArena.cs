@@ -320,6 +320,7 @@ public class UIArena : UIWindow
         }
         if (bUpdateRedTip)
         {
+            Init();
             bUpdateRedTip = false;
             enterRed.gameObject.SetActive(ChechRedTip());
            
