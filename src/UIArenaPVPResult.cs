@@ -76,8 +76,10 @@ public class UIArenaPVPResult : UIWindow
 			rightHurt = msgInfo.totalhurt1;
 		}
 		
-		// Lists are appended without clearing, so a second refresh on the same instance would add
-		// the players again.
+		// Lists are cleared first, so a second refresh on the same instance does not add the
+		// previous players again.
+		leftList.Clear();
+		rightList.Clear();
 		for (int i = 0; i < msgInfo.num; i++) {
 			if(msgInfo.data[i].teamid == UnitySingleton<PlayerManager>.Instance.MainPlayer.CrystalTeam) {
 				leftList.Add(msgInfo.data[i]);
