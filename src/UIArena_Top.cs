@@ -45,10 +45,9 @@ public class UIArena_Top : UIWindow
     public static bool bRefreshData;
 
     /// <summary>
-    /// Starts non-null, so UpdateHP reads this placeholder and never searches for the opponent
-    /// unless it is set to null.
+    /// Starts null, so UpdateHP searches for the opponent until it is found.
     /// </summary>
-    Player other = new Player();
+    Player other = null;
 
 	public UIArena_Top(){}
 
