@@ -91,10 +91,12 @@ public class UIAuction : UIWindow {
         if (buyInfo == null)
             return;
 
-        // Category buttons are cloned from the template each time SetBtn runs; SBtnCheckList keeps
-        // only the first button per name.
+        // Category buttons are cloned from the template once per name; later SetBtn runs reuse the
+        // buttons already held in SBtnCheckList.
         for (int i = 0; i < buyInfo.buyType.Count; i++)
         {
+            if (SBtnCheckList.ContainsKey("Item_SecondBtn" + buyInfo.buyType[i].Type))
+                continue;
             GameObject item = GameObject.Instantiate(item_Sbtn) as GameObject;
             item.transform.parent = btnBuyTween;
             item.transform.localScale = Vector3.one;
