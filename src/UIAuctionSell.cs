@@ -279,13 +279,15 @@ public class UIAuctionSell : MonoBehaviour
                   else
                     if (a.TotalScore == b.TotalScore)
                     {
-                      return a.PackegPos >= b.PackegPos ? 1 : -1;
+                      return a.PackegPos == b.PackegPos ? 0 : (a.PackegPos > b.PackegPos ? 1 : -1);
                     }
                 }
             }
         }
     }
 
+    if (gaData.Type != GOODS_TYPE.GT_ORNAMENT && gbData.Type != GOODS_TYPE.GT_ORNAMENT)
+      return a.PackegPos == b.PackegPos ? 0 : (a.PackegPos > b.PackegPos ? 1 : -1);
     return 1;
   }  
   #endregion
