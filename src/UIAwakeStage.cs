@@ -53,6 +53,12 @@ public class UIAwakeStage : UIWindow
             return;
         }
         nowStepInfo = DataManager.Instance.GetAwakeStepInfo(wantStage);
+        while (grid.transform.childCount > 0)
+        {
+            Transform old = grid.transform.GetChild(0);
+            old.parent = null;
+            GameObject.Destroy(old.gameObject);
+        }
         for (int i = 0; i < nowStepInfo.occstageupStepList.Count; i++ )
         {
             // Each step button is named "Stage_" plus its step ID so that clicks and the check
@@ -65,7 +71,7 @@ public class UIAwakeStage : UIWindow
             go.transform.FindChild("Label_name").GetComponent<UILabel>().text = string.Format(DataManager.Instance.GetString(530825) , nowStepInfo.occstageupStepList[i].ID);
             go.SetActive(true);
         }
-        grid.repositionNow = true;
+        grid.Reposition();
         int step = 0;
         // Progress is read only when the requested stage is the one right after the player's
         // current stage; other stages open at step 1.
@@ -90,6 +96,7 @@ public class UIAwakeStage : UIWindow
             transform.FindChild("Info").gameObject.SetActive(false);
             return;
         }
+        transform.FindChild("Info").gameObject.SetActive(true);
         labName.text = DataManager.Instance.GetString(info.nameDes);
         labDes.text = DataManager.Instance.GetString(info.InfoDes);
         labQuest.text = DataManager.Instance.GetString(info.QuestDes);
