@@ -227,6 +227,7 @@ public class UIAwakeSystem : UIWindow
         // Open the stage the player is working toward. At the highest stage there is nothing
         // further, so that stage is shown.
         CurrPlayerStage = (PlyaerStage == DataManager.Instance.GetMaxAwakeStage()) ? PlyaerStage : PlyaerStage + 1;
+        wantOpenStage = 0;
         ShowByStage(CurrPlayerStage);
         base.Show();
     }
@@ -236,8 +237,8 @@ public class UIAwakeSystem : UIWindow
 
     public void ShowByStage(int stage)
     {
-        // Clicking the tab already shown does nothing. FixedUpdate's refresh to CurrPlayerStage is
-        // skipped as well when that stage is the one shown.
+        // Clicking the tab already shown does nothing. Show and FixedUpdate clear wantOpenStage
+        // first, so their redraw always runs.
         if (wantOpenStage == stage) return;
         wantOpenStage = stage;
         switch (wantOpenStage)
@@ -410,6 +411,7 @@ public class UIAwakeSystem : UIWindow
         if (bRefresh)
         {
             bRefresh = false;
+            wantOpenStage = 0;
             ShowByStage(CurrPlayerStage);
         }
         if (bFourRefresh)
