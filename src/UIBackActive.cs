@@ -184,8 +184,8 @@ public class UIBackActive : MonoBehaviour {
     }
 
     /// <summary>
-    /// Claimable (state 0) before claimed (state 1), and among claimable the higher nID first. It
-    /// never returns 0, so the order of equal items depends on the sort.
+    /// Claimable (state 0) before claimed (state 1), and among claimable the higher nID first. Equal
+    /// items return 0, so their order depends on the sort.
     /// </summary>
     int CompareGem(_BackSInfo a, _BackSInfo b)
     {
@@ -199,15 +199,10 @@ public class UIBackActive : MonoBehaviour {
         }
         if (a.nGemState == 0 && b.nGemState == 0)
         {
-            if (a.nID > b.nID)
-            {
-                return -1;
-            }
-            else
-                return 1;
+            return b.nID.CompareTo(a.nID);
         }
         else
-            return 1;
+            return 0;
     }
     int CompareGold(_BackSInfo a, _BackSInfo b)
     {
@@ -221,15 +216,10 @@ public class UIBackActive : MonoBehaviour {
         }
         if (a.nGoldState == 0 && b.nGoldState == 0)
         {
-            if (a.nID > b.nID)
-            {
-                return -1;
-            }
-            else
-                return 1;
+            return b.nID.CompareTo(a.nID);
         }
         else
-            return 1;
+            return 0;
     }
 
     public void Hide()
