@@ -86,7 +86,7 @@ public class UIBatchGoods : MonoBehaviour
 
     /// <summary>
     /// Sets the starting count and lower bound for each type. Use starts at the full amount with a
-    /// minimum of 0. Buy starts at 1 with a minimum of 1.
+    /// minimum of 0. Buy starts at 1 with a minimum of 1, or at 0 when not even one is affordable.
     /// </summary>
     void SetMySliderDisInit()
     {
@@ -110,15 +110,15 @@ public class UIBatchGoods : MonoBehaviour
                 break;
             case (int)EGoodDisposeType.BuyGood:
                 {
-                    GoodMinDisNum = 1;
-                    GoodDisNum = 1;
+                    GoodMinDisNum = GoodAmount > 0 ? 1 : 0;
+                    GoodDisNum = GoodMinDisNum;
                     labNum.text = GoodDisNum.ToString();
                 }
                 break;
             default: break;
         }
         // The slider sits at the count's share of GoodAmount. For example, 2 of 8 gives 0.25.
-        sliNum.value = 1f * GoodDisNum / GoodAmount;
+        sliNum.value = GoodAmount > 0 ? 1f * GoodDisNum / GoodAmount : 0f;
     }
     //  根据当前类型设置显示信息
     void SetUIDisplay()
