@@ -95,8 +95,8 @@ public class UIBattle : UIWindow
         BattleConfig btconfig = UnitySingleton<DataManager>.Instance.battleConfig;
         for (int i = 0; i < btconfig.list.Count; ++i)
         {
-            // Config entries past the fourth are skipped here, but the schedule loop below still
-            // walks them and would index past btnList.
+            // Config entries past the fourth are skipped here, and the schedule loop below skips
+            // them too.
             if (i < 4)
             {
                 BattleInfo _binfo = btconfig.list[i];
@@ -122,7 +122,7 @@ public class UIBattle : UIWindow
         labGongXun.text = GameCurrency.GetCurrency(EMoneyList.EML_EXPLOIT).ToString();
 
         //根据服务器信息显示每日开放时间 
-        for (int i = 0; i < btconfig.list.Count; ++i)
+        for (int i = 0; i < btconfig.list.Count && i < 4; ++i)
         {
             // A result of 2 from BInTime is what SetMatchTime also treats as open, so the first
             // map open right now is selected.
