@@ -125,6 +125,11 @@ public class UIBattleResult : UIWindow
 
         uint _mvpid = msg.mvpid;
 
+        redList.Clear();
+        blueList.Clear();
+        ClearGrid(grid1);
+        ClearGrid(grid2);
+
         // Players missing from the roster are left out of both lists; anyone not on team 1 goes to
         // blue.
         for (int i = 0; i < msg.num; ++i)
@@ -142,7 +147,7 @@ public class UIBattleResult : UIWindow
             }
         }
 
-        // Lists are never cleared, so a second ShowData would add duplicate rows.
+        // Lists and grids are cleared first, so a second ShowData does not add duplicate rows.
         redList.Sort(Compare);
         blueList.Sort(Compare);
 
@@ -201,6 +206,16 @@ public class UIBattleResult : UIWindow
             }
         }
         return 1;
+    }
+
+    void ClearGrid(UIGrid grid)
+    {
+        for (int i = grid.transform.childCount - 1; i >= 0; --i)
+        {
+            Transform child = grid.transform.GetChild(i);
+            child.parent = null;
+            Destroy(child.gameObject);
+        }
     }
 
     public void Leave()
