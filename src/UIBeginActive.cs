@@ -155,7 +155,8 @@ public class UIBeginActive : UIWindow
             return;
         for (int i = 0; i < OpenserverParty.ApPartyInfoList.Count; i++)
         {
-            GameObject tempSecondBtn = GameObject.Instantiate(SecondPartyBtn) as GameObject;
+            string partyBtnName = "SecondPartyBtn_" + OpenserverParty.ApPartyInfoList[i].id;
+            GameObject tempSecondBtn = PartySBCheckList.ContainsKey(partyBtnName) ? PartySBCheckList[partyBtnName].gameObject : GameObject.Instantiate(SecondPartyBtn) as GameObject;
             tempSecondBtn.transform.parent = btnPartyTween;
             tempSecondBtn.transform.localScale = Vector3.one;
             // Stacks the clones 65 units apart, e.g. the third entry (i = 2) sits at y = -130.
@@ -165,8 +166,8 @@ public class UIBeginActive : UIWindow
             tempSecondBtn.transform.FindChild("lock").gameObject.SetActive(!(OpenserverParty.ApPartyInfoList[i].GetOpenState(DataManager.Instance.nStartServerDay)));
             tempSecondBtn.transform.FindChild("RedTip").gameObject.SetActive(UIPartyActive.GetRedTipByID(OpenserverParty.ApPartyInfoList[i].id) == 1);
 
-            // Show calls this on every opening, so clones are added again each time; the map keeps
-            // only the first transform for each name.
+            // Show calls this on every opening; a button already in the map is reused and
+            // refreshed instead of being cloned again.
             if (!PartySBCheckList.ContainsKey(tempSecondBtn.name))
             {
                 PartySBCheckList.Add(tempSecondBtn.name, tempSecondBtn.transform);
@@ -179,7 +180,8 @@ public class UIBeginActive : UIWindow
             return;
         for (int i = 0; i < ElderList.AeElderInfoList.Count; i++)
         {
-            GameObject tempSecondBtn = GameObject.Instantiate(SecondElderBtn) as GameObject;
+            string elderBtnName = "SecondElderBtn_" + ElderList.AeElderInfoList[i].id;
+            GameObject tempSecondBtn = ElderSBCheckList.ContainsKey(elderBtnName) ? ElderSBCheckList[elderBtnName].gameObject : GameObject.Instantiate(SecondElderBtn) as GameObject;
             tempSecondBtn.transform.parent = btnElderTween;
             tempSecondBtn.transform.localScale = Vector3.one;
             tempSecondBtn.transform.localPosition = new Vector3(0, -65 * i, 0);
