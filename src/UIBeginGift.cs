@@ -315,7 +315,7 @@ public class UIBeginGift : MonoBehaviour {
         {
             ShowGiftInfo(DayAlready);
         }
-        else
+        else if (todayID > 0)
         {
             ShowGiftInfo(todayID);
         }
