@@ -224,17 +224,20 @@ public class UIBottomRight : UIWindow
             return;
         int idx = pos;
         uint skillID = (UnitySingleton<PlayerManager>.Instance.MainPlayer.HotKey[pos]);
-        if (itemSkillIndex.ContainsKey(preValue))
+        if (itemSkillIndex.ContainsKey(preValue) && itemSkillIndex[preValue] == idx)
         {
             itemSkillIndex.Remove(preValue);
         }
         // Mapped before the zero check, so an empty hotkey briefly adds key 0 and then removes the
-        // slot's old skill ID instead.
+        // slot's old skill ID instead, if that ID still maps to this slot.
         itemSkillIndex[(int)skillID] = idx;
         itemSkills[idx].SetHotKeyPos(-1);
         if (skillID ==0)
         {
-            itemSkillIndex.Remove(itemSkills[idx].GetSkillID());
+            if (itemSkillIndex.ContainsKey(itemSkills[idx].GetSkillID()) && itemSkillIndex[itemSkills[idx].GetSkillID()] == idx)
+            {
+                itemSkillIndex.Remove(itemSkills[idx].GetSkillID());
+            }
             itemSkills[idx].gameObject.SetActive(false);
         }
         else if (UnitySingleton<DataManager>.Instance.mianPlayerSkillIndex.ContainsKey((int)skillID))
