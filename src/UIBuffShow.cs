@@ -236,11 +236,8 @@ public class UIBuffShow : MonoBehaviour {
     //排序方法
     static int SortBuff(BuffInfoMsg bIA, BuffInfoMsg bIB)
     {
-        // Descending by begintime; this comparer never returns 0, even for equal entries.
-        if (bIA.begintime >= bIB.begintime)
-            return -1;
-        else
-            return 1;
+        // Descending by begintime; equal entries compare as 0.
+        return bIB.begintime.CompareTo(bIA.begintime);
     }
 
     void Hide()
