@@ -33,6 +33,7 @@ public class UICarriage : UIWindow
     private bool bMax;
     private bool canRefresh;
     private bool  startRefresh;
+    private Coroutine refreshRoutine;
     private bool canStart = true;
 
     public static bool bUpdate;
@@ -349,6 +350,11 @@ public class UICarriage : UIWindow
                 if (startRefresh)
                 {
                     check.value = bMax = startRefresh = false;
+                    if (refreshRoutine != null)
+                    {
+                        StopCoroutine(refreshRoutine);
+                        refreshRoutine = null;
+                    }
                     canRefresh = true;
                     labBtn.text = UnitySingleton<DataManager>.Instance.GetString(150402);
                     break;
@@ -390,7 +396,7 @@ public class UICarriage : UIWindow
             // another request until the top grade is reached.
             if (bMax && UnitySingleton<PlayerManager>.Instance.MainPlayer.CarriageType != 4)
             {
-                StartCoroutine(SendMsg());
+                refreshRoutine = StartCoroutine(SendMsg());
             }
             // The loop stops once the top grade is reached or the next refresh can't be paid, and
             // the start button is enabled again.

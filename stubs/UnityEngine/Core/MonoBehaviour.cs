@@ -84,6 +84,11 @@ namespace UnityEngine
             }
         }
 
+        public void StopCoroutine(Coroutine routine)
+        {
+            if (routine != null) routine.Stop();
+        }
+
         internal void StopCoroutinesInternal()
         {
             if (m_Coroutines.Count == 0) return;
