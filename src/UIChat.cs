@@ -1827,7 +1827,7 @@ public class UIChat : UIWindow
 
     public void SendVoice()
     {
-        if (SendChat(curType, uiInputChat))
+        if (SendChat(curType, uiInputChat, "", true))
         {
             SetSubObjectsShow(ChatSubPanel.NONE);
         }
