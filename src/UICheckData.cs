@@ -299,7 +299,7 @@ public class UICheckData : UIWindow
         }
         foreach (KeyValuePair<string, int> var in localCount)
         {
-            if (string.IsNullOrEmpty(var.Key) && var.Value == 0)
+            if (!string.IsNullOrEmpty(var.Key) && var.Value == 0)
             {
                 AppLocalization.SetUse(var.Key);
             }
@@ -489,6 +489,7 @@ public class UICheckData : UIWindow
             else if (Application.internetReachability == NetworkReachability.NotReachable)
             {//网络不可用
                 objDownFailTip.SetActive(true);
+                yield break;
             }
             // Waits for either the SureDown click or the Wi-Fi branch above.
             while (!StartDown)
