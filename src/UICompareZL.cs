@@ -572,6 +572,7 @@ public class UICompareZL : UIWindow
                 }
                 else
                 {
+                    items[i].gameObject.SetActive(true);
                     items[i].ShowData(showList[i]);
                 }
             }
