@@ -334,11 +334,9 @@ public class UIDevilSealed : UIWindow
         if (sealLevelDic.ContainsKey(_sealedIndex))
         {
             _sealedLevel = sealLevelDic[_sealedIndex];
-            if (_sealedLevel == sealedTopLevel)
-            {
-                Helper.SetBtnSprite(_upgradeSpriteBottom, EBTN_TYPE.BTN_GREY);
-            }
+            Helper.SetBtnSprite(_upgradeSpriteBottom, (_sealedLevel == sealedTopLevel || _sealedLevel == 0) ? EBTN_TYPE.BTN_GREY : EBTN_TYPE.BTN_YELLOW);
         }
+        _lockCenter.SetActive(_sealedLevel == 0);
         if (sealUpgradeDic.ContainsKey(_sealedIndex))
         {
             redTip_Upgrade.gameObject.SetActive(sealUpgradeDic[_sealedIndex].canUpgrade);
