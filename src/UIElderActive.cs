@@ -243,7 +243,7 @@ public class UIElderActive : MonoBehaviour
             {
                 if(MsgList[i].data == null)
                 {
-                    return;
+                    continue;
                 }
                 for(int j=0;j<MsgList[i].data.Length;j++)
                 {
@@ -417,6 +417,10 @@ public class UIElderActive : MonoBehaviour
     /// </summary>
     void UpdateShowList()
     {
+        if (currMsg == null)
+        {
+            return;
+        }
         ElderInfo dataElder = UnitySingleton<DataManager>.Instance.GetElderByEID((uint)CurrElder);
         if (dataElder == null)
         {
