@@ -571,6 +571,9 @@ public class UIEquFoundry : UIWindow
         }
         else
         {
+            currFCInfo = null;
+            bCanMeke = false;
+            UpGoodList.Clear();
             SetOriginalData();
         }
         SetSelectSprite(ck3, GetTran(item_goods, childtype), childtype);
