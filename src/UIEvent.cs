@@ -46,8 +46,12 @@ public class UIEvent
             }
             finally
             {
-                // The queue is emptied even after an exception, but flags for events that did not
-                // run stay set, so those events cannot be queued again.
+                // The queue is emptied even after an exception, and flags for events that did not
+                // run are cleared too, so those events can be queued again.
+                foreach (int pending in ui_events[ID])
+                {
+                    hasAdd.Remove(pending);
+                }
                 ui_events[ID].Clear();
             }
         }
@@ -79,9 +83,13 @@ public class UIEvent
 
     public static void ClearEvent(UI_ID_NAME ID)
     {
-        // Drops the queue but leaves the hasAdd flags set.
+        // Drops the queue and the hasAdd flags of the dropped events.
         if (ui_events.ContainsKey(ID) && (ui_events[ID] != null))
         {
+            foreach (int pending in ui_events[ID])
+            {
+                hasAdd.Remove(pending);
+            }
             ui_events[ID].Clear();
         }
     }
