@@ -24,7 +24,7 @@ public class UIExperienceBox : UIWindow
     public static void ClearData()
     {
         // After ClearData, ShowOfflineExpInfo leaves the labels unchanged, and SendMsgReceive
-        // would dereference a null msgInfo.
+        // sends nothing.
         msgInfo = null;
     }
     #endregion
@@ -79,9 +79,9 @@ public class UIExperienceBox : UIWindow
     {
         if (num >= 10000)
         {
-            // The integer division runs before the cast, so the remainder is dropped. For example,
-            // 25000 shows "2w".
-            return (float)(num / 10000) + "w";
+            // The cast runs before the division, so the remainder is kept. For example,
+            // 25000 shows "2.5w".
+            return ((float)num / 10000) + "w";
         }
         else
         {
@@ -90,6 +90,10 @@ public class UIExperienceBox : UIWindow
     }
     void SendMsgReceive(int grade)
     {
+        if (msgInfo == null)
+        {
+            return;
+        }
         MSGC2S_MISC_EXPROOMBOXRETURN send = new MSGC2S_MISC_EXPROOMBOXRETURN();
         send.scriptid = msgInfo.scriptid;
         send.result = grade;
