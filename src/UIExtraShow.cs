@@ -115,6 +115,7 @@ public class UIExtraShow : MonoBehaviour {
             bCanActive = true;
         }
 
+        lab_Max.gameObject.SetActive(!bCanActive);
         lab_Down.gameObject.SetActive(bCanActive);
         lab_DownInfoL.gameObject.SetActive(bCanActive);
         lab_DownInfoR.gameObject.SetActive(bCanActive);
