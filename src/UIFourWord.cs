@@ -72,7 +72,7 @@ public class UIFourWord : MonoBehaviour
         }
         // Copies the entries so the wrap reads from a list this screen owns.
         showList.Clear();
-        for (int i = 0; i < msgInfo.data.Length; i++)
+        for (int i = 0; msgInfo.data != null && i < msgInfo.data.Length; i++)
         {
             showList.Add(msgInfo.data[i]);
         }
