@@ -105,8 +105,12 @@ public class UIGTipCompare : MonoBehaviour {
         
         // Only equipment fills the text lines and stat panels. Other types show just the icon,
         // price and currency sprite.
-        if (good_data.Type == GOODS_TYPE.GT_EQUIPMENT)
+        bool isEquip = good_data.Type == GOODS_TYPE.GT_EQUIPMENT;
+        tabTip.gameObject.SetActive(isEquip);
+        if (isEquip)
             _ShowEquip(good_data);
+        else
+            labT0.text = labT1.text = labT2.text = labT3.text = labT5.text = string.Empty;
     }
 
     void _ShowEquip(GoodsData gdata)
