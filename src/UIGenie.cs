@@ -87,6 +87,7 @@ public class UIGenie : UIWindow
 		CheckAllRed();
 		InitComponent();
 		
+		CloseCurType();
 		ShowType = 0;
 		if(SpecialID > 0)
 		{
