@@ -455,7 +455,7 @@ public class UIGenieDecompose : MonoBehaviour
             if (data.Type == GOODS_TYPE.GT_EQUIPMENT)  //装备类型
             {
                 if (ChoiseQuaity == (int)GOODS_COLOR_TYPE.GCT_NULL || ChoiseStage == -1)  //没有筛选到品质，或者阶数-1；则直接下面
-                    break;
+                    continue;
 
                 // Without the one-star option only 0-star equipment passes. With it, stars 0 and 1
                 // pass.
@@ -522,7 +522,7 @@ public class UIGenieDecompose : MonoBehaviour
         }
         else if (ga_value == gb_value)
         {
-            return ga.ID >= gb.ID ? 1 : -1;
+            return ga.ID.CompareTo(gb.ID);
         }
         else
         {
