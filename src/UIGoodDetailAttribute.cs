@@ -378,8 +378,8 @@ public class Item_GIP : MonoBehaviour
             {
                 if (info.StepLv > stepLv)
                 {
-                    // This hides by the hole position i, not by the packed index.
-                    items[i].SetHide();
+                    // This hides by the packed index, not by the hole position i.
+                    items[index].SetHide();
                 }
                 else
                 {
