@@ -119,9 +119,8 @@ public class UIGoodsTipMoYing : UIGoodsTipBase
     {
         NGUITools.UpdateWidgetCollider(uTable.gameObject);
 
-        // Only the extra text label is measured, so the middle height follows that text and not
-        // the full table.
-        Bounds valueBounds = NGUIMath.CalculateRelativeWidgetBounds(labTao.transform);
+        // The full table is measured, so the middle height follows all shown rows.
+        Bounds valueBounds = NGUIMath.CalculateRelativeWidgetBounds(uTable.transform);
         Vector3 v = valueBounds.size;
         // At 150 and above, 20 is added: a 160 high text gives a middle height of 180.
         if (v.y < 150)
