@@ -114,8 +114,8 @@ public class UIGoodsTipMoling : UIGoodsTipBase
     {
         NGUITools.UpdateWidgetCollider(uTable.gameObject);
 
-        // The middle height comes from the description label alone.
-        Bounds valueBounds = NGUIMath.CalculateRelativeWidgetBounds(labDesc.transform);
+        // The middle height comes from the whole table.
+        Bounds valueBounds = NGUIMath.CalculateRelativeWidgetBounds(uTable.transform);
         Vector3 v = valueBounds.size;
         // Text of 150 or more gets 20 extra height, for example 150 becomes 170.
         if (v.y < 150)
