@@ -1162,8 +1162,8 @@ public class UIGoodsTips : UIWindow
         btnPM.SetActive(bShowPM);
         // Equip and rebuy exclude each other: equip needs an effective item and rebuy needs one
         // that is not effective.
-        btnEquip.SetActive(bShowEquip && gs.GoodsIsEffective);
-        btnReBuy.SetActive(bShowReBuy && !gs.GoodsIsEffective);
+        btnEquip.SetActive(bShowEquip && gs != null && gs.GoodsIsEffective);
+        btnReBuy.SetActive(bShowReBuy && gs != null && !gs.GoodsIsEffective);
         btnUse.SetActive(bShowUse);
         btnCF.SetActive(bCanCF);
         btnMake.SetActive(bShowDZ);
@@ -1619,7 +1619,7 @@ public class UIGoodsTips : UIWindow
                 // a positive recommended price.
                 SetButtonShow(bEquip, canUse, false, bShowEnchant, gs != null && gs.GetAuctionState() == 1 && (gd.Type == GOODS_TYPE.GT_EQUIPMENT ||
                     gd.Type == GOODS_TYPE.GT_MATERIAL) && gd.RecPrice > 0, gd.CanBeSale, gd.SchemeType != 0,
-                    gd.CanSetQuick, gd.ManuType == 1, gd.XFCost > 0, gs.Amount > 1, gd.Quality == (int)GOODS_QUALITY.GQ_PLATINUM);
+                    gd.CanSetQuick, gd.ManuType == 1, gd.XFCost > 0, gs != null && gs.Amount > 1, gd.Quality == (int)GOODS_QUALITY.GQ_PLATINUM);
                 break;
             case GoodsPosType.UIMoling:
                 HideAllBtn();
