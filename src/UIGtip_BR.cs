@@ -302,13 +302,15 @@ public class UIGtip_BR : UIWindow
     }
 
     /// <summary>
-    /// Only moves lower types ahead and never returns 1. List.Sort is not stable, so entries of
+    /// Orders lower types ahead. List.Sort is not stable, so entries of
     /// equal type can change order.
     /// </summary>
     int Compare(GoodsTip_BR a, GoodsTip_BR b)
     {
         if (a.type < b.type)
             return -1;
+        if (a.type > b.type)
+            return 1;
         return 0;
     }
 
@@ -378,6 +380,8 @@ public class UIGtip_BR : UIWindow
             if (showList[i].goods == null || showList[i].goods.ID == gID)
             {
                 showList.RemoveAt(i);
+                if (i == 0)
+                    ShowGTip();
                 --i;
             }
         }
