@@ -306,6 +306,8 @@ public class UIHeCheng : UIWindow
                 {
                     items[i].ShowEmpty("hecheng_jinyong");
                 }
+                canHC = false;
+                cannot_goods_index = 0;
             }
         }
         SetSelectSprite(ck3, GetTran<UIHC_Item_Goods>(item_goods, goodsid), goodsid);
@@ -406,28 +408,27 @@ public class UIHeCheng : UIWindow
             {
                 items[i].ShowEmpty("hecheng_jinyong");
             }
-            // With two materials, the batch count is the smaller holding divided by need_num; for
-            // example 7 and 4 held with 2 needed gives 4 / 2 = 2. Both use the need_num of the
-            // slot just read.
+            // With two materials, the batch count is the smaller of each holding divided by its
+            // own need; for example 7 and 4 held with 2 needed each gives 4 / 2 = 2.
             if (mycompose.goods_materials.Count == 2)
             {
                 uint goodsnum1 = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetSameGoodsNum(mycompose.goods_materials[0].goodsname, out goodsnum2);
                 uint goodsnum3 = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetSameGoodsNum(mycompose.goods_materials[1].goodsname, out goodsnum2);
-                if (goodsnum1 >= need_num && goodsnum3 >= need_num)
+                if (goodsnum1 >= mycompose.goods_materials[0].goodsnum && goodsnum3 >= mycompose.goods_materials[1].goodsnum)
                 {
-                    if (goodsnum1 > goodsnum3)
+                    if ((int)goodsnum1 / mycompose.goods_materials[0].goodsnum > (int)goodsnum3 / mycompose.goods_materials[1].goodsnum)
                     {
-                        targetNum = (int)goodsnum3 / need_num;
+                        targetNum = (int)goodsnum3 / mycompose.goods_materials[1].goodsnum;
                     }
                     else
                     {
-                        targetNum = (int)goodsnum1 / need_num;
+                        targetNum = (int)goodsnum1 / mycompose.goods_materials[0].goodsnum;
                     }
                 }
             }
-            // Otherwise the count comes from the slot just processed. After the materials run out,
-            // need_num and goodsnum keep the last material's values.
-            if (mycompose.goods_materials.Count != 2)
+            // Otherwise the count is the smallest holding-to-need ratio over the slots processed.
+            // After the materials run out, need_num and goodsnum keep the last material's values.
+            if (mycompose.goods_materials.Count != 2 && (i == 1 || (int)goodsnum / need_num < targetNum))
                 targetNum = (int)goodsnum / need_num;
         }
 
