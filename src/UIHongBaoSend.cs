@@ -269,7 +269,7 @@ public class UIHongBaoSend : MonoBehaviour
 		maxnum = MyVip.GetVipCountByIndex (1123);
 		string tinfo = string.Empty;
 		// At or past the limit the text turns red and sending is blocked; otherwise the current
-		// value is clamped to the remaining allowance.
+		// value is clamped to the remaining allowance outside system mode.
 		if (usedMoney >= maxnum)
 		{
 			tinfo = MyColor.GetColor ( string.Format (UnitySingleton<DataManager>.Instance.GetString (510678), usedMoney, maxnum), EMyColor.Red);
@@ -279,7 +279,7 @@ public class UIHongBaoSend : MonoBehaviour
 		{
 			tinfo = string.Format (UnitySingleton<DataManager>.Instance.GetString (510678), usedMoney, maxnum);
 			usedOver = false;
-			if(maxnum - usedMoney < value)
+			if(!UIHongBaoSend.isSystem && maxnum - usedMoney < value)
 			{
 				SetValue(maxnum - usedMoney);
 			}
