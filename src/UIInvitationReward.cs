@@ -72,11 +72,12 @@ public class UIInvitationReward : UIWindow
             Hide();
             return;
         }
-        // A fresh button is cloned for every Show, while checkList keeps only the first object for
-        // each name.
+        // A button is cloned only the first time its name is seen; later Shows reuse the object
+        // kept in checkList.
         for (int i = 0; i < invConfig.list.Count; i++)
         {
-            GameObject obj = GameObject.Instantiate(itemBtn) as GameObject;
+            string btnName = "Btn_" + invConfig.list[i].ScriptEnum;
+            GameObject obj = checkList.ContainsKey(btnName) ? checkList[btnName] : GameObject.Instantiate(itemBtn) as GameObject;
             obj.transform.parent = gridBtn.transform;
             obj.transform.localPosition = new Vector3(0, -85 * i, 0);
             obj.transform.localScale = Vector3.one;
