@@ -272,6 +272,7 @@ public class UIKFBoss : UIWindow
                 if (!UnitySingleton<DataManager>.Instance.FunctionCanUse((int)EFunctionOpen.EFO_EvilMap) || KFBossRankInfo.WordLevel < UnitySingleton<DataManager>.Instance.GetEvilMaplevel())
                 {
                     UnitySingleton<UIManager>.Instance.ShowTip(TIPS_TYPE._System, UnitySingleton<DataManager>.Instance.GetString(532388));
+                    wantShowType = 0;
                     Hide();
                     return;
                 }
@@ -279,11 +280,11 @@ public class UIKFBoss : UIWindow
             else if (wantShowType == (int)WorldBossWantShowLike.ManFuPoint)
             {
                 // This target is not shown here; the window closes at once.
+                wantShowType = 0;
                 Hide();
                 return;
             }
-            // Cleared only after use, so a failed unlock check above keeps the request for the
-            // next open.
+            // Cleared after use, so later opens default to the ranking tab.
             ShowByBType(wantShowType, 0);
             wantShowType = 0;
         }
@@ -305,6 +306,7 @@ public class UIKFBoss : UIWindow
     {
         KFBossRankInfo.ClearData();
         CancelInvoke("SendRankMsg");
+        CurShowWorldType = 0;
         base.Hide();
     }
 
@@ -688,7 +690,7 @@ public class UIKFBoss : UIWindow
         if (refreshAll)
         {
             refreshAll = false;
-            ShowDetail(CurShowBossID);
+            _ShowD(UnitySingleton<DataManager>.Instance.GetMyBOSSInfo(CurShowBossID));
             RefreshItem();
         }
         if (bRefreshBoomValue)
