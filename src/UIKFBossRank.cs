@@ -176,6 +176,7 @@ public class UIKFBossRank : MonoBehaviour
 			{
 				this.labHaveAdd.text = string.Format("{0}\n{1}", this.str, string.Format(UnitySingleton<DataManager>.Instance.GetString(532267), Helper.TimeToString(this.CountDownTime)));
 				this.useTime = 1f;
+				this.haveAdd.SetActive(true);
 				this.bTimeGo = true;
 			}
 		}
