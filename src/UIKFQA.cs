@@ -250,20 +250,23 @@ public class UIKFQA : UIWindow
 
         // Once the remaining time drops to _ackTime or below, only one more pick is allowed. A
         // colour value of 0 keeps the current timer colour.
-        if ((float)_lastTime <= _ackTime)
-        {
-            _canChangeAnswer = KfqyAnswerState.OnlyOnceTime;
-            if (_ackColor != 0)
-            {
-                _currentTimeColor = MyColor.GetColor((EMyColor)_ackColor);
-            }
-        }
-        else if ((float)_lastTime <= _statTime)
+        if ((float)_lastTime <= _statTime)
         {
             _canChangeAnswer = KfqyAnswerState.CantChange;
             if (_statColor != 0)
             {
                 _currentTimeColor = MyColor.GetColor((EMyColor)_statColor);
+            }
+        }
+        else if ((float)_lastTime <= _ackTime)
+        {
+            if (_canChangeAnswer == KfqyAnswerState.Unlimited)
+            {
+                _canChangeAnswer = KfqyAnswerState.OnlyOnceTime;
+            }
+            if (_ackColor != 0)
+            {
+                _currentTimeColor = MyColor.GetColor((EMyColor)_ackColor);
             }
         }
 
