@@ -188,12 +188,14 @@ public class UIKFQY_Rank : UIWindow
         {
             refreshLeftRank = true;
             leftRankData = msg.data;
+            leftRankLength = msg.data.Length;
         }
         else if (msg.type == 2)   //主界面
         {
             canOpen = true;
             refreshRank = true;
             rankData = msg.data;
+            rankLength = msg.data.Length;
         }
         else if (msg.type == 0 && msg.num > 0)    //刷左侧边界及主界面排行榜
         {
@@ -210,7 +212,7 @@ public class UIKFQY_Rank : UIWindow
                 leftRankData[i] = msg.data[i];
             }
             rankData = new KFQY_Rank_Data[UIKFQY_Rank.rankLength];
-            msg.data.CopyTo(rankData, 0);
+            System.Array.Copy(msg.data, rankData, UIKFQY_Rank.rankLength);
         }
     }
 }
