@@ -50,7 +50,7 @@ public class UIKfBattleField_Top : UIWindow
     float updatetime1 = 1;
     int playerDirection = 0;
 
-    Player other = new Player();
+    Player other = null;
 
     //func
     void Init()
@@ -169,6 +169,7 @@ public class UIKfBattleField_Top : UIWindow
         bStartWait = false;
         useTime = 1;
         WaitDownTime = 0;
+        other = null;
 
         UIBottom_new.ShowChatBtn = 2;
 
@@ -177,8 +178,8 @@ public class UIKfBattleField_Top : UIWindow
 
     void UpdateHP()
     { 
-        // other starts as a new Player, so the lookup branch runs only after it is set to null;
-        // with no second player it stays null and the later line throws.
+        // other starts as null, so the lookup branch runs until a second player is found;
+        // until then the slot that shows the opponent keeps its current value.
         if(other == null)
         {
             List<Player> list = UnitySingleton<PlayerManager>.Instance.GetAllPlayer();
@@ -196,7 +197,7 @@ public class UIKfBattleField_Top : UIWindow
         }
 
         // Which slot gets which health follows the same direction swap as SetData.
-        sprHp.fillAmount = playerDirection != 0 ? other.curHpBarValue() : UnitySingleton<PlayerManager>.Instance.MainPlayer.curHpBarValue();
+        sprHp.fillAmount = playerDirection != 0 ? (other != null ? other.curHpBarValue() : sprHp.fillAmount) : UnitySingleton<PlayerManager>.Instance.MainPlayer.curHpBarValue();
     }
 
     void UpdateCountdown()
