@@ -165,26 +165,17 @@ public class UIKfbf_JL : MonoBehaviour
         else if (a.RewardState == (uint)KFSeaGetSeasonRewardData.KFSeaGetSeasonRewardState_none && b.RewardState == (uint)KFSeaGetSeasonRewardData.KFSeaGetSeasonRewardState_none)
         {
             //荣耀值少的在前
-            if (a.Honor < b.Honor)
-            {
-                return -1;
-            }
+            return a.Honor.CompareTo(b.Honor);
         }
         else if (a.RewardState == (uint)KFSeaGetSeasonRewardData.KFSeaGetSeasonRewardState_CanHave && b.RewardState == (uint)KFSeaGetSeasonRewardData.KFSeaGetSeasonRewardState_CanHave)
         {
             //荣耀值少的在前
-            if (a.Honor < b.Honor)
-            {
-                return -1;
-            }
+            return a.Honor.CompareTo(b.Honor);
         }
         else if (a.RewardState == (uint)KFSeaGetSeasonRewardData.KFSeaGetSeasonRewardState_HaveGet && b.RewardState == (uint)KFSeaGetSeasonRewardData.KFSeaGetSeasonRewardState_HaveGet)
         {
             //荣耀值少的在前
-            if (a.Honor < b.Honor)
-            {
-                return -1;
-            }
+            return a.Honor.CompareTo(b.Honor);
         }
         return 1;
     }
