@@ -347,13 +347,13 @@ public class UIKfdzlb : MonoBehaviour
                     }
 
                     // info2 is null-checked below because TmGrade is zero when there is no
-                    // alliance; info1 is not checked.
+                    // alliance; info1 is null-checked too.
                     KFGHZFightTimeInfo info1 = UnitySingleton<TradeManager>.Instance.GetKFZFightTimeInfoByID((int)MyGrade);
                     KFGHZFightTimeInfo info2 = UnitySingleton<TradeManager>.Instance.GetKFZFightTimeInfoByID((int)TmGrade);
 
                     // A grade that can join but has no opponent blocks entry with tip 532419
                     // rather than sending the request.
-                    if (info1.CheckCanJoin() && !bINoEnemy)
+                    if (info1 != null && info1.CheckCanJoin() && !bINoEnemy)
                     {
                         UnitySingleton<UIManager>.Instance.ShowTip(TIPS_TYPE._System, UnitySingleton<DataManager>.Instance.GetString(532419));
                         return;
@@ -366,11 +366,11 @@ public class UIKfdzlb : MonoBehaviour
 
                     // Records whether entry goes through the player's own guild battle rather than
                     // the alliance's.
-                    UIKFBoss.bMainbattle = info1.CheckCanJoin();
+                    UIKFBoss.bMainbattle = info1 != null && info1.CheckCanJoin();
 
                     // Entry needs either the own grade or the alliance grade to be joinable; the
                     // request always carries the player's own war ID.
-                    if (info1.CheckCanJoin() || (info2 != null && info2.CheckCanJoin()))
+                    if ((info1 != null && info1.CheckCanJoin()) || (info2 != null && info2.CheckCanJoin()))
                     {
                         MSGC2S_LEAGUE_WAR_ENTER msg = new MSGC2S_LEAGUE_WAR_ENTER();
                         msg.nMineID = UnitySingleton<TradeManager>.Instance.myTradeLWInfo.nID;
