@@ -1687,7 +1687,7 @@ public class UILeft_new : UIWindow
 						}
 						// While an elder quest is active, an unaccepted main quest shows that
 						// elder scroll's name instead of its own hint.
-						if (quest.m_nQuestType == EQuestType.QUESTTYPE_MAIN && NowJQQuest != null)
+						if (quest.m_nQuestType == EQuestType.QUESTTYPE_MAIN && NowJQQuest != null && UnitySingleton<QuestManager>.Instance.CheckScrListHaveQuest(NowJQQuest.GroupID) != null)
 						{
 							ElderInfo elderByEID = UnitySingleton<DataManager>.Instance.GetElderByEID((uint)UnitySingleton<QuestManager>.Instance.CheckScrListHaveQuest(NowJQQuest.GroupID).scrollID);
 							text2 = string.Format(UnitySingleton<DataManager>.Instance.GetString(530511), UnitySingleton<DataManager>.Instance.GetString(elderByEID.ElderNameIndex));
@@ -1818,12 +1818,8 @@ public class UILeft_new : UIWindow
 					}
 				}
 			}
-			// After the loop, only single-variable quests get the combined description and
-			// progress write.
-			if (NowChQuest.m_mQuestVariable.Count == 1)
-			{
-				SetItemQuest(index, name, MySingleton<Helper>.Instance.GetQuestTypeStr(NowChQuest.m_nQuestType, NowChQuest.m_nQuestLevel, text), text2, text3);
-			}
+			// After the loop, the row gets the combined description and progress write.
+			SetItemQuest(index, name, MySingleton<Helper>.Instance.GetQuestTypeStr(NowChQuest.m_nQuestType, NowChQuest.m_nQuestLevel, text), text2, text3);
 			if (NowChQuest.m_nTimeRemain > 0)
 			{
 				SetQuestTime(index, NowChQuest.GroupID, NowChQuest.m_nQuestID, (int)NowChQuest.m_nTimeRemain);
