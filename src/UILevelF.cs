@@ -34,6 +34,7 @@ public class UILevelF : UIWindow
     public override void Show()
     {
         this.InitComponent();
+        this.bUpdateCDT = false;
         string text = string.Empty;
         string text2 = string.Empty;
         if (UILevelF.msg.openclose == 0)
