@@ -23,9 +23,8 @@ public class UILine : MonoBehaviour {
         lr.SetVertexCount(vs.Length - index);
         Vector3 dv;
         for (int i = index; i < vs.Length; i++) {
-            // Point 0 is never written, so with index 0 vertex 0 keeps whatever position it had
-            // before.
-            if (i <= 0) {
+            // Negative indices have no source point and are skipped.
+            if (i < 0) {
                 continue;
             }
             dv.x = vs[i].x;
