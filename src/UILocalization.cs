@@ -71,7 +71,7 @@ public class UILocalization : MonoBehaviour
     public void Show()
     {
         Init();
-        SetCheck();
+        if (grid != null) SetCheck();
         this.gameObject.SetActive(true);
     }
 
