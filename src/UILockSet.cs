@@ -41,9 +41,9 @@ public class UILockSet : MonoBehaviour
         Init();
         inputPW.value = string.Empty;
         inputA.value = string.Empty;
-        // The label is cleared but questionID keeps its earlier value, so reopening the screen can
-        // submit a question the label no longer shows.
+        // The label and the chosen question are cleared together.
         labQ.text = string.Empty;
+        questionID = 0;
         this.gameObject.SetActive(true);
     }
 

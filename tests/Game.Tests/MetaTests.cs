@@ -26,6 +26,10 @@ public class MetaTests : IClassFixture<MetaTests.Powered>
             + "call " + Setting + " UISysSetting _OnClick Btn_OffLine\nwait 0.3\nclick " + Setting + "/UIOffLine/Panels/ObjTipAutoRelive/Toggle_B\n"
             + "call " + Setting + " UISysSetting _OnClick Btn_SafeLock\nwait 0.3\ncall " + Lock + " UISafeLock _Onclick Btn_Set\nwait 0.3\n"
             + "type " + Lock + "/UILockSet/Inupt_password abc123\ncall " + Lock + "/UILockSet UILockSet _OnClick Btn_OK\n" + Tip
+            + "call " + Lock + "/UILockSet UILockSet _OnClick Btn_Q2\ncall " + Setting + " UISysSetting _OnClick Btn_System\nwait 0.3\n"
+            + "call " + Setting + " UISysSetting _OnClick Btn_SafeLock\nwait 0.3\ncall " + Lock + " UISafeLock _Onclick Btn_Set\nwait 0.3\n"
+            + "type " + Lock + "/UILockSet/Inupt_password 246810\ntype " + Lock + "/UILockSet/Inupt_securityA Paris\n"
+            + "call " + Lock + "/UILockSet UILockSet _OnClick Btn_OK\n" + Tip
             + "type " + Lock + "/UILockSet/Inupt_password 246810\ncall " + Lock + "/UILockSet UILockSet _OnClick Btn_Q2\n"
             + "type " + Lock + "/UILockSet/Inupt_securityA Paris\ncall " + Lock + "/UILockSet UILockSet _OnClick Btn_OK\nwait 0.3\n"
             + "call " + Lock + " UISafeLock _Onclick Btn_Lock\nwait 0.3\ncall " + Lock + " UISafeLock _Onclick Btn_UnLock\nwait 0.3\n"
@@ -36,6 +40,7 @@ public class MetaTests : IClassFixture<MetaTests.Powered>
 
         Assert.Contains("relive 1", world.Game.ServerLog);
         Assert.Contains("The password can only contain digits.", output);
+        Assert.Contains("Please choose a question and enter its answer.", output);
         Assert.Contains("safety unlock: wrong password", world.Game.ServerLog);
         Assert.Contains("safety unlock: unlocked", world.Game.ServerLog);
         Assert.DoesNotContain("EXCEPTION", output);
