@@ -366,9 +366,9 @@ public class UILottery : UIWindow
         {
             tipData.costGoodsNeed = 1;
         }
-        // A free rune draw passes even with no goods held, but GemNeed is still worked out from
-        // the shortfall.
-        if (bTotemOneFree && showType == LotteryType.TOTEM_LOTTERY)//免费符文抽取
+        // A free single rune draw passes even with no goods held, but GemNeed is still worked out
+        // from the shortfall.
+        if (bTotemOneFree && showType == LotteryType.TOTEM_LOTTERY && times == 1)//免费符文抽取
         {
             tipData.isEnough = true;
         }
@@ -919,8 +919,8 @@ public class UILottery : UIWindow
                 // because the server value decides whether the draw is really free.
                 if (NextFreeTime <= 0)
                 {
-                    ShowTotem();
                     bTotemTimeGO = false;
+                    ShowTotem();
                 }
             }
         }
