@@ -108,6 +108,8 @@ public class UILotteryRecord : MonoBehaviour
     private void PageChange(bool bPageUp)
     {
         // Paging up moves back a page; going past either end wraps to the other end.
+        if (maxPage <= 0)
+            return;
         curPage += bPageUp ? -1 : 1;
         if (curPage > maxPage)
             curPage = 1;
