@@ -44,9 +44,8 @@ public class UILotteryTip : UIWindow
         this.tipData = tipData;
         string info = UnitySingleton<DataManager>.Instance.GetString(90706);
         tipDetail.text = string.Format(info, tipData.costGoodsName , tipData.GemNeed , tipData.costGoodsNeed);
-        // The callback is added with +=, so calling SetData twice without a Continue press stacks
-        // both callbacks.
-        continueButtonClick += callback;
+        // The callback is assigned, so calling SetData again replaces any earlier callback.
+        continueButtonClick = callback;
         this.lotteryType = lotteryType;
         this.actionType = actionType;
     }
@@ -91,10 +90,13 @@ public class UILotteryTip : UIWindow
             Hide();
             continueButtonClick.Invoke(lotteryType,actionType);
         }
-        // Callback and draw arguments are cleared whether or not the draw went ahead.
-        continueButtonClick = null;
-        lotteryType = 0;
-        actionType = 0;
+        // Callback and draw arguments are cleared once the draw went ahead.
+        if (temAble)
+        {
+            continueButtonClick = null;
+            lotteryType = 0;
+            actionType = 0;
+        }
     }
 
     void CheckMarkChange()
