@@ -38,8 +38,8 @@ public class UIMagicTip : UIWindow
         // Cleared before ShowData so a refresh request raised before opening does not trigger a
         // second ShowData on the next FixedUpdate.
         bRefresh = false;
-        ShowData();
         base.Show();
+        ShowData();
     }
 
     void ShowData()
@@ -67,6 +67,7 @@ public class UIMagicTip : UIWindow
             return;
         }
 
+        bTimeGo = true;
         strTimeTip = UnitySingleton<DataManager>.Instance.GetString(150713);
         labTime.text = string.Format(strTimeTip, Helper.GetTimeShow(endTime));
 
@@ -95,6 +96,10 @@ public class UIMagicTip : UIWindow
                 {
                     magic[iIndex].SetData(listShpaePos[iIndex], 0);
                 }
+            }
+            for (int iIndex = listShpaePos.Count; iIndex < 5; iIndex++)
+            {
+                magic[iIndex].SetData(null, 0);
             }
 
         }
