@@ -207,7 +207,7 @@ public class UIMall : UIWindow
             CheckGoods();
             wantOpenType = 0;
         }
-        else if (mallTypeList.Count > 1)
+        else if (mallTypeList.Count > 0)
         {
             SetGoodsList(mallTypeList[0]);
             CheckGoods();
