@@ -1720,11 +1720,11 @@ public class UIManager : UnitySingleton<UIManager>, IManager
         }
         else
         {
-            // && binds tighter than ||, so this reads (!bNeedGem && needGem > 0) || needGold > 0.
-            // After the goods or gold check passes, another pass is needed if gems are still
-            // required. When gold itself was just checked, isGold zeroes gold on that pass so it
-            // is not checked again.
-            tip_NextStep(!bNeedGem && needGem > 0 || needGold > 0, bNeedGold);
+            // && binds tighter than ||, so this reads (!bNeedGem && needGem > 0) || needGold > 0
+            // || tip_goodsList.Count > 0. After the goods or gold check passes, another pass is
+            // needed if goods remain or gems are still required. When gold itself was just
+            // checked, isGold zeroes gold on that pass so it is not checked again.
+            tip_NextStep(!bNeedGem && needGem > 0 || needGold > 0 || tip_goodsList.Count > 0, bNeedGold);
         }
     }
 
