@@ -939,11 +939,15 @@ public class UIMap : UIWindow
         GetRanBossPosInfo();
         if (ranBossList.Count == 0)
         {
+            for (int i = 0; i < ranItems.Length; i++)
+            {
+                ranItems[i].Hide();
+            }
             return;
         }
-        for (int i = 0; i < ranBossList.Count; i++)
+        for (int i = 0; i < ranItems.Length; i++)
         {
-            if (i <= 10)
+            if (i < ranBossList.Count)
             {
                 if (ranBossList[i].id > 0)
                 {
