@@ -192,8 +192,8 @@ public class Item_zjZB : MonoBehaviour
     public void SetInfo(Goods good, bool isShowRed)
     {
         // Updates only the row already holding this Goods instance, matched by reference. A row
-        // not yet set up still runs, with equipPos 0.
-        if (bInit && good != gds)
+        // not yet set up is skipped.
+        if (!bInit || good != gds)
         {
             return;
         }
