@@ -414,6 +414,8 @@ public class UIMedal : UIWindow
     /// </summary>
     public override void Hide()
     {
+        if (bAutoUpgrade)
+            StopAuto();
         NowMedalID = 0;
         base.Hide();
     }
@@ -579,6 +581,10 @@ public class UIMedal : UIWindow
         {
             var list = info.myMadalSkillList;
             ObjSkill.SetActive(true);
+            for (int i = 0; i < 4; i++)
+            {
+                SkillList[i].SetActive(false);
+            }
             // At most four skill slots exist; a skill unlocks once MedalLv reaches its LvLimits,
             // otherwise the lock sprite shows.
             for (int i = 0; i < list.Count; i++)
@@ -592,14 +598,14 @@ public class UIMedal : UIWindow
 
 
 
-        // At max level both values are 0, so nowExp / maxExp is 0/0 (NaN) for the slider and
-        // percent label; the bar is hidden only for locked medals.
+        // At max level both values are 0, so the slider and percent label show full; the bar is
+        // hidden only for locked medals.
         int maxExp = MedalLv >= info.MaxLv() ? 0 : info.GetNeedExpMedalLv(MedalLv);
         int nowExp = MedalLv >= info.MaxLv() ? 0 : UnitySingleton<PlayerManager>.Instance.MainPlayer.GetActivateMedalExp(id);
         labReduced.text = nowExp + "/" + maxExp;
-        sliRroportion.value = (float)nowExp / maxExp;
+        sliRroportion.value = maxExp > 0 ? (float)nowExp / maxExp : 1f;
         // Percent example: 30 of 120 exp gives 25%.
-        labZero.text = Helper.DoubleToInt(100f * ((float)nowExp / maxExp)) + "%";
+        labZero.text = Helper.DoubleToInt(maxExp > 0 ? 100f * ((float)nowExp / maxExp) : 100f) + "%";
         // Reaching max level while auto levelling ends auto mode here, after the server's level-up
         // has refreshed the view.
         if (MedalLv >= info.MaxLv())
