@@ -49,7 +49,7 @@ public class UIMol : UIWindow {
 		
 		InitComponet();
 		// Reset so the switch below is not skipped when the window is reopened.
-		CurShowType = MolUIType.NULL;
+		CloseCurShow();
 		objInfoRed.SetActive(HaveRedTip);
 		ShowUIByType(MolUIType.MolUI);
 		
