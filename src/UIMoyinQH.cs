@@ -114,6 +114,7 @@ public class UIMoyinQH : MonoBehaviour
 			{
 				// Rows are stacked 62 units apart from the top.
 				this.item_MoyinQH[i].transform.localPosition = new Vector3(0f, (float)(0 - i * 62), 0f);
+				this.item_MoyinQH[i].gameObject.SetActive(true);
 			}
 		}
 		else
@@ -126,6 +127,10 @@ public class UIMoyinQH : MonoBehaviour
 				if (j >= this.showList.Count)
 				{
 					this.item_MoyinQH[j].Hide();
+				}
+				else
+				{
+					this.item_MoyinQH[j].gameObject.SetActive(true);
 				}
 			}
 		}
