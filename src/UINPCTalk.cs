@@ -58,14 +58,17 @@ public class UINPCTalk : UIWindow
         else
         {
 
-        // The reward slots found here get no Init call; _showRewards only inits when objGood is
-        // still null.
+        // The reward slots found here are initialised here too; _showRewards only inits when
+        // objGood is still null.
         objBottom = UnitySingleton<UIManager>.Instance.GetUIByID(UI_ID_NAME.UINpcTalk_Bottom);
 
         objGood = objBottom.transform.FindChild("ItemReward").gameObject;
 
         for (int i = 0; i < 6; ++i)
+        {
             itemGoods[i] = objGood.transform.FindChild("Item_Goods" + (i+1).ToString()).GetComponent<Item_Good>();
+            itemGoods[i].Init(GoodsPosType.OtherDefault, true);
+        }
 
         collier = objBottom.transform.FindChild("Collider").gameObject;
         finger = objBottom.transform.FindChild("Finger").gameObject;
