@@ -55,19 +55,19 @@ public partial class UINoGoodTip : UIWindow
         ClearUIData();
 
         string strName = UnitySingleton<GoodsManager>.Instance.GetGoodsName((uint)ShowGoodIndex, true);
+        bool hasDesc = desc > 0;
         if(desc>0)
         {
             transform.FindChild("Lab_GTip").GetComponent<UILabel>().text = UnitySingleton<DataManager>.Instance.GetString(desc);
             desc = 0;
         }
-        // A non-empty strDesc wins over desc; otherwise the default text replaces the desc text
-        // just set, so desc only shows when strDesc is set too.
+        // A non-empty strDesc wins over desc; the default text is used only when neither is set.
         if (!string.IsNullOrEmpty(strDesc))
         {
             transform.FindChild("Lab_GTip").GetComponent<UILabel>().text = strDesc;
             strDesc = string.Empty;
         }
-        else
+        else if (!hasDesc)
         {
             transform.FindChild("Lab_GTip").GetComponent<UILabel>().text = string.Format(UnitySingleton<DataManager>.Instance.GetString(tipLanguageID), strName);
         }
