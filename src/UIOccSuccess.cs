@@ -92,6 +92,7 @@ public class UIOccSuccess : UIWindow
 		}
 		else
 		{
+			this.ClearModel();
 			this.models.ShowModel(UIOccSuccess.ModelID, UIOccSuccess.ModelY, UIOccSuccess.ModelS, 0f, 8, UIOccSuccess.rotateY, false);
 		}
 	}
