@@ -65,8 +65,8 @@ public class UIOwnBossScore :UIWindow
         int allleftTime =totalTime-useTime;
         int nS = 0;
         int nSec = 0;
-        // The window hides only when the time left is exactly 0.
-        if (allleftTime == 0)
+        // The window hides once the time left reaches 0 or below.
+        if (allleftTime <= 0)
         {
             Hide();
             return;
