@@ -62,8 +62,8 @@ public class UIPInviteFriends : MonoBehaviour {
 				break;
 			
 			case (int)pInfolistPage.EnumPanel.RF:
-				// For RF, the recall pane is hidden again rather than shown.
-				uiRecallFriend.Hide();
+				// For RF, the recall pane is shown.
+				uiRecallFriend.Show();
 				break;
 		}
 	}
