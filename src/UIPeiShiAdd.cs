@@ -140,6 +140,7 @@ public class UIPeiShiAdd : UIWindow
 	{
 		Init();
 		GetShowList();
+		if (CurrWantAddGoodsID <= 0 || currGs == null || currGd == null) return;
 		ShowNormalBtn();
 		SetMyUIData();
 		ShowGoodsInfo();
@@ -461,9 +462,9 @@ public class UIPeiShiAdd : UIWindow
 		if (a.TotalScore < b.TotalScore) return 1;
 
 		if (a.PackegPos < b.PackegPos) return -1;
-		if (a.PackegPos >= b.PackegPos) return 1;
+		if (a.PackegPos > b.PackegPos) return 1;
 
-		return 1;
+		return 0;
 	}
 
 	public void _OnClick(string btnName)
