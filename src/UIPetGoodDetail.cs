@@ -35,6 +35,7 @@ public class UIPetGoodDetail : MonoBehaviour
 	/// </summary>
 	public void SetData(PetEquipSever pES)
 	{
+		InitComponent();
 		if(!UnitySingleton<DataManager>.Instance.GameHaveThisPetGood((int)pES.eIndex))
 		{
 			if(LOG.LogError)Debug.LogError("Not Find This Pet Equip " + pES.eIndex);
