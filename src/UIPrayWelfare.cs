@@ -123,7 +123,7 @@ public class UIPrayWelfare : UIWindow {
         }
         else
         {
-            if (GameCurrency.Gem < pci.CostGem)
+            if (GameCurrency.Gem < pci.CostGem && goldErrorType == 0)
                 goldErrorType = 2;
 
             // Seconds until the free prayer; UpdateGoldFreeTime counts this down once per second.
@@ -149,8 +149,8 @@ public class UIPrayWelfare : UIWindow {
                 // again if the time is still in the future.
                 if (NextFreeTime <= 0)
                 { 
-                    SetGoldData();
                     bTimeGo = false;
+                    SetGoldData();
                 }
             }
         }
