@@ -39,7 +39,8 @@ public class UIPreGift : UIWindow
     {
         Init();
         InitData();
-        base.Show();
+        if (UITopLeft_New.nowGiftMsg != null)
+            base.Show();
     }
     
 
