@@ -367,9 +367,10 @@ public class UIQuest : UIWindow
                 // Rows are pooled: one is instantiated only when index i has no row yet, and all
                 // rows are hidden at the start of ShowAllAccept. Skipped null or non-branch
                 // entries leave their slot hidden.
-                if (i >= showList.Count)
+                while (i >= showList.Count)
                 {
                     go = GameObject.Instantiate(panel.transform.FindChild("Item_Quest").gameObject) as GameObject;
+                    go.SetActive(false);
                     go.transform.parent = grid.transform;
                     go.transform.localPosition = Vector3.zero;
                     go.transform.localScale = Vector3.one;
@@ -954,7 +955,7 @@ public class UIQuest : UIWindow
         if (quest.mQuestState == EQuestState.QUEST_STATE_FAILED)
         {
             GdistList[0].text = UnitySingleton<DataManager>.Instance.GetString(quest.m_nUnAcceptdist) + UnitySingleton<DataManager>.Instance.GetString(150038);
-            findName = UnitySingleton<QuestManager>.Instance.FindQuestNpcGet(curQuestID, curGroupID);
+            findName = UnitySingleton<QuestManager>.Instance.FindQuestNpcGet(quest.m_nQuestID, quest.GroupID);
             str = findName;
             GdistList[0].gameObject.name = "LabelFind_" + str + "_" + (int)quest.mQuestState;
             GdistList[0].gameObject.SetActive(true);
@@ -962,7 +963,7 @@ public class UIQuest : UIWindow
         else if (quest.mQuestState == EQuestState.QUEST_STATE_CANDILIVER)
         {
             GdistList[0].text = UnitySingleton<DataManager>.Instance.GetString(quest.m_nCandiliverdist);
-            findName = UnitySingleton<QuestManager>.Instance.FindQuestNpcSend(curQuestID, curGroupID);
+            findName = UnitySingleton<QuestManager>.Instance.FindQuestNpcSend(quest.m_nQuestID, quest.GroupID);
             str = findName;
             GdistList[0].gameObject.name = "LabelFind_" + str + "_" + (int)quest.mQuestState;
             GdistList[0].gameObject.SetActive(true);
