@@ -71,6 +71,7 @@ public class UIReborn : UIWindow
 			else
 			{
 				this.fuBenCDT = 5;
+				this.canReborn_place = true;
 				this.labCDT.text = this.fuBenCDT.ToString();
 				this.ObjNormal.SetActive(false);
 				this.ObjSpcialFreeReb.SetActive(true);
