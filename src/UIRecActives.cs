@@ -295,7 +295,7 @@ public class UIRecActives : MonoBehaviour
                 {
                     curAcitveNum = UIDayCumu.nTotalRecharge;
                     SetShowEndTime(UIDayCumu.nEndTime);
-                    for (int i = 0; i < UIDayCumu.Info.Length;i++)
+                    for (int i = 0; UIDayCumu.Info != null && i < UIDayCumu.Info.Length;i++)
                     {
                         showList.Add(UIDayCumu.Info[i]);
                     }
@@ -306,7 +306,7 @@ public class UIRecActives : MonoBehaviour
                 {
                     curAcitveNum = UITotalCumu.nTotalRecharge;
                     SetShowEndTime(UITotalCumu.nEndTime);
-                    for (int i = 0; i < UITotalCumu.Info.Length; i++)
+                    for (int i = 0; UITotalCumu.Info != null && i < UITotalCumu.Info.Length; i++)
                     {
                         showList.Add(UITotalCumu.Info[i]);
                     }
@@ -317,7 +317,7 @@ public class UIRecActives : MonoBehaviour
                 {
                     curAcitveNum = UIDayCost.nTotalCostGem;
                     SetShowEndTime(UIDayCost.nEndTime);
-                    for (int i = 0; i < UIDayCost.Info.Length; i++)
+                    for (int i = 0; UIDayCost.Info != null && i < UIDayCost.Info.Length; i++)
                     {
                         showList.Add(UIDayCost.Info[i]);
                     }
@@ -328,7 +328,7 @@ public class UIRecActives : MonoBehaviour
                 {
                     curAcitveNum = UITotalCost.nTotalCostGem;
                     SetShowEndTime(UITotalCost.nEndTime);
-                    for (int i = 0; i < UITotalCost.Info.Length; i++)
+                    for (int i = 0; UITotalCost.Info != null && i < UITotalCost.Info.Length; i++)
                     {
                         showList.Add(UITotalCost.Info[i]);
                     }
