@@ -241,11 +241,11 @@ public class UIRechargeSyetem : UIWindow
 
 	public override void Hide()
 	{
-		// The type is reset before closing so the next Show always reopens a page even if it
+		// The type is reset after closing so the next Show always reopens a page even if it
 		// matches the last one.
-		curShowUIType = UIRecSyetem_Type.NULL;
 		_SendRedClose();
 		CloseCurUI();
+		curShowUIType = UIRecSyetem_Type.NULL;
 		base.Hide();
 	}
 
