@@ -615,6 +615,8 @@ public class UIRefine : MonoBehaviour {
     {
         // Can be called before Show, so the components are set up here first.
         InitComponent();
+        if (GRCI == null)
+            GRCI = DataManager.Instance.GetRecastCostInfo();
         ShowRefineDetail(CurShowRefinePos, false);
         UnitySingleton<UIManager>.Instance.ShowMyMessageTip(MessageTipType.MessageCanel, 501918, MessageDisposType.RefineAfterInher, OnMessageEvent);
     }
