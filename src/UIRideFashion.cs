@@ -509,7 +509,7 @@ public class UIRideFashion : MonoBehaviour {
         int listPos = 0;
         if (showList.Count > 0)
         {
-            int fromBeginNum = MaxItemNum - 1;
+            int fromBeginNum = MaxItemNum;
             _ShowRideIllsuionData(curPlayerUseRID);
 
             int b = FindIllusionInListPos(curPlayerUseRID);
@@ -518,8 +518,8 @@ public class UIRideFashion : MonoBehaviour {
             if (showList.Count > MaxItemNum && b > 0)
             {
                 // This picks a start index that puts the in-use look in the last visible slot. b
-                // is 1-based. For example, b = 8 and fromBeginNum = 5 give listPos 3, so slots
-                // show entries 3..8. Results at or below zero clamp to the top of the list.
+                // is 1-based. For example, b = 8 and fromBeginNum = 6 give listPos 2, so slots
+                // show entries 2..7. Results at or below zero clamp to the top of the list.
                 listPos = b - fromBeginNum <= 0 ? 0 : b - fromBeginNum;
             }            
             ShowUIListData(listPos);
