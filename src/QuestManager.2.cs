@@ -1302,11 +1302,10 @@ class QuestManager : UnitySingleton<QuestManager>, IManager
     public void SubmitQuest(int qID, int gID)
     {
         Quest quest = GetQuestByID(qID, gID); //放入完成任务
-        // This indexer needs the group to exist. The quest is marked COMPLETE but stays in its
-        // group dictionary.
-        if(m_mRunningQuest[gID].m_mQuests.ContainsKey( qID))
+        // The quest is marked COMPLETE but stays in its group dictionary.
+        if(quest != null)
         {
-            m_mRunningQuest[gID].m_mQuests[qID].mQuestState = EQuestState.QUEST_STATE_COMPLETE;
+            quest.mQuestState = EQuestState.QUEST_STATE_COMPLETE;
         }
         NowQuestList.Remove(quest);
 
