@@ -155,12 +155,13 @@ public class SummonManager : UnitySingleton<SummonManager>, IManager
     }
 
     /// <summary>
-    /// Caches the id of the last match. While that id is still registered, it is returned even if
-    /// its name or type no longer match the arguments. ClearOldId resets this cache.
+    /// Caches the id of the last match. While that id is still registered and matches the name and
+    /// type, it is returned. ClearOldId resets this cache.
     /// </summary>
     public Summon GetSummon(string oldname, int type)
     {
-        if (oldID != 0 && GetSummon(oldID) != null)
+        if (oldID != 0 && GetSummon(oldID) != null &&
+            GetSummon(oldID).OrgName.Equals(oldname) && GetSummon(oldID).m_MonsterType == type)
         {
             return GetSummon(oldID);
         }
