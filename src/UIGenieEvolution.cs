@@ -229,7 +229,7 @@ public class UIGenieEvolution : MonoBehaviour
     }
 
     /// <summary>
-    /// Orders by SortIndex, then by ID. Never returns 0, so equal entries do not compare as equal.
+    /// Orders by SortIndex, then by ID.
     /// </summary>
     int SortGenie(GenieEvo gea, GenieEvo geb)
     {
@@ -242,7 +242,7 @@ public class UIGenieEvolution : MonoBehaviour
             return 1;
         }
 
-        return gea.ID < geb.ID ? -1 : 1;
+        return gea.ID.CompareTo(geb.ID);
     }
 
     /// <summary>
