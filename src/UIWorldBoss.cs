@@ -1211,7 +1211,7 @@ public class UIWorldBoss : UIWindow
         if (refreshAll)
         {
             refreshAll = false;
-            ShowDetail(CurShowBossID);
+            _ShowD(UnitySingleton<DataManager>.Instance.GetMyBOSSInfo(CurShowBossID));
             RefreshItem();
         }
         if (killLog != null)
