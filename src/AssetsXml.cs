@@ -21,13 +21,11 @@ public class AssetsXml
 	{
 		get
 		{
+			// Rebuilt on each read: an UpdateVersion can change while the count stays the same.
 			vesions.Clear();
-			if (vesions.Count != AssetsList.Count)
+			foreach (AssetsData data in AssetsList)
 			{
-				foreach (AssetsData data in AssetsList)
-				{
-					vesions[data.Name] = data.UpdateVersion;
-				}
+				vesions[data.Name] = data.UpdateVersion;
 			}
 			return vesions;
 		}
@@ -35,9 +33,10 @@ public class AssetsXml
 
 	public string GetVesion(string name)
 	{
-		if (Vesions.ContainsKey(name))
+		string vesion;
+		if (Vesions.TryGetValue(name, out vesion))
 		{
-			return Vesions[name];
+			return vesion;
 		}
 		return string.Empty;
 	}

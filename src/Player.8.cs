@@ -1182,6 +1182,11 @@ public partial class Player : Role
     /// </summary>
     public int NextArea(int tagetareaid)
     {
+        return NextArea(tagetareaid, new HashSet<int>());
+    }
+
+    private int NextArea(int tagetareaid, HashSet<int> visited)
+    {
         if (tagetareaid == SceneManager.curAreaID)
         {
             if (LOG.LogError) Debug.LogError("已在同一区域");
@@ -1207,9 +1212,9 @@ public partial class Player : Role
             if (areaitem.nextid == tagetareaid) return tagetareaid;
         }
 
+        visited.Add(tagetareaid);
         // Keys come from MapAreaInfo for the current map, and GetMapAreaList is asked for each of
         // them. A key whose list is null makes this foreach throw.
-        HashSet<int> visitedAreas = new HashSet<int> { tagetareaid };
         foreach (int i in UnitySingleton<DataManager>.Instance.MapAreaInfo[SceneManager.CurMapID].Keys)
         {
             foreach (var item in UnitySingleton<DataManager>.Instance.GetMapAreaList(SceneManager.CurMapID, i))
@@ -1217,9 +1222,9 @@ public partial class Player : Role
                 // Recursion walks backwards: find an area i that has a portal into the target,
                 // then route toward i instead. Areas already searched are skipped, so portal
                 // cycles end the search instead of recursing forever.
-                if (item.nextid == tagetareaid)
+                if (item.nextid == tagetareaid && !visited.Contains(i))
                 {
-                    int hop = NextAreaBackward(i, visitedAreas);
+                    int hop = NextArea(i, visited);
                     if (hop != 0) return hop;
                 }
             }
@@ -1227,27 +1232,6 @@ public partial class Player : Role
         // The log prints the field targetAreaID, not the tagetareaid parameter, so the two may
         // differ.
         if (LOG.LogError) Debug.LogError("not find this AreaID " + targetAreaID + " 的传送门");
-        return 0;
-    }
-
-    private int NextAreaBackward(int tagetareaid, HashSet<int> visited)
-    {
-        if (!visited.Add(tagetareaid)) return 0;
-        foreach (AreaItem areaitem in UnitySingleton<DataManager>.Instance.GetMapAreaList(SceneManager.CurMapID, SceneManager.curAreaID))
-        {
-            if (areaitem.nextid == tagetareaid) return tagetareaid;
-        }
-        foreach (int i in UnitySingleton<DataManager>.Instance.MapAreaInfo[SceneManager.CurMapID].Keys)
-        {
-            foreach (var item in UnitySingleton<DataManager>.Instance.GetMapAreaList(SceneManager.CurMapID, i))
-            {
-                if (item.nextid == tagetareaid)
-                {
-                    int hop = NextAreaBackward(i, visited);
-                    if (hop != 0) return hop;
-                }
-            }
-        }
         return 0;
     }
 }

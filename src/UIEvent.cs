@@ -48,11 +48,7 @@ public class UIEvent
             {
                 // The queue is emptied even after an exception, and flags for events that did not
                 // run are cleared too, so those events can be queued again.
-                foreach (int pending in ui_events[ID])
-                {
-                    hasAdd.Remove(pending);
-                }
-                ui_events[ID].Clear();
+                ClearEvent(ID);
             }
         }
     }

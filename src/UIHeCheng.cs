@@ -416,14 +416,7 @@ public class UIHeCheng : UIWindow
                 uint goodsnum3 = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetSameGoodsNum(mycompose.goods_materials[1].goodsname, out goodsnum2);
                 if (goodsnum1 >= mycompose.goods_materials[0].goodsnum && goodsnum3 >= mycompose.goods_materials[1].goodsnum)
                 {
-                    if ((int)goodsnum1 / mycompose.goods_materials[0].goodsnum > (int)goodsnum3 / mycompose.goods_materials[1].goodsnum)
-                    {
-                        targetNum = (int)goodsnum3 / mycompose.goods_materials[1].goodsnum;
-                    }
-                    else
-                    {
-                        targetNum = (int)goodsnum1 / mycompose.goods_materials[0].goodsnum;
-                    }
+                    targetNum = Mathf.Min((int)goodsnum1 / mycompose.goods_materials[0].goodsnum, (int)goodsnum3 / mycompose.goods_materials[1].goodsnum);
                 }
             }
             // Otherwise the count is the smallest holding-to-need ratio over the slots processed.

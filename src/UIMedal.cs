@@ -603,9 +603,10 @@ public class UIMedal : UIWindow
         int maxExp = MedalLv >= info.MaxLv() ? 0 : info.GetNeedExpMedalLv(MedalLv);
         int nowExp = MedalLv >= info.MaxLv() ? 0 : UnitySingleton<PlayerManager>.Instance.MainPlayer.GetActivateMedalExp(id);
         labReduced.text = nowExp + "/" + maxExp;
-        sliRroportion.value = maxExp > 0 ? (float)nowExp / maxExp : 1f;
+        float proportion = maxExp > 0 ? (float)nowExp / maxExp : 1f;
+        sliRroportion.value = proportion;
         // Percent example: 30 of 120 exp gives 25%.
-        labZero.text = Helper.DoubleToInt(maxExp > 0 ? 100f * ((float)nowExp / maxExp) : 100f) + "%";
+        labZero.text = Helper.DoubleToInt(100f * proportion) + "%";
         // Reaching max level while auto levelling ends auto mode here, after the server's level-up
         // has refreshed the view.
         if (MedalLv >= info.MaxLv())

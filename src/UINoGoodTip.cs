@@ -56,7 +56,7 @@ public partial class UINoGoodTip : UIWindow
 
         string strName = UnitySingleton<GoodsManager>.Instance.GetGoodsName((uint)ShowGoodIndex, true);
         bool hasDesc = desc > 0;
-        if(desc>0)
+        if(hasDesc)
         {
             transform.FindChild("Lab_GTip").GetComponent<UILabel>().text = UnitySingleton<DataManager>.Instance.GetString(desc);
             desc = 0;
