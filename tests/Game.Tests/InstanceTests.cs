@@ -155,17 +155,19 @@ public class DungeonVipTests : IClassFixture<DungeonVipTests.Vip>, IClassFixture
     /// cooldown the last run started.</summary>
     public class Vip : World
     {
-        public Vip() : base(HeroWith("\"Vip\":100,\"VipTime\":" + GameSession.Clock.AddDays(30).ToUnixTimeSeconds() + ",\"Gem\":200,"
-            + "\"Rooms\":{\"Day\":" + GameSession.Clock.ToString("yyyyMMdd") + ",\"Entries\":{\"day_entercount_copy_1\":2,\"day_joinreward_copy_1\":1},"
+        public Vip() : base(HeroWith(EntriesUsed + ",\"day_joinreward_copy_1\":1},"
             + "\"Cooldowns\":{\"cooldown_copy_1\":" + GameSession.Clock.AddMinutes(5).ToUnixTimeSeconds() + "}}")) { }
     }
 
     /// <summary>Arden at VIP 1 with 200 gems and both free Caves entries used, the last run's cooldown over.</summary>
     public class Spent : World
     {
-        public Spent() : base(HeroWith("\"Vip\":100,\"VipTime\":" + GameSession.Clock.AddDays(30).ToUnixTimeSeconds() + ",\"Gem\":200,"
-            + "\"Rooms\":{\"Day\":" + GameSession.Clock.ToString("yyyyMMdd") + ",\"Entries\":{\"day_entercount_copy_1\":2}}")) { }
+        public Spent() : base(HeroWith(EntriesUsed + "}}")) { }
     }
+
+    /// <summary>Both fixtures' fields: VIP 1 with 200 gems and both of today's free Caves entries used, its entries record left open.</summary>
+    static readonly string EntriesUsed = "\"Vip\":100,\"VipTime\":" + GameSession.Clock.AddDays(30).ToUnixTimeSeconds() + ",\"Gem\":200,"
+        + "\"Rooms\":{\"Day\":" + GameSession.Clock.ToString("yyyyMMdd") + ",\"Entries\":{\"day_entercount_copy_1\":2";
 
     const string Copy = "_UIRoot/Center/UIActiveCopy";
     const string Open = "call _UIRoot/Right/UIRight UIRight _OnClick Btn_DayTarget\nwait 1\n"
