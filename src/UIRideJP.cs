@@ -141,8 +141,8 @@ public class UIRideJP : MonoBehaviour
     void FixedUpdate()
     {
         // Every slot is asked to refresh, since the item decides by ID whether it holds that
-        // entry. This runs even before InitComponent has filled items.
-        if (CurRefreshSoulID > 0)
+        // entry. This waits until InitComponent has filled items.
+        if (CurRefreshSoulID > 0 && bInit)
         {
             for (int i = 0; i < MaxItemNum; i++)
             {
