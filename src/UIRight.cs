@@ -254,12 +254,14 @@ public class UIRight : UIWindow
 			if (UnitySingleton<DataManager>.Instance.newFunctionID == 0)
 			{
 				this.newFunctionBtn.SetActive(false);
+				this.RefreshKFTWQuest();
 				return;
 			}
 			NewFunction newFunction = UnitySingleton<DataManager>.Instance.GetNewFunction(UnitySingleton<DataManager>.Instance.newFunctionID);
 			if (newFunction == null)
 			{
 				this.newFunctionBtn.SetActive(false);
+				this.RefreshKFTWQuest();
 				return;
 			}
 			// FinishType 1 means the feature is reached once the player level meets openLvl. When
@@ -283,7 +285,7 @@ public class UIRight : UIWindow
 			this.labNFunctionName.text = UnitySingleton<DataManager>.Instance.GetString(newFunction.NameID);
 			this.sprNFunctionIcon.spriteName = newFunction.Icon;
 			// A reached feature is always shown and may start its guide; the ShowType rules only
-			// apply before that. This return also skips the trade-war panel below.
+			// apply before that. The trade-war panel is refreshed before this return.
 			if (this.newFunctionReach)
 			{
 				this.newFunctionBtn.SetActive(true);
@@ -291,6 +293,7 @@ public class UIRight : UIWindow
 				{
 					UnitySingleton<UIManager>.Instance.OnGuideIndex(newFunction.Guide, true);
 				}
+				this.RefreshKFTWQuest();
 				return;
 			}
 			if (newFunction.ShowType == 1)
@@ -304,6 +307,11 @@ public class UIRight : UIWindow
 			}
 		}
 
+		this.RefreshKFTWQuest();
+	}
+
+	private void RefreshKFTWQuest()
+	{
 		if (SceneManager.IsKFTradeWarType)
 		{
 			this.uiKFTWQuest.Show();
