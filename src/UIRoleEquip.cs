@@ -107,9 +107,9 @@ public class UIRoleEquip : MonoBehaviour
         // between 0 and 1.
         objShowFashion.SetActive(me.HotKey[7] == 0);
 
-        // Starts at the weapon position and stops before 13, so each value maps to array slot epos
+        // Starts at the weapon position and runs through 13, so each value maps to array slot epos
         // - 1.
-        for (EQUIP_POS epos = EQUIP_POS.EPOS_WEAPON; (int)epos < 13; epos++)
+        for (EQUIP_POS epos = EQUIP_POS.EPOS_WEAPON; (int)epos <= 13; epos++)
         {
             if (me.HaveEquipByPos(epos))
             {
