@@ -126,6 +126,7 @@ public class UIRolePackage : UIWindow
     public override void Hide()
     {
         UIMyOwnShop.ShopData = null;
+        curShowType = 0;
         base.Hide();
     }
 
