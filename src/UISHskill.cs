@@ -241,14 +241,14 @@ public class UISHSkill : MonoBehaviour
             {
                 return;
             }
-            // Looks for unlearned skills whose first cost is met. The loop stops at the first
-            // skill the player already has, so only skills listed before it are checked.
+            // Looks for unlearned skills whose first cost is met. Skills the player already has
+            // are skipped.
             for (int k = 0; k < lstInfo.Count; k++)
             {
                 ServerSHSkillInfo serInfo = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetSHSkillLvBySkillID(lstInfo[k].id);
                 if (serInfo != null)
                 {
-                    return;
+                    continue;
                 }
                 if (UnitySingleton<PlayerManager>.Instance.MainPlayer.GetSameGoodsNum(lstInfo[k].SLInfo[0].goodId) >= lstInfo[k].SLInfo[0].needNum)
                 {
