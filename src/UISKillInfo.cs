@@ -447,7 +447,7 @@ public class UISKillInfo : MonoBehaviour
 
     public void FixedUpdate()
     {
-        if (RefreshHotKey)
+        if (RefreshHotKey && HaveAllItem)
         {
             RefreshHotKey = false;
             _ShowCurEquipSkill();
