@@ -583,48 +583,48 @@ public class UISagecraft : MonoBehaviour
 
     /// <summary>
     /// The first matching position in this chain decides the order: weapon, ring, cuirass, helm,
-    /// necklace, earring1, glove, legging. The result is never 0 and returns 1 whenever A is none
-    /// of these, so pairs outside the chain are ordered by the sort's own sequence.
+    /// necklace, earring1, glove, legging. The result is 0 when both share a position or neither
+    /// is in the chain.
     /// </summary>
     int SortEquip(Goods A, Goods B)
     {
         GoodsData AfindItem = GoodsManager.Instance.GetGoods(A.OrgName);
         GoodsData BfindItem = GoodsManager.Instance.GetGoods(B.OrgName);
 
-        if (AfindItem.EquipPos == EQUIP_POS.EPOS_WEAPON && BfindItem.EquipPos != EQUIP_POS.EPOS_WEAPON)
+        if (AfindItem.EquipPos == EQUIP_POS.EPOS_WEAPON || BfindItem.EquipPos == EQUIP_POS.EPOS_WEAPON)
         {
-            return -1;
+            return AfindItem.EquipPos == BfindItem.EquipPos ? 0 : (AfindItem.EquipPos == EQUIP_POS.EPOS_WEAPON ? -1 : 1);
         }
-        if (AfindItem.EquipPos == EQUIP_POS.EPOS_RING && BfindItem.EquipPos != EQUIP_POS.EPOS_RING)
+        if (AfindItem.EquipPos == EQUIP_POS.EPOS_RING || BfindItem.EquipPos == EQUIP_POS.EPOS_RING)
         {
-            return -1;
+            return AfindItem.EquipPos == BfindItem.EquipPos ? 0 : (AfindItem.EquipPos == EQUIP_POS.EPOS_RING ? -1 : 1);
         }
-        if (AfindItem.EquipPos == EQUIP_POS.EPOS_CUIRASS && BfindItem.EquipPos != EQUIP_POS.EPOS_CUIRASS)
+        if (AfindItem.EquipPos == EQUIP_POS.EPOS_CUIRASS || BfindItem.EquipPos == EQUIP_POS.EPOS_CUIRASS)
         {
-            return -1;
+            return AfindItem.EquipPos == BfindItem.EquipPos ? 0 : (AfindItem.EquipPos == EQUIP_POS.EPOS_CUIRASS ? -1 : 1);
         }
-        if (AfindItem.EquipPos == EQUIP_POS.EPOS_HELM && BfindItem.EquipPos != EQUIP_POS.EPOS_HELM)
+        if (AfindItem.EquipPos == EQUIP_POS.EPOS_HELM || BfindItem.EquipPos == EQUIP_POS.EPOS_HELM)
         {
-            return -1;
+            return AfindItem.EquipPos == BfindItem.EquipPos ? 0 : (AfindItem.EquipPos == EQUIP_POS.EPOS_HELM ? -1 : 1);
         }
-        if (AfindItem.EquipPos == EQUIP_POS.EPOS_NECKLACE && BfindItem.EquipPos != EQUIP_POS.EPOS_NECKLACE)
+        if (AfindItem.EquipPos == EQUIP_POS.EPOS_NECKLACE || BfindItem.EquipPos == EQUIP_POS.EPOS_NECKLACE)
         {
-            return -1;
+            return AfindItem.EquipPos == BfindItem.EquipPos ? 0 : (AfindItem.EquipPos == EQUIP_POS.EPOS_NECKLACE ? -1 : 1);
         }
-        if (AfindItem.EquipPos == EQUIP_POS.EPOS_EARRING1 && BfindItem.EquipPos != EQUIP_POS.EPOS_EARRING1)
+        if (AfindItem.EquipPos == EQUIP_POS.EPOS_EARRING1 || BfindItem.EquipPos == EQUIP_POS.EPOS_EARRING1)
         {
-            return -1;
+            return AfindItem.EquipPos == BfindItem.EquipPos ? 0 : (AfindItem.EquipPos == EQUIP_POS.EPOS_EARRING1 ? -1 : 1);
         }
-        if (AfindItem.EquipPos == EQUIP_POS.EPOS_GLOVE && BfindItem.EquipPos != EQUIP_POS.EPOS_GLOVE)
+        if (AfindItem.EquipPos == EQUIP_POS.EPOS_GLOVE || BfindItem.EquipPos == EQUIP_POS.EPOS_GLOVE)
         {
-            return -1;
+            return AfindItem.EquipPos == BfindItem.EquipPos ? 0 : (AfindItem.EquipPos == EQUIP_POS.EPOS_GLOVE ? -1 : 1);
         }
-        if (AfindItem.EquipPos == EQUIP_POS.EPOS_LEGGING && BfindItem.EquipPos != EQUIP_POS.EPOS_LEGGING)
+        if (AfindItem.EquipPos == EQUIP_POS.EPOS_LEGGING || BfindItem.EquipPos == EQUIP_POS.EPOS_LEGGING)
         {
-            return -1;
+            return AfindItem.EquipPos == BfindItem.EquipPos ? 0 : (AfindItem.EquipPos == EQUIP_POS.EPOS_LEGGING ? -1 : 1);
         }
 
-        return 1;
+        return 0;
     }
 
     void RefreshAllItem()
