@@ -68,7 +68,7 @@ public class UISaoDangThousand : MonoBehaviour
     {
         if (CurShowPage == 1)
         {
-            CurShowPage = MAX_PAGE;
+            CurShowPage = Mathf.Max(MAX_PAGE, 1);
         }
         else
         {
