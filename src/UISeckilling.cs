@@ -65,12 +65,12 @@ public class UISeckilling : UIWindow {
     }
     /// <summary>
     /// Sets bHaveActive only when a list exists, the sale has not ended, and the player meets the
-    /// lowest level limit among all goods; an empty data array would throw on the first element.
+    /// lowest level limit among all goods; an empty data array leaves it false.
     /// </summary>
     public static void CheckHaveActive() {
         bHaveActive = false;
 
-        if (SecMsg != null && SecMsg.data != null && SecMsg.nEndTime > Global.ServerTimeForSecond && SecMsg.num >= 0) {
+        if (SecMsg != null && SecMsg.data != null && SecMsg.data.Length > 0 && SecMsg.nEndTime > Global.ServerTimeForSecond && SecMsg.num >= 0) {
             int mmyLv = SecMsg.data[0].nLevelLimit;
             for (int i = 0; i < SecMsg.data.Length; i++) {
                 if (SecMsg.data[i].nLevelLimit < mmyLv)
