@@ -303,10 +303,9 @@ public class UIShengwu : UIWindow
                 {
                     if (PlayerManager.Instance.MainPlayer.GetSWIsLockByID(swTeList.swInfoList[j].id))
                     {
-                        // The return here leaves the rest of the widgets as they were drawn for
-                        // the previous selection.
+                        // The first activated relic wins, and the widgets below are drawn for it.
                         swInfos = DataManager.Instance.GetOneSWInfoByID(type, swTeList.swInfoList[j].id);
-                        return;
+                        break;
                     }
                     else
                     {
@@ -321,8 +320,8 @@ public class UIShengwu : UIWindow
                 {
                     if (PlayerManager.Instance.MainPlayer.GetSWIsLockByID(swTeList.swInfoList[j].id))
                     {
-                        swInfos = DataManager.Instance.GetOneSWInfoByID(type, swTeList.swInfoList[j].id);
-                        return;
+                        swInfos = DataManager.Instance.GetOneSWInfoByID(1, swTeList.swInfoList[j].id);
+                        break;
                     }
                     else
                     {
