@@ -109,8 +109,9 @@ public class UIShop : UIWindow
         InitComponent();        
 
         // SetTagData appends to itemTags and clones the template for every tag after the first, so
-        // each Show adds another set of tags.
-        SetTagData();
+        // it runs only while no tags have been built yet.
+        if (itemTags.Count == 0)
+            SetTagData();
 
         ShowCurShopData();
     }
