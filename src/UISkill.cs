@@ -157,6 +157,7 @@ public class UISkill : UIWindow
         InitComponent();
         SetRed();
 
+        CloseCurUI();
         curSHowType = SKILLSHOWTYPE.UNKONW;
         if (wantShowUI == SKILLSHOWTYPE.UNKONW)
         {
