@@ -134,7 +134,7 @@ public class UISkillGuide : UIWindow
 
         // The target world position is set on pos first so its localPosition can be read in this
         // window's space.
-        if (curData.Pos > 0)
+        if (curData.Pos > 0 && UnitySingleton<UIManager>.Instance.GetBR() != null)
         {
             pos.transform.position = UnitySingleton<UIManager>.Instance.GetBR().itemSkills[curData.Pos - 1].transform.position;
         }
@@ -173,7 +173,7 @@ public class UISkillGuide : UIWindow
     public override void Hide()
     {
 		skillID = 0;
-        if (UnitySingleton<PlayerManager>.Instance.MainPlayer.RState != RoleState.STATE_RIDEBUILDING && curData != null && curData.Pos > 0)
+        if (UnitySingleton<PlayerManager>.Instance.MainPlayer.RState != RoleState.STATE_RIDEBUILDING && curData != null && curData.Pos > 0 && UnitySingleton<UIManager>.Instance.GetBR() != null)
         {
             UnitySingleton<UIManager>.Instance.GetBR().itemSkills[curData.Pos - 1].ShowIcon(true);            
         }
