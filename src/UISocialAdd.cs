@@ -168,9 +168,9 @@ public class UISocialAdd : MonoBehaviour
             inputSearch.value = string.Empty;
         }
         uiP.ResetPosition();
-        int maxNum = DataManager.Instance.friendrecommendList.Count;
-        // Wrap indexes run negative, so -(n-1) through 0 covers n entries; minIndex always comes
-        // from the recommend list even in search mode.
+        int maxNum = isSearch ? (mySerchResult != null && mySerchResult.serchData.charid > 0 ? 1 : 0) : DataManager.Instance.friendrecommendList.Count;
+        // Wrap indexes run negative, so -(n-1) through 0 covers n entries; minIndex comes from
+        // the search result in search mode and from the recommend list otherwise.
         uiWrap.minIndex = -(maxNum-1);
         uiWrap.MyUpdate();
     }
