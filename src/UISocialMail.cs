@@ -92,6 +92,7 @@ public class UISocialMail : UIWindow
         base.Hide();
         // Reset so the next plain open starts on the social tab.
         open_type = 0;
+        cur_type = -1;
     }
 
 
@@ -145,8 +146,8 @@ public class UISocialMail : UIWindow
     }
 
     /// <summary>
-    /// Starts at -1 so the first SetUIType always raises the flag. Hide does not reset it, so a
-    /// later Show on the same tab raises none.
+    /// Starts at -1 so the first SetUIType always raises the flag. Hide resets it to -1, so a
+    /// later Show raises it again.
     /// </summary>
     private int cur_type = -1;
 
@@ -256,6 +257,7 @@ public class UISocialMail : UIWindow
         goSocialAdd.SetShow(cur_type == 2);
         goFaceInviteF.Show(false);
         goNInvite.ShowUI(cur_type == 4);
+        objBG.SetActive(cur_type != 4);
 
         // Reset after use, so the social mode from Open applies only to the first tab update after
         // it.
