@@ -125,7 +125,7 @@ public class UISwFJ : MonoBehaviour
         items[itemPos].SetData(tempGoods);
     }
     /// <summary>
-    /// Recycling callback. The row name ends in its 1-based pool slot, so ItemgoodsList3 maps to
+    /// Recycling callback. The row name ends in its 1-based pool slot, so Item_swBags3 maps to
     /// items[2]. A positive realIndex lies above the first line, so its slot is hidden. A
     /// non-positive one maps to line |realIndex|.
     /// </summary>
@@ -137,10 +137,10 @@ public class UISwFJ : MonoBehaviour
         {
             return;
         }
-        if (go.name.StartsWith("ItemgoodsList"))
+        if (go.name.StartsWith("Item_swBags"))
         {
             int nPos = 0;
-            int.TryParse(go.name.Replace("ItemgoodsList", string.Empty), out nPos);
+            int.TryParse(go.name.Replace("Item_swBags", string.Empty), out nPos);
             if (realIndex > 0)
             {
                 items[nPos - 1].gameObject.SetActive(false);
