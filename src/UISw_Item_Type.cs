@@ -36,14 +36,14 @@ public class UISw_Item_Type : UISw_Item_Base
 				if(	info.swInfoList[i].id > 0 )
 				{
 
-					// serverInfo is used without a null check, so every listed relic ID needs a
-					// server record.
+					// A relic with no server record yet is skipped, as UISw_Item_goods skips its row.
 					ServerSWInfo  serverInfo = PlayerManager.Instance.MainPlayer.GetServerSwInfoByID(info.swInfoList[i].id);
+					if( serverInfo == null )
+						continue;
 					ShengWuInfo  tempInfo = info.swInfoList[i];
 					if( serverInfo.GetIsLock() )  //已解锁
 					{
-						// Only the first two material entries are checked; with one entry the else
-						// branch reads index 0, so an empty list throws.
+						// Only the first two material entries are checked; an empty list checks none.
 						if(info.swInfoList[i].swhlList.Count >= 2)//读表，查看升级所需的材料，如果是两种材料，判断两种材料是否已满足条件
 						{
 							if((long)PlayerManager.Instance.MainPlayer.GetSameGoodsNum (info.swInfoList[i].swhlList[0].goodid) >=  info.swInfoList[i].swhlList[0].needNum  &&
@@ -52,7 +52,7 @@ public class UISw_Item_Type : UISw_Item_Base
 								isShowRed = true;
 							}
 						}
-						else//只有一种材料需求，判断条件
+						else if(info.swInfoList[i].swhlList.Count > 0)//只有一种材料需求，判断条件
 						{
 							if((long)PlayerManager.Instance.MainPlayer.GetSameGoodsNum (info.swInfoList[i].swhlList[0].goodid) >=  info.swInfoList[i].swhlList[0].needNum)
 							{
@@ -104,7 +104,8 @@ public class UISw_Item_Type : UISw_Item_Base
 						}
 						if(info.swInfoList[i].jhType == 1)//条件解锁
 						{
-							if( PlayerManager.Instance.MainPlayer.GetServerSwInfoByID(info.swInfoList[i].jhGdID).swLv >= info.swInfoList[i].jhGdLv)
+							ServerSWInfo gdInfo = PlayerManager.Instance.MainPlayer.GetServerSwInfoByID(info.swInfoList[i].jhGdID);
+							if( gdInfo != null && gdInfo.swLv >= info.swInfoList[i].jhGdLv)
 							{
 								isShowRed = true;
 							}
