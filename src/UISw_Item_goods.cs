@@ -32,8 +32,8 @@ public class UISw_Item_goods : UISw_Item_Base
 				//货币升级的条件达成，进一步的判断
 				SWlevelInfo swLvInfo = info.GetOneSWLvInfoByLv (serverInfo.swLv);//取出当前等级，升级到下一个等级，需要的材料信息
 				
-				// swLvInfo is used here without a null check.
-				if(serverInfo.swLv < info.maxLv)//等级不满级
+				// swLvInfo is checked for null before use.
+				if(swLvInfo != null && serverInfo.swLv < info.maxLv)//等级不满级
 				{
 					
 					if(swLvInfo.swqhList.Count >= 2)//货币数量需求的判断
@@ -44,7 +44,7 @@ public class UISw_Item_goods : UISw_Item_Base
 							isShowRed = true;
 						}
 					}
-					else
+					else if(swLvInfo.swqhList.Count > 0)
 					{
 						//一种材料，判断材料条件
 						if ((long)GameCurrency.GetCurrency (GetEMoneyListType (swLvInfo.swqhList [0].hbType)) >= swLvInfo.swqhList [0].nNum) {
@@ -85,7 +85,8 @@ public class UISw_Item_goods : UISw_Item_Base
 			{
 				if( info.jhType == 1 )//条件解锁
 				{
-					if( PlayerManager.Instance.MainPlayer.GetServerSwInfoByID(info.jhGdID).swLv >= info.jhGdLv)
+					ServerSWInfo gdInfo = PlayerManager.Instance.MainPlayer.GetServerSwInfoByID(info.jhGdID);
+					if( gdInfo != null && gdInfo.swLv >= info.jhGdLv)
 					{
 						isShowRed = true;
 					}
