@@ -146,7 +146,10 @@ public class UISweep : UIWindow
                 {
                     if (ConditionCheck())
                     {
-                        C2S_Sweep();
+                        if (radis.grade == string.Empty || LocalSetting.GetOnlineSetting(SweepShowRate) == 1 || confirmRate)
+                        {
+                            C2S_Sweep();
+                        }
                     }
                 }
                  break;
@@ -157,7 +160,7 @@ public class UISweep : UIWindow
                         // With a grade configured and the rate tip not suppressed, ConditionCheck
                         // has already opened the rate tip, whose OK button sends the request;
                         // sending here as well would send it twice.
-                        if ((radis.grade == string.Empty || (LocalSetting.GetOnlineSetting(SweepShowRate) == 1)))
+                        if ((radis.grade == string.Empty || (LocalSetting.GetOnlineSetting(SweepShowRate) == 1) || confirmRate))
                         {
                             C2S_Sweep();
                         }
@@ -338,8 +341,10 @@ public class UISweep : UIWindow
     /// </summary>
     public static void S2C_Result(MSGS2C_COPYROOM_NEW_RAIDS_RESULT data)
     {
-        sweepGo.SetActive(false);
-        resultGo.SetActive(true);
+        if (sweepGo != null)
+            sweepGo.SetActive(false);
+        if (resultGo != null)
+            resultGo.SetActive(true);
 
         if (data != null)
         {
@@ -465,7 +470,7 @@ public class UISweep : UIWindow
         if(updateTime <= 0.01f)
         {
             updateTime = 0.1f;
-            if(nowShowIndex < needShowCount)
+            if(nowShowIndex < needShowCount && nowShowIndex < rewardScaleArray.Length)
             {
                 rewardScaleArray[nowShowIndex].ResetToBeginning();
                 rewardScaleArray[nowShowIndex].PlayForward();
