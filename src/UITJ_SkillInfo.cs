@@ -49,7 +49,7 @@ public class UITJ_SkillInfo : MonoBehaviour
             {
                 addString += "\n";
             }
-            addString = string.Format("{0}+[96ff00]{1}[-]\n", UnitySingleton<DataManager>.Instance.GetAddtionProName(skill.proList[i].Type),
+            addString += string.Format("{0}+[96ff00]{1}[-]\n", UnitySingleton<DataManager>.Instance.GetAddtionProName(skill.proList[i].Type),
                 UnitySingleton<DataManager>.Instance.GetAddtionProValue(skill.proList[i].Type, skill.proList[i].Value, 1));
         }
 
