@@ -144,7 +144,7 @@ public class UITTLogining : MonoBehaviour
         {
             UnitySingleton<UIManager>.Instance.ShowMyMessageTip(MessageTipType.MessageOK, 100020);
             UITTLoginCtrl.loginFaild = true;
-            bTimeGo = false;
+            bLoginTimeGo = false;
         }
     }
 
