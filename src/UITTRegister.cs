@@ -261,7 +261,7 @@ public class UITTRegister : MonoBehaviour
     {
         string url = string.Empty;
         UnitySingleton<UIManager>.Instance.ShowServerWait(true);
-        url = "http://www.sdkportal.example/api/user.php?act=1";
+        url = "https://www.sdkportal.example/api/user.php?act=1";
         WWW _www = new WWW(url, form);
         yield return _www;
         if (_www.error != null)
@@ -334,7 +334,7 @@ public class UITTRegister : MonoBehaviour
     {
         string url = string.Empty;
         UnitySingleton<UIManager>.Instance.ShowServerWait(true);
-        url = "http://www.sdkportal.example/api/user.php?act=7";
+        url = "https://www.sdkportal.example/api/user.php?act=7";
         WWW _www = new WWW(url, form);
         yield return _www;
         if (_www.error != null)
