@@ -99,6 +99,7 @@ public class UITalkMovie : UIWindow
 		Init();
 		if (showWindow)
 			return;
+		ClearData();
 		// While a script runs, the blocking collider is only 200 high so the rest of the screen
 		// stays clickable; otherwise it covers everything.
 		box.size = MyScriptController.startScript ? new Vector3(3000, 200f, 0) : new Vector3(3000, 3000f, 0);
@@ -529,6 +530,7 @@ public class UITalkMovie : UIWindow
 		curqID = 0;
 		curqState = 0;
 		curNPCid = 0;
+		doublereward = 0;
 	}
 
 
