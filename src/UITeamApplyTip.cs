@@ -52,7 +52,7 @@ public class UITeamApplyTip : UIWindow
         // The first row starts toggled on and its team and requester IDs are stored, so accepting
         // without clicking a row answers the first request. An empty list is not guarded here.
         Grid.repositionNow = true;
-        (Grid.GetChild(0).transform.GetComponent<UIToggle>()).value = true;
+        (Grid.transform.GetChild(count).GetComponent<UIToggle>()).value = true;
         // TeamID and PlayID are static, so SayYesJoin answers whichever request was stored last,
         // not necessarily the highlighted row.
         TeamID = listTeamInfo[0].dwTeamID;
