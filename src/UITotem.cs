@@ -102,8 +102,8 @@ public class UITotem : UIWindow {
             else
             {
                 // An empty slot counts only once its unlock level is reached; the limit is read
-                // for slot i + 1, not i.
-                if (UnitySingleton<DataManager>.Instance.GetRunePosLevelLimit(i + 1) <= mainPlayer.m_ThousandOverLayer)
+                // for slot i itself.
+                if (UnitySingleton<DataManager>.Instance.GetRunePosLevelLimit(i) <= mainPlayer.m_ThousandOverLayer)
                 {
                     bNeedCheck = true;
                 }
