@@ -124,7 +124,8 @@ public class UITotemDecompose : MonoBehaviour
         List<uint> cList = new List<uint>();
         for (int i = 0; i < DecomposeList.Count; i++)
         {
-            if (UnitySingleton<DataManager>.Instance.GetTotemRuneIsSafeLockIDByIndex(DecomposeList[i]) == 1)
+            MyTotemRuneInfo tInfo = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetRuneByID(DecomposeList[i]);
+            if (tInfo != null && UnitySingleton<DataManager>.Instance.GetTotemRuneIsSafeLockIDByIndex(tInfo.TotemRuneIndex) == 1)
             {
                 cList.Add((uint)DecomposeList[i]);
             }
