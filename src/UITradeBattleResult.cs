@@ -140,8 +140,10 @@ public class UITradeBattleResult : UIWindow {
         }
 
         // Fighters absent from WarPlayerTemInfo are dropped. Team 1 goes to the red (left) list,
-        // any other team to blue (right). The lists are never cleared here, so a second ShowData
-        // call appends to the earlier entries.
+        // any other team to blue (right). Both lists are cleared first, so each ShowData call
+        // starts from the current message only.
+        showRedList.Clear();
+        showBlueList.Clear();
         for (int i = 0; i < msg.num; ++i)
         {
             if (UnitySingleton<DataManager>.Instance.WarPlayerTemInfo.ContainsKey(msg.data[i].roleid)) {
