@@ -93,7 +93,7 @@ public class UITradeBossRank : MonoBehaviour
             if (i == 0)
             {
                 compStore = showList[i].score;
-                showList[i].rank = CompRank++;
+                showList[i].rank = CompRank;
             }
             else
             {
