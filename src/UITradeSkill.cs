@@ -52,9 +52,9 @@ public class UITradeSkill : MonoBehaviour
         labCpro.text = string.Format(UnitySingleton<DataManager>.Instance.GetString(501631), sName, UnitySingleton<TradeManager>.Instance.GetSkillPro(CurShowSkillID, curLv));
         labNowBase.text = string.Format(UnitySingleton<DataManager>.Instance.GetString(501633), sName, UnitySingleton<TradeManager>.Instance.GetTradeSkillBasePro(sID));
         uint needGX = 0;
-        // This test is true when curLv equals MaxLevel, and the cost is read for curLv, not
+        // This test is false when curLv equals MaxLevel, and the cost is read for curLv, not
         // curLv+1, as in Item_TradeSkill.
-        if (curTsi.MaxLevel >= curLv)
+        if (curTsi.MaxLevel > curLv)
         {
             needGX = UnitySingleton<TradeManager>.Instance.GetTradeSkillCost(curTsi.Skillid, curLv);
             labNPro.text = string.Format(UnitySingleton<DataManager>.Instance.GetString(501632), sName, UnitySingleton<TradeManager>.Instance.GetSkillPro(CurShowSkillID, curLv + 1));
