@@ -106,7 +106,7 @@ public class UITradeWarCamp : MonoBehaviour
     }
 
     /// <summary>
-    /// By default Hide sends selection 0, which the code comment calls a random pick; pass false
+    /// By default Hide sends the current selection, where 0 is what the code comment calls a random pick; pass false
     /// when closing must not send anything.
     /// </summary>
     public void Hide(bool NeedAutoSelect = true)
@@ -114,7 +114,7 @@ public class UITradeWarCamp : MonoBehaviour
         if(NeedAutoSelect)
         {
             // 还没有选择随机
-            _sendSelect(0);
+            _sendSelect((byte)curSelect);
         }
         gameObject.SetActive(false);
     }
