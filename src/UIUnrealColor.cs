@@ -115,11 +115,15 @@ public class UIUnrealColor : UIWindow
 
 		for(int i = 0; i < itemGoods.Length; i ++)
 		{
-			// Shows at most as many rewards as there are slots; extra slots keep whatever they
-			// showed before.
-			if(i == clientShowReward.Count)
-				break;
+			// Shows at most as many rewards as there are slots; extra slots are hidden.
+			if(i >= clientShowReward.Count)
+			{
+				itemGoods[i].gameObject.SetActive(false);
+				randomLab[i].SetActive(false);
+				continue;
+			}
 
+			itemGoods[i].gameObject.SetActive(true);
 			GoodsData data = UnitySingleton<GoodsManager>.Instance.GetGoods(clientShowReward[i].orcName);
             itemGoods[i].SetData(data,0,false);
 			itemGoods[i].SetNumShow(clientShowReward[i].count,false);
