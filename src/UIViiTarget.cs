@@ -443,15 +443,15 @@ public class UIViiTarget : UIWindow
                     }
                     else
                     {
-                        return 1;
+                        return viA.nTargetID < viB.nTargetID ? 1 : 0;
                     }
                 }
-                return 1;
+                return viA.nStatus == viB.nStatus ? 0 : 1;
             }
         }
         else
         {
-            return 1;
+            return viA.nStatus == viB.nStatus ? 0 : 1;
         }
     }
 
@@ -714,12 +714,11 @@ public class UIViiTarget : UIWindow
     }
 
     /// <summary>
-    /// This expects a short date with '/' separators in the order month/day/year, so it depends on
-    /// the culture setting. It throws if the date has fewer than three parts.
+    /// This expects a short date written in the current culture's format.
     /// </summary>
     string NeedTimeString(string timeDes)
     {
-        string[] str = timeDes.Split(new char[] { '/' });
-        return string.Format(DataManager.Instance.GetString(190599),str[2],str[0],str[1]);
+        DateTime date = DateTime.Parse(timeDes);
+        return string.Format(DataManager.Instance.GetString(190599),date.Year,date.Month,date.Day);
     }
 }
