@@ -171,6 +171,7 @@ public class UIVipSystem : MonoBehaviour
             }
             else
             {
+                titleIcon_No.gameObject.SetActive(true);
                 titleIcon_No.spriteName = titleInfo.SpiritName;
                 labTitle_No.text = string.Empty;
             }
@@ -334,6 +335,7 @@ public class UIVipSystem : MonoBehaviour
             }
             else
             {
+                titleIcon_Yes.gameObject.SetActive(true);
                 titleIcon_Yes.spriteName = titleInfo.SpiritName;
                 titleDes_Yes.text = string.Empty;
             }
