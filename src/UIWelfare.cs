@@ -75,7 +75,10 @@ public class UIWelfare : UIWindow {
     void InitComponent()
     {
         if (bInit)
+        {
+            SortBtn();
             return;
+        }
 
         bInit = true;
         tranCheck = transform.FindChild("Toggles/sprCheck");
