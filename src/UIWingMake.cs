@@ -237,8 +237,7 @@ public class UIWingMake : MonoBehaviour
         objWingMakeTip.SetActive(curMakeInfo.ResultList.Count > 1);
 
         // A single result is centred at y = -100; with two or three, slot 0 moves to y = -18.
-        // Slots 1 and 2 are forced back on even when ResultList has only two entries, which undoes
-        // the hiding done in the loop above.
+        // Slot 1 is shown with two or three results; slot 2 only with three.
         if (curMakeInfo.ResultList.Count == 1)
         {
             itemResult[2].gameObject.SetActive(false);
@@ -247,7 +246,7 @@ public class UIWingMake : MonoBehaviour
         }
         else
         {
-            itemResult[2].gameObject.SetActive(true);
+            itemResult[2].gameObject.SetActive(curMakeInfo.ResultList.Count > 2);
             itemResult[1].gameObject.SetActive(true);
             itemResult[0].transform.localPosition = new Vector3(0, -18, 0);
         }
@@ -514,8 +513,9 @@ public class UIWingMake : MonoBehaviour
                 objMakeEffect.SetActive(true);
             }
             // Recipe is reloaded by ListID, assuming it matches the ID that was passed to
-            // GetWingMakeInfo; curMakeInfo must be non-null here or this throws.
-            SetMakeDetailinfo(this.curMakeInfo.ListID);
+            // GetWingMakeInfo; with no recipe loaded nothing is reloaded.
+            if (this.curMakeInfo != null)
+                SetMakeDetailinfo(this.curMakeInfo.ListID);
             wingMakeResult = 0;
         }
 
