@@ -100,7 +100,7 @@ public class UIWingSystem : UIWindow
 		UIWingSystem.CheckRed();
 		// Cleared so that ShowUIByType cannot skip the tab as "already showing" after the window
 		// was hidden and shown again.
-		this.CurShowType = UIWingSystem.WingUIType.NULL;
+		this.CloseCurShow();
 		this.objUSU.SetActive(UnitySingleton<DataManager>.Instance.FunctionCanUse(100, false));
 		if (UIWingSystem.wantShowUI == UIWingSystem.WingUIType.NULL)
 		{
