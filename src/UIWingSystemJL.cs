@@ -284,6 +284,7 @@ public class UIWingSystemJL : MonoBehaviour
 		else
 		{
 			WingJLLevel oneWingJLLevelByLv3 = UnitySingleton<DataManager>.Instance.wingConfig.wJL.wJLProList[2].GetOneWingJLLevelByLv((int)oneSWIByListID3.curLv);
+			this.objSeven.SetActive(oneWingJLLevelByLv3 != null);
 			if (oneWingJLLevelByLv3 == null)
 			{
 				this.objSeven.SetActive(false);
@@ -570,6 +571,12 @@ public class UIWingSystemJL : MonoBehaviour
 	{
 		if (this.bTimeGo)
 		{
+			if (this.curCheckID <= 0)
+			{
+				this.IsClickedAotu = false;
+				this.bTimeGo = false;
+				return;
+			}
 			this.AutoUseTime -= Time.fixedDeltaTime;
 			if (this.AutoUseTime <= Mathf.Epsilon)
 			{
@@ -651,6 +658,7 @@ public class UIWingSystemJL : MonoBehaviour
 			this.CurSelectGood = 0u;
 			this.SetSelectHide();
 			this.IsClickedAotu = false;
+			this.bTimeGo = false;
 		}
 		this.AutoTime();
 	}
