@@ -354,7 +354,7 @@ public class UIXuanShang : UIWindow
         // Auto flags set by _Get, SendFinishNow or Finished start the 5-second countdowns as soon
         // as the data arrives.
         if (isFinished && AutoLJState) StartLJAuto();
-        if (GetFinishCount() >= 0 && AutoState) StartXLAuto();
+        if (!isFinished && GetFinishCount() >= 0 && AutoState) StartXLAuto();
     }
 
     static bool     updateCurrency = false;
