@@ -62,7 +62,8 @@ public class UIYsFuShi_Add : MonoBehaviour
 
         itemGoods.SetData(ThisGD, 0L, false);
         ShowData(); 
-        gameObject.SetActive(true);
+        if (ThisGD != null)
+            gameObject.SetActive(true);
     }
 
     void ShowData()
@@ -238,11 +239,11 @@ public class UIYsFuShi_Add : MonoBehaviour
 
     void OnInitializeItem(GameObject go, int wrapIndex, int realIndex)
     {
-        // Only rows named Item_Party followed by a 1-based number are refilled here.
-        if (go.name.StartsWith("Item_Party"))
+        // Only rows named Item_YsFSAdd_ followed by a 1-based number are refilled here.
+        if (go.name.StartsWith("Item_YsFSAdd_"))
         {
             int itemIndex = 0;
-            int.TryParse(go.name.Replace("Item_Party", string.Empty), out itemIndex);
+            int.TryParse(go.name.Replace("Item_YsFSAdd_", string.Empty), out itemIndex);
 
             int index = Mathf.Abs(realIndex);
 
