@@ -159,7 +159,7 @@ public class UIYsSkill_FenJie : MonoBehaviour
                             {
                                 if (packInfo.RuneStar >= 2) bHighQuality = true;
                             }
-                            break;
+                            if (bHighQuality) break;
                         }
                     }
 
