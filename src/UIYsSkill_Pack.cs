@@ -284,7 +284,7 @@ public class UIYsSkill_Pack : MonoBehaviour
     private int ComperPackegPos(PlayerYsRuneInfo a, PlayerYsRuneInfo b)
     {
         // Same order as the breakdown panel: quality descending, star descending, ID ascending; it
-        // never returns 0.
+        // returns 0 only when all three are equal.
         if (a.RuneQuality > b.RuneQuality)
         {
             return -1;
@@ -300,6 +300,10 @@ public class UIYsSkill_Pack : MonoBehaviour
                 if (a.RuneID  <  b.RuneID )
                 {
                     return -1;
+                }
+                else if (a.RuneID == b.RuneID)
+                {
+                    return 0;
                 }
             }
         }
