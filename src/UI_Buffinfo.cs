@@ -31,6 +31,7 @@ public class Item_PBuffInfo : MonoBehaviour
     public void ReFreshTime()
     {
         if (showType == 1) return;
+        if (lastTime == 0) return;
         lastTime--;
 
         if (lastTime >= 0)
