@@ -68,11 +68,11 @@ public class UIAeffect : UIWindow
     void FixedUpdate()
     {
         showtime += Time.fixedDeltaTime;
-        if (showtime <= maxtime)
+        if (showtime - Time.fixedDeltaTime < maxtime)
         {
             for (int i = 0; i < 4; i++)
             {
-                uiSlider[i].value = showtime / maxtime;
+                uiSlider[i].value = Mathf.Min(showtime / maxtime, 1f);
             }
 
             // Once the bar is about full, the drain countdown starts from maxtime.
