@@ -133,6 +133,8 @@ public class UI_Message : UIWindow
     }
     private void _SetBtton(MessageTipType TipType)
     {
+        this.TipType = TipType;
+        timeType = 0;
         switch (TipType)
         {
             case MessageTipType.MessageOK:
@@ -191,9 +193,8 @@ public class UI_Message : UIWindow
                 SetButtonLab(autoTime);
                 if (autoTime <= 0)
                 {
-                    // Types 1 and 2 answer on expiry, and Dispos resolves Unknow. Type 3 runs no
-                    // Dispos, so the callback is not told.
-                    if (timeType == 2 || timeType == 1) //确认
+                    // Types 1, 2 and 3 answer on expiry, and Dispos resolves Unknow.
+                    if (timeType == 2 || timeType == 1 || timeType == 3) //确认
                     {
                         Dispos(EBtnType.Unknow);
                     }
