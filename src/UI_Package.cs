@@ -209,6 +209,7 @@ public class UI_Package : UIWindow
 
         UpdateClearUpCD();
 
+        curShowType = PackageTYPE.NULL;
         ShowPage(PackageTYPE.P_Normal, 1);
         gameObject.SetActive(true);
     }
