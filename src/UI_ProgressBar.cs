@@ -63,10 +63,10 @@ public class UI_ProgressBar : UIWindow
 			}
 			else
 			{
-				// base.Hide is called here, not the override, so IsShow is not cleared and isbegin
-				// stays true; the bar keeps calling base.Hide every tick until Show is called
-				// again.
-				base.Hide();
+				// The last loop is done: stop the timer and hide through the override so IsShow
+				// is cleared as well.
+				isbegin=false;
+				Hide();
 			}
 		}
 	}
