@@ -40,8 +40,8 @@ public class UI_TopTip : UIWindow
 
     public void SetData(string str, int lastTime, TopTipSpecialType type)
     {
-        specialType = type;
         SetData(str, lastTime);
+        specialType = type;
     }
 
     public void SetData(string str, int lastTime)
@@ -49,6 +49,7 @@ public class UI_TopTip : UIWindow
         InitComponent();
         gameObject.SetActive(true);
         showLab = str;
+        specialType = TopTipSpecialType.NULL;
         tipType = 1;
         DisTime = lastTime;
         // showLab must contain {0} for the seconds. For example, lastTime 5 shows 5, then 4, and
