@@ -219,6 +219,9 @@ public class UItotemMake : MonoBehaviour {
 		if(tmInfo.needCurrency.Count >0){
 			itemCurrency.SetCurrencyShow(tmInfo.needCurrency[0]);
 		}
+		else{
+			itemCurrency.ShowLock();
+		}
 		List<MyTotemRuneInfo> myTotem = new List<MyTotemRuneInfo>();
 		// Only two material slots exist; recipes needing fewer leave the remaining slots locked.
 		for(int i=0;i<2;i++){
