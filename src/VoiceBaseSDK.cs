@@ -374,6 +374,13 @@ public class VoiceBaseSDK : MonoBehaviour
 
         while (waitTime > 0)
         {
+            if (playingID != uID)
+            {
+                if (playingID == 0)
+                { OnPlayEnd(0); }
+                yield break;
+            }
+
             if (voice_list.ContainsKey(uID))
             {
                 TryPlay(voice_list[uID]);
