@@ -127,6 +127,7 @@ public class OrnamentListUpPos
         }
         // Example: AllExp 0/100/250 for levels 1..3, current level 1, exp 120. Level 3 is the
         // first row with AllExp >= 120, so the level 2 row is returned.
+        int prev = -1;
         for (int i = 0; i < GoodsUp.Count; i++)
         {
             if (GoodsUp[i].RankLv == rlv)
@@ -139,14 +140,15 @@ public class OrnamentListUpPos
                 //不满级当经验足够了
                 if (GoodsUp[i].AllExp >= upExp + exp)
                 {
-                    // i indexes the whole GoodsUp list. A match at index 0 has no earlier entry,
+                    // A match on the first row of rank rlv has no earlier entry of that rank,
                     // so null is returned.
-                    if (i == 0)
+                    if (prev < 0)
                     {
                         return null;
                     }
-                    return GoodsUp[i - 1];
+                    return GoodsUp[prev];
                 }
+                prev = i;
             }
 
         }
