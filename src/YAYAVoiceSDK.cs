@@ -325,6 +325,11 @@ public class YAYAVoiceSDK : VoiceBaseSDK
             // from the callback and this method returns at once.
             YunVaImSDK.instance.YunVaGetThirdBindInfo(APPID, userID, (ImGetThirdBindInfoResp data) =>
             {
+                if (data == null || data.result != 0)
+                {
+                    OnSendResult(data == null ? 9999 : (int)data.result, string.Empty, string.Empty, 0, 160400);
+                    return;
+                }
                 myID_yuwaID[userID] = data.yunvaId;
                 YunVaImSDK.instance.SendP2PVoiceMessage(data.yunvaId, strfilepath, audioTime, text, OnImChatFriendResp, string.Empty, string.Empty);
             });
