@@ -198,7 +198,7 @@ public class Team_OtherInfo : MonoBehaviour
         if (null == UnitySingleton<TeamManager>.Instance.teamTargetInfo)
         {
             ShowTargetLv(0);
-            TuG.transform.GetChild(0).transform.GetComponent<UIToggle>().value = true;
+            TuG.transform.GetChild(tuCount).transform.GetComponent<UIToggle>().value = true;
         }
         else
         {
@@ -235,7 +235,7 @@ public class Team_OtherInfo : MonoBehaviour
             else
             {
                 ShowTargetLv(0);
-                TuG.transform.GetChild(0).transform.GetComponent<UIToggle>().value = true;
+                TuG.transform.GetChild(tuCount).transform.GetComponent<UIToggle>().value = true;
             }
         }
     }
