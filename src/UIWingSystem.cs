@@ -72,9 +72,6 @@ public class UIWingSystem : UIWindow
 		this.tranCheck = base.transform.FindChild("Toggles/Checkmark");
 		this.objUSU = base.transform.FindChild("Toggles/ToggleUpgrade").gameObject;
 		this.objUpRed = this.objUSU.transform.FindChild("objRed").gameObject;
-		// The JL tab is shown only when function 112 is open. This is checked only on the first
-		// Show.
-		base.transform.FindChild("Toggles/ToggleWingJL").gameObject.SetActive(UnitySingleton<DataManager>.Instance.FunctionCanUse(112, false));
 		this.objJLRed = base.transform.FindChild("Toggles/ToggleWingJL/objRed").gameObject;
 	}
 	public static void CheckRed()
@@ -102,6 +99,8 @@ public class UIWingSystem : UIWindow
 		// was hidden and shown again.
 		this.CloseCurShow();
 		this.objUSU.SetActive(UnitySingleton<DataManager>.Instance.FunctionCanUse(100, false));
+		// The JL tab is shown only when function 112 is open.
+		base.transform.FindChild("Toggles/ToggleWingJL").gameObject.SetActive(UnitySingleton<DataManager>.Instance.FunctionCanUse(112, false));
 		if (UIWingSystem.wantShowUI == UIWingSystem.WingUIType.NULL)
 		{
 			this.ShowUIByType(UIWingSystem.WingUIType.WMake);
