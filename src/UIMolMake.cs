@@ -268,6 +268,10 @@ public class UIMolMake : MonoBehaviour {
         {
             itemCurrency.SetCurrencyShow(molMakeInfo.needCurrency[0]);
         }
+        else
+        {
+            itemCurrency.ShowLock();
+        }
         List<MyMolServerInfo> useMol = new List<MyMolServerInfo>();
         for (int i = 0; i<2; i++)
         {
