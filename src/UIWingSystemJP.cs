@@ -178,7 +178,7 @@ public  class UIWingSystemJP : MonoBehaviour
     {
         // These static requests are raised elsewhere and handled at most once per fixed step, then
         // cleared so they do not repeat.
-        if (CurRefreshSoulID > 0)
+        if (CurRefreshSoulID > 0 && bInit)
         {
             for (int i = 0; i < MaxItemNum; i++)
             {
