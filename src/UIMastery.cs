@@ -438,42 +438,41 @@ public class UIMastery : MonoBehaviour
         GoodsData AData = UnitySingleton<GoodsManager>.Instance.GetGoods(A.good.OrgName);
         GoodsData BData = UnitySingleton<GoodsManager>.Instance.GetGoods(B.good.OrgName);
 
-        if (AData.EquipPos == EQUIP_POS.EPOS_WEAPON && BData.EquipPos != EQUIP_POS.EPOS_WEAPON)
+        if (AData.EquipPos == EQUIP_POS.EPOS_WEAPON || BData.EquipPos == EQUIP_POS.EPOS_WEAPON)
         {
-            return -1;
+            return AData.EquipPos == BData.EquipPos ? 0 : (AData.EquipPos == EQUIP_POS.EPOS_WEAPON ? -1 : 1);
         }
-        else if (AData.EquipPos == EQUIP_POS.EPOS_RING && BData.EquipPos != EQUIP_POS.EPOS_RING)
+        else if (AData.EquipPos == EQUIP_POS.EPOS_RING || BData.EquipPos == EQUIP_POS.EPOS_RING)
         {
-            return -1;
+            return AData.EquipPos == BData.EquipPos ? 0 : (AData.EquipPos == EQUIP_POS.EPOS_RING ? -1 : 1);
         }
-        else if (AData.EquipPos == EQUIP_POS.EPOS_CUIRASS && BData.EquipPos != EQUIP_POS.EPOS_CUIRASS)
+        else if (AData.EquipPos == EQUIP_POS.EPOS_CUIRASS || BData.EquipPos == EQUIP_POS.EPOS_CUIRASS)
         {
-            return -1;
+            return AData.EquipPos == BData.EquipPos ? 0 : (AData.EquipPos == EQUIP_POS.EPOS_CUIRASS ? -1 : 1);
         }
-        else if (AData.EquipPos == EQUIP_POS.EPOS_HELM && BData.EquipPos != EQUIP_POS.EPOS_HELM)
+        else if (AData.EquipPos == EQUIP_POS.EPOS_HELM || BData.EquipPos == EQUIP_POS.EPOS_HELM)
         {
-            return -1;
+            return AData.EquipPos == BData.EquipPos ? 0 : (AData.EquipPos == EQUIP_POS.EPOS_HELM ? -1 : 1);
         }
-        else if (AData.EquipPos == EQUIP_POS.EPOS_NECKLACE && BData.EquipPos != EQUIP_POS.EPOS_NECKLACE)
+        else if (AData.EquipPos == EQUIP_POS.EPOS_NECKLACE || BData.EquipPos == EQUIP_POS.EPOS_NECKLACE)
         {
-            return -1;
+            return AData.EquipPos == BData.EquipPos ? 0 : (AData.EquipPos == EQUIP_POS.EPOS_NECKLACE ? -1 : 1);
         }
-        else if (AData.EquipPos == EQUIP_POS.EPOS_EARRING1 && BData.EquipPos != EQUIP_POS.EPOS_EARRING1)
+        else if (AData.EquipPos == EQUIP_POS.EPOS_EARRING1 || BData.EquipPos == EQUIP_POS.EPOS_EARRING1)
         {
-            return -1;
+            return AData.EquipPos == BData.EquipPos ? 0 : (AData.EquipPos == EQUIP_POS.EPOS_EARRING1 ? -1 : 1);
         }
-        else if (AData.EquipPos == EQUIP_POS.EPOS_GLOVE && BData.EquipPos != EQUIP_POS.EPOS_GLOVE)
+        else if (AData.EquipPos == EQUIP_POS.EPOS_GLOVE || BData.EquipPos == EQUIP_POS.EPOS_GLOVE)
         {
-            return -1;
+            return AData.EquipPos == BData.EquipPos ? 0 : (AData.EquipPos == EQUIP_POS.EPOS_GLOVE ? -1 : 1);
         }
-        else if (AData.EquipPos == EQUIP_POS.EPOS_LEGGING && BData.EquipPos != EQUIP_POS.EPOS_LEGGING)
+        else if (AData.EquipPos == EQUIP_POS.EPOS_LEGGING || BData.EquipPos == EQUIP_POS.EPOS_LEGGING)
         {
-            return -1;
+            return AData.EquipPos == BData.EquipPos ? 0 : (AData.EquipPos == EQUIP_POS.EPOS_LEGGING ? -1 : 1);
         }
 
-        // Returns 1 for every pair the rules above do not order, including two items in the same
-        // position.
-        return 1;
+        // Returns 0 for every pair the rules above do not order.
+        return 0;
     }
 
     private void RefreshAllItem()
