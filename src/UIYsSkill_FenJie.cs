@@ -374,7 +374,7 @@ public class UIYsSkill_FenJie : MonoBehaviour
     private int ComperPackegPos(PlayerYsRuneInfo a, PlayerYsRuneInfo b)
     {
         // Sorts by RuneQuality descending, then RuneStar descending, then RuneID ascending. It
-        // never returns 0, including for an item compared with itself.
+        // returns 0 only when all three are equal.
         if (a.RuneQuality > b.RuneQuality)
         {
             return -1;
@@ -390,6 +390,10 @@ public class UIYsSkill_FenJie : MonoBehaviour
                 if (a.RuneID < b.RuneID)
                 {
                     return -1;
+                }
+                else if (a.RuneID == b.RuneID)
+                {
+                    return 0;
                 }
             }
         }
