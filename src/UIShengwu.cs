@@ -221,7 +221,7 @@ public class UIShengwu : UIWindow
                                         bRet = true;
                                     }
                                 }
-                                else if (PlayerManager.Instance.MainPlayer.GetSameGoodsNum(swTypeList[i].swInfoList[j].swhlList[0].goodid) >= swTypeList[i].swInfoList[j].swhlList[0].needNum)
+                                else if (swTypeList[i].swInfoList[j].swhlList.Count > 0 && PlayerManager.Instance.MainPlayer.GetSameGoodsNum(swTypeList[i].swInfoList[j].swhlList[0].goodid) >= swTypeList[i].swInfoList[j].swhlList[0].needNum)
                                 {
                                     bRet = true;
                                 }
@@ -240,7 +240,7 @@ public class UIShengwu : UIWindow
                                                 bRet = true;
                                             }
                                         }
-                                        else if (GameCurrency.GetCurrency(GetEMoneyListType(slInfo.swqhList[0].hbType)) >= slInfo.swqhList[0].nNum)
+                                        else if (slInfo.swqhList.Count > 0 && GameCurrency.GetCurrency(GetEMoneyListType(slInfo.swqhList[0].hbType)) >= slInfo.swqhList[0].nNum)
                                         {
                                             bRet = true;
                                         }
@@ -260,7 +260,7 @@ public class UIShengwu : UIWindow
                                 {
                                     bRet = true;
                                 }
-                                if (swTypeList[i].swInfoList[j].jhType == 1 && PlayerManager.Instance.MainPlayer.GetServerSwInfoByID(swTypeList[i].swInfoList[j].jhGdID).swLv >= swTypeList[i].swInfoList[j].jhGdLv)
+                                if (swTypeList[i].swInfoList[j].jhType == 1 && PlayerManager.Instance.MainPlayer.GetServerSwInfoByID(swTypeList[i].swInfoList[j].jhGdID) != null && PlayerManager.Instance.MainPlayer.GetServerSwInfoByID(swTypeList[i].swInfoList[j].jhGdID).swLv >= swTypeList[i].swInfoList[j].jhGdLv)
                                 {
                                     bRet = true;
                                 }
@@ -456,7 +456,7 @@ public class UIShengwu : UIWindow
                 ServerSWInfo swnfo = PlayerManager.Instance.MainPlayer.GetServerSwInfoByID(swInfos.jhGdID);
                 // Activation depends on the level of another relic. isCanJh is cached for the OK
                 // click handler.
-                isCanJh = swnfo.swLv >= swInfos.jhGdLv;
+                isCanJh = swnfo != null && swnfo.swLv >= swInfos.jhGdLv;
                 objsprlock.SetActive(!isCanJh);
                 objjhRed.SetActive(isCanJh);
             }
