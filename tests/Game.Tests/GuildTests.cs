@@ -66,7 +66,8 @@ public class GuildHallTests : IClassFixture<GuildHallTests.Seeded>
     {
         public Seeded() : base(HeroWith("\"Level\":10,\"Gold\":50000,\"FamilyCont\":150,\"Items\":[{\"Id\":501,\"Pos\":20,\"Name\":\"guild_blade\"}]," + CombatTests.Sword).Replace("{\"NextAccountId\"", "{\"Guilds\":["
             + "{\"Id\":1,\"Name\":\"Lions\",\"Level\":1,\"LeaderId\":100001,\"Notice\":\"Welcome\",\"Money\":1500,\"Tokens\":120,\"Territories\":[1],"
-            + "\"OccupyCount\":1,\"Members\":[{\"RoleId\":100001,\"Name\":\"Arden\",\"Level\":10,\"Occupation\":1,\"Job\":3,\"BossScore\":150,\"BossDay\":20200101,\"BossEnters\":1,\"BossDayScore\":160}]},"
+            + "\"OccupyCount\":1,\"Members\":[{\"RoleId\":100001,\"Name\":\"Arden\",\"Level\":10,\"Occupation\":1,\"Job\":3,\"BossScore\":150,\"BossDay\":20200101,\"BossEnters\":1,\"BossDayScore\":160},"
+            + "{\"RoleId\":100006,\"Name\":\"Dara\",\"Level\":1,\"Occupation\":2,\"Job\":0,\"BossScore\":1000},{\"RoleId\":100007,\"Name\":\"Eda\",\"Level\":1,\"Occupation\":2,\"Job\":0,\"BossScore\":1000}]},"
             + "{\"Id\":2,\"Name\":\"Wolves\",\"Level\":1,\"LeaderId\":100005,\"Notice\":\"\",\"AutoJoin\":1,\"Tokens\":80,"
             + "\"Members\":[{\"RoleId\":100005,\"Name\":\"Cato\",\"Level\":1,\"Occupation\":2,\"Job\":3,\"BossScore\":40}]}],\"NextAccountId\"")) { }
     }
@@ -104,6 +105,21 @@ public class GuildHallTests : IClassFixture<GuildHallTests.Seeded>
         Assert.Contains("The guild's supplies are too low.", output);
         Assert.Contains("Arden", output.Substring(output.IndexOf("dump _UIRoot/Center/UITradeBoss")));
         Assert.Contains("guild boss rank", world.Game.ServerLog);
+        Assert.DoesNotContain("EXCEPTION", output);
+    }
+
+    [Fact]
+    public void TheGuildBossRankGivesTiedTopScoresTheSameRank()
+    {
+        // Dara and Eda tie on top, above what Arden's fights reach (650): both their rows carry the first-place badge.
+        const string Rank = "_UIRoot/Center/UITradeBoss/UIRank";
+        string output = world.Run(Open + "click " + Build + "/TradeBuild/textureBg/Item_Build7\nwait 1\ndump " + Rank + "\n"
+            + "call _UIRoot/Center/UITradeBoss UITradeBoss Hide\n");
+
+        // Competition ranking: 1000, 1000, 150 rank 1, 1, 3.
+        Assert.Matches(@"Item_Rank2\r?\n\s+SprRank  \[sprite fst_font\]", output);
+        Assert.Matches(@"Item_Rank3\r?\n\s+SprRank  \[sprite tth_font\]", output);
+        Assert.Contains("Label_T1  [label \"My rank: 3\"]", output);
         Assert.DoesNotContain("EXCEPTION", output);
     }
 

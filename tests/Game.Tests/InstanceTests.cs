@@ -5,11 +5,13 @@ using Xunit;
 /// matchmaking fixture's roles go into a room (and come back), since a room's entry would use up the Caves entry the sweep needs.</summary>
 public class InstanceTests : IClassFixture<InstanceTests.Stocked>, IClassFixture<InstanceTests.Matched>
 {
-    /// <summary>Arden with seal stones and sweep tickets, and the Caves (room 501) cleared at grade A with one of today's two entries used.</summary>
+    /// <summary>Arden with seal stones and sweep tickets, and the Caves (room 501) cleared at grade A with one of today's two entries used;
+    /// Bryn with two sweep tickets and the Caves cleared, both entries left.</summary>
     public class Stocked : World
     {
         public Stocked() : base(HeroWith("\"Items\":[{\"Id\":1,\"Pos\":0,\"Name\":\"seal_stone\",\"Amount\":3},{\"Id\":2,\"Pos\":1,\"Name\":\"sweep_ticket\",\"Amount\":3}],"
-            + "\"Rooms\":{\"Day\":" + GameSession.Clock.ToString("yyyyMMdd") + ",\"Entries\":{\"day_entercount_copy_1\":1},\"Grades\":{\"501\":4},\"Times\":{\"501\":40}}")) { }
+            + "\"Rooms\":{\"Day\":" + GameSession.Clock.ToString("yyyyMMdd") + ",\"Entries\":{\"day_entercount_copy_1\":1},\"Grades\":{\"501\":4},\"Times\":{\"501\":40}}")
+            .Replace("\"Name\":\"Bryn\",", "\"Name\":\"Bryn\",\"Items\":[{\"Id\":3,\"Pos\":0,\"Name\":\"sweep_ticket\",\"Amount\":2}],\"Rooms\":{\"Grades\":{\"501\":4}},")) { }
     }
 
     /// <summary>Arden with all of today's Caves entries, a sword and the hit points to outlast the Goblin King, and Bryn for a match.</summary>
@@ -98,6 +100,26 @@ public class InstanceTests : IClassFixture<InstanceTests.Stocked>, IClassFixture
         Assert.Contains("Caves", output);
         Assert.Contains("Lab_Num  [label \"[FF0000]2/2[-]\"]", output);
         Assert.Contains("No entries left today", output);
+        Assert.DoesNotContain("EXCEPTION", output);
+    }
+
+    [Fact]
+    public void TheCavesAreSweptAgainInTheSameWindow_AfterTheRateTipWasConfirmed()
+    {
+        const string Sweep = "_UIRoot/Center/UISweep";
+        GameSession.PlayerRun bryn = world.Second();
+        int from = world.Game.ServerLog.Length;
+        string output = bryn.Run("call _UIRoot/Right/UIRight UIRight _OnClick Btn_DayTarget\nwait 1\ncall " + Row30 + " Item_DayTargetactive _OnClick btn_GetReward\nwait 1\n"
+            + "call " + Copy + " UIActiveCopy _OnClick Btn_Sweep\nwait 1\ncall " + Sweep + " UISweep _OnClick Btn_SD\nwait 1\n"
+            + "call " + Sweep + " UISweep _OnClick ButtonConfirm\nwait 1\ncall _UIRoot/Center/UIMessageTip UI_Message _OnClick ButtonB\nwait 2\n"
+            + "call " + Sweep + " UISweep _OnClick Btn_SD\nwait 1\ncall " + Sweep + " UISweep _OnClick ButtonConfirm\nwait 2\n"
+            + "call " + Sweep + " UISweep _OnClick Btn_Close\nwait 1\ndump " + Copy + "/Lab_Num\n"
+            + "call " + Copy + " UIActiveCopy Hide\nwait 0.5\ncall _UIRoot/Center/UIGameActive UIGameActive Hide\nwait 0.3\n");
+        string log = world.Game.ServerLog.Substring(from);
+
+        Assert.Contains("sweeps room 501 (entry 1 today)", log);
+        Assert.Contains("sweeps room 501 (entry 2 today)", log);
+        Assert.Contains("Lab_Num  [label \"[FF0000]2/2[-]\"]", output);
         Assert.DoesNotContain("EXCEPTION", output);
     }
 

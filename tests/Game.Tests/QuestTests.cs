@@ -98,12 +98,13 @@ public class TutorialTests : IClassFixture<World>
 public class VillageChiefTests : IClassFixture<VillageChiefTests.Seeded>
 {
     /// <summary>Arden at level 22 by the Village Chief, the first two quests handed in and its feature claimed, a one-star
-    /// wolf bounty running with three free refreshes, and 50 gems.</summary>
+    /// wolf bounty running with three free refreshes, and 50 gems; Bryn with the same bounty running and 20 gems.</summary>
     public class Seeded : World
     {
         public Seeded() : base(HeroWith("\"Level\":22,\"Exp\":100,\"X\":13,\"Z\":17.5,\"Gem\":50,\"NewFunctions\":[1],"
             + "\"QuestLog\":[{\"Group\":1,\"Id\":1,\"Done\":1},{\"Group\":1,\"Id\":2,\"Done\":1}],"
-            + "\"Quests\":[{\"Group\":201,\"Id\":1,\"Vars\":{\"GreyWolf\":0}}],\"BountyStars\":1,\"BountyFreeRefresh\":3")) { }
+            + "\"Quests\":[{\"Group\":201,\"Id\":1,\"Vars\":{\"GreyWolf\":0}}],\"BountyStars\":1,\"BountyFreeRefresh\":3")
+            .Replace("\"MaxMp\":100}]}]}", "\"MaxMp\":100,\"Gem\":20,\"Quests\":[{\"Group\":201,\"Id\":1,\"Vars\":{\"GreyWolf\":0}}],\"BountyStars\":1}]}]}")) { }
     }
 
     readonly Seeded world;
@@ -127,6 +128,23 @@ public class VillageChiefTests : IClassFixture<VillageChiefTests.Seeded>
         Assert.Contains("Lab_Tip  [label \"Spend 30 gems?\"]", output);
         Assert.Contains("bounty stars: 5", world.Game.ServerLog);
         Assert.Contains("The bounty already has five stars.", output);
+        Assert.DoesNotContain("EXCEPTION", output);
+    }
+
+    [Fact]
+    public void ABountyFinishedNow_WaitsForItsClaim_WithoutAFindWayCountdownOrTip()
+    {
+        const string Board = "_UIRoot/Center/UIXuanShang";
+        GameSession.PlayerRun bryn = world.Second();
+        string output = bryn.Run(QuestPaths.Tap + "ItemQuest_3_3_201_1\nwait 1\ncall " + Board + " UIXuanShang _FinishNow\nwait 0.5\ndump " + QuestPaths.Message + "\n"
+            + "call " + QuestPaths.Message + " UI_Message _OnClick ButtonB\nwait 2\ndump " + Board + "/g0\nwait 3\n"
+            + QuestPaths.Tip + QuestPaths.Tip + QuestPaths.Tip + "call " + Board + " UIXuanShang _OnClose\n");
+
+        Assert.Contains("Lab_Tip  [label \"Spend 20 gems?\"]", output);
+        Assert.Contains("bounty finished for 20", world.Game.ServerLog);
+        Assert.Contains("btnGet", output);
+        Assert.DoesNotContain("Going in", output);
+        Assert.DoesNotContain("The bounty is done: claim its reward.", output);
         Assert.DoesNotContain("EXCEPTION", output);
     }
 
