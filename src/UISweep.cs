@@ -144,27 +144,12 @@ public class UISweep : UIWindow
                 }
                 else if (enter && !showSetting)
                 {
-                    if (ConditionCheck())
-                    {
-                        if (radis.grade == string.Empty || LocalSetting.GetOnlineSetting(SweepShowRate) == 1 || confirmRate)
-                        {
-                            C2S_Sweep();
-                        }
-                    }
+                    SweepAfterCheck();
                 }
                  break;
             case "ButtonConfirm":
                 {
-                    if (ConditionCheck())
-                    {
-                        // With a grade configured and the rate tip not suppressed, ConditionCheck
-                        // has already opened the rate tip, whose OK button sends the request;
-                        // sending here as well would send it twice.
-                        if ((radis.grade == string.Empty || (LocalSetting.GetOnlineSetting(SweepShowRate) == 1) || confirmRate))
-                        {
-                            C2S_Sweep();
-                        }
-                    }
+                    SweepAfterCheck();
                 }
                 break;
             case "Btn_Close":
@@ -266,6 +251,22 @@ public class UISweep : UIWindow
         }
     }
 
+
+    /// <summary>
+    /// Sends the sweep once ConditionCheck passes. With a grade configured, the rate tip not
+    /// suppressed and not yet confirmed in this window, ConditionCheck has already opened the rate
+    /// tip, whose OK button sends the request; sending here as well would send it twice.
+    /// </summary>
+    private void SweepAfterCheck()
+    {
+        if (ConditionCheck())
+        {
+            if ((radis.grade == string.Empty || (LocalSetting.GetOnlineSetting(SweepShowRate) == 1) || confirmRate))
+            {
+                C2S_Sweep();
+            }
+        }
+    }
 
     /// <summary>
     /// 扫荡请求前 条件检查
