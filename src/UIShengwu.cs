@@ -260,9 +260,13 @@ public class UIShengwu : UIWindow
                                 {
                                     bRet = true;
                                 }
-                                if (swTypeList[i].swInfoList[j].jhType == 1 && PlayerManager.Instance.MainPlayer.GetServerSwInfoByID(swTypeList[i].swInfoList[j].jhGdID) != null && PlayerManager.Instance.MainPlayer.GetServerSwInfoByID(swTypeList[i].swInfoList[j].jhGdID).swLv >= swTypeList[i].swInfoList[j].jhGdLv)
+                                if (swTypeList[i].swInfoList[j].jhType == 1)
                                 {
-                                    bRet = true;
+                                    ServerSWInfo gdInfo = PlayerManager.Instance.MainPlayer.GetServerSwInfoByID(swTypeList[i].swInfoList[j].jhGdID);
+                                    if (gdInfo != null && gdInfo.swLv >= swTypeList[i].swInfoList[j].jhGdLv)
+                                    {
+                                        bRet = true;
+                                    }
                                 }
                                 if (swTypeList[i].swInfoList[j].jhType == 2 && PlayerManager.Instance.MainPlayer.GetSameGoodsNum(swTypeList[i].swInfoList[j].goodid) >= swTypeList[i].swInfoList[j].needNum)
                                 {
