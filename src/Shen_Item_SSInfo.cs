@@ -358,13 +358,7 @@ public class UISSEquipBag : MonoBehaviour
         curShowSSid = UISSInfo.CurSSid;
         curSSInfos = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetSSInfos(curShowSSid);
         curBagList = UnitySingleton<PlayerManager>.Instance.MainPlayer.CheckShowEquipListInBag(0, 0, false, true);
-
-        // Rounds the bag count up to whole rows of OneLineCount, e.g. 9 items with 4 per row gives
-        // 3 rows; it is then raised to at least MaxItemNum, so the list always lays out five rows
-        // even when mostly empty.
-        MaxItemLine = curBagList.Count % OneLineCount == 0 ? (curBagList.Count / OneLineCount) : (curBagList.Count / OneLineCount + 1);
-        if (MaxItemLine < MaxItemNum)
-            MaxItemLine = MaxItemNum;
+        SetMaxItemLine(curBagList.Count);
 
         Init();
 
@@ -749,6 +743,18 @@ public class UISSEquipBag : MonoBehaviour
         gameObject.SetActive(false);
     }
 
+    /// <summary>
+    /// Rounds the bag count up to whole rows of OneLineCount, e.g. 9 items with 4 per row gives
+    /// 3 rows; it is then raised to at least MaxItemNum, so the list always lays out five rows
+    /// even when mostly empty.
+    /// </summary>
+    void SetMaxItemLine(int bagCount)
+    {
+        MaxItemLine = bagCount % OneLineCount == 0 ? (bagCount / OneLineCount) : (bagCount / OneLineCount + 1);
+        if (MaxItemLine < MaxItemNum)
+            MaxItemLine = MaxItemNum;
+    }
+
     //界面刷新
     void FixedUpdate()
     {
@@ -761,10 +767,7 @@ public class UISSEquipBag : MonoBehaviour
         {
             IsRefreshBag = false;
             curBagList = UnitySingleton<PlayerManager>.Instance.MainPlayer.CheckShowEquipListInBag(filterQuality, filterStar, filterQuality != 0, filterStar == 0);
-            int bagCount = UnitySingleton<PlayerManager>.Instance.MainPlayer.CheckShowEquipListInBag(0, 0, false, true).Count;
-            MaxItemLine = bagCount % OneLineCount == 0 ? (bagCount / OneLineCount) : (bagCount / OneLineCount + 1);
-            if (MaxItemLine < MaxItemNum)
-                MaxItemLine = MaxItemNum;
+            SetMaxItemLine(UnitySingleton<PlayerManager>.Instance.MainPlayer.CheckShowEquipListInBag(0, 0, false, true).Count);
             ShowUIListData();
         }
 
