@@ -431,48 +431,11 @@ public class UIMastery : MonoBehaviour
 
     /// <summary>
     /// Puts each listed position (weapon, ring, cuirass, helm, necklace, earring1, glove, legging)
-    /// ahead of any other position.
+    /// ahead of any other position, in UISagecraft's order.
     /// </summary>
     int SortEquip(ShowGoods A, ShowGoods B)
     {
-        GoodsData AData = UnitySingleton<GoodsManager>.Instance.GetGoods(A.good.OrgName);
-        GoodsData BData = UnitySingleton<GoodsManager>.Instance.GetGoods(B.good.OrgName);
-
-        if (AData.EquipPos == EQUIP_POS.EPOS_WEAPON || BData.EquipPos == EQUIP_POS.EPOS_WEAPON)
-        {
-            return AData.EquipPos == BData.EquipPos ? 0 : (AData.EquipPos == EQUIP_POS.EPOS_WEAPON ? -1 : 1);
-        }
-        else if (AData.EquipPos == EQUIP_POS.EPOS_RING || BData.EquipPos == EQUIP_POS.EPOS_RING)
-        {
-            return AData.EquipPos == BData.EquipPos ? 0 : (AData.EquipPos == EQUIP_POS.EPOS_RING ? -1 : 1);
-        }
-        else if (AData.EquipPos == EQUIP_POS.EPOS_CUIRASS || BData.EquipPos == EQUIP_POS.EPOS_CUIRASS)
-        {
-            return AData.EquipPos == BData.EquipPos ? 0 : (AData.EquipPos == EQUIP_POS.EPOS_CUIRASS ? -1 : 1);
-        }
-        else if (AData.EquipPos == EQUIP_POS.EPOS_HELM || BData.EquipPos == EQUIP_POS.EPOS_HELM)
-        {
-            return AData.EquipPos == BData.EquipPos ? 0 : (AData.EquipPos == EQUIP_POS.EPOS_HELM ? -1 : 1);
-        }
-        else if (AData.EquipPos == EQUIP_POS.EPOS_NECKLACE || BData.EquipPos == EQUIP_POS.EPOS_NECKLACE)
-        {
-            return AData.EquipPos == BData.EquipPos ? 0 : (AData.EquipPos == EQUIP_POS.EPOS_NECKLACE ? -1 : 1);
-        }
-        else if (AData.EquipPos == EQUIP_POS.EPOS_EARRING1 || BData.EquipPos == EQUIP_POS.EPOS_EARRING1)
-        {
-            return AData.EquipPos == BData.EquipPos ? 0 : (AData.EquipPos == EQUIP_POS.EPOS_EARRING1 ? -1 : 1);
-        }
-        else if (AData.EquipPos == EQUIP_POS.EPOS_GLOVE || BData.EquipPos == EQUIP_POS.EPOS_GLOVE)
-        {
-            return AData.EquipPos == BData.EquipPos ? 0 : (AData.EquipPos == EQUIP_POS.EPOS_GLOVE ? -1 : 1);
-        }
-        else if (AData.EquipPos == EQUIP_POS.EPOS_LEGGING || BData.EquipPos == EQUIP_POS.EPOS_LEGGING)
-        {
-            return AData.EquipPos == BData.EquipPos ? 0 : (AData.EquipPos == EQUIP_POS.EPOS_LEGGING ? -1 : 1);
-        }
-
-        // Returns 0 for every pair the rules above do not order.
-        return 0;
+        return UISagecraft.SortEquip(A.good, B.good);
     }
 
     private void RefreshAllItem()

@@ -582,46 +582,27 @@ public class UISagecraft : MonoBehaviour
     }
 
     /// <summary>
-    /// The first matching position in this chain decides the order: weapon, ring, cuirass, helm,
-    /// necklace, earring1, glove, legging. The result is 0 when both share a position or neither
-    /// is in the chain.
+    /// The positions in sort order: weapon, ring, cuirass, helm, necklace, earring1, glove, legging.
     /// </summary>
-    int SortEquip(Goods A, Goods B)
+    static readonly EQUIP_POS[] EquipSortOrder = { EQUIP_POS.EPOS_WEAPON, EQUIP_POS.EPOS_RING, EQUIP_POS.EPOS_CUIRASS,
+        EQUIP_POS.EPOS_HELM, EQUIP_POS.EPOS_NECKLACE, EQUIP_POS.EPOS_EARRING1, EQUIP_POS.EPOS_GLOVE, EQUIP_POS.EPOS_LEGGING };
+
+    /// <summary>
+    /// The first position of EquipSortOrder that either item holds decides the order: the item in
+    /// it comes first. The result is 0 when both share a position or neither is in the list.
+    /// UIMastery sorts its list by this too.
+    /// </summary>
+    public static int SortEquip(Goods A, Goods B)
     {
         GoodsData AfindItem = GoodsManager.Instance.GetGoods(A.OrgName);
         GoodsData BfindItem = GoodsManager.Instance.GetGoods(B.OrgName);
 
-        if (AfindItem.EquipPos == EQUIP_POS.EPOS_WEAPON || BfindItem.EquipPos == EQUIP_POS.EPOS_WEAPON)
+        foreach (EQUIP_POS pos in EquipSortOrder)
         {
-            return AfindItem.EquipPos == BfindItem.EquipPos ? 0 : (AfindItem.EquipPos == EQUIP_POS.EPOS_WEAPON ? -1 : 1);
-        }
-        if (AfindItem.EquipPos == EQUIP_POS.EPOS_RING || BfindItem.EquipPos == EQUIP_POS.EPOS_RING)
-        {
-            return AfindItem.EquipPos == BfindItem.EquipPos ? 0 : (AfindItem.EquipPos == EQUIP_POS.EPOS_RING ? -1 : 1);
-        }
-        if (AfindItem.EquipPos == EQUIP_POS.EPOS_CUIRASS || BfindItem.EquipPos == EQUIP_POS.EPOS_CUIRASS)
-        {
-            return AfindItem.EquipPos == BfindItem.EquipPos ? 0 : (AfindItem.EquipPos == EQUIP_POS.EPOS_CUIRASS ? -1 : 1);
-        }
-        if (AfindItem.EquipPos == EQUIP_POS.EPOS_HELM || BfindItem.EquipPos == EQUIP_POS.EPOS_HELM)
-        {
-            return AfindItem.EquipPos == BfindItem.EquipPos ? 0 : (AfindItem.EquipPos == EQUIP_POS.EPOS_HELM ? -1 : 1);
-        }
-        if (AfindItem.EquipPos == EQUIP_POS.EPOS_NECKLACE || BfindItem.EquipPos == EQUIP_POS.EPOS_NECKLACE)
-        {
-            return AfindItem.EquipPos == BfindItem.EquipPos ? 0 : (AfindItem.EquipPos == EQUIP_POS.EPOS_NECKLACE ? -1 : 1);
-        }
-        if (AfindItem.EquipPos == EQUIP_POS.EPOS_EARRING1 || BfindItem.EquipPos == EQUIP_POS.EPOS_EARRING1)
-        {
-            return AfindItem.EquipPos == BfindItem.EquipPos ? 0 : (AfindItem.EquipPos == EQUIP_POS.EPOS_EARRING1 ? -1 : 1);
-        }
-        if (AfindItem.EquipPos == EQUIP_POS.EPOS_GLOVE || BfindItem.EquipPos == EQUIP_POS.EPOS_GLOVE)
-        {
-            return AfindItem.EquipPos == BfindItem.EquipPos ? 0 : (AfindItem.EquipPos == EQUIP_POS.EPOS_GLOVE ? -1 : 1);
-        }
-        if (AfindItem.EquipPos == EQUIP_POS.EPOS_LEGGING || BfindItem.EquipPos == EQUIP_POS.EPOS_LEGGING)
-        {
-            return AfindItem.EquipPos == BfindItem.EquipPos ? 0 : (AfindItem.EquipPos == EQUIP_POS.EPOS_LEGGING ? -1 : 1);
+            if (AfindItem.EquipPos == pos || BfindItem.EquipPos == pos)
+            {
+                return AfindItem.EquipPos == BfindItem.EquipPos ? 0 : (AfindItem.EquipPos == pos ? -1 : 1);
+            }
         }
 
         return 0;
