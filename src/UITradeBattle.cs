@@ -135,8 +135,8 @@ public class UITradeBattle : UIWindow
         this.labOwnerTradeName.text = ((UnitySingleton<TradeManager>.Instance.TradeWarOwnerFamilyID != 0u) ? UnitySingleton<TradeManager>.Instance.TradeWarOwnerFamilyName : UnitySingleton<DataManager>.Instance.GetString(102110));
         this.labWinCount.text = string.Format(UnitySingleton<DataManager>.Instance.GetString(502090), UnitySingleton<TradeManager>.Instance.TradeWarOccupyCount);
         this.labOwenName.text = UnitySingleton<DataManager>.Instance.GetString(102110);
-        int num = 0;
-        int num2 = 0;
+        int ownerFilled = 0;
+        int dailyFilled = 0;
         List<TradeBattleReward> tradeBattleDailyReward = UnitySingleton<TradeManager>.Instance.GetTradeBattleDailyReward();
         // Only the first 5 reward entries are read. Type 1 fills up to 2 owner slots and type 2
         // fills up to 3 daily slots. Unused slots are shown empty.
@@ -146,20 +146,20 @@ public class UITradeBattle : UIWindow
             {
                 break;
             }
-            if (tradeBattleDailyReward[i].type == 1 && num < 2)
+            if (tradeBattleDailyReward[i].type == 1 && ownerFilled < 2)
             {
-                this.GoodOwners[num++].SetData(UnitySingleton<GoodsManager>.Instance.GetGoods(tradeBattleDailyReward[i].goodIndex), (long)tradeBattleDailyReward[i].goodNum, false);
+                this.GoodOwners[ownerFilled++].SetData(UnitySingleton<GoodsManager>.Instance.GetGoods(tradeBattleDailyReward[i].goodIndex), (long)tradeBattleDailyReward[i].goodNum, false);
             }
-            if (tradeBattleDailyReward[i].type == 2 && num2 < 3)
+            if (tradeBattleDailyReward[i].type == 2 && dailyFilled < 3)
             {
-                this.itemDailyGoods[num2++].SetData(UnitySingleton<GoodsManager>.Instance.GetGoods(tradeBattleDailyReward[i].goodIndex), (long)tradeBattleDailyReward[i].goodNum, false);
+                this.itemDailyGoods[dailyFilled++].SetData(UnitySingleton<GoodsManager>.Instance.GetGoods(tradeBattleDailyReward[i].goodIndex), (long)tradeBattleDailyReward[i].goodNum, false);
             }
         }
-        for (int j = num; j < 2; j++)
+        for (int j = ownerFilled; j < 2; j++)
         {
             this.GoodOwners[j].ShowEmpty(null);
         }
-        for (int k = num2; k < 3; k++)
+        for (int k = dailyFilled; k < 3; k++)
         {
             this.itemDailyGoods[k].ShowEmpty(null);
         }
@@ -302,52 +302,52 @@ public class UITradeBattle : UIWindow
             this.CreateCityOwner();
             LZW.Instance.Init();
             LZW.Instance.SetEncoderData(tradeWarCityOwner, (uint)tradeWarCityOwner.Length);
-            int num = 524288;
-            byte[] array = new byte[num];
-            int num2 = 0;
-            LZW.Instance.lzw_decode(array, (uint)num, out num2);
-            uint num3 = 0u;
-            uint num4 = BitConverter.ToUInt32(array, (int)num3);
-            num3 += 4u;
+            int bufferSize = 524288;
+            byte[] buffer = new byte[bufferSize];
+            int decodedLen = 0;
+            LZW.Instance.lzw_decode(buffer, (uint)bufferSize, out decodedLen);
+            uint offset = 0u;
+            uint headerWord = BitConverter.ToUInt32(buffer, (int)offset);
+            offset += 4u;
             // The second header word is the end offset, and parsing stops there.
-            uint num5 = BitConverter.ToUInt32(array, (int)num3);
-            num3 += 4u;
-            uint num6 = 0u;
-            uint num7 = 0u;
-            while ((ulong)num3 < (ulong)num5)
+            uint endOffset = BitConverter.ToUInt32(buffer, (int)offset);
+            offset += 4u;
+            uint recordLen = 0u;
+            uint recordId = 0u;
+            while ((ulong)offset < (ulong)endOffset)
             {
                 // Stops if fewer than 8 bytes remain for a record header, so reads never run past
                 // the buffer.
-                if ((ulong)num3 + 8uL > (ulong)array.Length)
+                if ((ulong)offset + 8uL > (ulong)buffer.Length)
                 {
                     break;
                 }
-                num7 = BitConverter.ToUInt32(array, (int)num3);
-                num3 += 4u;
-                num6 = BitConverter.ToUInt32(array, (int)num3);
-                num3 += 4u;
+                recordId = BitConverter.ToUInt32(buffer, (int)offset);
+                offset += 4u;
+                recordLen = BitConverter.ToUInt32(buffer, (int)offset);
+                offset += 4u;
                 // Record id 1000 ends the list.
-                if (num7 == 1000u)
+                if (recordId == 1000u)
                 {
                     break;
                 }
                 // Stops if the stated length runs past the buffer.
-                if ((ulong)num6 > (ulong)array.Length - (ulong)num3)
+                if ((ulong)recordLen > (ulong)buffer.Length - (ulong)offset)
                 {
                     break;
                 }
-                byte[] array2 = new byte[(ulong)num6];
-                Array.Copy(array, (long)((ulong)num3), array2, 0L, (long)((ulong)num6));
-                switch ((ECBINARYDATAWITHCLIENT)num7)
+                byte[] payload = new byte[(ulong)recordLen];
+                Array.Copy(buffer, (long)((ulong)offset), payload, 0L, (long)((ulong)recordLen));
+                switch ((ECBINARYDATAWITHCLIENT)recordId)
                 {
                     case ECBINARYDATAWITHCLIENT.ECB_BASEPROPERTY:
-                        this.pCityOwner.SetBaseInfo(array2);
+                        this.pCityOwner.SetBaseInfo(payload);
                         break;
                     case ECBINARYDATAWITHCLIENT.ECB_EQUIPMENTSNAPSHOT:
-                        this.pCityOwner.DeserializeEquipQuick(array2);
+                        this.pCityOwner.DeserializeEquipQuick(payload);
                         break;
                 }
-                num3 += num6;
+                offset += recordLen;
             }
             // The fixed ID 7778 matches the one set in CreateCityOwner.
             this.pCityOwner.ID = 7778u;
