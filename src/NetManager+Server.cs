@@ -132,63 +132,63 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
 	{
 		LZW.Instance.Init();
 		LZW.Instance.SetEncoderData(edata, (uint)edata.Length);
-		int num = 0;
+		int decodedLen = 0;
 		// Inflates the LZW payload into the shared decode_data buffer, 524288 bytes at most. The
 		// buffer is reused on every call, so anything that keeps a slice past this call must copy
-		// it, as the player branch does. The decoded length num is not used afterwards; the loops
+		// it, as the player branch does. The decoded length decodedLen is not used afterwards; the loops
 		// below are bounded by the header and buffer size instead.
-		LZW.Instance.lzw_decode(this.decode_data, 524288u, out num);
+		LZW.Instance.lzw_decode(this.decode_data, 524288u, out decodedLen);
 		// Types 100 and 200 share one layout: an 8-byte header followed by (type, length, payload)
 		// records. Monsters, summons, pets and buildings hand the whole buffer to their managers
 		// unparsed.
 		if (objType == 100 || objType == 200)
 		{
-			uint num2 = 0u;
+			uint offset = 0u;
 			// The first header word is read to advance the cursor but its value is not used here.
-			uint num3 = BitConverter.ToUInt32(this.decode_data, (int)num2);
-			num2 += 4u;
+			uint headerWord = BitConverter.ToUInt32(this.decode_data, (int)offset);
+			offset += 4u;
 			// The second header word is the end offset of the record area, measured from the start
 			// of the buffer, header included. For example, a value of 40 with two 8-byte-headed
 			// records of 8 and 16 bytes ends the loop exactly at offset 40.
-			uint num4 = BitConverter.ToUInt32(this.decode_data, (int)num2);
-			num2 += 4u;
-			uint num5 = 0u;
-			uint num6 = 0u;
-			uint num7 = (uint)this.decode_data.Length;
-			while (num2 < num4)
+			uint endOffset = BitConverter.ToUInt32(this.decode_data, (int)offset);
+			offset += 4u;
+			uint recordLen = 0u;
+			uint recordType = 0u;
+			uint bufferLen = (uint)this.decode_data.Length;
+			while (offset < endOffset)
 			{
 				// Each record needs an 8-byte (type, length) header. Stopping when fewer than 8
 				// bytes remain keeps BitConverter from reading past the buffer if the header word
 				// points beyond the data.
-				if (num2 > num7 || num7 - num2 < 8u)
+				if (offset > bufferLen || bufferLen - offset < 8u)
 				{
 					break;
 				}
-				num6 = BitConverter.ToUInt32(this.decode_data, (int)num2);
-				num2 += 4u;
-				num5 = BitConverter.ToUInt32(this.decode_data, (int)num2);
-				num2 += 4u;
+				recordType = BitConverter.ToUInt32(this.decode_data, (int)offset);
+				offset += 4u;
+				recordLen = BitConverter.ToUInt32(this.decode_data, (int)offset);
+				offset += 4u;
 				// Record type 1000 ends the list even if the header offset has not been reached
 				// yet.
-				if ((ulong)num6 == 1000uL)
+				if ((ulong)recordType == 1000uL)
 				{
 					break;
 				}
 				// The declared payload length must fit in what is left of the buffer, otherwise
 				// Array.Copy would throw. The loop stops rather than skipping, because there is no
 				// way to resync after a bad length.
-				if (num5 > num7 - num2)
+				if (recordLen > bufferLen - offset)
 				{
 					break;
 				}
 				// Each payload is copied out because decode_data is overwritten by the next
 				// DeserializeData call.
-				byte[] data = new byte[num5];
-				Array.Copy(this.decode_data, num2, data, 0L, num5);
+				byte[] data = new byte[recordLen];
+				Array.Copy(this.decode_data, offset, data, 0L, recordLen);
 				// Every record calls CreatePlayer first (see DeserializePlayerData), so the player
 				// exists before any of its parts are applied.
-				this.DeserializePlayerData(objID, num6, data, rot);
-				num2 += num5;
+				this.DeserializePlayerData(objID, recordType, data, rot);
+				offset += recordLen;
 			}
 			// The model is built only after all records are applied, so appearance data such as
 			// equipment, fashion and rides is already in place. If no records were parsed, the
