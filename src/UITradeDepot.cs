@@ -39,8 +39,8 @@ public class UITradeDepot : MonoBehaviour
 	static List<TDepotLog> logs = new List<TDepotLog>();
 	static List<TDepotGoodsInfo> goodsList = new List<TDepotGoodsInfo>();
 
-	GameObject obj0;
-	GameObject obj1;
+	GameObject objNormal;
+	GameObject objBatchClean;
 	GameObject objQuality;
 	UILabel labQuality;
 	GameObject objStage;
@@ -96,14 +96,14 @@ public class UITradeDepot : MonoBehaviour
 		uiTDgoods = transform.FindChild("UIDonate").GetComponent<UITradeDepotGoods>();
 		labLog = transform.FindChild("PanelLog/Label_Log").GetComponent<UILabel>();
 		labJF = transform.FindChild("Obj0/LabCurScore").GetComponent<UILabel>();
-		obj0 = transform.FindChild("Obj0").gameObject;
-		obj1 = transform.FindChild("Obj1").gameObject;
-		objQuality = obj1.transform.FindChild("ObjOperaQ").gameObject;
-		objStage = obj1.transform.FindChild("ObjStage").gameObject;
-		objStar = obj1.transform.FindChild("ObjStar").gameObject;
-		labQuality = obj1.transform.FindChild("CQuality/lab").GetComponent<UILabel>();
-		labStage = obj1.transform.FindChild("CStage/lab").GetComponent<UILabel>();
-		labStar = obj1.transform.FindChild("CStar/lab").GetComponent<UILabel>();
+		objNormal = transform.FindChild("Obj0").gameObject;
+		objBatchClean = transform.FindChild("Obj1").gameObject;
+		objQuality = objBatchClean.transform.FindChild("ObjOperaQ").gameObject;
+		objStage = objBatchClean.transform.FindChild("ObjStage").gameObject;
+		objStar = objBatchClean.transform.FindChild("ObjStar").gameObject;
+		labQuality = objBatchClean.transform.FindChild("CQuality/lab").GetComponent<UILabel>();
+		labStage = objBatchClean.transform.FindChild("CStage/lab").GetComponent<UILabel>();
+		labStar = objBatchClean.transform.FindChild("CStar/lab").GetComponent<UILabel>();
 		// Stage options run from -1 to 12, so children "Panel/-1" to "Panel/12" must exist under
 		// ObjStage.
 		for (int i = -1; i < 13; i++)
@@ -337,16 +337,16 @@ public class UITradeDepot : MonoBehaviour
 		uistate = state;
 		if (uistate == 0)
 		{
-			obj0.SetActive(true);
-			obj1.SetActive(false);
+			objNormal.SetActive(true);
+			objBatchClean.SetActive(false);
 		}
 		else
 		{
 			choose_quality = -1;
 			choose_stage = -1;
 			choose_star = -1;
-			obj0.SetActive(false);
-			obj1.SetActive(true);
+			objNormal.SetActive(false);
+			objBatchClean.SetActive(true);
 			checks.Clear();
 			up_checked_info = true;
 			labQuality.text = GetStageQuality(choose_quality);
