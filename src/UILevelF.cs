@@ -35,8 +35,8 @@ public class UILevelF : UIWindow
     {
         this.InitComponent();
         this.bUpdateCDT = false;
-        string text = string.Empty;
-        string text2 = string.Empty;
+        string timeText = string.Empty;
+        string stateText = string.Empty;
         if (UILevelF.msg.openclose == 0)
         {
             return;
@@ -49,51 +49,51 @@ public class UILevelF : UIWindow
         // Otherwise the live countdown and player counts are shown and the timer starts.
         if (UILevelF.msg.state == 0)
         {
-            text = UnitySingleton<DataManager>.Instance.GetString(900359);
-            text2 = UnitySingleton<DataManager>.Instance.GetString(900361);
-            if (!string.IsNullOrEmpty(text2))
+            timeText = UnitySingleton<DataManager>.Instance.GetString(900359);
+            stateText = UnitySingleton<DataManager>.Instance.GetString(900361);
+            if (!string.IsNullOrEmpty(stateText))
             {
-                text2 += "\n";
+                stateText += "\n";
             }
             if (UILevelF.msg.nextlevel != 0)
             {
-                text2 += string.Format(UnitySingleton<DataManager>.Instance.GetString(900362), this.SetLevel(UILevelF.msg.nextlevel));
+                stateText += string.Format(UnitySingleton<DataManager>.Instance.GetString(900362), this.SetLevel(UILevelF.msg.nextlevel));
             }
         }
         else if (UILevelF.msg.playernum == -1 || UILevelF.msg.endtime == -1)
         {
-            text = string.Format(UnitySingleton<DataManager>.Instance.GetString(900364), "？？？");
-            text2 = string.Format(UnitySingleton<DataManager>.Instance.GetString(900363), this.SetLevel(UILevelF.msg.level), UILevelF.msg.expfactor);
-            if (!string.IsNullOrEmpty(text2))
+            timeText = string.Format(UnitySingleton<DataManager>.Instance.GetString(900364), "？？？");
+            stateText = string.Format(UnitySingleton<DataManager>.Instance.GetString(900363), this.SetLevel(UILevelF.msg.level), UILevelF.msg.expfactor);
+            if (!string.IsNullOrEmpty(stateText))
             {
-                text2 += "\n";
+                stateText += "\n";
             }
             if (UILevelF.msg.nextlevel != 0)
             {
-                text2 += string.Format(UnitySingleton<DataManager>.Instance.GetString(900362), this.SetLevel(UILevelF.msg.nextlevel));
+                stateText += string.Format(UnitySingleton<DataManager>.Instance.GetString(900362), this.SetLevel(UILevelF.msg.nextlevel));
             }
         }
         else
         {
-            text = string.Format(UnitySingleton<DataManager>.Instance.GetString(900364), MySingleton<Helper>.Instance.SetDayTimeShow(this.Times, 1));
-            if (!string.IsNullOrEmpty(text))
+            timeText = string.Format(UnitySingleton<DataManager>.Instance.GetString(900364), MySingleton<Helper>.Instance.SetDayTimeShow(this.Times, 1));
+            if (!string.IsNullOrEmpty(timeText))
             {
-                text += "\n";
+                timeText += "\n";
             }
-            text += string.Format(UnitySingleton<DataManager>.Instance.GetString(900365), this.SetLevel(UILevelF.msg.level), UILevelF.msg.curnum, UILevelF.msg.playernum);
-            text2 = string.Format(UnitySingleton<DataManager>.Instance.GetString(900363), this.SetLevel(UILevelF.msg.level), UILevelF.msg.expfactor);
-            if (!string.IsNullOrEmpty(text2))
+            timeText += string.Format(UnitySingleton<DataManager>.Instance.GetString(900365), this.SetLevel(UILevelF.msg.level), UILevelF.msg.curnum, UILevelF.msg.playernum);
+            stateText = string.Format(UnitySingleton<DataManager>.Instance.GetString(900363), this.SetLevel(UILevelF.msg.level), UILevelF.msg.expfactor);
+            if (!string.IsNullOrEmpty(stateText))
             {
-                text2 += "\n";
+                stateText += "\n";
             }
             if (UILevelF.msg.nextlevel != 0)
             {
-                text2 += string.Format(UnitySingleton<DataManager>.Instance.GetString(900362), this.SetLevel(UILevelF.msg.nextlevel));
+                stateText += string.Format(UnitySingleton<DataManager>.Instance.GetString(900362), this.SetLevel(UILevelF.msg.nextlevel));
             }
             this.bUpdateCDT = true;
         }
-        this.labTime.text = text;
-        this.labS.text = text2;
+        this.labTime.text = timeText;
+        this.labS.text = stateText;
         base.Show();
     }
     private void SetTimeShow()
