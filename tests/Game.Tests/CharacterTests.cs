@@ -1,7 +1,7 @@
 using Xunit;
 
 /// <summary>
-/// The character growth windows (jobs 20, 22-28, 36): the character sheet and knight rank, the awakening, titles,
+/// The character growth windows: the character sheet and knight rank, the awakening, titles,
 /// fashion, the mount, the genie, wings, medals and accessories; each main action is stored by the server, and a cost
 /// the role can't pay gets the client's tip.
 /// </summary>
@@ -197,7 +197,7 @@ public class CharacterTests : IClassFixture<CharacterTests.Grown>
 }
 
 /// <summary>
-/// The fourth and fifth awakenings (job 22): Arden at level 100 after the third, with eleven of the constellation's
+/// The fourth and fifth awakenings: Arden at level 100 after the third, with eleven of the constellation's
 /// twelve stars lit, the three star stones the twelfth takes and one awakening crystal, the fifth stage's first star.
 /// </summary>
 public class AwakeningTests : IClassFixture<AwakeningTests.Awakened>

@@ -5,7 +5,7 @@ using System.Text.RegularExpressions;
 using Xunit;
 
 /// <summary>
-/// The world and combat on the start map (jobs 7-11): moving, the map window, a skill on a monster, auto-fight and
+/// The world and combat on the start map: moving, the map window, a skill on a monster, auto-fight and
 /// the skill window. The server log is read from where a test starts, since the tests share the map's monsters.
 /// </summary>
 public class CombatTests : IClassFixture<CombatTests.Armed>
@@ -133,7 +133,7 @@ public class CombatTests : IClassFixture<CombatTests.Armed>
     }
 }
 
-/// <summary>The talents (job 11) of a level-12 role, whose talent tab (open from level 10) gives it three points: a point goes in,
+/// <summary>The talents of a level-12 role, whose talent tab (open from level 10) gives it three points: a point goes in,
 /// and the talent and the points left are there after logging in again; in a game of its own, as it logs in twice.</summary>
 public class TalentTests
 {
@@ -169,7 +169,7 @@ public class TalentTests
     }
 }
 
-/// <summary>The potion drunk at low hit points (job 41): Arden at 20 of 1000 with five potions, below the offline settings' 80
+/// <summary>The potion drunk at low hit points: Arden at 20 of 1000 with five potions, below the offline settings' 80
 /// percent, drinks one every few seconds (OtherSetting's AutoHP row, +200 each) until above it; in a game of its own, as it heals.</summary>
 public class LowHpTests : IClassFixture<LowHpTests.Wounded>
 {
@@ -200,7 +200,7 @@ public class LowHpTests : IClassFixture<LowHpTests.Wounded>
     }
 }
 
-/// <summary>The world map's teleport (job 8), for a role of the level map 2 wants; in its own game, as it leaves the start map.</summary>
+/// <summary>The world map's teleport, for a role of the level map 2 wants; in its own game, as it leaves the start map.</summary>
 public class TravelTests : IClassFixture<TravelTests.Grown>
 {
     /// <summary>Arden at level 10.</summary>
@@ -230,9 +230,9 @@ public class TravelTests : IClassFixture<TravelTests.Grown>
     }
 }
 
-/// <summary>Arden at level 22, past the levels of the first tables: the offline hang-up (job 10) after an hour away, beyond map 1's
+/// <summary>Arden at level 22, past the levels of the first tables: the offline hang-up after an hour away, beyond map 1's
 /// monsters (MonsterInMap levels 1-5, 3-8), the offline experience of that hour (150 gold for its gold claim), and the become-stronger
-/// grades (job 20, StrongerDetail a row a level).</summary>
+/// grades (StrongerDetail a row a level).</summary>
 public class LevelTwentyTwoTests : IClassFixture<LevelTwentyTwoTests.Away>
 {
     public class Away : World
@@ -292,7 +292,7 @@ public class LevelTwentyTwoTests : IClassFixture<LevelTwentyTwoTests.Away>
     }
 }
 
-/// <summary>PK mode (job 12) and the weapon skills want (job 9), between two level-10 roles: Arden wears a sword, Bryn nothing.</summary>
+/// <summary>PK mode and the weapon skills want, between two level-10 roles: Arden wears a sword, Bryn nothing.</summary>
 public class PkTests : IClassFixture<PkTests.Two>
 {
     public class Two : World

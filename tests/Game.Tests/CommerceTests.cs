@@ -1,6 +1,6 @@
 using Xunit;
 
-/// <summary>Commerce and billing (jobs 53-57): the game shop, the recharge window, the lottery and the auction house;
+/// <summary>Commerce and billing: the game shop, the recharge window, the lottery and the auction house;
 /// each main action is stored by the server, and what the player lacks or gets wrong gets the client's tip.</summary>
 public class CommerceTests : IClassFixture<CommerceTests.Customer>
 {
@@ -188,7 +188,7 @@ public class CommerceTests : IClassFixture<CommerceTests.Customer>
     }
 }
 
-/// <summary>The VIP card (job 55), in its own world: the gems it spends would reach the commerce world's spending tiers.</summary>
+/// <summary>The VIP card, in its own world: the gems it spends would reach the commerce world's spending tiers.</summary>
 public class VipCardTests : IClassFixture<VipCardTests.Buyer>
 {
     /// <summary>Arden with 150 gems: never a month card (300), a week card (100).</summary>

@@ -2,7 +2,7 @@ using System.Linq;
 using Xunit;
 
 /// <summary>
-/// The growth systems paid in their own currencies (jobs 29-32, 34, 35, 37): each window opens from its button, its
+/// The growth systems paid in their own currencies: each window opens from its button, its
 /// main action is stored by the server, and the cost it can't pay gets the client's tip.
 /// </summary>
 public class GrowthTests : IClassFixture<GrowthTests.Grown>
@@ -130,7 +130,7 @@ public class GrowthTests : IClassFixture<GrowthTests.Grown>
     }
 }
 
-/// <summary>The beasts' full gear bag (job 37): its corner tip, whose button opens the strengthen tab of the assisting beast over the pieces.</summary>
+/// <summary>The beasts' full gear bag: its corner tip, whose button opens the strengthen tab of the assisting beast over the pieces.</summary>
 public class BeastBagTests : IClassFixture<BeastBagTests.Full>
 {
     /// <summary>Arden with beast 1 assisting and the 84 pieces of gear that fill its bag, of two kinds.</summary>
@@ -160,7 +160,7 @@ public class BeastBagTests : IClassFixture<BeastBagTests.Full>
     }
 }
 
-/// <summary>Demon-spirit compose and split (job 35), on spirits of their own: the other spirit test decomposes the growth fixture's.</summary>
+/// <summary>Demon-spirit compose and split, on spirits of their own: the other spirit test decomposes the growth fixture's.</summary>
 public class SpiritComposeTests : IClassFixture<SpiritComposeTests.Materials>
 {
     /// <summary>Arden with the two spirits of the first recipe and its 30 spirit stones, no more.</summary>

@@ -1,6 +1,6 @@
 using Xunit;
 
-/// <summary>The guild between two players (job 48): made, applied to, accepted, its notice changed, disbanded.</summary>
+/// <summary>The guild between two players: made, applied to, accepted, its notice changed, disbanded.</summary>
 public class GuildTests : IClassFixture<GuildTests.Two>
 {
     /// <summary>Arden at level 10 with the gold a guild costs, and Bryn, both in the map.</summary>
@@ -58,7 +58,7 @@ public class GuildTests : IClassFixture<GuildTests.Two>
     }
 }
 
-/// <summary>The guild's HQ, offerings, boss and war windows on a seeded guild (jobs 49-51).</summary>
+/// <summary>The guild's HQ, offerings, boss and war windows on a seeded guild.</summary>
 public class GuildHallTests : IClassFixture<GuildHallTests.Seeded>
 {
     /// <summary>Arden, with a sword and a guild blade (for the depot) in the bag, leads the Lions (funds 1500, one territory, boss scores, 160 of them in the guild's last boss fight, on a past day, unclaimed) with 150 contribution; Cato, of no account, leads the Wolves, which take everyone; Bryn has no guild.</summary>

@@ -1,7 +1,7 @@
 using System;
 using Xunit;
 
-/// <summary>Dungeons, matchmaking, the sealed battlefield, the level seal and the world bosses (jobs 63-64, 66-68); only the
+/// <summary>Dungeons, matchmaking, the sealed battlefield, the level seal and the world bosses; only the
 /// matchmaking fixture's roles go into a room (and come back), since a room's entry would use up the Caves entry the sweep needs.</summary>
 public class InstanceTests : IClassFixture<InstanceTests.Stocked>, IClassFixture<InstanceTests.Matched>
 {
@@ -170,7 +170,7 @@ public class InstanceTests : IClassFixture<InstanceTests.Stocked>, IClassFixture
     }
 }
 
-/// <summary>A VIP's dungeon extras (job 63): the Caves' daily reward, a bought entry and the cooldown, for a role whose free entries are used.</summary>
+/// <summary>A VIP's dungeon extras: the Caves' daily reward, a bought entry and the cooldown, for a role whose free entries are used.</summary>
 public class DungeonVipTests : IClassFixture<DungeonVipTests.Vip>, IClassFixture<DungeonVipTests.Spent>
 {
     /// <summary>Arden at VIP 1 (one entry to buy a day) with 200 gems, both free Caves entries used, a clear today and the

@@ -2,7 +2,7 @@ using System.Text.RegularExpressions;
 using Xunit;
 
 /// <summary>
-/// Items and equipment (jobs 38-41): the bag, strengthening a worn piece, composing a gem and the health reserve; each
+/// Items and equipment: the bag, strengthening a worn piece, composing a gem and the health reserve; each
 /// main action is stored by the server and shows in the client, and what the player lacks gets the client's tip.
 /// </summary>
 public class ItemsTests : IClassFixture<ItemsTests.Stocked>

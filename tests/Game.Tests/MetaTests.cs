@@ -1,6 +1,6 @@
 using Xunit;
 
-/// <summary>Settings and the safety lock, achievements, rankings and the notice board (jobs 73-76).</summary>
+/// <summary>Settings and the safety lock, achievements, rankings and the notice board.</summary>
 public class MetaTests : IClassFixture<MetaTests.Powered>
 {
     /// <summary>Arden with some power and gold, which achievements and rankings count.</summary>
@@ -93,7 +93,7 @@ public class MetaTests : IClassFixture<MetaTests.Powered>
     }
 }
 
-/// <summary>The rating prompt (job 76): a level-100 role enters with AppConfig's switch 44 on, in a game of its own as the switch
+/// <summary>The rating prompt: a level-100 role enters with AppConfig's switch 44 on, in a game of its own as the switch
 /// is set in its data before the player starts (the shipped AppConfig leaves it off); it rates, and logs in again without the prompt.</summary>
 public class RatingPromptTests
 {

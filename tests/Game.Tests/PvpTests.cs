@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using Xunit;
 
-/// <summary>The ranked arena (job 69): its rank from the store, a fight against the other role, the day's last challenge.</summary>
+/// <summary>The ranked arena: its rank from the store, a fight against the other role, the day's last challenge.</summary>
 public class PvpArenaTests : IClassFixture<PvpArenaTests.Armed>
 {
     /// <summary>Arden (power 500) with a worn sword and one challenge left today; Bryn (power 300, score 10) in the store.</summary>
@@ -39,7 +39,7 @@ public class PvpArenaTests : IClassFixture<PvpArenaTests.Armed>
     }
 }
 
-/// <summary>The cross-server battlefield's honour rewards (job 72): the seeded honour, a reward into the bag, one with no room.</summary>
+/// <summary>The cross-server battlefield's honour rewards: the seeded honour, a reward into the bag, one with no room.</summary>
 public class PvpHonourTests : IClassFixture<PvpHonourTests.Honoured>
 {
     /// <summary>Arden with 350 honour (both targets reached) and 39 wolf fangs in the 40-slot bag (the first reward's potions take the last slot).</summary>
@@ -76,7 +76,7 @@ public class PvpHonourTests : IClassFixture<PvpHonourTests.Honoured>
     }
 }
 
-/// <summary>The battlefield between two players (job 71): both sign up for the duel field, enter, and the stronger wins.</summary>
+/// <summary>The battlefield between two players: both sign up for the duel field, enter, and the stronger wins.</summary>
 public class PvpBattlefieldTests : IClassFixture<PvpBattlefieldTests.Two>
 {
     /// <summary>Arden (power 500) and Bryn (power 300), both in the map.</summary>
@@ -118,7 +118,7 @@ public class PvpBattlefieldTests : IClassFixture<PvpBattlefieldTests.Two>
     }
 }
 
-/// <summary>The team arena (job 70): both sign up, the match info window, both enter the arena's map, the stronger side wins.</summary>
+/// <summary>The team arena: both sign up, the match info window, both enter the arena's map, the stronger side wins.</summary>
 public class PvpTeamArenaTests : IClassFixture<PvpTeamArenaTests.Two>
 {
     /// <summary>Arden (power 500) and Bryn (power 300), both in the map.</summary>
@@ -168,7 +168,7 @@ public class PvpTeamArenaTests : IClassFixture<PvpTeamArenaTests.Two>
     }
 }
 
-/// <summary>The cross-server battlefield's battle between two players (job 72): both ask for a match, fight on its map, and the stronger wins.</summary>
+/// <summary>The cross-server battlefield's battle between two players: both ask for a match, fight on its map, and the stronger wins.</summary>
 public class PvpKfBattleTests : IClassFixture<PvpKfBattleTests.Two>
 {
     /// <summary>Arden (power 500) and Bryn (power 300), both in the map.</summary>

@@ -24,7 +24,7 @@ static class QuestPaths
     }
 }
 
-/// <summary>The quest chain (job 13): a new role takes the first quest from the tracker and hands it in for its reward.</summary>
+/// <summary>The quest chain: a new role takes the first quest from the tracker and hands it in for its reward.</summary>
 public class QuestTests : IClassFixture<World>
 {
     readonly World world;
@@ -60,7 +60,7 @@ public class QuestTests : IClassFixture<World>
     }
 }
 
-/// <summary>The tutorial and the coming feature (job 18): the guide after the first quest, the preview's reward once reached.</summary>
+/// <summary>The tutorial and the coming feature: the guide after the first quest, the preview's reward once reached.</summary>
 public class TutorialTests : IClassFixture<World>
 {
     const string Preview = "_UIRoot/Center/UINewFunction";
@@ -94,7 +94,7 @@ public class TutorialTests : IClassFixture<World>
     }
 }
 
-/// <summary>The Village Chief's boards (jobs 14, 16): the bounty's stars and the treasure hunt.</summary>
+/// <summary>The Village Chief's boards: the bounty's stars and the treasure hunt.</summary>
 public class VillageChiefTests : IClassFixture<VillageChiefTests.Seeded>
 {
     /// <summary>Arden at level 22 by the Village Chief, the first two quests handed in and its feature claimed, a one-star
@@ -170,7 +170,7 @@ public class VillageChiefTests : IClassFixture<VillageChiefTests.Seeded>
     }
 }
 
-/// <summary>The escort (job 17): the Blacksmith's cart window, a refresh of the cart, the start (the day's one escort used and handed in on an earlier day), the hand-in at the Village Chief and the window again with the reset cart.</summary>
+/// <summary>The escort: the Blacksmith's cart window, a refresh of the cart, the start (the day's one escort used and handed in on an earlier day), the hand-in at the Village Chief and the window again with the reset cart.</summary>
 public class EscortTests : IClassFixture<EscortTests.AtTheBlacksmith>
 {
     /// <summary>A new Arden standing by the Blacksmith, without gems, whose escort of the day went on 1 January 2020.</summary>
@@ -212,7 +212,7 @@ public class EscortTests : IClassFixture<EscortTests.AtTheBlacksmith>
     }
 }
 
-/// <summary>Adventures (job 15): handing in the kill-and-return quest opens the adventure cards.</summary>
+/// <summary>Adventures: handing in the kill-and-return quest opens the adventure cards.</summary>
 public class AdventureTests : IClassFixture<AdventureTests.WolvesSlain>
 {
     /// <summary>Arden by the Village Chief with both grey wolves of the second quest slain, the first quest handed in.</summary>
@@ -248,7 +248,7 @@ public class AdventureTests : IClassFixture<AdventureTests.WolvesSlain>
     }
 }
 
-/// <summary>The Village Chief's talk window (job 13) for a role with six choices there: the server sends the window's five.</summary>
+/// <summary>The Village Chief's talk window for a role with six choices there: the server sends the window's five.</summary>
 public class NpcTalkTests : IClassFixture<NpcTalkTests.SixChoices>
 {
     /// <summary>Arden at level 5 by the Village Chief, the first quest handed in, the escort running (he is its end) and adventure 1 under way.</summary>

@@ -1,6 +1,6 @@
 using Xunit;
 
-/// <summary>Chat, friends, the block list, mail, invitation codes and red packets between two players in the world (jobs 42-45, 47), and inspecting the other (job 21).</summary>
+/// <summary>Chat, friends, the block list, mail, invitation codes and red packets between two players in the world, and inspecting the other.</summary>
 public class SocialTests : IClassFixture<SocialTests.Two>
 {
     /// <summary>Arden (power 120, a one-slot bag, two mails carrying potions and one wolf fangs, and Cara, on a third account, long offline, as a friend) and Bryn (VIP time, 500 gems, a mail without attachment), both in the map and in the guild Lions.</summary>
@@ -173,7 +173,7 @@ public class SocialTests : IClassFixture<SocialTests.Two>
     }
 }
 
-/// <summary>The chat speaker (job 42): in a game of its own, as it needs a role of the speaker's level with gems of its own.</summary>
+/// <summary>The chat speaker: in a game of its own, as it needs a role of the speaker's level with gems of its own.</summary>
 public class SpeakerTests : IClassFixture<SpeakerTests.Loud>
 {
     /// <summary>Arden at level 10 (OtherSetting ChatSpeaker's LevelLimit), with its first feature claimed (no guide over the prompt) and 15 gems: one speaker line at NoGoodConfig's 10.</summary>

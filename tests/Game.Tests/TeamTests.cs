@@ -1,7 +1,7 @@
 using Xunit;
 
-/// <summary>A team between two friends (job 46): made, an invitation accepted, both in the panel, one leaves; joined through the
-/// recommended list; and the friend menu's power comparison (job 43).</summary>
+/// <summary>A team between two friends: made, an invitation accepted, both in the panel, one leaves; joined through the
+/// recommended list; and the friend menu's power comparison.</summary>
 public class TeamTests : IClassFixture<TeamTests.Friends>
 {
     /// <summary>Arden and Bryn, friends, both in the map.</summary>

@@ -1,6 +1,6 @@
 using Xunit;
 
-/// <summary>The quiz (job 61) at its time: the server's clock (its --clock) at 12:05 UTC, five minutes into the quiz's
+/// <summary>The quiz at its time: the server's clock (its --clock) at 12:05 UTC, five minutes into the quiz's
 /// 12:00 run (activities.xml activity 13).</summary>
 public class QuizTests : IClassFixture<QuizTests.AtNoon>
 {
@@ -37,7 +37,7 @@ public class QuizTests : IClassFixture<QuizTests.AtNoon>
     }
 }
 
-/// <summary>The magic portal (job 62) at its time: the server's clock at Wednesday 16 December 2026, 19:00:30 UTC, in
+/// <summary>The magic portal at its time: the server's clock at Wednesday 16 December 2026, 19:00:30 UTC, in
 /// the portal's Wednesday 19:00 run (activities.xml activity 21).</summary>
 public class MagicPortalTests : IClassFixture<MagicPortalTests.OnWednesday>
 {
@@ -66,7 +66,7 @@ public class MagicPortalTests : IClassFixture<MagicPortalTests.OnWednesday>
     }
 }
 
-/// <summary>The guild league (job 52) in its week: the server's clock at Tuesday 15 December 2026, 10:00 UTC, in its
+/// <summary>The guild league in its week: the server's clock at Tuesday 15 December 2026, 10:00 UTC, in its
 /// sign-up days (leaguewar.xml). Arden, level 10, leads the Lions; Bryn leads the Wolves.</summary>
 public class GuildLeagueTests : IClassFixture<GuildLeagueTests.OnTuesday>
 {

@@ -1,6 +1,6 @@
 using Xunit;
 
-/// <summary>The thousand-floor tower (job 65), in its own game, as it takes the role onto the tower's map and back.</summary>
+/// <summary>The thousand-floor tower, in its own game, as it takes the role onto the tower's map and back.</summary>
 public class TowerTests : IClassFixture<TowerTests.Armed>
 {
     /// <summary>Arden wearing a sword, at the tower's first floor.</summary>

@@ -1,7 +1,7 @@
 using System;
 using Xunit;
 
-/// <summary>The welfare hub, the newbie events and the activity calendar (jobs 58-60), with the server's clock at
+/// <summary>The welfare hub, the newbie events and the activity calendar, with the server's clock at
 /// 15:00 UTC of the fixture's day, outside the quiz's times (12:00 and 20:00 UTC for 30 minutes; the quiz and the timed world events at
 /// their times are in TimedEventTests).</summary>
 public class WelfareTests : IClassFixture<WelfareTests.Newcomer>
