@@ -270,7 +270,7 @@ namespace ServerStandIn
         /// <summary>The cross-server battlefield's wins of day KfDay and the daily goals claimed that day (Systems/KfBattle.cs).</summary>
         public int KfDayWins { get; set; }
         public List<int> KfDayTargets { get; set; } = new List<int>();
-        /// <summary>Character growth (issue 26): the medals (Systems/Medal.cs), the accessory bag and the accessories worn, by EQUIP_PeiShiPOS slot (Systems/Ornament.cs).</summary>
+        /// <summary>Character growth: the medals (Systems/Medal.cs), the accessory bag and the accessories worn, by EQUIP_PeiShiPOS slot (Systems/Ornament.cs).</summary>
         public List<MedalRecord> Medals { get; set; } = new List<MedalRecord>();
         public List<ItemRecord> OrnamentBag { get; set; } = new List<ItemRecord>();
         public List<ItemRecord> Ornaments { get; set; } = new List<ItemRecord>();

@@ -1,4 +1,4 @@
-// Stand-in for the game's server: the activity calendar's daily vitality and missed-reward retrieval, the spirit (神格) level (jobs.md 60), the quiz (61) and the timed world events (62).
+// Stand-in for the game's server: the activity calendar's daily vitality and missed-reward retrieval, the spirit (神格) level, the quiz and the timed world events.
 using System;
 using System.Collections.Generic;
 using System.Linq;

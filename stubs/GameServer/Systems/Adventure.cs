@@ -1,4 +1,4 @@
-// Stand-in for the game's server: adventures (jobs.md 15): the adventure list, starting an adventure at its NPC, the cohesion and stars its quests bring, and the star rewards.
+// Stand-in for the game's server: adventures: the adventure list, starting an adventure at its NPC, the cohesion and stars its quests bring, and the star rewards.
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;

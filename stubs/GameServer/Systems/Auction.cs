@@ -1,4 +1,4 @@
-// Stand-in for the game's server: the auction house (MSGC2S_AUCTION, 21/26), answered with MSGS2C_AUCTION (20/26) as NetManager.OnAuctionMsg reads it (jobs.md 54).
+// Stand-in for the game's server: the auction house (MSGC2S_AUCTION, 21/26), answered with MSGS2C_AUCTION (20/26) as NetManager.OnAuctionMsg reads it.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -7,7 +7,7 @@ using System.Xml.Linq;
 namespace ServerStandIn
 {
     /// <summary>
-    /// Auto-fight (jobs.md 10). Auto-fight itself is the client's (Player.AutoFightAI picks the
+    /// Auto-fight. Auto-fight itself is the client's (Player.AutoFightAI picks the
     /// nearest monster and uses the skills, which Combat answers); the offline play settings are
     /// the settings window's. The server keeps when a role leaves (LeftAt) and, when it has loaded
     /// its map again (so that the summary's window outlives the scene load), settles the time away

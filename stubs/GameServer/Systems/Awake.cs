@@ -1,4 +1,4 @@
-// Stand-in for the game's server: the job awakening (job 22: UIAwakeSystem), taking a stage's quest and finishing a stage with gems.
+// Stand-in for the game's server: the job awakening (UIAwakeSystem), taking a stage's quest and finishing a stage with gems.
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;

@@ -1,4 +1,4 @@
-// Stand-in for the game's server: the bag's item handling (jobs.md 38): use, sell, depot, decompose, expand; the bag and money changes the other item systems share.
+// Stand-in for the game's server: the bag's item handling: use, sell, depot, decompose, expand; the bag and money changes the other item systems share.
 using System;
 using System.Collections.Generic;
 using System.Linq;

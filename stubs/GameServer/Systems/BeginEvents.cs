@@ -1,4 +1,4 @@
-// Stand-in for the game's server: the new-server gift and the new-player gifts (jobs.md 59, new-server and newbie events).
+// Stand-in for the game's server: the new-server gift and the new-player gifts (new-server and newbie events).
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Stand-in for the game's server: the bosses' state, following them, going to their map and the damage rank there (jobs.md 68, world, personal and cross-server bosses).
+// Stand-in for the game's server: the bosses' state, following them, going to their map and the damage rank there (world, personal and cross-server bosses).
 using System;
 using System.Collections.Generic;
 using System.Linq;

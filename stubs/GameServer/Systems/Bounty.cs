@@ -1,4 +1,4 @@
-// Stand-in for the game's server: the bounty board (jobs.md 14): the running bounty's detail, its star refreshes, finishing it for gems and claiming it.
+// Stand-in for the game's server: the bounty board: the running bounty's detail, its star refreshes, finishing it for gems and claiming it.
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;

@@ -1,4 +1,4 @@
-// Stand-in for the game's server: the escort (jobs.md 17): the escort window the cart NPC opens, a cart's grade refresh, starting an escort (its quest and its cart), finding the cart, the pay at the end and the way back to the escort's NPC.
+// Stand-in for the game's server: the escort: the escort window the cart NPC opens, a cart's grade refresh, starting an escort (its quest and its cart), finding the cart, the pay at the end and the way back to the escort's NPC.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -16,7 +16,7 @@ namespace ServerStandIn
     }
 
     /// <summary>
-    /// Combat (jobs.md 9). A skill use (MSGC2S_USESKILL, 21/54 type 1) of a skill the role knows is
+    /// Combat. A skill use (MSGC2S_USESKILL, 21/54 type 1) of a skill the role knows is
     /// answered with its cast (MSGS2C_BEGINSKILL, 20/53 type 1 → OnSkillUsed). A skill level's
     /// hurt (SUFFER_RESULT/SKILLRESULT_HURT AtkAddValue of the skill table) takes that many hit
     /// points from the monster it names (MSGS2C_SKILLHURTRESULT, 20/53 type 2 → OnMsgSkillHurt);

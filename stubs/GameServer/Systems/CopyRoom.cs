@@ -1,4 +1,4 @@
-// Stand-in for the game's server: the dungeon rooms (jobs.md 63): a run of a room, its result, the sweep; moving a role onto an instance map and back; goods into and out of the bag.
+// Stand-in for the game's server: the dungeon rooms: a run of a room, its result, the sweep; moving a role onto an instance map and back; goods into and out of the bag.
 using System;
 using System.Collections.Generic;
 using System.Globalization;

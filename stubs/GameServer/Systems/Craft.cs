@@ -1,4 +1,4 @@
-// Stand-in for the game's server: crafting (jobs.md 40): composing goods from the compose table's recipes, splitting a piece into its split table's goods.
+// Stand-in for the game's server: crafting: composing goods from the compose table's recipes, splitting a piece into its split table's goods.
 using System;
 using System.Collections.Generic;
 using System.Linq;

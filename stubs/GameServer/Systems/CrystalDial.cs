@@ -1,4 +1,4 @@
-// Stand-in for the game's server: the crystal dial of the recharge-activity window (jobs.md 56, UICrystalDial).
+// Stand-in for the game's server: the crystal dial of the recharge-activity window (UICrystalDial).
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;

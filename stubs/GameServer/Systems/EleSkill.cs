@@ -1,4 +1,4 @@
-// Stand-in for the game's server: the elemental skills and their runes (21/135, job 11: UISkill's elemental tab UIYsSkill), from the client's EleSkill table.
+// Stand-in for the game's server: the elemental skills and their runes (21/135, UISkill's elemental tab UIYsSkill), from the client's EleSkill table.
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;

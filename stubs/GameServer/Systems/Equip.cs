@@ -1,4 +1,4 @@
-// Stand-in for the game's server: wearing equipment and its enhancement (jobs.md 39): equip, unequip, strengthen, inlay, polish, suit, refine, mastery, inherit.
+// Stand-in for the game's server: wearing equipment and its enhancement: equip, unequip, strengthen, inlay, polish, suit, refine, mastery, inherit.
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;

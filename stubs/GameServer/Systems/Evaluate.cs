@@ -1,4 +1,4 @@
-// Stand-in for the game's server: the rating and like prompts' answer (jobs.md 76, UIFiveStar, UIFBDianZan).
+// Stand-in for the game's server: the rating and like prompts' answer (UIFiveStar, UIFBDianZan).
 using System.Collections.Generic;
 
 namespace ServerStandIn

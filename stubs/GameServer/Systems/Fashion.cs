@@ -1,4 +1,4 @@
-// Stand-in for the game's server: the role's fashion (job 25: UIRoleFashion), the pieces it owns and wears.
+// Stand-in for the game's server: the role's fashion (UIRoleFashion), the pieces it owns and wears.
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;

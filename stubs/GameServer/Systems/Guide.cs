@@ -1,4 +1,4 @@
-// Stand-in for the game's server: the tutorial's guide ranges asked for on entering a map and the coming features a role claims (jobs.md 18, tutorial and feature unlock).
+// Stand-in for the game's server: the tutorial's guide ranges asked for on entering a map and the coming features a role claims (tutorial and feature unlock).
 using System;
 using System.Collections.Generic;
 using System.IO;

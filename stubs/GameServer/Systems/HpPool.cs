@@ -1,4 +1,4 @@
-// Stand-in for the game's server: the health reserve (jobs.md 41): buying its refill potions, filling it, the threshold at which it refills hit points.
+// Stand-in for the game's server: the health reserve: buying its refill potions, filling it, the threshold at which it refills hit points.
 using System;
 using System.Collections.Generic;
 using System.Linq;

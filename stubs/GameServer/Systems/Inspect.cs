@@ -1,4 +1,4 @@
-// Stand-in for the game's server: inspecting another player (job 21: UIOtherInfo via MSGC2S_PLAYER_INFO).
+// Stand-in for the game's server: inspecting another player (UIOtherInfo via MSGC2S_PLAYER_INFO).
 using System.Collections.Generic;
 using System.Linq;
 

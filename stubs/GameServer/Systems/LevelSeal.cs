@@ -1,4 +1,4 @@
-// Stand-in for the game's server: the level seal (等级封印), the server's level cap and the countdown to its lifting (jobs.md 67).
+// Stand-in for the game's server: the level seal (等级封印), the server's level cap and the countdown to its lifting.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

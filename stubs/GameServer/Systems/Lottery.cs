@@ -1,4 +1,4 @@
-// Stand-in for the game's server: the treasure draw (MSGC2S_MISC_LOTTERY, 21/77 type 23) and its record (type 45; jobs.md 57).
+// Stand-in for the game's server: the treasure draw (MSGC2S_MISC_LOTTERY, 21/77 type 23) and its record (type 45).
 using System;
 using System.Collections.Generic;
 using System.Linq;

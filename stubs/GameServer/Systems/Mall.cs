@@ -1,4 +1,4 @@
-// Stand-in for the game's server: the gem mall (MSGC2S_MALL, 21/97; jobs.md 53), answered with MSGS2C_MALL (20/S2C_MALL) as NetManager.OnMall reads it.
+// Stand-in for the game's server: the gem mall (MSGC2S_MALL, 21/97), answered with MSGS2C_MALL (20/S2C_MALL) as NetManager.OnMall reads it.
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;

@@ -6,7 +6,7 @@ using System.Xml.Linq;
 namespace ServerStandIn
 {
     /// <summary>
-    /// Map travel (jobs.md 8). The map window asks for its map's lines (MSGC2S_QUESTSWITCH, a move
+    /// Map travel. The map window asks for its map's lines (MSGC2S_QUESTSWITCH, a move
     /// message, 21/4 type 10, handed on by Move) and gets them (MSGS2C_SWITCHINFO, 20/4 type 13 →
     /// NetManager.OnGetLineInfo → UIMap.SetFLineData): a line is a region of the map, and the
     /// stand-in keeps one region a map (its id the map id, MapDefaults), so one line. The world

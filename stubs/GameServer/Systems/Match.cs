@@ -1,4 +1,4 @@
-// Stand-in for the game's server: matching roles for a dungeon room (jobs.md 63-64): the queue, the match and going in.
+// Stand-in for the game's server: matching roles for a dungeon room: the queue, the match and going in.
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;

@@ -1,4 +1,4 @@
-// Stand-in for the game's server: the medals (job 24: UIMedal), activated and levelled with goods.
+// Stand-in for the game's server: the medals (UIMedal), activated and levelled with goods.
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;

@@ -7,7 +7,7 @@ using System.Linq;
 namespace ServerStandIn
 {
     /// <summary>
-    /// Movement (jobs.md 7). The client's move messages (MSGC2S_NEWMOVE, family 21/4, its byType
+    /// Movement. The client's move messages (MSGC2S_NEWMOVE, family 21/4, its byType
     /// after the u64 game time: 1 a move by the joystick from a place, 2 the stop at a place, 6 a
     /// step of a walk to a point, from a place towards the next corner) tell where the role is;
     /// the server keeps that place on the role (X, Z), which the player data and the region-enter

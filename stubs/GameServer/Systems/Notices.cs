@@ -1,4 +1,4 @@
-// Stand-in for the game's server: the feature switches the client asks for (jobs.md 76, NetManager.OnSwich).
+// Stand-in for the game's server: the feature switches the client asks for (NetManager.OnSwich).
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;

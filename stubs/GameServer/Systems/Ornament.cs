@@ -1,4 +1,4 @@
-// Stand-in for the game's server: accessories (job 36: the bag's accessory tab UIPeiShi), worn and taken off.
+// Stand-in for the game's server: accessories (the bag's accessory tab UIPeiShi), worn and taken off.
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;

@@ -1,4 +1,4 @@
-// Stand-in for the game's server: the paid events (jobs.md 56): the recharge and spending milestones (window UIRecActives), the paid level fund of the recharge-activity window, the flash sale, the prize wheel and the group buy (Setup/paidevents.xml).
+// Stand-in for the game's server: the paid events: the recharge and spending milestones (window UIRecActives), the paid level fund of the recharge-activity window, the flash sale, the prize wheel and the group buy (Setup/paidevents.xml).
 using System;
 using System.Collections.Generic;
 using System.IO;

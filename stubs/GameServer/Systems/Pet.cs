@@ -1,4 +1,4 @@
-// Stand-in for the game's server: the genie companion (job 28: UIGenie), its level, forms and essence.
+// Stand-in for the game's server: the genie companion (UIGenie), its level, forms and essence.
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;

@@ -5,7 +5,7 @@ using System.Linq;
 namespace ServerStandIn
 {
     /// <summary>
-    /// PK mode (jobs.md 12). UIPKState's choice (MSGC2S_PKDATA_SETPKSTATE, 21/10 type 1: 0 peace,
+    /// PK mode. UIPKState's choice (MSGC2S_PKDATA_SETPKSTATE, 21/10 type 1: 0 peace,
     /// 3 free, 4 guild, 5 good and evil, EPKState) is kept on the role and answered to it and to the
     /// roles on its map (MSGS2C_PKDATA_SETPKSTATE, 20/11 type 1 → NetManager.OnSetPKState: the PK
     /// icon of UITopLeft and the attack rule of the client, UIManager.PlayerCanAttactByMain). The

@@ -1,4 +1,4 @@
-// Stand-in for the game's server: the character sheet's attributes and free points (job 20: UIRoleProperty, UIRolePropertyAdd).
+// Stand-in for the game's server: the character sheet's attributes and free points (UIRoleProperty, UIRolePropertyAdd).
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -1,4 +1,4 @@
-// Stand-in for the game's server: quests and NPC talk (jobs.md 13): the NPC quest list, an NPC's talk window, accepting, progress and handing in, from the server's quest table.
+// Stand-in for the game's server: quests and NPC talk: the NPC quest list, an NPC's talk window, accepting, progress and handing in, from the server's quest table.
 using System;
 using System.Collections.Generic;
 using System.Linq;

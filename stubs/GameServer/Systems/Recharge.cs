@@ -1,4 +1,4 @@
-// Stand-in for the game's server: recharge orders, the month card and the level fund (jobs.md 55, recharge and VIP).
+// Stand-in for the game's server: recharge orders, the month card and the level fund (recharge and VIP).
 using System;
 using System.Collections.Generic;
 using System.Linq;

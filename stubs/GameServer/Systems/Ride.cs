@@ -1,4 +1,4 @@
-// Stand-in for the game's server: the mount (job 26: UIRideSystem, its level and experience, riding, its looks, skins and souls).
+// Stand-in for the game's server: the mount (UIRideSystem, its level and experience, riding, its looks, skins and souls).
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;

@@ -1,4 +1,4 @@
-// Stand-in for the game's server: the sealed spirits (封灵) of UIDevilSealed: which are open, raising one and putting one in use (jobs.md 66).
+// Stand-in for the game's server: the sealed spirits (封灵) of UIDevilSealed: which are open, raising one and putting one in use.
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;

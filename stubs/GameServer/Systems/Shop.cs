@@ -1,4 +1,4 @@
-// Stand-in for the game's server: the shops (MSGC2S_SHOPOPEN, MSGC2S_SHOPBUY; jobs.md 53), buying an item past its time again (MSGC2S_MISC_GOODS_REBUY) and the commerce systems' setup (Setup/commerce.xml).
+// Stand-in for the game's server: the shops (MSGC2S_SHOPOPEN, MSGC2S_SHOPBUY), buying an item past its time again (MSGC2S_MISC_GOODS_REBUY) and the commerce systems' setup (Setup/commerce.xml).
 using System;
 using System.Collections.Generic;
 using System.IO;

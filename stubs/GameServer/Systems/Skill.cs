@@ -13,7 +13,7 @@ namespace ServerStandIn
     }
 
     /// <summary>
-    /// Skills (jobs.md 11). The client's skill table (skill.xml, SkillConfig) lists each
+    /// Skills. The client's skill table (skill.xml, SkillConfig) lists each
     /// occupation's skills (SkillOcc) with their levels; a role knows every skill of its occupation
     /// whose level 1 its level allows (LevelLimit): on entering a map the server adds the ones it
     /// does not know yet (MSGS2C_PLAYERADDSKILL, 20/1 type 35) and puts them on free hot keys, the

@@ -1,4 +1,4 @@
-// Stand-in for the game's server: the talents (21/122, job 11: UISkill's talent tab UIMySkillTalent), from the client's talentskillconfig table.
+// Stand-in for the game's server: the talents (21/122, UISkill's talent tab UIMySkillTalent), from the client's talentskillconfig table.
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;

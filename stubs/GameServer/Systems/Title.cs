@@ -1,4 +1,4 @@
-// Stand-in for the game's server: the role's titles (job 23: UITitleSystem), which it owns and which it uses and shows.
+// Stand-in for the game's server: the role's titles (UITitleSystem), which it owns and which it uses and shows.
 using System.Collections.Generic;
 
 namespace ServerStandIn

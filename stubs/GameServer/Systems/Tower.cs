@@ -1,4 +1,4 @@
-// Stand-in for the game's server: the thousand-floor tower (千重楼): the role's floor, going in, a floor's result and the next floor (jobs.md 65).
+// Stand-in for the game's server: the thousand-floor tower (千重楼): the role's floor, going in, a floor's result and the next floor.
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;

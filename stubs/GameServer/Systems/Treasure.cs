@@ -1,4 +1,4 @@
-// Stand-in for the game's server: the ancient treasure hunt (jobs.md 16): the four treasures, refreshing them, starting a hunt, its pay and the final reward.
+// Stand-in for the game's server: the ancient treasure hunt: the four treasures, refreshing them, starting a hunt, its pay and the final reward.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Stand-in for the game's server: the welfare hub (jobs.md 58): month sign-in, level rewards, online-time rewards, seven-day targets, gift codes.
+// Stand-in for the game's server: the welfare hub: month sign-in, level rewards, online-time rewards, seven-day targets, gift codes.
 using System;
 using System.Collections.Generic;
 using System.Linq;

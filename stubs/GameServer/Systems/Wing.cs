@@ -1,4 +1,4 @@
-// Stand-in for the game's server: the wings (job 27: UIWingMake, UIWingRefine, UIWingSystemUpgrade and its souls UIWingSystemJP, UIWingSystemJL).
+// Stand-in for the game's server: the wings (UIWingMake, UIWingRefine, UIWingSystemUpgrade and its souls UIWingSystemJP, UIWingSystemJL).
 using System;
 using System.Collections.Generic;
 using System.Linq;
