@@ -1561,16 +1561,16 @@ public class UILeft_new : UIWindow
 				Quest quest = showList[i];
 				if (quest != null)
 				{
-					string text = UnitySingleton<DataManager>.Instance.GetString(quest.m_nQuestName);
-					string text2 = string.Empty;
-					string text3 = string.Empty;
-					string text4 = string.Empty;
-					string text5 = string.Empty;
+					string questTitle = UnitySingleton<DataManager>.Instance.GetString(quest.m_nQuestName);
+					string questDesc = string.Empty;
+					string questProgress = string.Empty;
+					string secondDesc = string.Empty;
+					string secondProgress = string.Empty;
 					string name = "ItemQuest_" + (int)quest.m_nQuestType + "_" + (int)quest.mQuestState + "_" + quest.GroupID + "_" + quest.m_nQuestID;
 					if (quest.m_nQuestType == EQuestType.QUESTTYPE_BOUNTY)
 					{
 						// Bounty rows show the count out of a fixed total of 20.
-						text = text + string.Format(UnitySingleton<DataManager>.Instance.GetString(160064), UIXuanShang.GetCount(), 20);
+						questTitle = questTitle + string.Format(UnitySingleton<DataManager>.Instance.GetString(160064), UIXuanShang.GetCount(), 20);
 					}
 					if (quest.mQuestState == EQuestState.QUEST_STATE_DOING)
 					{
@@ -1585,7 +1585,7 @@ public class UILeft_new : UIWindow
 							{
 								intData = ((intData % 10 != 0) ? (intData % 10) : 10);
 							}
-							text += MyColor.GetColor("(" + intData + "/" + 10 + ")", EMyColor.Green);
+							questTitle += MyColor.GetColor("(" + intData + "/" + 10 + ")", EMyColor.Green);
 						}
 						foreach (QuestVariable value in quest.m_mQuestVariable.Values)
 						{
@@ -1597,10 +1597,10 @@ public class UILeft_new : UIWindow
 							{
 								if (value.m_nFinalValue > 0)
 								{
-									text2 = UnitySingleton<DataManager>.Instance.GetString(value.m_nVarDesc);
-									text3 = ((value.m_nCurrentValue >= value.m_nFinalValue) ? MyColor.GetColor("(" + value.m_nCurrentValue + "/" + value.m_nFinalValue + ")", EMyColor.Green) : ("(" + value.m_nCurrentValue + "/" + value.m_nFinalValue + ")"));
+									questDesc = UnitySingleton<DataManager>.Instance.GetString(value.m_nVarDesc);
+									questProgress = ((value.m_nCurrentValue >= value.m_nFinalValue) ? MyColor.GetColor("(" + value.m_nCurrentValue + "/" + value.m_nFinalValue + ")", EMyColor.Green) : ("(" + value.m_nCurrentValue + "/" + value.m_nFinalValue + ")"));
 								}
-								SetItemQuest(i, name, MySingleton<Helper>.Instance.GetQuestTypeStr(quest.m_nQuestType, quest.m_nQuestLevel, text), text2, " ");
+								SetItemQuest(i, name, MySingleton<Helper>.Instance.GetQuestTypeStr(quest.m_nQuestType, quest.m_nQuestLevel, questTitle), questDesc, " ");
 							}
 							else if (quest.m_mQuestVariable.Count == 2)
 							{
@@ -1608,21 +1608,21 @@ public class UILeft_new : UIWindow
 								{
 									continue;
 								}
-								if (string.IsNullOrEmpty(text2))
+								if (string.IsNullOrEmpty(questDesc))
 								{
-									text2 = UnitySingleton<DataManager>.Instance.GetString(value.m_nVarDesc);
+									questDesc = UnitySingleton<DataManager>.Instance.GetString(value.m_nVarDesc);
 								}
 								else
 								{
-									text4 = UnitySingleton<DataManager>.Instance.GetString(value.m_nVarDesc);
+									secondDesc = UnitySingleton<DataManager>.Instance.GetString(value.m_nVarDesc);
 								}
-								if (string.IsNullOrEmpty(text3))
+								if (string.IsNullOrEmpty(questProgress))
 								{
-									text3 = ((value.m_nCurrentValue >= value.m_nFinalValue) ? MyColor.GetColor("(" + value.m_nCurrentValue + "/" + value.m_nFinalValue + ")", EMyColor.Green) : ("(" + value.m_nCurrentValue + "/" + value.m_nFinalValue + ")"));
+									questProgress = ((value.m_nCurrentValue >= value.m_nFinalValue) ? MyColor.GetColor("(" + value.m_nCurrentValue + "/" + value.m_nFinalValue + ")", EMyColor.Green) : ("(" + value.m_nCurrentValue + "/" + value.m_nFinalValue + ")"));
 								}
 								else
 								{
-									text5 = ((value.m_nCurrentValue >= value.m_nFinalValue) ? MyColor.GetColor("(" + value.m_nCurrentValue + "/" + value.m_nFinalValue + ")", EMyColor.Green) : ("(" + value.m_nCurrentValue + "/" + value.m_nFinalValue + ")"));
+									secondProgress = ((value.m_nCurrentValue >= value.m_nFinalValue) ? MyColor.GetColor("(" + value.m_nCurrentValue + "/" + value.m_nFinalValue + ")", EMyColor.Green) : ("(" + value.m_nCurrentValue + "/" + value.m_nFinalValue + ")"));
 								}
 							}
 							else
@@ -1636,25 +1636,25 @@ public class UILeft_new : UIWindow
 								{
 									continue;
 								}
-								if (string.IsNullOrEmpty(text2))
+								if (string.IsNullOrEmpty(questDesc))
 								{
-									text2 = UnitySingleton<DataManager>.Instance.GetString(value.m_nVarDesc);
+									questDesc = UnitySingleton<DataManager>.Instance.GetString(value.m_nVarDesc);
 								}
 								else
 								{
-									text4 = UnitySingleton<DataManager>.Instance.GetString(value.m_nVarDesc);
+									secondDesc = UnitySingleton<DataManager>.Instance.GetString(value.m_nVarDesc);
 								}
-								if (string.IsNullOrEmpty(text3))
+								if (string.IsNullOrEmpty(questProgress))
 								{
-									text3 = ((value.m_nCurrentValue >= value.m_nFinalValue) ? MyColor.GetColor("(" + value.m_nCurrentValue + "/" + value.m_nFinalValue + ")", EMyColor.Green) : ("(" + value.m_nCurrentValue + "/" + value.m_nFinalValue + ")"));
+									questProgress = ((value.m_nCurrentValue >= value.m_nFinalValue) ? MyColor.GetColor("(" + value.m_nCurrentValue + "/" + value.m_nFinalValue + ")", EMyColor.Green) : ("(" + value.m_nCurrentValue + "/" + value.m_nFinalValue + ")"));
 								}
 								else
 								{
-									text5 = ((value.m_nCurrentValue >= value.m_nFinalValue) ? MyColor.GetColor("(" + value.m_nCurrentValue + "/" + value.m_nFinalValue + ")", EMyColor.Green) : ("(" + value.m_nCurrentValue + "/" + value.m_nFinalValue + ")"));
+									secondProgress = ((value.m_nCurrentValue >= value.m_nFinalValue) ? MyColor.GetColor("(" + value.m_nCurrentValue + "/" + value.m_nFinalValue + ")", EMyColor.Green) : ("(" + value.m_nCurrentValue + "/" + value.m_nFinalValue + ")"));
 								}
 							}
 						}
-						SetItemQuest(i, name, MySingleton<Helper>.Instance.GetQuestTypeStr(quest.m_nQuestType, quest.m_nQuestLevel, text), text2, text3);
+						SetItemQuest(i, name, MySingleton<Helper>.Instance.GetQuestTypeStr(quest.m_nQuestType, quest.m_nQuestLevel, questTitle), questDesc, questProgress);
 						// The row timer starts only for timed quests.
 						if (quest.m_nTimeRemain > 0)
 						{
@@ -1663,34 +1663,34 @@ public class UILeft_new : UIWindow
 					}
 					else if (quest.mQuestState == EQuestState.QUEST_STATE_CANDILIVER)
 					{
-						text2 = UnitySingleton<DataManager>.Instance.GetString(quest.m_nCandiliverdist);
-						SetItemQuest(i, name, MySingleton<Helper>.Instance.GetQuestTypeStr(quest.m_nQuestType, quest.m_nQuestLevel, text), text2, " ", true);
+						questDesc = UnitySingleton<DataManager>.Instance.GetString(quest.m_nCandiliverdist);
+						SetItemQuest(i, name, MySingleton<Helper>.Instance.GetQuestTypeStr(quest.m_nQuestType, quest.m_nQuestLevel, questTitle), questDesc, " ", true);
 					}
 					else if (quest.mQuestState == EQuestState.QUEST_STATE_FAILED)
 					{
-						text2 = UnitySingleton<DataManager>.Instance.GetString(quest.m_nQuestFailedDist);
-						SetItemQuest(i, name, MySingleton<Helper>.Instance.GetQuestTypeStr(quest.m_nQuestType, quest.m_nQuestLevel, text), text2, " ");
+						questDesc = UnitySingleton<DataManager>.Instance.GetString(quest.m_nQuestFailedDist);
+						SetItemQuest(i, name, MySingleton<Helper>.Instance.GetQuestTypeStr(quest.m_nQuestType, quest.m_nQuestLevel, questTitle), questDesc, " ");
 					}
 					else if (quest.mQuestState == EQuestState.QUEST_STATE_NONE)
 					{
 						if (quest.m_nQuestType == EQuestType.QUESTTYPE_CARRIAGE)
 						{
-							text += string.Format(UnitySingleton<DataManager>.Instance.GetString(160064), UnitySingleton<PlayerManager>.Instance.MainPlayer.GetIntData("CarriageCount"), UnitySingleton<DataManager>.Instance.carriageConfig.misc.TotalCount);
+							questTitle += string.Format(UnitySingleton<DataManager>.Instance.GetString(160064), UnitySingleton<PlayerManager>.Instance.MainPlayer.GetIntData("CarriageCount"), UnitySingleton<DataManager>.Instance.carriageConfig.misc.TotalCount);
 						}
 						if (UnitySingleton<PlayerManager>.Instance.MainPlayer.byLevel >= quest.m_nQuestLevel)
 						{
-							text2 = UnitySingleton<DataManager>.Instance.GetString(quest.m_nUnAcceptdist);
+							questDesc = UnitySingleton<DataManager>.Instance.GetString(quest.m_nUnAcceptdist);
 						}
 						else
 						{
-							text2 = string.Format(UnitySingleton<DataManager>.Instance.GetString(90065), Helper.SupremeLvOtherNum((uint)quest.m_nQuestLevel));
+							questDesc = string.Format(UnitySingleton<DataManager>.Instance.GetString(90065), Helper.SupremeLvOtherNum((uint)quest.m_nQuestLevel));
 						}
 						// While an elder quest is active, an unaccepted main quest shows that
 						// elder scroll's name instead of its own hint.
 						if (quest.m_nQuestType == EQuestType.QUESTTYPE_MAIN && NowJQQuest != null && UnitySingleton<QuestManager>.Instance.CheckScrListHaveQuest(NowJQQuest.GroupID) != null)
 						{
 							ElderInfo elderByEID = UnitySingleton<DataManager>.Instance.GetElderByEID((uint)UnitySingleton<QuestManager>.Instance.CheckScrListHaveQuest(NowJQQuest.GroupID).scrollID);
-							text2 = string.Format(UnitySingleton<DataManager>.Instance.GetString(530511), UnitySingleton<DataManager>.Instance.GetString(elderByEID.ElderNameIndex));
+							questDesc = string.Format(UnitySingleton<DataManager>.Instance.GetString(530511), UnitySingleton<DataManager>.Instance.GetString(elderByEID.ElderNameIndex));
 						}
 						// Rows whose hint is 150034 are renamed MoreQuest, so OnClick's ItemQuest
 						// handling never runs for them.
@@ -1698,7 +1698,7 @@ public class UILeft_new : UIWindow
 						{
 							name = "MoreQuest";
 						}
-						SetItemQuest(i, name, MySingleton<Helper>.Instance.GetQuestTypeStr(quest.m_nQuestType, quest.m_nQuestLevel, text), text2, " ");
+						SetItemQuest(i, name, MySingleton<Helper>.Instance.GetQuestTypeStr(quest.m_nQuestType, quest.m_nQuestLevel, questTitle), questDesc, " ");
 					}
 				}
 			}
@@ -1735,15 +1735,15 @@ public class UILeft_new : UIWindow
 		{
 			return;
 		}
-		string text = UnitySingleton<DataManager>.Instance.GetString(NowChQuest.m_nQuestName);
-		string text2 = string.Empty;
-		string text3 = string.Empty;
-		string text4 = string.Empty;
-		string text5 = string.Empty;
+		string questTitle = UnitySingleton<DataManager>.Instance.GetString(NowChQuest.m_nQuestName);
+		string questDesc = string.Empty;
+		string questProgress = string.Empty;
+		string secondDesc = string.Empty;
+		string secondProgress = string.Empty;
 		string name = "ItemQuest_" + (int)NowChQuest.m_nQuestType + "_" + (int)NowChQuest.mQuestState + "_" + NowChQuest.GroupID + "_" + NowChQuest.m_nQuestID;
 		if (NowChQuest.m_nQuestType == EQuestType.QUESTTYPE_BOUNTY)
 		{
-			text = text + string.Format(UnitySingleton<DataManager>.Instance.GetString(160064), UIXuanShang.GetCount(), 20);
+			questTitle = questTitle + string.Format(UnitySingleton<DataManager>.Instance.GetString(160064), UIXuanShang.GetCount(), 20);
 		}
 		if (NowChQuest.mQuestState == EQuestState.QUEST_STATE_DOING)
 		{
@@ -1756,7 +1756,7 @@ public class UILeft_new : UIWindow
 				{
 					intData = ((intData % 10 != 0) ? (intData % 10) : 10);
 				}
-				text += MyColor.GetColor("(" + intData + "/" + 10 + ")", EMyColor.Green);
+				questTitle += MyColor.GetColor("(" + intData + "/" + 10 + ")", EMyColor.Green);
 			}
 			foreach (QuestVariable value in NowChQuest.m_mQuestVariable.Values)
 			{
@@ -1765,10 +1765,10 @@ public class UILeft_new : UIWindow
 				{
 					if (value.m_nFinalValue > 0)
 					{
-						text2 = UnitySingleton<DataManager>.Instance.GetString(value.m_nVarDesc);
-						text3 = ((value.m_nCurrentValue >= value.m_nFinalValue) ? MyColor.GetColor("(" + value.m_nCurrentValue + "/" + value.m_nFinalValue + ")", EMyColor.Green) : ("(" + value.m_nCurrentValue + "/" + value.m_nFinalValue + ")"));
+						questDesc = UnitySingleton<DataManager>.Instance.GetString(value.m_nVarDesc);
+						questProgress = ((value.m_nCurrentValue >= value.m_nFinalValue) ? MyColor.GetColor("(" + value.m_nCurrentValue + "/" + value.m_nFinalValue + ")", EMyColor.Green) : ("(" + value.m_nCurrentValue + "/" + value.m_nFinalValue + ")"));
 					}
-					SetItemQuest(index, name, MySingleton<Helper>.Instance.GetQuestTypeStr(NowChQuest.m_nQuestType, NowChQuest.m_nQuestLevel, text), text2, " ");
+					SetItemQuest(index, name, MySingleton<Helper>.Instance.GetQuestTypeStr(NowChQuest.m_nQuestType, NowChQuest.m_nQuestLevel, questTitle), questDesc, " ");
 					continue;
 				}
 				if (NowChQuest.m_mQuestVariable.Count == 2)
@@ -1777,21 +1777,21 @@ public class UILeft_new : UIWindow
 					{
 						continue;
 					}
-					if (string.IsNullOrEmpty(text2))
+					if (string.IsNullOrEmpty(questDesc))
 					{
-						text2 = UnitySingleton<DataManager>.Instance.GetString(value.m_nVarDesc);
+						questDesc = UnitySingleton<DataManager>.Instance.GetString(value.m_nVarDesc);
 					}
 					else
 					{
-						text4 = UnitySingleton<DataManager>.Instance.GetString(value.m_nVarDesc);
+						secondDesc = UnitySingleton<DataManager>.Instance.GetString(value.m_nVarDesc);
 					}
-					if (string.IsNullOrEmpty(text3))
+					if (string.IsNullOrEmpty(questProgress))
 					{
-						text3 = ((value.m_nCurrentValue >= value.m_nFinalValue) ? MyColor.GetColor("(" + value.m_nCurrentValue + "/" + value.m_nFinalValue + ")", EMyColor.Green) : ("(" + value.m_nCurrentValue + "/" + value.m_nFinalValue + ")"));
+						questProgress = ((value.m_nCurrentValue >= value.m_nFinalValue) ? MyColor.GetColor("(" + value.m_nCurrentValue + "/" + value.m_nFinalValue + ")", EMyColor.Green) : ("(" + value.m_nCurrentValue + "/" + value.m_nFinalValue + ")"));
 					}
 					else
 					{
-						text5 = ((value.m_nCurrentValue >= value.m_nFinalValue) ? MyColor.GetColor("(" + value.m_nCurrentValue + "/" + value.m_nFinalValue + ")", EMyColor.Green) : ("(" + value.m_nCurrentValue + "/" + value.m_nFinalValue + ")"));
+						secondProgress = ((value.m_nCurrentValue >= value.m_nFinalValue) ? MyColor.GetColor("(" + value.m_nCurrentValue + "/" + value.m_nFinalValue + ")", EMyColor.Green) : ("(" + value.m_nCurrentValue + "/" + value.m_nFinalValue + ")"));
 					}
 				}
 				else
@@ -1800,26 +1800,26 @@ public class UILeft_new : UIWindow
 					{
 						continue;
 					}
-					if (string.IsNullOrEmpty(text2))
+					if (string.IsNullOrEmpty(questDesc))
 					{
-						text2 = UnitySingleton<DataManager>.Instance.GetString(value.m_nVarDesc);
+						questDesc = UnitySingleton<DataManager>.Instance.GetString(value.m_nVarDesc);
 					}
 					else
 					{
-						text4 = UnitySingleton<DataManager>.Instance.GetString(value.m_nVarDesc);
+						secondDesc = UnitySingleton<DataManager>.Instance.GetString(value.m_nVarDesc);
 					}
-					if (string.IsNullOrEmpty(text3))
+					if (string.IsNullOrEmpty(questProgress))
 					{
-						text3 = ((value.m_nCurrentValue >= value.m_nFinalValue) ? MyColor.GetColor("(" + value.m_nCurrentValue + "/" + value.m_nFinalValue + ")", EMyColor.Green) : ("(" + value.m_nCurrentValue + "/" + value.m_nFinalValue + ")"));
+						questProgress = ((value.m_nCurrentValue >= value.m_nFinalValue) ? MyColor.GetColor("(" + value.m_nCurrentValue + "/" + value.m_nFinalValue + ")", EMyColor.Green) : ("(" + value.m_nCurrentValue + "/" + value.m_nFinalValue + ")"));
 					}
 					else
 					{
-						text5 = ((value.m_nCurrentValue >= value.m_nFinalValue) ? MyColor.GetColor("(" + value.m_nCurrentValue + "/" + value.m_nFinalValue + ")", EMyColor.Green) : ("(" + value.m_nCurrentValue + "/" + value.m_nFinalValue + ")"));
+						secondProgress = ((value.m_nCurrentValue >= value.m_nFinalValue) ? MyColor.GetColor("(" + value.m_nCurrentValue + "/" + value.m_nFinalValue + ")", EMyColor.Green) : ("(" + value.m_nCurrentValue + "/" + value.m_nFinalValue + ")"));
 					}
 				}
 			}
 			// After the loop, the row gets the combined description and progress write.
-			SetItemQuest(index, name, MySingleton<Helper>.Instance.GetQuestTypeStr(NowChQuest.m_nQuestType, NowChQuest.m_nQuestLevel, text), text2, text3);
+			SetItemQuest(index, name, MySingleton<Helper>.Instance.GetQuestTypeStr(NowChQuest.m_nQuestType, NowChQuest.m_nQuestLevel, questTitle), questDesc, questProgress);
 			if (NowChQuest.m_nTimeRemain > 0)
 			{
 				SetQuestTime(index, NowChQuest.GroupID, NowChQuest.m_nQuestID, (int)NowChQuest.m_nTimeRemain);
@@ -1985,37 +1985,37 @@ public class UILeft_new : UIWindow
 			// starting with '#' are formatted as numbers, and parts starting with '$' are string
 			// ids. The parts fill the placeholders of string strid. With no '_', text stays empty
 			// and the tip is hidden below.
-			string[] array = Helper.TrimEnd(desValue).Split('_');
-			if (array.Length > 1)
+			string[] sections = Helper.TrimEnd(desValue).Split('_');
+			if (sections.Length > 1)
 			{
-				int.TryParse(array[0], out num);
-				if (!string.IsNullOrEmpty(array[1]))
+				int.TryParse(sections[0], out num);
+				if (!string.IsNullOrEmpty(sections[1]))
 				{
-					string[] array2 = array[1].Split('，');
-					for (int i = 0; i < array2.Length; i++)
+					string[] parts = sections[1].Split('，');
+					for (int i = 0; i < parts.Length; i++)
 					{
-						if (string.IsNullOrEmpty(array2[i]))
+						if (string.IsNullOrEmpty(parts[i]))
 						{
 							continue;
 						}
-						if (array2[i].StartsWith("#"))
+						if (parts[i].StartsWith("#"))
 						{
-							ulong result = 0uL;
-							if (ulong.TryParse(array2[i].Substring(1, array2[i].Length - 1), out result))
+							ulong amount = 0uL;
+							if (ulong.TryParse(parts[i].Substring(1, parts[i].Length - 1), out amount))
 							{
-								array2[i] = Helper.GetNumShowString(result, 1);
+								parts[i] = Helper.GetNumShowString(amount, 1);
 							}
 						}
-						else if (array2[i].StartsWith("$"))
+						else if (parts[i].StartsWith("$"))
 						{
-							int result2 = 0;
-							if (int.TryParse(array2[i].Substring(1, array2[i].Length - 1), out result2))
+							int stringId = 0;
+							if (int.TryParse(parts[i].Substring(1, parts[i].Length - 1), out stringId))
 							{
-								array2[i] = UnitySingleton<DataManager>.Instance.GetString(result2);
+								parts[i] = UnitySingleton<DataManager>.Instance.GetString(stringId);
 							}
 						}
 					}
-					text = string.Format(UnitySingleton<DataManager>.Instance.GetString(strid), array2);
+					text = string.Format(UnitySingleton<DataManager>.Instance.GetString(strid), parts);
 				}
 				else
 				{
@@ -2496,18 +2496,18 @@ public class UILeft_new : UIWindow
 	/// </summary>
 	private void KFQY_RefreshReward()
 	{
-		ulong num = 0uL;
-		ulong num2 = 0uL;
-		int num3 = 0;
+		ulong exp = 0uL;
+		ulong gold = 0uL;
+		int luckPoint = 0;
 		if (UnitySingleton<NetManager>.Instance.kfqy_SelfInfo != null)
 		{
-			num = UnitySingleton<NetManager>.Instance.kfqy_SelfInfo.selfexp;
-			num2 = UnitySingleton<NetManager>.Instance.kfqy_SelfInfo.selfgold;
-			num3 = UnitySingleton<NetManager>.Instance.kfqy_SelfInfo.selflucky;
+			exp = UnitySingleton<NetManager>.Instance.kfqy_SelfInfo.selfexp;
+			gold = UnitySingleton<NetManager>.Instance.kfqy_SelfInfo.selfgold;
+			luckPoint = UnitySingleton<NetManager>.Instance.kfqy_SelfInfo.selflucky;
 		}
-		lab_kfqy_Exp.text = string.Format(UnitySingleton<DataManager>.Instance.GetString(160506), Helper.GetNumShowString(num, 0));
-		lab_kfqy_Gold.text = string.Format(UnitySingleton<DataManager>.Instance.GetString(160507), Helper.GetNumShowString(num2, 0));
-		lab_kfqy_LuckPoint.text = string.Format(UnitySingleton<DataManager>.Instance.GetString(540102), num3);
+		lab_kfqy_Exp.text = string.Format(UnitySingleton<DataManager>.Instance.GetString(160506), Helper.GetNumShowString(exp, 0));
+		lab_kfqy_Gold.text = string.Format(UnitySingleton<DataManager>.Instance.GetString(160507), Helper.GetNumShowString(gold, 0));
+		lab_kfqy_LuckPoint.text = string.Format(UnitySingleton<DataManager>.Instance.GetString(540102), luckPoint);
 	}
 
 	/// <summary>
