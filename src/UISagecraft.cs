@@ -37,8 +37,8 @@ public class UISagecraft : MonoBehaviour
         proRatio2 = this.transform.FindChild("Lab_value2").GetComponent<UILabel>();
         steta1 = this.transform.FindChild("Lab_state1").GetComponent<UILabel>();
         steta2 = this.transform.FindChild("Lab_state2").GetComponent<UILabel>();
-        num1 = this.transform.FindChild("Lab_num1").GetComponent<UILabel>();
-        num2 = this.transform.FindChild("Lab_num2").GetComponent<UILabel>();
+        labMaterialNum1 = this.transform.FindChild("Lab_num1").GetComponent<UILabel>();
+        labMaterialNum2 = this.transform.FindChild("Lab_num2").GetComponent<UILabel>();
         proNextI1 = this.transform.FindChild("Lab_NextInfo1").GetComponent<UILabel>();
         proNextI2 = this.transform.FindChild("Lab_NextInfo2").GetComponent<UILabel>();
         objBtn1 = this.transform.FindChild("Btn_JL1").gameObject;
@@ -203,8 +203,8 @@ public class UISagecraft : MonoBehaviour
             proNextI2.enabled = false;
             steta1.enabled = false;
             steta2.enabled = false;
-            num1.enabled = false;
-            num2.enabled = false;
+            labMaterialNum1.enabled = false;
+            labMaterialNum2.enabled = false;
 
             objBtn1.SetActive(false);
             objBtn2.SetActive(false);
@@ -405,7 +405,7 @@ public class UISagecraft : MonoBehaviour
                 proNextI1.enabled = false;
                 proRatio1.enabled = false;
                 btn_h1.SetActive(true);
-                num1.text = PlayerManager.Instance.MainPlayer.GetSameGoodsNum(reLI1.goodId).ToString();
+                labMaterialNum1.text = PlayerManager.Instance.MainPlayer.GetSameGoodsNum(reLI1.goodId).ToString();
             }
             else
             {
@@ -416,12 +416,12 @@ public class UISagecraft : MonoBehaviour
                 {
                     // NGUI colour tags: green when the owned count covers the cost, red otherwise;
                     // "[-]" ends the colour, giving e.g. "[96ff00]12[-]/10".
-                    num1.text = "[96ff00]" + PlayerManager.Instance.MainPlayer.GetSameGoodsNum(reLI1.goodId).ToString() + "[-]/" + reLI1.costNum;
+                    labMaterialNum1.text = "[96ff00]" + PlayerManager.Instance.MainPlayer.GetSameGoodsNum(reLI1.goodId).ToString() + "[-]/" + reLI1.costNum;
                     btn_h1.SetActive(false);
                 }
                 else
                 {
-                    num1.text = "[ff0000]" + PlayerManager.Instance.MainPlayer.GetSameGoodsNum(reLI1.goodId).ToString() + "[-]/" + reLI1.costNum;
+                    labMaterialNum1.text = "[ff0000]" + PlayerManager.Instance.MainPlayer.GetSameGoodsNum(reLI1.goodId).ToString() + "[-]/" + reLI1.costNum;
                     btn_h1.SetActive(false);
                 }
                 proNextI1.text = 0.1f * reLI1.nextRate + "%";
@@ -445,7 +445,7 @@ public class UISagecraft : MonoBehaviour
                 proNextI2.enabled = false;
                 proRatio2.enabled = false;
                 btn_h2.SetActive(true);
-                num2.text = PlayerManager.Instance.MainPlayer.GetSameGoodsNum(reLI2.goodId).ToString();
+                labMaterialNum2.text = PlayerManager.Instance.MainPlayer.GetSameGoodsNum(reLI2.goodId).ToString();
             }
             else
             {
@@ -454,12 +454,12 @@ public class UISagecraft : MonoBehaviour
                 btn_h2.SetActive(false);
                 if (PlayerManager.Instance.MainPlayer.GetSameGoodsNum(reLI2.goodId) >= reLI2.costNum)
                 {
-                    num2.text = "[96ff00]" + PlayerManager.Instance.MainPlayer.GetSameGoodsNum(reLI2.goodId).ToString() + "[-]/" + reLI2.costNum;
+                    labMaterialNum2.text = "[96ff00]" + PlayerManager.Instance.MainPlayer.GetSameGoodsNum(reLI2.goodId).ToString() + "[-]/" + reLI2.costNum;
                     btn_h2.SetActive(false);
                 }
                 else
                 {
-                    num2.text = "[ff0000]" + PlayerManager.Instance.MainPlayer.GetSameGoodsNum(reLI2.goodId).ToString() + "[-]/" + reLI2.costNum;
+                    labMaterialNum2.text = "[ff0000]" + PlayerManager.Instance.MainPlayer.GetSameGoodsNum(reLI2.goodId).ToString() + "[-]/" + reLI2.costNum;
                     btn_h2.SetActive(false);
 
                 }
@@ -490,7 +490,7 @@ public class UISagecraft : MonoBehaviour
                 proNextI1.enabled = false;
                 proRatio1.enabled = false;
                 btn_h1.SetActive(true);
-                num1.text = PlayerManager.Instance.MainPlayer.GetSameGoodsNum(reLI1.goodId).ToString();
+                labMaterialNum1.text = PlayerManager.Instance.MainPlayer.GetSameGoodsNum(reLI1.goodId).ToString();
             }
             else
             {
@@ -499,12 +499,12 @@ public class UISagecraft : MonoBehaviour
                 btn_h1.SetActive(false);
                 if (PlayerManager.Instance.MainPlayer.GetSameGoodsNum(reLI1.goodId) >= reLI1.costNum)
                 {
-                    num1.text = "[96ff00]" + PlayerManager.Instance.MainPlayer.GetSameGoodsNum(reLI1.goodId).ToString() + "[-]/" + reLI1.costNum;
+                    labMaterialNum1.text = "[96ff00]" + PlayerManager.Instance.MainPlayer.GetSameGoodsNum(reLI1.goodId).ToString() + "[-]/" + reLI1.costNum;
                     btn_h1.SetActive(false);
                 }
                 else
                 {
-                    num1.text = "[ff0000]" + PlayerManager.Instance.MainPlayer.GetSameGoodsNum(reLI1.goodId).ToString() + "[-]/" + reLI1.costNum;
+                    labMaterialNum1.text = "[ff0000]" + PlayerManager.Instance.MainPlayer.GetSameGoodsNum(reLI1.goodId).ToString() + "[-]/" + reLI1.costNum;
                     btn_h1.SetActive(false);
                 }
                 proNextI1.text = 0.1f * reLI1.nextRate + "%";
@@ -526,7 +526,7 @@ public class UISagecraft : MonoBehaviour
                 proNextI2.enabled = false;
                 proRatio2.enabled = false;
                 btn_h2.SetActive(true);
-                num2.text = PlayerManager.Instance.MainPlayer.GetSameGoodsNum(reLI2.goodId).ToString();
+                labMaterialNum2.text = PlayerManager.Instance.MainPlayer.GetSameGoodsNum(reLI2.goodId).ToString();
             }
             else
             {
@@ -535,12 +535,12 @@ public class UISagecraft : MonoBehaviour
                 btn_h2.SetActive(false);
                 if (PlayerManager.Instance.MainPlayer.GetSameGoodsNum(reLI2.goodId) >= reLI2.costNum)
                 {
-                    num2.text = "[96ff00]" + PlayerManager.Instance.MainPlayer.GetSameGoodsNum(reLI2.goodId).ToString() + "[-]/" + reLI2.costNum;
+                    labMaterialNum2.text = "[96ff00]" + PlayerManager.Instance.MainPlayer.GetSameGoodsNum(reLI2.goodId).ToString() + "[-]/" + reLI2.costNum;
                     btn_h2.SetActive(false);
                 }
                 else
                 {
-                    num2.text = "[ff0000]" + PlayerManager.Instance.MainPlayer.GetSameGoodsNum(reLI2.goodId).ToString() + "[-]/" + reLI2.costNum;
+                    labMaterialNum2.text = "[ff0000]" + PlayerManager.Instance.MainPlayer.GetSameGoodsNum(reLI2.goodId).ToString() + "[-]/" + reLI2.costNum;
                     btn_h2.SetActive(false);
                 }
                 proNextI2.text = 0.1f * reLI2.nextRate + "%";
@@ -714,8 +714,8 @@ public class UISagecraft : MonoBehaviour
     UILabel proRatio2 = null;
     UILabel steta1 = null;
     UILabel steta2 = null;
-    UILabel num1 = null;
-    UILabel num2 = null;
+    UILabel labMaterialNum1 = null;
+    UILabel labMaterialNum2 = null;
 
     GameObject btn_h1;
     GameObject btn_h2;
