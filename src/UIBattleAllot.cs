@@ -150,20 +150,20 @@ public class UIBattleAllot : MonoBehaviour
         }
         if (go.name.StartsWith("Item_T_"))
         {
-            int num = 0;
-            int.TryParse(go.name.Replace("Item_T_", string.Empty), out num);
-            int num2 = realIndex - this.curMoveNum;
+            int rowNumber = 0;
+            int.TryParse(go.name.Replace("Item_T_", string.Empty), out rowNumber);
+            int offset = realIndex - this.curMoveNum;
             // Positive offsets lie above the first entry, so that row is hidden.
-            if (num2 > 0)
+            if (offset > 0)
             {
-                this.items[num - 1].gameObject.SetActive(false);
+                this.items[rowNumber - 1].gameObject.SetActive(false);
             }
             else
             {
-                int num3 = Mathf.Abs(num2);
-                if (this.showList.Count > num3)
+                int listIndex = Mathf.Abs(offset);
+                if (this.showList.Count > listIndex)
                 {
-                    this.items[num - 1].SetData(this.showList[num3], this.CurCheckPlayerID);
+                    this.items[rowNumber - 1].SetData(this.showList[listIndex], this.CurCheckPlayerID);
                 }
             }
         }

@@ -120,12 +120,12 @@ public class UIOnlineWelfare : MonoBehaviour
         if (HaveNextRward)
         {
             NextRTime = -1;
-            for (int num2 = 0; num2 < onlineMsg.showList.Count; num2++)
+            for (int rewardIndex = 0; rewardIndex < onlineMsg.showList.Count; rewardIndex++)
             {
-                int num3 = OnlineTime - (int)onlineMsg.showList[num2].uTime;
-                if (num3 < 0)
+                int secondsPast = OnlineTime - (int)onlineMsg.showList[rewardIndex].uTime;
+                if (secondsPast < 0)
                 {
-                    NextRTime = Mathf.Abs(num3);
+                    NextRTime = Mathf.Abs(secondsPast);
                     break;
                 }
             }

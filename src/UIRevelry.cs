@@ -251,21 +251,21 @@ public class UIRevelry : MonoBehaviour
 		}
 		if (go.name.StartsWith("Item_Award"))
 		{
-			int num = 0;
+			int rowNumber = 0;
 			// The pooled row number is taken from the object name suffix, e.g. "Item_Award3" gives
 			// 3 and so items_Award[2]. This relies on the naming used in Init.
-			int.TryParse(go.name.Replace("Item_Award", string.Empty), out num);
+			int.TryParse(go.name.Replace("Item_Award", string.Empty), out rowNumber);
 			// Positive realIndex values are above the first entry, so they have no data and the
 			// row is hidden.
 			if (realIndex > 0)
 			{
-				items_Award[num - 1].gameObject.SetActive(false);
+				items_Award[rowNumber - 1].gameObject.SetActive(false);
 				return;
 			}
-			int num2 = Mathf.Abs(realIndex);
-			if (showAwardList.Count > num2)
+			int awardIndex = Mathf.Abs(realIndex);
+			if (showAwardList.Count > awardIndex)
 			{
-				items_Award[num - 1].SetData(showAwardList[num2]);
+				items_Award[rowNumber - 1].SetData(showAwardList[awardIndex]);
 			}
 		}
 	}
@@ -313,17 +313,17 @@ public class UIRevelry : MonoBehaviour
 		}
 		if (go.name.StartsWith("Item_Active"))
 		{
-			int num = 0;
-			int.TryParse(go.name.Replace("Item_Active", string.Empty), out num);
+			int rowNumber = 0;
+			int.TryParse(go.name.Replace("Item_Active", string.Empty), out rowNumber);
 			if (realIndex > 0)
 			{
-				items_ActRev[num - 1].gameObject.SetActive(false);
+				items_ActRev[rowNumber - 1].gameObject.SetActive(false);
 				return;
 			}
-			int num2 = Mathf.Abs(realIndex);
-			if (showActiveList.Count > num2)
+			int activeIndex = Mathf.Abs(realIndex);
+			if (showActiveList.Count > activeIndex)
 			{
-				items_ActRev[num - 1].SetData(showActiveList[num2]);
+				items_ActRev[rowNumber - 1].SetData(showActiveList[activeIndex]);
 			}
 		}
 	}

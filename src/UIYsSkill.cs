@@ -319,18 +319,18 @@ public class UIYsSkill : MonoBehaviour
 		}
 		if (go.name.StartsWith("Item_YsSkillGoodsList_"))
 		{
-			int num = 0;
-			int.TryParse(go.name.Replace("Item_YsSkillGoodsList_", string.Empty), out num);
+			int rowNumber = 0;
+			int.TryParse(go.name.Replace("Item_YsSkillGoodsList_", string.Empty), out rowNumber);
 			// Positive real indexes are past the top of the list and are hidden.
 			if (realIndex > 0)
 			{
-				this.item_YsSkillGoodsList[num - 1].gameObject.SetActive(false);
+				this.item_YsSkillGoodsList[rowNumber - 1].gameObject.SetActive(false);
 				return;
 			}
-			int num2 = Mathf.Abs(realIndex);
-			if (this.MaxItemLine > num2)
+			int lineIndex = Mathf.Abs(realIndex);
+			if (this.MaxItemLine > lineIndex)
 			{
-				this.SetGoodsItemData(num - 1, num2);
+				this.SetGoodsItemData(rowNumber - 1, lineIndex);
 			}
 		}
 	}
@@ -438,17 +438,17 @@ public class UIYsSkill : MonoBehaviour
 	{
 		if (go.name.StartsWith("Item_YsSkill"))
 		{
-			int num = 0;
-			int.TryParse(go.name.Replace("Item_YsSkill", string.Empty), out num);
-			int num2 = Mathf.Abs(realIndex);
+			int rowNumber = 0;
+			int.TryParse(go.name.Replace("Item_YsSkill", string.Empty), out rowNumber);
+			int skillIndex = Mathf.Abs(realIndex);
 			// Real indexes past the end of the list hide the recycled row.
-			if (num2 > this.showSkillList.Count - 1)
+			if (skillIndex > this.showSkillList.Count - 1)
 			{
-				this.item_YsSkill[num - 1].Hide();
+				this.item_YsSkill[rowNumber - 1].Hide();
 			}
 			else
 			{
-				this.item_YsSkill[num - 1].Show(this.showSkillList[num2], this.showSkillList.Count > 5);
+				this.item_YsSkill[rowNumber - 1].Show(this.showSkillList[skillIndex], this.showSkillList.Count > 5);
 			}
 		}
 	}
