@@ -404,7 +404,7 @@ public class HUDHead : MonoBehaviour
         // Any player head clears the boss countdown, since a pooled head may have last been used
         // for a monster.
         this.BossCreateTime = 0u;
-        string text = string.Empty;
+        string headText = string.Empty;
         // num counts the label lines but is not read afterwards.
         int num = 1;
         if (!string.IsNullOrEmpty(this.strTitle))
@@ -422,12 +422,12 @@ public class HUDHead : MonoBehaviour
                 else
                 {
                     this.sprTitle.enabled = false;
-                    text = text + this.strTitle + "\n";
+                    headText = headText + this.strTitle + "\n";
                     num++;
                 }
             }
         }
-        string text2 = this.strTrade;
+        string tradeLine = this.strTrade;
         if (!string.IsNullOrEmpty(this.strTrade))
         {
             // Trade id 0 with a trade name is coloured green, like the current trade.
@@ -435,26 +435,26 @@ public class HUDHead : MonoBehaviour
             {
                 if (TradeManager.Instance.GetTradeSocial(this.thisTradeID) == TradeSocialType.ALLIANCE_TRADE)
                 {
-                    text2 = MyColor.SetColor(this.strTrade, EMyColor.Blue);
+                    tradeLine = MyColor.SetColor(this.strTrade, EMyColor.Blue);
                 }
                 else if (TradeManager.Instance.GetTradeSocial(this.thisTradeID) == TradeSocialType.ENEMY_TRADE)
                 {
-                    text2 = MyColor.SetColor(this.strTrade, EMyColor.Red);
+                    tradeLine = MyColor.SetColor(this.strTrade, EMyColor.Red);
                 }
                 else if (TradeManager.Instance.GetTradeSocial(this.thisTradeID) == TradeSocialType.CURRENT_TRADE)
                 {
-                    text2 = MyColor.SetColor(this.strTrade, EMyColor.Green);
+                    tradeLine = MyColor.SetColor(this.strTrade, EMyColor.Green);
                 }
             }
             else
             {
-                text2 = MyColor.SetColor(this.strTrade, EMyColor.Green);
+                tradeLine = MyColor.SetColor(this.strTrade, EMyColor.Green);
             }
-            text = text + text2 + "\n";
+            headText = headText + tradeLine + "\n";
             num++;
         }
-        text += this.colorDisName;
-        this.labShow.text = text;
+        headText += this.colorDisName;
+        this.labShow.text = headText;
         UpdateSuprLvIcon(this.thisPlayerOccStage);
     }
 

@@ -71,30 +71,30 @@ public class UIASBuyTip : MonoBehaviour
         {
             GoodsData data1 = new GoodsData();
             data1 = UnitySingleton<GoodsManager>.Instance.GetGoods((int)mMsg.GoodsPriceType1);
-            uint num1 = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetSameGoodsNum(data1.GoodsName);
+            uint ownedCount = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetSameGoodsNum(data1.GoodsName);
             priceValues.Add(info.pricenum1);
             goodsDatas.Add(data1);
-            playerPriceValues.Add(num1);
+            playerPriceValues.Add(ownedCount);
         }
 
         if (info.pricenum2 > 0)
         {
             GoodsData data2 = new GoodsData();
             data2 = UnitySingleton<GoodsManager>.Instance.GetGoods((int)mMsg.GoodsPriceType2);
-            uint num2 = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetSameGoodsNum(data2.GoodsName);
+            uint ownedCount = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetSameGoodsNum(data2.GoodsName);
             priceValues.Add(info.pricenum2);
             goodsDatas.Add(data2);
-            playerPriceValues.Add(num2);
+            playerPriceValues.Add(ownedCount);
         }
 
         if (info.pricenum3 > 0)
         {
            GoodsData data3 = new GoodsData();
            data3 = UnitySingleton<GoodsManager>.Instance.GetGoods((int)mMsg.GoodsPriceType3);
-           uint num3 = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetSameGoodsNum(data3.GoodsName);
+           uint ownedCount = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetSameGoodsNum(data3.GoodsName);
            priceValues.Add(info.pricenum3);
            goodsDatas.Add(data3);
-           playerPriceValues.Add(num3);
+           playerPriceValues.Add(ownedCount);
         }
 
         for (int i = 0; i < 2; i++)

@@ -323,13 +323,13 @@ public class UIForging : MonoBehaviour
         else
         {
             goods2.SetData(gd, 0L, false);
-            uint num = PlayerManager.Instance.MainPlayer.GetSameGoodsNum(stuffInfo.name);
+            uint ownedCount = PlayerManager.Instance.MainPlayer.GetSameGoodsNum(stuffInfo.name);
             // The product is truncated toward zero, e.g. base 3 times ratio 1.5 gives 4.
             int needNum = stuffNum = (int)(stuffInfo.basecount * DataManager.Instance.GetFrogingRatio(checkPos, 2));
             labName2.text = gd.GetName(true);
-            labNum2.text = num + "/" + needNum;
-            labNum2.color = num >= needNum ? Color.green : Color.red;
-            canForging = (num < needNum ? false : canForging);
+            labNum2.text = ownedCount + "/" + needNum;
+            labNum2.color = ownedCount >= needNum ? Color.green : Color.red;
+            canForging = (ownedCount < needNum ? false : canForging);
         }
         if (gd1 == null)
         {
@@ -340,14 +340,14 @@ public class UIForging : MonoBehaviour
         else
         {
             goods3.SetData(gd1, 0L, false);
-            uint num1 = PlayerManager.Instance.MainPlayer.GetSameGoodsNum(stuffInfo.name1);
+            uint ownedCount = PlayerManager.Instance.MainPlayer.GetSameGoodsNum(stuffInfo.name1);
             // stuffNum1 stays set from an earlier preview when this slot is empty, and that old
             // value is still passed to SetTipGoodsList.
             int needNum = stuffNum1 = (int)(stuffInfo.basecount1 * DataManager.Instance.GetFrogingRatio(checkPos, 2));
             labName3.text = gd1.GetName(true);
-            labNum3.text = num1 + "/" + needNum;
-            labNum3.color = num1 >= needNum ? Color.green : Color.red;
-            canForging = (num1 < needNum ? false : canForging);
+            labNum3.text = ownedCount + "/" + needNum;
+            labNum3.color = ownedCount >= needNum ? Color.green : Color.red;
+            canForging = (ownedCount < needNum ? false : canForging);
         }
         curStuffIndex = stuffInfo.index;
         curStuffIndex1 = stuffInfo.index1;
