@@ -10,18 +10,18 @@ public partial class Player : Role
 	/// </summary>
 	public float GetEquipPowerByType(GoodsPowerType type)
 	{
-		float num = 0f;
+		float totalPower = 0f;
 
 		for (EQUIP_POS eQUIP_POS = EQUIP_POS.EPOS_WEAPON; eQUIP_POS < EQUIP_POS.EPOS_COUNT; eQUIP_POS++)
 		{
 			Goods equipment = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetEquipment(eQUIP_POS);
 			if (equipment != null)
 			{
-				num += equipment.GetGoodsPowerByType(type);
+				totalPower += equipment.GetGoodsPowerByType(type);
 			}
 		}
 
-		return num;
+		return totalPower;
 	}
 
 	/// <summary>
@@ -697,8 +697,8 @@ public partial class Player : Role
 			PackageMoYin.Clear();
 			break;
 		}
-		int num = binarySerializer.ReadInt();
-		for (int i = 0; i < num; i++)
+		int goodsCount = binarySerializer.ReadInt();
+		for (int i = 0; i < goodsCount; i++)
 		{
 			Goods goods = new Goods();
 			goods.PackegPos = binarySerializer.ReadInt();
@@ -844,9 +844,9 @@ public partial class Player : Role
 			{
 				// Full state is captured before removal, so the "package full" warning is cleared
 				// only on the removal that moves the bag from full to not full.
-				bool flag = PackegIsFull(PackageTYPE.P_Normal);
+				bool wasFull = PackegIsFull(PackageTYPE.P_Normal);
 				PackegGoods.RemoveAt(goodsPos);
-				if (flag && !PackegIsFull(PackageTYPE.P_Normal))
+				if (wasFull && !PackegIsFull(PackageTYPE.P_Normal))
 				{
 					UnitySingleton<DataManager>.Instance.ShowPlayerPackageFull(false);
 				}
@@ -1029,49 +1029,49 @@ public partial class Player : Role
 	/// </summary>
 	public Goods GetGoods(string orgname)
 	{
-		int num = 0;
-		num = 0;
-		while (num < PackegGoods.Count)
+		int listIndex = 0;
+		listIndex = 0;
+		while (listIndex < PackegGoods.Count)
 		{
-			if (orgname.Equals(PackegGoods[num].OrgName))
+			if (orgname.Equals(PackegGoods[listIndex].OrgName))
 			{
-				return PackegGoods[num];
+				return PackegGoods[listIndex];
 			}
-			num++;
+			listIndex++;
 		}
-		num = 0;
-		while (num < PackageQuest.Count)
+		listIndex = 0;
+		while (listIndex < PackageQuest.Count)
 		{
-			if (orgname.Equals(PackageQuest[num].OrgName))
+			if (orgname.Equals(PackageQuest[listIndex].OrgName))
 			{
-				return PackageQuest[num];
+				return PackageQuest[listIndex];
 			}
-			num++;
+			listIndex++;
 		}
-		num = 0;
-		while (num < PackageEquip.Count)
+		listIndex = 0;
+		while (listIndex < PackageEquip.Count)
 		{
-			if (orgname.Equals(PackageEquip[num].OrgName))
+			if (orgname.Equals(PackageEquip[listIndex].OrgName))
 			{
-				return PackageEquip[num];
+				return PackageEquip[listIndex];
 			}
-			num++;
+			listIndex++;
 		}
-		num = 0;
-		while (num < PackagePeiS.Count)
+		listIndex = 0;
+		while (listIndex < PackagePeiS.Count)
 		{
-			if (orgname.Equals(PackagePeiS[num].OrgName))
+			if (orgname.Equals(PackagePeiS[listIndex].OrgName))
 			{
-				return PackagePeiS[num];
+				return PackagePeiS[listIndex];
 			}
-			num++;
+			listIndex++;
 		}
-		num = 0;
-		for (; num < PackageMoYin.Count; num++)
+		listIndex = 0;
+		for (; listIndex < PackageMoYin.Count; listIndex++)
 		{
-			if (orgname.Equals(PackageMoYin[num].OrgName))
+			if (orgname.Equals(PackageMoYin[listIndex].OrgName))
 			{
-				return PackageMoYin[num];
+				return PackageMoYin[listIndex];
 			}
 		}
 		return null;
@@ -1123,43 +1123,43 @@ public partial class Player : Role
 
 	public uint GetSameGoodsNum(string orgname)
 	{
-		uint num = 0u;
+		uint totalAmount = 0u;
 		for (int i = 0; i < PackegGoods.Count; i++)
 		{
 			if (orgname.Equals(PackegGoods[i].OrgName))
 			{
-				num += (uint)PackegGoods[i].Amount;
+				totalAmount += (uint)PackegGoods[i].Amount;
 			}
 		}
 		for (int j = 0; j < PackageEquip.Count; j++)
 		{
 			if (orgname.Equals(PackageEquip[j].OrgName))
 			{
-				num += (uint)PackageEquip[j].Amount;
+				totalAmount += (uint)PackageEquip[j].Amount;
 			}
 		}
 		for (int k = 0; k < PackageQuest.Count; k++)
 		{
 			if (orgname.Equals(PackageQuest[k].OrgName))
 			{
-				num += (uint)PackageQuest[k].Amount;
+				totalAmount += (uint)PackageQuest[k].Amount;
 			}
 		}
 		for (int l = 0; l < PackagePeiS.Count; l++)
 		{
 			if (orgname.Equals(PackagePeiS[l].OrgName))
 			{
-				num += (uint)PackagePeiS[l].Amount;
+				totalAmount += (uint)PackagePeiS[l].Amount;
 			}
 		}
 		for (int m = 0; m < PackageMoYin.Count; m++)
 		{
 			if (orgname.Equals(PackageMoYin[m].OrgName))
 			{
-				num += (uint)PackageMoYin[m].Amount;
+				totalAmount += (uint)PackageMoYin[m].Amount;
 			}
 		}
-		return num;
+		return totalAmount;
 	}
 
 	public uint GetSameGoodsNum(int goodIndex)
@@ -1179,14 +1179,14 @@ public partial class Player : Role
 	/// </summary>
 	public uint GetSameGoodsNum(string orgname, out uint goodsid)
 	{
-		uint num = 0u;
+		uint totalAmount = 0u;
 		goodsid = 0u;
 
 		for (int i = 0; i < PackageQuest.Count; i++)
 		{
 			if (orgname.Equals(PackageQuest[i].OrgName))
 			{
-				num += (uint)PackageQuest[i].Amount;
+				totalAmount += (uint)PackageQuest[i].Amount;
 				goodsid = PackageQuest[i].ID;
 			}
 		}
@@ -1195,7 +1195,7 @@ public partial class Player : Role
 		{
 			if (orgname.Equals(PackageEquip[i].OrgName))
 			{
-				num += (uint)PackageEquip[i].Amount;
+				totalAmount += (uint)PackageEquip[i].Amount;
 				goodsid = PackageEquip[i].ID;
 			}
 		}
@@ -1203,7 +1203,7 @@ public partial class Player : Role
 		{
 			if (orgname.Equals(PackegGoods[i].OrgName))
 			{
-				num += (uint)PackegGoods[i].Amount;
+				totalAmount += (uint)PackegGoods[i].Amount;
 				goodsid = PackegGoods[i].ID;
 			}
 		}
@@ -1211,7 +1211,7 @@ public partial class Player : Role
 		{
 			if (orgname.Equals(PackagePeiS[i].OrgName))
 			{
-				num += (uint)PackagePeiS[i].Amount;
+				totalAmount += (uint)PackagePeiS[i].Amount;
 				goodsid = PackagePeiS[i].ID;
 			}
 		}
@@ -1219,11 +1219,11 @@ public partial class Player : Role
 		{
 			if (orgname.Equals(PackageMoYin[i].OrgName))
 			{
-				num += (uint)PackageMoYin[i].Amount;
+				totalAmount += (uint)PackageMoYin[i].Amount;
 				goodsid = PackageMoYin[i].ID;
 			}
 		}
-		return num;
+		return totalAmount;
 	}
 
 	/// <summary>
