@@ -489,9 +489,9 @@ public partial class Player : Role
     public void DeserializePetFeed(byte[] data)
     {
         BinarySerializer c_serializer = new BinarySerializer(data, 0);
-        int num = c_serializer.ReadInt();
+        int feedCount = c_serializer.ReadInt();
         petFeeds.Clear();
-        for (int i = 0; i < num; i++)
+        for (int i = 0; i < feedCount; i++)
         {
             uint FID = c_serializer.ReadUInt();
             uint FNum = c_serializer.ReadUInt();
@@ -871,18 +871,18 @@ public partial class Player : Role
         List<RideGenieSoul> riSoulList = UnitySingleton<DataManager>.Instance.GetGenieSoulList();
         for (int i = 0; i < riSoulList.Count; i++)
         {
-            int num = GetGenieSoulNum(riSoulList[i].SoulID);
+            int soulCount = GetGenieSoulNum(riSoulList[i].SoulID);
             for (int j = 0; j < riSoulList[i].proList.Count; j++)
             {
                 if (totalPro.ContainsKey(riSoulList[i].proList[j].Type))
                 {
                     // Each soul property scales by how many of that soul are held; Value 5 with 3
                     // souls adds 15, and souls not held add 0.
-                    totalPro[riSoulList[i].proList[j].Type] += riSoulList[i].proList[j].Value * num;
+                    totalPro[riSoulList[i].proList[j].Type] += riSoulList[i].proList[j].Value * soulCount;
                 }
                 else
                 {
-                    totalPro[riSoulList[i].proList[j].Type] = riSoulList[i].proList[j].Value * num;
+                    totalPro[riSoulList[i].proList[j].Type] = riSoulList[i].proList[j].Value * soulCount;
                     ProID.Add(riSoulList[i].proList[j].Type);
                 }
             }
@@ -1010,8 +1010,8 @@ public partial class Player : Role
     {
         BinarySerializer c_serializer = new BinarySerializer(data, 0);
         activationTitleList.Clear();
-        int num = (int)c_serializer.ReadInt();
-        for (int i = 0; i < num; i++)
+        int titleCount = (int)c_serializer.ReadInt();
+        for (int i = 0; i < titleCount; i++)
         {
             uint titleID = c_serializer.ReadUInt();
             uint endTime = c_serializer.ReadUInt();
@@ -1034,8 +1034,8 @@ public partial class Player : Role
         achieveValue.Clear();
         AhieveTypeCPoint.Clear();
         achieveFinishNum = 0;
-        int num = (int)c_serializer.ReadInt();
-        for (int i = 0; i < num; i++)
+        int entryCount = (int)c_serializer.ReadInt();
+        for (int i = 0; i < entryCount; i++)
         {
             int ScriptEnum = (int)c_serializer.ReadInt();
             int Num = (int)c_serializer.ReadInt();
@@ -1069,8 +1069,8 @@ public partial class Player : Role
             }
             else if (LOG.LogError) Debug.LogError("成就解码ScriptEnum重复:" + ScriptEnum);
         }
-        num = (int)c_serializer.ReadInt();
-        for (int i = 0; i < num; i++)
+        entryCount = (int)c_serializer.ReadInt();
+        for (int i = 0; i < entryCount; i++)
         {
 
             int ScriptIdx = (int)c_serializer.ReadInt();
@@ -1082,8 +1082,8 @@ public partial class Player : Role
             else if (LOG.LogError) Debug.LogError("成就解码ScriptIdx重复:" + ScriptIdx);
         }
 
-        num = (int)c_serializer.ReadInt();
-        for (int i = 0; i < num; i++)
+        entryCount = (int)c_serializer.ReadInt();
+        for (int i = 0; i < entryCount; i++)
         {
             int ScriptIdx = (int)c_serializer.ReadInt();
             if (!achieveCondValue.ContainsKey(ScriptIdx))
@@ -1175,8 +1175,8 @@ public partial class Player : Role
     {
         ListTradeBoardInfo.Clear();
         BinarySerializer c_serializer = new BinarySerializer(data, 0);
-        int num = (int)c_serializer.ReadInt();
-        for (int i = 0; i < num; i++)
+        int messageCount = (int)c_serializer.ReadInt();
+        for (int i = 0; i < messageCount; i++)
         {
             TradeBoardInfo temp = new TradeBoardInfo();
             temp.msgid = c_serializer.ReadUInt();
@@ -1193,8 +1193,8 @@ public partial class Player : Role
     {
         playerWingWitInfo.Clear();
         BinarySerializer c_serializer = new BinarySerializer(data, 0);
-        int num = (int)c_serializer.ReadInt();
-        for (int i = 0; i < num; i++)
+        int typeCount = (int)c_serializer.ReadInt();
+        for (int i = 0; i < typeCount; i++)
         {
             uint type = c_serializer.ReadUInt();
             uint Level = c_serializer.ReadUInt();
