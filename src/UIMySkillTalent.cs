@@ -356,8 +356,8 @@ public class UIMySkillTalent : MonoBehaviour
     {
         // Resetting costs the item first, if any is held. Only when none is held is the
         // premium-currency cost offered.
-        uint num = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetSameGoodsNum(UnitySingleton<DataManager>.Instance.myTalents.resetCost.goodsID);
-        if (num > 0)
+        uint ownedCount = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetSameGoodsNum(UnitySingleton<DataManager>.Instance.myTalents.resetCost.goodsID);
+        if (ownedCount > 0)
         {
             // Each branch opens a confirm dialog tagged with its own type. OnMessageEvent uses
             // that tag to pick the cost flag.
@@ -498,8 +498,8 @@ public class UIMySkillTalent : MonoBehaviour
     /// </summary>
     private void InitItemNum(int needNum)
     {
-        int num = needNum - itemTalents.Count;
-        for (int i = 0; i < num; i++)
+        int missingCount = needNum - itemTalents.Count;
+        for (int i = 0; i < missingCount; i++)
         {
             Item_RTalent itemTalent = (Instantiate(InitTalent) as GameObject).GetComponent<Item_RTalent>();
             // Scale is reset after re-parenting so the node keeps unit scale under the panel.
