@@ -705,20 +705,20 @@ public partial class Player : Role
     {
         BinarySerializer serializer = new BinarySerializer(data, 0);
 
-        int num1 = serializer.ReadInt();
-        for (int i = 0; i < num1; i++)
+        int scrollCount = serializer.ReadInt();
+        for (int i = 0; i < scrollCount; i++)
         {
             int elderId = serializer.ReadInt();
 
-            Dictionary<int, int> data2 = new Dictionary<int, int>();
-            int num2 = serializer.ReadInt();
-            for (int j = 0; j < num2; j++)
+            Dictionary<int, int> enchantLevels = new Dictionary<int, int>();
+            int enchantCount = serializer.ReadInt();
+            for (int j = 0; j < enchantCount; j++)
             {
                 int k = serializer.ReadInt();
                 // The key is read before its level, so the reads must stay in this order.
-                data2[k] = serializer.ReadInt();
+                enchantLevels[k] = serializer.ReadInt();
             }
-            myElderScroll[elderId] = data2;
+            myElderScroll[elderId] = enchantLevels;
         }
 
     }
@@ -729,8 +729,8 @@ public partial class Player : Role
 
         BinarySerializer serializer = new BinarySerializer(data, 0);
 
-        int num1 = serializer.ReadInt();
-        for (int i = 0; i < num1; i++)
+        int equipCount = serializer.ReadInt();
+        for (int i = 0; i < equipCount; i++)
         {
             int elderId = serializer.ReadInt();
 
