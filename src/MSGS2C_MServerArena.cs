@@ -79,24 +79,24 @@ public class KFZCTOP3PlayerInfo
     [Member(0)]
     public int ScoreDan1;     //王者分数
     /// <summary>
-    /// Byte count of data1. num2 and num3 size data2 and data3 the same way.
+    /// Byte count of data1. data2Length and data3Length size data2 and data3 the same way.
     /// </summary>
     [Member(1, "data1")]
-    public int num1;
+    public int data1Length;
     [Member(2)]
     public byte[] data1;
 
     [Member(3)]
     public int ScoreDan2;     //宗师分数
     [Member(4, "data2")]
-    public int num2;
+    public int data2Length;
     [Member(5)]
     public byte[] data2;
 
     [Member(6)]
     public int ScoreDan3;     //精英分数
     [Member(7, "data3")]
-    public int num3;
+    public int data3Length;
     [Member(8)]
     public byte[] data3;
 }

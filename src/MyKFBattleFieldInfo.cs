@@ -205,7 +205,7 @@ public class MyKFBattleFieldInfo
         TopThreeInfo.Clear();
         TopThreeDan.Clear();
         TopThreeDan.Add(1, info.ScoreDan1);
-        if (info.num1 > 0)
+        if (info.data1Length > 0)
         {
             TopThreeInfo.Add(1, info.data1);
         }
@@ -214,7 +214,7 @@ public class MyKFBattleFieldInfo
             TopThreeInfo.Add(1, null);
         }
         TopThreeDan.Add(2, info.ScoreDan2);
-        if (info.num2 > 0)
+        if (info.data2Length > 0)
         {
             TopThreeInfo.Add(2, info.data2);
         }
@@ -223,7 +223,7 @@ public class MyKFBattleFieldInfo
             TopThreeInfo.Add(2, null);
         }
         TopThreeDan.Add(3, info.ScoreDan3);
-        if (info.num3 > 0)
+        if (info.data3Length > 0)
         {
             TopThreeInfo.Add(3, info.data3);
         }
