@@ -2394,11 +2394,11 @@ public class TradeManager : UnitySingleton<TradeManager>,IManager
 
     public bool KFPlayerCanAttack(uint ID)
     {
-        int flag1 = this.GetKFZAttackFlagByID(ID);
-        int flag2 = GetKFZAttackFlagByID(UnitySingleton<PlayerManager>.Instance.MainPlayerID);
+        int targetFlag = this.GetKFZAttackFlagByID(ID);
+        int myFlag = GetKFZAttackFlagByID(UnitySingleton<PlayerManager>.Instance.MainPlayerID);
         // Players with no recorded flag count as 0, so two unrecorded players share a flag and
         // cannot attack each other.
-        return !(flag1 == flag2);
+        return !(targetFlag == myFlag);
     }
 
     public int GetKFZAttackFlagByID(uint ID)
