@@ -105,16 +105,16 @@ public class Item_Rank : MonoBehaviour
 			this.labName.text = info.szRoleName;
 		}
 		this.labOcc.text = Occupation.GetOccName(info.occ, info.occstage);
-		string text = string.Empty;
+		string valueText = string.Empty;
 		this.labValue.transform.localPosition = Vector3.zero;
 		this.iconLv.spriteName = string.Empty;
 		// Level ranks show a number beside a level icon; the icon name comes back through the out
 		// parameter.
 		if (type == ERANKLIST.RANK_USER_LEVEL)
 		{
-			string text2 = string.Empty;
-			text = Helper.SupremeLvNumIcon((int)info.nLevel, out text2).ToString();
-			this.iconLv.spriteName = text2;
+			string levelIconName = string.Empty;
+			valueText = Helper.SupremeLvNumIcon((int)info.nLevel, out levelIconName).ToString();
+			this.iconLv.spriteName = levelIconName;
 		}
 		else if (type == ERANKLIST.RANK_USER_RIDE)
 		{
@@ -125,11 +125,11 @@ public class Item_Rank : MonoBehaviour
 			{
 				return;
 			}
-			text = string.Format(UnitySingleton<DataManager>.Instance.GetString(510617), rideLevelInfo.Rank, rideLevelInfo.SLevel);
+			valueText = string.Format(UnitySingleton<DataManager>.Instance.GetString(510617), rideLevelInfo.Rank, rideLevelInfo.SLevel);
 		}
 		else
 		{
-			text = info.dwValue.ToString();
+			valueText = info.dwValue.ToString();
 		}
 		if (type == ERANKLIST.RANK_USER_THOUSANDTOWER)
 		{
@@ -137,16 +137,16 @@ public class Item_Rank : MonoBehaviour
 			// number.
 			if ((long)UnitySingleton<DataManager>.Instance.thousandConfig.towerInfo.Count == (long)((ulong)info.dwValue))
 			{
-				text = UnitySingleton<DataManager>.Instance.GetString(510631);
+				valueText = UnitySingleton<DataManager>.Instance.GetString(510631);
 			}
 			// dwValue2 is divided by 1000 before formatting, so 90500 becomes 90.
-			text = text + " " + MyColor.GetColor(Helper.TimeToStringNew((int)(info.dwValue2 / 1000u)), EMyColor.Green);
+			valueText = valueText + " " + MyColor.GetColor(Helper.TimeToStringNew((int)(info.dwValue2 / 1000u)), EMyColor.Green);
 		}
 		// For PVP the occupation label is replaced by the rank tier name when a tier matches the
 		// score.
 		if (type == ERANKLIST.RANK_USER_PVP)
 		{
-			text = info.dwValue.ToString();
+			valueText = info.dwValue.ToString();
 			KfScoreDan kfScoreDanInfo = UnitySingleton<DataManager>.Instance.GetKfScoreDanInfo((int)info.dwValue);
 			if (kfScoreDanInfo != null)
 			{
@@ -155,9 +155,9 @@ public class Item_Rank : MonoBehaviour
 		}
 		if (type == ERANKLIST.RANK_USER_CHARM_VALUE)
 		{
-			text = info.dwValue3.ToString();
+			valueText = info.dwValue3.ToString();
 		}
-		this.labValue.text = text;
+		this.labValue.text = valueText;
 		// Above level 370 the icon and value are pushed apart by half the printed width plus 12.5;
 		// a label 50 wide puts the icon at -37.5 and the value at 37.5.
 		if (type == ERANKLIST.RANK_USER_LEVEL && info.nLevel > 370u)
