@@ -87,49 +87,49 @@ public class UILog : UIWindow
 		{
 			this.DescLabel.text = string.Empty;
 		}
-		int num = 0;
+		int dayIndex = 0;
 		string text = string.Empty;
 		for (int j = 0; j < UnitySingleton<DataManager>.Instance.EventLogList.Count; j++)
 		{
 			if (Helper.GetUTCTime(UnitySingleton<DataManager>.Instance.EventLogList[j].nEventTime).Day == this.LogDay)
 			{
 				text = text + UnitySingleton<DataManager>.Instance.GetString(UnitySingleton<DataManager>.Instance.EventLogList[j].nContextIndex, UnitySingleton<DataManager>.Instance.EventLogList[j].szContextParam) + "\n";
-				if (num < 7)
+				if (dayIndex < 7)
 				{
-					this.TimeLable[num].text = Helper.GetUTCTime(UnitySingleton<DataManager>.Instance.EventLogList[j].nEventTime).ToString("yyyy-MM-dd");
-					this.LogLable[num].text = text;
+					this.TimeLable[dayIndex].text = Helper.GetUTCTime(UnitySingleton<DataManager>.Instance.EventLogList[j].nEventTime).ToString("yyyy-MM-dd");
+					this.LogLable[dayIndex].text = text;
 				}
 			}
 			else
 			{
 				// The next block is placed below the previous label, using its line count times
 				// its scale plus a 10 unit gap.
-				float num2 = 0f;
-				if (num < 7)
+				float nextTimeY = 0f;
+				if (dayIndex < 7)
 				{
-					num2 = this.LogLable[num].transform.localPosition.y - (float)MySingleton<Helper>.Instance.GetLabLineCount(this.LogLable[num]) * this.LogLable[num].transform.localScale.y - 10f;
+					nextTimeY = this.LogLable[dayIndex].transform.localPosition.y - (float)MySingleton<Helper>.Instance.GetLabLineCount(this.LogLable[dayIndex]) * this.LogLable[dayIndex].transform.localScale.y - 10f;
 				}
-				// Days beyond the seventh still advance num but are not drawn.
-				num++;
+				// Days beyond the seventh still advance dayIndex but are not drawn.
+				dayIndex++;
 				text = string.Empty;
 				this.LogDay = Helper.GetUTCTime(UnitySingleton<DataManager>.Instance.EventLogList[j].nEventTime).Day;
 				text = text + UnitySingleton<DataManager>.Instance.GetString(UnitySingleton<DataManager>.Instance.EventLogList[j].nContextIndex, UnitySingleton<DataManager>.Instance.EventLogList[j].szContextParam) + "\n";
-				if (num < 7)
+				if (dayIndex < 7)
 				{
-					this.TimeLable[num].transform.localPosition = new Vector3(this.TimeLable[num].transform.localPosition.x, num2, this.TimeLable[num].transform.localPosition.z);
-					float y = this.TimeLable[num].transform.localPosition.y - this.TimeLable[num].transform.localScale.y / 2f - 5f;
-					this.BgLine[num].transform.localPosition = new Vector3(this.TimeLable[num].transform.localPosition.x, y, this.TimeLable[num].transform.localPosition.z);
-					float y2 = this.BgLine[num].transform.localPosition.y - this.BgLine[num].transform.localScale.y / 2f - 10f;
-					this.LogLable[num].transform.localPosition = new Vector3(this.LogLable[num].transform.localPosition.x, y2, this.LogLable[num].transform.localPosition.z);
-					this.TimeLable[num].text = Helper.GetUTCTime(UnitySingleton<DataManager>.Instance.EventLogList[j].nEventTime).ToString("yyyy-MM-dd");
-					this.LogLable[num].text = text;
+					this.TimeLable[dayIndex].transform.localPosition = new Vector3(this.TimeLable[dayIndex].transform.localPosition.x, nextTimeY, this.TimeLable[dayIndex].transform.localPosition.z);
+					float bgLineY = this.TimeLable[dayIndex].transform.localPosition.y - this.TimeLable[dayIndex].transform.localScale.y / 2f - 5f;
+					this.BgLine[dayIndex].transform.localPosition = new Vector3(this.TimeLable[dayIndex].transform.localPosition.x, bgLineY, this.TimeLable[dayIndex].transform.localPosition.z);
+					float logLabelY = this.BgLine[dayIndex].transform.localPosition.y - this.BgLine[dayIndex].transform.localScale.y / 2f - 10f;
+					this.LogLable[dayIndex].transform.localPosition = new Vector3(this.LogLable[dayIndex].transform.localPosition.x, logLabelY, this.LogLable[dayIndex].transform.localPosition.z);
+					this.TimeLable[dayIndex].text = Helper.GetUTCTime(UnitySingleton<DataManager>.Instance.EventLogList[j].nEventTime).ToString("yyyy-MM-dd");
+					this.LogLable[dayIndex].text = text;
 				}
 			}
-			if (num < 7)
+			if (dayIndex < 7)
 			{
-				this.TimeLable[num].gameObject.SetActive(true);
-				this.LogLable[num].gameObject.SetActive(true);
-				this.BgLine[num].SetActive(true);
+				this.TimeLable[dayIndex].gameObject.SetActive(true);
+				this.LogLable[dayIndex].gameObject.SetActive(true);
+				this.BgLine[dayIndex].SetActive(true);
 			}
 		}
 		// Dragging is turned off when the content fits inside the clip height.
