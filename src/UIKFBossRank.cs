@@ -91,16 +91,16 @@ public class UIKFBossRank : MonoBehaviour
 	{
 		if (go.name.StartsWith("Item_KFBRank"))
 		{
-			int num = 0;
-			int.TryParse(go.name.Replace("Item_KFBRank", string.Empty), out num);
-			int num2 = Mathf.Abs(realIndex);
-			if (num2 > this.showList.Count - 1)
+			int rowNumber = 0;
+			int.TryParse(go.name.Replace("Item_KFBRank", string.Empty), out rowNumber);
+			int listIndex = Mathf.Abs(realIndex);
+			if (listIndex > this.showList.Count - 1)
 			{
-				this.item_KfbRank[num - 1].Hide();
+				this.item_KfbRank[rowNumber - 1].Hide();
 			}
 			else
 			{
-				this.item_KfbRank[num - 1].SetData(this.showList[num2], this.CurrPlayerSeverID);
+				this.item_KfbRank[rowNumber - 1].SetData(this.showList[listIndex], this.CurrPlayerSeverID);
 			}
 		}
 	}

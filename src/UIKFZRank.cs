@@ -45,18 +45,18 @@ public class UIKFZRank : MonoBehaviour
 	{
 		if (go.name.StartsWith("Item_KFZRank"))
 		{
-			int num = 0;
-			int.TryParse(go.name.Replace("Item_KFZRank", string.Empty), out num);
+			int rowNumber = 0;
+			int.TryParse(go.name.Replace("Item_KFZRank", string.Empty), out rowNumber);
 			// realIndex is zero or negative, so Abs gives the list position. The slot comes from
 			// the Item_KFZRank name suffix 1..5.
-			int num2 = Mathf.Abs(realIndex);
-			if (num2 > this.showList.Count - 1)
+			int listIndex = Mathf.Abs(realIndex);
+			if (listIndex > this.showList.Count - 1)
 			{
-				this.item_KFZRank[num - 1].Hide();
+				this.item_KFZRank[rowNumber - 1].Hide();
 			}
 			else
 			{
-				this.item_KFZRank[num - 1].Show(this.showList[num2]);
+				this.item_KFZRank[rowNumber - 1].Show(this.showList[listIndex]);
 			}
 		}
 	}

@@ -74,16 +74,16 @@ public class UIKfbxzlb : MonoBehaviour
 	{
 		if (go.name.StartsWith("Item_Kfbxzlb"))
 		{
-			int num = 0;
-			int.TryParse(go.name.Replace("Item_Kfbxzlb", string.Empty), out num);
-			int num2 = Mathf.Abs(realIndex);
-			if (num2 > this.showList.Count - 1)
+			int rowNumber = 0;
+			int.TryParse(go.name.Replace("Item_Kfbxzlb", string.Empty), out rowNumber);
+			int listIndex = Mathf.Abs(realIndex);
+			if (listIndex > this.showList.Count - 1)
 			{
-				this.item_Kfbxzlb[num - 1].Hide();
+				this.item_Kfbxzlb[rowNumber - 1].Hide();
 			}
 			else
 			{
-				this.item_Kfbxzlb[num - 1].Show(this.showList[num2]);
+				this.item_Kfbxzlb[rowNumber - 1].Show(this.showList[listIndex]);
 			}
 		}
 	}

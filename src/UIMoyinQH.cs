@@ -89,14 +89,14 @@ public class UIMoyinQH : MonoBehaviour
 	{
 		if (go.name.StartsWith("Item_MoyinQH"))
 		{
-			int num = 0;
-			int.TryParse(go.name.Replace("Item_MoyinQH", string.Empty), out num);
+			int rowNumber = 0;
+			int.TryParse(go.name.Replace("Item_MoyinQH", string.Empty), out rowNumber);
 			// Indices run from 0 down to 1 - Count, so the absolute value is the list position;
 			// positions past the end hide the row.
-			int num2 = Mathf.Abs(realIndex);
-			if (num2 > this.showList.Count - 1)
+			int listIndex = Mathf.Abs(realIndex);
+			if (listIndex > this.showList.Count - 1)
 			{
-				this.item_MoyinQH[num - 1].Hide();
+				this.item_MoyinQH[rowNumber - 1].Hide();
 			}
 		}
 	}
