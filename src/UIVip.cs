@@ -217,23 +217,23 @@ public class UIVip : UIWindow
 	private void SetCurChargeInfo()
 	{
 		int mainPlayerVip = UnitySingleton<PlayerManager>.Instance.MainPlayer.m_Vip;
-		int num = MyVip.vipLV;
-		int num2 = ((MyVip.vipLV < DataManager.GetVipMaxLevel()) ? (num + 1) : MyVip.vipLV);
-		VipInfo vipInfo = DataManager.GetVipInfo(num2);
-		labCurrLV.text = string.Format(UnitySingleton<DataManager>.Instance.GetString(190015), num.ToString());
+		int vipLevel = MyVip.vipLV;
+		int targetLevel = ((MyVip.vipLV < DataManager.GetVipMaxLevel()) ? (vipLevel + 1) : MyVip.vipLV);
+		VipInfo targetVipInfo = DataManager.GetVipInfo(targetLevel);
+		labCurrLV.text = string.Format(UnitySingleton<DataManager>.Instance.GetString(190015), vipLevel.ToString());
 		// Without info for the target level only the level label is updated and the rest keeps its
 		// old state.
-		if (vipInfo == null)
+		if (targetVipInfo == null)
 		{
 			return;
 		}
 		// At max level the bar is shown full and the recharge and upgrade hints are hidden.
-		if (num >= DataManager.GetVipMaxLevel())
+		if (vipLevel >= DataManager.GetVipMaxLevel())
 		{
-			VipInfo vipInfo2 = DataManager.GetVipInfo(num);
-			if (vipInfo2 != null)
+			VipInfo currentVipInfo = DataManager.GetVipInfo(vipLevel);
+			if (currentVipInfo != null)
 			{
-				labReduced.text = mainPlayerVip + "/" + vipInfo2.Value;
+				labReduced.text = mainPlayerVip + "/" + currentVipInfo.Value;
 				sliRroportion.value = 1f;
 				labMaxVipLv.SetActive(true);
 				btnPageDown.SetActive(false);
@@ -246,11 +246,11 @@ public class UIVip : UIWindow
 		btnPageDown.SetActive(true);
 		objRecharge.SetActive(true);
 		objUpgrade.SetActive(true);
-		sliRroportion.value = (float)mainPlayerVip / (float)vipInfo.Value;
-		labReduced.text = mainPlayerVip + "/" + vipInfo.Value;
-		labRecharge.text = (vipInfo.Value - mainPlayerVip).ToString();
-		labUpgrade.text = string.Format(UnitySingleton<DataManager>.Instance.GetString(190015), (num + 1).ToString());
-		vipInfo = null;
+		sliRroportion.value = (float)mainPlayerVip / (float)targetVipInfo.Value;
+		labReduced.text = mainPlayerVip + "/" + targetVipInfo.Value;
+		labRecharge.text = (targetVipInfo.Value - mainPlayerVip).ToString();
+		labUpgrade.text = string.Format(UnitySingleton<DataManager>.Instance.GetString(190015), (vipLevel + 1).ToString());
+		targetVipInfo = null;
 	}
 
 	private void ShowVipInfo(int lv)
