@@ -453,23 +453,23 @@ public class UITeamAdmin : UIWindow
             }
 
             int value = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetIntData(acInfo.scriptvar);
-            int num = acInfo.Num;
+            int useLimit = acInfo.Num;
 
             // VIP players get extra uses added to the base count, taken from the player data named
             // by buyData.
             if (MyVip.VipRealLV > 0)
             {
-                num += (int)UnitySingleton<PlayerManager>.Instance.MainPlayer.GetIntData(acInfo.buyData);
+                useLimit += (int)UnitySingleton<PlayerManager>.Instance.MainPlayer.GetIntData(acInfo.buyData);
             }
 
             // The cooldown check is skipped when the room has no cooldown variable or when value
-            // has reached num. In that case only the ticket item is required.
-            if (string.IsNullOrEmpty(acInfo.cooldownscriptvar) || value >= num)
+            // has reached useLimit. In that case only the ticket item is required.
+            if (string.IsNullOrEmpty(acInfo.cooldownscriptvar) || value >= useLimit)
             {
                 if (acInfo.ticketGoodsNum > 0)
                 {
-                    uint num1 = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetSameGoodsNum(acInfo.ticketGoodsID);
-                    if (num1 <= 0)
+                    uint ticketCount = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetSameGoodsNum(acInfo.ticketGoodsID);
+                    if (ticketCount <= 0)
                     {
                         UnitySingleton<UIManager>.Instance.ShowNoGoodTip(acInfo.ticketGoodsID, 0);
                         return false;
