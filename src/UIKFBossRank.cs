@@ -113,9 +113,9 @@ public class UIKFBossRank : MonoBehaviour
 		// The label names the month after the current server month. AddMonths rolls over the year,
 		// so month 12 shows 1.
 		DateTime serverUTCTime = Helper.GetServerUTCTime();
-		DateTime dateTime = new DateTime(serverUTCTime.Year, serverUTCTime.Month, 1);
-		DateTime dateTime2 = dateTime.AddMonths(1);
-		this.labTime.text = string.Format(UnitySingleton<DataManager>.Instance.GetString(532264), dateTime2.Month);
+		DateTime monthStart = new DateTime(serverUTCTime.Year, serverUTCTime.Month, 1);
+		DateTime nextMonth = monthStart.AddMonths(1);
+		this.labTime.text = string.Format(UnitySingleton<DataManager>.Instance.GetString(532264), nextMonth.Month);
 		this.ShowAddInfo();
 		// Refreshes the ranking now and then every 60 seconds until Hide cancels it.
 		base.InvokeRepeating("ShowRank", 0f, 60f);
