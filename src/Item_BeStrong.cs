@@ -235,11 +235,11 @@ public class Item_BeStrong : MonoBehaviour
 	private bool SetRuneData()
 	{
 		bool result = true;
-		int num = 0;
+		int runeCount = 0;
 		for (int i = 0; i < myData.targets.Count; i++)
 		{
-			num = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetMyEquipRuneNumByQuality(myData.targets[i].Info_2);
-			if (num < myData.targets[i].Info_1)
+			runeCount = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetMyEquipRuneNumByQuality(myData.targets[i].Info_2);
+			if (runeCount < myData.targets[i].Info_1)
 			{
 				showTargetInfo = myData.targets[i];
 				result = false;
@@ -255,8 +255,8 @@ public class Item_BeStrong : MonoBehaviour
 		labTarget.text = string.Format(UnitySingleton<DataManager>.Instance.GetString(myData.DescID),
 				showTargetInfo.Info_1, Helper.GetQualityNameString(showTargetInfo.Info_2));
 		labTarget.text += !result ?
-			"([ff0000]" + num + "[-]/" + showTargetInfo.Info_1 + ")" :
-			"[96ff00](" + num + "/" + showTargetInfo.Info_1 + ")[-]";
+			"([ff0000]" + runeCount + "[-]/" + showTargetInfo.Info_1 + ")" :
+			"[96ff00](" + runeCount + "/" + showTargetInfo.Info_1 + ")[-]";
 		SetFPData();
 		return result;
 	}
@@ -426,11 +426,11 @@ public class Item_BeStrong : MonoBehaviour
 	private bool SetEquipQualityData()
 	{
 		bool result = true;
-		int num = 0;
+		int equipCount = 0;
 		for (int i = 0; i < myData.targets.Count; i++)
 		{
-			num = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetMyEquipQSNum(myData.targets[i].Info_2, myData.targets[i].Info_3);
-			if (num < myData.targets[i].Info_1)
+			equipCount = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetMyEquipQSNum(myData.targets[i].Info_2, myData.targets[i].Info_3);
+			if (equipCount < myData.targets[i].Info_1)
 			{
 				showTargetInfo = myData.targets[i];
 				result = false;
@@ -445,8 +445,8 @@ public class Item_BeStrong : MonoBehaviour
 		labTarget.text = string.Format(UnitySingleton<DataManager>.Instance.GetString(myData.DescID), showTargetInfo.Info_1,
 				Helper.GetQualityNameString(showTargetInfo.Info_2), showTargetInfo.Info_3);
 		labTarget.text += !result ?
-			"([ff0000]" + num + "[-]/" + showTargetInfo.Info_1 + ")" :
-			"[96ff00](" + num + "/" + showTargetInfo.Info_1 + ")[-]";
+			"([ff0000]" + equipCount + "[-]/" + showTargetInfo.Info_1 + ")" :
+			"[96ff00](" + equipCount + "/" + showTargetInfo.Info_1 + ")[-]";
 		SetFPData();
 		return result;
 	}
@@ -484,7 +484,7 @@ public class Item_BeStrong : MonoBehaviour
 	/// </summary>
 	private bool SetSuitData()
 	{
-		int num = 0;
+		int suitLv = 0;
 		bool result = true;
 		int nowLv1 = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetMyEquipSuitInfo(1);
 		int nowLv2 = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetMyEquipSuitInfo(2);
@@ -504,14 +504,14 @@ public class Item_BeStrong : MonoBehaviour
 			}
 		}
 
-		num = showTargetInfo.Info_1 == 1 ? nowLv1 : nowLv2;
+		suitLv = showTargetInfo.Info_1 == 1 ? nowLv1 : nowLv2;
 		if (showTargetInfo.Info_1 == 1)
 			labTarget.text = string.Format(UnitySingleton<DataManager>.Instance.GetString(myData.DescID), showTargetInfo.Info_2, UnitySingleton<DataManager>.Instance.GetString(501760));
 		else
 			labTarget.text = string.Format(UnitySingleton<DataManager>.Instance.GetString(myData.DescID), showTargetInfo.Info_2, UnitySingleton<DataManager>.Instance.GetString(501759));
 		labTarget.text += !result ?
-			"([ff0000]" + num + "[-]/" + showTargetInfo.Info_2 + ")" :
-			"[96ff00](" + num + "/" + showTargetInfo.Info_2 + ")[-]";
+			"([ff0000]" + suitLv + "[-]/" + showTargetInfo.Info_2 + ")" :
+			"[96ff00](" + suitLv + "/" + showTargetInfo.Info_2 + ")[-]";
 
 		myFightPower = UnitySingleton<DataManager>.Instance.otherSystemFPMsg == null ? 0 : UnitySingleton<DataManager>.Instance.otherSystemFPMsg.suitpwr;
 		SetFPData();
