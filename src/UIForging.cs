@@ -284,13 +284,13 @@ public class UIForging : MonoBehaviour
     {
         if (forgingInfo == null) return;
         GoodsData gd = GoodsManager.Instance.GetGoods(forgingInfo.SrcName);
-        uint num = PlayerManager.Instance.MainPlayer.GetSameGoodsNum(forgingInfo.SrcName);
+        uint stoneCount = PlayerManager.Instance.MainPlayer.GetSameGoodsNum(forgingInfo.SrcName);
         goods1.SetData(gd, 0L, false);
         labName1.text = gd.GetName(true);
-        labNum1.text = num + "/1";
+        labNum1.text = stoneCount + "/1";
         // This assignment starts canForging fresh on every preview; PutStuff can only clear it
         // from here.
-        labNum1.color = (canForging = num != 0) ? Color.green : Color.red;
+        labNum1.color = (canForging = stoneCount != 0) ? Color.green : Color.red;
         curStoneIndex = gd.GoodIndex;
     }
 
