@@ -146,13 +146,13 @@ public class HUDHead : MonoBehaviour
     }
     public void ShowPlayerInfo(string DisName, int pkvalue, string strTradeInfo, string Title, string iconID, string iconID2, int vip_lv, int localMap, uint playerTitleID, int knightID, bool isOutLine, int occStage)
     {
-        string text;
+        string knightSuffix;
         if (knightID != 0)
         {
-            text = "·" + DataManager.Instance.GetKnightName(knightID);
+            knightSuffix = "·" + DataManager.Instance.GetKnightName(knightID);
             // The knight suffix sits between the name and the map string; the map string is
             // appended in both branches.
-            this.strDisName = DisName + text + DataManager.Instance.GetString(localMap);
+            this.strDisName = DisName + knightSuffix + DataManager.Instance.GetString(localMap);
         }
         else
         {
@@ -405,8 +405,8 @@ public class HUDHead : MonoBehaviour
         // for a monster.
         this.BossCreateTime = 0u;
         string headText = string.Empty;
-        // num counts the label lines but is not read afterwards.
-        int num = 1;
+        // lineCount counts the label lines but is not read afterwards.
+        int lineCount = 1;
         if (!string.IsNullOrEmpty(this.strTitle))
         {
             RoleTitleInfo roleTitleByID = DataManager.Instance.GetRoleTitleByID((int)this.thisPayerTitleID);
@@ -423,7 +423,7 @@ public class HUDHead : MonoBehaviour
                 {
                     this.sprTitle.enabled = false;
                     headText = headText + this.strTitle + "\n";
-                    num++;
+                    lineCount++;
                 }
             }
         }
@@ -451,7 +451,7 @@ public class HUDHead : MonoBehaviour
                 tradeLine = MyColor.SetColor(this.strTrade, EMyColor.Green);
             }
             headText = headText + tradeLine + "\n";
-            num++;
+            lineCount++;
         }
         headText += this.colorDisName;
         this.labShow.text = headText;
@@ -480,16 +480,16 @@ public class HUDHead : MonoBehaviour
             {
                 this.UpdateBattleIcon(buildingPlayer.CrystalTeam, buildingPlayer.ID);
                 this.UpdateNameColor(buildingPlayer);
-                string text = DisName;
+                string headText = DisName;
                 string treadName = TradeManager.Instance.GetTreadName(buildingPlayer.ID);
                 if (!string.IsNullOrEmpty(treadName))
                 {
-                    text = text + "\n" + treadName;
+                    headText = headText + "\n" + treadName;
                 }
                 // A ridden building shows the building name, the rider's trade, then the rider's
                 // PK-coloured name, each on its own line.
-                text = text + "\n" + this.GetPKColorName(buildingPlayer.DisName, buildingPlayer.nPKValue);
-                this.labShow.text = text;
+                headText = headText + "\n" + this.GetPKColorName(buildingPlayer.DisName, buildingPlayer.nPKValue);
+                this.labShow.text = headText;
             }
         }
         else if (bu.buildingType == EBuildingOwnerType.EBUILDING_TYPE_FAMILY)
@@ -555,13 +555,13 @@ public class HUDHead : MonoBehaviour
     public void ShowNpcIcon(string strTitle, string DisName, uint bossTime)
     {
         this.BossCreateTime = bossTime;
-        string text = string.Empty;
+        string headText = string.Empty;
         if (!string.IsNullOrEmpty(strTitle))
         {
-            text = text + strTitle + "\n";
+            headText = headText + strTitle + "\n";
         }
-        text += DisName;
-        this.labShow.text = text;
+        headText += DisName;
+        this.labShow.text = headText;
         spr1.enabled = false;
         spr2.enabled = false;
         spr3.enabled = false;
