@@ -503,11 +503,11 @@ public class UIAuctionSell : MonoBehaviour
     {
       price = 0;
     }
-    int num = 0;
-    int.TryParse(inputNum.value, out num);
-    if (num > sellGoods.Amount || num <= 0)
+    int sellCount = 0;
+    int.TryParse(inputNum.value, out sellCount);
+    if (sellCount > sellGoods.Amount || sellCount <= 0)
     {
-      num = 1;
+      sellCount = 1;
     }
   }
   #endregion
