@@ -465,11 +465,11 @@ public class UITitleSystem : UIWindow
         {
             bNewTitle = false;
             SelectTitle(newTitleID);
-            int num = ShowNumByID(newTitleID);
-            // For example, with num 4 and cellHeight 100, the panel moves up 400 and the clip
+            int titleRow = ShowNumByID(newTitleID);
+            // For example, with titleRow 4 and cellHeight 100, the panel moves up 400 and the clip
             // offset moves down 400 to keep the view aligned.
-            TitListPanel.transform.localPosition = new Vector3(-327f, num * uiGrid.cellHeight, 0);
-            TitListPanel.clipOffset = new Vector2(0, -num * uiGrid.cellHeight);
+            TitListPanel.transform.localPosition = new Vector3(-327f, titleRow * uiGrid.cellHeight, 0);
+            TitListPanel.clipOffset = new Vector2(0, -titleRow * uiGrid.cellHeight);
             uiGrid.Reposition();
             NGUITools.UpdateWidgetCollider(uiGrid.gameObject);
         }
