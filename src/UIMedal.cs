@@ -347,9 +347,9 @@ public class UIMedal : UIWindow
         // Picks the first material the player actually owns, falling back to the first listed one
         // so NowUpGoodsID is never left from a previous medal. Locked medals use the unlock list
         // when it has entries, otherwise the normal level-up list.
-        int num = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetActivateMedalLv(NowMedalID);
+        int activatedLv = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetActivateMedalLv(NowMedalID);
         //判断进循环的依据，未激活从unload里面去，激活了的话一定有物品
-        if (num > 0)//激活
+        if (activatedLv > 0)//激活
         {
             // Assumes madalStuffList is non-empty for any medal; an empty list throws here.
             NowUpGoodsID = info.madalStuffList[0].StuffID;
