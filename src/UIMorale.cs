@@ -39,12 +39,12 @@ public class UIMorale : UIWindow
     public void ShowPetTired(int value)
     {
         this.InitCompent();
-        float num = (float)value / 1200f;
-        if (num > 1f)
+        float fillRatio = (float)value / 1200f;
+        if (fillRatio > 1f)
         {
-            num = 1f;
+            fillRatio = 1f;
         }
-        this.sliMorale.value = num;
+        this.sliMorale.value = fillRatio;
         this.SetColorPet(value);
     }
     /// <summary>
@@ -53,18 +53,18 @@ public class UIMorale : UIWindow
     /// </summary>
     private void SetColorPet(int value)
     {
-        string text = value.ToString() + "/1200";
+        string moraleText = value.ToString() + "/1200";
         if (value >= 600)
         {
-            text = Helper.SetColor(text, MyColor.GetColor(EMyColor.Green));
+            moraleText = Helper.SetColor(moraleText, MyColor.GetColor(EMyColor.Green));
         }
         else if (value >= 300)
         {
-            text = Helper.SetColor(text, "FFFF00");
+            moraleText = Helper.SetColor(moraleText, "FFFF00");
         }
         else
         {
-            text = Helper.SetColor(text, MyColor.GetColor(EMyColor.Red));
+            moraleText = Helper.SetColor(moraleText, MyColor.GetColor(EMyColor.Red));
         }
         if (value == 0)
         {
@@ -74,7 +74,7 @@ public class UIMorale : UIWindow
         {
             this.labDes.text = UnitySingleton<DataManager>.Instance.GetString(108122);
         }
-        this.labMorale.text = text;
+        this.labMorale.text = moraleText;
     }
     /// <summary>
     /// Does nothing while the window is hidden. Morale is shown as a fraction of 100, so 40 gives
@@ -88,12 +88,12 @@ public class UIMorale : UIWindow
         }
         this.InitCompent();
         int pMorale = UnitySingleton<PlayerManager>.Instance.MainPlayer.pMorale;
-        float num = (float)pMorale / 100f;
-        if (num > 1f)
+        float fillRatio = (float)pMorale / 100f;
+        if (fillRatio > 1f)
         {
-            num = 1f;
+            fillRatio = 1f;
         }
-        this.sliMorale.value = num;
+        this.sliMorale.value = fillRatio;
         this.SetColor(pMorale);
         this.labDes.text = UnitySingleton<DataManager>.Instance.GetString(115387);
     }
@@ -102,20 +102,20 @@ public class UIMorale : UIWindow
     /// </summary>
     private void SetColor(int nowMorale)
     {
-        string text = nowMorale.ToString() + "/100";
+        string moraleText = nowMorale.ToString() + "/100";
         if (nowMorale <= 50)
         {
-            text = Helper.SetColor(text, MyColor.GetColor(EMyColor.Green));
+            moraleText = Helper.SetColor(moraleText, MyColor.GetColor(EMyColor.Green));
         }
         else if (nowMorale <= 100)
         {
-            text = Helper.SetColor(text, MyColor.GetColor(EMyColor.Blue));
+            moraleText = Helper.SetColor(moraleText, MyColor.GetColor(EMyColor.Blue));
         }
         else
         {
-            text = Helper.SetColor(text, MyColor.GetColor(EMyColor.Purple));
+            moraleText = Helper.SetColor(moraleText, MyColor.GetColor(EMyColor.Purple));
         }
-        this.labMorale.text = text;
+        this.labMorale.text = moraleText;
     }
     public override void Hide()
     {
