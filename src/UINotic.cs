@@ -66,23 +66,23 @@ public class UINotic : UIWindow
     void ShowNoticTips()
     {
         //根据公告文件行数显示公告控件数量
-        int num = DataManager.GetNoticeCount();
+        int noticeCount = DataManager.GetNoticeCount();
         // With no notices no entries are made and the list layout is not reset.
-        if (num == 0)
+        if (noticeCount == 0)
         {
             Debug.LogError("未获取到公告");
             return;
         }
-        for (int d = 0; d < num; d++)
+        for (int d = 0; d < noticeCount; d++)
         {
-            GameObject obj = Instantiate(notice) as GameObject;
-            obj.SetActive(true);
+            GameObject noticeEntry = Instantiate(notice) as GameObject;
+            noticeEntry.SetActive(true);
             // The entry name is its 1-based notice number, which _OnClick parses back.
-            obj.name = (d + 1).ToString();
-            obj.transform.parent = drag.transform;
-            obj.transform.localPosition = Vector3.zero;
-            obj.transform.localScale = Vector3.one;
-            obj.transform.FindChild("Lab_des").GetComponent<UILabel>().text = ItemNoticInfo(d + 1).NoticName;
+            noticeEntry.name = (d + 1).ToString();
+            noticeEntry.transform.parent = drag.transform;
+            noticeEntry.transform.localPosition = Vector3.zero;
+            noticeEntry.transform.localScale = Vector3.one;
+            noticeEntry.transform.FindChild("Lab_des").GetComponent<UILabel>().text = ItemNoticInfo(d + 1).NoticName;
         }
         // Puts the list panel back at a fixed position and zero clip offset so the list starts at
         // the top.
@@ -95,17 +95,17 @@ public class UINotic : UIWindow
     /// <summary>
     /// 现实公告文件中的名字
     /// </summary>
-    private NoticeInfo ItemNoticInfo(int num)
+    private NoticeInfo ItemNoticInfo(int noticeNo)
     {
-        return DataManager.GetNoticeInfo(num);
+        return DataManager.GetNoticeInfo(noticeNo);
     }
 
     /// <summary>
     /// 显示详细介绍
     /// </summary>
-    void ShowNoticDes(int num)
+    void ShowNoticDes(int noticeNo)
     {
-        lab_NoticDes.text = ItemNoticInfo(num).NoticDes;
+        lab_NoticDes.text = ItemNoticInfo(noticeNo).NoticDes;
         // The spring is turned off before resetting position and clip offset so the old scroll
         // animation doesn't pull the text back.
         lab_Panel.GetComponent<UIScrollView>().DisableSpring();
