@@ -93,9 +93,9 @@ public class UIOnlineWelfare : MonoBehaviour
             myWrap.onInitializeItem = OnInitializeItem;
             labOnlineTime = base.transform.FindChild("Label_NowIn").GetComponent<UILabel>();
             labNextTime = base.transform.FindChild("Label_KeepT").GetComponent<UILabel>();
-            for (int num = 0; num < 5; num++)
+            for (int rowIndex = 0; rowIndex < 5; rowIndex++)
             {
-                Items[num] = myWrap.transform.FindChild("Item_OnlineR" + (num + 1)).GetComponent<Item_OnlineR>();
+                Items[rowIndex] = myWrap.transform.FindChild("Item_OnlineR" + (rowIndex + 1)).GetComponent<Item_OnlineR>();
             }
             labDesc = base.transform.FindChild("labdesc").GetComponent<UILabel>();
         }
@@ -218,17 +218,17 @@ public class UIOnlineWelfare : MonoBehaviour
         }
         else
         {
-            for (int num = 0; num < 5; num++)
+            for (int rowIndex = 0; rowIndex < 5; rowIndex++)
             {
-                if (num >= onlineMsg.showList.Count)
+                if (rowIndex >= onlineMsg.showList.Count)
                 {
-                    Items[num].gameObject.SetActive(false);
+                    Items[rowIndex].gameObject.SetActive(false);
                 }
                 else
                 {
-                    Items[num].gameObject.SetActive(true);
-                    Items[num].SetData(onlineMsg.showList[num], OnlineTime);
-                    Items[num].transform.localPosition = new Vector3(260 * num, 0f, 0f);
+                    Items[rowIndex].gameObject.SetActive(true);
+                    Items[rowIndex].SetData(onlineMsg.showList[rowIndex], OnlineTime);
+                    Items[rowIndex].transform.localPosition = new Vector3(260 * rowIndex, 0f, 0f);
                 }
             }
         }
@@ -254,15 +254,15 @@ public class UIOnlineWelfare : MonoBehaviour
         {
             if (go.name.StartsWith("Item_OnlineR"))
             {
-                int num = 0;
-                int.TryParse(go.name.Replace("Item_OnlineR", string.Empty), out num);
+                int rowNumber = 0;
+                int.TryParse(go.name.Replace("Item_OnlineR", string.Empty), out rowNumber);
                 if (realIndex < 0)
                 {
-                    Items[num - 1].gameObject.SetActive(false);
+                    Items[rowNumber - 1].gameObject.SetActive(false);
                 }
                 else
                 {
-                    Items[num - 1].SetData(onlineMsg.showList[realIndex], OnlineTime);
+                    Items[rowNumber - 1].SetData(onlineMsg.showList[realIndex], OnlineTime);
                 }
             }
         }
