@@ -130,12 +130,12 @@ public class UICarriage : UIWindow
         checkIns.value = false;
         // Runs left is the configured total minus runs already used; 0 or less disables the start
         // button.
-        int num = UnitySingleton<DataManager>.Instance.carriageConfig.misc.TotalCount -
+        int runsLeft = UnitySingleton<DataManager>.Instance.carriageConfig.misc.TotalCount -
                   UnitySingleton<PlayerManager>.Instance.MainPlayer.GetIntData("CarriageCount");
-        labNum.text = num.ToString();
+        labNum.text = runsLeft.ToString();
         labGem1.text = UnitySingleton<DataManager>.Instance.carriageConfig.misc.InsCost + "";
 
-        canStart = num > 0;
+        canStart = runsLeft > 0;
         sprBtn1.spriteName = canStart ? "button_24" : "button_26";
 
         UpdateCarriage();
@@ -295,17 +295,17 @@ public class UICarriage : UIWindow
                 // 开始马车
                 if (checkIns.value)
                 {
-                    int num = UnitySingleton<DataManager>.Instance.carriageConfig.misc.InsCost;
+                    int insCost = UnitySingleton<DataManager>.Instance.carriageConfig.misc.InsCost;
 
                     // Insurance is checked against gems only, not coupons.
-                    if (GameCurrency.Gem >= num)
+                    if (GameCurrency.Gem >= insCost)
                     {
                         // A negative stored value means the player never chose to skip this
                         // prompt; OnMessageTip stores 1 when they do.
                         if (LocalSetting.GetOnlineSetting(Key_Start) < 0)
                         {
                             UnitySingleton<UIManager>.Instance.ShowMyMessageTip(MessageTipType.TipCanel,
-                                string.Format(UnitySingleton<DataManager>.Instance.GetString(530526), num), MessageDisposType.CarriageStart, OnMessageTip, null);
+                                string.Format(UnitySingleton<DataManager>.Instance.GetString(530526), insCost), MessageDisposType.CarriageStart, OnMessageTip, null);
                         }
                         else
                         {
