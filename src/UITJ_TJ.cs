@@ -233,22 +233,22 @@ public class UITJ_TJ : MonoBehaviour
             {
                 continue;
             }
-            string text = string.Empty;
+            string statEntry = string.Empty;
             // Three entries per line, but i counts skipped types too, so line breaks follow list
             // position rather than shown entries.
             if (i % 3 == 0)
             {
-                text = string.Format("{0}+[96ff00]{1}[-]", UnitySingleton<DataManager>.Instance.GetAddtionProName(listPro[i].Type), UnitySingleton<DataManager>.Instance.GetAddtionProValue(listPro[i].Type, listPro[i].Value));
+                statEntry = string.Format("{0}+[96ff00]{1}[-]", UnitySingleton<DataManager>.Instance.GetAddtionProName(listPro[i].Type), UnitySingleton<DataManager>.Instance.GetAddtionProValue(listPro[i].Type, listPro[i].Value));
             }
             else if (i % 3 == 2 && i != listPro.Count - 1)
             {
-                text = string.Format(" {0}+[96ff00]{1}[-]\n", UnitySingleton<DataManager>.Instance.GetAddtionProName(listPro[i].Type), UnitySingleton<DataManager>.Instance.GetAddtionProValue(listPro[i].Type, listPro[i].Value));
+                statEntry = string.Format(" {0}+[96ff00]{1}[-]\n", UnitySingleton<DataManager>.Instance.GetAddtionProName(listPro[i].Type), UnitySingleton<DataManager>.Instance.GetAddtionProValue(listPro[i].Type, listPro[i].Value));
             }
             else
             {
-                text = string.Format(" {0}+[96ff00]{1}[-]", UnitySingleton<DataManager>.Instance.GetAddtionProName(listPro[i].Type), UnitySingleton<DataManager>.Instance.GetAddtionProValue(listPro[i].Type, listPro[i].Value));
+                statEntry = string.Format(" {0}+[96ff00]{1}[-]", UnitySingleton<DataManager>.Instance.GetAddtionProName(listPro[i].Type), UnitySingleton<DataManager>.Instance.GetAddtionProValue(listPro[i].Type, listPro[i].Value));
             }
-            StrZong += text;
+            StrZong += statEntry;
         }
         lab_Zong.text = string.Format(UnitySingleton<DataManager>.Instance.GetString(532705), StrZong);
         springZong.enabled = false;
