@@ -274,7 +274,7 @@ public class UISweep : UIWindow
     /// <returns></returns>
     private bool ConditionCheck()
     {
-        bool flag = true;
+        bool canSweep = true;
 
         // An originalCostIndex of 0 means the room has no original cost to check.
         if (radis.originalCostIndex != 0)
@@ -283,20 +283,20 @@ public class UISweep : UIWindow
             if (oldcostGoodsIndexNum < radis.OriginalCostNum)
             {
                 UnitySingleton<UIManager>.Instance.ShowNoGoodTip(radis.originalCostIndex);
-                flag = false;
+                canSweep = false;
             }
         }
 
         uint costGoodsIndexNum = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetSameGoodsNum(radis.costGoodsIndex);
-        // The flag check keeps only one missing-item tip on screen when both costs fall short.
-        if (flag && costGoodsIndexNum < radis.costGoodsNum)
+        // The canSweep check keeps only one missing-item tip on screen when both costs fall short.
+        if (canSweep && costGoodsIndexNum < radis.costGoodsNum)
         {
             UnitySingleton<UIManager>.Instance.ShowNoGoodTip(radis.costGoodsIndex);
-            flag = false;
+            canSweep = false;
         }
 
         //判断评分的土豪弹出
-        if (flag && radis.grade != string.Empty && !confirmRate)
+        if (canSweep && radis.grade != string.Empty && !confirmRate)
         {
             var gradeScoreValue = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetIntData(radis.grade);
 
@@ -307,12 +307,12 @@ public class UISweep : UIWindow
             else
             {
                 UnitySingleton<UIManager>.Instance.ShowMyMessageTip(MessageTipType.MessageOK, UnitySingleton<DataManager>.Instance.GetString(101720), MessageDisposType.NULL, null);
-                flag =false ;
+                canSweep =false ;
             }
         }
        
 
-        return flag;
+        return canSweep;
     }
 
     private void C2S_Sweep()
