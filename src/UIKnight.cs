@@ -126,16 +126,16 @@ public class UIKnight : MonoBehaviour
         {
             labFP.text = "[96ff00]" + Helper.GetNumShowString((ulong)Value, 1) + "[-]/" + Helper.GetNumShowString((ulong)info.NeedFightPower, 1);
         }
-        uint num = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetSameGoodsNum((int)info.Stuffid);
+        uint ownedCount = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetSameGoodsNum((int)info.Stuffid);
         // Lack of power takes priority, so the item shortage is recorded only when power is
         // already enough.
-        if (num < info.StuffCount && ErrorType != 1)
+        if (ownedCount < info.StuffCount && ErrorType != 1)
         {
             ErrorType = 2;//物品
         }
 
         itemG.SetData(UnitySingleton<GoodsManager>.Instance.GetGoods((int)info.Stuffid), 0, false);
-        itemG.SetNumShow(info.StuffCount, (int)num);
+        itemG.SetNumShow(info.StuffCount, (int)ownedCount);
         if (info.StuffCount <= 0)
         {
             labItem.text = string.Empty;
