@@ -226,10 +226,10 @@ public class UIActiveShop : UIWindow
 
     public void OnBuyNumChange()
     {
-        int num = 1;
-        int.TryParse(inputValue.value, out num);
+        int buyCount = 1;
+        int.TryParse(inputValue.value, out buyCount);
 
-        _SetBuyNum(num);
+        _SetBuyNum(buyCount);
     }
 
     /// <summary>
@@ -376,10 +376,10 @@ public class UIActiveShop : UIWindow
             }
             else
             {
-                int num = Mathf.Abs(realIndex);
-                if (MaxItemLine > num)
+                int lineIndex = Mathf.Abs(realIndex);
+                if (MaxItemLine > lineIndex)
                 {
-                    SetItemData(itemPos-1, num);
+                    SetItemData(itemPos-1, lineIndex);
                 }
             }
         }
