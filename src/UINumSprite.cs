@@ -64,35 +64,35 @@ public class UINumSprite : MonoBehaviour
 	{
 		this.Init();
 		Vector3 position = Vector3.zero;
-		string text = this.Value.ToString();
+		string valueText = this.Value.ToString();
 		if (this.usePlusMinus && this.Value >= 0)
 		{
-			text = "+" + text;
+			valueText = "+" + valueText;
 		}
-		this.numCount = text.Length;
-		float num = 0f;
+		this.numCount = valueText.Length;
+		float charX = 0f;
 		switch (this.mPivot)
 		{
 		case UIWidget.Pivot.Left:
 			break;
 		// Centres the run on the origin: five characters at 31 each start at -62.
 		case UIWidget.Pivot.Center:
-			num -= this.xOne * (float)(this.numCount - 1) * 0.5f;
+			charX -= this.xOne * (float)(this.numCount - 1) * 0.5f;
 			break;
 		// Right pivot puts the last character at x = 0, so the first sits at -(count-1)*31.
 		case UIWidget.Pivot.Right:
-			num -= this.xOne * (float)(this.numCount - 1);
+			charX -= this.xOne * (float)(this.numCount - 1);
 			break;
 		}
 		for (int i = 0; i < 10; i++)
 		{
 			if (i < this.numCount)
 			{
-				this.nums[i].spriteName = "getafont_0" + text[i];
+				this.nums[i].spriteName = "getafont_0" + valueText[i];
 				this.nums[i].enabled = true;
-				position = new Vector3(num, 0f, 0f);
+				position = new Vector3(charX, 0f, 0f);
 				this.nums[i].transform.localPosition = position;
-				num += this.xOne;
+				charX += this.xOne;
 			}
 			else
 			{
