@@ -66,7 +66,7 @@ public class UIDPS : UIWindow
             labDPS.text = ((int)(allDPS / useTime)).ToString();
         }
         //计算技能list
-        bool flag = false;
+        bool skillFound = false;
         // At most one entry per skill ID is expected; a match updates the entry in place, and a
         // new entry is added only when none matches.
         for(int i=0;i<listSkill.Count;i++)
@@ -77,10 +77,10 @@ public class UIDPS : UIWindow
                 listSkill[i].useNum += 1;
                 listSkill[i].CtNum += info.ucCt;
                 listSkill[i].DodgeNum += info.ucDodge;
-                flag = true;
+                skillFound = true;
             }
         }
-        if(!flag)
+        if(!skillFound)
         {
             DPSInfo info2 = new DPSInfo();
             info2.skillID = info.nSkillID;
