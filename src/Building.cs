@@ -1762,9 +1762,9 @@ public partial class Building : Role
 			// finding out of one, or inside one, shows a tip instead of moving.
 			if (UnitySingleton<SceneManager>.Instance.GetMapType((int)monsterPosInfo.mapid) == 101 && UnitySingleton<SceneManager>.Instance.GetMapType((int)SceneManager.CurMapID) != 101)
 			{
-				string text = UnitySingleton<DataManager>.Instance.GetString(150368);
-				text = string.Format(text, UnitySingleton<DataManager>.Instance.GetString(UnitySingleton<SceneManager>.Instance.GetMapName((int)monsterPosInfo.mapid)));
-				UnitySingleton<UIManager>.Instance.ShowMyMessageTip(MessageTipType.MessageCanel, text, MessageDisposType.EnterRoom, null, null);
+				string enterRoomTip = UnitySingleton<DataManager>.Instance.GetString(150368);
+				enterRoomTip = string.Format(enterRoomTip, UnitySingleton<DataManager>.Instance.GetString(UnitySingleton<SceneManager>.Instance.GetMapName((int)monsterPosInfo.mapid)));
+				UnitySingleton<UIManager>.Instance.ShowMyMessageTip(MessageTipType.MessageCanel, enterRoomTip, MessageDisposType.EnterRoom, null, null);
 			}
 			else if (UnitySingleton<SceneManager>.Instance.GetMapFindWay((int)SceneManager.CurMapID) == 0 && UnitySingleton<SceneManager>.Instance.GetMapType((int)SceneManager.CurMapID) == 101 && SceneManager.CurMapID != monsterPosInfo.mapid)
 			{
