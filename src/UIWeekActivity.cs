@@ -132,16 +132,16 @@ public class UIWeekActivity : MonoBehaviour
         } 
         if (go.name.StartsWith("Item_Active"))
         {
-            int num = 0;
-            int.TryParse(go.name.Replace("Item_Active", string.Empty),out num);
+            int itemSlot = 0;
+            int.TryParse(go.name.Replace("Item_Active", string.Empty),out itemSlot);
 
             int i = Mathf.Abs(realIndex);
             if (i > showList.Count - 1)
             {
-                item_ActShow[num].Hide();
+                item_ActShow[itemSlot].Hide();
                 return;
             }
-            item_ActShow[num].SetData(showList[i]);
+            item_ActShow[itemSlot].SetData(showList[i]);
         }
     }
     public void ShowUIListData()
