@@ -97,10 +97,10 @@ public class UIRight : UIWindow
 	/// </summary>
 	public void _OnClick(string btnName)
 	{
-		string text = btnName;
-		if (text != null)
+		string buttonName = btnName;
+		if (buttonName != null)
 		{
-			switch (text)
+			switch (buttonName)
 			{
 			case "Btn_DayTarget":
 				UIGameActive.wanShowUI = UIGACITVE_TYPE.NULL;
