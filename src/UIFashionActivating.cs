@@ -90,9 +90,9 @@ public class UIFashionActivating : MonoBehaviour {
             item1.SetData(goods);
             item2.SetData(goods);
 
-            int num = 0;
+            int ownedCount = 0;
             int lv = 0;
-            UnitySingleton<PlayerManager>.Instance.MainPlayer.GetFashionState(index, fashion.GoodsIndex, out num, out lv);
+            UnitySingleton<PlayerManager>.Instance.MainPlayer.GetFashionState(index, fashion.GoodsIndex, out ownedCount, out lv);
 
             // Same sizing as in the list: 35 wide for each star.
             uiStar.SetDimensions(35 * lv, 33);
@@ -104,9 +104,9 @@ public class UIFashionActivating : MonoBehaviour {
             // level.
             FashionStar star = fashion.GetStar(lv + 1);
             if (star != null) {
-                string s = num + "/" + star.NeedCount;
+                string s = ownedCount + "/" + star.NeedCount;
 
-                if (num >= star.NeedCount) {
+                if (ownedCount >= star.NeedCount) {
                     s = MyColor.SetColor(s, EMyColor.Green);
                     canActivating = true;
                 }
