@@ -122,10 +122,10 @@ public class UISingleGifts : MonoBehaviour
 				items[result - 1].gameObject.SetActive(false);
 				return;
 			}
-			int num = Mathf.Abs(realIndex);
-			if (showList.Count > num)
+			int listIndex = Mathf.Abs(realIndex);
+			if (showList.Count > listIndex)
 			{
-				items[result - 1].SetData(showList[num]);
+				items[result - 1].SetData(showList[listIndex]);
 			}
 		}
 	}
