@@ -190,10 +190,10 @@ public class UIMonthRecharge : MonoBehaviour
 				items[result - 1].gameObject.SetActive(false);
 				return;
 			}
-			int num = Mathf.Abs(realIndex);
-			if (showList.Count > num)
+			int listIndex = Mathf.Abs(realIndex);
+			if (showList.Count > listIndex)
 			{
-				items[result - 1].SetData(showList[num]);
+				items[result - 1].SetData(showList[listIndex]);
 			}
 		}
 	}
