@@ -439,7 +439,7 @@ public class BaseNet
                     // ZIP压缩消息，跳过
                     byte[] byteUnCompress = null;
                     uint uLength = 0;
-                    bool flag = false;
+                    bool isUnzipped = false;
                     if ((flags & PACKET_FLAG_ZIP) > 0)
                     {
                         byteUnCompress = null;
@@ -450,9 +450,9 @@ public class BaseNet
                         dataBuff.CopyTo(byteUnCompress, 0);
                         dataBuff = null;
                         uLength = (uint)(dataSize);
-                        flag = true;
+                        isUnzipped = true;
                     }
-                    if (flag)
+                    if (isUnzipped)
                     {
                         byte msghead = byteUnCompress[0];
                         byte msgbody = byteUnCompress[1];
@@ -598,7 +598,7 @@ public class BaseNet
         byte[] buffResult;
         // 消息的长度（长度位） 低16位
         uint flags;
-        uint flag = 0;
+        uint extraFlags = 0;
         int len = length + 4;
 
         // 加密Padding
@@ -607,7 +607,7 @@ public class BaseNet
         // 建立一个新的byte[]，这个byte[]的长度是一个定长的BLOCK长度（8的长度）
         buffResult = new byte[len];
         // 加密位(32)
-        flags = (uint)(len - 4) | flag;
+        flags = (uint)(len - 4) | extraFlags;
         flags |= PACKET_FLAG_ENC;
         // 把长度位->长度位后面的空间
         BitConverter.GetBytes(flags).CopyTo(buffResult, 0);
