@@ -59,16 +59,16 @@ public class BeginGoodsList
     {
         // Counts entries with Occ above 0, whatever class the current player has; entries with Occ
         // 0 are not counted.
-        int num = 0;
+        int occCount = 0;
         for (int i = 0; i < GoodsInfo.Count; i++)
         {
             if (GoodsInfo[i].Occ > 0)
             {
-                num++;
+                occCount++;
             }
         }
 
-        return num;
+        return occCount;
     }
 }
 
