@@ -46,8 +46,8 @@ public class Global
     {
         get 
         {
-            uint num = (uint)(ServerTime / 1000);
-            return num;
+            uint seconds = (uint)(ServerTime / 1000);
+            return seconds;
         }
     }
 
