@@ -363,7 +363,7 @@ public partial class DataManager : UnitySingleton<DataManager>, IManager
     public ulong GetCarriageExp(int type, int lvl, int etype)
     {
         // This stays 0 when the cart type or the level is not in the config, so the result is 0.
-        float num = 0;
+        float rewardValue = 0;
         for (int i = 0; i < carriageConfig.carriageList.Count; i++)
         {
             if (carriageConfig.carriageList[i].Type == type)
@@ -377,14 +377,14 @@ public partial class DataManager : UnitySingleton<DataManager>, IManager
                         {
                             // The ratio multiplies the level's base value. For example, ratio 1.5
                             // on base 1000 gives 1500.
-                            num = carriageConfig.carriageList[i].ExpRatio * carriageConfig.LevelList[j].BaseExp;
+                            rewardValue = carriageConfig.carriageList[i].ExpRatio * carriageConfig.LevelList[j].BaseExp;
                             // The break leaves only the level loop. Later carts of the same type
                             // still overwrite the result, so the last matching cart wins.
                             break;
                         }
                         else
                         {
-                            num = carriageConfig.carriageList[i].GoldRatio * carriageConfig.LevelList[j].BaseGold;
+                            rewardValue = carriageConfig.carriageList[i].GoldRatio * carriageConfig.LevelList[j].BaseGold;
                             break;
                         }
                     }
@@ -392,7 +392,7 @@ public partial class DataManager : UnitySingleton<DataManager>, IManager
             }
         }
         // The cast truncates the fraction: 1500.9 becomes 1500.
-        return (ulong)num;
+        return (ulong)rewardValue;
     }
 
     public string GetCarriageName(int type)
