@@ -181,8 +181,8 @@ public class UIYsSkill : MonoBehaviour
 		List<YsSkillTypeInfo> ysSkillTypeInfo = UnitySingleton<DataManager>.Instance.ysSkillConfig.ysSkillTypeInfo;
 		// Only adds buttons when the config has more types than the grid has children; extra
 		// children are never removed, so a shorter config would index past the type list below.
-		int num = ysSkillTypeInfo.Count - this.qualityGrid.transform.childCount;
-		for (int i = 0; i < num; i++)
+		int missingCount = ysSkillTypeInfo.Count - this.qualityGrid.transform.childCount;
+		for (int i = 0; i < missingCount; i++)
 		{
 			GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.item_QualityBtn);
 			gameObject.transform.parent = this.qualityGrid.transform;
@@ -234,23 +234,23 @@ public class UIYsSkill : MonoBehaviour
 	{
 		for (int i = 0; i < this.qualityGrid.transform.childCount; i++)
 		{
-			bool flag = false;
-			int num = 0;
+			bool hasRedTip = false;
+			int eType = 0;
 			// A name without a number parses to 0 and its red tip is turned off.
-			int.TryParse(this.qualityGrid.transform.GetChild(i).name.Replace("eTypeBtn", string.Empty), out num);
-			if (num != 0)
+			int.TryParse(this.qualityGrid.transform.GetChild(i).name.Replace("eTypeBtn", string.Empty), out eType);
+			if (eType != 0)
 			{
-				List<YsSkillInfo> ysSkillListByType = UnitySingleton<DataManager>.Instance.GetYsSkillListByType(num);
+				List<YsSkillInfo> ysSkillListByType = UnitySingleton<DataManager>.Instance.GetYsSkillListByType(eType);
 				for (int j = 0; j < ysSkillListByType.Count; j++)
 				{
-					if (!flag)
+					if (!hasRedTip)
 					{
 						PlayerYsSkillInfo myYsSkillInfoByID = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetmyYsSkillInfoByID(ysSkillListByType[j].index);
-						flag = myYsSkillInfoByID.HaveRedTip();
+						hasRedTip = myYsSkillInfoByID.HaveRedTip();
 					}
 				}
 			}
-			this.qualityGrid.transform.GetChild(i).FindChild("RedTip").gameObject.SetActive(flag);
+			this.qualityGrid.transform.GetChild(i).FindChild("RedTip").gameObject.SetActive(hasRedTip);
 		}
 	}
 
@@ -513,16 +513,16 @@ public class UIYsSkill : MonoBehaviour
 
 	public void _OnClick(string btnName)
 	{
-		int num;
+		int eType;
 		if (btnName.StartsWith("eTypeBtn"))
 		{
 			// int.Parse throws if the name has no numeric suffix.
-			num = int.Parse(btnName.Replace("eTypeBtn", string.Empty));
-			if (UIYsSkill.CurrCheckEType == num)
+			eType = int.Parse(btnName.Replace("eTypeBtn", string.Empty));
+			if (UIYsSkill.CurrCheckEType == eType)
 			{
 				return;
 			}
-			UIYsSkill.CurrCheckEType = num;
+			UIYsSkill.CurrCheckEType = eType;
 			this.SetQualityPos();
 		}
 		else if (btnName.StartsWith("Texture"))
