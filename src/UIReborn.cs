@@ -212,21 +212,21 @@ public class UIReborn : UIWindow
 	/// </summary>
 	public void ShowReborn(MSGS2C_RELIVE_INFO msg)
 	{
-		string text = string.Empty;
+		string killerName = string.Empty;
 		this.HidePunish();
 		switch ((ObjectType)msg.nKillerType)
 		{
 		case ObjectType.NTYPE_PLAYER:
 		case ObjectType.NTYPE_AI_PLAYER:
 		case ObjectType.NTYPE_BUILD:
-			text = msg.szKillerName;
+			killerName = msg.szKillerName;
 			break;
 		case ObjectType.NTYPE_MONSTER:
-			text = UnitySingleton<DataManager>.Instance.GetMonsterDisName(msg.nKillerID);
+			killerName = UnitySingleton<DataManager>.Instance.GetMonsterDisName(msg.nKillerID);
 			break;
 		}
 		this.PeacePunishTime = 0u;
-		base.transform.FindChild("Lab_Name").GetComponent<UILabel>().text = MyColor.GetColor(text, EMyColor.Red);
+		base.transform.FindChild("Lab_Name").GetComponent<UILabel>().text = MyColor.GetColor(killerName, EMyColor.Red);
 		if (!this.DisposeSpecial())
 		{
 			this.DisposeNormal(msg);
