@@ -185,7 +185,7 @@ public class UITradeBattle : UIWindow
     /// </summary>
     public void TryGetDailyReward()
     {
-        bool flag = false;
+        bool canClaim = false;
         uint familyid = UnitySingleton<TradeManager>.Instance.myTradeInfo.familyid;
         if (familyid == 0u)
         {
@@ -195,7 +195,7 @@ public class UITradeBattle : UIWindow
         {
             if (UnitySingleton<PlayerManager>.Instance.MainPlayer.GetIntData("FVFDailyRwd") == 0)
             {
-                flag = true;
+                canClaim = true;
             }
             else
             {
@@ -206,7 +206,7 @@ public class UITradeBattle : UIWindow
         {
             UnitySingleton<UIManager>.Instance.ShowTip(TIPS_TYPE._System, UnitySingleton<DataManager>.Instance.GetString(501663));
         }
-        if (flag)
+        if (canClaim)
         {
             MSGC2S_NEWFVF_REWARD mSGC2S_NEWFVF_REWARD = new MSGC2S_NEWFVF_REWARD();
             mSGC2S_NEWFVF_REWARD.nRewardType = 0;
@@ -259,20 +259,20 @@ public class UITradeBattle : UIWindow
         int wLv = worldLv;
         this.labEndBuff.text = UnitySingleton<TradeManager>.Instance.GetBattleLSBuffString(ownerCount);
         List<TradeBattleReward> killOwenrRewardInfo = UnitySingleton<TradeManager>.Instance.GetKillOwenrRewardInfo(ownerCount, wLv);
-        int num = 0;
+        int filledCount = 0;
         for (int i = 0; i < killOwenrRewardInfo.Count; i++)
         {
             if (killOwenrRewardInfo[i].type == 2)
             {
-                if (num >= 3)
+                if (filledCount >= 3)
                 {
                     break;
                 }
-                this.itemEnds[num].SetData(UnitySingleton<GoodsManager>.Instance.GetGoods(killOwenrRewardInfo[i].goodIndex), (long)killOwenrRewardInfo[i].goodNum, false);
-                num++;
+                this.itemEnds[filledCount].SetData(UnitySingleton<GoodsManager>.Instance.GetGoods(killOwenrRewardInfo[i].goodIndex), (long)killOwenrRewardInfo[i].goodNum, false);
+                filledCount++;
             }
         }
-        for (int j = num; j < 3; j++)
+        for (int j = filledCount; j < 3; j++)
         {
             this.itemEnds[j].ShowEmpty(null);
         }
@@ -367,12 +367,12 @@ public class UITradeBattle : UIWindow
     public void CreateCityOwner()
     {
         GameObject @object = UnitySingleton<PoolManager>.Instance.GetPool("empobj").GetObject();
-        uint num = 7778u;
-        @object.name = "U_" + num;
+        uint ownerPlayerId = 7778u;
+        @object.name = "U_" + ownerPlayerId;
         @object.layer = LayerMask.NameToLayer("Player");
         this.pCityOwner = @object.AddComponent<Player>();
         this.pCityOwner.SetSpecialType(ModelSpecialType.Type_UIRole);
-        this.pCityOwner.ID = num;
+        this.pCityOwner.ID = ownerPlayerId;
         this.pCityOwner.Type = ObjectType.NTYPE_PLAYER;
         this.pCityOwner.NeedHead = false;
         this.pCityOwner.isStatue = false;
