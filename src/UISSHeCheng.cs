@@ -199,18 +199,18 @@ public class UISSHeCheng : MonoBehaviour
         {
             bHaveMakeGoods = (int)UnitySingleton<PlayerManager>.Instance.MainPlayer.GetSameGoodsNum(sshcInfo.sshcgood.ngdID) >= sshcInfo.sshcgood.ngdNum;
         }
-        int num = 0;
+        int matchCount = 0;
         if (bHaveMakeGoods)
         {
             for (int i = 0; i < sshcInfo.sshcgood.nEqNum; i++)
             {
                 // A slot counts only when its gear matches the recipe's quality and step exactly.
                 if (upGoodsList[i].GoodQuality == sshcInfo.sshcgood.nEqColor && upGoodsList[i].GoodStepLv == sshcInfo.sshcgood.nEqStep)
-                    num++;
+                    matchCount++;
             }
-            if (num == sshcInfo.sshcgood.nEqNum)
+            if (matchCount == sshcInfo.sshcgood.nEqNum)
                 bCanMeke = true;
-            num = 0;
+            matchCount = 0;
         }
        
         if (bCanMeke)
@@ -428,11 +428,11 @@ public class UISSHeCheng : MonoBehaviour
     /// 装备第一个下拉菜单列表
     /// </summary>
     /// <typeparam name="T"></typeparam>
-    /// <param name="obj"></param>
+    /// <param name="rowPrefab"></param>
     /// <param name="pa"></param>
     /// <param name="list"></param>
     /// <param name="items"></param>
-    void SetInstantiateInfo1<T>(GameObject obj, Transform pa, List<int> list, List<T> items) where T : UISSHC_Item_Base
+    void SetInstantiateInfo1<T>(GameObject rowPrefab, Transform pa, List<int> list, List<T> items) where T : UISSHC_Item_Base
     {
 
         // Reuses the row objects already made and only creates new ones when the list grows, so
@@ -450,7 +450,7 @@ public class UISSHeCheng : MonoBehaviour
             }
             else
             {
-                T it = UnityEngine.Object.Instantiate(obj).GetComponent<T>();
+                T it = UnityEngine.Object.Instantiate(rowPrefab).GetComponent<T>();
                 items.Add(it);
                 it.transform.parent = pa;
                 it.transform.localScale = Vector3.one;
@@ -465,7 +465,7 @@ public class UISSHeCheng : MonoBehaviour
         }
     }
 
-    void SetInstantiateInfo2<T>(GameObject obj, Transform pa, List<int> list, List<T> items) where T : UISSHC_Item_Base
+    void SetInstantiateInfo2<T>(GameObject rowPrefab, Transform pa, List<int> list, List<T> items) where T : UISSHC_Item_Base
     {
         int i = 0;
         int length = 0;
@@ -480,7 +480,7 @@ public class UISSHeCheng : MonoBehaviour
             }
             else
             {
-                T it = UnityEngine.Object.Instantiate(obj).GetComponent<T>();
+                T it = UnityEngine.Object.Instantiate(rowPrefab).GetComponent<T>();
                 items.Add(it);
                 it.transform.parent = pa;
                 it.transform.localScale = Vector3.one;
