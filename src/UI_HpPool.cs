@@ -151,9 +151,9 @@ public class Item_HpPool : MonoBehaviour
     /// </summary>
     public void InputEnd()
     {
-        int num = 0;
-        int.TryParse(inputNum.value, out num);
-        curBuyNum = num;
+        int enteredCount = 0;
+        int.TryParse(inputNum.value, out enteredCount);
+        curBuyNum = enteredCount;
         if(curBuyNum < 1)
         {
             curBuyNum = 1;
