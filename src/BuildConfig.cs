@@ -600,10 +600,10 @@ public class MyFashionData
         {
             ExtraLv = bin.ReadInt();
             ExtraExp = bin.ReadInt();
-            int num = bin.ReadInt();
+            int entryCount = bin.ReadInt();
             uint fashion_index = 0;
             int star = 0;
-            for (int i = 0; i < num; ++i)
+            for (int i = 0; i < entryCount; ++i)
             {
                 fashion_index = bin.ReadUInt();
                 star = bin.ReadInt();
@@ -612,9 +612,9 @@ public class MyFashionData
                 fashion_own[fashion_index] = star;
             }
 
-            num = bin.ReadInt();
+            entryCount = bin.ReadInt();
             EFashionPos pos;
-            for (int i = 0; i < num; ++i)
+            for (int i = 0; i < entryCount; ++i)
             {
                 // The position is sent as a single byte and cast straight to EFashionPos, with no
                 // range check.
