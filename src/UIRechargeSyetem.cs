@@ -138,26 +138,26 @@ public class UIRechargeSyetem : UIWindow
 		btnSingleGift.SetActive(UISingleGifts.UIMsg != null && UISingleGifts.UIMsg.SInfo != null);
 		// Visible tabs are stacked in this fixed order 90 units apart; with the cumulative tab
 		// hidden, month card sits at 0 and level fund at -90 when single gift is hidden too.
-		int num = 0;
+		int slotIndex = 0;
 		if (btnSingleGift.activeSelf)
 		{
-			btnSingleGift.transform.localPosition = new Vector3(0f, -90 * num++);
+			btnSingleGift.transform.localPosition = new Vector3(0f, -90 * slotIndex++);
 		}
 		if (btnCumulativeR.activeSelf)
 		{
-			btnCumulativeR.transform.localPosition = new Vector3(0f, -90 * num++);
+			btnCumulativeR.transform.localPosition = new Vector3(0f, -90 * slotIndex++);
 		}
 		if (btnMonthCR.activeSelf)
 		{
-			btnMonthCR.transform.localPosition = new Vector3(0f, -90 * num++);
+			btnMonthCR.transform.localPosition = new Vector3(0f, -90 * slotIndex++);
 		}
 		if (btnGrandFund.activeSelf)
 		{
-			btnGrandFund.transform.localPosition = new Vector3(0f, -90 * num++);
+			btnGrandFund.transform.localPosition = new Vector3(0f, -90 * slotIndex++);
 		}
 		if (btnVipInvest.activeSelf)
 		{
-			btnVipInvest.transform.localPosition = new Vector3(0f, -90 * num++);
+			btnVipInvest.transform.localPosition = new Vector3(0f, -90 * slotIndex++);
 		}
 	}
 
@@ -276,8 +276,8 @@ public class UIRechargeSyetem : UIWindow
 	/// </summary>
 	public void _OnClick(string btnName)
 	{
-		string text = btnName;
-		if (text != null)
+		string buttonName = btnName;
+		if (buttonName != null)
 		{
 			if (clickMap == null)
 			{
@@ -292,10 +292,10 @@ public class UIRechargeSyetem : UIWindow
 				clickMap.Add("Toggle_Level", 5);
 				clickMap.Add("Toggle_VIPInvest", 6);
 			}
-			int num = default(int);
-			if (clickMap.TryGetValue(text, out num))
+			int pageId = default(int);
+			if (clickMap.TryGetValue(buttonName, out pageId))
 			{
-				switch (num)
+				switch (pageId)
 				{
 				case 0:
 					ShowByType(UIRecSyetem_Type.RECHARGE);
