@@ -83,8 +83,8 @@ public class DevilSealed_Skill : MonoBehaviour
                     UnitySingleton<DataManager>.Instance.GetDevilSealedById(sealedIndex).NameIndex);
                 // With UnlockLevel 1 the count is shifted down one: key 3 and UpgradeCondition 5
                 // give 10 instead of 15.
-                int num = skill.UnlockLevel != 1 ? key : key - 1;
-                int upgradeCondition = num * skill.UpgradeCondition;
+                int stepCount = skill.UnlockLevel != 1 ? key : key - 1;
+                int upgradeCondition = stepCount * skill.UpgradeCondition;
                 _labDesc.text += "\n" + string.Format(unlockTip, skillName, upgradeCondition);
             }
 
