@@ -96,7 +96,7 @@ public class UITJ_DH : MonoBehaviour
     void SetCheckGoods()
     {
         // Stock count from data; becomes the buy ceiling for this card.
-        int num = UnitySingleton<DataManager>.Instance.GetPokedexDHNum(CurrCheckID);
+        int stockCount = UnitySingleton<DataManager>.Instance.GetPokedexDHNum(CurrCheckID);
         PokedexInfo poinfo = UnitySingleton<DataManager>.Instance.GetPokedexInfoByIndex(CurrCheckID);
 
         if (poinfo == null)
@@ -105,9 +105,9 @@ public class UITJ_DH : MonoBehaviour
             return;
         }
 
-        maxCanBuy = num;
+        maxCanBuy = stockCount;
         // Defaults to buying one, or zero when sold out.
-        curBuyNum = num == 0 ? 0 : 1;
+        curBuyNum = stockCount == 0 ? 0 : 1;
         buyNum.value = curBuyNum.ToString();
 
         //计算需要的货币
@@ -250,14 +250,14 @@ public class UITJ_DH : MonoBehaviour
 
         if (go.name.StartsWith("Item_TjBuyList_"))
         {
-            int num = 0;
+            int slotNumber = 0;
             // The pooled item's slot is read from the trailing number in its name, which is
             // 1-based.
-            int.TryParse(go.name.Replace("Item_TjBuyList_", string.Empty), out num);
+            int.TryParse(go.name.Replace("Item_TjBuyList_", string.Empty), out slotNumber);
             // Positive indices are above the first row and have no data.
             if (realIndex > 0)
             {
-                item_TjBuyList[num - 1].gameObject.SetActive(false);
+                item_TjBuyList[slotNumber - 1].gameObject.SetActive(false);
                 return;
             }
             else
@@ -265,7 +265,7 @@ public class UITJ_DH : MonoBehaviour
                 int index = Mathf.Abs(realIndex);
                 if (MaxItemLine > index)
                 {
-                    SetItemData(num - 1, index);
+                    SetItemData(slotNumber - 1, index);
                 }
             }
         }
