@@ -98,14 +98,14 @@ public class UILevelF : UIWindow
     }
     private void SetTimeShow()
     {
-        string text = string.Empty;
-        text = string.Format(UnitySingleton<DataManager>.Instance.GetString(900364), MySingleton<Helper>.Instance.SetDayTimeShow(this.Times, 1));
-        if (!string.IsNullOrEmpty(text))
+        string timeText = string.Empty;
+        timeText = string.Format(UnitySingleton<DataManager>.Instance.GetString(900364), MySingleton<Helper>.Instance.SetDayTimeShow(this.Times, 1));
+        if (!string.IsNullOrEmpty(timeText))
         {
-            text += "\n";
+            timeText += "\n";
         }
-        text += string.Format(UnitySingleton<DataManager>.Instance.GetString(900365), this.SetLevel(UILevelF.msg.level), UILevelF.msg.curnum, UILevelF.msg.playernum);
-        this.labTime.text = text;
+        timeText += string.Format(UnitySingleton<DataManager>.Instance.GetString(900365), this.SetLevel(UILevelF.msg.level), UILevelF.msg.curnum, UILevelF.msg.playernum);
+        this.labTime.text = timeText;
     }
     /// <summary>
     /// Levels up to 370 use one format; higher levels use a second format counted from 370, so 375
