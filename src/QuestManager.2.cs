@@ -765,11 +765,11 @@ class QuestManager : UnitySingleton<QuestManager>, IManager
     /// Only one pending target is kept. Each call replaces the last one, and FindRole uses it once
     /// and then drops it.
     /// </summary>
-    private void SetFindInfo(string name, int num, int gid, int qid)
+    private void SetFindInfo(string name, int targetNum, int gid, int qid)
     {
         findInfo = new FindInfo();
         findInfo.name = name;
-        findInfo.num = num;
+        findInfo.num = targetNum;
         findInfo.gid = gid;
         findInfo.qid = qid;
     }
@@ -786,8 +786,8 @@ class QuestManager : UnitySingleton<QuestManager>, IManager
                 {
                     PlayerManager.Instance.MainPlayer.PlayDefault(true);
                 }
-                int num = findInfo.num;
-                QuestFindWay(findInfo.gid, findInfo.qid, ref num);
+                int targetNum = findInfo.num;
+                QuestFindWay(findInfo.gid, findInfo.qid, ref targetNum);
                 findInfo = null;
             }
         }
