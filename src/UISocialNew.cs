@@ -479,15 +479,15 @@ public class UISocialNew : MonoBehaviour
     /// </summary>
     private void UpdateChatData()
     {
-        int num = 0;
+        int lineCount = 0;
         if (chat_list.ContainsKey(SelectRoleID))
         {
             for (int i = 0; i < chat_list[SelectRoleID].Count; ++i)
             {
                 UIChatItem item = null;
-                if (uiTab.transform.childCount > num)
+                if (uiTab.transform.childCount > lineCount)
                 {
-                    item = uiTab.transform.GetChild(num).GetComponent<UIChatItem>();
+                    item = uiTab.transform.GetChild(lineCount).GetComponent<UIChatItem>();
                     // A null parent keeps a reused line where it already is; new lines get the
                     // table as parent.
                     item.SetData(chat_list[SelectRoleID][i], null, UIChatItem.ChatItemType.Normal);
@@ -497,10 +497,10 @@ public class UISocialNew : MonoBehaviour
                     item = Instantiate<UIChatItem>(chatItem);
                     item.SetData(chat_list[SelectRoleID][i], uiTab.transform, UIChatItem.ChatItemType.Normal);
                 }
-                num++;
+                lineCount++;
             }
         }
-        for (int i = num; i < uiTab.transform.childCount; ++i)
+        for (int i = lineCount; i < uiTab.transform.childCount; ++i)
         {
             uiTab.transform.GetChild(i).GetComponent<UIChatItem>().Hide();
         }
