@@ -41,7 +41,7 @@ public class UISHfenjie : MonoBehaviour
     {
         HaveRedTip = false;
         List<SHCaiLiaoInfo> clInfo = UnitySingleton<DataManager>.Instance.GetSHFenJieCLInfoByID();
-        uint num = 0;
+        uint totalExp = 0;
         // Only material ids 1 to 3 count, and each holds count times exp. The red tip shows if any
         // experience would result. Example: 4 held at 10 exp each gives 40.
         for (int i = 0; i < clInfo.Count; i++ )
@@ -49,10 +49,10 @@ public class UISHfenjie : MonoBehaviour
             if (clInfo[i].id <= 3)
             {
                 uint tmp = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetSameGoodsNum(clInfo[i].gdIndex);
-                num += tmp * (uint)clInfo[i].exp;
+                totalExp += tmp * (uint)clInfo[i].exp;
             }
         }
-        if (num > 0)
+        if (totalExp > 0)
         {
             HaveRedTip = true;
         }
