@@ -19,21 +19,21 @@ public class MSGS2C_MC_SCRIPTUREINFO : MSGS2C_MC
 	{
 		get
 		{
-			int num = 0;
+			int claimedCount = 0;
 			if (data != null)
 			{
 				for (int i = 0; i < data.Length; i++)
 				{
 					if (data[i].dstate == 2)
 					{
-						num++;
+						claimedCount++;
 					}
 				}
-				return num;
+				return claimedCount;
 			}
 			else
 			{
-				return num;
+				return claimedCount;
 			}
 		}
 	}
