@@ -89,16 +89,16 @@ public class Summon : Role
     {
         if (HUDInfo != null)
         {
-            int flag = QuestManager.Instance.GetNPCQuestShow(OrgName);
+            int iconType = QuestManager.Instance.GetNPCQuestShow(OrgName);
             MonsterBase monster = DataManager.Instance.GetMonster(OrgName);
             string campNmae = string.Empty;
 
             if (monster != null)
             {
                 campNmae = DataManager.Instance.GetString(monster.baseProperty.CampName);        //国家 根据阵营
-                if (monster.baseProperty.FunctionTag != 0 && flag == -1)
+                if (monster.baseProperty.FunctionTag != 0 && iconType == -1)
                 {
-                    flag = monster.baseProperty.FunctionTag;                        //功能
+                    iconType = monster.baseProperty.FunctionTag;                        //功能
                 }
             }
         }
