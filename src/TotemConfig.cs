@@ -137,8 +137,8 @@ public class TotemRuneInfo
     /// </summary>
     public string GetName()
     {
-        string text = UnitySingleton<DataManager>.Instance.GetString(textNameIndex);
-        return MyColor.GetColor(text, (EMyColor)quality);
+        string plainName = UnitySingleton<DataManager>.Instance.GetString(textNameIndex);
+        return MyColor.GetColor(plainName, (EMyColor)quality);
     }
     /// <summary>
     /// Returns the first entry for rLevel, or null when there is none.
