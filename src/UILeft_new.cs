@@ -861,10 +861,10 @@ public class UILeft_new : UIWindow
 		// parser must keep the same order.
 		if (name.StartsWith("ItemQuest") && !name.EndsWith("MoreQuest"))
 		{
-			string[] array = name.Split('_');
-			int iD = int.Parse(array[3]);
-			int groupID = int.Parse(array[4]);
-			EQuestState eQuestState = (EQuestState)int.Parse(array[2]);
+			string[] nameParts = name.Split('_');
+			int iD = int.Parse(nameParts[3]);
+			int groupID = int.Parse(nameParts[4]);
+			EQuestState eQuestState = (EQuestState)int.Parse(nameParts[2]);
 			Quest questByID = UnitySingleton<QuestManager>.Instance.GetQuestByID(groupID, iD);
 			if (questCheck == null)
 			{
@@ -920,38 +920,38 @@ public class UILeft_new : UIWindow
 				{
 					int intData = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetIntData("familyDQ");
 					int intData2 = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetIntData("familyTQ");
-					bool flag = false;
+					bool openQuestWindow = false;
 					// Family quest. The quest window opens when familyTQ does not equal familyDQ /
 					// 10, for example DQ 30 with TQ 2. If they match, or DQ is not a multiple of
 					// 10 from 10 to 70, the player path-finds to the quest.
 					switch (intData)
 					{
 					case 10:
-						flag = intData2 != 1;
+						openQuestWindow = intData2 != 1;
 						break;
 					case 20:
-						flag = intData2 != 2;
+						openQuestWindow = intData2 != 2;
 						break;
 					case 30:
-						flag = intData2 != 3;
+						openQuestWindow = intData2 != 3;
 						break;
 					case 40:
-						flag = intData2 != 4;
+						openQuestWindow = intData2 != 4;
 						break;
 					case 50:
-						flag = intData2 != 5;
+						openQuestWindow = intData2 != 5;
 						break;
 					case 60:
-						flag = intData2 != 6;
+						openQuestWindow = intData2 != 6;
 						break;
 					case 70:
-						flag = intData2 != 7;
+						openQuestWindow = intData2 != 7;
 						break;
 					default:
-						flag = false;
+						openQuestWindow = false;
 						break;
 					}
-					if (flag)
+					if (openQuestWindow)
 					{
 						UIQuest.wantOpenUI = 2;
 						UnitySingleton<UIManager>.Instance.Open(UI_ID_NAME.UIQuest);
@@ -1295,12 +1295,12 @@ public class UILeft_new : UIWindow
 
 	/// <summary>
 	/// Slot sprites: state03 is an empty slot, state00 is self or a nearby member, state02 is a
-	/// member who is not nearby. num counts only nearby members other than self, from 0 to 3, and
+	/// member who is not nearby. nearbyCount counts only nearby members other than self, from 0 to 3, and
 	/// picks the matching bonus text.
 	/// </summary>
 	private void SetTeamAddInfo(List<TeamMemberInfo> list)
 	{
-		int num = 0;
+		int nearbyCount = 0;
 		for (int i = 0; i < 4; i++)
 		{
 			if (i >= list.Count)
@@ -1313,15 +1313,15 @@ public class UILeft_new : UIWindow
 			}
 			else
 			{
-				bool flag = UnitySingleton<TeamManager>.Instance.IsNearby(list[i].dwUserID);
-				item_AddPlayer[i].spriteName = ((!flag) ? "server_State02" : "server_State00");
-				if (flag)
+				bool isNearby = UnitySingleton<TeamManager>.Instance.IsNearby(list[i].dwUserID);
+				item_AddPlayer[i].spriteName = ((!isNearby) ? "server_State02" : "server_State00");
+				if (isNearby)
 				{
-					num++;
+					nearbyCount++;
 				}
 			}
 		}
-		switch (num)
+		switch (nearbyCount)
 		{
 		case 0:
 			labExAdd.text = UnitySingleton<DataManager>.Instance.GetString(530626);
@@ -1458,7 +1458,7 @@ public class UILeft_new : UIWindow
 			{
 				continue;
 			}
-			bool flag = false;
+			bool hasFamilyTableQuest = false;
 			// A family quest that can be accepted is left out while the accepted list holds a
 			// family-table quest.
 			if (quest.m_nQuestType == EQuestType.QUESTTYPE_FAMILY)
@@ -1467,11 +1467,11 @@ public class UILeft_new : UIWindow
 				{
 					if (list[j].m_nQuestType == EQuestType.QUESTTYPE_FAMILYTTable)
 					{
-						flag = true;
+						hasFamilyTableQuest = true;
 					}
 				}
 			}
-			if (!flag)
+			if (!hasFamilyTableQuest)
 			{
 				list.Add(quest);
 			}
@@ -1517,8 +1517,8 @@ public class UILeft_new : UIWindow
 	/// </summary>
 	private void CreateItem(int needNum)
 	{
-		int num = needNum - itemQuestList.Count;
-		for (int i = 0; i < num; i++)
+		int missingCount = needNum - itemQuestList.Count;
+		for (int i = 0; i < missingCount; i++)
 		{
 			GameObject gameObject = Object.Instantiate(itemQuest);
 			itemQuestList.Add(gameObject.GetComponent<Item_questLeft>());
@@ -1574,7 +1574,7 @@ public class UILeft_new : UIWindow
 					}
 					if (quest.mQuestState == EQuestState.QUEST_STATE_DOING)
 					{
-						int num = 0;
+						int variablesSeen = 0;
 						if (quest.m_nQuestType == EQuestType.QUESTTYPE_FAMILY)
 						{
 							int intData = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetIntData(UnitySingleton<TradeManager>.Instance.tradeConfig.QuestScript);
@@ -1589,7 +1589,7 @@ public class UILeft_new : UIWindow
 						}
 						foreach (QuestVariable value in quest.m_mQuestVariable.Values)
 						{
-							num++;
+							variablesSeen++;
 							// With one variable, only its description is passed, so the progress
 							// text is not used here. The final call after the loop passes it again
 							// together with the progress.
@@ -1632,7 +1632,7 @@ public class UILeft_new : UIWindow
 								// one, so the last variable is always considered. For example,
 								// with 3 variables the first two are skipped once done, and the
 								// third is shown anyway.
-								if (quest.m_mQuestVariable.Count <= 2 || (value.m_nFinalValue <= 0 || value.m_nCurrentValue >= value.m_nFinalValue) && quest.m_mQuestVariable.Count - num > 1)
+								if (quest.m_mQuestVariable.Count <= 2 || (value.m_nFinalValue <= 0 || value.m_nCurrentValue >= value.m_nFinalValue) && quest.m_mQuestVariable.Count - variablesSeen > 1)
 								{
 									continue;
 								}
@@ -1747,7 +1747,7 @@ public class UILeft_new : UIWindow
 		}
 		if (NowChQuest.mQuestState == EQuestState.QUEST_STATE_DOING)
 		{
-			int num = 0;
+			int variablesSeen = 0;
 			if (NowChQuest.m_nQuestType == EQuestType.QUESTTYPE_FAMILY)
 			{
 				int intData = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetIntData(UnitySingleton<TradeManager>.Instance.tradeConfig.QuestScript);
@@ -1760,7 +1760,7 @@ public class UILeft_new : UIWindow
 			}
 			foreach (QuestVariable value in NowChQuest.m_mQuestVariable.Values)
 			{
-				num++;
+				variablesSeen++;
 				if (NowChQuest.m_mQuestVariable.Count == 1)
 				{
 					if (value.m_nFinalValue > 0)
@@ -1796,7 +1796,7 @@ public class UILeft_new : UIWindow
 				}
 				else
 				{
-					if (NowChQuest.m_mQuestVariable.Count <= 2 || (value.m_nFinalValue <= 0 || value.m_nCurrentValue >= value.m_nFinalValue) && NowChQuest.m_mQuestVariable.Count - num > 1)
+					if (NowChQuest.m_mQuestVariable.Count <= 2 || (value.m_nFinalValue <= 0 || value.m_nCurrentValue >= value.m_nFinalValue) && NowChQuest.m_mQuestVariable.Count - variablesSeen > 1)
 					{
 						continue;
 					}
@@ -1835,9 +1835,9 @@ public class UILeft_new : UIWindow
 		}
 	}
 
-	private void SetItemQuest(int index, string name, string type, string des, string num = " ", bool bShC = false)
+	private void SetItemQuest(int index, string name, string type, string des, string progress = " ", bool bShC = false)
 	{
-		itemQuestList[index].SetData(name, type, des, num, bShC);
+		itemQuestList[index].SetData(name, type, des, progress, bShC);
 	}
 
 	/// <summary>
@@ -1973,22 +1973,22 @@ public class UILeft_new : UIWindow
 		btn_SC_SH.SetActive(RoomID == 403);
 		labRoomName.text = UnitySingleton<DataManager>.Instance.GetRoomNameByRoomIndex(RoomID);
 		((Component)labRoomName).gameObject.SetActive(RoomID != 403);
-		int num = 0;
-		string text = string.Empty;
+		int targetCount = 0;
+		string tipText = string.Empty;
 		if (string.IsNullOrEmpty(desValue))
 		{
-			text = UnitySingleton<DataManager>.Instance.GetString(strid);
+			tipText = UnitySingleton<DataManager>.Instance.GetString(strid);
 		}
 		else
 		{
 			// desValue has the form "count_part1，part2" and uses a full-width comma. Parts
 			// starting with '#' are formatted as numbers, and parts starting with '$' are string
-			// ids. The parts fill the placeholders of string strid. With no '_', text stays empty
+			// ids. The parts fill the placeholders of string strid. With no '_', tipText stays empty
 			// and the tip is hidden below.
 			string[] sections = Helper.TrimEnd(desValue).Split('_');
 			if (sections.Length > 1)
 			{
-				int.TryParse(sections[0], out num);
+				int.TryParse(sections[0], out targetCount);
 				if (!string.IsNullOrEmpty(sections[1]))
 				{
 					string[] parts = sections[1].Split('，');
@@ -2015,11 +2015,11 @@ public class UILeft_new : UIWindow
 							}
 						}
 					}
-					text = string.Format(UnitySingleton<DataManager>.Instance.GetString(strid), parts);
+					tipText = string.Format(UnitySingleton<DataManager>.Instance.GetString(strid), parts);
 				}
 				else
 				{
-					text = UnitySingleton<DataManager>.Instance.GetString(strid);
+					tipText = UnitySingleton<DataManager>.Instance.GetString(strid);
 				}
 			}
 		}
@@ -2033,7 +2033,7 @@ public class UILeft_new : UIWindow
 		}
 		if (type == EShowRoomType.ESHOW_LEFTTYPE2)
 		{
-			labRoomTip2.text = text;
+			labRoomTip2.text = tipText;
 			if (RoomID == 403)
 			{
 				((Component)labRoomTip2).gameObject.SetActive(CurrChoiceSC == 0);
@@ -2045,7 +2045,7 @@ public class UILeft_new : UIWindow
 		}
 		else
 		{
-			labRoomTip1.text = text;
+			labRoomTip1.text = tipText;
 			if (RoomID == 403)
 			{
 				((Component)labRoomTip1).gameObject.SetActive(CurrChoiceSC == 0);
@@ -2069,7 +2069,7 @@ public class UILeft_new : UIWindow
 		{
 			string oldName = UnitySingleton<DataManager>.Instance.GetOldName(strid);
 			UnitySingleton<DataManager>.Instance.roomTargetStr = oldName;
-			UnitySingleton<DataManager>.Instance.roomTargetNum = num;
+			UnitySingleton<DataManager>.Instance.roomTargetNum = targetCount;
 		}
 		// During auto-fight, path-finding is refreshed toward the new target.
 		if (!(UnitySingleton<PlayerManager>.Instance.MainPlayer == null) && UnitySingleton<PlayerManager>.Instance.MainPlayer.roomAutoFight)
@@ -2143,10 +2143,10 @@ public class UILeft_new : UIWindow
 			bUpdateEndTime = false;
 			return;
 		}
-		int num = (int)(currStageTime - Global.ServerTimeForSecond);
-		if (num > 0)
+		int secondsLeft = (int)(currStageTime - Global.ServerTimeForSecond);
+		if (secondsLeft > 0)
 		{
-			countdown = num;
+			countdown = secondsLeft;
 			_ShowLab();
 			bUpdateEndTime = true;
 			evaScore.spriteName = GetSprName();
@@ -2228,20 +2228,20 @@ public class UILeft_new : UIWindow
 	private void ShowScRankDes()
 	{
 		List<ScSwDamageRank> damageRank = ScSwRoomManager.DamageRank;
-		string text = string.Empty;
+		string rankText = string.Empty;
 		uint mainPlayerID = UnitySingleton<PlayerManager>.Instance.MainPlayerID;
 		for (int i = 0; i < damageRank.Count; i++)
 		{
 			string empty = string.Empty;
-			if (!string.IsNullOrEmpty(text))
+			if (!string.IsNullOrEmpty(rankText))
 			{
-				text += "\n";
+				rankText += "\n";
 			}
 			empty = string.Format("{0} {1} {2}", damageRank[i].nRank, damageRank[i].cPlayerName, Helper.GetNumShowString(damageRank[i].ulHurtValue, 1));
 			empty = ((damageRank[i].nPlayerID == mainPlayerID) ? MyColor.GetColor(empty, EMyColor.Green) : MyColor.GetColor(empty, EMyColor.White));
-			text += empty;
+			rankText += empty;
 		}
-		Lab_ScRank.text = text;
+		Lab_ScRank.text = rankText;
 	}
 
 	private void ShowScTxCountDown()
