@@ -200,17 +200,17 @@ public class UIPartyActive : MonoBehaviour
     {
         if (go.name.StartsWith("Item_Party"))
         {
-            int num = 0;
-            int.TryParse(go.name.Replace("Item_Party", string.Empty), out num);
+            int slotNumber = 0;
+            int.TryParse(go.name.Replace("Item_Party", string.Empty), out slotNumber);
 
             int i = Mathf.Abs(realIndex);
             // Indexes past the end of the reward list hide the pooled row instead of filling it.
             if (i > showList.Count - 1)
             {
-                item_PartyAc[num - 1].Hide();
+                item_PartyAc[slotNumber - 1].Hide();
                 return;
             }
-            item_PartyAc[num-1].SetData(showList[i],currInfo.id);
+            item_PartyAc[slotNumber-1].SetData(showList[i],currInfo.id);
         }
     }
     #endregion

@@ -882,9 +882,9 @@ public class UIQuest : UIWindow
         GlabTitle.text = UnitySingleton<DataManager>.Instance.GetString(Gq.m_nQuestName);
 
         // Shows the clan progress as done out of the configured QuestCount.
-        int num = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetIntData("familyDQ");
+        int familyQuestsDone = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetIntData("familyDQ");
         int ddd = UnitySingleton<TradeManager>.Instance.tradeConfig.QuestCount;
-        GlabGuildQuestNum.text = string.Format(UnitySingleton<DataManager>.Instance.GetString(530531), num, ddd);
+        GlabGuildQuestNum.text = string.Format(UnitySingleton<DataManager>.Instance.GetString(530531), familyQuestsDone, ddd);
         Glabname.text = UnitySingleton<DataManager>.Instance.GetString(Gq.m_nQuestName);
         if (Gq.m_pQuestPay == null)
         {
