@@ -201,8 +201,8 @@ public class UIWingSystem : UIWindow
 	}
 	public void _OnClick(string btnName)
 	{
-		string text = btnName;
-		if (text == null)
+		string clickedName = btnName;
+		if (clickedName == null)
 		{
 			return;
 		}
@@ -211,12 +211,12 @@ public class UIWingSystem : UIWindow
 		dictionary.Add("ToggleRefine", 1);
 		dictionary.Add("ToggleUpgrade", 2);
 		dictionary.Add("ToggleWingJL", 3);
-		int num;
-		if (!dictionary.TryGetValue(text, out num))
+		int buttonIndex;
+		if (!dictionary.TryGetValue(clickedName, out buttonIndex))
 		{
 			return;
 		}
-		switch (num)
+		switch (buttonIndex)
 		{
 		case 0:
 			this.ShowUIByType(UIWingSystem.WingUIType.WMake);

@@ -459,8 +459,8 @@ public class UIWingSystemJL : MonoBehaviour
 	}
 	public void _OnClick(string name)
 	{
-		string text = name;
-		if (text == null)
+		string clickedName = name;
+		if (clickedName == null)
 		{
 			return;
 		}
@@ -472,12 +472,12 @@ public class UIWingSystemJL : MonoBehaviour
 		dictionary.Add("Btn_AutoUp", 4);
 		dictionary.Add("Btn_StopAuto", 5);
 		dictionary.Add("Btn_OK", 6);
-		int num;
-		if (!dictionary.TryGetValue(text, out num))
+		int buttonIndex;
+		if (!dictionary.TryGetValue(clickedName, out buttonIndex))
 		{
 			return;
 		}
-		switch (num)
+		switch (buttonIndex)
 		{
 		// Clicking the selected checkbox again clears the selection. Clicking another checkbox
 		// selects it and clears the other two checkmarks.
