@@ -321,8 +321,8 @@ public class UITopLeft_New : UIWindow
 
     public void UpdatePower()
     {
-        int num = PlayerManager.Instance.MainPlayer.PowerValue;
-        labPower.text = num.ToString();
+        int powerValue = PlayerManager.Instance.MainPlayer.PowerValue;
+        labPower.text = powerValue.ToString();
     }
     //刷新PK状态
     public void UpdatePKState()

@@ -161,17 +161,17 @@ public class UI_Room : UIWindow
         objMatchEnter.transform.FindChild("Background").GetComponent<UISprite>().spriteName = !unlock ? "button_26" : "button_24";
         objMatchEnter.GetComponent<BoxCollider>().enabled = unlock ? true : false;
 
-        int num = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetIntData(info.scriptvar);
+        int usedCount = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetIntData(info.scriptvar);
         int maxNum = UnitySingleton<DataManager>.Instance.GetCanChallengeNum();
-        canNum = num < maxNum;   //次数是否够
+        canNum = usedCount < maxNum;   //次数是否够
 
-        lab_Num.text = num + "/" + maxNum;
+        lab_Num.text = usedCount + "/" + maxNum;
 
-        lab_Num.text = num >= maxNum ? MyColor.SetColor(lab_Num.text, EMyColor.Red) : MyColor.SetColor(lab_Num.text, EMyColor.Green);
+        lab_Num.text = usedCount >= maxNum ? MyColor.SetColor(lab_Num.text, EMyColor.Red) : MyColor.SetColor(lab_Num.text, EMyColor.Green);
 
         // When daily attempts are used up, every red tip is cleared, not only the one on the
         // current room.
-        if (num >= maxNum)
+        if (usedCount >= maxNum)
         {
             for (int i = 0; i < showList.Count; i++)
             {

@@ -300,23 +300,23 @@ public class VoiceBaseSDK : MonoBehaviour
             if (voiceMSG != null)
             {
                 UnitySingleton<UIManager>.Instance.SetVoiceState(EVoiceState.Voice_Loading);
-                string text = voiceMSG.GetVoiceFlag();
+                string voiceFlag = voiceMSG.GetVoiceFlag();
                 if (LOG.Log)
                 {
-                    UnityEngine.Debug.LogWarning("voiceMSG.iTargetID:" + voiceMSG.iTargetID + ",text:" + text);
+                    UnityEngine.Debug.LogWarning("voiceMSG.iTargetID:" + voiceMSG.iTargetID + ",text:" + voiceFlag);
                 }
                 // The timeout starts before sending; the send result is accepted only if its text
                 // matches this pending flag.
-                TrySend(text);
+                TrySend(voiceFlag);
                 if (voiceMSG.nType == (int)ECHATTYPE.CHAT_PRIVATE)
                 {
-                    SendOne(voiceMSG.iTargetID, path, voicetime, text);
+                    SendOne(voiceMSG.iTargetID, path, voicetime, voiceFlag);
                 }
                 else
                 {
                     // Every non-private type goes to a named channel; types GetChannelName has no
                     // mapping for get an empty name.
-                    SendChannel(GetChannelName((ECHATTYPE)voiceMSG.nType), path, voicetime, text);
+                    SendChannel(GetChannelName((ECHATTYPE)voiceMSG.nType), path, voicetime, voiceFlag);
                 }
             }
             else
