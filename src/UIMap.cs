@@ -1104,17 +1104,17 @@ public class UIMap : UIWindow
             // Row objects are named "Item_Map_1" to "Item_Map_6", so pos is 1-based.
             int.TryParse(go.name.Replace("Item_Map_", string.Empty), out pos);
             //处理上下移动情况
-            int num = realIndex - curMoveNum;
-            if (num > 0)
+            int listIndex = realIndex - curMoveNum;
+            if (listIndex > 0)
             {
                 //移动时整个list前面要隐藏看不见的
                 items[pos - 1].gameObject.SetActive(false);
                 return;
             }
-            num = Mathf.Abs(num); ;
-            if (showList.Count > num)
+            listIndex = Mathf.Abs(listIndex); ;
+            if (showList.Count > listIndex)
             {
-                items[pos - 1].SetData(showList[num], CurShowMonsterIndex);
+                items[pos - 1].SetData(showList[listIndex], CurShowMonsterIndex);
             }
         }
     }
@@ -1306,7 +1306,7 @@ public class UIMap : UIWindow
         up_path = true;
     }
 
-    private void OnMapTextureLoad(AssetBundleLoadAssetOperation obj)
+    private void OnMapTextureLoad(AssetBundleLoadAssetOperation loadOperation)
     {
         MapRegion mInfo = SceneManager.GetMapInfoByID((int)CurShowSmallMapID);
         // Everything from here on depends on the map config; if it has no entry, the texture is
@@ -1322,7 +1322,7 @@ public class UIMap : UIWindow
         mainFlag.localRotation = Quaternion.Euler(0, 0, rotationY);
         texCurMap.transform.localRotation = Quaternion.Euler(0, 0, rotationY);
         texCurMap.material = new UnityEngine.Material(Shader.Find("Unlit/Transparent Colored"));
-        Texture texture = obj.GetAsset<Texture>();
+        Texture texture = loadOperation.GetAsset<Texture>();
         texCurMap.mainTexture = texture;
         mainFlag.gameObject.SetActive(CurShowSmallMapID == SceneManager.CurMapID);
         //此处需要将地图大小重新调整到按钮大小
@@ -1519,11 +1519,11 @@ public class UIMap : UIWindow
     public void ShowPage(int page)
     {
         curPage = page;
-        int num = showLineList.Count;
+        int lineCount = showLineList.Count;
         for (int i = 0; i < itemNum; i++)
         {
             // A slot's entry is 5 × (page - 1) + slot; slots past the end are hidden.
-            if (((itemNum * (curPage - 1)) + i) > num - 1)
+            if (((itemNum * (curPage - 1)) + i) > lineCount - 1)
             {
                 itemLines[i].Hide();
             }
