@@ -125,12 +125,12 @@ public class UITJ_FJ : MonoBehaviour
 
         if (go.name.StartsWith("Item_TJFJList_"))
         {
-            int num = 0;
-            int.TryParse(go.name.Replace("Item_TJFJList_", string.Empty), out num);
+            int slotNumber = 0;
+            int.TryParse(go.name.Replace("Item_TJFJList_", string.Empty), out slotNumber);
             // Positive realIndex lies above the first row and has no data, so the item is hidden.
             if (realIndex > 0)
             {
-                item_TJFJList[num - 1].gameObject.SetActive(false);
+                item_TJFJList[slotNumber - 1].gameObject.SetActive(false);
                 return;
             }
             else
@@ -138,7 +138,7 @@ public class UITJ_FJ : MonoBehaviour
                 int index = Mathf.Abs(realIndex);
                 if (MaxItemLine > index)
                 {
-                    SetItemData(num - 1, index);
+                    SetItemData(slotNumber - 1, index);
                 }
             }
         }

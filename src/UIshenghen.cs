@@ -184,22 +184,22 @@ public class UIshenghen : UIWindow
 
         if (go.name.StartsWith("Item_skill"))
         {
-            int num = 0;
+            int slotNumber = 0;
             // The row cell is found from its name, so "Item_skill2" maps to items[1]. A name with
-            // no number leaves num at 0.
-            int.TryParse(go.name.Replace("Item_skill", string.Empty), out num);
+            // no number leaves slotNumber at 0.
+            int.TryParse(go.name.Replace("Item_skill", string.Empty), out slotNumber);
             // Rows run downward over realIndex 0 to -(MaxItemLine-1). Any positive index is
             // outside the list, so that cell is hidden.
             if (realIndex > 0)
             {
-                items[num - 1].gameObject.SetActive(false);
+                items[slotNumber - 1].gameObject.SetActive(false);
             }
             else
             {
                 int index = Mathf.Abs(realIndex);
                 if (MaxItemLine > index)
                 {
-		            SetItemData(num - 1, index);
+		            SetItemData(slotNumber - 1, index);
                 }
             }
         }
