@@ -465,10 +465,10 @@ public partial class Player : Role
 	public int GetIntData(string key)
 	{
 		string str = GetScriptDataValue(key);
-		int num = 0;
+		int intValue = 0;
 		// A missing key or a non-numeric value such as "12a" yields 0.
-		if (int.TryParse(str, out num))
-			return num;
+		if (int.TryParse(str, out intValue))
+			return intValue;
 		return 0;
 	}
     #endregion

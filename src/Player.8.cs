@@ -357,10 +357,10 @@ public partial class Player : Role
         uint yinbi = GameCurrency.GetCurrency(EMoneyList.EML_GOLD);
         // Buys as many as the gold allows. Example: 1050 gold at price 100 gives 10. The long cast
         // keeps uint gold from wrapping.
-        int num = (int)((long)yinbi / (long)pQuickBuyGoods.price);
-        int yinbixiaohao = (int)((long)pQuickBuyGoods.price * (int)num);
+        int buyCount = (int)((long)yinbi / (long)pQuickBuyGoods.price);
+        int yinbixiaohao = (int)((long)pQuickBuyGoods.price * (int)buyCount);
         pQuickBuyGoods.isHP = isHP;
-        if (num <= 0)
+        if (buyCount <= 0)
         {
             pQuickBuyGoods = null;
             pBrTip = null;
@@ -378,20 +378,20 @@ public partial class Player : Role
             }
         }
         // The quantity is capped at 300, and the dialog button text changes to match.
-        if (num >= 300)
+        if (buyCount >= 300)
         {
-            num = 300;
+            buyCount = 300;
              pBrTip.btnIndex = 510511;
         }
         else
         {
             pBrTip.btnIndex = 100132;
         }
-        pQuickBuyGoods.num = num;
+        pQuickBuyGoods.num = buyCount;
         pBrTip.objData = pQuickBuyGoods;
         pBrTip.onClickEvnet = TryQuickBuy;
         pBrTip.goodIndex  = (int)pQuickBuyGoods.goodsIndex;
-        pBrTip.goodAmount = num;
+        pBrTip.goodAmount = buyCount;
         pBrTip.NameIndex = isHP ? 510512 : 500072;
         // With auto buy on, the purchase is made directly and the same TryQuickBuy path restores
         // the tip flag.
