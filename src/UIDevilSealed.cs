@@ -404,10 +404,10 @@ public class UIDevilSealed : UIWindow
             else
             {
                 data.cost = upgradeGoods != null ? upgradeGoods.Cost : 0;
-                var num = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetSameGoodsNum(data.goodsIndex);
+                var ownedCount = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetSameGoodsNum(data.goodsIndex);
                 // Because cost defaults to 0 when no upgrade goods exist, a seal below its top
                 // level with no goods row still counts as upgradable.
-                if (num >= data.cost)
+                if (ownedCount >= data.cost)
                 {
                     data.canUpgrade = true;
                 }
@@ -451,8 +451,8 @@ public class UIDevilSealed : UIWindow
         else
         {
             currentGoods.cost = upgradeGoods != null ? upgradeGoods.Cost : 0;
-            var num = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetSameGoodsNum(currentGoods.goodsIndex);
-            if (num >= currentGoods.cost && sealLevelDic.ContainsKey(sealIndex))
+            var ownedCount = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetSameGoodsNum(currentGoods.goodsIndex);
+            if (ownedCount >= currentGoods.cost && sealLevelDic.ContainsKey(sealIndex))
             {
                 currentGoods.canUpgrade = true;
             }
@@ -758,8 +758,8 @@ public class UIDevilSealed : UIWindow
         else
         {
             var upgradeData = sealUpgradeDic[_sealedIndex];
-            uint num = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetSameGoodsNum(upgradeData.goodsIndex);
-            if (num < upgradeData.cost)
+            uint ownedCount = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetSameGoodsNum(upgradeData.goodsIndex);
+            if (ownedCount < upgradeData.cost)
             {
                 UnitySingleton<UIManager>.GetInstance().ShowTip(TIPS_TYPE._System,
                     UnitySingleton<DataManager>.GetInstance().GetString(5400156));

@@ -203,12 +203,12 @@ public class UIExpRoomBuy : UIWindow
 
         // Inspiration is capped at 10 uses; the cost is looked up for the next use, e.g. 3 used
         // gives the price of use 4.
-        int num = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetIntData("MUGUANG_01");
+        int usedCount = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetIntData("MUGUANG_01");
 
-        int bugNum = UnitySingleton<DataManager>.Instance.GetNeedGemByID(num +1);
+        int bugNum = UnitySingleton<DataManager>.Instance.GetNeedGemByID(usedCount +1);
 
         // At the cap the window closes, so the price label is never seen.
-        if (num >= 10)
+        if (usedCount >= 10)
         {
             labGNum.text = 10.ToString();
 

@@ -452,11 +452,11 @@ public class UIMall : UIWindow
     #region Buy
     public void OnBuyNumChange()
     {
-        int num;
-        // If the text does not parse, num stays 0, and _SetBuyNum turns that into 1, or into 0
+        int enteredCount;
+        // If the text does not parse, enteredCount stays 0, and _SetBuyNum turns that into 1, or into 0
         // when sold out.
-        int.TryParse(buyNum.value, out num);
-        _SetBuyNum(num);
+        int.TryParse(buyNum.value, out enteredCount);
+        _SetBuyNum(enteredCount);
     }
     /// <summary>
     /// 设置购买数量，带检测功能

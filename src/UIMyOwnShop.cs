@@ -242,9 +242,9 @@ public class UIMyOwnShop : MonoBehaviour
 
     public void OnBuyNumChange()
     {
-        int num = 0;
-        int.TryParse(inputNum.value, out num);
-        _SetBuyNum(num);
+        int enteredCount = 0;
+        int.TryParse(inputNum.value, out enteredCount);
+        _SetBuyNum(enteredCount);
     }
 
     /// <summary>
