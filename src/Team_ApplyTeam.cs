@@ -190,23 +190,23 @@ public class Team_ApplyTeam : MonoBehaviour
     }
 
     /// <summary>
-    /// Scrolls the goal list so the chosen button is visible. num is the position counting the
-    /// "all" button as 1: the goal at i = 5 gives num 7, so the panel shifts 56 + 1*100 = 156 up.
+    /// Scrolls the goal list so the chosen button is visible. buttonPos is the position counting the
+    /// "all" button as 1: the goal at i = 5 gives buttonPos 7, so the panel shifts 56 + 1*100 = 156 up.
     /// </summary>
     void ShowChickBtnPos(List<TeamTargetInfo> Sl)
     {
-        int num = 0;
+        int buttonPos = 0;
         for (int i = 0; i < Sl.Count; i++)
         {
             if (Sl[i].Type == wantShowType)
-                num = i + 2;
+                buttonPos = i + 2;
         }
-        if (num > 5)
+        if (buttonPos > 5)
         {
             // Position and clipOffset move by opposite amounts so the clip area stays over the
             // same screen region.
-            PanelBtn.transform.localPosition = new Vector3(0f, 56 + (num - 6) * 100, 0f);
-            PanelBtn.clipOffset = new Vector2(0f, -(56 + (num - 6) * 100));
+            PanelBtn.transform.localPosition = new Vector3(0f, 56 + (buttonPos - 6) * 100, 0f);
+            PanelBtn.clipOffset = new Vector2(0f, -(56 + (buttonPos - 6) * 100));
         }
         else
         {

@@ -113,8 +113,8 @@ public class UITipNeedGoods : UIWindow
 
     public void _OnClick(string bttonName)
     {
-        string text = bttonName;
-        if (text != null)
+        string clickedName = bttonName;
+        if (clickedName != null)
         {
             if (buttonMap == null)
             {
@@ -123,10 +123,10 @@ public class UITipNeedGoods : UIWindow
                 dictionary.Add("ButtonC", 1);
                 buttonMap = dictionary;
             }
-            int num;
-            if (buttonMap.TryGetValue(text, out num))
+            int buttonIndex;
+            if (buttonMap.TryGetValue(clickedName, out buttonIndex))
             {
-                switch (num)
+                switch (buttonIndex)
                 {
                     case 0:
                         // While any item is short, a tip is shown and the window stays open.
