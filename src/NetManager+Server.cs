@@ -756,11 +756,11 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
 		{
 			if (nTmpMsg.nTragetID == (int)UnitySingleton<PlayerManager>.Instance.MainPlayerID && nTmpMsg.nBuffID == UnitySingleton<DataManager>.Instance.miscConfig.bloodyBattleInfo.BuffID)
 			{
-				int num = 0;
+				int buffMultiple = 0;
 				BasicBuff buff = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetBuff(UnitySingleton<DataManager>.Instance.miscConfig.bloodyBattleInfo.BuffID);
 				if (buff != null)
 				{
-					num = buff.nMultiple;
+					buffMultiple = buff.nMultiple;
 				}
 			}
 			ObjectManager.Instance.GetRole((uint)nTmpMsg.nTragType, (uint)nTmpMsg.nTragetID).BuffAdd(new BasicBuff(nTmpMsg.nBuffID, nTmpMsg.nBuffLevel, nTmpMsg.ulRemain, nTmpMsg.nMultiple));

@@ -352,11 +352,11 @@ public class UIBottomRight : UIWindow
         // elsewhere function 6 decides whether it is usable.
         if (SceneManager.CurServerSceneType == ServerSceneType.REGIONAI_TYPE_NORMALCOPY && (uint)SceneManager.CurMapID == UnitySingleton<DataManager>.Instance.miscConfig.bloodyBattleInfo.MapID)
         {
-            int num = 0;
+            int buffMultiple = 0;
             BasicBuff check = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetBuff(UnitySingleton<DataManager>.Instance.miscConfig.bloodyBattleInfo.BuffID);
             if (check != null)
             {
-                num = (int)check.nMultiple;
+                buffMultiple = (int)check.nMultiple;
             }
         }
         else

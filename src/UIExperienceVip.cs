@@ -57,8 +57,8 @@ public class UIExperienceVip : UIWindow
 
 	private void CreateItem(int needNum)
 	{
-		int num = needNum - itemVips_Yes.Count;
-		for (int i = 0; i < num; i++)
+		int missingCount = needNum - itemVips_Yes.Count;
+		for (int i = 0; i < missingCount; i++)
 		{
 			GameObject gameObject = UnityEngine.Object.Instantiate(vipDesItem_Yes);
 			itemVips_Yes.Add(gameObject.GetComponent<Item_Vip>());

@@ -35,11 +35,11 @@ public class UIMagicLeft : MonoBehaviour
             {
                 return;
             }
-            int num = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetIntData(magicTarget[i].Script);
+            int progress = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetIntData(magicTarget[i].Script);
             // Progress is read from the player's int data named by each target's Script.
-            label[i].text = string.Format(UnitySingleton<DataManager>.Instance.GetString(magicTarget[i].StringID), num, magicTarget[i].MaxCount);
+            label[i].text = string.Format(UnitySingleton<DataManager>.Instance.GetString(magicTarget[i].StringID), progress, magicTarget[i].MaxCount);
             // Only an exact match counts as complete; a value above MaxCount shows no tick.
-            if (num == magicTarget[i].MaxCount)
+            if (progress == magicTarget[i].MaxCount)
             {
                 label[i].text = MyColor.GetColor(label[i].text, EMyColor.Green); 
                 gou[i].SetActive(true);

@@ -206,11 +206,11 @@ public class UISysSetting : UIWindow
     {
         ShowSheild();
         objSys.SetActive(true);
-        int num = LocalSetting.SysSetting.MaxShowNum;
-        lab_PNum.text = num.ToString();
+        int maxShowNum = LocalSetting.SysSetting.MaxShowNum;
+        lab_PNum.text = maxShowNum.ToString();
         // The slider runs from 0 to 1 and maps to 0 to 100 players, e.g. MaxShowNum 35 gives a
         // slider value of 0.35.
-        slider_PNum.value = (float)num / 100;
+        slider_PNum.value = (float)maxShowNum / 100;
         // Hot key 7 holds 0 when the fashion toggle is on; hot key 20 holds 1 when the area toggle
         // is on.
         tog_Fashion.value = PlayerManager.Instance.MainPlayer.HotKey[7] == 0 ? true : false;
