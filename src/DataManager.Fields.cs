@@ -162,7 +162,7 @@ public partial class DataManager : UnitySingleton<DataManager>, IManager
     public List<UserXYInfo> userXYList = null;
     #endregion
 
-    #region legend, additions, VIP, cloud buy, world boss (DataManager.2.cs)
+    #region legend, additions, VIP, cloud buy, world boss (DataManager.AdditionsVipBosses.cs)
     public AddtionConfig addtc = null;
     Dictionary<int, AddtionCInfo> addtionIndex = new Dictionary<int, AddtionCInfo>();
     List<GameBasePropertyInfo> gameBaseProList = null;
@@ -186,7 +186,7 @@ public partial class DataManager : UnitySingleton<DataManager>, IManager
     static Dictionary<int, VipInfo> vips = new Dictionary<int, VipInfo>();
     #endregion
 
-    #region pets, talents, skills, spirits, totems (DataManager.3.cs)
+    #region pets, talents, skills, spirits, totems (DataManager.PetsSkillsTotems.cs)
     Dictionary<int, MyTalentSkill> DicMyTalent = new Dictionary<int, MyTalentSkill>();
     public List<MedalInfo> medalInfo = null;
     MolConfig molConfig = null;
@@ -206,7 +206,7 @@ public partial class DataManager : UnitySingleton<DataManager>, IManager
     Dictionary<int, TotemRuneInfo> totemRunes = new Dictionary<int, TotemRuneInfo>();
     #endregion
 
-    #region guide, rooms, level table, story dialogue (DataManager.4.cs)
+    #region guide, rooms, level table, story dialogue (DataManager.GuideRoomsLanguage.cs)
     Dictionary<int, GuideData> GuideDataList = new Dictionary<int, GuideData>();
     /// <summary>
     /// Guide index by "TriggerType_Trigger".
@@ -232,7 +232,7 @@ public partial class DataManager : UnitySingleton<DataManager>, IManager
     Dictionary<int, List<TalkChat>> talkMovieList = new Dictionary<int, List<TalkChat>>();
     #endregion
 
-    #region misc table, things to do, mining, level fund (DataManager.5.cs)
+    #region misc table, things to do, mining, level fund (DataManager.MiningThingsToDo.cs)
     List<CreateRInfo> createRoleOccInfo = null;
     public int CurAllPoint = 0;
     Dictionary<string, MonsterMInfo> DicMonsterMInfo = new Dictionary<string, MonsterMInfo>();
@@ -245,7 +245,7 @@ public partial class DataManager : UnitySingleton<DataManager>, IManager
     public MyShopTagM shopTagConfig = null;
     #endregion
 
-    #region index tables, monsters, titles, open-server events (DataManager.6.cs)
+    #region index tables, monsters, titles, open-server events (DataManager.TitlesModelsMonsters.cs)
     List<int> bloodDrop = new List<int>();
     /// <summary>
     /// Character model parts by (occupation, part) keys.
@@ -279,7 +279,7 @@ public partial class DataManager : UnitySingleton<DataManager>, IManager
     public List<RewardServerList> SerRewardList = new List<RewardServerList>();
     #endregion
 
-    #region actions, buffs, skills, matching, battleground (DataManager.7.cs)
+    #region actions, buffs, skills, matching, battleground (DataManager.ActionsBuffsSkills.cs)
     static Dictionary<int, MyActionInfo> actions = new Dictionary<int, MyActionInfo>();
     static Dictionary<int, int> actions_hash_id = new Dictionary<int, int>();
     Dictionary<int, BuffData> BuffDatas = new Dictionary<int, BuffData>();
@@ -310,7 +310,7 @@ public partial class DataManager : UnitySingleton<DataManager>, IManager
     public Dictionary<int, uint> ChallRoomAllStage = new Dictionary<int, uint>();
     #endregion
 
-    #region function limits, forging, magic (DataManager.8.cs)
+    #region function limits, forging, magic (DataManager.FunctionLimitsForging.cs)
     /// <summary>
     /// Whether the function limits apply; the server's notice toggles it.
     /// </summary>
@@ -322,7 +322,7 @@ public partial class DataManager : UnitySingleton<DataManager>, IManager
     public List<MagicInfo> magicInfo = new List<MagicInfo>();
     #endregion
 
-    #region achievements, friends, invitations, player reset (DataManager.9.cs)
+    #region achievements, friends, invitations, player reset (DataManager.AchievementsFriends.cs)
     /// <summary>
     /// Achievement lists by attain type and sub type.
     /// </summary>
@@ -352,7 +352,7 @@ public partial class DataManager : UnitySingleton<DataManager>, IManager
     public UIBattleMap uiBattleMap = null;
     #endregion
 
-    #region fashion, compose, vitality, equip effects, intimacy, sweep (DataManager.10.cs)
+    #region fashion, compose, vitality, equip effects, intimacy, sweep (DataManager.FashionComposeVitality.cs)
     /// <summary>
     /// Compose recipes by list id, the language of each compose window type, and the recipe of
     /// each target / raw goods.
@@ -386,7 +386,7 @@ public partial class DataManager : UnitySingleton<DataManager>, IManager
     List<Radis> radisList = new List<Radis>();
     #endregion
 
-    #region pokedex, depot, element skills, equip split (DataManager.11.cs)
+    #region pokedex, depot, element skills, equip split (DataManager.SealPokedexStorage.cs)
     Dictionary<uint, PokedexInfo> allPoPokedexList = new Dictionary<uint, PokedexInfo>();
     public List<Pokedex_BuyInfo> PokedexDHInfo = new List<Pokedex_BuyInfo>();
     public List<Goods> DepotGoods = new List<Goods>();
