@@ -1,7 +1,7 @@
 using System;
 
 /// <summary>
-/// Reads the records of the player, shape and quest data (NetManager+Server.DeserializeData and
+/// Reads the records of the player, shape and quest data (NetManager.DeserializeData and
 /// their SetBaseInfo/SerializerData readers) front to back from a byte array. Numbers are
 /// little-endian; a string is an i32 byte length followed by that many bytes of CONST.MyEncoding
 /// (UTF-8), as SerializerHelper.ReadString reads it. Reading past the end throws

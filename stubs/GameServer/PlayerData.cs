@@ -45,7 +45,7 @@ namespace ServerStandIn
 
     public static class PlayerData
     {
-        /// <summary>Record type that ends the list (NetManager+Server.DeserializeData).</summary>
+        /// <summary>Record type that ends the list (NetManager.DeserializeData).</summary>
         public const uint EndRecord = 1000;
 
         /// <summary>
