@@ -1,6 +1,6 @@
 /// <summary>
 /// Why the main player model is being built: normal play, the role choice or the role creation
-/// screen (Player.5.cs, Player.10.cs).
+/// screen (Player.AppearanceEquipment.cs, Player.AutoFightModel.cs).
 /// </summary>
 public enum CreateType
 {

@@ -110,7 +110,7 @@ namespace ServerStandIn
 
         /// <summary>
         /// The BASEPROPERTY record in the order Role.SetBaseInfo (Role.cs) and then
-        /// Player.SerializerData (Player.6.cs) read it.
+        /// Player.SerializerData (Player.ExtraDataTotems.cs) read it.
         /// </summary>
         public static byte[] BaseProperty(RoleRecord r)
         {
