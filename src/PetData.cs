@@ -1,594 +1,402 @@
 using UnityEngine;
-using System.Xml.Serialization;
-using System;
+using System.IO;
 using System.Collections.Generic;
+using System;
 
-[Serializable]
-[XmlRoot(ElementName = "root")]
-public class PetConfig : ScriptableObject
+public class PetData : IObjectData
 {
-    [XmlElement("Pet")]
-    public List<OnePetInfo> Pets = new List<OnePetInfo>();
-
-    /// <summary>
-    /// Run after loading: merges each pet's base properties into every star entry so lookups by
-    /// star and rank see the full list.
-    /// </summary>
-    public void SetProData()
-    {
-        for (int i = 0; i < Pets.Count; i++)
-            Pets[i].SetProData();
-    }
-}
-[Serializable]
-[XmlRoot(ElementName = "Pet")]
-public class OnePetInfo
-{
-    [XmlElement("BaseProperty")]
-    public PetBaseProperty baseinfo = new PetBaseProperty();
-    [XmlElement("Level")]
-    public PetConfigLevelConfig levelData = new PetConfigLevelConfig();
-    [XmlElement("Property")]
-    public PetQualityConfig petConfigQuality = new PetQualityConfig();
-    [XmlElement("Talent")]
-    public PetTalentConfig petTalent = new PetTalentConfig();
-
-    /// <summary>
-    /// The XmlArray/XmlArrayItem pair expects a Skill wrapper element containing skill children.
-    /// </summary>
-    [XmlArray("Skill")]
-    [XmlArrayItem("skill", typeof(CPetSkill), IsNullable = true)]  //指定格式和element名字
-    public List<CPetSkill> skills = new List<CPetSkill>();
-    /// <summary>
-    /// True only when the skill id is listed and one of its level entries matches sLv exactly; a
-    /// duplicated id is searched in every entry.
-    /// </summary>
-    public bool HaveThisSkillAndLv(int sID, int sLv)
-    {
-        for (int i = 0; i < skills.Count; i++)
-        {
-            if (skills[i].id == sID)
-            {
-                for (int j = 0; j < skills[i].levels.Count; j++)
-                {
-                    if (skills[i].levels[j].level == sLv)
-                        return true;
-                }
-            }
-        }
-        return false;
-    }
-    /// <summary>
-    /// Note the argument order: star comes before rank here but after it in GetPetStarInfo.
-    /// </summary>
-    public int GetFightPower(int occT,int lv, int star, int rank)
-    {
-        return petConfigQuality.GetFightPower(occT,lv,star,rank);
-    }
-    public List<PropertyBase> GetPetProBase(int star, int rank)
-    {
-        return petConfigQuality.GetPetProBase(star, rank);
-    }
-    public void SetProData()
-    {
-        petConfigQuality.SetProData(baseinfo);
-    }
-}
-[Serializable]
-public class CPetSkill
-{
-    [XmlAttribute("id")]
-    public int id;
-    [XmlElement("list")]
-    public List<CPetSkillLV> levels = new List<CPetSkillLV>();
-}
-[Serializable]
-public class CPetSkillLV
-{
-    [XmlAttribute("level")]
-    public int level = 0;
-    [XmlAttribute("condrank")]
-    public int condrank = 0;
-    [XmlAttribute("condquality")]
-    public int condquality = 0;
-}
-[Serializable]
-[XmlRoot(ElementName = "BaseProperty")]
-public class PetBaseProperty
-{
-    [XmlAttribute("index")]
-    public uint petIndex;
-    [XmlAttribute("OrigName")]
-    public string OrigName;                       //宠物原始信息
-    [XmlAttribute("booktype")]
-    public int BookType;
-    [XmlAttribute("model")]
+    #region Base Info
+    public float fScale;
     public int ModelID;
-    [XmlAttribute("RevokeGem")]
-    public uint RevokeGem = 0;
-    [XmlAttribute("NeedFragments")]
-    public int NeedFragments = 0;
-    [XmlAttribute("FragmentIndex")]
-    public int FragmentIndex = 0;
-    [XmlAttribute("Basephyatk")]
-    public int Basephyatk;
-    [XmlAttribute("Baseeleatk")]
-    public int Baseeleatk;
-    [XmlAttribute("Basehit")]
-    public int Basehit;
-    [XmlAttribute("Basect")]
-    public int Basect;
-    [XmlAttribute("Basefatal")]
-    public int Basefatal;
-    [XmlAttribute("PetHighOffset")]
-    public float PetHighOffset;
-    [XmlAttribute("UIfcubage")]
-    public float PetFcubage = 1.0f;
-    [XmlAttribute("PetTypeDesc")]
-    public int PetTypeDesc;
-    [XmlAttribute("AttTypeDesc")]
-    public int AttTypeDesc;
-    [XmlAttribute("AttType")]
-    public int AttType;
-    [XmlAttribute("icon")]
-    public string IconName;
-    [XmlAttribute("NameIndex")]
+    public uint ID;
+    public uint Index;
     public int NameIndex;
-    [XmlAttribute("BaseQuality")]
-    public int BaseQuality = 1;
-    [XmlAttribute("BaseStar")]
-    public int BaseStar = 1;
-    [XmlElement("base")]
-    public List<PropertyBase> proList = new List<PropertyBase>();
-    /// <summary>
-    /// Returns the value of the first property of the given type, or 0 when absent, so a missing
-    /// property reads the same as a zero one.
-    /// </summary>
-    public int GetProBaseByIndex(int index)
+    public int Quality;
+    public int startRank;
+    public byte level;
+    public byte maxLevel;
+    public uint CurExp;
+    public uint CurMaxExp;
+    public uint TalentPoint;
+    public List<PetTalentAddInfo> petTalents = new List<PetTalentAddInfo>();
+    public List<PetSkillT> PetCurSkill = new List<PetSkillT>();
+    public PetData()
     {
-        for (int i = 0; i < proList.Count; i++)
-        {
-            if (proList[i].Type == index)
-                return proList[i].Value;
-        }
-        return 0;
+        fScale = 1;
+        ModelID = 0;
     }
-}
-[Serializable]
-[XmlRoot(ElementName = "Level")]
-public class PetConfigLevelConfig
-{
-    [XmlElement("level")]
-    public List<PetConfigLevelData> petConfigLevelData = new List<PetConfigLevelData>();
-}
-[Serializable]
-[XmlRoot(ElementName = "level")]
-public class PetConfigLevelData
-{
-    [XmlAttribute("level")]
-    public uint petLevel = 0;
-    [XmlAttribute("exp")]
-    public uint petExp = 0;
-    [XmlAttribute("basephyatk")]
-    public uint basephyatk = 0;
-    [XmlAttribute("baseeleatk")]
-    public uint baseeleatk = 0;
-    [XmlAttribute("basect")]
-    public uint basect = 0;
-    [XmlAttribute("basehit")]
-    public uint basehit = 0;
-    [XmlAttribute("basefatal")]
-    public uint basefatal = 0;
-}
-[Serializable]
-[XmlRoot(ElementName = "Property")]
-public class PetQualityConfig
-{
-    [XmlElement("property")]
-    public List<PetQualityInfo> petQuanlitys = new List<PetQualityInfo>();
-    /// <summary>
-    /// Despite the name rank, the argument matches the quality attribute; null when no tier has it.
-    /// </summary>
-    public PetQualityInfo GetPetQInfo(int rank)
-    {
-        for (int i = 0; i < petQuanlitys.Count; i++)
-        {
-            if (petQuanlitys[i].quality == rank)
-                return petQuanlitys[i];
-        }
-        return null;
-    }
-    public PetSarInfo GetPetStarInfo(int rank, int star)
-    {
-        for (int i = 0; i < petQuanlitys.Count; i++)
-        {
-            if (petQuanlitys[i].quality == rank)
-                return petQuanlitys[i].GetPetStarInfo(star);
-        }
-        return null;
-    }
-    /// <summary>
-    /// Outer lookup is by quality (passed as rank), inner by star; 0 if either tier is missing.
-    /// </summary>
-    public int GetFightPower(int occT, int lv,  int star, int rank)
-    {
-        for (int i = 0; i < petQuanlitys.Count; i++)
-        {
-            if (petQuanlitys[i].quality == rank )
-                return petQuanlitys[i].GetFightPower(occT,lv,star);
-        }
-        return 0;
-    }
-    /// <summary>
-    /// Returns an empty list rather than null when the quality or star tier is missing, so callers
-    /// can iterate without checks.
-    /// </summary>
-    public List<PropertyBase> GetPetProBase(int star, int rank)
-    {
-        for (int i = 0; i < petQuanlitys.Count; i++)
-        {
-            if (petQuanlitys[i].quality == rank )
-                return petQuanlitys[i].GetPetProBase(star);
-        }
-        return new List<PropertyBase>();
-    }
-    public void SetProData(PetBaseProperty pro)
-    {
-        for (int i=0; i<petQuanlitys.Count; i++)
-        {
-            petQuanlitys[i].SetProData(pro);
-        }
-    }
-}
-[Serializable]
-[XmlRoot(ElementName = "property")]
-public class PetQualityInfo
-{
-    [XmlAttribute("quality")]
-    public int quality;
-    [XmlElement("list")]
-    public List<PetSarInfo> petstars = new List<PetSarInfo>();
-    public PetSarInfo GetPetStarInfo(int star)
-    {
-        for (int i = 0; i < petstars.Count; i++)
-        {
-            if (petstars[i].rank == star)
-                return petstars[i];
-        }
-        return null;
-    }
-    public int GetFightPower(int occT, int lv,int star)
-    {
-        for (int i = 0; i < petstars.Count; i++)
-        {
-            if (petstars[i].rank == star)
-                return petstars[i].GetFightPower(occT,lv);
-        }
-        return 0;
-    }
-    public List<PropertyBase> GetPetProBase(int star)
-    {
-        for (int i = 0; i < petstars.Count; i++)
-        {
-            if (petstars[i].rank == star)
-                return petstars[i].GetPetProBase();
-        }
-        return new List<PropertyBase>();
-    }
-    public void SetProData(PetBaseProperty pro)
-    {
-        for (int i = 0; i < petstars.Count; i++)
-        {
-            petstars[i].SetProData(pro);
-        }
-    }
-}
-/// <summary>
-/// One star tier within a quality; its rank attribute holds the star number.
-/// </summary>
-[Serializable]
-[XmlRoot(ElementName = "list")]
-public class PetSarInfo
-{
-    [XmlAttribute("rank")]
-    public int rank;
-    [XmlAttribute("NameIndex")]
-    public int NameIndex;
-    [XmlAttribute("basephyval")]
-    public int basephyval;
-    [XmlAttribute("baseeleval")]
-    public int baseeleval;
-    [XmlAttribute("basectval")]
-    public int basectval;
-    [XmlAttribute("basehitval")]
-    public int basehitval;
-    [XmlAttribute("basefatalval")]
-    public int basefatalval;
-    [XmlAttribute("upphyprop")]
-    public float upphyprop;
-    [XmlAttribute("upeleprop")]
-    public float upeleprop;
-    [XmlAttribute("upctprop")]
-    public float upctprop;
-    [XmlAttribute("uphitprop")]
-    public float uphitprop;
-    [XmlAttribute("upfatalprop")]
-    public float upfatalprop;
-    [XmlAttribute("gold")]
-    public int gold;
 
-    [XmlAttribute("point")]
-    public int Points;
-    [XmlElement("prop")]
-    public List<PropertyBase> proList = new List<PropertyBase>();
-    [XmlElement("consume")]
-    public List<PetUpConsume> petUpConsume = new List<PetUpConsume>();
-    [XmlElement("decompose")]
-    public List<PetDecompostionGoods> pDGs = new List<PetDecompostionGoods>();
 
-    public bool HaveThisProperty(int pIndex)
+    public int DataIndex
     {
-        for (int i = 0; i < proList.Count; i++)
+        get
         {
-            if (proList[i].Type == pIndex)
-                return true;
+            return (int)Index;
         }
-        return false;
     }
-    /// <summary>
-    /// Returns the live proList, not a copy, so changes by a caller alter the loaded config.
-    /// </summary>
-    public List<PropertyBase> GetPetProBase()
-    {
-        if (proList != null)
-            return proList;
-        return new List<PropertyBase>();
-    }
-    /// <summary>
-    /// Always returns 0 as written: nothing is added before rounding.
-    /// </summary>
-    public int GetFightPower(int occT,int lv)
-    {
-        float fightpower = 0;
 
-        return Mathf.CeilToInt(fightpower);
-    }
-    /// <summary>
-    /// Adds only property types this tier lacks, so tier-specific values win over base ones.
-    /// Example: tier has type 3 = 50, base has types 3 = 10 and 4 = 20; the result keeps 3 = 50 and
-    /// gains 4 = 20. The added objects are shared with the base list, not copied. Calling it twice
-    /// adds nothing more.
-    /// </summary>
-    public void SetProData(PetBaseProperty pro)
+    public string DisName
     {
-        for (int i=0;i<pro.proList.Count; i++)
+        get
         {
-            if (!HaveThisProperty(pro.proList[i].Type))
-                proList.Add(pro.proList[i]);
+            return UnitySingleton<DataManager>.Instance.GetString(NameIndex);
         }
     }
-}
-[Serializable]
-[XmlRoot(ElementName = "decompose")]
-public class PetDecompostionGoods
-{
-    [XmlAttribute("suffid")]
-    public int suffid;
-    /// <summary>
-    /// The count attribute maps to the field named amonut.
-    /// </summary>
-    [XmlAttribute("count")]
-    public int amonut;
-}
-[Serializable]
-[XmlRoot(ElementName = "consume")]
-public class PetUpConsume
-{
-    [XmlAttribute("suffid")]
-    public int suffid;
-    [XmlAttribute("count")]
-    public int count;
-    [XmlAttribute("petindex")]
-    public int petindex;
-    [XmlAttribute("petShowName")]
-    public int petShowName;
-    [XmlAttribute("rank")]
-    public int petRank;
-    [XmlAttribute("quality")]
-    public int PetQuality;
-    [XmlAttribute("level")]
-    public int PetLevel;
-}
 
-/// <summary>
-/// Per-pet talent groups; PetMiscConfig carries a separate PetTalent table with its own level data.
-/// </summary>
-[Serializable]
-public class PetTalentConfig
-{
-    [XmlElement("talent")]
-    public List<PetTalentIInfo> talentInfo = new List<PetTalentIInfo>();
-    /// <summary>
-    /// First entry with a matching groupid, or null.
-    /// </summary>
-    public PetTalentIInfo GetTalentInfo(int gID)
-    {
-        for (int i = 0; i < talentInfo.Count; i++)
-        {
-            if (talentInfo[i].groupid == gID)
-                return talentInfo[i];
-        }
-        return null;
-    }
-}
-[Serializable]
-[XmlRoot(ElementName = "talent")]
-public class PetTalentIInfo
-{
-    [XmlAttribute("groupid")]
-    public int groupid;
-    [XmlAttribute("OpenStar")]
-    public int OpenStar;
-    [XmlAttribute("OpenQuality")]
-    public int OpenQuality;
-    [XmlAttribute("SID1")]
-    public int SID1;
-    [XmlAttribute("SID2")]
-    public int SID2;
-    [XmlAttribute("LearnDesc")]
-    public int LearnDesc;
-}
-/// <summary>
-/// 宠物其他数据
-/// </summary>
-[Serializable]
-[XmlRoot(ElementName = "PetMisc")]
-public class PetMiscConfig : ScriptableObject
-{
-    [XmlElement("Equip")]
-    public PetEquip petEquipConfig = new PetEquip();
-    [XmlElement("Talent")]
-    public PetTalent petTalent = new PetTalent();
-    [XmlElement("Feed")]
-    public PetFeedDrug petFeedD = new PetFeedDrug();
-}
-[Serializable]
-[XmlRoot(ElementName = "Equip")]
-public class PetEquip
-{
-    [XmlElement("equip")]
-    public List<PetEquipInfo> petEquipInfo = new List<PetEquipInfo>();
-}
-[Serializable]
-[XmlRoot(ElementName = "equip")]
-public class PetEquipInfo
-{
-    [XmlAttribute("id")]
-    public int ID;
-    [XmlAttribute("pos")]
-    public int pos;
-    [XmlAttribute("quality")]
-    public int quality;
-    [XmlAttribute("NameIndex")]
-    public int NameIndex;                   //宠物装备名字
-    [XmlAttribute("posDsc")]
-    public int posDesc;
-    [XmlAttribute("IconName")]
-    public string IconName;
-    [XmlElement("Level")]
-    public List<PetEquipLv> petELv = new List<PetEquipLv>();
-    /// <summary>
-    /// Exact level match; null when that level is not configured.
-    /// </summary>
-    public PetEquipLv GetEquipLv(int Level)
-    {
-        for (int i = 0; i < petELv.Count; i++)
-        {
-            if (petELv[i].level == Level)
-                return petELv[i];
-        }
-        return null;
-    }
-}
-[System.Serializable]
-[XmlRoot(ElementName = "Level")]
-public class PetEquipLv
-{
-    [XmlAttribute("uplevelgold")]
-    public int uplevelgold;
-    [XmlAttribute("level")]
-    public int level;
-    [XmlAttribute("sellgold")]
-    public int sellgold;
-    [XmlElement("list")]
-    public List<PropertyBase> addtions = new List<PropertyBase>();
-    /// <summary>
-    /// Power is summed per additional property, using the main player's occupation type rather than
-    /// the pet's, then rounded up: 12.2 + 3.1 gives 16.
-    /// </summary>
     public int GetFightPower()
     {
-        float fightpower = 0;
-        int occT = Occupation.GetOccupationType(UnitySingleton<PlayerManager>.Instance.MainPlayer.byOccupation);
-        for (int i = 0; i < addtions.Count; i++)
-        {
-            fightpower += MySingleton<Helper>.Instance.GetFightPower(occT, addtions[i].Type, addtions[i].Value, false);
+        int ifightype=UnitySingleton<DataManager>.Instance.GetPetAttackType(Index);
+        OnePetInfo opi=UnitySingleton<DataManager>.Instance.GetPetInfoByIndex(Index);
+        if (opi != null)
+        { 
+            return  opi.GetFightPower(ifightype,level,startRank,Quality);
         }
-        return Mathf.CeilToInt(fightpower);
+
+        return 0;
     }
+    #endregion
+
+    #region Method
+
+    /// <summary>
+    /// Reads must follow the order GetData writes; an ID of 0 stops decoding with all later fields
+    /// left at defaults.
+    /// </summary>
+    public void SetBaseInfo(BinarySerializer bin)
+    {
+        ID  = bin.ReadUInt();
+        if (ID <= 0)
+        {
+            if (LOG.LogError)
+            {
+                Debug.LogError("宠物解码错误！");
+            }
+            return;
+        }
+
+        Index = bin.ReadUInt();
+        NameIndex      = bin.ReadInt();
+
+        Quality = bin.ReadInt();
+        startRank = bin.ReadInt();
+        level = bin.ReadByte();
+        maxLevel = bin.ReadByte();
+        CurExp = bin.ReadUInt();
+        CurMaxExp = bin.ReadUInt();
+        TalentPoint = bin.ReadUInt();
+
+        // Counts are read as signed ints; zero or negative yields no entries.
+        int size = (int)bin.ReadInt();
+        for (int i = 0; i < size; i++)
+        {
+            PetTalentAddInfo petSkillInfo = new PetTalentAddInfo();
+            // Entries are appended, so decoding twice into the same object duplicates talents and
+            // skills.
+            petSkillInfo.TalentID = bin.ReadUInt();
+            petSkillInfo.TalentLv = bin.ReadUInt();
+            petTalents.Add(petSkillInfo);
+            petSkillInfo = null;
+        }
+
+        int Skillsize = bin.ReadInt();
+        for (int i = 0; i < Skillsize; i++)
+        {
+            PetSkillT pID = new PetSkillT();
+            pID.skillID = bin.ReadUInt();
+            pID.skillLv = bin.ReadUInt();
+            PetCurSkill.Add(pID);
+            pID = null;
+        }
+    }
+
+    public PetTalentAddInfo GetTalentAddInfo(int tID)
+    {
+        for (int i = 0; i < petTalents.Count; i++)
+        {
+            if (petTalents[i].TalentID == tID)
+                return petTalents[i];
+        }
+        return null;
+    }
+
+    /// <summary>
+    /// Quality 1 to 11 maps onto five tiers; any other value gives an empty string.
+    /// </summary>
+    public string GetPetQualitylIconName()
+    {
+        string qualityiconname = string.Empty;
+        switch (Quality)
+        {
+            case 1:
+                qualityiconname = "Icon_0200";
+                break;
+            case 2:
+            case 3:
+                qualityiconname = "Icon_0026";
+                break;
+            case 4:
+            case 5:
+            case 6:
+                qualityiconname = "Icon_0027";
+                break;
+            case 7:
+            case 8:
+            case 9:
+            case 10:
+                qualityiconname = "Icon_0028";
+                break;
+            case 11:
+                qualityiconname = "Icon_0029";
+                break;
+        }
+        return qualityiconname;
+    }
+
+    /// <summary>
+    /// Same five tiers as the icon, using NGUI-style [rrggbb] colour tags closed by [-]; outside 1
+    /// to 11 the name is empty.
+    /// </summary>
+    public string GetPetName()
+    {
+        string qualityStr = string.Empty;
+        int id = Quality;
+        switch (id)
+        {
+            case 1:
+                qualityStr = "[ffffff]" + DisName + "[-]";
+                break;
+            case 2:
+            case 3:
+                qualityStr = "[1eff00]" + DisName + "[-]";
+                break;
+            case 4:
+            case 5:
+            case 6:
+                qualityStr = "[0081ff]" + DisName + "[-]";
+                break;
+            case 7:
+            case 8:
+            case 9:
+            case 10:
+                qualityStr = "[a335ff]" + DisName + "[-]";
+                break;
+            case 11:
+                qualityStr = "[ff8000]" + DisName + "[-]";
+                break;
+        }
+
+        return qualityStr;
+    }
+
+    /// <summary>
+    /// Unlike the name, each quality has its own label string, coloured by the same tier.
+    /// </summary>
+    public string GetColorStrByQuality()
+    {
+        string qualityStr = string.Empty;
+        int id = Quality;
+        switch(id)
+        {
+            case 1:
+                qualityStr = "[ffffff]" + UnitySingleton<DataManager>.Instance.GetString(99407) + "[-]";
+                break;
+            case 2:
+                qualityStr = "[1eff00]" + UnitySingleton<DataManager>.Instance.GetString(99408) + "[-]";
+                break;
+            case 3:
+                qualityStr = "[1eff00]" + UnitySingleton<DataManager>.Instance.GetString(99409) + "[-]";
+                break;
+            case 4:
+                qualityStr = "[0081ff]" + UnitySingleton<DataManager>.Instance.GetString(99410) + "[-]";
+                break;
+            case 5:
+                qualityStr = "[0081ff]" + UnitySingleton<DataManager>.Instance.GetString(99411) + "[-]";
+                break;
+            case 6:
+                qualityStr = "[0081ff]" + UnitySingleton<DataManager>.Instance.GetString(99412) + "[-]";
+                break;
+            case 7:
+                qualityStr = "[a335ff]" + UnitySingleton<DataManager>.Instance.GetString(99413) + "[-]";
+                break;
+            case 8:
+                qualityStr = "[a335ff]" + UnitySingleton<DataManager>.Instance.GetString(99414) + "[-]";
+                break;
+            case 9:
+                qualityStr = "[a335ff]" + UnitySingleton<DataManager>.Instance.GetString(99415) + "[-]";
+                break;
+            case 10:
+                qualityStr = "[a335ff]" + UnitySingleton<DataManager>.Instance.GetString(99416) + "[-]";
+                break;
+            case 11:
+                qualityStr = "[ff8000]" + UnitySingleton<DataManager>.Instance.GetString(99417) + "[-]";
+                break;
+        }
+        
+        return qualityStr;
+    }
+
+    /// <summary>
+    /// Suffix is the step inside a tier: e.g. quality 6 is the second step above 4, shown as +2.
+    /// </summary>
+    public string GetPetAddQuality()
+    {
+        string qualityStr = string.Empty;
+        int id = Quality;
+        switch (id)
+        {
+            case 3:
+                qualityStr = "[1eff00]+1[-]";
+                break;
+            case 5:
+                qualityStr = "[0081ff]+1[-]";
+                break;
+            case 8:
+                qualityStr = "[a335ff]+1[-]";
+                break;
+            case 6:
+                qualityStr = "[0081ff]+2[-]";
+                break;
+            case 9:
+                qualityStr = "[a335ff]+2[-]";
+                break;
+            case 10:
+                qualityStr = "[a335ff]+3[-]";
+                break;
+        }
+        return qualityStr;
+    }
+
+    /// <summary>
+    /// True exactly for the qualities GetPetAddQuality gives a suffix; all others, including out of
+    /// range, are false.
+    /// </summary>
+    public bool ShowPetAddQuality()
+    {
+        bool showvalue = false;
+
+        switch (Quality)
+        {
+            case 2:
+            case 4:
+            case 7:
+            case 11:
+                showvalue = false;
+                break;
+            case 3:
+            case 5:
+            case 6:
+            case 8:
+            case 9:
+            case 10:
+                showvalue = true;
+                break;
+        }
+
+        return showvalue;
+    }
+    public int GetQuality()
+    {
+        return this.Quality;
+    }
+
+
+
+
+    /// <summary>
+    /// Writes the layout SetBaseInfo reads; returns null for ID 0 instead of bytes.
+    /// </summary>
+    public byte[] GetData()
+    {
+        using (MemoryStream ms = new MemoryStream())
+        {
+            SerializeWriter writer = new SerializeWriter(ms);
+            if (this.ID <= 0)
+            {
+                if (LOG.LogError)
+                {
+                    Debug.LogError("宠物解码错误！");
+                }
+
+                return null;
+            }
+            writer.Write(this.ID);
+
+            writer.Write(this.Index);
+
+            writer.Write(this.NameIndex);
+
+            writer.Write(this.Quality);
+
+            writer.Write(this.startRank);
+            writer.Write(this.level);
+            writer.Write(this.maxLevel);
+            writer.Write(CurExp);
+            writer.Write(CurMaxExp);
+            writer.Write(TalentPoint);
+
+            // Counts written as int to match the ReadInt counts in SetBaseInfo.
+            writer.Write(petTalents.Count);
+            for (int i = 0; i < petTalents.Count; i++)
+            {
+                writer.Write(petTalents[i].TalentID);
+                writer.Write(petTalents[i].TalentLv);
+            }
+            writer.Write(PetCurSkill.Count);
+            for (int i=0;i< PetCurSkill.Count;i++)
+            {
+                writer.Write(PetCurSkill[i].skillID);
+                writer.Write(PetCurSkill[i].skillLv);
+            }
+            byte[] valuedata = writer.bytes;
+            writer.Clear();
+            writer = null;
+            return valuedata;
+        }
+    }
+    #endregion
 }
-[Serializable]
-[XmlRoot(ElementName = "Talent")]
-public class PetTalent
+
+public class PetSkillT
 {
-    [XmlElement("talent")]
-    public List<PetTalentInfo> petTalens = new List<PetTalentInfo>();
+    public uint skillID;
+    public uint skillLv;
 }
-[Serializable]
-[XmlRoot(ElementName = "talent")]
-public class PetTalentInfo
+
+public class PetTalentAddInfo
 {
-    [XmlAttribute("id")]
-    public uint ID;
-    [XmlAttribute("NameIndex")]
-    public int NameIndex;
-    [XmlAttribute("IconName")]
-    public string IconName;
-    [XmlElement("levelinfo")]
-    public List<PetTalentLevel> petTLevel = new List<PetTalentLevel>();
+    public uint TalentID;
+    public uint TalentLv;
 }
-[Serializable]
-[XmlRoot(ElementName = "levelinfo")]
-public class PetTalentLevel
+
+public class PetEquipSever
 {
-    [XmlAttribute("level")]
-    public int Level;
-    [XmlAttribute("point")]
-    public int point;
-    [XmlAttribute("condrank")]
-    public int condrank;
-    [XmlAttribute("LabDesc")]
-    public int LabDesc;
-    [XmlAttribute("Quality")]
+    public uint eID;
+    public uint eIndex;
+    public uint upLevel;
+    public uint EquipPos;
+    public uint masterPetID;
     public int Quality;
-    [XmlAttribute("LabDPro")]
-    public string LabDPro;
-    [XmlAttribute("condquality")]
-    public int condquality;
-    [XmlAttribute("UpDescIndex")]
-    public int UpDescIndex;
-    [XmlElement("list")]
-    public List<PropertyBase> petTalentAdd = new List<PropertyBase>();
 }
-[Serializable]
-[XmlRoot(ElementName = "Feed")]
-public class PetFeedDrug
+
+public class PetShowData
 {
-    [XmlAttribute("EP1")]
-    public int EP1;
-    [XmlAttribute("EP2")]
-    public int EP2;
-    [XmlAttribute("EP3")]
-    public int EP3;
-    [XmlElement("feed")]
-    public List<PetFeedInfo> petFeedInfo = new List<PetFeedInfo>();
-}
-[Serializable]
-[XmlRoot(ElementName = "feed")]
-public class PetFeedInfo
-{
-    [XmlAttribute("id")]
-    public int id;
-    [XmlAttribute("Quality")]
-    public int Quality;
-    [XmlAttribute("NameIndex")]
+    public uint PetID;
     public int NameIndex;
-    [XmlAttribute("IconName")]
-    public string IconName;
-    [XmlAttribute("addexp")]
-    public int addexp;
-    [XmlAttribute("labPro")]
-    public int labPro;
-    [XmlAttribute("goodIndex")]
-    public int goodIndex;
+    public int ModelID;
+    public float fScale;
+    public int Star;
+    public int Quanity;
+
+    public PetShowData()
+    {
+        NameIndex = 0;
+        fScale = 1;
+        Star = 0;
+        Quanity = 0;
+    }
+
+    public string PetShowName
+    {
+        get { return UnitySingleton<DataManager>.Instance.GetString(NameIndex); }
+    }
 }
