@@ -192,7 +192,7 @@ public class Mail_InviteFriend : MonoBehaviour {
 		uiWrap.InitThis();
 		uiWrap.onInitializeItem = OnInitializeItem;
 
-		for (int i = 0; i < 5; i++)
+		for (int i = 0; i < MaxItemNum; i++)
 		{
 			items[i] = uiWrap.transform.FindChild("Item_InviteList" + (i + 1)).GetComponent<Item_InviteFList>();
 		}
@@ -221,7 +221,7 @@ public class Mail_InviteFriend : MonoBehaviour {
 
 		// All five slots are hidden first so that tiers missing from a shorter list stay hidden;
 		// at most five tiers are shown.
-		for (int i = 0; i < 5; i++)
+		for (int i = 0; i < MaxItemNum; i++)
 		{
 			RewardList[i].gameObject.SetActive(false);
 		}
