@@ -45,7 +45,7 @@ public class UIActiveShop : UIWindow
 
     private int OneLineCount = 2;
     private int MaxItemLine;
-    private Item_ASgoods[] items = new Item_ASgoods[5];
+    private Item_ASgoods[] items = new Item_ASgoods[MaxItemNum];
     private UIMyWrapContent myWrap;
     private SpringPanel springP;
 
@@ -304,11 +304,11 @@ public class UIActiveShop : UIWindow
     {
         // With more than five lines, the wrap content scrolls over indexes 1-MaxItemLine..0 and
         // the five rows are reused.
-        if (MaxItemLine > 5)
+        if (MaxItemLine > MaxItemNum)
         {
             myWrap.maxIndex = 0; 
             myWrap.minIndex = 1 - MaxItemLine;
-            for (int i = 0; i < 5;i++)
+            for (int i = 0; i < MaxItemNum;i++)
             {
 				items[i].gameObject.SetActive(true);
                 SetItemData(i, i);
@@ -320,7 +320,7 @@ public class UIActiveShop : UIWindow
         { 
             // With five lines or fewer, rows are fixed and any row past the line count is hidden.
             myWrap.minIndex = 1 - MaxItemLine;
-            for (int i = 0; i < 5; i++)
+            for (int i = 0; i < MaxItemNum; i++)
             {
 				items[i].transform.localPosition = new Vector3(0, -myWrap.itemSize * i, 0);
                 if (i >= MaxItemLine)
