@@ -12,7 +12,7 @@ public class UIActiveYuGao : UIWindow
     /// <summary>
     /// Size must match MaxItemNum. Entries beyond six in showList are never shown.
     /// </summary>
-    Item_ActiveYuGao[] items = new Item_ActiveYuGao[6];
+    Item_ActiveYuGao[] items = new Item_ActiveYuGao[MaxItemNum];
 
     private List<ActiveInfo> showList = new List<ActiveInfo>();
 
