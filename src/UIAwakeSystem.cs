@@ -11,14 +11,14 @@ public class UIAwakeSystem : UIWindow
     GameObject[] Item_Des = new GameObject[4];
     GameObject[] Item_Star = new GameObject[12];
 
-    GameObject[] Item_A5Starflames = new GameObject[6];
-    GameObject[] Item_A5Starfire = new GameObject[6];
+    GameObject[] Item_A5Starflames = new GameObject[FiveZhuanStarNum];
+    GameObject[] Item_A5Starfire = new GameObject[FiveZhuanStarNum];
 
     GameObject[] Item_A5StageLiang = new GameObject[3];
     GameObject[] Item_A5StageCheck = new GameObject[3];
 
-    GameObject[] Item_A5StarRu = new GameObject[6];
-    GameObject[] Item_A5StarChu = new GameObject[6];
+    GameObject[] Item_A5StarRu = new GameObject[FiveZhuanStarNum];
+    GameObject[] Item_A5StarChu = new GameObject[FiveZhuanStarNum];
     private string findName = string.Empty;
     private bool bInit = false;
 
