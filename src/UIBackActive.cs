@@ -146,7 +146,7 @@ public class UIBackActive : MonoBehaviour {
     {
         // With indexes counting down from 0, a list of n items spans 1 - n to 0.
         uiWrapSe.minIndex = 1 - showList.Count;    //因为是之前正数minindex是120   x轴从下往上为正数   y轴从左往右为负
-        if (showList.Count > 6)
+        if (showList.Count > MaxItemNum)
         {
             uiWrapSe.maxIndex = 0;
             uiWrapSe.minIndex = 1 - showList.Count;
