@@ -22,7 +22,7 @@ public class UIBattleAllot : MonoBehaviour
 
     private SpringPanel springP;
 
-    private Item_TradeBAllot[] items = new Item_TradeBAllot[6];
+    private Item_TradeBAllot[] items = new Item_TradeBAllot[MaxItemNum];
 
     private int curMoveNum;
 
@@ -46,7 +46,7 @@ public class UIBattleAllot : MonoBehaviour
         this.myWrap.onInitializeItem = new UIWrapContent.OnInitializeItem(this.OnInitializeItem);
         this.uiPanel = this.panelView.GetComponent<UIPanel>();
         this.springP = this.uiPanel.GetComponent<SpringPanel>();
-        for (int i = 0; i < 6; i++)
+        for (int i = 0; i < MaxItemNum; i++)
         {
             this.items[i] = this.panelView.transform.FindChild("Item_T_" + (i + 1)).GetComponent<Item_TradeBAllot>();
         }
@@ -85,7 +85,7 @@ public class UIBattleAllot : MonoBehaviour
 
     private void CheckAllItem()
     {
-        for (int i = 0; i < 6; i++)
+        for (int i = 0; i < MaxItemNum; i++)
         {
             this.items[i].CheckMe(this.CurCheckPlayerID);
         }
@@ -102,9 +102,9 @@ public class UIBattleAllot : MonoBehaviour
         this.myWrap.maxIndex = 0 + showItemPos;
         // With more than 6 members all rows stay active and are rebound on scroll. With 6 or
         // fewer, the unused rows are hidden.
-        if (this.showList.Count > 6)
+        if (this.showList.Count > MaxItemNum)
         {
-            for (int i = 0; i < 6; i++)
+            for (int i = 0; i < MaxItemNum; i++)
             {
                 this.items[i].gameObject.SetActive(true);
                 this.items[i].transform.localPosition = new Vector3(0f, (float)(-(float)this.myWrap.itemSize * i), 0f);
@@ -117,7 +117,7 @@ public class UIBattleAllot : MonoBehaviour
         }
         else
         {
-            for (int j = 0; j < 6; j++)
+            for (int j = 0; j < MaxItemNum; j++)
             {
                 this.items[j].transform.localPosition = new Vector3(0f, (float)(-(float)this.myWrap.itemSize * j), 0f);
                 if (j >= this.showList.Count)
