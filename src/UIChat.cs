@@ -28,7 +28,7 @@ public class UIChat : UIWindow
     private UIChatItem chatItem;
     private UIScrollView uisv;
 
-    private static List<Item_Good> items = new List<Item_Good>(16);
+    private static List<Item_Good> items = new List<Item_Good>(MaxCount_GoodsPets);
 
     private UILabel lab1CopyRoom;
     private UIToggle togCopyRoom;
