@@ -92,7 +92,7 @@ public class UICloudBuy : UIWindow {
         uiPanel = panelView.GetComponent<UIPanel>();
         springP = panelView.GetComponent<SpringPanel>();
 
-        for (int i = 0; i < 5; i++) {
+        for (int i = 0; i < MaxItemNum; i++) {
             items[i] = panelView.transform.Find("Item_Reward_" + (i + 1).ToString()).GetComponent<Item_CloudBuy>();
         }
     }
