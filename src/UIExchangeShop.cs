@@ -320,13 +320,13 @@ public class UIExchangeShop : UIWindow
             showList.Add(exinfo.exList[i]);
         }
 
-        if (showList.Count > 5)
+        if (showList.Count > MaxItemNum)
         {
             // The wrap grows downward, so realIndex runs from 0 to 1 - Count. For example, 8
             // entries give indices 0 to -7, and OnInitializeItem maps -k to entry k.
             myWrap.maxIndex = 0;
             myWrap.minIndex = 1 - showList.Count;
-            for (int i = 0; i < 5; i++)
+            for (int i = 0; i < MaxItemNum; i++)
             {
                 Items[i].gameObject.SetActive(true);
                 Items[i].transform.localPosition = new Vector3(0, -132 * i);
@@ -339,7 +339,7 @@ public class UIExchangeShop : UIWindow
         else
         {
             myWrap.minIndex = 1 - showList.Count;
-            for (int i = 0; i < 5; i++)
+            for (int i = 0; i < MaxItemNum; i++)
             {
                 Items[i].transform.localPosition = new Vector3(0, -132 * i);
                 if (i >= showList.Count)
@@ -426,7 +426,7 @@ public class UIExchangeShop : UIWindow
         }
         if (bRefreshUI&&bInit)
         {
-            for (int i = 0; i < 5; i++)
+            for (int i = 0; i < MaxItemNum; i++)
             {
                 Items[i].Refresh(curBuyID);
             }
@@ -435,7 +435,7 @@ public class UIExchangeShop : UIWindow
     }
     void changItemCheck()
     {
-        for (int i = 0; i < 5; i++)
+        for (int i = 0; i < MaxItemNum; i++)
         {
             Items[i].Check(curBuyID);
         }
