@@ -7,7 +7,7 @@ public class UIInlay : MonoBehaviour
 {
     const int MaxInalyNum = 6;
     Item_Good itemEquip;
-    Item_InlayStone[] itemhole = new Item_InlayStone[6];
+    Item_InlayStone[] itemhole = new Item_InlayStone[MaxInalyNum];
 
     UIInlayOpera inlayOpera;
     UIInlayUp inlayUp;
@@ -45,7 +45,7 @@ public class UIInlay : MonoBehaviour
             return;
         }
         bInit = true;
-        for (int i = 0; i < 6; ++i)
+        for (int i = 0; i < MaxInalyNum; ++i)
         {
             itemhole[i] = this.transform.FindChild("Equip/StoneList/Item_InlayStone" + (i+1)).GetComponent<Item_InlayStone>();
         }
@@ -59,7 +59,7 @@ public class UIInlay : MonoBehaviour
         InitComponent();
 
         itemEquip.ShowEmpty(null);
-        for (int i = 0; i < 6; ++i)
+        for (int i = 0; i < MaxInalyNum; ++i)
         {
             itemhole[i].ShowEmpty();
         }
@@ -89,7 +89,7 @@ public class UIInlay : MonoBehaviour
         InlayEInfo egInfo = UnitySingleton<DataManager>.Instance.GetInlayStoneInfoByEquipPos((int)goodData.EquipPos);
         curEquipStoneType = egInfo.StoneType;
         CurInlayGoodID = (int)gs.ID;
-        for (int i = 0; i < 6; ++i)
+        for (int i = 0; i < MaxInalyNum; ++i)
         {
             // Socket positions run from 1 to 6; each socket's gem is read from the equipment's
             // add-on value that the data table maps to that position.
