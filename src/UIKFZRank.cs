@@ -11,7 +11,7 @@ public class UIKFZRank : MonoBehaviour
 
 	private List<TradeLeagueWarInfo> showList = new List<TradeLeagueWarInfo>();
 
-	private Item_KFZRank[] item_KFZRank = new Item_KFZRank[5];
+	private Item_KFZRank[] item_KFZRank = new Item_KFZRank[MAXITEM];
 
 	private bool bInit;
 
@@ -34,7 +34,7 @@ public class UIKFZRank : MonoBehaviour
 		this.springP = base.transform.FindChild("Panel").GetComponent<SpringPanel>();
 		this.uiScrollViewSe = base.transform.FindChild("Panel").GetComponent<UIScrollView>();
 		this.panelSe = base.transform.FindChild("Panel").GetComponent<UIPanel>();
-		for (int i = 0; i < 5; i++)
+		for (int i = 0; i < MAXITEM; i++)
 		{
 			this.item_KFZRank[i] = base.transform.FindChild("Panel/Item_KFZRank" + (i + 1).ToString()).GetComponent<Item_KFZRank>();
 		}
@@ -80,11 +80,11 @@ public class UIKFZRank : MonoBehaviour
 		// Ordered by ascending nRank, lowest rank first.
 		this.showList.Sort(new Comparison<TradeLeagueWarInfo>(this.Compare));
 		this.uiWrap.minIndex = 1 - this.showList.Count;
-		if (this.showList.Count > 5)
+		if (this.showList.Count > MAXITEM)
 		{
 			this.uiWrap.maxIndex = 0;
 			this.uiWrap.minIndex = 1 - this.showList.Count;
-			for (int j = 0; j < 5; j++)
+			for (int j = 0; j < MAXITEM; j++)
 			{
 				this.item_KFZRank[j].Show(this.showList[j]);
 				this.item_KFZRank[j].transform.localPosition = new Vector3(0f, (float)(0 - j * 100), 0f);
@@ -93,7 +93,7 @@ public class UIKFZRank : MonoBehaviour
 		else
 		{
 			this.uiWrap.minIndex = 1 - this.showList.Count;
-			for (int k = 0; k < 5; k++)
+			for (int k = 0; k < MAXITEM; k++)
 			{
 				this.item_KFZRank[k].transform.localPosition = new Vector3(0f, (float)(0 - k * 100), 0f);
 				if (k >= this.showList.Count)
