@@ -12,7 +12,7 @@ public class UIKfbxzlb : MonoBehaviour
 
 	private List<TradeLeagueWarInfo> showList = new List<TradeLeagueWarInfo>();
 
-	private Item_Kfbxzlb[] item_Kfbxzlb = new Item_Kfbxzlb[4];
+	private Item_Kfbxzlb[] item_Kfbxzlb = new Item_Kfbxzlb[MAXITEM];
 
 	private bool bInit;
 
@@ -63,7 +63,7 @@ public class UIKfbxzlb : MonoBehaviour
 		this.springP = base.transform.FindChild("Panel").GetComponent<SpringPanel>();
 		this.uiScrollViewSe = base.transform.FindChild("Panel").GetComponent<UIScrollView>();
 		this.panelSe = base.transform.FindChild("Panel").GetComponent<UIPanel>();
-		for (int i = 0; i < 4; i++)
+		for (int i = 0; i < MAXITEM; i++)
 		{
 			this.item_Kfbxzlb[i] = base.transform.FindChild("Panel/Item_Kfbxzlb" + (i + 1).ToString()).GetComponent<Item_Kfbxzlb>();
 		}
@@ -126,11 +126,11 @@ public class UIKfbxzlb : MonoBehaviour
 		// 0.
 		UIKfbxzlb.checkRoleID = ((this.showList.Count <= 0) ? 0u : this.showList[0].nID);
 		this.uiWrap.minIndex = 1 - this.showList.Count;
-		if (this.showList.Count > 4)
+		if (this.showList.Count > MAXITEM)
 		{
 			this.uiWrap.maxIndex = 0;
 			this.uiWrap.minIndex = 1 - this.showList.Count;
-			for (int i = 0; i < 4; i++)
+			for (int i = 0; i < MAXITEM; i++)
 			{
 				this.item_Kfbxzlb[i].Show(this.showList[i]);
 				// Rows sit 120 units apart.
@@ -140,7 +140,7 @@ public class UIKfbxzlb : MonoBehaviour
 		else
 		{
 			this.uiWrap.minIndex = 1 - this.showList.Count;
-			for (int j = 0; j < 4; j++)
+			for (int j = 0; j < MAXITEM; j++)
 			{
 				this.item_Kfbxzlb[j].transform.localPosition = new Vector3(0f, (float)(0 - j * 120), 0f);
 				if (j >= this.showList.Count)
@@ -165,7 +165,7 @@ public class UIKfbxzlb : MonoBehaviour
 	public void ChoiceCheck(uint uID)
 	{
 		UIKfbxzlb.checkRoleID = uID;
-		for (int i = 0; i < 4; i++)
+		for (int i = 0; i < MAXITEM; i++)
 		{
 			this.item_Kfbxzlb[i].ShowCheck();
 		}
@@ -190,7 +190,7 @@ public class UIKfbxzlb : MonoBehaviour
 		if (UIKfbxzlb.bRefresh)
 		{
 			UIKfbxzlb.bRefresh = false;
-			for (int i = 0; i < 4; i++)
+			for (int i = 0; i < MAXITEM; i++)
 			{
 				this.item_Kfbxzlb[i].RefreshShow();
 			}
