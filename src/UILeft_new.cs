@@ -2531,9 +2531,9 @@ public class UILeft_new : UIWindow
 		kfqy_RankWrap.minIndex = 1 - UIKFQY_Rank.leftRankLength;
 		// Six rows 36 px apart. With more than six entries, the wrap fills later rows as they
 		// scroll. With six or fewer, the unused rows are hidden.
-		if (kfqy_rankList.Count > 6)
+		if (kfqy_rankList.Count > KFQY_RANKLIST_MAX)
 		{
-			for (int j = 0; j < 6; j++)
+			for (int j = 0; j < KFQY_RANKLIST_MAX; j++)
 			{
 				KFQY_Rank_Data kFQY_Rank_Data = kfqy_rankList[j];
 				kfqy_LeftRank[j].SetData(kFQY_Rank_Data.rank, kFQY_Rank_Data.rolename.ToString(), kFQY_Rank_Data.occ, kFQY_Rank_Data.occstage, kFQY_Rank_Data.lucky);
@@ -2542,7 +2542,7 @@ public class UILeft_new : UIWindow
 		}
 		else
 		{
-			for (int k = 0; k < 6; k++)
+			for (int k = 0; k < KFQY_RANKLIST_MAX; k++)
 			{
 				((Component)kfqy_LeftRank[k]).transform.localPosition = new Vector3(0f, -36 * k, 0f);
 				if (k >= kfqy_rankList.Count)
