@@ -1570,7 +1570,7 @@ public class UILeft_new : UIWindow
 					if (quest.m_nQuestType == EQuestType.QUESTTYPE_BOUNTY)
 					{
 						// Bounty rows show the count out of a fixed total of 20.
-						questTitle = questTitle + string.Format(UnitySingleton<DataManager>.Instance.GetString(160064), UIXuanShang.GetCount(), 20);
+						questTitle = questTitle + string.Format(UnitySingleton<DataManager>.Instance.GetString(160064), UIXuanShang.GetCount(), Left_XS_Num);
 					}
 					if (quest.mQuestState == EQuestState.QUEST_STATE_DOING)
 					{
@@ -1743,7 +1743,7 @@ public class UILeft_new : UIWindow
 		string name = "ItemQuest_" + (int)NowChQuest.m_nQuestType + "_" + (int)NowChQuest.mQuestState + "_" + NowChQuest.GroupID + "_" + NowChQuest.m_nQuestID;
 		if (NowChQuest.m_nQuestType == EQuestType.QUESTTYPE_BOUNTY)
 		{
-			questTitle = questTitle + string.Format(UnitySingleton<DataManager>.Instance.GetString(160064), UIXuanShang.GetCount(), 20);
+			questTitle = questTitle + string.Format(UnitySingleton<DataManager>.Instance.GetString(160064), UIXuanShang.GetCount(), Left_XS_Num);
 		}
 		if (NowChQuest.mQuestState == EQuestState.QUEST_STATE_DOING)
 		{
