@@ -613,8 +613,8 @@ public class UIMap : UIWindow
         }
 
         //线路选择
-        itemLines = new Item_MapLine[5];
-        for (int k = 0; k < 5; k++)
+        itemLines = new Item_MapLine[itemNum];
+        for (int k = 0; k < itemNum; k++)
         {
             itemLines[k] = transform.FindChild("Lines/Btn_Line" + (k + 1).ToString()).GetComponent<Item_MapLine>();
             itemLines[k].Hide();
