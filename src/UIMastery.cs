@@ -29,7 +29,7 @@ public class UIMastery : MonoBehaviour
 
     // object to manage
     private Item_Good curEquip;
-    private Item_zjZB[] items = new Item_zjZB[6];
+    private Item_zjZB[] items = new Item_zjZB[MaxItemNum];
     private bool bInit = false;
 
     private List<ZhuanJingSP> ProshowList = new List<ZhuanJingSP>();
@@ -514,12 +514,12 @@ public class UIMastery : MonoBehaviour
     /// </summary>
     void ShowUIListData()
     {
-        if (showList.Count > 6)
+        if (showList.Count > MaxItemNum)
         {
             myWrap.maxIndex = 0;
             myWrap.minIndex = 1 - showList.Count;
 
-            for (int i = 0; i < 6; i++)
+            for (int i = 0; i < MaxItemNum; i++)
             {
                 items[i].gameObject.SetActive(true);
                 items[i].SetData(showList[i].good, showList[i].redtip);
@@ -532,7 +532,7 @@ public class UIMastery : MonoBehaviour
         {
             myWrap.minIndex = 1 - showList.Count;
 
-            for (int i = 0; i < 6; i++)
+            for (int i = 0; i < MaxItemNum; i++)
             {
                 items[i].transform.localPosition = new Vector3(0, (-myWrap.itemSize) * (i), 0);
                 if (i >= showList.Count)
@@ -556,7 +556,7 @@ public class UIMastery : MonoBehaviour
     /// </summary>
     void OnInitializeItem(GameObject go, int wrapIndex, int realIndex)
     {
-        if (showList.Count <= 6 || !bInit)
+        if (showList.Count <= MaxItemNum || !bInit)
         {
             return;
         }
@@ -584,7 +584,7 @@ public class UIMastery : MonoBehaviour
 
     private void OnInitializeItem2(GameObject go, int wrapIndex, int realIndex)
     {
-        if (ProshowList.Count <= 5 || !bInit)
+        if (ProshowList.Count <= MaxItemNum2 || !bInit)
         {
             return;
         }
@@ -609,12 +609,12 @@ public class UIMastery : MonoBehaviour
 
     void ShowUIListData2()
     {
-        if (ProshowList.Count > 5)
+        if (ProshowList.Count > MaxItemNum2)
         {
             myWrapPro.maxIndex = 0;
             myWrapPro.minIndex = 1 - ProshowList.Count;
 
-            for (int i = 0; i < 5; i++)
+            for (int i = 0; i < MaxItemNum2; i++)
             {
                 itemPro[i].gameObject.SetActive(true);
                 itemPro[i].SetData(ProshowList[i], curLv, curItemID);
@@ -626,7 +626,7 @@ public class UIMastery : MonoBehaviour
         {
             myWrapPro.minIndex = 1 - ProshowList.Count;
 
-            for (int i = 0; i < 5; i++)
+            for (int i = 0; i < MaxItemNum2; i++)
             {
                 itemPro[i].transform.localPosition = new Vector3(0, (-myWrapPro.itemSize) * (i), 0);
                 if (i >= ProshowList.Count)
