@@ -311,7 +311,7 @@ public class UIMolDecompose : MonoBehaviour
         // The wrap counts realIndex from 0 down to 1 - MaxItemLine, so line n has realIndex -n.
         myWrap.minIndex = 1 - MaxItemLine;
 
-        if (MaxItemLine > 5)
+        if (MaxItemLine > MaxItemNum)
         {
             myWrap.enabled = true;
 
