@@ -284,7 +284,7 @@ public class UIMolInfo : MonoBehaviour
 
     void SetPosItem()
     {
-        for (int i = 0; i < 7; ++i)
+        for (int i = 0; i < MaxItemNum; ++i)
         {
             itemMolPos[i].SetData((int)i + 1);
         }
