@@ -66,7 +66,7 @@ public class UIMoneyPurchase : UIWindow
 	public static bool bWait = false;
 	public static float waitTime = 1.0f;
 
-	Item_MonPurchase[] item_MonPur = new Item_MonPurchase[3];
+	Item_MonPurchase[] item_MonPur = new Item_MonPurchase[MaxItem];
 	GameObject arrow1, arrow2;
 	const int MaxItem = 3;
 
@@ -236,7 +236,7 @@ public class UIMoneyPurchase : UIWindow
 			bRefresh = false;
 			Init();
 			// Refreshes all three pooled views, including hidden ones.
-			for (int i = 0; i < 3; ++i)
+			for (int i = 0; i < MaxItem; ++i)
 			{
 				item_MonPur[i].ReflashNum();
 			}
