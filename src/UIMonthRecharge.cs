@@ -11,7 +11,7 @@ public class UIMonthRecharge : MonoBehaviour
 	private GameObject btnBuy;
 	private List<MonthCardReward> showList = new List<MonthCardReward>();
 	private int gemCost;
-	private Item_MonthRecharge[] items = new Item_MonthRecharge[4];
+	private Item_MonthRecharge[] items = new Item_MonthRecharge[MaxItemNum];
 	private bool bInit;
 	private const int MaxItemNum = 4;
 	private int CurRechargeDay;
@@ -52,7 +52,7 @@ public class UIMonthRecharge : MonoBehaviour
 		myWrap.InitThis();
 		myWrap.onInitializeItem = OnInitializeItem;
 		springP = myWrap.GetComponent<SpringPanel>();
-		for (int i = 0; i < 4; i++)
+		for (int i = 0; i < MaxItemNum; i++)
 		{
 			items[i] = myWrap.transform.FindChild("item_Reward" + (i + 1)).GetComponent<Item_MonthRecharge>();
 		}
@@ -134,11 +134,11 @@ public class UIMonthRecharge : MonoBehaviour
 	/// </summary>
 	private void ShowUIListData()
 	{
-		if (showList.Count > 4)
+		if (showList.Count > MaxItemNum)
 		{
 			myWrap.maxIndex = 0;
 			myWrap.minIndex = 1 - showList.Count;
-			for (int i = 0; i < 4; i++)
+			for (int i = 0; i < MaxItemNum; i++)
 			{
 				items[i].gameObject.SetActive(true);
 				items[i].SetData(showList[i]);
@@ -148,7 +148,7 @@ public class UIMonthRecharge : MonoBehaviour
 		else
 		{
 			myWrap.minIndex = 1 - showList.Count;
-			for (int i = 0; i < 4; i++)
+			for (int i = 0; i < MaxItemNum; i++)
 			{
 				items[i].transform.localPosition = new Vector3(0f, -myWrap.itemSize * i);
 				if (i >= showList.Count)
@@ -169,7 +169,7 @@ public class UIMonthRecharge : MonoBehaviour
 
 	private void RefreshItem()
 	{
-		for (int i = 0; i < 4; i++)
+		for (int i = 0; i < MaxItemNum; i++)
 		{
 			items[i].Refresh();
 		}
