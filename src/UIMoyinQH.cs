@@ -11,11 +11,11 @@ public class UIMoyinQH : MonoBehaviour
 
 	private const int MAXADD = 3;
 
-	private Item_MoyinQH[] item_MoyinQH = new Item_MoyinQH[5];
+	private Item_MoyinQH[] item_MoyinQH = new Item_MoyinQH[MAXNUM];
 
 	private List<KFEvilRankInfo> showList = new List<KFEvilRankInfo>();
 
-	private Item_MoyinQHAdd[] item_MoyinQHAdd = new Item_MoyinQHAdd[3];
+	private Item_MoyinQHAdd[] item_MoyinQHAdd = new Item_MoyinQHAdd[MAXADD];
 
 	private bool bInit;
 
@@ -64,13 +64,13 @@ public class UIMoyinQH : MonoBehaviour
 		this.springP = base.transform.FindChild("Panel").GetComponent<SpringPanel>();
 		this.uiScrollViewSe = base.transform.FindChild("Panel").GetComponent<UIScrollView>();
 		this.panelSe = base.transform.FindChild("Panel").GetComponent<UIPanel>();
-		for (int i = 0; i < 5; i++)
+		for (int i = 0; i < MAXNUM; i++)
 		{
 			this.item_MoyinQH[i] = base.transform.FindChild("Panel/Item_MoyinQH" + (i + 1)).GetComponent<Item_MoyinQH>();
 		}
 		this.uiWrap.onInitializeItem = new UIWrapContent.OnInitializeItem(this.OnInitializeItem);
 		this.currItem_Good = base.transform.FindChild("Item_Good").GetComponent<Item_Good>();
-		for (int j = 0; j < 3; j++)
+		for (int j = 0; j < MAXADD; j++)
 		{
 			this.item_MoyinQHAdd[j] = base.transform.FindChild("Item_MoyinQHAdd" + (j + 1)).GetComponent<Item_MoyinQHAdd>();
 		}
@@ -106,11 +106,11 @@ public class UIMoyinQH : MonoBehaviour
 		this.showList = KFBossRankInfo.GetShowList();
 		// Example: 8 entries give minIndex -7, letting the wrap scroll through positions 0 to -7.
 		this.uiWrap.minIndex = 1 - this.showList.Count;
-		if (this.showList.Count > 5)
+		if (this.showList.Count > MAXNUM)
 		{
 			this.uiWrap.maxIndex = 0;
 			this.uiWrap.minIndex = 1 - this.showList.Count;
-			for (int i = 0; i < 5; i++)
+			for (int i = 0; i < MAXNUM; i++)
 			{
 				// Rows are stacked 62 units apart from the top.
 				this.item_MoyinQH[i].transform.localPosition = new Vector3(0f, (float)(0 - i * 62), 0f);
@@ -120,7 +120,7 @@ public class UIMoyinQH : MonoBehaviour
 		else
 		{
 			this.uiWrap.minIndex = 1 - this.showList.Count;
-			for (int j = 0; j < 5; j++)
+			for (int j = 0; j < MAXNUM; j++)
 			{
 				this.item_MoyinQH[j].transform.localPosition = new Vector3(0f, (float)(0 - j * 62), 0f);
 				// With five or fewer entries, unused rows are hidden.
