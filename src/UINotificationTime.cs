@@ -289,7 +289,7 @@ public class UINotificationTime : MonoBehaviour {
 		{
 			m_LeftValue = m_LeftValue >= m_MaxValue_Left ? m_MaxValue_Left : m_MinValue_Left;
 			//找到中介值．
-			for(int i = 0 ; i < 5 ; i++)
+			for(int i = 0 ; i < MaxItemNum ; i++)
 			{
 				if(itemLeft[i].text.Equals(m_LeftValue.ToString()))
 				{
@@ -396,7 +396,7 @@ public class UINotificationTime : MonoBehaviour {
 		{
 			m_RightValue = m_RightValue >= m_MaxValue_Right ? m_MaxValue_Right : m_MinValue_Right;
 			//找到中介值．
-			for(int i = 0; i < 5 ; i++)
+			for(int i = 0; i < MaxItemNum ; i++)
 			{
 				if(itemRight[i].text.Equals(m_RightValue.ToString()))
 				{
