@@ -57,12 +57,12 @@ public class UIOnKFInviFriend : MonoBehaviour {
 		// Real indices 0 to -(count - 1) cover one row per listed friend.
 		uiWrap.minIndex = 1 - showList.Count;
 		
-		if (showList.Count > 5)//如果数据多余5个开启wrap
+		if (showList.Count > MaxItemNum)//如果数据多余5个开启wrap
 		{
 			uiWrap.maxIndex = 0;
 			uiWrap.minIndex = 1 - showList.Count;
 			
-			for (int i = 0; i < 5; i++)
+			for (int i = 0; i < MaxItemNum; i++)
 			{
 				Item_OKFIList[i].SetData(showList[i]);
 				// Rows are 125 units apart, the same spacing used in the branch below.
@@ -72,7 +72,7 @@ public class UIOnKFInviFriend : MonoBehaviour {
 		else//否则强制关闭wrap
 		{
 			uiWrap.minIndex = 1 -  showList.Count;
-			for (int i = 0; i < 5; i++)
+			for (int i = 0; i < MaxItemNum; i++)
 			{
 				Item_OKFIList[i].transform.localPosition = new Vector3(0, (0 - i * 125), 0);//设置位子
 				if (i >= showList.Count)
