@@ -84,7 +84,7 @@ public class UIQMBuffSHow : MonoBehaviour {
     private SpringPanel springP;
 
     private List<ServerActiveBuffInfo> showList = new List<ServerActiveBuffInfo>();
-    private Item_QMBuffShow[] items = new Item_QMBuffShow[4];
+    private Item_QMBuffShow[] items = new Item_QMBuffShow[MaxItemNum];
     private const int MaxItemNum = 4;
 
     public static bool HaveRedTip;
