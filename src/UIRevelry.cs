@@ -199,14 +199,14 @@ public class UIRevelry : MonoBehaviour
 
 	private void ShowAwardListData()
 	{
-		if (showAwardList.Count > 5)
+		if (showAwardList.Count > MaxAwardItemNum)
 		{
 			myWrapAward.maxIndex = 0;
 			// With more than five entries the wrap content scrolls through realIndex values from 0
 			// down to 1 - Count, e.g. 12 rewards give 0..-11. A negative realIndex maps to list
 			// position |realIndex|.
 			myWrapAward.minIndex = 1 - showAwardList.Count;
-			for (int j = 0; j < 5; j++)
+			for (int j = 0; j < MaxAwardItemNum; j++)
 			{
 				items_Award[j].gameObject.SetActive(true);
 				items_Award[j].SetData(showAwardList[j]);
@@ -218,7 +218,7 @@ public class UIRevelry : MonoBehaviour
 			// With five or fewer entries all rows fit, so the rows past the list length are hidden
 			// instead of being recycled.
 			myWrapAward.minIndex = 1 - showAwardList.Count;
-			for (int j = 0; j < 5; j++)
+			for (int j = 0; j < MaxAwardItemNum; j++)
 			{
 				items_Award[j].transform.localPosition = new Vector3(0f, -myWrapAward.itemSize * j, 0f);
 				if (j >= showAwardList.Count)
@@ -272,11 +272,11 @@ public class UIRevelry : MonoBehaviour
 
 	private void ShowActiveListData()
 	{
-		if (showActiveList.Count > 5)
+		if (showActiveList.Count > MaxActiveItemNum)
 		{
 			myWrapAct.maxIndex = 0;
 			myWrapAct.minIndex = 1 - showActiveList.Count;
-			for (int j = 0; j < 5; j++)
+			for (int j = 0; j < MaxActiveItemNum; j++)
 			{
 				items_ActRev[j].gameObject.SetActive(true);
 				items_ActRev[j].SetData(showActiveList[j]);
@@ -286,7 +286,7 @@ public class UIRevelry : MonoBehaviour
 		else
 		{
 			myWrapAct.minIndex = 1 - showActiveList.Count;
-			for (int j = 0; j < 5; j++)
+			for (int j = 0; j < MaxActiveItemNum; j++)
 			{
 				items_ActRev[j].transform.localPosition = new Vector3(0f, -myWrapAct.itemSize * j, 0f);
 				if (j >= showActiveList.Count)
