@@ -82,7 +82,7 @@ public class UISHSkill : MonoBehaviour
         uiWC = uiPanel.transform.GetComponent<UIMyWrapContent>();
         uiWC.InitThis();
         uiWC.onInitializeItem = OnInitializeItem;
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < MaxItemNum; i++)
         {
             items[i] = uiPanel.transform.FindChild("Item_skill" + (i+1)).GetComponent<Item_SHskills>();
         }
