@@ -40,13 +40,13 @@ public class UISSHCFuGood : MonoBehaviour
         // Wrap indices run from 0 down to 1 - Count, so seven entries give minIndex -6 and
         // realIndex stays zero or negative.
         uiWrap.minIndex = 1 - showList.Count;
-        if (showList.Count > 5)
+        if (showList.Count > MAXFC)
         {
             // With more than five entries, maxIndex 0 stops scrolling past the first entry; with
             // five or fewer the extra rows are hidden below.
             uiWrap.maxIndex = 0;
             uiWrap.minIndex = 1 - showList.Count;
-            for (int i = 0; i < 5; i++)
+            for (int i = 0; i < MAXFC; i++)
             {
                  item_EquFoC[i].SetData(showList[i]);
                  // Rows sit 100 units apart, so row 3 starts at y = -300 before the wrap content
