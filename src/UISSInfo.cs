@@ -78,7 +78,7 @@ public class UISSInfo : MonoBehaviour
     /// Fixed pool of six rows; when there are more beasts, the wrap content reuses them as the list
     /// scrolls.
     /// </summary>
-    private Item_SSInfo[] items = new Item_SSInfo[6];
+    private Item_SSInfo[] items = new Item_SSInfo[maxItemNum];
 
     private List<SSInfoThis> showList = new List<SSInfoThis>();
 
@@ -114,7 +114,7 @@ public class UISSInfo : MonoBehaviour
         uiMyWC = panelA.gameObject.GetComponent<UIMyWrapContent>();
         mySpring = panelA.gameObject.GetComponent<SpringPanel>();
 
-        for (int i = 0; i < 6; i++)
+        for (int i = 0; i < maxItemNum; i++)
         {
             items[i] = base.transform.FindChild("ScrollView/Item_Dogz" + (i + 1)).GetComponent<Item_SSInfo>();
         }
@@ -377,7 +377,7 @@ public class UISSInfo : MonoBehaviour
 
     private void CheckAllItemSelect()
     {
-        for (int i = 0; i < 6; i++)
+        for (int i = 0; i < maxItemNum; i++)
         {
             items[i].SetCheck(CurSSid);
         }
@@ -415,14 +415,14 @@ public class UISSInfo : MonoBehaviour
     public void ShowUIListData()
     {
         if (showList.Count == 0) return;
-        if (showList.Count > 6)
+        if (showList.Count > maxItemNum)
         {
             // The range 1-count..0 lets the wrap content scroll over every entry with six pooled
             // rows.
             uiMyWC.maxIndex = 0;
             uiMyWC.minIndex = 1 - (int)showList.Count;
 
-            for (int i = 0; i < 6; i++)
+            for (int i = 0; i < maxItemNum; i++)
             {
                 items[i].gameObject.SetActive(true);
                 items[i].transform.localPosition = new Vector3(0f, (float)(-uiMyWC.itemSize * i));
@@ -433,7 +433,7 @@ public class UISSInfo : MonoBehaviour
         else
         {
             uiMyWC.minIndex = 1 - (int)showList.Count;
-            for (int i = 0; i < 6; i++)
+            for (int i = 0; i < maxItemNum; i++)
             {
                 items[i].transform.localPosition = new Vector3(0f, (float)(-uiMyWC.itemSize * i));
                 if (i >= showList.Count)
@@ -576,7 +576,7 @@ public class UISSInfo : MonoBehaviour
 
     public void RefreshAllItem()
     {
-        for (int i = 0; i < 6; i++)
+        for (int i = 0; i < maxItemNum; i++)
         {
             items[i].refreshMe();
         }
