@@ -56,7 +56,7 @@ public class UISagecraft : MonoBehaviour
 
         // The slots must be named Item_JL_1 to Item_JL_6 under the scroll panel; this count
         // matches MaxItemNum and the six-slot layout in ShowUIListData.
-        for (int i = 0; i < 6; ++i)
+        for (int i = 0; i < MaxItemNum; ++i)
         {
             items[i] = panelView.transform.FindChild("Item_JL_" + (i + 1)).GetComponent<Item_JL>();
         }
@@ -629,11 +629,11 @@ public class UISagecraft : MonoBehaviour
     /// </summary>
     void ShowUIListData()
     {
-        if (showList.Count > 6)
+        if (showList.Count > MaxItemNum)
         {
             myWrap.maxIndex = 0;
             myWrap.minIndex = 1 - showList.Count;
-            for (int i = 0; i < 6; ++i)
+            for (int i = 0; i < MaxItemNum; ++i)
             {
                 items[i].gameObject.SetActive(true);
                 items[i].SetData(showList[i]);
@@ -645,7 +645,7 @@ public class UISagecraft : MonoBehaviour
         else
         {
             myWrap.minIndex = 1 - showList.Count;
-            for (int i = 0; i < 6; ++i)
+            for (int i = 0; i < MaxItemNum; ++i)
             {
                 items[i].transform.localPosition = new Vector3(0, -myWrap.itemSize * i);
                 if (i >= showList.Count)
