@@ -11,7 +11,7 @@ public class UISingleGifts : MonoBehaviour
 	private bool bInit;
 	private List<SingleRechargeInfo> showList = new List<SingleRechargeInfo>();
 	private UILabel actTime;
-	private Item_SingleR[] items = new Item_SingleR[5];
+	private Item_SingleR[] items = new Item_SingleR[MaxItemNum];
 	private int myRemainCount;
 	public static bool HaveRedTip;
 	private UIScrollView panelView;
@@ -31,7 +31,7 @@ public class UISingleGifts : MonoBehaviour
 			myWrap.InitThis();
 			myWrap.onInitializeItem = OnInitializeItem;
 			springP = myWrap.GetComponent<SpringPanel>();
-			for (int i = 0; i < 5; i++)
+			for (int i = 0; i < MaxItemNum; i++)
 			{
 				items[i] = myWrap.transform.FindChild("Item_Recharge" + (i + 1)).GetComponent<Item_SingleR>();
 			}
@@ -78,11 +78,11 @@ public class UISingleGifts : MonoBehaviour
 	/// </summary>
 	private void ShowUIListData()
 	{
-		if (showList.Count > 5)
+		if (showList.Count > MaxItemNum)
 		{
 			myWrap.maxIndex = 0;
 			myWrap.minIndex = 1 - showList.Count;
-			for (int i = 0; i < 5; i++)
+			for (int i = 0; i < MaxItemNum; i++)
 			{
 				items[i].gameObject.SetActive(true);
 				items[i].SetData(showList[i]);
@@ -92,7 +92,7 @@ public class UISingleGifts : MonoBehaviour
 		else
 		{
 			myWrap.minIndex = 1 - showList.Count;
-			for (int i = 0; i < 5; i++)
+			for (int i = 0; i < MaxItemNum; i++)
 			{
 				items[i].transform.localPosition = new Vector3(0f, -myWrap.itemSize * i);
 				if (i >= showList.Count)
@@ -171,7 +171,7 @@ public class UISingleGifts : MonoBehaviour
 	private void RefreshGet()
 	{
 		InitComponent();
-		for (int i = 0; i < 5; i++)
+		for (int i = 0; i < MaxItemNum; i++)
 		{
 			items[i].showBtn(GetShowListGemReCount(items[i].GetMyGem()));
 		}
