@@ -278,7 +278,7 @@ public class UITJ_DH : MonoBehaviour
         {
             bRefreshDuiHuanData = false;
             // Refreshes all three pooled rows, then re-reads stock and cost for the selected card.
-            for (int i = 0; i < 3; i++)
+            for (int i = 0; i < MaxItemNum; i++)
             {
                 item_TjBuyList[i].RefreshData();
             }
@@ -288,7 +288,7 @@ public class UITJ_DH : MonoBehaviour
         if (bRefreshDuiHuanCheck)
         {
             bRefreshDuiHuanCheck = false;
-            for (int i = 0; i < 3; i++)
+            for (int i = 0; i < MaxItemNum; i++)
             {
                 item_TjBuyList[i].RefreshCheck();
             }
