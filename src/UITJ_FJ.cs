@@ -121,7 +121,7 @@ public class UITJ_FJ : MonoBehaviour
     void OnInitializeItem(GameObject go, int wrapIndex, int realIndex)
     {
         // With four or fewer rows nothing recycles, so wrap callbacks are ignored.
-        if (MaxItemLine <= 4 || !bInit) { return; }
+        if (MaxItemLine <= MaxItemNum || !bInit) { return; }
 
         if (go.name.StartsWith("Item_TJFJList_"))
         {
@@ -151,7 +151,7 @@ public class UITJ_FJ : MonoBehaviour
         if (bRefreshFengJieData)
         {
             bRefreshFengJieData = false;
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < MaxItemNum; i++)
             {
                 item_TJFJList[i].RefreshData();
             }
