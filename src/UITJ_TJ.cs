@@ -72,7 +72,7 @@ public class UITJ_TJ : MonoBehaviour
     /// <summary>
     /// Size must match MaxItemNum; Init fills each slot from a child named Item_myTjList_1..3.
     /// </summary>
-    Item_myTjList[] item_myTjList = new Item_myTjList[3];//为了刷新
+    Item_myTjList[] item_myTjList = new Item_myTjList[MaxItemNum];//为了刷新
 
     public static void CheckRedTip()
     {
@@ -358,10 +358,10 @@ public class UITJ_TJ : MonoBehaviour
         myWrap.minIndex = 1 - MaxItemLine;
         // Recycling is needed only with more rows than pooled objects; otherwise each object is
         // placed once and unused ones are hidden.
-        if (MaxItemLine > 3)
+        if (MaxItemLine > MaxItemNum)
         {
             myWrap.enabled = true;
-            for (int i = 0; i < 3; i++)
+            for (int i = 0; i < MaxItemNum; i++)
             {
                 item_myTjList[i].gameObject.SetActive(true);
                 SetItemData(i, i);
@@ -370,7 +370,7 @@ public class UITJ_TJ : MonoBehaviour
         }
         else
         {
-            for (int i = 0; i < 3; i++)
+            for (int i = 0; i < MaxItemNum; i++)
             {
                 item_myTjList[i].transform.localPosition = new Vector3(0, -myWrap.itemSize * i, 0);
                 if (i >= MaxItemLine)
@@ -518,7 +518,7 @@ public class UITJ_TJ : MonoBehaviour
             bRefreshTuJianData = false;
             CheckPosRed();
             //刷新收集数量
-            for (int i = 0; i < 3; i++)
+            for (int i = 0; i < MaxItemNum; i++)
             {
                 item_myTjList[i].RefreshData();
             }
