@@ -9,8 +9,8 @@ using UnityEngine;
 /// </summary>
 public class UITipNeedGoods : UIWindow
 {
-	private Item_Good[] itemGoodsList = new Item_Good[5];
-	private UILabel[] labGoodsList = new UILabel[5];
+	private Item_Good[] itemGoodsList = new Item_Good[MAXGOODS];
+	private UILabel[] labGoodsList = new UILabel[MAXGOODS];
 	private OnMessageNeedGoodsEvent onClickEvnet;
 	private MessageNeedGoodsType disposType;
 	private MyMessageNeedGoodsInfo curInfo;
@@ -33,7 +33,7 @@ public class UITipNeedGoods : UIWindow
 		this.labTip = base.transform.FindChild("Lab_Tip").GetComponent<UILabel>();
 		this.uiGridGoods = base.transform.FindChild("GoodsList").GetComponent<UIGrid>();
 		this.uiGridLab = base.transform.FindChild("LabList").GetComponent<UIGrid>();
-		for (int i = 0; i < 5; i++)
+		for (int i = 0; i < MAXGOODS; i++)
 		{
 			this.itemGoodsList[i] = this.uiGridGoods.transform.FindChild("ItemMyGoods" + (i + 1)).GetComponent<Item_Good>();
 			this.labGoodsList[i] = this.uiGridLab.transform.FindChild("Lab_NG" + (i + 1)).GetComponent<UILabel>();
@@ -73,7 +73,7 @@ public class UITipNeedGoods : UIWindow
 	{
 		this.disposType = this.curInfo.dpType;
 		this.labTip.text = this.curInfo.strTip;
-        for (int i = 0; i < 5; i++)
+        for (int i = 0; i < MAXGOODS; i++)
         {
             this.itemGoodsList[i].gameObject.SetActive(false);
             this.labGoodsList[i].gameObject.SetActive(false);
