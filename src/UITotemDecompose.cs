@@ -25,7 +25,7 @@ public class UITotemDecompose : MonoBehaviour
     private bool bETimeG = false;
     private UIToggle[] myShaixuan = new UIToggle[4];
     private List<MyTotemRuneInfo> DecomposeShowList = new List<MyTotemRuneInfo>();
-    private Item_Totem_Decompose[] items = new Item_Totem_Decompose[4];//一共4个Item
+    private Item_Totem_Decompose[] items = new Item_Totem_Decompose[MaxItemNum];//一共4个Item
     private int OneLineCount = 4;//一行显示4个
     private float updateET = 0.4f;
     /// <summary>
@@ -216,11 +216,11 @@ public class UITotemDecompose : MonoBehaviour
     {
         // With more than four rows the wrap content scrolls; its indices run from 0 down to
         // -(rows-1).
-        if (MaxItemLine > 4)//排序的item数量大于物品数量才能滑动
+        if (MaxItemLine > MaxItemNum)//排序的item数量大于物品数量才能滑动
         {
             myWrap.maxIndex = 0;
             myWrap.minIndex = -MaxItemLine + 1;
-            for (int i = 0; i < 4; ++i)
+            for (int i = 0; i < MaxItemNum; ++i)
             {
                 items[i].gameObject.SetActive(true);
                 SetItemData(i, i);
@@ -231,7 +231,7 @@ public class UITotemDecompose : MonoBehaviour
         else
         {
             myWrap.minIndex = -MaxItemLine + 1;
-            for (int i = 0; i < 4; ++i)
+            for (int i = 0; i < MaxItemNum; ++i)
             {
                 items[i].transform.localPosition = new Vector3(0,-myWrap.itemSize*i);
                 if (i >= MaxItemLine)
@@ -247,7 +247,7 @@ public class UITotemDecompose : MonoBehaviour
 
     private void UpdateAllCheck()
     {
-        for (int l = 0; l < 4; ++l)
+        for (int l = 0; l < MaxItemNum; ++l)
         {
             items[l].UpdateCheck();
         }
@@ -301,7 +301,7 @@ public class UITotemDecompose : MonoBehaviour
 
     public void ShowDecomposeEffect()
     {
-        for (int i = 0; i < 4; ++i)
+        for (int i = 0; i < MaxItemNum; ++i)
         {
             items[i].ShowDecomposeEffect();
         }
