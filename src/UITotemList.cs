@@ -300,7 +300,7 @@ public class UITotemList : MonoBehaviour {
 
     void UpdateRunedata()
     {
-        for(int i = 0; i < 6; ++ i)
+        for(int i = 0; i < MaxItemNum; ++ i)
         {
             Items[i].RefreshData();
         }
