@@ -8,7 +8,7 @@ using UnityEngine;
 /// </summary>
 public class UITradeBossRank : MonoBehaviour
 {
-    ITem_TradeRank[] itemRanks = new ITem_TradeRank[6];
+    ITem_TradeRank[] itemRanks = new ITem_TradeRank[MaxItemNum];
 
     const int MaxItemNum = 6;
 
@@ -74,7 +74,7 @@ public class UITradeBossRank : MonoBehaviour
 
     void ShowRankEmpty()
     {
-        for (int i = 0; i < 6; i++)
+        for (int i = 0; i < MaxItemNum; i++)
         {
             itemRanks[i].Hide();
         }
@@ -167,7 +167,7 @@ public class UITradeBossRank : MonoBehaviour
         {
             myWrap.minIndex = -showList.Count + 1;
 
-            for (int i = 0; i < 6; ++i)
+            for (int i = 0; i < MaxItemNum; ++i)
             {
                 itemRanks[i].transform.localPosition = new Vector3(0, -97 * i, 0);
 
