@@ -112,7 +112,7 @@ public class UITradeBossRewardShow:MonoBehaviour
         }
         else
         {
-            for (int i = 0; i < 6; ++i)
+            for (int i = 0; i < MaxItemNum; ++i)
             {
                 items[i].transform.localPosition = new Vector3(0, -myWrap.itemSize * i, 0);
 
