@@ -102,7 +102,7 @@ public class UITradeSocialInfo : MonoBehaviour
     /// </summary>
     public static bool bRefreshData = false;
 
-    Item_TradeSocial[] items = new Item_TradeSocial[8];
+    Item_TradeSocial[] items = new Item_TradeSocial[MaxItemNum];
 
     public List<TradeSocialInfo> showList = new List<TradeSocialInfo>();
 
