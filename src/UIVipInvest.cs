@@ -134,14 +134,14 @@ public class UIVipInvest : MonoBehaviour
         myWrap.InitThis(); 
         myWrap.onInitializeItem = OnInitializeItem;
         springP = myWrap.GetComponent<SpringPanel>();
-        for (int i = 0; i < 4; ++i)
+        for (int i = 0; i < MaxItemNum; ++i)
         {
             items[i] = myWrap.transform.FindChild("item_Reward" + (i + 1)).GetComponent<Item_VipInvest>();
         }
     }
 
     List<VipInvestDay> showList = new List<VipInvestDay>();
-    Item_VipInvest[] items = new Item_VipInvest[4];
+    Item_VipInvest[] items = new Item_VipInvest[MaxItemNum];
     public void Show()
     {
         InitComponent();
@@ -275,7 +275,7 @@ public class UIVipInvest : MonoBehaviour
 
      void RefreshItem()
     {
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < MaxItemNum; i++)
             items[i].Refresh();
     }
 
