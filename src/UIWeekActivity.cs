@@ -39,7 +39,7 @@ public class Item_ActShow : MonoBehaviour
         Init();
         labTime.text = actList.strTime;
         getHelpNum.Clear();
-        for (int i = 0; i < 7;i++)
+        for (int i = 0; i < maxNum;i++)
         {
             ActTime actLabelInfo = actList.GetActiTimeByDay(i + 1);
             if (null == actLabelInfo)
