@@ -81,7 +81,7 @@ public class UIWorldBoss : UIWindow
         myWrap.InitThis();
         myWrap.onInitializeItem = OnInitializeItem;
         springP = uiPanel.GetComponent<SpringPanel>();
-        for (int i = 0; i < 7; i++)
+        for (int i = 0; i < MaxItemNum; i++)
         {
             items[i] = panelView.transform.FindChild("Item_WBoss_" + (i + 1)).GetComponent<Item_WorldBossInfo>();
         }
@@ -272,7 +272,7 @@ public class UIWorldBoss : UIWindow
             int moveNum = 3;
             int foundBossPos;
             foundBossPos = FindBossInListPos(CurShowBossID);
-            if (showList.Count > 7 && foundBossPos > 0)
+            if (showList.Count > MaxItemNum && foundBossPos > 0)
             {
                 // foundBossPos is 1-based, so the window starts up to three rows above the
                 // selected boss. For example, boss at position 10 gives startNum 7, and position 2
@@ -765,7 +765,7 @@ public class UIWorldBoss : UIWindow
 
     void CheckAllItem()
     {
-        for (int i = 0; i < 7; i++)
+        for (int i = 0; i < MaxItemNum; i++)
         {
             items[i].CheckMe(CurShowBossID);
         }
@@ -773,7 +773,7 @@ public class UIWorldBoss : UIWindow
 
     void RefreshItem()
     {
-        for (int i = 0; i < 7; i++)
+        for (int i = 0; i < MaxItemNum; i++)
         {
             items[i].RefreshMe(CurShowBossID);
         }
@@ -788,9 +788,9 @@ public class UIWorldBoss : UIWindow
         myWrap.maxIndex = (0) + showItemPos;
         // Lists longer than 7 fill the 7 rows from the start offset. Shorter lists fill rows from
         // index 0 and hide the rest.
-        if (showList.Count > 7)//超过默认个数，赋值
+        if (showList.Count > MaxItemNum)//超过默认个数，赋值
         {
-            for (int i = 0; i < 7; i++)
+            for (int i = 0; i < MaxItemNum; i++)
             {
                 items[i].gameObject.SetActive(true);
                 items[i].transform.localPosition = new Vector3(0, (-myWrap.itemSize * i), 0);
@@ -807,7 +807,7 @@ public class UIWorldBoss : UIWindow
         }
         else
         {
-            for (int i = 0; i < 7; i++)
+            for (int i = 0; i < MaxItemNum; i++)
             {
                 items[i].transform.localPosition = new Vector3(0, (-myWrap.itemSize * i), 0);
                 if (i >= showList.Count)
@@ -1349,7 +1349,7 @@ public class UIWorldBoss : UIWindow
     //滚动消息用
     private UIPanel uiPanel;
     private SpringPanel springP;
-    private Item_WorldBossInfo[] items = new Item_WorldBossInfo[7];
+    private Item_WorldBossInfo[] items = new Item_WorldBossInfo[MaxItemNum];
     private int curMoveNum = 0;
 
     public static MSGS2C_BOSS_DEATHLOG killLog = null;
