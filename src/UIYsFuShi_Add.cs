@@ -18,7 +18,7 @@ public class UIYsFuShi_Add : MonoBehaviour
     UILabel lab_Name;
     UILabel lab_Num;
 
-    Item_YsFSAdd[] items = new Item_YsFSAdd[5];
+    Item_YsFSAdd[] items = new Item_YsFSAdd[MaxItemNum];
     List<PropertyBase> showList = new List<PropertyBase>();
     bool bMaxLv;
 
@@ -204,7 +204,7 @@ public class UIYsFuShi_Add : MonoBehaviour
         // Wrap indices run from 0 down to minus (count - 1), so OnInitializeItem takes the
         // absolute value as the list index.
         myWrap.minIndex = -(showList.Count - 1);
-        if (showList.Count > 5)
+        if (showList.Count > MaxItemNum)
         {
             myWrap.maxIndex = (0);
             for (int i = 0; i < MaxItemNum; i++)
