@@ -35,7 +35,7 @@ public class UIYsSkill : MonoBehaviour
 	private UIYsSkill_FenJie uiYsSkill_FenJie;
 	private UIYsFuShi_Add uiYsFuShi_Add;
 	public static bool bRedTip;
-	private Item_YsSkillInlay[] ysSkillInlayList = new Item_YsSkillInlay[4];
+	private Item_YsSkillInlay[] ysSkillInlayList = new Item_YsSkillInlay[MAXINLAYNUM];
 	/// <summary>
 	/// Selected element type; 0 means none, and Show resets it to 0 so the first configured type is
 	/// picked.
@@ -155,7 +155,7 @@ public class UIYsSkill : MonoBehaviour
 			// OnInitializeItemSkill.
 			this.item_YsSkill[j] = this.uiSkillWrap.transform.FindChild("Item_YsSkill" + (j + 1)).GetComponent<Item_YsSkill>();
 		}
-		for (int k = 0; k < 4; k++)
+		for (int k = 0; k < MAXINLAYNUM; k++)
 		{
 			this.ysSkillInlayList[k] = base.transform.FindChild("StoneList/Item_YsSkillInlay" + (k + 1)).GetComponent<Item_YsSkillInlay>();
 		}
@@ -421,13 +421,13 @@ public class UIYsSkill : MonoBehaviour
 		// With a SkillIndex of 0 all four rune slots show as locked.
 		if (myYsSkillInfoByID.SkillIndex == 0u)
 		{
-			for (int i = 0; i < 4; i++)
+			for (int i = 0; i < MAXINLAYNUM; i++)
 			{
 				this.ysSkillInlayList[i].ShowLock();
 			}
 			return;
 		}
-		for (int j = 0; j < 4; j++)
+		for (int j = 0; j < MAXINLAYNUM; j++)
 		{
 			// Slot numbers passed on are 1-based.
 			this.ysSkillInlayList[j].Show(UIYsSkill.CurrCheckSkillID, j + 1);
