@@ -49,7 +49,7 @@ public class UIYsSkill : MonoBehaviour
 	private UIMyWrapContent myGoodWrap;
 	private UIPanel goodsPanel;
 	private SpringPanel springGoods;
-	private Item_YsSkillGoodsList[] item_YsSkillGoodsList = new Item_YsSkillGoodsList[6];
+	private Item_YsSkillGoodsList[] item_YsSkillGoodsList = new Item_YsSkillGoodsList[MaxItemGoodNum];
 	private int OneLineCount = 3;
 	private UIMyWrapContent uiSkillWrap;
 	private SpringPanel springSkill;
@@ -136,7 +136,7 @@ public class UIYsSkill : MonoBehaviour
 		// rows are taken from its transform by name.
 		this.myGoodWrap.InitThis();
 		this.myGoodWrap.onInitializeItem = new UIWrapContent.OnInitializeItem(this.OnInitializeItemGoods);
-		for (int i = 0; i < 6; i++)
+		for (int i = 0; i < MaxItemGoodNum; i++)
 		{
 			// Row names are 1-based ("_1".."_6"); OnInitializeItemGoods parses this suffix back to
 			// an array slot.
@@ -261,10 +261,10 @@ public class UIYsSkill : MonoBehaviour
 		// MaxItemLine; e.g. 8 lines give a range of -7..0.
 		this.myGoodWrap.minIndex = 1 - this.MaxItemLine;
 		// Scrolling is enabled only when there are more lines than the six pooled rows.
-		if (this.MaxItemLine > 6)
+		if (this.MaxItemLine > MaxItemGoodNum)
 		{
 			this.myGoodWrap.enabled = true;
-			for (int i = 0; i < 6; i++)
+			for (int i = 0; i < MaxItemGoodNum; i++)
 			{
 				this.item_YsSkillGoodsList[i].gameObject.SetActive(true);
 				this.SetGoodsItemData(i, i);
@@ -273,7 +273,7 @@ public class UIYsSkill : MonoBehaviour
 		}
 		else
 		{
-			for (int j = 0; j < 6; j++)
+			for (int j = 0; j < MaxItemGoodNum; j++)
 			{
 				this.item_YsSkillGoodsList[j].transform.localPosition = new Vector3(0f, (float)(-(float)this.myGoodWrap.itemSize * (float)j), 0f);
 				if (j >= this.MaxItemLine)
