@@ -55,7 +55,7 @@ public class UIYsSkill : MonoBehaviour
 	private SpringPanel springSkill;
 	private UIScrollView uiScrollViewSkill;
 	private UIPanel panelSkill;
-	private Item_YsSkill[] item_YsSkill = new Item_YsSkill[7];
+	private Item_YsSkill[] item_YsSkill = new Item_YsSkill[MaxItemSkillNum];
 	public static int CurrCheckSkillID;
 	private List<YsSkillInfo> showSkillList = new List<YsSkillInfo>();
 	/// <summary>
@@ -149,7 +149,7 @@ public class UIYsSkill : MonoBehaviour
 		this.uiSkillWrap = this.uiScrollViewSkill.GetComponent<UIMyWrapContent>();
 		this.uiSkillWrap.InitThis();
 		this.uiSkillWrap.onInitializeItem = new UIWrapContent.OnInitializeItem(this.OnInitializeItemSkill);
-		for (int j = 0; j < 7; j++)
+		for (int j = 0; j < MaxItemSkillNum; j++)
 		{
 			// Names "Item_YsSkill1".."Item_YsSkill7" are parsed back to a slot in
 			// OnInitializeItemSkill.
@@ -359,11 +359,11 @@ public class UIYsSkill : MonoBehaviour
 		this.showSkillList = UnitySingleton<DataManager>.Instance.GetYsSkillListByType(UIYsSkill.CurrCheckEType);
 		// Real indexes run from 0 down to 1 - Count, matching the wrap's negative scrolling.
 		this.uiSkillWrap.minIndex = 1 - this.showSkillList.Count;
-		if (this.showSkillList.Count > 7)
+		if (this.showSkillList.Count > MaxItemSkillNum)
 		{
 			this.uiSkillWrap.maxIndex = 0;
 			this.uiSkillWrap.minIndex = 1 - this.showSkillList.Count;
-			for (int i = 0; i < 7; i++)
+			for (int i = 0; i < MaxItemSkillNum; i++)
 			{
 				// The second argument is true when the type has more than five skills.
 				this.item_YsSkill[i].Show(this.showSkillList[i], this.showSkillList.Count > 5);
@@ -374,7 +374,7 @@ public class UIYsSkill : MonoBehaviour
 		else
 		{
 			this.uiSkillWrap.minIndex = 1 - this.showSkillList.Count;
-			for (int j = 0; j < 7; j++)
+			for (int j = 0; j < MaxItemSkillNum; j++)
 			{
 				this.item_YsSkill[j].transform.localPosition = new Vector3(0f, (float)(0 - j * 90), 0f);
 				if (j >= this.showSkillList.Count)
@@ -455,7 +455,7 @@ public class UIYsSkill : MonoBehaviour
 
 	private void SetCheckSkill()
 	{
-		for (int i = 0; i < 7; i++)
+		for (int i = 0; i < MaxItemSkillNum; i++)
 		{
 			this.item_YsSkill[i].SetCheck();
 		}
@@ -465,7 +465,7 @@ public class UIYsSkill : MonoBehaviour
 	{
 		// Refreshes both the type buttons and the skill rows.
 		this.CheckPosRed();
-		for (int i = 0; i < 7; i++)
+		for (int i = 0; i < MaxItemSkillNum; i++)
 		{
 			this.item_YsSkill[i].SetRed();
 		}
