@@ -409,10 +409,10 @@ public class UIYsSkill_FenJie : MonoBehaviour
         myWrap.minIndex = 1 - MaxItemLine;
         // The wrap is enabled only when there are more lines than the six row items; otherwise the
         // rows stay static and the spare ones are hidden.
-        if (MaxItemLine > 6)
+        if (MaxItemLine > MaxItemNum)
         {
             myWrap.enabled = true;
-            for (int i = 0; i < 6; i++)
+            for (int i = 0; i < MaxItemNum; i++)
             {
                 items[i].gameObject.SetActive(true);
                 SetItemData(i, i);
@@ -421,7 +421,7 @@ public class UIYsSkill_FenJie : MonoBehaviour
         }
         else
         {
-            for (int i = 0; i < 6; i++)
+            for (int i = 0; i < MaxItemNum; i++)
             {
                 items[i].transform.localPosition = new Vector3(0, -myWrap.itemSize * i, 0);
                 if (i >= MaxItemLine)
