@@ -318,10 +318,10 @@ public class UIYsSkill_Pack : MonoBehaviour
         myWrap.minIndex = 1 - MaxItemLine;
         // With six or fewer lines, items past MaxItemLine are hidden; after the floor of 6 none
         // are.
-        if (MaxItemLine > 6)
+        if (MaxItemLine > MaxItemNum)
         {
             myWrap.enabled = true;
-            for (int i = 0; i < 6; i++)
+            for (int i = 0; i < MaxItemNum; i++)
             {
                 items[i].gameObject.SetActive(true);
                 SetItemData(i, i);
@@ -330,7 +330,7 @@ public class UIYsSkill_Pack : MonoBehaviour
         }
         else
         {
-            for (int i = 0; i < 6; i++)
+            for (int i = 0; i < MaxItemNum; i++)
             {
                 items[i].transform.localPosition = new Vector3(0, -myWrap.itemSize * i, 0);
                 if (i >= MaxItemLine)
