@@ -212,7 +212,7 @@ public class UIshenghen : UIWindow
         //
         if (MaxItemLine > MaxItemNum)
         {
-            for (int i = 0; i < 3; i++)
+            for (int i = 0; i < MaxItemNum; i++)
             {
                 items[i].gameObject.SetActive(true);
                 // Rows are stacked downward one itemSize apart.
@@ -223,7 +223,7 @@ public class UIshenghen : UIWindow
         }
         else
         {
-            for (int i = 0; i < 3; i++)
+            for (int i = 0; i < MaxItemNum; i++)
             {
                 items[i].transform.localPosition = new Vector3(0f, (float)(-uiWC.itemSize * i), 0f);
                 if (i >= MaxItemLine)
