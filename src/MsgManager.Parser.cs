@@ -25,7 +25,7 @@ public class MSGS2C_CRYSTAL_SYNC_ALLCRYSTALSTATUS : MSGS2C_CRYSTAL
     [Member(1)]
     public CrystalState[] data = null;
 
-    public MSGS2C_CRYSTAL_SYNC_ALLCRYSTALSTATUS() : base((byte)5) { }
+    public MSGS2C_CRYSTAL_SYNC_ALLCRYSTALSTATUS() : base((byte)CRYSTAL.SC_CRYSTAL_REFRESH_ALLCRYSTAL) { }
 }
 
 public class MSGS2C_CRYSTAL_SYNC_CANNONSTATUS : MSGS2C_CRYSTAL
@@ -36,7 +36,7 @@ public class MSGS2C_CRYSTAL_SYNC_CANNONSTATUS : MSGS2C_CRYSTAL
     [Member(1)]
     public int status = 0;
 
-    public MSGS2C_CRYSTAL_SYNC_CANNONSTATUS() : base((byte)6) { }
+    public MSGS2C_CRYSTAL_SYNC_CANNONSTATUS() : base((byte)CRYSTAL.SC_CRYSTAL_SYNC_CANNONSTATUS) { }
 }
 
 public class MSGS2C_CRYSTAL_KILLRANKLIST : MSGS2C_NEWFVF
@@ -53,7 +53,7 @@ public class MSGS2C_CRYSTAL_KILLRANKLIST : MSGS2C_NEWFVF
     [Member(3)]
     public TradeWarKillRInfo[] twrInfo = null;
 
-    public MSGS2C_CRYSTAL_KILLRANKLIST() : base((byte)11) { }
+    public MSGS2C_CRYSTAL_KILLRANKLIST() : base((byte)CRYSTAL_NEW.SC_CRYSTAL_KILLRANKLIST) { }
 }
 
 public class TradeWarKillRInfo
@@ -110,7 +110,7 @@ public class MSGS2C_CRYSTAL_RESULT : MSGS2C_CRYSTAL
     [Member(11)]
     public TradeBattleMInfo[] data = null;
 
-    public MSGS2C_CRYSTAL_RESULT() : base((byte)12) { }
+    public MSGS2C_CRYSTAL_RESULT() : base((byte)CRYSTAL_NEW.SC_CRYSTAL_RESULT) { }
 }
 
 public class TradeBattleMInfo

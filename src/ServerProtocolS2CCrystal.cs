@@ -39,7 +39,7 @@ public class MSGS2C_CRYSTAL_SYNC_CRYSTALSTATUS : MSGS2C_CRYSTAL
     /// <summary>
     /// status is not reset and stays zero until decoded.
     /// </summary>
-    public MSGS2C_CRYSTAL_SYNC_CRYSTALSTATUS() : base((byte)1)
+    public MSGS2C_CRYSTAL_SYNC_CRYSTALSTATUS() : base((byte)CRYSTAL.SC_CRYSTAL_SYNC_CRYSTALSTATUS)
     {
         id = 0;
         points = 0;
@@ -62,7 +62,7 @@ public class MSGS2C_CRYSTAL_SYNC_TEAMSTATUS : MSGS2C_CRYSTAL
     public int blueResourceNum;
 
     public MSGS2C_CRYSTAL_SYNC_TEAMSTATUS()
-        : base((byte)2)
+        : base((byte)CRYSTAL.SC_CRYSTAL_SYNC_TEAMSTATUS)
     {
         redCrystalNum = 0;
         blueCrystalNum = 0;
@@ -79,7 +79,7 @@ public class MSGS2C_CRYSTAL_USE_CANNON : MSGS2C_CRYSTAL
     [Member(0)]
     public int team;
 
-    private MSGS2C_CRYSTAL_USE_CANNON() : base((byte)3)
+    private MSGS2C_CRYSTAL_USE_CANNON() : base((byte)CRYSTAL.SC_CRYSTAL_USE_CANNON)
     {
         team = 0;
     }
@@ -94,7 +94,7 @@ public class MSGS2C_CRYSTAL_LEAVE_CRYSTAL : MSGS2C_CRYSTAL
     [Member(1)]
     public int status;
 
-    public MSGS2C_CRYSTAL_LEAVE_CRYSTAL() : base((byte)4)
+    public MSGS2C_CRYSTAL_LEAVE_CRYSTAL() : base((byte)CRYSTAL.SC_CRYSTAL_LEAVE_CRYSTAL)
     {
         status = 0;
     }
