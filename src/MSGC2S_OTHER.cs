@@ -864,7 +864,7 @@ public class MSGS2C_CLIENTSWITCHINFO : MSGS2C_BASEMSG
     [MemberAttribute(1, null)]
     public int nValue;
 
-    public MSGS2C_CLIENTSWITCHINFO() : base(197)
+    public MSGS2C_CLIENTSWITCHINFO() : base(MSGPARAM.BASEMSG_SWICH)
     {
       nType = 0;
       nValue = 0;
@@ -1596,7 +1596,7 @@ public class MSGS2C_RGNENTER : MSGS2C_BASEMSG
 	public int switchid;
 
 	public MSGS2C_RGNENTER()
-		: base(3)
+		: base(MSGPARAM.BASEMSG_ENTERSCENE)
 	{
 		nMapID = 0;
 		nMapResID = 0;

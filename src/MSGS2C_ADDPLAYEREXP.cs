@@ -31,7 +31,7 @@ public class MSGS2C_ADDPLAYEREXP : MSGS2C_BASEMSG
     /// Subtype 22 under the base message; iskillmonster is not reset here and keeps the byte
     /// default of zero.
     /// </summary>
-    public MSGS2C_ADDPLAYEREXP() : base((byte)22)
+    public MSGS2C_ADDPLAYEREXP() : base(MSGPARAM.BASEMSG_ADDEXP)
     {
         unExp = 0;
         AddExp = 0;

@@ -324,7 +324,7 @@ public class MSGS2C_CLEARUPPACKET : MSGS2C_BASEMSG
     [Member(2)]
     public byte[] data;
     public MSGS2C_CLEARUPPACKET()
-        : base((byte)122)
+        : base(MSGPARAM.BASEMSG_EARUP_SYNC)
     {
         type = 0;
         num = 0;

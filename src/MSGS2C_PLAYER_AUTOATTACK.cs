@@ -3,7 +3,7 @@
 /// </summary>
 public class MSGS2C_PLAYER_AUTOATTACK : MSGS2C_BASEMSG
 {
-	public MSGS2C_PLAYER_AUTOATTACK() : base((byte)184)
+	public MSGS2C_PLAYER_AUTOATTACK() : base(MSGPARAM.BASEMSG_SCRIPT_SET_AUTOATTACK)
 	{
 		action = 0;
 	}

@@ -51,7 +51,7 @@ public class MSGS2C_RGNADDSHAPE : MSGS2C_BASEMSG
     public byte[] data;
 
     public MSGS2C_RGNADDSHAPE() : 
-        base((byte)4)
+        base(MSGPARAM.BASEMSG_ADD_SHAPE)
     {
         this.nTargetID = 0;
         this.nTargType = 0;

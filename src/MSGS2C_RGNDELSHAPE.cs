@@ -10,7 +10,7 @@ public class MSGS2C_RGNDELSHAPE : MSGS2C_BASEMSG
     public int nTargType;
 
     public MSGS2C_RGNDELSHAPE() : 
-            base((byte)5)
+            base(MSGPARAM.BASEMSG_DEL_SHAPE)
 	{
 		this.nTargetID = 0;
 		this.nTargType = 0;

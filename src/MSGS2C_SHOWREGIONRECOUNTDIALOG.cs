@@ -26,7 +26,7 @@ public class MSGS2C_SHOWREGIONRECOUNTDIALOG : MSGS2C_BASEMSG
     public byte[] data;
 
     public MSGS2C_SHOWREGIONRECOUNTDIALOG()
-        : base((byte)117)
+        : base(MSGPARAM.BASEMSG_SENDCUTDOWN)
     {
         timeleft = 0;
         internalid = 0;

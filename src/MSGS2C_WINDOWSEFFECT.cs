@@ -15,7 +15,7 @@ public class MSGS2C_WINDOWSEFFECT : MSGS2C_BASEMSG
 	[Member(3)]
 	public int nPara2;
 
-	public MSGS2C_WINDOWSEFFECT() : base(182)
+	public MSGS2C_WINDOWSEFFECT() : base(MSGPARAM.BASEMSG_POSTEFFECT)
 	{
 		this.nType = 0;
 		this.nTime = 0;

@@ -570,7 +570,7 @@ public class MSGS2C_PLAYERADDSKILL : MSGS2C_BASEMSG
     [Member(5)]
     public int nChargeCount = 0;
 
-    public MSGS2C_PLAYERADDSKILL() : base((byte)35)
+    public MSGS2C_PLAYERADDSKILL() : base(MSGPARAM.BASEMSG_ADDSKILL)
     {
     }
 }
@@ -614,7 +614,7 @@ public class MSGS2C_SKILLCHANGE : MSGS2C_BASEMSG
     [Member(7)]
     public byte[] data = null;
 
-    public MSGS2C_SKILLCHANGE() : base((byte)79)
+    public MSGS2C_SKILLCHANGE() : base(MSGPARAM.BASEMSG_SKILL_CHANGE)
     {
     }
 }
@@ -903,7 +903,7 @@ public class MSGS2C_CLEARSKILLCHARGE : MSGS2C_BASEMSG
     public int nChargeCount = 0;
 
     public MSGS2C_CLEARSKILLCHARGE()
-        : base((byte)187)
+        : base(MSGPARAM.BASEMSG_CLEARSKILLCHARGE)
     {
     }
 }
@@ -920,7 +920,7 @@ public class MSGS2C_UPDATESKILLCHARGE : MSGS2C_BASEMSG
     public ulong nLastChargeTime = 0ul;
 
     public MSGS2C_UPDATESKILLCHARGE()
-        : base((byte)188)
+        : base(MSGPARAM.BASEMSG_UPDATESKILLCHARGE)
     {
     }
 }
@@ -1100,7 +1100,7 @@ public class MSGS2C_NPCLISTANSWER : MSGS2C_BASEMSG
     [Member(1)]
     public byte[] data = null;
 
-    public MSGS2C_NPCLISTANSWER() : base((byte)57)
+    public MSGS2C_NPCLISTANSWER() : base(MSGPARAM.BASEMSG_CHANGENPCQUEST)
     {
     }
 }

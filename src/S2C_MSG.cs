@@ -1011,7 +1011,7 @@ public class MSGS2C_PLAYERLEVELUP : MSGS2C_BASEMSG
 	/// <summary>
 	/// Main type 23; every field is reset to 0.
 	/// </summary>
-	public MSGS2C_PLAYERLEVELUP() : base((byte)23)
+	public MSGS2C_PLAYERLEVELUP() : base(MSGPARAM.BASEMSG_LVUP)
 	{
 		nPlayerID = 0;
 		ucChangeLevel = 0;
@@ -1035,7 +1035,7 @@ public class MSGS2C_SETPLAYERLEVEL : MSGS2C_BASEMSG
 	/// <summary>
 	/// Main type 24.
 	/// </summary>
-	public MSGS2C_SETPLAYERLEVEL() : base((byte)24)
+	public MSGS2C_SETPLAYERLEVEL() : base(MSGPARAM.BASEMSG_DEDUCTEXP)
 	{
 		ucLevel = 0;
 		unExp = 0;
@@ -1120,7 +1120,7 @@ public class MSGS2C_SETOFFLINEAF : MSGS2C_BASEMSG
 	/// <summary>
 	/// Main type 200.
 	/// </summary>
-	public MSGS2C_SETOFFLINEAF() : base((byte)200)
+	public MSGS2C_SETOFFLINEAF() : base(MSGPARAM.BASEMSG_SETOFFLINEAF)
 	{
 		_autohp_prop = 0;
 		_automp_prop = 0;
@@ -1166,7 +1166,7 @@ public class MSGS2C_SETTLEMENTOFFLINEAF : MSGS2C_BASEMSG
 	/// <summary>
 	/// Main type 201.
 	/// </summary>
-	public MSGS2C_SETTLEMENTOFFLINEAF() : base((byte)201)
+	public MSGS2C_SETTLEMENTOFFLINEAF() : base(MSGPARAM.BASEMSG_OFFLINEAFDATA)
 	{
 		_costaf_time = 0;
 		_offlineaf_time = 0;

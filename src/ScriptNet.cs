@@ -227,7 +227,7 @@ public class MSGLOGIC2C_PLAYER_GUIDE : MSGS2C_BASEMSG
     public int id;
 
     public MSGLOGIC2C_PLAYER_GUIDE()
-        : base(186)
+        : base(MSGPARAM.BASEMSG_PLAYER_GUIDE)
     {
         this.id = 0;
     }
@@ -240,7 +240,7 @@ public class MSGS2C_GUIDELISTANSWER : MSGS2C_BASEMSG
     public GuideRangeInfo[] data;
 
     public MSGS2C_GUIDELISTANSWER()
-        : base(189)
+        : base(MSGPARAM.BASEMSG_GUIDELISTANSWER)
     {
         this.num = 0;
     }
@@ -272,7 +272,7 @@ public class MSGS2C_PLAYCLIENTSCRIPT : MSGS2C_BASEMSG
     public int clientscriptid;
 
     public MSGS2C_PLAYCLIENTSCRIPT()
-        : base(190)
+        : base(MSGPARAM.BASEMSG_PLAYCLIENTSCRIPT)
     {
         this.clientscriptid = 0;
     }
@@ -288,7 +288,7 @@ public class MSG2C_REGION_VALUE : MSGS2C_BASEMSG
 
 
     public MSG2C_REGION_VALUE()
-        : base(177)
+        : base(MSGPARAM.BASEMSG_REGION_VALUE)
     {
         this.nvalue = 0;
         this.szRegionValue = string.Empty;
@@ -337,7 +337,7 @@ public class MSGS2C_RELIVE_INFO : MSGS2C_BASEMSG
     public uint punishtime;
 
     public MSGS2C_RELIVE_INFO()
-        : base(191)
+        : base(MSGPARAM.BASEMSG_RELIVE_INFO)
     {
         this.nKillerType = 0;
         this.nKillerID = 0;
@@ -402,7 +402,7 @@ public class MSGS2C_GOODSFREECOMPOSERESULT : MSGS2C_BASEMSG
     public uint succnum;
 
     public MSGS2C_GOODSFREECOMPOSERESULT()
-        : base(67)
+        : base(MSGPARAM.BASEMSG_GOODSFREECOMPOSE)
     {
         this.listid = 0;
         this.targetnum = 0;
@@ -780,7 +780,7 @@ public class MSGS2C_CHANGE_CAMERA : MSGS2C_BASEMSG
     public float param3;
 
     public MSGS2C_CHANGE_CAMERA()
-        : base(198)
+        : base(MSGPARAM.BASEMSG_CHANGE_CAMERA)
     {
         this.nMSec = 0;
 
@@ -813,7 +813,7 @@ public class MSGS2C_SENDDEMAGELIST : MSGS2C_BASEMSG
     public uint[] playersid;
 
     public MSGS2C_SENDDEMAGELIST()
-        : base(199)
+        : base(MSGPARAM.BASEMSG_BOSS_DROP_INFO)
     {
         this.num = 0;
         this.monsterid = 0;
@@ -1539,7 +1539,7 @@ public class MSGS2C_RANDBOSSPOS_LIST : MSGS2C_BASEMSG
     public RandomBossInfo[] data;
 
     public MSGS2C_RANDBOSSPOS_LIST()
-        : base(207)
+        : base(MSGPARAM.BASEMSG_RAND_BOSS_POS)
     {
         num = 0;
     }

@@ -23,7 +23,7 @@ public class MSGS2C_SETHOTKEY : MSGS2C_BASEMSG
 	/// <summary>
 	/// pid is not reset here and starts at the UInt32 default of zero.
 	/// </summary>
-	public MSGS2C_SETHOTKEY() : base((byte)46)
+	public MSGS2C_SETHOTKEY() : base(MSGPARAM.BASEMSG_SET_HOTKEY)
 	{
 		cResult = 0 ;
 		ucIndex = 0 ;
@@ -41,7 +41,7 @@ public class MSGS2C_CLEARHOTKEY : MSGS2C_BASEMSG
 	[Member(1)]
 	public Byte ucIndex;
 
-	public MSGS2C_CLEARHOTKEY() : base((byte)47)
+	public MSGS2C_CLEARHOTKEY() : base(MSGPARAM.SMSG_CLEAR_HOTKEY)
 	{
 		cResult = 0 ;
 		ucIndex = 0 ;
@@ -65,7 +65,7 @@ public class MSGS2C_CHANGESTATE : MSGS2C_BASEMSG
 	[Member(3)]
     public int nTime;
 
-	public MSGS2C_CHANGESTATE() : base((byte)14)
+	public MSGS2C_CHANGESTATE() : base(MSGPARAM.BASEMSG_SATUS_CHANGE)
 	{
 		nTargetType = 0;
 		nTargetID = 0;
@@ -102,7 +102,7 @@ public class MSGS2C_CHANGEPLAYEREQ : MSGS2C_BASEMSG
     [Member(6)]
     public byte[] data;
 
-	public MSGS2C_CHANGEPLAYEREQ() : base((byte)38)
+	public MSGS2C_CHANGEPLAYEREQ() : base(MSGPARAM.BASEMSG_SENDEQUIPMENT)
 	{
 		nPlayerID = 0 ;
 		nPos = 0 ;
@@ -136,7 +136,7 @@ public class MSGS2C_MOVEPOS_Y : MSGS2C_BASEMSG
     /// Despite the n prefix, nBeginY and nEndY are floats and are decoded as such.
     /// </summary>
     public MSGS2C_MOVEPOS_Y()
-        : base((byte)192)
+        : base(MSGPARAM.BASEMSG_MOVE_UP)
     {
         nTargType = 0;
         nTargetID = 0;

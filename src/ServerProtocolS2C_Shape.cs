@@ -27,7 +27,7 @@ public class MSGS2C_SETSPEED : MSGS2C_BASEMSG
 	[Member(2)]
 	public float fSpeed;
 
-	public MSGS2C_SETSPEED() : base((byte)60)
+	public MSGS2C_SETSPEED() : base(MSGPARAM.BASEMSG_SETSPEED)
 	{
 		nTragType = 0;
 		nTragetID = 0;
@@ -53,7 +53,7 @@ public class MSGS2C_ADDSHAPEINDEXARROUND: MSGS2C_BASEMSG
 	public AroundRole[] data;
 
 
-	public MSGS2C_ADDSHAPEINDEXARROUND() : base((byte)118)
+	public MSGS2C_ADDSHAPEINDEXARROUND() : base(MSGPARAM.BASEMSG_ADD_SHAPE_AROUND)
 	{
 		num = 0 ;
 		type =0 ;
@@ -125,7 +125,7 @@ public class MSGS2C_MOVESTEP : MSGS2C_BASEMSG
     [Member(8)]
     public uint unTime;
 
-    public MSGS2C_MOVESTEP() : base((byte)13)
+    public MSGS2C_MOVESTEP() : base(MSGPARAM.BASEMSG_ROLEMOVEOTHER)
     {
         nTargetID = 0;
         nTargType = 0;
@@ -150,7 +150,7 @@ public class MSGS2C_SYSTEM_POWER : MSGS2C_BASEMSG
     [Member(2)]
     public int plshpwr;
 
-    public MSGS2C_SYSTEM_POWER() : base((byte)204)
+    public MSGS2C_SYSTEM_POWER() : base(MSGPARAM.BASEMSG_SYSTEM_POWER)
     {
         totempwr = 0;
         suitpwr = 0;
@@ -177,7 +177,7 @@ public class MSGS2C_SETPOS : MSGS2C_BASEMSG
 	[Member(4)]
 	public int nUseGoods;
 
-	public MSGS2C_SETPOS() : base((byte)11)
+	public MSGS2C_SETPOS() : base(MSGPARAM.BASEMSG_FASTMOVE)
 	{
 		nTargType = 0;
 		nTargetID = 0;
@@ -215,7 +215,7 @@ public class MSGS2C_FORCEMOVE : MSGS2C_BASEMSG
 	[Member(7)]
 	public Byte moveIM;
 
-	public MSGS2C_FORCEMOVE() : base((byte)12)
+	public MSGS2C_FORCEMOVE() : base(MSGPARAM.BASEMSG_FORCEMOVE)
 	{
 		nTargType = 0;
 		nTargetID = 0;
@@ -242,7 +242,7 @@ public class MSGS2C_CHANGEDIR : MSGS2C_BASEMSG
 	[Member(2)]
 	public float nDir;
 
-	public MSGS2C_CHANGEDIR() : base((byte)10)
+	public MSGS2C_CHANGEDIR() : base(MSGPARAM.BASEMSG_CHANGE_DIR)
 	{
 		nTargType = 0;
 		nTargetID = 0;
@@ -266,7 +266,7 @@ public class MSGS2C_PLAYERDATAANSWER : MSGS2C_BASEMSG
 	/// <summary>
 	/// Private so instances come only from the decoder; subtype 0.
 	/// </summary>
-	private MSGS2C_PLAYERDATAANSWER() : base((byte)0)
+	private MSGS2C_PLAYERDATAANSWER() : base(MSGPARAM.BASEMSG_LOGICPLAYER)
 	{
 		num = 0;
 	}
@@ -320,7 +320,7 @@ public class MSGS2C_STRINGTABLEFORMATNOTIFY : MSGS2C_BASEMSG
     public byte[] data;
 
     public MSGS2C_STRINGTABLEFORMATNOTIFY()
-        : base((byte)172)
+        : base(MSGPARAM.BASEMSG_NOTIFY)
     {
         notifyType = 0;
         stringid = 0;
@@ -366,7 +366,7 @@ public class MSGS2C_UPDATEGOODSPROPALL : MSGS2C_BASEMSG
     public byte[] data;
 
 
-    public MSGS2C_UPDATEGOODSPROPALL() : base((byte)65)
+    public MSGS2C_UPDATEGOODSPROPALL() : base(MSGPARAM.BASEMSG_UPDATEGOODSPROPALL)
 	{
 		nPlayerID = 0;
 		nGoodsID = 0;
@@ -411,7 +411,7 @@ public class MSGS2C_ATKDEAD : MSGS2C_BASEMSG
     [Member(10)]
     public byte[] data;
 
-	public MSGS2C_ATKDEAD() : base((byte)16)
+	public MSGS2C_ATKDEAD() : base(MSGPARAM.BASEMSG_ATTK_DEAD)
 	{
 		nActorType = 0;
 		nActorID = 0;
@@ -476,7 +476,7 @@ public class MSGS2C_PROGRESSBAR : MSGS2C_BASEMSG
 	[Member(5)]
 	public int				nBarNameIndex;
 	
-	public MSGS2C_PROGRESSBAR() : base((byte)178) 
+	public MSGS2C_PROGRESSBAR() : base(MSGPARAM.BASEMSG_UPDATE_PROGRESSBAR) 
 	{ 
 		nShapeType = 0;
 		nShapeID = 0;
@@ -507,7 +507,7 @@ public class MSGS2C_RELIVE : MSGS2C_BASEMSG
 	[Member(4)]
 	public int nAction;
 
-	public MSGS2C_RELIVE() : base((byte)17)
+	public MSGS2C_RELIVE() : base(MSGPARAM.BASEMSG_RELIVE)
 	{
 		nTargType = 0;
 		nTargetID = 0;
@@ -588,7 +588,7 @@ public class MSGS2C_RESTORE : MSGS2C_BASEMSG
 	[Member(9)]
 	public int nCurEp;
 	
-	public MSGS2C_RESTORE() : base((byte)20)
+	public MSGS2C_RESTORE() : base(MSGPARAM.BASEMSG_RESTORE)
 	{
 		nActorType = 0;
 		nActorID = 0;
@@ -621,7 +621,7 @@ public class MSGS2C_PLAYERUSEGOOD : MSGS2C_BASEMSG
 	[Member(4)]
 	public UInt32 qUseTime;
 
-	public MSGS2C_PLAYERUSEGOOD() : base((byte)100)
+	public MSGS2C_PLAYERUSEGOOD() : base(MSGPARAM.BASEMSG_USE_GOODS)
 	{
 		cResult = 0;
 		nPlayerID = 0;
@@ -661,7 +661,7 @@ public class MSGS2C_PROPERTIESCHANGED : MSGS2C_BASEMSG
     public S_Proper[] data;
 
     public MSGS2C_PROPERTIESCHANGED()
-        : base((byte)179)
+        : base(MSGPARAM.BASEMSG_SYNC_PROPERTIES)
     {
         nTargType = 0;
         nTargetID = 0;
@@ -790,7 +790,7 @@ public class MSGS2C_CHANGEMODEL : MSGS2C_BASEMSG
     [Member(4)]
     public int actionID;
 
-	public MSGS2C_CHANGEMODEL() : base((byte)19)
+	public MSGS2C_CHANGEMODEL() : base(MSGPARAM.BASEMSG_CHANGE_MODEL)
 	{
 		nTargType= 0 ;
 		nTargetID = 0 ;
@@ -810,7 +810,7 @@ public class MSGS2C_RETOUCHQUESTNPC : MSGS2C_BASEMSG
     public uint npcID;
 
     public MSGS2C_RETOUCHQUESTNPC()
-        : base((byte)170)
+        : base(MSGPARAM.BASEMSG_NPC)
     {
         npcID = 0;
     }
