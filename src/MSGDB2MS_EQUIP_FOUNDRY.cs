@@ -8,7 +8,7 @@ public class MSGS2C_MISC_EQUIP_FOUNDRY : MSGS2C_MISC
     public int nResult; //! 0 成功 1 失败
 
     public MSGS2C_MISC_EQUIP_FOUNDRY()
-        : base((byte)103)
+        : base((byte)MSG2C_MISC_TYPE.SubMSG2C_MISC_EQUIP_FOUNDRY)
     {
         nResult = 0;
     }

@@ -586,7 +586,7 @@ public class MSGS2C_MISCCHATCLICK : MSGS2C_MISC
 	/// Private constructor; instances are expected to come only from code that can reach non-public
 	/// constructors.
 	/// </summary>
-	private MSGS2C_MISCCHATCLICK() : base((byte)31)
+	private MSGS2C_MISCCHATCLICK() : base((byte)MSG2C_MISC_TYPE.SubMSG2C_MISC_SHARECONTENT)
 	{
 		nLinkType = 0;
 		num = 0;
@@ -598,7 +598,7 @@ public class MSGS2C_MISC_FQA_STATE : MSGS2C_MISC
 	[MemberAttribute(0)]
 	public byte state;
 
-	public MSGS2C_MISC_FQA_STATE() : base((byte)102)
+	public MSGS2C_MISC_FQA_STATE() : base((byte)MSG2C_MISC_TYPE.SubMSG2C_MISC_FQA_STATE)
 	{
 		state = 0;
 	}
@@ -609,7 +609,7 @@ public class MSGS2C_MISC_GETZONEINFO : MSGS2C_MISC
 	[MemberAttribute(0)]
 	public int zoneid;
 
-	private MSGS2C_MISC_GETZONEINFO() : base((byte)30)
+	private MSGS2C_MISC_GETZONEINFO() : base((byte)MSG2C_MISC_TYPE.SubMSG2C_MISC_GETSERVERSUBZONE)
 	{
 		zoneid = 0;
 	}
@@ -912,7 +912,7 @@ public class MSGS2C_MISC_ONLINEREWARDINFO : MSGS2C_MISC
 	public OnlineWelfareReward[] rewards;
 	public List<OnlineWelfareReward> showList = new List<OnlineWelfareReward>();
 
-	public MSGS2C_MISC_ONLINEREWARDINFO() : base((byte)52)
+	public MSGS2C_MISC_ONLINEREWARDINFO() : base((byte)MSG2C_MISC_TYPE.SubMSG2C_MISC_ONLINEREWARDRESULT)
 	{
 		num = 0;
 		desc = string.Empty;
@@ -970,7 +970,7 @@ public class MSGS2C_MISC_GETONLINERESULT : MSGS2C_MISC
 	[MemberAttribute(1)]
 	public uint isget;
 
-	public MSGS2C_MISC_GETONLINERESULT() : base((byte)53)
+	public MSGS2C_MISC_GETONLINERESULT() : base((byte)MSG2C_MISC_TYPE.SubMSG2C_MISC_GETONLINERTIME)
 	{
 		time = 0;
 		isget = 0;

@@ -17,7 +17,7 @@ public class MSGS2C_MISC_LVFUND_STATUS : MSGS2C_MISC
     public List<ServerGrandFund> serverData = new List<ServerGrandFund>();
 
     public MSGS2C_MISC_LVFUND_STATUS()
-        : base((byte)98)
+        : base((byte)MSG2C_MISC_TYPE.SubMSG2C_MISC_LVFUND_STATUS)
     {
         num = 0;
     }
@@ -69,7 +69,7 @@ public class MSGS2C_MISC_INVESTLVFUND : MSGS2C_MISC
     public int nGemCost;
 
     public MSGS2C_MISC_INVESTLVFUND()
-        : base((byte)99)
+        : base((byte)MSG2C_MISC_TYPE.SubMSG2C_MISC_INVESTLVFUND)
     {
         nGemCost = 0;
     }
@@ -87,7 +87,7 @@ public class MSGS2C_MISC_REWARDLVFUND : MSGS2C_MISC
     public int RewardGem;
 
     public MSGS2C_MISC_REWARDLVFUND()
-        : base((byte)100)
+        : base((byte)MSG2C_MISC_TYPE.SubMSG2C_MISC_REWARDLVFUND)
     {
         nLevel = 0;
     }

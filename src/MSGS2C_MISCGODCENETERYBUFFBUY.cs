@@ -6,7 +6,7 @@ public class MSGS2C_MISCGODCENETERYBUFFBUY : MSGS2C_MISC
 	[Member(0)]
 	public int nRet;
 
-	public MSGS2C_MISCGODCENETERYBUFFBUY() : base(4)
+	public MSGS2C_MISCGODCENETERYBUFFBUY() : base((byte)MSG2C_MISC_TYPE.MSG2C_MISC_EXPROOM_BUFF)
 	{
 		this.nRet = 0;
 	}

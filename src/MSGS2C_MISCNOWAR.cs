@@ -6,7 +6,7 @@ public class MSGS2C_MISCNOWAR : MSGS2C_MISC
 	[Member(0)]
 	public byte cPKState;
 
-	public MSGS2C_MISCNOWAR() : base(1)
+	public MSGS2C_MISCNOWAR() : base((byte)MSG2C_MISC_TYPE.SubMSG2C_MISC_APPLAUSE)
 	{
 	}
 }

@@ -6,7 +6,7 @@ public class MSGS2C_MISC_ADVENTURE_CURID : MSGS2C_MISC
 	[Member(0)]
 	public int id;
 
-	public MSGS2C_MISC_ADVENTURE_CURID() : base(83)
+	public MSGS2C_MISC_ADVENTURE_CURID() : base((byte)MSG2C_MISC_TYPE.SubMSG2C_MISC_ADVENTURE_ID)
 	{
 		this.id = 0;
 	}

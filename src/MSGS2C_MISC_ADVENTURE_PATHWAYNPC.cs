@@ -9,7 +9,7 @@ public class MSGS2C_MISC_ADVENTURE_PATHWAYNPC : MSGS2C_MISC
 	[Member(1, 32)]
 	public string orgName;
 
-	public MSGS2C_MISC_ADVENTURE_PATHWAYNPC() : base(84)
+	public MSGS2C_MISC_ADVENTURE_PATHWAYNPC() : base((byte)MSG2C_MISC_TYPE.SubMSG2C_MISC_ADVENTURE)
 	{
 		this.id = 0;
 		this.orgName = string.Empty;

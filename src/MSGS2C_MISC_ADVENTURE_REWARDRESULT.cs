@@ -12,7 +12,7 @@ public class MSGS2C_MISC_ADVENTURE_REWARDRESULT : MSGS2C_MISC
 	[Member(2)]
 	public byte state;
 
-	public MSGS2C_MISC_ADVENTURE_REWARDRESULT() : base(82)
+	public MSGS2C_MISC_ADVENTURE_REWARDRESULT() : base((byte)MSG2C_MISC_TYPE.SubMSG2C_MISC_REWARD_ADVENTURE)
 	{
 		this.id = 0;
 		this.star = 0;

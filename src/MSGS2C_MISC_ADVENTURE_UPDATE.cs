@@ -12,7 +12,7 @@ public class MSGS2C_MISC_ADVENTURE_UPDATE : MSGS2C_MISC
 	[Member(2)]
 	public int cohesion;
 
-	public MSGS2C_MISC_ADVENTURE_UPDATE() : base(80)
+	public MSGS2C_MISC_ADVENTURE_UPDATE() : base((byte)MSG2C_MISC_TYPE.SubMSG2C_MISC_ADVENTURE_INFO_UPDATE)
 	{
 		this.id = 0;
 		this.curstar = 0;

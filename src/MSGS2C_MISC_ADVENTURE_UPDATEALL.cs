@@ -9,7 +9,7 @@ public class MSGS2C_MISC_ADVENTURE_UPDATEALL : MSGS2C_MISC
 	[Member(1)]
 	public byte[] data;
 
-	public MSGS2C_MISC_ADVENTURE_UPDATEALL() : base(81)
+	public MSGS2C_MISC_ADVENTURE_UPDATEALL() : base((byte)MSG2C_MISC_TYPE.SubMSG2C_MISC_ADVENTURE_STRING)
 	{
 		this.num = 0;
 	}

@@ -9,7 +9,7 @@ public class MSGS2C_MISC_CARRIAGE : MSGS2C_MISC
 	[Member(1)]
 	public uint nTargetID;
 
-	public MSGS2C_MISC_CARRIAGE() : base(45)
+	public MSGS2C_MISC_CARRIAGE() : base((byte)MSG2C_MISC_TYPE.SubMSG2C_MISC_CARRIAGRREFRESH)
 	{
 		this.nRoleID = 0u;
 		this.nTargetID = 0u;

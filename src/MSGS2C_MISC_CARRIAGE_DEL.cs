@@ -6,7 +6,7 @@ public class MSGS2C_MISC_CARRIAGE_DEL : MSGS2C_MISC
 	[Member(0)]
 	public uint RoleID;
 
-	public MSGS2C_MISC_CARRIAGE_DEL() : base(47)
+	public MSGS2C_MISC_CARRIAGE_DEL() : base((byte)MSG2C_MISC_TYPE.SubMSG2C_MISC_CARRIAGERESULT)
 	{
 		this.RoleID = 0u;
 	}

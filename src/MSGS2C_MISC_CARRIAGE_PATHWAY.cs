@@ -12,7 +12,7 @@ public class MSGS2C_MISC_CARRIAGE_PATHWAY : MSGS2C_MISC
 	[Member(2)]
 	public float fTitleZ;
 
-	public MSGS2C_MISC_CARRIAGE_PATHWAY() : base(51)
+	public MSGS2C_MISC_CARRIAGE_PATHWAY() : base((byte)MSG2C_MISC_TYPE.SubMSG2C_MISC_CARRIAGEINFO)
 	{
 		this.nMapID = 0;
 		this.fTitleX = 0f;

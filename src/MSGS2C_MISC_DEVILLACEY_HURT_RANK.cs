@@ -9,7 +9,7 @@ public class MSGS2C_MISC_DEVILLACEY_HURT_RANK : MSGS2C_MISC
 	[Member(1)]
 	public ScSwDamageRank[] data;
 
-	public MSGS2C_MISC_DEVILLACEY_HURT_RANK() : base(115)
+	public MSGS2C_MISC_DEVILLACEY_HURT_RANK() : base((byte)MSG2C_MISC_TYPE.SubMisc_DevillaceyRank)
 	{
 		this.num = 0;
 	}

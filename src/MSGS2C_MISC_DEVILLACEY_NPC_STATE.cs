@@ -9,7 +9,7 @@ public class MSGS2C_MISC_DEVILLACEY_NPC_STATE : MSGS2C_MISC
 	[Member(1)]
 	public ServerScSwNpcState[] data;
 
-	public MSGS2C_MISC_DEVILLACEY_NPC_STATE() : base(114)
+	public MSGS2C_MISC_DEVILLACEY_NPC_STATE() : base((byte)MSG2C_MISC_TYPE.SubMisc_DevillaceyState)
 	{
 		this.num = 0;
 	}

@@ -9,7 +9,7 @@ public class MSGS2C_MISC_DEVILLACEY_TIME_NOTIFY : MSGS2C_MISC
 	[Member(1)]
 	public uint nTime;
 
-	public MSGS2C_MISC_DEVILLACEY_TIME_NOTIFY() : base(116)
+	public MSGS2C_MISC_DEVILLACEY_TIME_NOTIFY() : base((byte)MSG2C_MISC_TYPE.SubMsg_DevillaceyTime)
 	{
 		this.nType = 0u;
 		this.nTime = 0u;

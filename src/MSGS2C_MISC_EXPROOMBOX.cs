@@ -3,7 +3,7 @@
 /// </summary>
 public class MSGS2C_MISC_EXPROOMBOX : MSGS2C_MISC
 {
-	public MSGS2C_MISC_EXPROOMBOX() : base((byte)88)
+	public MSGS2C_MISC_EXPROOMBOX() : base((byte)MSG2C_MISC_TYPE.SubMSG2C_MISC_COPYROOMFIRST)
 	{
 		scriptid = 0;
 		freeexp = 0;

@@ -18,7 +18,7 @@ public class MSGS2C_MISC_FASHION : MSGS2C_MISC
 	[Member(4)]
 	public byte[] data;
 
-	public MSGS2C_MISC_FASHION() : base(20)
+	public MSGS2C_MISC_FASHION() : base((byte)MSG2C_MISC_TYPE.MSG2C_MISC_FASHION_CHANGE)
 	{
 		this.nGoodID = 0;
 		this.bActive = false;

@@ -15,7 +15,7 @@ public class MSGS2C_MISC_GODCEMETERY_RAIDSCENG : MSGS2C_MISC
 	[Member(3)]
 	public int finnow_need_gem;
 
-	private MSGS2C_MISC_GODCEMETERY_RAIDSCENG() : base(33)
+	private MSGS2C_MISC_GODCEMETERY_RAIDSCENG() : base((byte)MSG2C_MISC_TYPE.SubMSG2C_MISC_EXPROOMRAIDS_UPDATE)
 	{
 		this.raids_fin_ceng = 0;
 		this.iscontinue = 0;

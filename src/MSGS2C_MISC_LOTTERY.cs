@@ -22,7 +22,7 @@ public class MSGS2C_MISC_LOTTERY : MSGS2C_MISC
 	[Member(5)]
 	public LotteryReward_S2C[] data;
 
-	public MSGS2C_MISC_LOTTERY() : base(21)
+	public MSGS2C_MISC_LOTTERY() : base((byte)MSG2C_MISC_TYPE.MSG2C_MISC_LOTTERY)
 	{
 		this.ntype = 0;
 		this.nCredit = 0;

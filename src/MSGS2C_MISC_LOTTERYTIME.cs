@@ -9,7 +9,7 @@ public class MSGS2C_MISC_LOTTERYTIME : MSGS2C_MISC
 	[Member(1)]
 	public uint sec;
 
-	public MSGS2C_MISC_LOTTERYTIME() : base(42)
+	public MSGS2C_MISC_LOTTERYTIME() : base((byte)MSG2C_MISC_TYPE.SubMSG2C_MISC_LOTTERY_TIME)
 	{
 		this.type = 0;
 		this.sec = 0u;

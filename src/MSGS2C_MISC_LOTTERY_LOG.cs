@@ -10,7 +10,7 @@ public class MSGS2C_MISC_LOTTERY_LOG : MSGS2C_MISC
 	[Member(1)]
 	public LotteryRecord[] data;
 
-	public MSGS2C_MISC_LOTTERY_LOG() : base(22)
+	public MSGS2C_MISC_LOTTERY_LOG() : base((byte)MSG2C_MISC_TYPE.MSG2C_MISC_LOTTERY_RD)
 	{
 		this.num = 0;
 	}

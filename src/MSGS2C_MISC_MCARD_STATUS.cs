@@ -16,7 +16,7 @@ public class MSGS2C_MISC_MCARD_STATUS : MSGS2C_MISC
 
 	public List<int> getDay = new List<int>();
 
-	public MSGS2C_MISC_MCARD_STATUS() : base(95)
+	public MSGS2C_MISC_MCARD_STATUS() : base((byte)MSG2C_MISC_TYPE.SubMSG2C_MISC_MONTH_SKU_INFO)
 	{
 		this.curday = 0;
 		this.num = 0;

@@ -6,7 +6,7 @@ public class MSGS2C_MISC_NEWFUNC_ACHIEVE : MSGS2C_MISC
 	[Member(0)]
 	public uint nID;
 
-	public MSGS2C_MISC_NEWFUNC_ACHIEVE() : base(64)
+	public MSGS2C_MISC_NEWFUNC_ACHIEVE() : base((byte)MSG2C_MISC_TYPE.SubMisc_RoundServerRank)
 	{
 		this.nID = 0u;
 	}

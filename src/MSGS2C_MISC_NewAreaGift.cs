@@ -3,7 +3,7 @@
 /// </summary>
 public class MSGS2C_MISC_NEWAREAGIFT_INFO : MSGS2C_MISC
 {
-	public MSGS2C_MISC_NEWAREAGIFT_INFO() : base((byte)74)
+	public MSGS2C_MISC_NEWAREAGIFT_INFO() : base((byte)MSG2C_MISC_TYPE.SubMSG2C_MISC_NEW_AREA_ACITVITY_INFO)
 	{
 		num = 0;
 	}
@@ -33,7 +33,7 @@ public class NewAreaGiftInfo
 /// </summary>
 public class MSGS2C_MISC_NEWAREAGIFT_RETURN : MSGS2C_MISC
 {
-	public MSGS2C_MISC_NEWAREAGIFT_RETURN() : base((byte)75)
+	public MSGS2C_MISC_NEWAREAGIFT_RETURN() : base((byte)MSG2C_MISC_TYPE.SubMSG2C_MISC_NEW_AREA_GIFT_RETURN)
 	{
 		dayid = 0;
 		state = 0;
@@ -50,7 +50,7 @@ public class MSGS2C_MISC_NEWAREAGIFT_RETURN : MSGS2C_MISC
 /// </summary>
 public class MSGS2C_NEWAREAGIFT_UNLOCKDAY : MSGS2C_MISC
 {
-	public MSGS2C_NEWAREAGIFT_UNLOCKDAY() : base((byte)78)
+	public MSGS2C_NEWAREAGIFT_UNLOCKDAY() : base((byte)MSG2C_MISC_TYPE.SubMSG2C_MISC_NEW_AREA_GIFT_LOCKDAY)
 	{
 		nDayNewArea = 0;
 	}

@@ -37,7 +37,7 @@ public class MSGS2C_MISC_OPEN_GODCEMETERY : MSGS2C_MISC
 	[Member(8)]
 	public uint self_raids_need_gem;
 
-	public MSGS2C_MISC_OPEN_GODCEMETERY() : base(29)
+	public MSGS2C_MISC_OPEN_GODCEMETERY() : base((byte)MSG2C_MISC_TYPE.SubMSG2C_MISC_GoodEntry)
 	{
 		this.highrank_playerid = 0u;
 		this.highrank_name = string.Empty;

@@ -21,7 +21,7 @@ public class MSGS2C_MISC_OPEN_GODCEMETERY_RAIDS : MSGS2C_MISC
 	[Member(4)]
 	public int finnow_need_gem;
 
-	private MSGS2C_MISC_OPEN_GODCEMETERY_RAIDS() : base(32)
+	private MSGS2C_MISC_OPEN_GODCEMETERY_RAIDS() : base((byte)MSG2C_MISC_TYPE.SubMSG2C_MISC_EXPROOMRAIDS0)
 	{
 		this.max_can_raids_ceng = 0;
 		this.total_end_time = 0;

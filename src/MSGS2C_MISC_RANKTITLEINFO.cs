@@ -9,7 +9,7 @@ public class MSGS2C_MISC_RANKTITLEINFO : MSGS2C_MISC
 	[Member(1)]
 	public RankTitleServerInfo[] data;
 
-	public MSGS2C_MISC_RANKTITLEINFO() : base(86)
+	public MSGS2C_MISC_RANKTITLEINFO() : base((byte)MSG2C_MISC_TYPE.SubMSG2C_MISC_RANK_TITLE)
 	{
 		this.num = 0;
 	}

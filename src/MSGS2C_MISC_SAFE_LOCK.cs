@@ -3,7 +3,7 @@
 /// </summary>
 public class MSGS2C_MISC_SAFE_LOCK : MSGS2C_MISC
 {
-	public MSGS2C_MISC_SAFE_LOCK() : base((byte)112)
+	public MSGS2C_MISC_SAFE_LOCK() : base((byte)MSG2C_MISC_TYPE.SubMSG2C_MISC_USE_SAFELOCK)
 	{
 		nType = 0;
 	}

@@ -12,7 +12,7 @@ public class MSGS2C_MISC_SPIRIT_INFO : MSGS2C_MISC
 	[Member(2)]
 	public int nIsLevelUp;
 
-	public MSGS2C_MISC_SPIRIT_INFO() : base(106)
+	public MSGS2C_MISC_SPIRIT_INFO() : base((byte)MSG2C_MISC_TYPE.SubMSG2C_MISC_SHENGE)
 	{
 		this.nLevel = 0;
 		this.nPoint = 0;

@@ -19,7 +19,7 @@ public class MSGS2C_MISC_VIPINVEST_STATUS : MSGS2C_MISC
 
 	public List<int> getDay = new List<int>();
 
-	public MSGS2C_MISC_VIPINVEST_STATUS() : base(117)
+	public MSGS2C_MISC_VIPINVEST_STATUS() : base((byte)MSG2C_MISC_TYPE.SubMSG2C_MISC_INNERFUND_INFO)
 	{
 		this.curday = 0;
 		this.buylevel = 0;

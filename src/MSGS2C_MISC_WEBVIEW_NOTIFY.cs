@@ -3,7 +3,7 @@
 /// </summary>
 public class MSGS2C_MISC_WEBVIEW_NOTIFY : MSGS2C_MISC
 {
-	public MSGS2C_MISC_WEBVIEW_NOTIFY() : base(121)
+	public MSGS2C_MISC_WEBVIEW_NOTIFY() : base((byte)MSG2C_MISC_TYPE.SubMSG2C_MISC_WEBVIEW_NOTIFY)
 	{
 	}
 }

@@ -3,7 +3,7 @@
 /// </summary>
 public class MSGS2C_MISC_FIRSTREWARDINFO : MSGS2C_MISC
 {
-	public MSGS2C_MISC_FIRSTREWARDINFO() : base((byte)65)
+	public MSGS2C_MISC_FIRSTREWARDINFO() : base((byte)MSG2C_MISC_TYPE.SubMISC_Newserver_Acitvity_Information)
 	{
 		id = 0;
 		end = 0;

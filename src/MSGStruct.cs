@@ -11,7 +11,7 @@ public class MSGS2C_MISC_FBENDCOUTDOWN : MSGS2C_MISC
 	public int nSec = 0;
 
 	public MSGS2C_MISC_FBENDCOUTDOWN()
-		: base(92)
+		: base((byte)MSG2C_MISC_TYPE.SubMSG2C_MISC_COPYROOM_REWARD)
 	{
 	}
 }
@@ -24,7 +24,7 @@ public class MSGS2C_MISC_STARTSERVERDAY : MSGS2C_MISC
 	public uint nCumuRechargeEndDay = 0u;
 
 	public MSGS2C_MISC_STARTSERVERDAY()
-		: base(94)
+		: base((byte)MSG2C_MISC_TYPE.SubMSG2C_MISC_STARTSERVERDAY)
 	{
 	}
 }
@@ -44,7 +44,7 @@ public class MSGS2C_MISC_CLIENT_REDPOINT : MSGS2C_MISC
 	public int nID = 0;
 
 	public MSGS2C_MISC_CLIENT_REDPOINT()
-		: base(101)
+		: base((byte)MSG2C_MISC_TYPE.SubMSG2C_MISC_CLIENT_REDPOINT)
 	{
 	}
 }
@@ -319,7 +319,7 @@ public class MSGS2C_MISC_RECHARGELOCKSTATE : MSGS2C_MISC
 	public byte state = 0;
 
 	public MSGS2C_MISC_RECHARGELOCKSTATE()
-		: base(23)
+		: base((byte)MSG2C_MISC_TYPE.MSG2C_MISC_PAY_LOCK)
 	{
 	}
 }
@@ -347,7 +347,7 @@ public class MSGS2C_MISC_VIPRECHARGE_INTERFACE : MSGS2C_MISC
 	public string orderID;
 
 	public MSGS2C_MISC_VIPRECHARGE_INTERFACE()
-		: base(87)
+		: base((byte)MSG2C_MISC_TYPE.SubMSG2C_MISC_VIPRECHARGE_INTERFACE)
 	{
 	}
 }
@@ -848,7 +848,7 @@ public class MSGS2C_MISC_FIRSTRECHARGE_PERMONTH : MSGS2C_MISC
 	public GoodsInfo[] data;
 
 	public MSGS2C_MISC_FIRSTRECHARGE_PERMONTH()
-		: base(25)
+		: base((byte)MSG2C_MISC_TYPE.SubMSG2C_MISC_MonthChargeRefresh)
 	{
 	}
 }

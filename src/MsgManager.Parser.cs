@@ -933,7 +933,7 @@ public class MSGS2C_MISC_SKILLCD_CHANGE : MSGS2C_MISC
     [Member(1)]
     public int cd = 0;
 
-    public MSGS2C_MISC_SKILLCD_CHANGE() : base((byte)107)
+    public MSGS2C_MISC_SKILLCD_CHANGE() : base((byte)MSG2C_MISC_TYPE.SubMSG2C_MISC_BTSSKILLBUTTONREFRESH)
     {
     }
 }
@@ -947,7 +947,7 @@ public class MSGS2C_MISC_UPDATE_ALL_SKILLCD_REDUCE : MSGS2C_MISC
     public int nAllSkillCDValReduce = 0;
 
     public MSGS2C_MISC_UPDATE_ALL_SKILLCD_REDUCE()
-        : base((byte)111)
+        : base((byte)MSG2C_MISC_TYPE.SubMSG2C_MISC_UPDATE_ALL_SKILLCD_REDUCE)
     {
     }
 }

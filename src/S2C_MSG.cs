@@ -898,7 +898,7 @@ public class MSGS2C_MISC_RECHARGE_GOODS : MSGS2C_MISC
     /// <summary>
     /// Misc subtype 104; nSumGem starts at 0 and orderid stays null until filled.
     /// </summary>
-    public MSGS2C_MISC_RECHARGE_GOODS() : base((byte)104)
+    public MSGS2C_MISC_RECHARGE_GOODS() : base((byte)MSG2C_MISC_TYPE.MSG2C_MISC_RECHARGE_GOODS)
 	{
 		nSumGem = 0;
 	}
@@ -921,7 +921,7 @@ public class MSGS2C_MISC_VITALITY_REACH : MSGS2C_MISC
     /// <summary>
     /// Misc subtypes 36 to 40 mirror the family vitality subtypes 46 to 50 with their own numbers.
     /// </summary>
-    public MSGS2C_MISC_VITALITY_REACH() : base((byte)36)
+    public MSGS2C_MISC_VITALITY_REACH() : base((byte)MSG2C_MISC_TYPE.MSG2C_MISC_VITALITY_REACH)
 	{
 		nVitalityID = 0;
 	}
@@ -932,7 +932,7 @@ public class MSGS2C_MISC_VITALITY_STAGE_REACH : MSGS2C_MISC
 {
 	[Member(0)]
 	public int nStageID;
-	public MSGS2C_MISC_VITALITY_STAGE_REACH() : base((byte)37)
+	public MSGS2C_MISC_VITALITY_STAGE_REACH() : base((byte)MSG2C_MISC_TYPE.MSG2C_MISC_VITALITY_STAGE_REACH)
 	{
 		nStageID = 0;
 	}
@@ -945,7 +945,7 @@ public class MSGS2C_MISC_VITALITY_REWARD : MSGS2C_MISC
 	public int nVitalityID;
 	[Member(1)]
 	public int nType;
-	public MSGS2C_MISC_VITALITY_REWARD() : base((byte)38)
+	public MSGS2C_MISC_VITALITY_REWARD() : base((byte)MSG2C_MISC_TYPE.MSG2C_MISC_VITALITY_REWARD)
 	{
 		nVitalityID = 0;
 	}
@@ -958,7 +958,7 @@ public class MSGS2C_MISC_VITALITY_REFRESH : MSGS2C_MISC
 	public int nVitalityID;
 	[Member(1)]
 	public int nCurVal;
-	public MSGS2C_MISC_VITALITY_REFRESH() : base((byte)39)
+	public MSGS2C_MISC_VITALITY_REFRESH() : base((byte)MSG2C_MISC_TYPE.MSG2C_MISC_VITALITY_REFRESH)
 	{
 		nVitalityID = 0;
 		nCurVal = 0;
@@ -1352,7 +1352,7 @@ public class MSGS2C_MISC_OCCSTAGEUP : MSGS2C_MISC
 	/// <summary>
 	/// Misc subtype 90.
 	/// </summary>
-	public MSGS2C_MISC_OCCSTAGEUP() : base((byte)90)
+	public MSGS2C_MISC_OCCSTAGEUP() : base((byte)MSG2C_MISC_TYPE.SubMSG2C_MISC_GODSOCCUPY_STAGE)
 	{
 		nOccStage = 0;
 		nPlayerID = 0;
@@ -1380,7 +1380,7 @@ public class MSGS2C_MISC_FIVEOCCSTAGE_INFO : MSGS2C_MISC
     /// <summary>
     /// Misc subtype 120.
     /// </summary>
-    public MSGS2C_MISC_FIVEOCCSTAGE_INFO() : base((byte)120)
+    public MSGS2C_MISC_FIVEOCCSTAGE_INFO() : base((byte)MSG2C_MISC_TYPE.SubMSG2C_MISC_PLAYER_SW_NUM_INFO)
     {
         bIsLogin = 0;
         nOpened = 0;
@@ -1398,7 +1398,7 @@ public class MSGS2C_MISC_CRYSTALDIAL_RESULT : MSGS2C_MISC
 	/// <summary>
 	/// Misc subtype 77; gembeforeadd is left at its default.
 	/// </summary>
-	public MSGS2C_MISC_CRYSTALDIAL_RESULT() : base((byte)77)
+	public MSGS2C_MISC_CRYSTALDIAL_RESULT() : base((byte)MSG2C_MISC_TYPE.SubMSG2C_MISC_TURN_TABLE)
 	{
 		rindex = 0;
 	}

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 public class MSGS2C_MISC_SAFE_UNLOCK : MSGS2C_MISC
 {
     public MSGS2C_MISC_SAFE_UNLOCK()
-        : base(113)
+        : base((byte)MSG2C_MISC_TYPE.SubMSG2C_MISC_UNUSE_SAFELOCK)
     {
     }
 }
@@ -988,7 +988,7 @@ public class MSGS2C_MISC_OPEN_TREASUREBOX : MSGS2C_MISC
     public ChooseGoodsData[] data;
 
     public MSGS2C_MISC_OPEN_TREASUREBOX()
-        : base(108)
+        : base((byte)MSG2C_MISC_TYPE.SubMSG2C_MISC_OPEN_TREASUREBOX)
     {
         this.num = 0;
         this.choosenum = 0;

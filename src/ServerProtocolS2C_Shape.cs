@@ -10,7 +10,7 @@ public class MSGS2C_MISC_MAIDIAN : MSGS2C_MISC
     [Member(0, 64)]
     public string szEvent;
 
-    public MSGS2C_MISC_MAIDIAN() : base((byte)123)
+    public MSGS2C_MISC_MAIDIAN() : base((byte)MSG2C_MISC_TYPE.SubMSG2C_MISC_MAIDIAN)
     {
         szEvent = string.Empty;
     }

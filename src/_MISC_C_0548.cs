@@ -19,7 +19,7 @@ public class MSGS2C_MISC_WORLDLEVEL : MSGS2C_MISC
 	[Member(1)]
 	public int nFactor;
 
-	public MSGS2C_MISC_WORLDLEVEL() : base(93)
+	public MSGS2C_MISC_WORLDLEVEL() : base((byte)MSG2C_MISC_TYPE.SubMSG2C_MISC_GET_WORLDLV)
 	{
 		this.nWorldLevel = 0U;
 	}
