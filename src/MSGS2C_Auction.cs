@@ -21,7 +21,7 @@ public class MSGS2C_AUCTION : MSGLOGIC2C
 /// </summary>
 public class MSGS2C_AUCTIONADDLIST : MSGS2C_AUCTION
 {
-	public MSGS2C_AUCTIONADDLIST() : base((byte)1)
+	public MSGS2C_AUCTIONADDLIST() : base((byte)AUCTION.SC_AUCTIONADDLIST)
 	{
 		nType = 0;
 		nClear = 0;
@@ -105,7 +105,7 @@ public class OtherSellPriceInfo
 /// </summary>
 public class MSGS2C_AUCTIONCOMPLETE : MSGS2C_AUCTION
 {
-	private MSGS2C_AUCTIONCOMPLETE() : base((byte)3)
+	private MSGS2C_AUCTIONCOMPLETE() : base((byte)AUCTION.SC_AUCTIONCOMPLETE)
 	{
 		AuctionID = 0u;
 		nType = 0;
@@ -122,7 +122,7 @@ public class MSGS2C_AUCTIONCOMPLETE : MSGS2C_AUCTION
 /// </summary>
 public class MSGS2C_AUCTIONPERSONALLIST : MSGS2C_AUCTION
 {
-	public MSGS2C_AUCTIONPERSONALLIST() : base((byte)4)
+	public MSGS2C_AUCTIONPERSONALLIST() : base((byte)AUCTION.SC_AUCTIONPERSONALLIST)
 	{
 		num = 0;
 	}
@@ -138,7 +138,7 @@ public class MSGS2C_AUCTIONPERSONALLIST : MSGS2C_AUCTION
 /// </summary>
 public class MSGS2C_AUCTIONLOG : MSGS2C_AUCTION
 {
-	public MSGS2C_AUCTIONLOG() : base((byte)5)
+	public MSGS2C_AUCTIONLOG() : base((byte)AUCTION.SC_AUCTIONLOG)
 	{
 		nType = 0;
 		num = 0;
@@ -176,7 +176,7 @@ public class AuctionLogInfo
 }
 public class MSGS2C_AUCTIONRET : MSGS2C_AUCTION
 {
-	public MSGS2C_AUCTIONRET() : base((byte)6)
+	public MSGS2C_AUCTIONRET() : base((byte)AUCTION.SC_AUCTIONRET)
 	{
 	}
 }
@@ -185,7 +185,7 @@ public class MSGS2C_AUCTIONRET : MSGS2C_AUCTION
 /// </summary>
 public class MSGS2C_AUCTIONPERSONALCOUNT : MSGS2C_AUCTION
 {
-	public MSGS2C_AUCTIONPERSONALCOUNT() : base((byte)7)
+	public MSGS2C_AUCTIONPERSONALCOUNT() : base((byte)AUCTION.SC_AUCTIONPERSONALCOUNT)
 	{
 		num = 0;
 	}
@@ -198,7 +198,7 @@ public class MSGS2C_AUCTIONPERSONALCOUNT : MSGS2C_AUCTION
 /// </summary>
 public class MSGS2C_AUCTIONREFERLIST : MSGS2C_AUCTION
 {
-	public MSGS2C_AUCTIONREFERLIST() : base((byte)8)
+	public MSGS2C_AUCTIONREFERLIST() : base((byte)AUCTION.SC_AUCTIONREFERLIST)
 	{
 		nGoodeIndex = 0u;
 		ucUnitPirceType = 0;
