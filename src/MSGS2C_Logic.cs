@@ -37,7 +37,7 @@ public class MSGS2C_PRE_PRIVILEGEGOODS : MSGS2C_PRE
 	[MemberAttribute(10)]
 	public GoodsInfo[] data;
 
-	public MSGS2C_PRE_PRIVILEGEGOODS() : base((byte)14)
+	public MSGS2C_PRE_PRIVILEGEGOODS() : base((byte)ADDPRESUBTYPE.PREPRIVILEGEGOODS)
 	{
 		nID = 0;
 		nStartTime = 0;
@@ -53,7 +53,7 @@ public class MSGS2C_PRE_PRIVILEGEGOODSREWARD : MSGS2C_PRE
 	[MemberAttribute(0)]
 	public int nID;
 
-	public MSGS2C_PRE_PRIVILEGEGOODSREWARD() : base((byte)15)
+	public MSGS2C_PRE_PRIVILEGEGOODSREWARD() : base((byte)ADDPRESUBTYPE.PREPRIVILEGEGOODSREWARD)
 	{
 		nID = 0;
 	}
@@ -687,7 +687,7 @@ public class MSGS2C_PRE_SPECIALQUEST_CHANGENOTIFY : MSGS2C_PRE
 	[MemberAttribute(4)]
 	public byte nState;
 
-	public MSGS2C_PRE_SPECIALQUEST_CHANGENOTIFY() : base((byte)4)
+	public MSGS2C_PRE_SPECIALQUEST_CHANGENOTIFY() : base((byte)ADDPRESUBTYPE.EVERQUESTREWARD)
 	{
 		nID = 0;
 		nQuestID = 0;
@@ -707,7 +707,7 @@ public class MSGS2C_PRE_SPECIALQUEST_TOTALREWARDSSTATE : MSGS2C_PRE
 	/// <summary>
 	/// Subtype 5 is also passed by MSGS2C_PRE_SPECIALQUEST_CLEAR, so the two messages share one id.
 	/// </summary>
-	public MSGS2C_PRE_SPECIALQUEST_TOTALREWARDSSTATE() : base((byte)5)
+	public MSGS2C_PRE_SPECIALQUEST_TOTALREWARDSSTATE() : base((byte)ADDPRESUBTYPE.EVERQUESTTOTALREWARD)
 	{
 		nID = 0;
 		nTotalRewardsState = 0;

@@ -931,7 +931,7 @@ public class MSGS2C_CFG_CUMURECHARGE : MSGS2C_PRE
 	public AccumulateInfo[] Info;
 
 	public MSGS2C_CFG_CUMURECHARGE()
-		: base(1)
+		: base((byte)ADDPRESUBTYPE.RECVCUMURECHARGE)
 	{
 	}
 }
@@ -966,7 +966,7 @@ public class MSGS2C_CFG_GETCUMURECHARGEREWARD : MSGS2C_PRE
 	public int nID = 0;
 
 	public MSGS2C_CFG_GETCUMURECHARGEREWARD()
-		: base(2)
+		: base((byte)ADDPRESUBTYPE.GETCUMURECHARGEREWARD)
 	{
 	}
 }
@@ -976,7 +976,7 @@ public class MSGS2C_CFG_UPDATECUMURECHARGE : MSGS2C_PRE
 	public uint nTotalRecharge = 0u;
 
 	public MSGS2C_CFG_UPDATECUMURECHARGE()
-		: base(3)
+		: base((byte)ADDPRESUBTYPE.updatecumurecharge)
 	{
 	}
 }
@@ -1001,7 +1001,7 @@ public class MSGS2C_PRE_CUMURECHARGE : MSGS2C_PRE
 	public AccumulateInfo[] Info;
 
 	public MSGS2C_PRE_CUMURECHARGE()
-		: base(11)
+		: base((byte)ADDPRESUBTYPE.recvcumurechargeactive)
 	{
 	}
 }
@@ -1014,7 +1014,7 @@ public class MSGS2C_PRE_GETCUMURECHARGEREWARD : MSGS2C_PRE
 	public int nID = 0;
 
 	public MSGS2C_PRE_GETCUMURECHARGEREWARD()
-		: base(12)
+		: base((byte)ADDPRESUBTYPE.getcumurechargerewardactive)
 	{
 	}
 }
@@ -1030,7 +1030,7 @@ public class MSGS2C_PRE_UPDATECUMURECHARGE : MSGS2C_PRE
 	public uint nRechargeNum = 0u;
 
 	public MSGS2C_PRE_UPDATECUMURECHARGE()
-		: base(17)
+		: base((byte)ADDPRESUBTYPE.updatecumurechargeactive)
 	{
 	}
 }
@@ -1055,7 +1055,7 @@ public class MSGS2C_PRE_CUMUCOST : MSGS2C_PRE
 	public AccumulateInfo[] Info;
 
 	public MSGS2C_PRE_CUMUCOST()
-		: base(18)
+		: base((byte)ADDPRESUBTYPE.recvcumucost)
 	{
 	}
 }
@@ -1068,7 +1068,7 @@ public class MSGS2C_PRE_GETCUMUCOSTREWARD : MSGS2C_PRE
 	public int nID = 0;
 
 	public MSGS2C_PRE_GETCUMUCOSTREWARD()
-		: base(19)
+		: base((byte)ADDPRESUBTYPE.getcumucostreward)
 	{
 	}
 }
@@ -1084,7 +1084,7 @@ public class MSGS2C_PRE_UPDATECUMUCOST : MSGS2C_PRE
 	public uint CostNum = 0u;
 
 	public MSGS2C_PRE_UPDATECUMUCOST()
-		: base(20)
+		: base((byte)ADDPRESUBTYPE.updatecumucost)
 	{
 	}
 }
