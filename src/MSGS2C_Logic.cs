@@ -818,7 +818,7 @@ public class MSGS2C_MONTHSIGN_GETINFO : MSGS2C_SIGN
 	[MemberAttribute(8)]
 	public ExtraReward[] data;
 
-	public MSGS2C_MONTHSIGN_GETINFO() : base(3)
+	public MSGS2C_MONTHSIGN_GETINFO() : base((byte)SIGN.SC_MONTHSIGN_GETINFO)
 	{
 		szTitle = string.Empty;
 		szDesc = string.Empty;
@@ -873,7 +873,7 @@ public class MSGS2C_MONTHSIGN_DONE : MSGS2C_SIGN
 	/// <summary>
 	/// Neither field is assigned; both start at 0 by default.
 	/// </summary>
-	public MSGS2C_MONTHSIGN_DONE() : base(4)
+	public MSGS2C_MONTHSIGN_DONE() : base((byte)SIGN.SC_MONTHSIGN_DONE)
 	{
 	}
 }
@@ -885,7 +885,7 @@ public class MSGS2C_MONTHSIGN_GETEXTRAREWARD : MSGS2C_SIGN
 	[MemberAttribute(1)]
 	public byte ucIsGet;
 
-	public MSGS2C_MONTHSIGN_GETEXTRAREWARD() : base(5)
+	public MSGS2C_MONTHSIGN_GETEXTRAREWARD() : base((byte)SIGN.SC_MONTHSIGN_GETEXTRAREWARD)
 	{
 		ucCount = 0;
 		ucIsGet = 0;
