@@ -30,7 +30,7 @@ public class MSGS2C_KNIGHT_ACTIVATION : MSGS2C_KNIGHT
     public uint nKnightID;
 
     public MSGS2C_KNIGHT_ACTIVATION()
-        : base((byte)1)
+        : base((byte)EMKnightSystem.KNIGHT_ACTIVATION)
     {
         nPlayerID = 0;
         nKnightID = 0;
