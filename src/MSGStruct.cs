@@ -221,7 +221,7 @@ public class MSGS2C_UPDATEVIPVALUE : MSGS2C_VIPMATCH
 	public int nValue = 0;
 
 	public MSGS2C_UPDATEVIPVALUE()
-		: base(1)
+		: base((byte)MSG2C_VIPMATCH_TYPE.MSG2C_VIP_EXP)
 	{
 	}
 }
@@ -233,7 +233,7 @@ public class MSGS2C_VIP_UPDATEDUETIME : MSGS2C_VIPMATCH
 	[MemberAttribute(1)]
 	public uint nDueTime = 0u;
 
-	private MSGS2C_VIP_UPDATEDUETIME() : base(2)
+	private MSGS2C_VIP_UPDATEDUETIME() : base((byte)MSG2C_VIPMATCH_TYPE.MSG2C_VIP_DUETIME)
 	{
 	}
 }
