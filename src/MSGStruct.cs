@@ -288,7 +288,7 @@ public class MSGS2C_EVENTLOG_LIST : MSGS2C_EVENTLOG
 	public stEventLog[] data;
 
 	public MSGS2C_EVENTLOG_LIST()
-		: base(1)
+		: base((byte)MSG2C_EVENTLOG_TYPE.MSG2C_EVENTLOG_LIST)
 	{
 	}
 }
@@ -298,7 +298,7 @@ public class MSGS2C_EVENTLOG_ADD : MSGS2C_EVENTLOG
 	public stEventLog data;
 
 	public MSGS2C_EVENTLOG_ADD()
-		: base(2)
+		: base((byte)MSG2C_EVENTLOG_TYPE.MSG2C_EVENTLOG_ADD)
 	{
 	}
 }
