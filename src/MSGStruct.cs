@@ -407,7 +407,7 @@ public class MSGS2C_COPYROOM_REENTER : MSGS2C_COPYROOM
 	public int remaincount = 0;
 
 	public MSGS2C_COPYROOM_REENTER()
-		: base(1)
+		: base((byte)COPYROOM_MESSAGE.ROOMREENTER)
 	{
 	}
 }
@@ -429,7 +429,7 @@ public class MSGS2C_COPYROOM_FASTRECORD : MSGS2C_COPYROOM
 	public uint time = 0u;
 
 	public MSGS2C_COPYROOM_FASTRECORD()
-		: base(3)
+		: base((byte)COPYROOM_MESSAGE.FASTRECORD)
 	{
 	}
 }
@@ -445,7 +445,7 @@ public class MSGS2C_COPYROOM_INFO : MSGS2C_COPYROOM
 	public byte isfirst = 0;
 
 	public MSGS2C_COPYROOM_INFO()
-		: base(2)
+		: base((byte)COPYROOM_MESSAGE.LIFETIME)
 	{
 	}
 }
@@ -461,7 +461,7 @@ public class MSGS2C_COPYROOM_SKILLSCRIPTLIST : MSGS2C_COPYROOM
 	public ExpDDSkill[] data;
 
 	public MSGS2C_COPYROOM_SKILLSCRIPTLIST()
-		: base(5)
+		: base((byte)COPYROOM_MESSAGE.EXPROOM)
 	{
 	}
 }
@@ -507,7 +507,7 @@ public class MSGS2C_COPYROOM_UPDATESKILLSCRIPT : MSGS2C_COPYROOM
 	public int costvalue = 0;
 
 	public MSGS2C_COPYROOM_UPDATESKILLSCRIPT()
-		: base(6)
+		: base((byte)COPYROOM_MESSAGE.EXPROOM_UPDATE)
 	{
 	}
 }
@@ -546,7 +546,7 @@ public class MSGS2C_COPYROOM_UPDATESCORE : MSGS2C_COPYROOM
 	public CopyRoomStageInfo[] data;
 
 	private MSGS2C_COPYROOM_UPDATESCORE()
-		: base(8)
+		: base((byte)COPYROOM_MESSAGE.UPDATESTAGE)
 	{
 	}
 }
@@ -571,7 +571,7 @@ public class MSGS2C_COPYROOM_SPACEMARKINFO : MSGS2C_COPYROOM
 	public uint endtime = 0u;
 
 	public MSGS2C_COPYROOM_SPACEMARKINFO()
-		: base(10)
+		: base((byte)COPYROOM_MESSAGE.SPACEMARKINFO)
 	{
 	}
 }
@@ -581,7 +581,7 @@ public class MSGS2C_COPYROOM_SPACEMARKANGER : MSGS2C_COPYROOM
 	public uint anger = 0u;
 
 	public MSGS2C_COPYROOM_SPACEMARKANGER()
-		: base(11)
+		: base((byte)COPYROOM_MESSAGE.SPACEMARKANGER)
 	{
 	}
 }
@@ -601,7 +601,7 @@ public class MSGS2C_COPYROOM_MGSM_LVTIME : MSGS2C_COPYROOM
 	public uint remaintime = 0u;
 
 	public MSGS2C_COPYROOM_MGSM_LVTIME()
-		: base(13)
+		: base((byte)COPYROOM_MESSAGE.UPDATAUPGRADES)
 	{
 	}
 }
