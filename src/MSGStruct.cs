@@ -672,7 +672,7 @@ public class MSGS2C_COUNTRY_GETVAR : MSGS2C_COUNTRY
 	public int clientparam = 0;
 
 	public MSGS2C_COUNTRY_GETVAR()
-		: base(16)
+		: base((byte)MSGC2S_COUNTRY_TYPE.COUNTRY_GETVAR)
 	{
 	}
 }
