@@ -832,7 +832,7 @@ public class MSGS2C_SUIT_RECAST : MSGS2C_SUIT
 	public uint nGoodID = 0u;
 
 	public MSGS2C_SUIT_RECAST()
-		: base(1)
+		: base((byte)SUIT_MESSAGE.SUITRECASTRIG)
 	{
 	}
 }
