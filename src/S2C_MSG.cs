@@ -1204,7 +1204,7 @@ public class MSGS2C_NG_POINT : MSGS2C_NG
 {
 	[Member(0)]
 	public uint nPoint;
-	public MSGS2C_NG_POINT() : base((byte)1)
+	public MSGS2C_NG_POINT() : base((byte)EMNGMSGType.NG_POINT)
 	{
 		nPoint = 0;
 	}
@@ -1222,7 +1222,7 @@ public class MSGS2C_NG_ADD_POINT : MSGS2C_NG
 	public int nPoint;
 	[Member(2)]
 	public uint nSurplusPoint;
-	public MSGS2C_NG_ADD_POINT() : base((byte)2)
+	public MSGS2C_NG_ADD_POINT() : base((byte)EMNGMSGType.NG_ADD_POINT)
 	{
 		nID = 0;
 		nPoint = 0;
@@ -1235,7 +1235,7 @@ public class MSGS2C_NG_RESET : MSGS2C_NG
 {
 	[Member(0)]
 	public uint nSurplusPoint;
-	public MSGS2C_NG_RESET() : base((byte)3)
+	public MSGS2C_NG_RESET() : base((byte)EMNGMSGType.NG_RESET)
 	{
 		nSurplusPoint = 0;
 	}
