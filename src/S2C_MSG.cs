@@ -1263,7 +1263,7 @@ public class MSGS2C_WING_COMPOSE : MSGS2C_WING
 {
 	[Member(0)]
 	public byte nResult;
-	public MSGS2C_WING_COMPOSE() : base((byte)1)
+	public MSGS2C_WING_COMPOSE() : base((byte)EMWingSystem.WING_COMPOSE_RESULT)
 	{
 		nResult = 0;
 	}
@@ -1276,7 +1276,7 @@ public class MSGS2C_WING_EVOLUTION : MSGS2C_WING
 	public uint nEquipID;
 	[Member(1)]
 	public int nResult;
-	private MSGS2C_WING_EVOLUTION() : base((byte)2)
+	private MSGS2C_WING_EVOLUTION() : base((byte)EMWingSystem.WING_EVOLUTION_RESULT)
 	{
 		nEquipID = 0;
 		nResult = 0;
@@ -1290,7 +1290,7 @@ public class MSGS2C_WING_LEVELUP : MSGS2C_WING
 	public uint nLevel;
 	[Member(1)]
 	public ulong lCurExp;
-	public MSGS2C_WING_LEVELUP() : base((byte)3)
+	public MSGS2C_WING_LEVELUP() : base((byte)EMWingSystem.WING_LEVELUP)
 	{
 		nLevel = 0;
 		lCurExp = 0;
@@ -1304,7 +1304,7 @@ public class MSGS2C_WING_FEED_SOUL : MSGS2C_WING
 	public uint nSoulID;
 	[Member(1)]
 	public int nCurCount;
-	public MSGS2C_WING_FEED_SOUL() : base((byte)4)
+	public MSGS2C_WING_FEED_SOUL() : base((byte)EMWingSystem.WING_FEED_SOUL)
 	{
 		nSoulID = 0;
 		nCurCount = 0;
@@ -1320,7 +1320,7 @@ public class MSGS2C_WING_JINGLIAN : MSGS2C_WING
 	public ulong exp;
 	[Member(2)]
 	public uint level;
-	public MSGS2C_WING_JINGLIAN() : base((byte)5)
+	public MSGS2C_WING_JINGLIAN() : base((byte)EMWingSystem.WING_JINGLIAN)
 	{
 		listid = 0;
 		exp = 0;
@@ -1335,7 +1335,7 @@ public class MSGS2C_WING_JIHUO : MSGS2C_WING
 	public uint listid;
 	[Member(1)]
 	public uint level;
-	public MSGS2C_WING_JIHUO() : base((byte)6)
+	public MSGS2C_WING_JIHUO() : base((byte)EMWingSystem.WING_JIHUO)
 	{
 		listid = 0;
 		level = 0;
