@@ -1124,7 +1124,7 @@ public class MSGS2C_REDPACKET_STATE : MSGS2C_REDPACKET
     public byte state; // 0 可领取，1 已经领取
 
     public MSGS2C_REDPACKET_STATE()
-        : base(3)
+        : base((byte)HONGBAO.SC_REDPACKET_STATE)
     {
         this.Index = 0;
         this.state = 0;
@@ -1142,7 +1142,7 @@ public class MSGS2C_REDPACKET_RESULT : MSGS2C_REDPACKET
     [MemberAttribute(3)]
     public uint Index;
     public MSGS2C_REDPACKET_RESULT()
-        : base(4)
+        : base((byte)HONGBAO.SC_REDPACKET_RESULT)
     {
         this.value = 0;
 		this.languageid = 0;
@@ -1171,7 +1171,7 @@ public class MSGS2C_REDPACKET_RECEIVED : MSGS2C_REDPACKET
 
 
     public MSGS2C_REDPACKET_RECEIVED()
-        : base(5)
+        : base((byte)HONGBAO.SC_REDPACKET_RECEIVED)
     {
         this.Index = 0;
         this.num = 0;
@@ -1207,7 +1207,7 @@ public class MSGS2C_REDPACKET_NOTICE : MSGS2C_REDPACKET
 	public int languageid;
 
     public MSGS2C_REDPACKET_NOTICE()
-        : base(6)
+        : base((byte)HONGBAO.SC_REDPACKET_NOTICE)
     {
         this.sendtime = 0;
         this.nMoney = 0;
@@ -1246,7 +1246,7 @@ public class MSGS2C_REDPACKET_SENDCOUNT : MSGS2C_REDPACKET
     [MemberAttribute(0)]
     public int nMoney;
     public MSGS2C_REDPACKET_SENDCOUNT()
-        : base(7)
+        : base((byte)HONGBAO.SC_REDPACKET_SENDCOUNT)
     {
         this.nMoney = 0;
     }
