@@ -1280,7 +1280,7 @@ public class MSGS2C_STIGMATA_LEVELEXP : MSGS2C_STIGMATA
     public ulong nCurExp;
 
     public MSGS2C_STIGMATA_LEVELEXP()
-        : base(1)
+        : base((byte)SHENGHEN.SC_S2C_STIGMATA_LEVELEXP)
     {
         this.nLevel = 0;
         this.nCurExp = 0;
@@ -1296,7 +1296,7 @@ public class MSGS2C_STIGMATA_STOREHP : MSGS2C_STIGMATA
     //剩余储蓄HP
 
     public MSGS2C_STIGMATA_STOREHP()
-        : base(2)
+        : base((byte)SHENGHEN.SC_S2C_STIGMATA_STOREHP)
     {
         this.nCurStoreHp = 0;
     }
@@ -1315,7 +1315,7 @@ public class MSGS2C_STIGMATA_STAREXP : MSGS2C_STIGMATA
     public ulong nCurExp;
 
     public MSGS2C_STIGMATA_STAREXP()
-        : base(3)
+        : base((byte)SHENGHEN.SC_S2C_STIGMATA_STAREXP)
     {
         this.nStairs = 0;
         this.nStar = 0;
@@ -1333,7 +1333,7 @@ public class MSGS2C_STIGMATA_SKILLUP : MSGS2C_STIGMATA
     public int nSkillLevel;
 
     public MSGS2C_STIGMATA_SKILLUP()
-        : base(4)
+        : base((byte)SHENGHEN.SC_S2C_STIGMATA_SKILLUP)
     {
         this.nSkillID = 0;
         this.nSkillLevel = 0;
@@ -1347,7 +1347,7 @@ public class MSGS2C_STIGMATA_LEVELUP_RETURN : MSGS2C_STIGMATA
     public int nLevel;
 
     public MSGS2C_STIGMATA_LEVELUP_RETURN()
-        : base(5)
+        : base((byte)SHENGHEN.SC_S2C_STIGMATA_LEVELUP_RETURN)
     {
         this.nLevel = 0;
     }
@@ -1370,7 +1370,7 @@ public class MSGS2C_STIGMATA_STAR_RETURN : MSGS2C_STIGMATA
     private int nStar;
 
     public MSGS2C_STIGMATA_STAR_RETURN()
-        : base(6)
+        : base((byte)SHENGHEN.SC_S2C_STIGMATA_STAR_RETURN)
     {
         this.nUpStairs = 0;
         this.nStairs = 0;
