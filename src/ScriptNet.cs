@@ -1408,7 +1408,7 @@ public class MSGS2C_SHENGWU_ACTIVATE : MSGS2C_SHENGWU
     public int level;
 
     public MSGS2C_SHENGWU_ACTIVATE()
-        : base(1)
+        : base((byte)SHENGWU.SC_S2C_SHENGWU_ACTIVATE)
     {
         this.index = 0;
         this.level = 0;
@@ -1425,7 +1425,7 @@ public class MSGS2C_SHENGWU_LVUP : MSGS2C_SHENGWU
     public int level;
 
     public MSGS2C_SHENGWU_LVUP()
-        : base(2)
+        : base((byte)SHENGWU.SC_S2C_SHENGWU_LVUP)
     {
         this.index = 0;
         this.level = 0;
@@ -1445,7 +1445,7 @@ public class MSGS2C_SHENGWU_HUANLING : MSGS2C_SHENGWU
     public SwPropertyBase[] data;
 
     public MSGS2C_SHENGWU_HUANLING()
-        : base(3)
+        : base((byte)SHENGWU.SC_S2C_SHENGWU_HUANLING)
     {
         this.index = 0;
         this.num = 0;
@@ -1469,7 +1469,7 @@ public class SwPropertyBase
 public class MSGS2C_SHENGWU_DECOMPOSE : MSGS2C_SHENGWU
 {
     public MSGS2C_SHENGWU_DECOMPOSE()
-        : base(4)
+        : base((byte)SHENGWU.SC_S2C_SHENGWU_DECOMPOSE)
     {
     }
 }
