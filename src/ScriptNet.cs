@@ -1496,7 +1496,7 @@ public class MSG_LOGIC2C_ZHULING_LEVEUP : MSGS2C_SPEC
     public int levuep;
 
     public MSG_LOGIC2C_ZHULING_LEVEUP()
-        : base(1)
+        : base((byte)ZHUANJIN.SC_ZHUANJINLEVLEUP)
     {
         this.levuep = 0;
     }
@@ -1505,14 +1505,14 @@ public class MSG_LOGIC2C_ZHULING_LEVEUP : MSGS2C_SPEC
 public class MSG_LOGIC2C_SPEC_LEVEUP : MSGS2C_SPEC
 {
     public MSG_LOGIC2C_SPEC_LEVEUP()
-        : base(2)
+        : base((byte)ZHUANJIN.SC_ZHUANJINUPGRADE)
     {
     }
 }
 internal class MSG_LOGIC2C_FUBEN_LEVEUP : MSGS2C_SPEC
 {
     public MSG_LOGIC2C_FUBEN_LEVEUP()
-        : base(3)
+        : base((byte)ZHUANJIN.SC_ZHUANFUBEN)
     {
     }
 }
@@ -1522,7 +1522,7 @@ public class MSG_LOGIC2C_FUBEN_SAODANG : MSGS2C_SPEC
     [MemberAttribute(0)]
     public int number;
     public MSG_LOGIC2C_FUBEN_SAODANG()
-        : base(4)
+        : base((byte)ZHUANJIN.SC_SAODANGZHUANFUBEN)
     {
         this.number = 0;
     }
