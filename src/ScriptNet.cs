@@ -494,7 +494,7 @@ public class MSGS2C_QUERYREWARDQUESTDETAIL : MSGS2C_REWARDQUEST
     public byte[] data;
 
     public MSGS2C_QUERYREWARDQUESTDETAIL()
-        : base(2)
+        : base((byte)XUANSHANG.SC_QUERYREWARDQUESTDETAIL)
     {
         this.nGroupID = 0;
         this.nQuestID = 0;
@@ -534,7 +534,7 @@ public class MSGS2C_REFRESHSTARREWARDQUEST : MSGS2C_REWARDQUEST
     public int nPayFreshCost;
 
     public MSGS2C_REFRESHSTARREWARDQUEST()
-        : base(3)
+        : base((byte)XUANSHANG.SC_ON_REFRESHSTARREWARDQUEST)
     {
         this.nStarLv = 0;
 
@@ -559,7 +559,7 @@ public class MSGS2C_COMPLETEREWARDTURNTABLE : MSGS2C_REWARDQUEST
     [MemberAttribute(0)] public int nGold;
 
     public MSGS2C_COMPLETEREWARDTURNTABLE()
-        : base(5)
+        : base((byte)XUANSHANG.SC_ON_COMPLETEREWARDTURNTABLE)
     {
         this.nGold = 0;
     }
@@ -571,7 +571,7 @@ public class MSGS2C_AUTO_UPDATE_STAR : MSGS2C_REWARDQUEST
     public int nState;
 
     public MSGS2C_AUTO_UPDATE_STAR()
-        : base(6)
+        : base((byte)XUANSHANG.SC_AUTO_UPDATE_STAR)
     {
         this.nState = 0;
     }
