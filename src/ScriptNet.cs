@@ -644,7 +644,7 @@ public class MSGS2C_ASKANSWERINFO : MSGS2C_ASKANSWER
     public List<AnswerInfo> answers = new List<AnswerInfo>();
 
     public MSGS2C_ASKANSWERINFO()
-        : base(1)
+        : base((byte)QuestionActivity.SC_questionInfo)
     {
         this.cid = 0;
         this.flag = 0;
@@ -748,7 +748,7 @@ public class MSGS2C_ASKANSWERRESULT : MSGS2C_ASKANSWER
     public uint totalexp;
 
     public MSGS2C_ASKANSWERRESULT()
-        : base(2)
+        : base((byte)QuestionActivity.SC_rightanswerInfo)
     {
         this.cid = 0;
         this.chooseindex = 0;
