@@ -10,7 +10,7 @@ public class MSGS2C_NEWROLEQUEST : MSGLOGIC2C
     public byte msgtype;
 
     public MSGS2C_NEWROLEQUEST()
-        : base((byte)23)
+        : base((byte)EMGametoScenecmd.enumGC_QUEST)
     {
 
     }
