@@ -838,19 +838,19 @@ public class UIMailPanel : MonoBehaviour
         MSGS2C_MAILRECORD fiFile = MySerializer.Deserialize<MSGS2C_MAILRECORD>(cmd.body);
         switch (fiFile.Param)
         {
-            case 1:
+            case (byte)MAILProcessID.MAIL_LIST:
                 OnEmailList(cmd);
                 break;
-            case 2:
+            case (byte)MAILProcessID.MAIL_ADD:
                 OnAddEmail(cmd);
                 break;
-            case 3:
+            case (byte)MAILProcessID.MAIL_CONTENT:
                 OnGetEmailInfo(cmd);
                 break;
-            case 4:
+            case (byte)MAILProcessID.MAIL_DEL:
                 OnDeletEmail(cmd);
                 break;
-            case 5:
+            case (byte)MAILProcessID.MAIL_GET_ACCESSORY:
                 OnResultGet(cmd);
                 break;
             case 6:
