@@ -116,10 +116,10 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
 				MSGS2C_VIEW msgs = MySerializer.Deserialize<MSGS2C_VIEW> (cmd.body);
 
 				switch (msgs.msgtype) {
-				case 3:
+				case (byte)S2CMsg.S2C_PLAYFREQUENCY:
 						OnShock (cmd);
 						break;
-				case 1:
+				case (byte)S2CMsg.S2C_PLAYVIEW:
 						OnPlayVideo (cmd);
 						break;
 				}	
@@ -264,13 +264,13 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
 				MSGS2C_TARGET_INFO msgs = MySerializer.Deserialize<MSGS2C_TARGET_INFO> (cmd.body);
 
 				switch (msgs.msgtype) {
-				case 1:
+				case (byte)LOGICCMDID.C_VIEWPLAYER:
 						OnOtherPlayerInfo (cmd);
 						break;
-				case 2:
+				case (byte)LOGICCMDID.C_VIEWFIGHTPOWER:
 						OnUpPowerValue (cmd);
 						break;
-				case 3:
+				case (byte)LOGICCMDID.C_VIEWALLFIGHTPOWER:
 						OnUpTotalPower (cmd);
 						break;
 				case 5:
