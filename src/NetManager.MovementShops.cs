@@ -448,7 +448,7 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
             case MSGPARAM.BASEMSG_BUFF_DEL:
                 OnBuffDel(cmd);
                 break;
-            case 85:
+            case (byte)STOCGID.BUFFTIMEOUT:
                 break;
             case MSGPARAM.BASEMSG_EARUP_SYNC:
                 OnEarupPacket(cmd);
@@ -532,7 +532,7 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
             case MSGPARAM.BASEMSG_NOTIFY:
                 OnNotify(cmd);
                 break;
-            case 173:
+            case (byte)STOCGID.NEWCHAT:
                 OnTalk(cmd);
                 break;
             case MSGPARAM.BASEMSG_POSTEFFECT:
