@@ -31,19 +31,19 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
         MSGS2C_MSERVERARENA rMsg = MySerializer.Deserialize<MSGS2C_MSERVERARENA>(cmd.body);
         switch (rMsg.msgtype)
         {
-            case 1:
+            case (byte)MServerArenaType.s2c_honorscore:
                 {
                     MSGS2C_MSERVERARENA_HONORSCORE hsMsg = MySerializer.Deserialize<MSGS2C_MSERVERARENA_HONORSCORE>(cmd.body);
                     MyKFBattleFieldInfo.UpdateHonourValue(hsMsg);
                 }
                 break;
-            case 3:
+            case (byte)MServerArenaType.s2c_top3:
                 UpdateTop3DataInfo(cmd);
                 break;
-            case 10:
+            case (byte)MServerArenaType.s2c_daytargetinfo:
                 SetZcQuest(cmd);
                 break;
-            case 4:
+            case (byte)MServerArenaType.s2c_buycount:
                 {
                     if (UIManager.Instance.HasThisUI(UI_ID_NAME.UIKFBattleField))
                     {
@@ -51,13 +51,13 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
                     }
                 }
                 break;
-            case 13:
+            case (byte)MServerArenaType.s2c_honortarget_list:
                 {
                     var msgIP = MySerializer.Deserialize<MSGS2C_MSERVERARENA_HONORREWARD_LIST>(cmd.body);
                     MyKFBattleFieldInfo.UpdateHonourList(msgIP);
                 }
                 break;
-            case 14:
+            case (byte)MServerArenaType.s2c_gethonorreward:
                 {
                     var msgGCR = MySerializer.Deserialize<MSGS2C_MSERVERARENA_GETHONORREWARD>(cmd.body);
                     // Honour entries are added only while the battlefield screen is open. A reward
@@ -68,7 +68,7 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
                     }
                 }
                 break;
-            case 5:
+            case (byte)MServerArenaType.s2c_matchresult:
                 {
                     var msgMri = MySerializer.Deserialize<MSGS2C_MSERVERARENA_MATCHRESULT>(cmd.body);
                     MyKFBattleFieldInfo.CurrMatchInfo = msgMri;
@@ -78,7 +78,7 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
                     }
                 }
                 break;
-            case 17:
+            case (byte)MServerArenaType.s2c_endmatch:
                 {
                     // 0 and 1, set by types 17 and 19, are the only rank-match states assigned
                     // here. The open battlefield screen is flagged to redraw with the new state.
@@ -89,7 +89,7 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
                     }
                 }
                 break;
-            case 6:
+            case (byte)MServerArenaType.s2c_sufferinfo:
                 {
                     var msgSfI = MySerializer.Deserialize<MSGS2C_MSERVERARENA_SUFFERINFO>(cmd.body);
                     MyKFBattleFieldInfo.ArenaSufferInfo = msgSfI;
@@ -99,13 +99,13 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
                     }
                 }
                 break;
-            case 7:
+            case (byte)MServerArenaType.s2c_fightctrl:
                 {
                     var msgSfI = MySerializer.Deserialize<MSGS2C_MSERVERARENA_FIGHTCTRL>(cmd.body);
                     MyKFBattleFieldInfo.UpdataCurrMatchNum(msgSfI);
                 }
                 break;
-            case 9:
+            case (byte)MServerArenaType.s2c_totalresult:
                 {
                     var msgMri = MySerializer.Deserialize<MSGS2C_MSERVERARENA_TOTALRESULT>(cmd.body);
                     MyKFBattleFieldInfo.CurrResult = msgMri;
@@ -118,7 +118,7 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
                     UIManager.Instance.Open(UI_ID_NAME.UIKfBattleFResult);
                 }
                 break;
-            case 8:
+            case (byte)MServerArenaType.s2c_roundresult:
                 {
                     var msgSfI = MySerializer.Deserialize<MSGS2C_MSERVERARENA_ROUNDRESULT>(cmd.body);
                     MyKFBattleFieldInfo.CurrRound = msgSfI;
@@ -132,7 +132,7 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
                     UIManager.Instance.Open(UI_ID_NAME.UIKfBattleFRound);
                 }
                 break;
-            case 15:
+            case (byte)MServerArenaType.s2c_worldtop100_list:
                 {
                     var msgSfI = MySerializer.Deserialize<MSGS2C_MSERVERARENA_WORLDTOP100_LIST>(cmd.body);
                     UIKfbf_MRT.topMSG = msgSfI;
@@ -142,30 +142,30 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
                     }
                 }
                 break;
-            case 2:
+            case (byte)MServerArenaType.s2c_wininfo:
                 {
                     MSGS2C_MSERVERARENA_WININFO mrMsg = MySerializer.Deserialize<MSGS2C_MSERVERARENA_WININFO>(cmd.body);
                     MyKFBattleFieldInfo.UpdateFightInfo(mrMsg);
                 }
                 break;
-            case 11:
+            case (byte)MServerArenaType.s2c_dtarget_reward:
                 {
                     MSGS2C_MSERVERARENA_DAYTARGET_REWARD mrMsg = MySerializer.Deserialize<MSGS2C_MSERVERARENA_DAYTARGET_REWARD>(cmd.body);
                     UIKfZcQuest.UpdateValue(mrMsg);
                 }
                 break;
 
-            case 18:
+            case (byte)MServerArenaType.s2c_allseasonstate:
                 {
                     var msg = MySerializer.Deserialize<MSGS2C_MSERVERARENA_ALLSEASONSTATE>(cmd.body);
                     MyKFBattleFieldInfo.UpdateRewardInfo(msg);
                 }
                 break;
-            case 16:
+            case (byte)MServerArenaType.s2c_worldtop100_reward:
                 var msgRR = MySerializer.Deserialize<MSGS2C_MSERVERARENA_WORLDTOP100_REWARD>(cmd.body);
                 MyKFBattleFieldInfo.UpdateSeasonRewardInfo(msgRR);
                 break;
-            case 19:
+            case (byte)MServerArenaType.s2c_begin_match:
                 {
                     MyKFBattleFieldInfo.CurrRankMatchState = 1;
                     if (UIManager.Instance.HasThisUI(UI_ID_NAME.UIKFBattleField))
@@ -174,13 +174,13 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
                     }
                 }
                 break;
-            case 20:
+            case (byte)MServerArenaType.s2c_serverisland_ranklist:
                 var evilMsg = MySerializer.Deserialize<MSGS2C_MSERVERISLAND_RANKLIST>(cmd.body);
                 // Island rank and buff data are only stored here. Screens read them when they
                 // draw.
                 KFBossRankInfo.evilMSG = evilMsg;
                 break;
-            case 21:
+            case (byte)MServerArenaType.s2c_serverisland_expbuff:
                 var buffMsg = MySerializer.Deserialize<MSGS2C_MSERVERISLAND_EXPBUFF>(cmd.body);
                 KFBossRankInfo.buffAddMSG = buffMsg;
                 break;
@@ -211,7 +211,7 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
         // message type.
         switch (rMsg.msgtype)
         {
-            case 1:
+            case (byte)ORNAMENTType.s2c_upgrade:
                 PeiShiGoodUpdate(cmd);
                 break;
             case 2:
@@ -405,7 +405,7 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
                     RideLevelUpNew(cmd);
                 }
                 break;
-            case 4:
+            case (byte)STOCGID.FEED_SOUL:
                 {
                     RideSoulUse(cmd);
                 }
@@ -415,12 +415,12 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
                     ChangeRideUse(cmd);
                 }
                 break;
-            case 5:
+            case (byte)STOCGID.ACTIVE_SKIN:
                 {
                     UnLockRideIllusion(cmd);
                 }
                 break;
-            case 6:
+            case (byte)STOCGID.LEVELUP_SKIN:
                 {
                     RideIllusionUp(cmd);
                 }
@@ -596,12 +596,12 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
         var rMsg = MySerializer.Deserialize<MSGS2C_TREASURE>(cmd.body);
         switch (rMsg.msgtype)
         {
-            case 1:
+            case (byte)TreasureConst.S2C_TREASURE_LIST:
                 {
                     OnRefreshAllTreasures(cmd);
                 }
                 break;
-            case 2:
+            case (byte)TreasureConst.S2C_REWARDSTATE:
                 {
                     if (UIManager.Instance.HasThisUI(UI_ID_NAME.UIAncientTreasures))
                     {
@@ -609,7 +609,7 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
                     }
                 }
                 break;
-            case 3:
+            case (byte)TreasureConst.S2C_CURRENTPOS:
                 {
                     OnChangeTreasuresQ(cmd);
                 }
@@ -666,7 +666,7 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
         var rMsg = MySerializer.Deserialize<MSGS2C_MINE>(cmd.body);
         switch (rMsg.msgtype)
         {
-            case 1:
+            case (byte)MINEType.s2c_All:
                 {
                     OnMineAllInfo(cmd);
                     // Types 1, 2 and 4 recheck the mining red tip after the data changes. Types 3
@@ -674,24 +674,24 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
                     UIThesaurus.ChechRedTip();
                 }
                 break;
-            case 2:
+            case (byte)MINEType.s2c_Var:
                 {
                     OnMineRefresh(cmd);
                     UIThesaurus.ChechRedTip();
                 }
                 break;
-            case 3:
+            case (byte)MINEType.s2c_Stage_Reach:
                 {
                     OnMineStageReach(cmd);
                 }
                 break;
-            case 4:
+            case (byte)MINEType.s2c_Reward:
                 {
                     OnMineReward(cmd);
                     UIThesaurus.ChechRedTip();
                 }
                 break;
-            case 5:
+            case (byte)MINEType.s2c_Clear:
                 {
                     OnMineClear(cmd);
                 }
