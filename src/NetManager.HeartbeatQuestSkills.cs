@@ -887,7 +887,7 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
         MSGS2C_INLAY m = MySerializer.Deserialize<MSGS2C_INLAY>(cmd.body);
         switch (m.msgtype)
         {
-            case 1:
+            case GameConst.MSGTYPE_ASTGEM_INLAY:
                 OnInlayResult(cmd);
                 break;
         }
