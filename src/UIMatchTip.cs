@@ -62,7 +62,7 @@ public class UIMatchTip : UIWindow
         MSGS2C_MATCHROOM data = MySerializer.Deserialize<MSGS2C_MATCHROOM>(info.body);
         switch(data.msgtype)
         {
-            case 1:
+            case MSGS2C_MATCHROOM.CDKP_MATCHROOM_INVITE:
                 // Invites are shown only in the main city, family and uncharted scenes; elsewhere
                 // the popup is closed.
                 if(SceneManager.CurServerSceneType == ServerSceneType.MisType_MainCity || SceneManager.CurServerSceneType ==  ServerSceneType.REGIONAI_TYPE_FAMILY ||SceneManager.CurServerSceneType ==   ServerSceneType.REGIONAI_TYPE_UNCHARTED)
@@ -81,7 +81,7 @@ public class UIMatchTip : UIWindow
                     Hide();
                 }
                 return;
-            case 2:
+            case MSGS2C_MATCHROOM.CDKP_MATCHROOM_ENTER:
                 {
                     MSGS2C_MATCHROOM_ENTER_SYN msg = MySerializer.Deserialize<MSGS2C_MATCHROOM_ENTER_SYN>(info.body);
                     curShow = MatchMessageType.UIMATCHROOM_ENTER_SYN;
@@ -92,7 +92,7 @@ public class UIMatchTip : UIWindow
                     showMessageTip(curShow);
                 }
                 return;
-            case 3:
+            case MSGS2C_MATCHROOM.CDKP_MATCHROOM_ENTER_FAIL:
                 {
                     MSGS2C_MATCHROOM_FAIL msg = MySerializer.Deserialize<MSGS2C_MATCHROOM_FAIL>(info.body);
                     curShow = MatchMessageType.UIMATCHROOM_FAIL;
@@ -110,7 +110,7 @@ public class UIMatchTip : UIWindow
                     showMessageTip(curShow);
                 }
                 return;
-            case 5:
+            case MSGS2C_MATCHROOM.CDKP_MATCHROOM_ENTER_ONE:
                 {
                     // Solo-entry offer: matching state is cleared the same way as on failure, but
                     // the room index is kept so the answer can be sent back.
