@@ -123,12 +123,12 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
         MSGS2C_MALL msgMx = MySerializer.Deserialize<MSGS2C_MALL>(cmd.body);
         switch (msgMx.msgtype)
         {
-            case 1:
+            case (byte)MALLResID.MALL_OPEN:
                 {
                     OnOpenMall(cmd);
                     break;
                 }
-            case 2:
+            case (byte)MALLResID.MALL_BUY:
                 {
                     OnMallBuyResult(cmd);
                     break;
