@@ -13,18 +13,18 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
         MSGS2C_ROOMSTATIS msg = MySerializer.Deserialize<MSGS2C_ROOMSTATIS>(cmd.body);
         switch (msg.msgtype)
         {
-            case 1:
+            case (byte)OPERATEENUM.DETAIL:
                 OnShowDuplicateR(cmd);
                 break;
-            case 2:
+            case (byte)OPERATEENUM.REWARD:
                 OnShowAllRewards(cmd);
                 break;
-            case 3:
+            case (byte)OPERATEENUM.SELECT:
                 {
                     ShowOneCardMsg(cmd);
                     break;
                 }
-            case 4:
+            case (byte)OPERATEENUM.BLOOD_DROPSTAT:
                 {
                     MSGS2C_BLOOD_DROPSTAT menuR = MySerializer.Deserialize<MSGS2C_BLOOD_DROPSTAT>(cmd.body);
                     UnitySingleton<DataManager>.Instance.UpdataBloodDrop(menuR);
@@ -157,7 +157,7 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
         MSGS2C_SYSSETTING cmd = MySerializer.Deserialize<MSGS2C_SYSSETTING>(info.body);
         switch (cmd.msgtype)
         {
-            case 1:
+            case (byte)SystemSettingConst.S2CMSG_SYSSETTING_ESCAPE:
                 MSGS2C_SYSSETTING_ESCAPE cmd1 = MySerializer.Deserialize<MSGS2C_SYSSETTING_ESCAPE>(info.body);
                 LocalSetting.SysSetting.lastSettingTime = cmd1.nLeftsysEscapeTime;
                 break;
@@ -175,16 +175,16 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
         MSGS2C_MATCHROOM msg = MySerializer.Deserialize<MSGS2C_MATCHROOM>(info.body);
         switch (msg.msgtype)
         {
-            case 6:
+            case MSGS2C_MATCHROOM.CDKP_MATCHROOM_ENTERCHECK:
                 UpdateEnterCheck(info);
                 break;
-            case 7:
+            case MSGS2C_MATCHROOM.CDKP_MATCHROOM_SYNC:
                 UpdateMatchTime(info);
                 break;
-            case 8:
+            case MSGS2C_MATCHROOM.CDKP_MATCHROOM_END:
                 MatchEnd(info);
                 break;
-            case 5:
+            case MSGS2C_MATCHROOM.CDKP_MATCHROOM_ENTER_ONE:
                 AloneIntoRoom(info);
                 break;
             default:
