@@ -124,16 +124,16 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
 
         switch (Msg.msgtype)
         {
-            case 1:
+            case MSGS2C_BUILDING.CDKP_BUILDING_MOUNT:
                 OnGoOnBuild(cmd);
                 break;
-            case 2:
+            case MSGS2C_BUILDING.CDKP_BUILDING_DISMOUNT:
                 OnGoDownBuild(cmd);
                 break;
-            case 3:
+            case MSGS2C_BUILDING.CDKP_BUILDING_USESKILL:
                 OnPlayBuildingSkill(cmd);
                 break;
-            case 4:
+            case MSGS2C_BUILDING.CDKP_BUILDING_USESTATECHANGE:
                 OnBuildStateChange(cmd);
                 break;
             case 5: //建筑物属性变更消息
@@ -277,19 +277,19 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
         // msgtype is ignored.
         switch (MsgInfo.msgtype)
         {
-            case 1://获取伤害排行榜
+            case (byte)FVEType.s2c_rankinfo://获取伤害排行榜
                 OnTBossRankMsg(cmd);
                 break;
-            case 2: //获取房间伤害排名榜
+            case (byte)FVEType.s2c_roomplayerrank: //获取房间伤害排名榜
                 OnTBossRoomScore(cmd);
                 break;
-            case 3://生成伤害积分
+            case (byte)FVEType.s2c_score://生成伤害积分
                 OnUpdataTradeBossSocre(cmd);
                 break;
-            case 4://通关
+            case (byte)FVEType.s2c_fightresult://通关
                 OnTradeBossEnd(cmd);
                 break;
-            case 5:
+            case (byte)FVEType.s2c_getrewardresult:
                 OnUpdateTBossReward(cmd);
                 break;
         }
@@ -354,34 +354,34 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
 
         switch (MsgInfo.msgtype)
         {
-            case 1:
+            case (byte)LEAGUE_WARType.s2c_screen:
                 UnitySingleton<TradeManager>.Instance.UpdateTradeLWInfoList(MySerializer.Deserialize<MSGS2C_LEAGUE_WAR_SCREEN>(cmd.body));//第一次进入联盟战场，派发联盟基本属性
                 break;
-            case 2:
+            case (byte)LEAGUE_WARType.s2c_Operate:
                 UnitySingleton<TradeManager>.Instance.UpdataIntDataKFList(MySerializer.Deserialize<MSGS2C_LEAGUE_WAR_OPERATE_LIST>(cmd.body));//联盟成员其他属性联
                 break;
-            case 3:
+            case (byte)LEAGUE_WARType.s2c_SynList:
                 UnitySingleton<TradeManager>.Instance.GetIntDataKFList(MySerializer.Deserialize<MSGS2C_LEAGUE_WAR_SYN_LIST>(cmd.body));//派发所有联盟成员属性
                 break;
-            case 5:
+            case (byte)LEAGUE_WARType.s2c_MessageOperate:
                 UnitySingleton<TradeManager>.Instance.UpdataIntDataKFMessageList(MySerializer.Deserialize<MSGS2C_LEAGUE_WAR_MESSAGE_OPERATE>(cmd.body));//联盟成员其他属性联
                 break;
-            case 6:
+            case (byte)LEAGUE_WARType.s2c_SynMessage:
                 UnitySingleton<TradeManager>.Instance.GetIntDataKFMessageList(MySerializer.Deserialize<MSGS2C_LEAGUE_WAR_SYN_MESSAGE>(cmd.body));//派发所有联盟成员属性
                 break;
-            case 7:
+            case (byte)LEAGUE_WARType.s2c_UpdateList:
                 UnitySingleton<TradeManager>.Instance.UpdateTradeInfoListValue(MySerializer.Deserialize<MSGS2C_LEAGUE_WAR_UPDATE>(cmd.body));//玩家属性变更
                 break;
-            case 8:
+            case (byte)LEAGUE_WARType.s2c_FightList:
                 UnitySingleton<TradeManager>.Instance.UpDateKFWarPlayerAttackFlag(MySerializer.Deserialize<MSGS2C_LEAGUE_WAR_FIGHT_ATTACK>(cmd.body));//玩家对世界boss攻击变成允许,
                 break;
-            case 9:
+            case (byte)LEAGUE_WARType.s2c_KillRank:
                 UnitySingleton<TradeManager>.Instance.UpDateTradeLeagueSkillRankList(MySerializer.Deserialize<MSGS2C_LEAGUE_WAR_KILL_RANK>(cmd.body));
                 break;
-            case 10:
+            case (byte)LEAGUE_WARType.s2c_StateNpc:
                 UnitySingleton<TradeManager>.Instance.UpdateTradeLeagueNpcState(MySerializer.Deserialize<MSGS2C_LEAGUE_WAR_NPC_STATE>(cmd.body));//NPC状态改变
                 break;
-            case 11:
+            case (byte)LEAGUE_WARType.s2c_UseSkill:
                 // The cooldown time is taken from the league skill's CoolTime as a float. For
                 // example, a CoolTime of 30 gives 30.0f. The item is then told to restart its
                 // cooldown and redraw the use count.
@@ -390,13 +390,13 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
                 Item_KFSkill.bCoolDown = false;
                 Item_KFSkill.bRefrshNum = true;
                 break;
-            case 12:
+            case (byte)LEAGUE_WARType.s2c_Time:
                 UnitySingleton<TradeManager>.Instance.nSkillNowUseCount = MySerializer.Deserialize<MSGS2C_LEAGUE_WAR_SKILL_USE_COUNT>(cmd.body).nNowUseCount;
                 break;
-            case 13:
+            case (byte)LEAGUE_WARType.s2c_copyroomresult:
                 OnShowLeagueWarResult(cmd);
                 break;
-            case 14:
+            case (byte)LEAGUE_WARType.s2c_WaitTime:
                 // The countdown is always stored. The quest tip is flagged only when the right
                 // panel is open.
                 UIKFTWQuest.CountDownTime = MySerializer.Deserialize<MSGS2C_LEAGUE_WAR_WAIT_TIME>(cmd.body).nTime;
