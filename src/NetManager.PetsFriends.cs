@@ -478,55 +478,55 @@ public partial class NetManager : UnitySingleton<NetManager>,IManager
         // than relation lists. Any value not listed is ignored.
         switch (msg.Param)
         {
-            case 1:             //好友申请
+            case (byte)NRELATIONENUM.ADDFORWARD:             //好友申请
                 AddFriendRequest(cmd);
                 break;
-            case 2:               //回应好友申请的返回
+            case (byte)NRELATIONENUM.ADD:               //回应好友申请的返回
                 AddOneSocail(cmd);
                 break;
-            case 3:
+            case (byte)NRELATIONENUM.REMOVE:
                 DelOnSocial(cmd);
                 break;
-            case 4:
+            case (byte)NRELATIONENUM.RECOMMENDLIST:
                 ShowCommendMsg(cmd);
                 break;
-            case 5:
+            case (byte)NRELATIONENUM.HELLO:
                 FriendSayHello(cmd);
                 break;
-            case 7:
+            case (byte)NRELATIONENUM.LIST:
                 OnReciveSocialList(cmd);
                 break;
-            case 9:
+            case (byte)NRELATIONENUM.APPLYREMOVE:
                 RemoveFriendCensor(cmd);
                 break;
-            case 6:
+            case (byte)NRELATIONENUM.APPLYALLOWED:
                 _OnSetFriendNeedCensor(cmd);
                 break;
-            case 8:
+            case (byte)NRELATIONENUM.UPDATE:
                 OnUpdateFriendInfo(cmd);
                 break;
-            case 10:
+            case (byte)NRELATIONENUM.SEARCH:
                 OnSearchOneFriend(cmd);
                 break;
-            case 11:
+            case (byte)NRELATIONENUM.INVITEVALUPDATE:
                 OnUpdateInvitationValue(cmd);
                 break;
-            case 14:
+            case (byte)NRELATIONENUM.INVITEREWARD:
                 OnUpdateInvitationReward(cmd);
                 break;
-            case 12:
+            case (byte)NRELATIONENUM.INVITEINFO:
                 OnInvitationInfo(cmd);
                 break;
-            case 13:
+            case (byte)NRELATIONENUM.BEINVITEREWARD:
                 OnInvitationCode(cmd);
                 break;
-            case 20:
+            case (byte)NRELATIONENUM.FACEBOOK_INVITELIST:
                 OnInviteFaceBookFriend(cmd);
                 break;
-            case 21:
+            case (byte)NRELATIONENUM.FACEBOOK_INVITEREWARD:
                 OnInviteFaceBookFReturn(cmd);
                 break;
-            case 23:
+            case (byte)NRELATIONENUM.IDPLAY_BINDRESULT:
                 // Binding is confirmed here without reading a payload. The state is set to 1 and
                 // the screens are flagged. The welfare red tip is reset only while that screen
                 // exists.
@@ -538,10 +538,10 @@ public partial class NetManager : UnitySingleton<NetManager>,IManager
                 }
                 UnitySingleton<UIManager>.Instance.ShowAllUIRedTip();
                 break;
-            case 24:
+            case (byte)NRELATIONENUM.INTIMACY:
                 OnIntimacy(cmd);
                 break;
-            case 25:
+            case (byte)NRELATIONENUM.UPDATE_INTIMACY:
                 OnUpdateIntimacy(cmd);
                 break;
         }
