@@ -15,28 +15,28 @@ public partial class NetManager : UnitySingleton<NetManager>,IManager
         MSGS2C_LEADERWAR leaderwarMsg = MySerializer.Deserialize<MSGS2C_LEADERWAR>(cmd.body);
         switch (leaderwarMsg.msgtype)
         {
-            case 1://返回战斗状态
+            case MSGS2C_LEADERWAR.CDKP_LEADERWAR_STATINFO://返回战斗状态
                 OnWorldBossResult(cmd);
                 break;
-            case 2://刷新伤害血量信息
+            case MSGS2C_LEADERWAR.CDKP_LEADERWAR_HURTINFO://刷新伤害血量信息
                 OnUpdateWorldBossHurt(cmd);
                 break;
-            case 3://进入世界boss
+            case MSGS2C_LEADERWAR.CDKP_LEADERWAR_ENTERREGION://进入世界boss
                 OnPlayerEnterWorldBoss(cmd);
                 break;
-            case 4:
+            case MSGS2C_LEADERWAR.CDKP_SETINTREST:
                 OnBossGZMsg(cmd);
                 break;
-            case 5:
+            case MSGS2C_LEADERWAR.CDKP_BOSS_REFRESH:
                 OnBoss5Min(cmd);
                 break;
-            case 6:
+            case MSGS2C_LEADERWAR.CDKP_BOSS_STATUS:
                 OnUpdataBossInfo(cmd);
                 break;
-            case 7:
+            case MSGS2C_LEADERWAR.CDKP_BOSS_DEATHLOG:
                 OnBossKillLogMsg(cmd);
                 break;
-            case 8:
+            case MSGS2C_LEADERWAR.CDKP_BOSS_DROPLOG:
                 OnBossDropLogMsg(cmd);
                 break;
         }
@@ -417,19 +417,19 @@ public partial class NetManager : UnitySingleton<NetManager>,IManager
         MSGS2C_THOUSAND thousandMsg = MySerializer.Deserialize<MSGS2C_THOUSAND>(cmd.body);
         switch (thousandMsg.msgtype)
         {
-            case 1://结束
+            case MSGS2C_THOUSAND.CDKP_S2C_FIGHTRESULT://结束
                 OnThousandEnd(cmd);
                 break;
-            case 2://闯关开始
+            case MSGS2C_THOUSAND.CDKP_S2C_NEXTLAYER://闯关开始
                 OnStartThousand(cmd);
                 break;
-            case 3://重置层数
+            case MSGS2C_THOUSAND.CDKP_S2C_RESET_RESULT://重置层数
                 OnThousandResetMsg(cmd);
                 break;
-            case 4://扫荡时间
+            case MSGS2C_THOUSAND.CDKP_S2C_RAIDS_RETURN://扫荡时间
                 OnThousandSDTime(cmd);
                 break;
-            case 5://领取奖励
+            case MSGS2C_THOUSAND.CDKP_S2C_RAIDS_REWARDRESULT://领取奖励
                 OnThousandSDMsg(cmd);
                 break;
         }
