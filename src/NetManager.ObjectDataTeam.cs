@@ -447,49 +447,49 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
 		// the end.
 		switch (mSGS2C_TEAM.byType)
 		{
-		case 12:
+		case (byte)TalkCmdID.Cmd_TeamRecPublic:
 			this.UpdateTeamMatchInfo(cmd);
 			break;
-		case 3:
+		case (byte)TalkCmdID.Cmd_QryTeamRecList:
 			this.OnRecommendList(cmd);
 			break;
-		case 4:
+		case (byte)TalkCmdID.Cmd_QesteTifAgreedOnTp:
 			this.OnTeamInvit(cmd);
 			break;
-		case 6:
+		case (byte)TalkCmdID.Cmd_AddTeamMember:
 			this.OnTeamMember(cmd);
 			break;
-		case 7:
+		case (byte)TalkCmdID.Cmd_AddTeamMemberList:
 			this.OnTeamMemberList(cmd);
 			break;
-		case 11:
+		case (byte)TalkCmdID.Cmd_UpdateTeamMemberInfo:
 			this.UpdateTeamMember(cmd);
 			break;
-		case 1:
+		case (byte)TalkCmdID.Cmd_UsrOnline:
 			this.TeamMemberUpLine(cmd);
 			break;
-		case 2:
+		case (byte)TalkCmdID.Cmd_UsrOffline:
 			this.TeamMemberOffLine(cmd);
 			break;
-		case 10:
+		case (byte)TalkCmdID.Cmd_ChangeTeamLeader:
 			this.ChangeTeamLeader(cmd);
 			break;
-		case 8:
+		case (byte)TalkCmdID.Cmd_DeleteTeamMember:
 			this.TeamMemberOut(cmd);
 			break;
-		case 9:
+		case (byte)TalkCmdID.Cmd_DeleteTeam:
 			this.teamDestroy();
 			break;
-		case 5:
+		case (byte)TalkCmdID.Cmd_QesteTifAgreedLetMeIn:
 			this.QuestTem(cmd);
 			break;
-		case 13:
+		case (byte)TalkCmdID.Cmd_UpdateAutoAgreeJoin:
 			this.OnSetApplyKey(cmd);
 			break;
-		case 14:
+		case (byte)TalkCmdID.Cmd_UpdateTargetInfo:
 			this.OnUpdataTargetInfo(cmd);
 			break;
-		case 15:
+		case (byte)TalkCmdID.Cmd_ChangeOnlineType:
 			this.OnUpdatePlayerOnline(cmd);
 			break;
 		}
