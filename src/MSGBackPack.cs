@@ -7,7 +7,7 @@ public class MSGS2C_BACKPACK : MSGLOGIC2C
     public byte msgtype;
 
     public MSGS2C_BACKPACK(byte type)
-        : base((byte)54)
+        : base((byte)EMGametoScenecmd.enumGC_PACKEG)
     {
         msgtype = type;
     }

@@ -18,7 +18,7 @@ public class MSGS2C_BUILDING : MSGLOGIC2C
     }
 
     public MSGS2C_BUILDING(byte type)
-        : base((byte)20)
+        : base((byte)EMGametoScenecmd.enumGC_SYS)
     {
         msgtype = type;
     }

@@ -1681,7 +1681,7 @@ public class MSGS2C_NEWFVF : MSGLOGIC2C
 	}
 
 	public MSGS2C_NEWFVF(byte type)
-		: base(111)
+		: base((byte)EMGametoScenecmd.enumNEW_FVF)
 	{
 		msgtype = type;
 	}

@@ -7,7 +7,7 @@ public class MSGS2C_AUCTION : MSGLOGIC2C
 	{
 	}
 
-	public MSGS2C_AUCTION(byte type) : base(26)
+	public MSGS2C_AUCTION(byte type) : base((byte)EMGametoScenecmd.enumAUCTION)
 	{
 		msgtype = type;
 	}

@@ -7,7 +7,7 @@ public class MSGS2C_BEGINACT : MSGLOGIC2C
 	{
 	}
 
-	public MSGS2C_BEGINACT(byte type) : base(118)
+	public MSGS2C_BEGINACT(byte type) : base((byte)EMGametoScenecmd.enumBEGINPARTY_MSG)
 	{
 		msgtype = type;
 	}

@@ -13,7 +13,7 @@ public class MSGS2C_CAMPBATTLE : MSGLOGIC2C
 	{
 	}
 
-	public MSGS2C_CAMPBATTLE(byte type) : base(75)
+	public MSGS2C_CAMPBATTLE(byte type) : base((byte)EMGametoScenecmd.enumFIGHTINFO)
 	{
 		this.msgtype = type;
 	}

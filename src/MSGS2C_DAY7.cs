@@ -7,7 +7,7 @@ public class MSGS2C_DAY7 : MSGLOGIC2C
 	{
 	}
 
-	public MSGS2C_DAY7(byte type) : base(108)
+	public MSGS2C_DAY7(byte type) : base((byte)EMGametoScenecmd.enumHYPERACTIVITY)
 	{
 		msgtype = type;
 	}

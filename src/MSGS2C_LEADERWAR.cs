@@ -26,7 +26,7 @@ public class MSGS2C_LEADERWAR : MSGLOGIC2C
     }
 
     public MSGS2C_LEADERWAR(byte type)
-        : base((byte)100)
+        : base((byte)EMGametoScenecmd.enumMSG_WBOSS)
     {
         msgtype = type;
     }

@@ -72,7 +72,7 @@ public class MSGS2C_NEWPET : MSGLOGIC2C
 	{
 	}
 
-	public MSGS2C_NEWPET(byte utype) : base(85)
+	public MSGS2C_NEWPET(byte utype) : base((byte)EMGametoScenecmd.enumPET_MSG)
 	{
 		PET_MSGTYPE = utype;
 	}
@@ -346,7 +346,7 @@ public class MSGS2C_BATTLE : MSGLOGIC2C
 	/// <summary>
 	/// Outer type 86; msgtype selects the subtype. Subtype 6 is not used by any class here.
 	/// </summary>
-	public MSGS2C_BATTLE(byte type) : base(86)
+	public MSGS2C_BATTLE(byte type) : base((byte)EMGametoScenecmd.enumQuickBattleMsg)
 	{
 		msgtype = type;
 	}
@@ -788,7 +788,7 @@ public class MSGS2C_SIGN : MSGLOGIC2C
 	{
 	}
 
-	public MSGS2C_SIGN(byte type) : base(49)
+	public MSGS2C_SIGN(byte type) : base((byte)EMGametoScenecmd.enumMONTHSIGN_MSG)
 	{
 		msgtype = type;
 	}
@@ -989,7 +989,7 @@ public class MSGS2C_MC : MSGLOGIC2C
 	{
 	}
 
-	public MSGS2C_MC(byte type) : base(103)
+	public MSGS2C_MC(byte type) : base((byte)EMGametoScenecmd.enumMSG_LEVEL_REFARE)
 	{
 		msgtype = type;
 	}

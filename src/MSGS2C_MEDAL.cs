@@ -7,7 +7,7 @@ public class MSGS2C_MEDAL : MSGLOGIC2C
 	{
 	}
 
-	public MSGS2C_MEDAL(byte type) : base(110)
+	public MSGS2C_MEDAL(byte type) : base((byte)EMGametoScenecmd.enumMEDAL)
 	{
 		msgtype = type;
 	}

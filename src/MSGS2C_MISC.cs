@@ -10,7 +10,7 @@ public class MSGS2C_MISC : MSGLOGIC2C
 	{
 	}
 
-	public MSGS2C_MISC(byte type) : base(77)
+	public MSGS2C_MISC(byte type) : base((byte)EMGametoScenecmd.enumGC_OPERATE_TOOLS)
 	{
 		this.msgtype = type;
 	}

@@ -26,7 +26,7 @@ public class MSGS2C_MATCHROOM : MSGLOGIC2C
     /// <summary>
     /// Each subclass passes its CDKP value here as msgtype.
     /// </summary>
-    public MSGS2C_MATCHROOM(byte type) : base((byte)68)
+    public MSGS2C_MATCHROOM(byte type) : base((byte)EMGametoScenecmd.enumMSG_TEAMROOM)
     {
         msgtype = type;
     }

@@ -12,7 +12,7 @@ public class MSGS2C_KNIGHT : MSGLOGIC2C
     }
 
     public MSGS2C_KNIGHT(byte type)
-        : base((byte)115)
+        : base((byte)EMGametoScenecmd.enumMSG_KNIGHT)
     {
         msgtype = type;
     }

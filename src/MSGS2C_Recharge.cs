@@ -7,7 +7,7 @@ public class MSGS2C_RECHARGE : MSGLOGIC2C
 	{
 	}
 
-	public MSGS2C_RECHARGE(byte type) : base(104)
+	public MSGS2C_RECHARGE(byte type) : base((byte)EMGametoScenecmd.enumMSG_RECHARGE)
 	{
 		msgtype = type;
 	}

@@ -21,7 +21,7 @@ public class MSGS2C_THOUSAND : MSGLOGIC2C
     }
 
     public MSGS2C_THOUSAND(byte type)
-        : base((byte)99)
+        : base((byte)EMGametoScenecmd.enumMSG_Tower)
     {
         msgtype = type;
     }

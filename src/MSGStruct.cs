@@ -71,7 +71,7 @@ public class MSGS2C_ACHIEVEMENT : MSGLOGIC2C
 	/// or the reader cannot tell them apart.
 	/// </summary>
 	public MSGS2C_ACHIEVEMENT(byte type)
-		: base(78)
+		: base((byte)EMGametoScenecmd.enumACHIEVE)
 	{
 		msgtype = type;
 	}
@@ -177,7 +177,7 @@ public class MSGS2C_SOCIAL : MSGLOGIC2C
 	}
 
 	public MSGS2C_SOCIAL(byte type)
-		: base(79)
+		: base((byte)EMGametoScenecmd.enumFriendMsg)
 	{
 		msgtype = type;
 	}
@@ -207,7 +207,7 @@ public class MSGS2C_VIPMATCH : MSGLOGIC2C
 	}
 
 	public MSGS2C_VIPMATCH(byte type)
-		: base(46)
+		: base((byte)EMGametoScenecmd.enumVIPMSG)
 	{
 		msgtype = type;
 	}
@@ -265,7 +265,7 @@ public class MSGS2C_EVENTLOG : MSGLOGIC2C
 	/// does not affect decoding.
 	/// </summary>
 	public MSGS2C_EVENTLOG(byte type)
-		: base(81)
+		: base((byte)EMGametoScenecmd.enumEVENT_LOG)
 	{
 		msgtype = type;
 	}
@@ -396,7 +396,7 @@ public class MSGS2C_COPYROOM : MSGLOGIC2C
 	}
 
 	public MSGS2C_COPYROOM(byte type)
-		: base(74)
+		: base((byte)EMGametoScenecmd.enumReCopyMapMsg)
 	{
 		msgtype = type;
 	}
@@ -626,7 +626,7 @@ public class MSGS2C_SEALEXCHANGE : MSGLOGIC2C
 	}
 
 	public MSGS2C_SEALEXCHANGE(byte type)
-		: base(117)
+		: base((byte)EMGametoScenecmd.enumAUGUR_MSG)
 	{
 		msgtype = type;
 	}
@@ -652,7 +652,7 @@ public class MSGS2C_COUNTRY : MSGLOGIC2C
 	}
 
 	public MSGS2C_COUNTRY(byte type)
-		: base(21)
+		: base((byte)EMGametoScenecmd.enumCOUNTRYWAR)
 	{
 		msgtype = type;
 	}
@@ -821,7 +821,7 @@ public class MSGS2C_SUIT : MSGLOGIC2C
 	}
 
 	public MSGS2C_SUIT(byte type)
-		: base(83)
+		: base((byte)EMGametoScenecmd.enumSMELT_MSG)
 	{
 		msgtype = type;
 	}
@@ -903,7 +903,7 @@ public class MSGS2C_PRE : MSGLOGIC2C
 	public byte msgtype;
 
 	public MSGS2C_PRE(byte type)
-		: base(84)
+		: base((byte)EMGametoScenecmd.enumACCUMULATE_MSG)
 	{
 		msgtype = type;
 	}

@@ -160,7 +160,7 @@ public class MSGS2C_TANKBATTLE : MSGLOGIC2C
     /// Every tank-battle message shares main id 102 and is told apart by msgtype. Subclass
     /// constructors pass 1 for team status and 2 for resource circles.
     /// </summary>
-    public MSGS2C_TANKBATTLE(byte type) : base(102)
+    public MSGS2C_TANKBATTLE(byte type) : base((byte)EMGametoScenecmd.enumMSG_MKZDZ)
     {
         msgtype = type;
     }
@@ -233,7 +233,7 @@ public class MSGS2C_TOTEM : MSGLOGIC2C
     /// Rune and totem messages share main id 80. The subtype byte chooses between add, update,
     /// delete, position, lottery, decompose and compose.
     /// </summary>
-    public MSGS2C_TOTEM(byte type) : base(80)
+    public MSGS2C_TOTEM(byte type) : base((byte)EMGametoScenecmd.enumTOTEM_MSG)
     {
         msgtype = type;
     }
@@ -409,7 +409,7 @@ public class MSGS2C_PET : MSGLOGIC2C
     /// Pet messages share main id 2. Subtypes 1 to 8 pick the concrete class, and subtype 7 is the
     /// property update.
     /// </summary>
-    public MSGS2C_PET(byte type) : base(2)
+    public MSGS2C_PET(byte type) : base((byte)EMGametoScenecmd.stPetMessage)
     {
         msgtype = type;
     }
@@ -544,7 +544,7 @@ public class MSGS2C_SKILL : MSGLOGIC2C
     /// <summary>
     /// Skill messages share main id 53. MSGS2C_BEGINSKILL and MSGS2C_SKILLUSEN both pass subtype 1.
     /// </summary>
-    public MSGS2C_SKILL(byte type) : base(53)
+    public MSGS2C_SKILL(byte type) : base((byte)EMGametoScenecmd.enumSKILL_USE_MSG)
     {
         msgtype = type;
     }
@@ -1143,7 +1143,7 @@ public class MSGS2C_SCRIPT : MSGLOGIC2C
     /// Script messages share main id 55. Subtypes 1 to 9 select the dialog box, property change,
     /// effect, monster talk, camp change, interface open, goods tip and money property.
     /// </summary>
-    public MSGS2C_SCRIPT(byte type) : base(55)
+    public MSGS2C_SCRIPT(byte type) : base((byte)EMGametoScenecmd.enumGC_SCRIPT_MSG)
     {
         msgtype = type;
     }

@@ -29,7 +29,7 @@ public class MSGS2C_FAMILY : MSGLOGIC2C
 	/// Every family message shares main type 10; the byte each subclass passes in becomes
 	/// msgsubtype and tells them apart.
 	/// </summary>
-	public MSGS2C_FAMILY(byte utype) : base((byte)10)
+	public MSGS2C_FAMILY(byte utype) : base((byte)EMGametoScenecmd.enumGC_TRADE)
 	{
 		// Subclasses set this only through the constructor chain, so the subtype is fixed before
 		// any field is filled.
@@ -985,7 +985,7 @@ public class MSGS2C_NEWMOVE : MSGLOGIC2C
     /// <summary>
     /// Main type 4; byType carries the variant.
     /// </summary>
-    public MSGS2C_NEWMOVE(byte type) : base(4)
+    public MSGS2C_NEWMOVE(byte type) : base((byte)EMGametoScenecmd.enumGC_NEWMOVE)
 	{
 		byType = type;
 	}
@@ -1063,7 +1063,7 @@ public class MSGS2C_POLISH : MSGLOGIC2C
 	/// <summary>
 	/// Main type 116 for all polish messages; msgtype holds the variant.
 	/// </summary>
-	public MSGS2C_POLISH(byte type) : base((byte)116)
+	public MSGS2C_POLISH(byte type) : base((byte)EMGametoScenecmd.enumEQUIP_RECAST)
 	{
 		msgtype = type;
 	}
@@ -1193,7 +1193,7 @@ public class MSGS2C_NG : MSGLOGIC2C
 	/// <summary>
 	/// Main type 122 for all NG messages; msgtype holds the variant.
 	/// </summary>
-	public MSGS2C_NG(byte type) : base((byte)122)
+	public MSGS2C_NG(byte type) : base((byte)EMGametoScenecmd.enumSKILL_TALENT)
 	{
 		msgtype = type;
 	}
@@ -1252,7 +1252,7 @@ public class MSGS2C_WING : MSGLOGIC2C
     /// <summary>
     /// Main type 67 for all wing messages; msgtype holds the variant.
     /// </summary>
-    public MSGS2C_WING(byte type) : base((byte)67)
+    public MSGS2C_WING(byte type) : base((byte)EMGametoScenecmd.enumMSG_WING)
 	{
 		msgtype = type;
 	}

@@ -422,7 +422,7 @@ public class MSGS2C_REWARDQUEST : MSGLOGIC2C
     }
 
     public MSGS2C_REWARDQUEST(byte type)
-        : base(70)
+        : base((byte)EMGametoScenecmd.enumMSG_XUANSHANG)
     {
         this.msgtype = type;
     }
@@ -599,7 +599,7 @@ public class MSGS2C_ASKANSWER : MSGLOGIC2C
     }
 
     public MSGS2C_ASKANSWER(byte type)
-        : base(22)
+        : base((byte)EMGametoScenecmd.enumMSG_QUESTIONNAIRE)
     {
         this.msgtype = type;
     }
@@ -903,7 +903,7 @@ public class MSGS2C_NEWFASHION : MSGLOGIC2C
     }
 
     public MSGS2C_NEWFASHION(byte type)
-        : base(119)
+        : base((byte)EMGametoScenecmd.enumTYPE_FASHION)
     {
         this.msgtype = type;
     }
@@ -1096,7 +1096,7 @@ public class MSGS2C_REDPACKET : MSGLOGIC2C
     }
 
     public MSGS2C_REDPACKET(byte type)
-        : base(112)
+        : base((byte)EMGametoScenecmd.enumExitRedEnvelopes_MSG)
     {
         this.msgtype = type;
     }
@@ -1264,7 +1264,7 @@ public class MSGS2C_STIGMATA : MSGLOGIC2C
     }
 
     public MSGS2C_STIGMATA(byte type)
-        : base(126)
+        : base((byte)EMGametoScenecmd.enumANGELINFO_MSG)
     {
         this.msgtype = type;
     }
@@ -1392,7 +1392,7 @@ public class MSGS2C_SHENGWU : MSGLOGIC2C
     }
 
     public MSGS2C_SHENGWU(byte type)
-        : base(129)
+        : base((byte)EMGametoScenecmd.enumDRILL)
     {
         this.msgtype = type;
     }
@@ -1485,7 +1485,7 @@ public class MSGS2C_SPEC : MSGLOGIC2C
     }
 
     public MSGS2C_SPEC(byte type)
-        : base(131)
+        : base((byte)EMGametoScenecmd.enumREFINE_POINT_EXCHANGE)
     {
         this.msgtype = type;
     }

@@ -167,7 +167,7 @@ public class MSGS2C_NEWARENA : MSGLOGIC2C
     [MemberAttribute(0)]
     public byte msgtype;
 
-    public MSGS2C_NEWARENA(byte type) : base(95)
+    public MSGS2C_NEWARENA(byte type) : base((byte)EMGametoScenecmd.enumMSG_Arena)
     {
         this.msgtype = type;
     }
@@ -528,7 +528,7 @@ public class MSGS2C_PVP : MSGLOGIC2C
     [MemberAttribute(0)]
     public byte msgtype;
 
-    public MSGS2C_PVP(byte type) : base(109)
+    public MSGS2C_PVP(byte type) : base((byte)EMGametoScenecmd.enumMSG_Arena_PVP)
     {
         this.msgtype = type;
     }
@@ -986,7 +986,7 @@ public class MSGS2C_ITEMDROP : MSGLOGIC2C
     [MemberAttribute(0)]
     public byte msgtype;
 
-    public MSGS2C_ITEMDROP(byte type) : base(58)
+    public MSGS2C_ITEMDROP(byte type) : base((byte)EMGametoScenecmd.enumGC_ITEM_DROP_MSG)
     {
         this.msgtype = type;
     }
@@ -1044,7 +1044,7 @@ public class MSGS2C_MOLING : MSGLOGIC2C
     {
     }
 
-    public MSGS2C_MOLING(byte type) : base(120)
+    public MSGS2C_MOLING(byte type) : base((byte)EMGametoScenecmd.enumMASS_MSG)
     {
         this.msgtype = type;
     }
@@ -1174,7 +1174,7 @@ public class MSGS2C_MA : MSGLOGIC2C
     {
     }
 
-    public MSGS2C_MA(byte type) : base(121)
+    public MSGS2C_MA(byte type) : base((byte)EMGametoScenecmd.enumDOGZ)
     {
         this.msgtype = type;
     }
@@ -1429,7 +1429,7 @@ public class MSGS2C_UPGRADE : MSGLOGIC2C
     {
     }
 
-    public MSGS2C_UPGRADE(byte type) : base(59)
+    public MSGS2C_UPGRADE(byte type) : base((byte)EMGametoScenecmd.enumUPGRADE_MSG)
     {
         this.msgtype = type;
     }
@@ -1552,7 +1552,7 @@ public class MSGS2C_MANUFACTURE : MSGLOGIC2C
     {
     }
 
-    public MSGS2C_MANUFACTURE(byte type) : base(60)
+    public MSGS2C_MANUFACTURE(byte type) : base((byte)EMGametoScenecmd.enumFORGE_MGR_MSG)
     {
         this.msgtype = type;
     }
@@ -1588,7 +1588,7 @@ public class MSGS2C_INHERIT : MSGLOGIC2C
     {
     }
 
-    public MSGS2C_INHERIT(byte type) : base(94)
+    public MSGS2C_INHERIT(byte type) : base((byte)EMGametoScenecmd.enumINHERIT_MSG)
     {
         this.msgtype = type;
     }
@@ -1631,7 +1631,7 @@ public class MSGS2C_RIDES : MSGLOGIC2C
     {
     }
 
-    public MSGS2C_RIDES(byte type) : base(106)
+    public MSGS2C_RIDES(byte type) : base((byte)EMGametoScenecmd.enumRIDE_MSG)
     {
         this.msgtype = type;
     }

@@ -14,7 +14,7 @@ public class MSGS2C_CRYSTAL : MSGLOGIC2C
     /// <summary>
     /// 87 is the family id shared by all crystal subtypes.
     /// </summary>
-    public MSGS2C_CRYSTAL(byte type) : base(87)
+    public MSGS2C_CRYSTAL(byte type) : base((byte)EMGametoScenecmd.enumMKZMsg)
     {
         msgtype = type;
     }

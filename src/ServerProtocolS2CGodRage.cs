@@ -14,7 +14,7 @@ public class MSGS2C_GODRAGE : MSGLOGIC2C
     /// <summary>
     /// 96 is the shared family id for rage messages; the subtype byte follows.
     /// </summary>
-    public MSGS2C_GODRAGE(byte type) : base(96)
+    public MSGS2C_GODRAGE(byte type) : base((byte)EMGametoScenecmd.enumGC_ACTIVITY)
     {
 		msgtype = type;
 	}

@@ -19,7 +19,7 @@ public class MSGS2C_RETRIEVE : MSGLOGIC2C
     /// 105 is the message family shared by all retrieve subtypes; the subtype is what tells them
     /// apart.
     /// </summary>
-    public MSGS2C_RETRIEVE(byte type) : base(105)
+    public MSGS2C_RETRIEVE(byte type) : base((byte)EMGametoScenecmd.enumRETURN_SGN_REDRRESS)
     {
 		msgtype = type;
 	}

@@ -527,7 +527,7 @@ public class MSGS2C_PROPERTY : MSGLOGIC2C
 		
 	}
 
-	public MSGS2C_PROPERTY(byte type) : base(114)
+	public MSGS2C_PROPERTY(byte type) : base((byte)EMGametoScenecmd.enumPROPERTYPOINT)
 	{
 		msgtype = type;
 	}
