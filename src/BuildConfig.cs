@@ -778,7 +778,7 @@ public class OtherSetting
         {
             if (_CouponGI == 0)
             {
-                _CouponGI = GameCurrency.GetCurrencyGoodsIndex(53);
+                _CouponGI = GameCurrency.GetCurrencyGoodsIndex((int)EMoneyList.EML_COUPONS);
             }
             return _CouponGI;
         }

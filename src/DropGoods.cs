@@ -138,7 +138,7 @@ public class DropGoods : MonoBehaviour
         UILabel lb = this.transform.Find("Billboard/Label1").GetComponent<UILabel>();
         if (lb != null)
         {
-            if (gd.GoodIndex == GameCurrency.GetCurrencyGoodsIndex(51))
+            if (gd.GoodIndex == GameCurrency.GetCurrencyGoodsIndex((int)EMoneyList.EML_GOLD))
             {
                 UnitySingleton<SoundManager>.Instance.PlaySound(2019);
                 lb.text = string.Format("[9600ff]{0}+{1}[-]", gd.GetName(), num);

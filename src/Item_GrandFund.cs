@@ -70,11 +70,11 @@ public class Item_GrandFund : MonoBehaviour
         // total 500 with 200 taken shows 200/500 → 300.
         if(leftNum == 0)
         {
-            item.SetData(UnitySingleton<GoodsManager>.Instance.GetGoods(GameCurrency.GetCurrencyGoodsIndex(53)), TotalGem, false);
+            item.SetData(UnitySingleton<GoodsManager>.Instance.GetGoods(GameCurrency.GetCurrencyGoodsIndex((int)EMoneyList.EML_COUPONS)), TotalGem, false);
         }
         else
         {
-            item.SetData(UnitySingleton<GoodsManager>.Instance.GetGoods(GameCurrency.GetCurrencyGoodsIndex(53)), leftNum, false);
+            item.SetData(UnitySingleton<GoodsManager>.Instance.GetGoods(GameCurrency.GetCurrencyGoodsIndex((int)EMoneyList.EML_COUPONS)), leftNum, false);
         }
         // Not bought or level too low shows the not-claimable button only.
         if(isBuy == false || UnitySingleton<PlayerManager>.Instance.MainPlayer.byLevel < myLevel)

@@ -139,7 +139,7 @@ public class Item_KFSkill : MonoBehaviour
                 }
                 else
                 {
-                    UnitySingleton<UIManager>.Instance.ShowNoGoodTip(GameCurrency.GetCurrencyGoodsIndex(52));
+                    UnitySingleton<UIManager>.Instance.ShowNoGoodTip(GameCurrency.GetCurrencyGoodsIndex((int)EMoneyList.EML_GEM));
                 }
             }
             else
@@ -156,7 +156,7 @@ public class Item_KFSkill : MonoBehaviour
                     }
                     else
                     {
-                        UnitySingleton<UIManager>.Instance.ShowNoGoodTip(GameCurrency.GetCurrencyGoodsIndex(52));
+                        UnitySingleton<UIManager>.Instance.ShowNoGoodTip(GameCurrency.GetCurrencyGoodsIndex((int)EMoneyList.EML_GEM));
                     }
                 }
             }

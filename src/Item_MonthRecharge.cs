@@ -40,7 +40,7 @@ public class Item_MonthRecharge : MonoBehaviour
         {
             labDesc.text = string.Format(UnitySingleton<DataManager>.Instance.GetString(503008), curDay);
         }
-        items.SetData(UnitySingleton<GoodsManager>.Instance.GetGoods(GameCurrency.GetCurrencyGoodsIndex( 53)), mcr.Coupon, false);
+        items.SetData(UnitySingleton<GoodsManager>.Instance.GetGoods(GameCurrency.GetCurrencyGoodsIndex((int)EMoneyList.EML_COUPONS)), mcr.Coupon, false);
         _SetBtnState();
     }
     void _SetBtnState()

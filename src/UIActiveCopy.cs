@@ -807,7 +807,7 @@ public class UIActiveCopy : UIWindow
         {
             // Neither currency is enough, so the missing-item tip is shown instead of sending the
             // request.
-            UIManager.Instance.ShowNoGoodTip(GameCurrency.GetCurrencyGoodsIndex(52), 0);
+            UIManager.Instance.ShowNoGoodTip(GameCurrency.GetCurrencyGoodsIndex((int)EMoneyList.EML_GEM), 0);
         }
     }
     void GetFirstReward()

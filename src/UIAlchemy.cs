@@ -200,7 +200,7 @@ public class UIAlchemy : UIWindow {
 			// otherwise the coupon prompt decides how to pay.
 			if(goGOBG>GameCurrency.Coupons && goGOBG> GameCurrency.Gem)
 			{
-				UnitySingleton<UIManager>.Instance.ShowNoGoodTip(GameCurrency.GetCurrencyGoodsIndex(52), 0);
+				UnitySingleton<UIManager>.Instance.ShowNoGoodTip(GameCurrency.GetCurrencyGoodsIndex((int)EMoneyList.EML_GEM), 0);
 			}
 			else
 			{
@@ -215,7 +215,7 @@ public class UIAlchemy : UIWindow {
 		{
 			 if(hireCost>GameCurrency.Coupons && hireCost>GameCurrency.Gem)
 			{
-				UnitySingleton<UIManager>.Instance.ShowNoGoodTip(GameCurrency.GetCurrencyGoodsIndex(52), 0);
+				UnitySingleton<UIManager>.Instance.ShowNoGoodTip(GameCurrency.GetCurrencyGoodsIndex((int)EMoneyList.EML_GEM), 0);
 			}
 			else
 			{

@@ -224,7 +224,7 @@ public class UICarriage : UIWindow
         if (GameCurrency.Gem >= needCost || GameCurrency.Coupons >= needCost)
             UnitySingleton<NetManager>.Instance.SendMsg<MSGC2S_MISC_CARRIAGE_REFRESH>();
         else
-            UnitySingleton<UIManager>.Instance.ShowNoGoodTip(GameCurrency.GetCurrencyGoodsIndex(52), 0, null);
+            UnitySingleton<UIManager>.Instance.ShowNoGoodTip(GameCurrency.GetCurrencyGoodsIndex((int)EMoneyList.EML_GEM), 0, null);
     }
 
     private void _SendMsg()
@@ -315,7 +315,7 @@ public class UICarriage : UIWindow
 
                     else
                     {
-                        UnitySingleton<UIManager>.Instance.ShowNoGoodTip(GameCurrency.GetCurrencyGoodsIndex(52), 0, null);
+                        UnitySingleton<UIManager>.Instance.ShowNoGoodTip(GameCurrency.GetCurrencyGoodsIndex((int)EMoneyList.EML_GEM), 0, null);
                     }
                 }
                 else
@@ -341,7 +341,7 @@ public class UICarriage : UIWindow
                     else if (GameCurrency.Gem >= needCost || GameCurrency.Coupons >= needCost)
                         _SendMsg();
                     else
-                        UnitySingleton<UIManager>.Instance.ShowNoGoodTip(GameCurrency.GetCurrencyGoodsIndex(52), 0, null);
+                        UnitySingleton<UIManager>.Instance.ShowNoGoodTip(GameCurrency.GetCurrencyGoodsIndex((int)EMoneyList.EML_GEM), 0, null);
                     break;
                 }
 

@@ -113,7 +113,7 @@ public class UIInlayUp : MonoBehaviour
                 Hide();
                 break;
             case 1:
-                UnitySingleton<UIManager>.Instance.ShowNoGoodTip(GameCurrency.GetCurrencyGoodsIndex(52), 0);
+                UnitySingleton<UIManager>.Instance.ShowNoGoodTip(GameCurrency.GetCurrencyGoodsIndex((int)EMoneyList.EML_GEM), 0);
                 break;
             default:
                 break;

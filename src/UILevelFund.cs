@@ -296,7 +296,7 @@ public class UILevelFund : MonoBehaviour
         }
         else
         {
-            UnitySingleton<UIManager>.Instance.ShowNoGoodTip(GameCurrency.GetCurrencyGoodsIndex(52), 0, null);
+            UnitySingleton<UIManager>.Instance.ShowNoGoodTip(GameCurrency.GetCurrencyGoodsIndex((int)EMoneyList.EML_GEM), 0, null);
         }
     }
 

@@ -1684,7 +1684,7 @@ public class UIManager : UnitySingleton<UIManager>, IManager
                                 string tipString = string.Format(UnitySingleton<DataManager>.Instance.GetString(strID),
                                   UnitySingleton<GoodsManager>.Instance.GetGoodsName((uint)tip_needIndex, true),
                                   needCouponsValue,
-                                  UnitySingleton<GoodsManager>.Instance.GetGoodsName((uint)GameCurrency.GetCurrencyGoodsIndex(52), true));
+                                  UnitySingleton<GoodsManager>.Instance.GetGoodsName((uint)GameCurrency.GetCurrencyGoodsIndex((int)EMoneyList.EML_GEM), true));
 
                                 ShowMyMessageTip(MessageTipType.TipCanel, tipString, MessageDisposType.Goods_Tip, OnGoodsTipBtn);
                             }
@@ -1706,11 +1706,11 @@ public class UIManager : UnitySingleton<UIManager>, IManager
             }
             else if (needGold > 0)
             {
-                ShowNoGoodTip(GameCurrency.GetCurrencyGoodsIndex(51));
+                ShowNoGoodTip(GameCurrency.GetCurrencyGoodsIndex((int)EMoneyList.EML_GOLD));
             }
             else if (needGem > 0)
             {
-                ShowNoGoodTip(GameCurrency.GetCurrencyGoodsIndex(52));
+                ShowNoGoodTip(GameCurrency.GetCurrencyGoodsIndex((int)EMoneyList.EML_GEM));
             }
             else
             {

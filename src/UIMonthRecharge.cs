@@ -119,7 +119,7 @@ public class UIMonthRecharge : MonoBehaviour
 		}
 		else
 		{
-			UnitySingleton<UIManager>.Instance.ShowNoGoodTip(GameCurrency.GetCurrencyGoodsIndex(52), 0);
+			UnitySingleton<UIManager>.Instance.ShowNoGoodTip(GameCurrency.GetCurrencyGoodsIndex((int)EMoneyList.EML_GEM), 0);
 		}
 	}
 

@@ -642,7 +642,7 @@ public class UIPeiShiAdd : UIWindow
 		{
 			if ((long)GameCurrency.Gem < CurrMyPSAddChioceInfo.CurrExpConst)
 			{
-				UIManager.Instance.ShowNoGoodTip(GameCurrency.GetCurrencyGoodsIndex(52), 0, null);
+				UIManager.Instance.ShowNoGoodTip(GameCurrency.GetCurrencyGoodsIndex((int)EMoneyList.EML_GEM), 0, null);
 				return;
 			}
 		}

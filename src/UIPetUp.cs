@@ -224,7 +224,7 @@ public class UIPetUp : MonoBehaviour
             switch (ErrorType)
             { 
                 case 1 :
-                    UnitySingleton<UIManager>.Instance.ShowNoGoodTip(GameCurrency.GetCurrencyGoodsIndex(51));
+                    UnitySingleton<UIManager>.Instance.ShowNoGoodTip(GameCurrency.GetCurrencyGoodsIndex((int)EMoneyList.EML_GOLD));
                     break;
 
                 case 2 :

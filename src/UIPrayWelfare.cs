@@ -190,7 +190,7 @@ public class UIPrayWelfare : UIWindow {
         }
         else if (goldErrorType == 2)
         {
-            UnitySingleton<UIManager>.Instance.ShowNoGoodTip(GameCurrency.GetCurrencyGoodsIndex(52), 0);
+            UnitySingleton<UIManager>.Instance.ShowNoGoodTip(GameCurrency.GetCurrencyGoodsIndex((int)EMoneyList.EML_GEM), 0);
         }
     }
 
@@ -208,7 +208,7 @@ public class UIPrayWelfare : UIWindow {
         }
         else if (expErrorType == 2)
         {
-            UnitySingleton<UIManager>.Instance.ShowNoGoodTip(GameCurrency.GetCurrencyGoodsIndex(52), 0);
+            UnitySingleton<UIManager>.Instance.ShowNoGoodTip(GameCurrency.GetCurrencyGoodsIndex((int)EMoneyList.EML_GEM), 0);
         }
     }
 

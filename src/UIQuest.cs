@@ -1070,7 +1070,7 @@ public class UIQuest : UIWindow
                 // cost shown in the prompt.
                 if (GameCurrency.Gem < 10 && GameCurrency.Coupons < 10)
                 {
-                    UnitySingleton<UIManager>.Instance.ShowNoGoodTip(GameCurrency.GetCurrencyGoodsIndex(52));
+                    UnitySingleton<UIManager>.Instance.ShowNoGoodTip(GameCurrency.GetCurrencyGoodsIndex((int)EMoneyList.EML_GEM));
                     return;
                 }
                 // Once the player ticks "don't ask again", the online setting is stored and later

@@ -70,7 +70,7 @@ public class UIRebuyGood : UIWindow
         else
         {
             // Not enough gems: shows the missing-item tip for the currency with index 52.
-            UnitySingleton<UIManager>.Instance.ShowNoGoodTip(GameCurrency.GetCurrencyGoodsIndex(52), 0, null);
+            UnitySingleton<UIManager>.Instance.ShowNoGoodTip(GameCurrency.GetCurrencyGoodsIndex((int)EMoneyList.EML_GEM), 0, null);
         }
     }
 

@@ -310,7 +310,7 @@ public class UIRechargeMisc : MonoBehaviour
                     // for the confirm dialog.
                     if(lvFundCost > GameCurrency.Gem)
                     {
-                        UnitySingleton<UIManager>.Instance.ShowNoGoodTip(GameCurrency.GetCurrencyGoodsIndex(52));
+                        UnitySingleton<UIManager>.Instance.ShowNoGoodTip(GameCurrency.GetCurrencyGoodsIndex((int)EMoneyList.EML_GEM));
                     }
                     else
                     {

@@ -356,7 +356,7 @@ public class UIRefine : MonoBehaviour {
         }
 
         if (UseGem && GameCurrency.Gem < NeedCostGem){
-            UnitySingleton<UIManager>.Instance.ShowNoGoodTip(GameCurrency.GetCurrencyGoodsIndex(52));
+            UnitySingleton<UIManager>.Instance.ShowNoGoodTip(GameCurrency.GetCurrencyGoodsIndex((int)EMoneyList.EML_GEM));
             return;
         }
         if (!StuffEnough && !nowCanFree){
@@ -473,7 +473,7 @@ public class UIRefine : MonoBehaviour {
         // Either gems or coupons covering the cost is enough to go on.
         if (GameCurrency.Gem < recastCost && GameCurrency.Coupons < recastCost)
         {
-            UnitySingleton<UIManager>.Instance.ShowNoGoodTip(GameCurrency.GetCurrencyGoodsIndex(52));
+            UnitySingleton<UIManager>.Instance.ShowNoGoodTip(GameCurrency.GetCurrencyGoodsIndex((int)EMoneyList.EML_GEM));
             return;
         }
         UnitySingleton<UIManager>.Instance.ShowMyMessageTip(MessageTipType.MessageCanel, string.Format(DataManager.Instance.GetString(501905), recastCost), MessageDisposType.UnLockRecast, OnMessageEvent);

@@ -61,7 +61,7 @@ public class UIRenewalReco : UIWindow
 			}
 			else
 			{
-				UnitySingleton<UIManager>.Instance.ShowNoGoodTip(GameCurrency.GetCurrencyGoodsIndex(52), 0);
+				UnitySingleton<UIManager>.Instance.ShowNoGoodTip(GameCurrency.GetCurrencyGoodsIndex((int)EMoneyList.EML_GEM), 0);
 			}
 		}
 	}

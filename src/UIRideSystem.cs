@@ -496,7 +496,7 @@ public class UIRideSystem : UIWindow
 						else
 						{
 							// Too few gems: shows the tip for currency 52.
-							UnitySingleton<UIManager>.Instance.ShowNoGoodTip(GameCurrency.GetCurrencyGoodsIndex(52), 0, null);
+							UnitySingleton<UIManager>.Instance.ShowNoGoodTip(GameCurrency.GetCurrencyGoodsIndex((int)EMoneyList.EML_GEM), 0, null);
 						}
 					}
 					else

@@ -312,7 +312,7 @@ public class UIShenShouQH : MonoBehaviour {
         // Gem cost comes from SetAllEatEqExp and is non-zero only when doubling is checked and
         // some fed item is at level 0.
         if(GameCurrency.Gem < QHGemNeedCost) {
-            UIManager.Instance.ShowNoGoodTip(GameCurrency.GetCurrencyGoodsIndex(52), 0, null);
+            UIManager.Instance.ShowNoGoodTip(GameCurrency.GetCurrencyGoodsIndex((int)EMoneyList.EML_GEM), 0, null);
             return;
         }
 

@@ -215,7 +215,7 @@ public class UIVipInvest : MonoBehaviour
             }
             else
             {
-                UnitySingleton<UIManager>.Instance.ShowNoGoodTip(GameCurrency.GetCurrencyGoodsIndex(52));
+                UnitySingleton<UIManager>.Instance.ShowNoGoodTip(GameCurrency.GetCurrencyGoodsIndex((int)EMoneyList.EML_GEM));
             }
         }
     }

@@ -253,7 +253,7 @@ public class UIVipSystem : MonoBehaviour
                 }
                 else
                 {
-                    UnitySingleton<UIManager>.Instance.ShowNoGoodTip(GameCurrency.GetCurrencyGoodsIndex(52));
+                    UnitySingleton<UIManager>.Instance.ShowNoGoodTip(GameCurrency.GetCurrencyGoodsIndex((int)EMoneyList.EML_GEM));
                 }
                 break;
             case "btn_PageUp":

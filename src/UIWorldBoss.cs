@@ -1009,7 +1009,7 @@ public class UIWorldBoss : UIWindow
                     objVipUI.SetActive(true);
                     break;
                 case 2:
-                    UnitySingleton<UIManager>.Instance.ShowNoGoodTip(GameCurrency.GetCurrencyGoodsIndex(52));
+                    UnitySingleton<UIManager>.Instance.ShowNoGoodTip(GameCurrency.GetCurrencyGoodsIndex((int)EMoneyList.EML_GEM));
                     break;
                 case 5:
                     {

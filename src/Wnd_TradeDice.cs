@@ -425,7 +425,7 @@ public class UITradeDice : UIWindow
             // enough to continue to the payment prompt.
             if (FirstDiceGem > GameCurrency.Coupons && FirstDiceGem > GameCurrency.Gem)
             {
-                UnitySingleton<UIManager>.Instance.ShowNoGoodTip(GameCurrency.GetCurrencyGoodsIndex(52), 0, null);
+                UnitySingleton<UIManager>.Instance.ShowNoGoodTip(GameCurrency.GetCurrencyGoodsIndex((int)EMoneyList.EML_GEM), 0, null);
                 return; 
             }
             UnitySingleton<UIManager>.Instance.TryGoodsTip_Coupon(FirstDiceGem, 100575, KeyType.familyDice, new VoidHandler(_SendFamilyMsg));
@@ -434,7 +434,7 @@ public class UITradeDice : UIWindow
         {
             if (reWaveGem > GameCurrency.Gem && reWaveGem > GameCurrency.Coupons)
             {
-                UnitySingleton<UIManager>.Instance.ShowNoGoodTip(GameCurrency.GetCurrencyGoodsIndex(52), 0, null);
+                UnitySingleton<UIManager>.Instance.ShowNoGoodTip(GameCurrency.GetCurrencyGoodsIndex((int)EMoneyList.EML_GEM), 0, null);
                 return;
             }
             UnitySingleton<UIManager>.Instance.TryGoodsTip_Coupon(reWaveGem, 100575, KeyType.TradeSacrifice, new VoidHandler(_SendReWaveMsg));
@@ -510,7 +510,7 @@ public class UITradeDice : UIWindow
                     SendWave(1);
                 else if (!canBeReDiced)
                 {
-                    UnitySingleton<UIManager>.Instance.ShowNoGoodTip(GameCurrency.GetCurrencyGoodsIndex(52), 0, null);
+                    UnitySingleton<UIManager>.Instance.ShowNoGoodTip(GameCurrency.GetCurrencyGoodsIndex((int)EMoneyList.EML_GEM), 0, null);
                 }
                 break;
             case "Btn_Get":

@@ -126,7 +126,7 @@ public class UICreateTrade : MonoBehaviour
         if (ErrorType > 0)
         {
             if (ErrorType == 1)
-                UnitySingleton<UIManager>.Instance.ShowNoGoodTip(GameCurrency.GetCurrencyGoodsIndex(51), 0, null);
+                UnitySingleton<UIManager>.Instance.ShowNoGoodTip(GameCurrency.GetCurrencyGoodsIndex((int)EMoneyList.EML_GOLD), 0, null);
             else if (ErrorType == 2)
                 UnitySingleton<UIManager>.Instance.ShowTip(TIPS_TYPE._System, UnitySingleton<DataManager>.Instance.GetString(500140));
             return;
