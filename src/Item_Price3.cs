@@ -59,11 +59,11 @@ public class ItemPricedUI : MonoBehaviour
 			// only ones known here, and anything else shows 0.
 			if (CurrencyType > 50) {
 				//物品货币类型
-				if (CurrencyType == 51) {
+				if (CurrencyType == (int)EMoneyList.EML_GOLD) {
 					labNum.text = GameCurrency.Gold + "";
-				}else if (CurrencyType == 52) {
+				}else if (CurrencyType == (int)EMoneyList.EML_GEM) {
 					labNum.text = GameCurrency.Gem + "";
-				}else if (CurrencyType == 53) {
+				}else if (CurrencyType == (int)EMoneyList.EML_COUPONS) {
 					labNum.text = GameCurrency.Coupons + "";
 				}else{
 					labNum.text = "0";

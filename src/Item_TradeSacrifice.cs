@@ -74,7 +74,7 @@ public class Item_TradeSacrifice : MonoBehaviour {
         }
         // Price type 53 goes through the coupon confirmation, which calls _SendBuyMsg itself;
         // other types are checked against the matching currency here.
-        if (mPriceType == 53)
+        if (mPriceType == (int)EMoneyList.EML_COUPONS)
         {
             UnitySingleton<UIManager>.Instance.TryGoodsTip_Coupon(mPrice, 100575, KeyType.Carriage, _SendBuyMsg);
         }

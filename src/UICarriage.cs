@@ -178,9 +178,9 @@ public class UICarriage : UIWindow
             gol = gol * 2;
         }
 
-        if (costType == 52)
+        if (costType == (int)EMoneyList.EML_GEM)
             u = GameCurrency.Gem;
-        else if (costType == 53)
+        else if (costType == (int)EMoneyList.EML_COUPONS)
             u = GameCurrency.Coupons;
 
         // A zero cost shows the free-refresh string instead of an amount.

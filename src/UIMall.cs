@@ -378,7 +378,7 @@ public class UIMall : UIWindow
             CurOneCost = curBuyCost = (int)goods.dwNowPrice;
             sprCurrency.spriteName = GameCurrency.GetCurrencyIcon(goods.lPriceType);
             // Price types 52 and 53 both show the coupon balance in the currency bar.
-            if (goods.lPriceType == 52 || goods.lPriceType == 53)
+            if (goods.lPriceType == (int)EMoneyList.EML_GEM || goods.lPriceType == (int)EMoneyList.EMONEY_ONLY_XIAOFEI)
             {
                 UnitySingleton<UIManager>.Instance.SetCurrency(0, (int)EMoneyList.EMONEY_COUPON);
             }
@@ -513,7 +513,7 @@ public class UIMall : UIWindow
             UnitySingleton<UIManager>.Instance.TryGoodsTip_Coupon(curBuyCost, (int)DyTip.NullCoupon, KeyType.MailBuy, SendBuyMsg);
             return;
         }
-        if (CostCurrency == 52)
+        if (CostCurrency == (int)EMoneyList.EML_GEM)
         {
             UnitySingleton<UIManager>.Instance.TryGoodsTip_Gem(curBuyCost, SendBuyMsg);
             return;

@@ -466,13 +466,13 @@ public class UIXuanShang : UIWindow
         {
             SendRefresh(0);
         }
-        else if (nPayFreshType == 53 && Int64.Parse(nPayFreshCost.ToString()) > GameCurrency.Coupons)
+        else if (nPayFreshType == (int)EMoneyList.EML_COUPONS && Int64.Parse(nPayFreshCost.ToString()) > GameCurrency.Coupons)
         {
             // Int64.Parse of the int's own text is a widening to long before comparing with
             // Coupons.
             UnitySingleton<UIManager>.Instance.TryGoodsTip_Coupon(nPayFreshCost, 160104, KeyType.Xuanshang_Refresh, TrySendRefresh0);
         }
-        else if (nPayFreshType == 51)
+        else if (nPayFreshType == (int)EMoneyList.EML_GOLD)
         {
             // Type 51 always goes through the gold tip, whatever the balance.
             UnitySingleton<UIManager>.Instance.TryGoodsTip_Gold(nPayFreshCost, 160104, KeyType.Xuanshang_Refresh, TrySendRefresh0);

@@ -238,7 +238,7 @@ public class Item_HpPool : MonoBehaviour
     {
         if(GameCurrency.GetCurrency((EMoneyList)priceType) < onePrice * curBuyNum)
         {
-            if(priceType == 53)
+            if(priceType == (int)EMoneyList.EML_COUPONS)
             {
                 UnitySingleton<UIManager>.Instance.TryGoodsTip_Coupon(onePrice * curBuyNum, 160105, KeyType.HPPool, SendBuyMsg);
             }
