@@ -98,7 +98,7 @@ public class Item_Price3 : MonoBehaviour
 	{
 		InitCompent();
 		// Slot order is 51, 53, 52.
-		SetCurrencys(51, 53, 52);
+		SetCurrencys(MoneyType.Gold, MoneyType.Coupons, MoneyType.ProduceGem);
 		btnAdd.SetActive(DataManager.AppConfig.FunctionCanUse(2));
 	}
 	

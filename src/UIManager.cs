@@ -278,7 +278,7 @@ public class UIManager : UnitySingleton<UIManager>, IManager
     public void SetDefaultCurrency()
     {
         // The three currency types shown by default.
-        itemPrice.SetCurrencys(51, 53, 52);
+        itemPrice.SetCurrencys(MoneyType.Gold, MoneyType.Coupons, MoneyType.ProduceGem);
     }
 
     public void RefreshUIItemPrice()
