@@ -237,11 +237,11 @@ public class Role : ShapObject
         {
             if (isHum)
             {
-                animator.Play(101, bForce, 0.0f);
+                animator.Play((int)ActionList.WaitBattle, bForce, 0.0f);
             }
             else
             {
-                animator.Play(100, bForce, 0.0f);
+                animator.Play((int)ActionList.Wait, bForce, 0.0f);
             }
         }
     }
@@ -254,11 +254,11 @@ public class Role : ShapObject
         {
             if (isHum)
             {
-                animator.Play(103, bForce, 0.0f);
+                animator.Play((int)ActionList.RunBattle, bForce, 0.0f);
             }
             else
             {
-                animator.Play(102, bForce, 0.0f);
+                animator.Play((int)ActionList.Run, bForce, 0.0f);
             }
         }
     }
