@@ -460,7 +460,7 @@ public class AnimationController : MonoBehaviour
                     if (rideSate.normalizedTime > 0.91f)
                     {
                         tempRidetime = 3.0f;
-                        Play(100, true, 0.1f);
+                        Play((int)ActionList.Wait, true, 0.1f);
                         CurrentAction.actionState = EActionState.End;
                     }
                 }
