@@ -1316,15 +1316,15 @@ public partial class Building : Role
 			{
 				switch (monster.NPCType)
 				{
-				case 0:
+				case (int)NpcType.NPC_TYPE_MONSTER:
 					if (this.tragetquest.TragetNum != 0)
 					{
 						this.StopWayAndAutoFight();
 					}
 					break;
-				case 1:
+				case (int)NpcType.NPC_TYPE_NORMAL:
 				{
-					Monster npc = UnitySingleton<MonsterManager>.Instance.GetMonster(this.tragetquest.TragetName, 1);
+					Monster npc = UnitySingleton<MonsterManager>.Instance.GetMonster(this.tragetquest.TragetName, (int)NpcType.NPC_TYPE_NORMAL);
 					if (npc != null)
 					{
 						UnitySingleton<NetManager>.Instance.TouchNPC(npc, false, string.Empty);
@@ -1332,7 +1332,7 @@ public partial class Building : Role
 					this.StopFindWay();
 					break;
 				}
-				case 3:
+				case (int)NpcType.NPC_TYPE_COLLECT:
 					if (this.tragetquest.TragetNum != 0 && !this.bGuagiing)
 					{
 						this.CheckGather();
@@ -1389,13 +1389,13 @@ public partial class Building : Role
 				yield return new WaitForSeconds(0.1f);
 				switch (mb.NPCType)
 				{
-				case 0:
+				case (int)NpcType.NPC_TYPE_MONSTER:
 					if (this.tragetquest.TragetNum != 0)
 					{
 						this.StopWayAndAutoFight();
 					}
 					break;
-				case 1:
+				case (int)NpcType.NPC_TYPE_NORMAL:
 					// An NPC of a hostile camp is treated as a fight target, not a talk target.
 					if (!Helper.ComperCamp(UnitySingleton<MonsterManager>.Instance.GetAroundMonsterCamp(this.tragetquest.TragetName), this.m_btCamp))
 					{
@@ -1406,7 +1406,7 @@ public partial class Building : Role
 					}
 					else
 					{
-						Monster npc = UnitySingleton<MonsterManager>.Instance.GetMonster(this.tragetquest.TragetName, 1);
+						Monster npc = UnitySingleton<MonsterManager>.Instance.GetMonster(this.tragetquest.TragetName, (int)NpcType.NPC_TYPE_NORMAL);
 						if (npc != null)
 						{
 							UnitySingleton<UIManager>.Instance.OnSelectObj(npc);
@@ -1458,7 +1458,7 @@ public partial class Building : Role
 						this.StopFindWay();
 					}
 					break;
-				case 3:
+				case (int)NpcType.NPC_TYPE_COLLECT:
 					if (this.tragetquest.TragetNum != 0 && !this.bGuagiing)
 					{
 						this.CheckGather();
@@ -1482,7 +1482,7 @@ public partial class Building : Role
 		}
 		else
 		{
-			monster = UnitySingleton<MonsterManager>.Instance.GetMonster(this.tragetquest.TragetName, 3);
+			monster = UnitySingleton<MonsterManager>.Instance.GetMonster(this.tragetquest.TragetName, (int)NpcType.NPC_TYPE_COLLECT);
 		}
 		if (monster != null)
 		{
@@ -1779,7 +1779,7 @@ public partial class Building : Role
 				MonsterBase monster = UnitySingleton<DataManager>.Instance.GetMonster(tragetname);
 				// A gather target already in reach is touched straight away. Path finding stays
 				// active so a later check can follow up; otherwise a route is planned.
-				if (monster != null && monster.NPCType == 3 && this.CheckGather())
+				if (monster != null && monster.NPCType == (int)NpcType.NPC_TYPE_COLLECT && this.CheckGather())
 				{
 					this.IsFindWay = true;
 				}
@@ -1846,7 +1846,7 @@ public partial class Building : Role
 		this.tragetquest.TragetMapID = SceneManager.CurMapID;
 		this.tragetquest.TragetNum = targetNum;
 		this.tragetquest.RoomFind = 1;
-		Monster monster = UnitySingleton<MonsterManager>.Instance.GetMonster(this.tragetquest.TragetName, 0);
+		Monster monster = UnitySingleton<MonsterManager>.Instance.GetMonster(this.tragetquest.TragetName, (int)NpcType.NPC_TYPE_MONSTER);
 		if (monster != null)
 		{
 			this.tragetquest.TragetPos = monster.GetPosition();

@@ -388,7 +388,7 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
             // For carriage quests, the delivery NPC is touched as soon as the quest is complete,
             // which moves straight on to the hand-in dialog.
             string npcName = UnitySingleton<QuestManager>.Instance.FindQuestNpcSend(data.nQuestID, data.nGroupID);
-            Monster send = UnitySingleton<MonsterManager>.Instance.GetMonster(npcName, 1);
+            Monster send = UnitySingleton<MonsterManager>.Instance.GetMonster(npcName, (int)NpcType.NPC_TYPE_NORMAL);
             TouchNPC(send, false, npcName);
         }
         UnitySingleton<UIManager>.Instance.UpdateQuest();

@@ -248,7 +248,7 @@ public partial class Player : Role
                     case (int)NpcType.NPC_TYPE_NORMAL:
                         {
                             Monster npc = null;
-                            npc = UnitySingleton<MonsterManager>.Instance.GetMonster(tragetquest.TragetName, 1);
+                            npc = UnitySingleton<MonsterManager>.Instance.GetMonster(tragetquest.TragetName, (int)NpcType.NPC_TYPE_NORMAL);
                             UnitySingleton<NetManager>.Instance.TouchNPC(npc, true,tragetquest.TragetName);
                             npc = null;
                             this.StopFindWay();        
@@ -339,7 +339,7 @@ public partial class Player : Role
                                 }
                                 if (npc == null)
                                 {
-                                    npc = UnitySingleton<MonsterManager>.Instance.GetMonster(tragetquest.TragetName,1);
+                                    npc = UnitySingleton<MonsterManager>.Instance.GetMonster(tragetquest.TragetName,(int)NpcType.NPC_TYPE_NORMAL);
                                 }
                                 if (npc != null)
                                 {
