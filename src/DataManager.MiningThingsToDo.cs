@@ -368,7 +368,7 @@ public partial class DataManager : UnitySingleton<DataManager>,IManager
         // Effective defence is property 13 × 1.15 + level × 2; for example, 1000 and level 50
         // gives 1250. The same formula appears in three methods and must stay identical so the map
         // and the spot agree.
-        ulong curFinalDefence = (ulong)(UnitySingleton<PlayerManager>.Instance.MainPlayer.GetPlayerFightProperty(13) * 1.15f + nPlayerLevel * 2f);
+        ulong curFinalDefence = (ulong)(UnitySingleton<PlayerManager>.Instance.MainPlayer.GetPlayerFightProperty((int)EFightingProperty.Property_defence) * 1.15f + nPlayerLevel * 2f);
         for (int i = miscConfig.monsterMIList.Count - 1; i >= 0; i--)
         {
             MonsterMInfo currMI = miscConfig.monsterMIList[i];
@@ -397,7 +397,7 @@ public partial class DataManager : UnitySingleton<DataManager>,IManager
     public int GetPlayerCommandAutoFightMapID()
     {
         int nPlayerLevel = UnitySingleton<PlayerManager>.Instance.MainPlayer.byLevel;
-        ulong curFinalDefence = (ulong)(UnitySingleton<PlayerManager>.Instance.MainPlayer.GetPlayerFightProperty(13) * 1.15f + nPlayerLevel * 2f);
+        ulong curFinalDefence = (ulong)(UnitySingleton<PlayerManager>.Instance.MainPlayer.GetPlayerFightProperty((int)EFightingProperty.Property_defence) * 1.15f + nPlayerLevel * 2f);
         for (int i = miscConfig.monsterMIList.Count - 1; i >= 0; i--)
         {
             MonsterMInfo currMI = miscConfig.monsterMIList[i];
@@ -443,7 +443,7 @@ public partial class DataManager : UnitySingleton<DataManager>,IManager
         }
         newMD.Sort(SortPoint);
         int nPlayerLevel = UnitySingleton<PlayerManager>.Instance.MainPlayer.byLevel;
-        ulong curFinalDefence = (ulong)(UnitySingleton<PlayerManager>.Instance.MainPlayer.GetPlayerFightProperty(13) * 1.15f + nPlayerLevel * 2f);
+        ulong curFinalDefence = (ulong)(UnitySingleton<PlayerManager>.Instance.MainPlayer.GetPlayerFightProperty((int)EFightingProperty.Property_defence) * 1.15f + nPlayerLevel * 2f);
         int nSelectIndx = -1;
         // Unlike the map search, this pass does not check MapIsUnlock; it reuses the map already
         // chosen.

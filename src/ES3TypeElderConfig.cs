@@ -36,9 +36,9 @@ public class ElderConfig : ScriptableObject
         int EVGP= GetMyElderFightTypeValue(ElderID, 2);
 
         // Adding before halving can overflow ulong for very large values.
-        ulong myMF = (UnitySingleton<PlayerManager>.Instance.MainPlayer.GetPlayerFightProperty(12) + UnitySingleton<PlayerManager>.Instance.MainPlayer.GetPlayerFightProperty(11))/2;
+        ulong myMF = (UnitySingleton<PlayerManager>.Instance.MainPlayer.GetPlayerFightProperty((int)FightShapePropType.FSPT_MAXATK) + UnitySingleton<PlayerManager>.Instance.MainPlayer.GetPlayerFightProperty((int)FightShapePropType.FSPT_MINATK))/2;
 
-        if (UnitySingleton<PlayerManager>.Instance.MainPlayer.GetPlayerFightProperty(13) < (ulong)EVGP)
+        if (UnitySingleton<PlayerManager>.Instance.MainPlayer.GetPlayerFightProperty((int)EFightingProperty.Property_defence) < (ulong)EVGP)
             return false;
 
         if (myMF < (ulong)EVCK)
