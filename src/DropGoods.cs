@@ -200,7 +200,7 @@ public class DropGoods : MonoBehaviour
         if (NeedFly)
         {//飞到背包滴哟
             // Without a main player or bind point 2 the drop is removed at once with no flight.
-            tranMoveTarget = UnitySingleton<PlayerManager>.Instance.MainPlayer == null ? null : UnitySingleton<PlayerManager>.Instance.MainPlayer.GetBindPos(2);
+            tranMoveTarget = UnitySingleton<PlayerManager>.Instance.MainPlayer == null ? null : UnitySingleton<PlayerManager>.Instance.MainPlayer.GetBindPos((int)EBodyPart.EBIND_BODY);
             if (tranMoveTarget == null)
             {
                 _DestoryDropTruth();
@@ -277,7 +277,7 @@ public class DropGoods : MonoBehaviour
         if (tranMoveTarget == null)
         {
             _DestoryDropTruth();
-            UnitySingleton<EffectManager>.Instance.PlaySimpleOnRole(242, UnitySingleton<PlayerManager>.Instance.MainPlayer, 2);
+            UnitySingleton<EffectManager>.Instance.PlaySimpleOnRole(242, UnitySingleton<PlayerManager>.Instance.MainPlayer, (int)EBodyPart.EBIND_BODY);
             return;
         }
 
@@ -291,7 +291,7 @@ public class DropGoods : MonoBehaviour
         // The pickup effect plays on both ways out of the flight, a lost target or arrival.
         if (MoveTime <= 0.01f)
         {
-            UnitySingleton<EffectManager>.Instance.PlaySimpleOnRole(242, UnitySingleton<PlayerManager>.Instance.MainPlayer, 2);
+            UnitySingleton<EffectManager>.Instance.PlaySimpleOnRole(242, UnitySingleton<PlayerManager>.Instance.MainPlayer, (int)EBodyPart.EBIND_BODY);
             _DestoryDropTruth();
         }
     }

@@ -508,7 +508,7 @@ public class Monster : Role
 
         if (effectId > 0)
         {
-            UnitySingleton<EffectManager>.Instance.PlaySimpleOnRole(effectId, this, 3, -1, true, 1, true, effScale, 1);
+            UnitySingleton<EffectManager>.Instance.PlaySimpleOnRole(effectId, this, (int)EBodyPart.EBIND_ROOT, -1, true, 1, true, effScale, 1);
         }
     }
 

@@ -352,7 +352,7 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
 					UnitySingleton<UIManager>.Instance.ShowProgressBar(msg.nLastTime/1000f, msg.nBarNameIndex, msg.nLoop, false);
 					if (msg.nActionID == (int)STATE.NSTATE_SITDOWN_USE)
 					{
-						UnitySingleton<EffectManager>.Instance.PlaySimpleOnRole(2016, p, 3, msg.nLastTime / 1000f, true, 6);
+						UnitySingleton<EffectManager>.Instance.PlaySimpleOnRole(2016, p, (int)EBodyPart.EBIND_ROOT, msg.nLastTime / 1000f, true, 6);
 					}
 				}
 				else

@@ -235,15 +235,15 @@ public partial class Player : Role
         switch ((EOCCUPATION)byOccupation)
         {
             case EOCCUPATION.OC_BERSERKER:
-                UnitySingleton<EffectManager>.Instance.PlaySimpleOnRole(997, this, 3, 6.6f, false, 2);
+                UnitySingleton<EffectManager>.Instance.PlaySimpleOnRole(997, this, (int)EBodyPart.EBIND_ROOT, 6.6f, false, 2);
                 UnitySingleton<SoundManager>.Instance.PlaySound(29, false);
                 break;
             case EOCCUPATION.OC_ASSASSIN:
-                UnitySingleton<EffectManager>.Instance.PlaySimpleOnRole(998, this, 3, 3.8f, false, 2);
+                UnitySingleton<EffectManager>.Instance.PlaySimpleOnRole(998, this, (int)EBodyPart.EBIND_ROOT, 3.8f, false, 2);
                 UnitySingleton<SoundManager>.Instance.PlaySound(28, false);
                 break;
             case EOCCUPATION.OC_MAGE:
-                UnitySingleton<EffectManager>.Instance.PlaySimpleOnRole(999, this, 3, 5.1f, false, 2);
+                UnitySingleton<EffectManager>.Instance.PlaySimpleOnRole(999, this, (int)EBodyPart.EBIND_ROOT, 5.1f, false, 2);
                 UnitySingleton<SoundManager>.Instance.PlaySound(27, false);
                 break;
         }

@@ -249,7 +249,7 @@ public partial class Player : Role
                 scale = UnitySingleton<DataManager>.Instance.GetDevislSealedEffectScaleByRide(rideModelID); 
             }
             // The effect is parented to bind point 3 and then reset to the bind point's origin.
-            this._devilSealedEffectGo.transform.SetParent(GetBindPos(3));
+            this._devilSealedEffectGo.transform.SetParent(GetBindPos((int)EBodyPart.EBIND_ROOT));
             this._devilSealedEffectGo.transform.localPosition = Vector3.zero;
             this._devilSealedEffectGo.transform.localScale = scale;
             this._devilSealedEffectGo.SetActive(true);

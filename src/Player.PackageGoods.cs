@@ -556,7 +556,7 @@ public partial class Player : Role
 		ChangeHp(hp);
 		ChangeMp(mp);
 		SetIsAlive(true);
-		UnitySingleton<EffectManager>.Instance.PlaySimpleOnRole(2000, this, 3, 10f, false, 1);
+		UnitySingleton<EffectManager>.Instance.PlaySimpleOnRole(2000, this, (int)EBodyPart.EBIND_ROOT, 10f, false, 1);
 		PlayDefault(true);
 		if (isMain)
 		{

@@ -703,7 +703,7 @@ class QuestManager : UnitySingleton<QuestManager>, IManager
                         List<Monster> monsters = MonsterManager.Instance.GetMonster(name);
                         for (int i = 0; i < monsters.Count; i++)
                         {
-                            EffectManager.Instance.PlaySimpleOnRole(effectID, monsters[i], 3, -1, true, 5, true);
+                            EffectManager.Instance.PlaySimpleOnRole(effectID, monsters[i], (int)EBodyPart.EBIND_ROOT, -1, true, 5, true);
                         }
                     }
                 }
@@ -1510,7 +1510,7 @@ class QuestManager : UnitySingleton<QuestManager>, IManager
                 if (msg.curstar > adventureList[i].star)
                 {
                     adventureList[i].rewardList.Add((int)msg.curstar);
-                    EffectManager.Instance.PlaySimpleOnRole(195, PlayerManager.Instance.MainPlayer, 3, 2.0f, false);
+                    EffectManager.Instance.PlaySimpleOnRole(195, PlayerManager.Instance.MainPlayer, (int)EBodyPart.EBIND_ROOT, 2.0f, false);
                     UIManager.Instance.ShowTip(TIPS_TYPE._System, string.Format(DataManager.Instance.GetString(150796), DataManager.Instance.GetString(DataManager.Instance.GetAdventureNPC(msg.id).nameIndex), msg.curstar));
                 }
                 adventureList[i].star = msg.curstar;

@@ -2310,7 +2310,7 @@ public class Role : ShapObject
 
         if (isMain)
         {
-            EffectManager.Instance.PlaySimpleOnRole(195, this, 3, 2.0f, false, 1);
+            EffectManager.Instance.PlaySimpleOnRole(195, this, (int)EBodyPart.EBIND_ROOT, 2.0f, false, 1);
             UIManager.Instance.UpdateExp();
             UIManager.Instance.UpdateLvl(level);
             UITopRight_Btn.up_occ_step = true;

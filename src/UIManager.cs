@@ -4622,7 +4622,7 @@ public class UIManager : UnitySingleton<UIManager>, IManager
                     UnitySingleton<DataManager>.Instance.OnBuildIsSelect(SelectObject.ID);
                     break;
             }
-            UnitySingleton<EffectManager>.Instance.PlaySimpleOnRole(index, (SelectObject as Role), 3, -1.0f, true, 2, true);
+            UnitySingleton<EffectManager>.Instance.PlaySimpleOnRole(index, (SelectObject as Role), (int)EBodyPart.EBIND_ROOT, -1.0f, true, 2, true);
 
             //显示目标血条
             if (SceneManager.CurServerSceneType != ServerSceneType.REGIONAI_TYPE_NEWARENA
