@@ -13,7 +13,7 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
         }
         UIElderScrolls.CheckSkillUp();
         UIManager.Instance.ShowAllUIRedTip();
-        DataManager.Instance.CheckOneThingCanDo(1);
+        DataManager.Instance.CheckOneThingCanDo((int)ThingCanDoType.ELDER_SYSTEM);
         // The elder list red dots are marked for redraw only when that screen exists. The static
         // checks above always run.
         if (UIManager.Instance.HasThisUI(UI_ID_NAME.UIElderScrolls))
