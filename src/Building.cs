@@ -1425,11 +1425,11 @@ public partial class Building : Role
 								}
 								else if (npc != null)
 								{
-									UnitySingleton<UIManager>.Instance.AddTalkMovie(questByID.m_nQuestCanShellTalk, this.tragetquest.CurQuestGroupID, this.tragetquest.CurQuestID, 1, (int)npc.ID, true);
+									UnitySingleton<UIManager>.Instance.AddTalkMovie(questByID.m_nQuestCanShellTalk, this.tragetquest.CurQuestGroupID, this.tragetquest.CurQuestID, (int)QuestDialogType.QUEST_DIALOG_NORMAL, (int)npc.ID, true);
 								}
 								else
 								{
-									UnitySingleton<UIManager>.Instance.AddTalkMovie(questByID.m_nQuestCanShellTalk, this.tragetquest.CurQuestGroupID, this.tragetquest.CurQuestID, 1, 0, true);
+									UnitySingleton<UIManager>.Instance.AddTalkMovie(questByID.m_nQuestCanShellTalk, this.tragetquest.CurQuestGroupID, this.tragetquest.CurQuestID, (int)QuestDialogType.QUEST_DIALOG_NORMAL, 0, true);
 								}
 							}
 						}

@@ -988,7 +988,7 @@ class QuestManager : UnitySingleton<QuestManager>, IManager
                         PlayerManager.Instance.MainPlayer.FindRole(trade, 0, quest.GroupID, quest.m_nQuestID, questState);
                         return;
                     }
-                    UIManager.Instance.AddTalkMovie(quest.m_nQuestCanShellTalk, gID, qID, 1, 0);
+                    UIManager.Instance.AddTalkMovie(quest.m_nQuestCanShellTalk, gID, qID, (int)QuestDialogType.QUEST_DIALOG_NORMAL, 0);
                 }
             }
             else if (questState == EQuestState.QUEST_STATE_FAILED)

@@ -599,7 +599,7 @@ public class UINPCTalk : UIWindow
                 if (quest != null)
                 {
                     UnitySingleton<UIManager>.Instance.AddTalkMovie(quest.m_nQuestCanShellTalk,
-                        info._param_4, info._param_5, 1, curNpcID);
+                        info._param_4, info._param_5, (int)QuestDialogType.QUEST_DIALOG_NORMAL, curNpcID);
                     bShowMain = (quest.m_nQuestCanShellTalk == 0);
                 }
             }
