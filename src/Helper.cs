@@ -445,7 +445,7 @@ public class Helper : MySingleton<Helper>
     {
         switch (Qual)
         {
-            case 0:
+            case (int)EQUALITY_TYPE.QUALITY_BAI:
                 return UnitySingleton<DataManager>.Instance.GetString(531209);
             case (int)EQUALITY_TYPE.QUALITY_LUOLUO:
                 return UnitySingleton<DataManager>.Instance.GetString(531212);
