@@ -13,7 +13,7 @@ public class MSGS2C_BACKPACK : MSGLOGIC2C
     }
 
     public MSGS2C_BACKPACK()
-        : this((byte)0)
+        : this(0)
     {
     }
 };
@@ -29,7 +29,7 @@ public class MSGS2C_OPEN_DEPOT : MSGS2C_BACKPACK
     /// The constructor is private, so only the deserializer can create it through reflection.
     /// </summary>
     private MSGS2C_OPEN_DEPOT()
-        : base((byte)12)
+        : base(12)
     {
         num = 0;
     }
@@ -48,7 +48,7 @@ public class MSGS2C_OPEN_REWARDPACKET : MSGS2C_BACKPACK
     /// two apart.
     /// </summary>
     private MSGS2C_OPEN_REWARDPACKET()
-        : base((byte)12)
+        : base(12)
     {
         num = 0;
     }
@@ -68,7 +68,7 @@ public class MSGS2C_REWARDPACKET_ADDGOOD : MSGS2C_BACKPACK
     /// Sub-type 13 puts an item at girdIndex, and the item bytes are in data.
     /// </summary>
     private MSGS2C_REWARDPACKET_ADDGOOD()
-        : base((byte)13)
+        : base(13)
     {
         girdIndex = 0;
         num = 0;

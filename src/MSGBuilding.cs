@@ -13,7 +13,7 @@ public class MSGS2C_BUILDING : MSGLOGIC2C
     public byte msgtype;
 
     public MSGS2C_BUILDING()
-        : this((byte)0)
+        : this(0)
     {
     }
 
@@ -38,7 +38,7 @@ public class MSGS2C_MOUNTBUILDING : MSGS2C_BUILDING
     public uint nSeatID; //乘坐座位ID
 
     public MSGS2C_MOUNTBUILDING()
-        : base((byte)CDKP_BUILDING_MOUNT)
+        : base(CDKP_BUILDING_MOUNT)
     {
         nType = 0;
         nID = 0;
@@ -65,7 +65,7 @@ public class MSGS2C_DISMOUNTBUILDING : MSGS2C_BUILDING
     public int nSeatID; //乘坐座位ID
 
     public MSGS2C_DISMOUNTBUILDING()
-        : base((byte)CDKP_BUILDING_DISMOUNT)
+        : base(CDKP_BUILDING_DISMOUNT)
     {
         nType = 0;
         nID = 0;
@@ -97,7 +97,7 @@ public class MSGS2C_USERIDESKILL : MSGS2C_BUILDING
     public uint playerid;
 
     public MSGS2C_USERIDESKILL()
-        : base((byte)CDKP_BUILDING_USESKILL)
+        : base(CDKP_BUILDING_USESKILL)
     {
         buildingID = 0;
         seatID = 0;
@@ -118,7 +118,7 @@ public class MSGS2C_BUILDINGSTATECHANGE : MSGS2C_BUILDING
     public uint state;
 
     public MSGS2C_BUILDINGSTATECHANGE()
-        : base((byte)CDKP_BUILDING_USESTATECHANGE)
+        : base(CDKP_BUILDING_USESTATECHANGE)
     {
         buildingID = 0;
         state = 0;

@@ -8,7 +8,7 @@ public class MSGC2S_MISC_GOODS_REBUY : MSGC2S_MISC
      public uint nGoodID;
 
     public MSGC2S_MISC_GOODS_REBUY()
-         : base((byte)74)
+         : base(74)
      {
          nGoodID = 0;
      }

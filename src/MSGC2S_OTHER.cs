@@ -11,7 +11,7 @@ public class MSGC2S_MC_COLLECT_EXCHANGE : MSGC2S_MC
     /// request.
     /// </summary>
     public MSGC2S_MC_COLLECT_EXCHANGE()
-		: base((byte)9)
+		: base(9)
 	{
 		nID = 0;
 	}
@@ -27,7 +27,7 @@ public class MSGC2S_MC_QUESTSCRIPTUREINFO : MSGC2S_MC
 	public int sid;
 
 	public MSGC2S_MC_QUESTSCRIPTUREINFO()
-		: base((byte)10)
+		: base(10)
 	{
 		sid = 0;
 	}
@@ -46,7 +46,7 @@ public class MSGC2S_MC_GETSCRIPTUREREWARD : MSGC2S_MC
 	public int did;
 
 	public MSGC2S_MC_GETSCRIPTUREREWARD()
-		: base((byte)11)
+		: base(11)
 	{
 		sid = 0;
         did = 0;
@@ -63,7 +63,7 @@ public class MSGC2S_MC_LOTTERY_ONE : MSGC2S_MC
 	/// The request carries no payload; the sub-ID 17 alone says what is asked for.
 	/// </summary>
 	public MSGC2S_MC_LOTTERY_ONE()
-		: base((byte)17)
+		: base(17)
 	{
 	}
 }
@@ -77,7 +77,7 @@ public class MSGC2S_MC_AQUEST_GETREWARD : MSGC2S_MC
 	public int nTargetPoint;
 
 	public MSGC2S_MC_AQUEST_GETREWARD()
-		: base((byte)21)
+		: base(21)
 	{
 		nTargetPoint = 0;
 	}
@@ -97,7 +97,7 @@ public class MSGC2S_MC_QUEST_REALMONEYBUY : MSGC2S_MC
 	/// Sub-IDs in this family are not in order; this one, 19, comes after 21 in the file.
 	/// </summary>
 	public MSGC2S_MC_QUEST_REALMONEYBUY()
-		: base((byte)19)
+		: base(19)
 	{
 		retype = 0;
 	}
@@ -174,7 +174,7 @@ public class MSGC2S_DAY7_REWARD : MSGC2S_DAY7
 public class MSGC2S_MC_ACTIVE_BUFF : MSGC2S_MC
 {
 	public MSGC2S_MC_ACTIVE_BUFF()
-		: base((byte)18)
+		: base(18)
 	{
 	}
 }

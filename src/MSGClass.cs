@@ -11,7 +11,7 @@ public class MSGC2S_SEALEXCHANGE_TODO : MSGC2S_SEALEXCHANGE
     [MemberAttribute(0)]
     public uint nID;
     public MSGC2S_SEALEXCHANGE_TODO()
-        : base((byte)1)
+        : base(1)
     {
         nID = 0;
     }
@@ -25,7 +25,7 @@ public class MSGC2S_SKILL : MSGC2LOGIC
     [MemberAttribute(0)]
     public byte byType;
     public MSGC2S_SKILL(byte type)
-        : base((byte)54)
+        : base(54)
     {
         byType = type;
     }
@@ -123,7 +123,7 @@ public class MSGC2S_BASESKILLUSE : MSGC2S_BASEMSG
     [MemberAttribute(6)]
     public int nSkillLevel;
     public MSGC2S_BASESKILLUSE()
-        : base((byte)79)
+        : base(79)
     {
         nTargetType = 0;
         nTargetID = 0;
@@ -154,7 +154,7 @@ public class MSGC2S_SETHOTKEY : MSGC2S_BASEMSG
     [MemberAttribute(1)]
     public uint unKeyVal;
     public MSGC2S_SETHOTKEY()
-        : base((byte)15)
+        : base(15)
     {
         ucIndex = 0;
         unKeyVal = 0;
@@ -173,7 +173,7 @@ public class MSGC2S_QUESTSHAPEINFO : MSGC2S_BASEMSG
     [MemberAttribute(2)]
     public QuestData[] data;
     public MSGC2S_QUESTSHAPEINFO()
-        : base((byte)4)
+        : base(4)
     {
         num = 0;
         detail = 0;
@@ -202,7 +202,7 @@ public class MSGC2S_NEWROLEQUEST : MSGC2LOGIC
     [MemberAttribute(0)]
     public byte msgtype;
     public MSGC2S_NEWROLEQUEST(byte type)
-        : base((byte)21)
+        : base(21)
     {
         msgtype = type;
     }
@@ -303,7 +303,7 @@ public class MSGC2S_QUESTDISBAND : MSGC2S_NEWROLEQUEST
 public class MSGC2S_QUESTNPCLIST : MSGC2S_BASEMSG
 {
     public MSGC2S_QUESTNPCLIST()
-        : base((byte)19)
+        : base(19)
     {
     }
 }
@@ -336,7 +336,7 @@ public class MSGC2S_BACKPACK : MSGC2LOGIC
     [MemberAttribute(0)]
     public byte msgtype;
     public MSGC2S_BACKPACK(byte type)
-        : base((byte)55)
+        : base(55)
     {
         msgtype = type;
     }
@@ -345,7 +345,7 @@ public class MSGC2S_BACKPACK : MSGC2LOGIC
     /// same pattern appears in the other groups below.
     /// </summary>
     public MSGC2S_BACKPACK()
-        : this((byte)0)
+        : this(0)
     {
     }
 }
@@ -356,7 +356,7 @@ public class MSGC2S_EQUIP : MSGC2S_BACKPACK
     [MemberAttribute(1)]
     public int nBackPackPosIndex;
     public MSGC2S_EQUIP()
-        : base((byte)1)
+        : base(1)
     {
         nGoodID = 0;
         nBackPackPosIndex = 0;
@@ -369,7 +369,7 @@ public class MSGC2S_UNEQUIP : MSGC2S_BACKPACK
     [MemberAttribute(1)]
     public uint nPos;
     public MSGC2S_UNEQUIP()
-        : base((byte)2)
+        : base(2)
     {
         nGoodID = 0;
         nPos = 0;
@@ -387,7 +387,7 @@ public class MSGC2S_CONTAINER_EXPAND : MSGC2S_BACKPACK
     [MemberAttribute(2)]
     public byte nUseGem;
     public MSGC2S_CONTAINER_EXPAND()
-        : base((byte)9)
+        : base(9)
     {
         nType = 0;
         nExpandPosIndex = 0;
@@ -401,7 +401,7 @@ public class MSGC2S_ORNAMENT_EQUIP : MSGC2S_BACKPACK
     [MemberAttribute(1)]
     public uint nBackPackPosIndex;
     public MSGC2S_ORNAMENT_EQUIP()
-        : base((byte)10)
+        : base(10)
     {
         nGoodID = 0;
         nBackPackPosIndex = 0;
@@ -414,7 +414,7 @@ public class MSGC2S_ORNAMENT_UNEQUIP : MSGC2S_BACKPACK
     [MemberAttribute(1)]
     public uint nPos;
     public MSGC2S_ORNAMENT_UNEQUIP()
-        : base((byte)11)
+        : base(11)
     {
         nGoodID = 0;
         nPos = 0;
@@ -423,7 +423,7 @@ public class MSGC2S_ORNAMENT_UNEQUIP : MSGC2S_BACKPACK
 public class MSGC2S_DEPOT_OPEN : MSGC2S_BACKPACK
 {
     public MSGC2S_DEPOT_OPEN()
-        : base((byte)5)
+        : base(5)
     {
     }
 }
@@ -438,7 +438,7 @@ public class MSGC2S_DEPOT_IN : MSGC2S_BACKPACK
     [MemberAttribute(3)]
     public int nNum;
     public MSGC2S_DEPOT_IN()
-        : base((byte)3)
+        : base(3)
     {
         nGoodID = 0;
         ucAutoFind = 0;
@@ -458,7 +458,7 @@ public class MSGC2S_DEPOT_OUT : MSGC2S_BACKPACK
     [MemberAttribute(3)]
     public int bNum;
     public MSGC2S_DEPOT_OUT()
-        : base((byte)4)
+        : base(4)
     {
         nGoodID = 0;
         ucAutoFind = 0;
@@ -474,7 +474,7 @@ public class MSGC2S_BACKPACK_MOVE : MSGC2S_BACKPACK
     [MemberAttribute(2)]
     public uint nTargetPos;
     public MSGC2S_BACKPACK_MOVE()
-        : base((byte)6)
+        : base(6)
     {
         nType = 0;
         nGoodID = 0;
@@ -484,7 +484,7 @@ public class MSGC2S_BACKPACK_MOVE : MSGC2S_BACKPACK
 public class MSGC2S_OPEN_DEPOT : MSGC2S_BACKPACK
 {
     public MSGC2S_OPEN_DEPOT()
-        : base((byte)7)
+        : base(7)
     {
     }
 }
@@ -493,12 +493,12 @@ public class MSGC2S_SCRIPT : MSGC2LOGIC
     [MemberAttribute(0)]
     public byte msgtype;
     public MSGC2S_SCRIPT(byte type)
-        : base((byte)56)
+        : base(56)
     {
         msgtype = type;
     }
     public MSGC2S_SCRIPT()
-        : this((byte)0)
+        : this(0)
     {
     }
 }
@@ -509,7 +509,7 @@ public class MSGC2S_SCRIPT_MSGBOX : MSGC2S_SCRIPT
     [MemberAttribute(1)]
     public int nReturn;
     public MSGC2S_SCRIPT_MSGBOX()
-        : base((byte)1)
+        : base(1)
     {
         nScriptID = 0;
         nReturn = 0;
@@ -524,26 +524,26 @@ public class MSGC2S_LEVELARENA : MSGC2LOGIC
     public byte msgtype;
  
     public MSGC2S_LEVELARENA(byte type)
-        : base((byte)57)
+        : base(57)
     {
         msgtype = type;
     }
     public MSGC2S_LEVELARENA()
-        : this((byte)0)
+        : this(0)
     {
     }
 }
 public class MSGC2S_QUESTARENALIST : MSGC2S_LEVELARENA
 {
     public MSGC2S_QUESTARENALIST()
-        : base((byte)1)
+        : base(1)
     {
     }
 }
 public class MSGC2S_QUESTARENARANK : MSGC2S_LEVELARENA
 {
     public MSGC2S_QUESTARENARANK()
-        : base((byte)2)
+        : base(2)
     {
     }
 }
@@ -556,7 +556,7 @@ public class MSGC2S_BEGINLARENAWAR : MSGC2S_LEVELARENA
     [MemberAttribute(2)]
     public uint nSelfRank;
     public MSGC2S_BEGINLARENAWAR()
-        : base((byte)3)
+        : base(3)
     {
         playerid = 0;
         nDestRank = 0;
@@ -571,7 +571,7 @@ public class MSGC2S_LARENA_BASESKILLUSE : MSGC2S_LEVELARENA
     [MemberAttribute(1)]
     public int nSkillID;
     public MSGC2S_LARENA_BASESKILLUSE()
-        : base((byte)10)
+        : base(10)
     {
         nSelf = 0;
         nSkillID = 0;
@@ -580,21 +580,21 @@ public class MSGC2S_LARENA_BASESKILLUSE : MSGC2S_LEVELARENA
 public class MSGC2S_ENDLARENAWAR : MSGC2S_LEVELARENA
 {
     public MSGC2S_ENDLARENAWAR()
-        : base((byte)4)
+        : base(4)
     {
     }
 }
 public class MSGC2S_LARENA_GET_REWARD : MSGC2S_LEVELARENA
 {
     public MSGC2S_LARENA_GET_REWARD()
-        : base((byte)5)
+        : base(5)
     {
     }
 }
 public class MSGC2S_LARENA_LEAVE_ROOM : MSGC2S_LEVELARENA
 {
     public MSGC2S_LARENA_LEAVE_ROOM()
-        : base((byte)9)
+        : base(9)
     {
     }
 }
@@ -603,7 +603,7 @@ public class MSGC2S_LARENA_GET_PLAYER_INFO : MSGC2S_LEVELARENA
     [MemberAttribute(0)]
     public uint nPlayerID;
     public MSGC2S_LARENA_GET_PLAYER_INFO()
-        : base((byte)6)
+        : base(6)
     {
         nPlayerID = 0;
     }
@@ -611,14 +611,14 @@ public class MSGC2S_LARENA_GET_PLAYER_INFO : MSGC2S_LEVELARENA
 public class MSGC2S_LARENA_BUY_COUNT : MSGC2S_LEVELARENA
 {
     public MSGC2S_LARENA_BUY_COUNT()
-        : base((byte)7)
+        : base(7)
     {
     }
 }
 public class MSGC2S_LARENA_CLEAR_CD : MSGC2S_LEVELARENA
 {
     public MSGC2S_LARENA_CLEAR_CD()
-        : base((byte)8)
+        : base(8)
     {
     }
 }
@@ -633,11 +633,11 @@ public class MSGC2S_UPGRADE : MSGC2LOGIC
     public byte msgtype;
 
     public MSGC2S_UPGRADE()
-        : this((byte)0)
+        : this(0)
     {
     }
     public MSGC2S_UPGRADE(byte type)
-        : base((byte)59)
+        : base(59)
     {
         msgtype = type;
     }
@@ -647,7 +647,7 @@ public class MSGC2S_QUESTUPGRADEINFO : MSGC2S_UPGRADE
     [MemberAttribute(0)]
     public uint goodid;//物品id
     public MSGC2S_QUESTUPGRADEINFO()
-        : base((byte)1)
+        : base(1)
     {
         goodid = 0;
     }
@@ -657,7 +657,7 @@ public class MSGC2S_UPGRADEGOODS : MSGC2S_UPGRADE
     [MemberAttribute(0)]
     public uint goodid;
     public MSGC2S_UPGRADEGOODS()
-        : base((byte)2)
+        : base(2)
     {
         goodid = 0;
     }
@@ -673,11 +673,11 @@ public class MSGC2S_TOTEM : MSGC2LOGIC
     [MemberAttribute(0)]
     public byte msgtype;
     public MSGC2S_TOTEM()
-        : this((byte)0)
+        : this(0)
     {
     }
     public MSGC2S_TOTEM(byte type)
-        : base((byte)80)
+        : base(80)
     {
         msgtype = type;
     }
@@ -691,7 +691,7 @@ public class MSGC2S_RUNE_EQUIP : MSGC2S_TOTEM
     [MemberAttribute(2)]
     public byte pos;
     public MSGC2S_RUNE_EQUIP()
-        : base((byte)1)
+        : base(1)
     {
         id = 0;
         pos = 0;
@@ -704,7 +704,7 @@ public class MSGC2S_RUNE_DECOMPOSE : MSGC2S_TOTEM
     [MemberAttribute(1)]
     public int[] data;
     public MSGC2S_RUNE_DECOMPOSE()
-        : base((byte)2)
+        : base(2)
     {
         num = 0;
     }
@@ -714,7 +714,7 @@ public class MSGC2S_RUNE_EXCHANGE : MSGC2S_TOTEM
     [MemberAttribute(0)]
     public int nIndex;
     public MSGC2S_RUNE_EXCHANGE()
-        : base((byte)3)
+        : base(3)
     {
         nIndex = 0;
     }
@@ -724,7 +724,7 @@ public class MSGC2S_RUNE_LOTTERY : MSGC2S_TOTEM
     [MemberAttribute(0)]
     public int nType;
     public MSGC2S_RUNE_LOTTERY()
-        : base((byte)4)
+        : base(4)
     {
         nType = 0;
     }
@@ -734,7 +734,7 @@ public class MSGC2S_RUNE_UPGRADE : MSGC2S_TOTEM
     [MemberAttribute(0)]
     public int nID;
     public MSGC2S_RUNE_UPGRADE()
-        : base((byte)5)
+        : base(5)
     {
         nID = 0;
     }
@@ -744,7 +744,7 @@ public class MSGC2S_RUNE_COMPOSE : MSGC2S_TOTEM
     [MemberAttribute(0)]
     public int listid;
     public MSGC2S_RUNE_COMPOSE()
-        : base((byte)6)
+        : base(6)
     {
         listid = 0;
     }
@@ -759,11 +759,11 @@ public class MSGC2S_INHERIT : MSGC2LOGIC
     public byte msgtype;
 
     public MSGC2S_INHERIT()
-        : this((byte)0)
+        : this(0)
     {
     }
     public MSGC2S_INHERIT(byte type)
-        : base((byte)94)
+        : base(94)
     {
         msgtype = type;
     }
@@ -783,7 +783,7 @@ public class MSGC2S_INHERIT_GOODS : MSGC2S_INHERIT
     [MemberAttribute(5)]
     public byte issuit;
     public MSGC2S_INHERIT_GOODS()
-        : base((byte)1)
+        : base(1)
     {
         srcgoodsid = 0;
         dstgoodsid = 0;
@@ -799,11 +799,11 @@ public class MSGC2S_MANUFACTURE : MSGC2LOGIC
     [MemberAttribute(0)]
     public byte msgtype;
     public MSGC2S_MANUFACTURE()
-        : this((byte)0)
+        : this(0)
     {
     }
     public MSGC2S_MANUFACTURE(byte type)
-        : base((byte)60)
+        : base(60)
     {
         msgtype = type;
     }
@@ -818,7 +818,7 @@ public class MSGC2S_MANUFACTUREGOODS : MSGC2S_MANUFACTURE
     public int pos;
 
     public MSGC2S_MANUFACTUREGOODS()
-        : base((byte)1)
+        : base(1)
     {
         pos = 0;
         stoneid = 0;
@@ -834,12 +834,12 @@ public class MSGC2S_PKDATA : MSGC2LOGIC
     [MemberAttribute(0)]
     public byte cType;
     public MSGC2S_PKDATA(byte utype)
-        : base((byte)10)
+        : base(10)
     {
         cType = utype;
     }
     public MSGC2S_PKDATA()
-        : this((byte)0)
+        : this(0)
     {
     }
 }
@@ -851,7 +851,7 @@ public class MSGC2S_PKDATA_SETPKSTATE : MSGC2S_PKDATA
     [MemberAttribute(1)]
     public byte cClientForce;
     public MSGC2S_PKDATA_SETPKSTATE()
-        : base((byte)1)
+        : base(1)
     {
         cPKState = 0;
         cClientForce = 0;
@@ -892,12 +892,12 @@ public class MSGC2S_MACHINING : MSGC2LOGIC
     [MemberAttribute(0)]
     public byte msgtype;
     public MSGC2S_MACHINING(byte type)
-        : base((byte)60)
+        : base(60)
     {
         msgtype = type;
     }
     public MSGC2S_MACHINING()
-        : this((byte)0)
+        : this(0)
     {
     }
 }
@@ -910,7 +910,7 @@ public class MSGC2S_QUESTMACHININGINFO : MSGC2S_MACHINING
 
 
     public MSGC2S_QUESTMACHININGINFO()
-        : base((byte)1)
+        : base(1)
     {
         goodid = 0;
         opttype = 0;
@@ -930,7 +930,7 @@ public class MSGC2S_MACHININGGOODS : MSGC2S_MACHINING
 
 
     public MSGC2S_MACHININGGOODS()
-        : base((byte)2)
+        : base(2)
     {
         opttype = 0;
         goodid = 0;
@@ -947,7 +947,7 @@ public class MSGC2S_ROOMSTATIS : MSGC2LOGIC
     [MemberAttribute(0)]
     public byte msgtype;
     public MSGC2S_ROOMSTATIS(byte type)
-        : base((byte)41)
+        : base(41)
     {
         msgtype = type;
     }
@@ -1018,7 +1018,7 @@ public class MSGC2S_NEWCHAT : MSGC2S_BASEMSG
 	/// </summary>
 	public uint iTargetID;
 
-    public MSGC2S_NEWCHAT() : base ((byte)84)
+    public MSGC2S_NEWCHAT() : base (84)
     {
         nType = 0;
         nSenderType = 0;
@@ -1091,12 +1091,12 @@ public class MSGC2S_RECAST : MSGC2LOGIC
     public byte msgtype;
 
     public MSGC2S_RECAST(byte type)
-        : base((byte)61)
+        : base(61)
     {
         msgtype = type;
     }
     public MSGC2S_RECAST()
-        : this((byte)0)
+        : this(0)
     {
     }
 }
@@ -1105,7 +1105,7 @@ public class MSGC2S_QUESTRECASTINFO : MSGC2S_RECAST
     [MemberAttribute(0)]
     public uint goodid;
     public MSGC2S_QUESTRECASTINFO()
-        : base((byte)1)
+        : base(1)
     {
         goodid = 0;
     }
@@ -1117,7 +1117,7 @@ public class MSGC2S_RECASTGOODS : MSGC2S_RECAST
     [MemberAttribute(1)]
     public byte type;
     public MSGC2S_RECASTGOODS()
-        : base((byte)2)
+        : base(2)
     {
         goodid = 0;
         type = 0;
@@ -1130,7 +1130,7 @@ public class MSGC2S_RECASTUPGRADESTARGOODS : MSGC2S_RECAST
     [MemberAttribute(1)]
     public int slevel;
     public MSGC2S_RECASTUPGRADESTARGOODS()
-        : base((byte)4)
+        : base(4)
     {
         goodid = 0;
         slevel = 0;
@@ -1141,7 +1141,7 @@ public class MSGC2S_RECASTGOODSSURE : MSGC2S_RECAST
     [MemberAttribute(0)]
     public byte type;
     public MSGC2S_RECASTGOODSSURE()
-        : base((byte)3)
+        : base(3)
     {
     }
 }
@@ -1153,11 +1153,11 @@ public class MSGC2S_DRAGON : MSGC2LOGIC
     [MemberAttribute(0)]
     public byte msgtype;
     public MSGC2S_DRAGON()
-        : this((byte)0)
+        : this(0)
     {
     }
     public MSGC2S_DRAGON(byte type)
-        : base((byte)62)
+        : base(62)
     {
         msgtype = type;
     }
@@ -1167,7 +1167,7 @@ public class MSGC2S_DRAGON_UPGRADE : MSGC2S_DRAGON
     [MemberAttribute(0)]
     public int nDragonID;
     public MSGC2S_DRAGON_UPGRADE()
-        : base((byte)1)
+        : base(1)
     {
         nDragonID = 0;
     }
@@ -1175,7 +1175,7 @@ public class MSGC2S_DRAGON_UPGRADE : MSGC2S_DRAGON
 public class MSGC2S_DRAGON_UPGRADE_FIN_NOW : MSGC2S_DRAGON
 {
     public MSGC2S_DRAGON_UPGRADE_FIN_NOW()
-        : base((byte)2)
+        : base(2)
     {
     }
 }
@@ -1188,12 +1188,12 @@ public class MSGC2S_MAILRECORD : MSGC2LOGIC
     [MemberAttribute(0)]
     public byte MAIL_Param;
     public MSGC2S_MAILRECORD(byte type)
-        : base((byte)6)
+        : base(6)
     {
         MAIL_Param = type;
     }
     public MSGC2S_MAILRECORD()
-        : this((byte)0)
+        : this(0)
     {
     }
 }
@@ -1202,7 +1202,7 @@ public class MSGC2S_MAILRECORD_REQUEST : MSGC2S_MAILRECORD
     [MemberAttribute(0)]
     public uint mailid;
     public MSGC2S_MAILRECORD_REQUEST()
-        : base((byte)1)
+        : base(1)
     {
         mailid = 0;
     }
@@ -1214,7 +1214,7 @@ public class MSGC2S_MAILRECORD_DELQUEST : MSGC2S_MAILRECORD
     [MemberAttribute(1)]
     public uint mailid;
     public MSGC2S_MAILRECORD_DELQUEST()
-        : base((byte)2)
+        : base(2)
     {
         delType = 0;
         mailid = 0;
@@ -1225,7 +1225,7 @@ public class MSGC2S_MAILRECORD_GETITEM : MSGC2S_MAILRECORD
     [MemberAttribute(0)]
     public uint mailid;
     public MSGC2S_MAILRECORD_GETITEM()
-        : base((byte)3)
+        : base(3)
     {
         mailid = 0;
     }
@@ -1241,7 +1241,7 @@ public class MSGC2S_PET : MSGC2LOGIC
     [MemberAttribute(0)]
     public byte msgtype;
     public MSGC2S_PET(byte type)
-        : base((byte)2)
+        : base(2)
     {
         msgtype = type;
     }
@@ -1322,11 +1322,11 @@ public class MSGC2S_MALL : MSGC2LOGIC
     [MemberAttribute(0)]
     public byte msgtype;
     public MSGC2S_MALL()
-        : this((byte)0)
+        : this(0)
     {
     }
     public MSGC2S_MALL(byte type)
-        : base((byte)97)
+        : base(97)
     {
         msgtype = type;
     }
@@ -1334,7 +1334,7 @@ public class MSGC2S_MALL : MSGC2LOGIC
 public class MSGC2S_MALL_OPEN : MSGC2S_MALL
 {
     public MSGC2S_MALL_OPEN()
-        : base((byte)1)
+        : base(1)
     {
     }
 }
@@ -1351,7 +1351,7 @@ public class MSGC2S_MALL_BUY : MSGC2S_MALL
     [MemberAttribute(4)]
     public int nCount;
     public MSGC2S_MALL_BUY()
-        : base((byte)2)
+        : base(2)
     {
         nSrc = 0;
         nMallType = 0;
@@ -1366,7 +1366,7 @@ public class MSGC2S_MALL_BUY : MSGC2S_MALL
 public class MSGC2S_BUFFSHOW : MSGC2LOGIC
 {
     public MSGC2S_BUFFSHOW()
-        : base((byte)88)
+        : base(88)
     {
     }
 }
@@ -1380,12 +1380,12 @@ public class MSGC2S_TARGET_INFO : MSGC2LOGIC
     [MemberAttribute(0)]
     public byte msgtype;
     public MSGC2S_TARGET_INFO(byte type)
-        : base((byte)64)
+        : base(64)
     {
         msgtype = type;
     }
     public MSGC2S_TARGET_INFO()
-        : this((byte)0)
+        : this(0)
     {
     }
 }
@@ -1394,7 +1394,7 @@ public class MSGC2S_PLAYER_INFO : MSGC2S_TARGET_INFO
     [MemberAttribute(0)]
     public int playerid;
     public MSGC2S_PLAYER_INFO()
-        : base((byte)1)
+        : base(1)
     {
         playerid = 0;
     }
@@ -1402,7 +1402,7 @@ public class MSGC2S_PLAYER_INFO : MSGC2S_TARGET_INFO
 public class MSGC2S_GETFIGHTPOWER : MSGC2S_TARGET_INFO
 {
     public MSGC2S_GETFIGHTPOWER()
-        : base((byte)2)
+        : base(2)
     {
     }
 }
@@ -1411,7 +1411,7 @@ public class MSGC2S_COMPARE_OHTER_INFO : MSGC2S_TARGET_INFO
     [MemberAttribute(0)]
     public int nPlayerID;
     public MSGC2S_COMPARE_OHTER_INFO()
-        : base((byte)3)
+        : base(3)
     {
         nPlayerID = 0;
     }
@@ -1427,7 +1427,7 @@ public class MSGC2S_EXPRESS : MSGC2LOGIC
     [MemberAttribute(0)]
     public byte msgtype;
     public MSGC2S_EXPRESS(byte type)
-        : base((byte)65)
+        : base(65)
     {
         msgtype = type;
     }
@@ -1436,35 +1436,35 @@ public class MSGC2S_EXPRESS : MSGC2LOGIC
 public class MSGC2S_EXPRESS_GET_LIST : MSGC2S_EXPRESS
 {
     public MSGC2S_EXPRESS_GET_LIST()
-        : base((byte)1)
+        : base(1)
     {
     }
 }
 public class MSGC2S_EXPRESS_GET_SELF_INFO : MSGC2S_EXPRESS
 {
     public MSGC2S_EXPRESS_GET_SELF_INFO()
-        : base((byte)2)
+        : base(2)
     {
     }
 }
 public class MSGC2S_BUY_EXPRESS_COUNT : MSGC2S_EXPRESS
 {
     public MSGC2S_BUY_EXPRESS_COUNT()
-        : base((byte)3)
+        : base(3)
     {
     }
 }
 public class MSGC2S_EXPRESS_PRAY : MSGC2S_EXPRESS
 {
     public MSGC2S_EXPRESS_PRAY()
-        : base((byte)4)
+        : base(4)
     {
     }
 }
 public class MSGC2S_EXPRESS_REFRESH_ENVOY : MSGC2S_EXPRESS
 {
     public MSGC2S_EXPRESS_REFRESH_ENVOY()
-        : base((byte)5)
+        : base(5)
     {
     }
 };

@@ -33,7 +33,7 @@ public class MSGS2C_ORNAMENT_EQUIP : MSGS2C_BACKPACK
     public uint nAddBackPackPosIndex;
 
     public MSGS2C_ORNAMENT_EQUIP()
-        : base((byte)17)
+        : base(17)
     {
         nStatus = 0;
         nEquipID = 0;
@@ -59,7 +59,7 @@ public class MSGS2C_ORNAMENT_UNEQUIP : MSGS2C_BACKPACK
     public int nBackPackIndex; // 解除装备后，装备放在那个背包位置
 
     public MSGS2C_ORNAMENT_UNEQUIP()
-        : base((byte)18)
+        : base(18)
     {
         nStatus = 0;
         nID = 0;
@@ -90,7 +90,7 @@ public class MSGS2C_MOYIN_EQUIP : MSGS2C_BACKPACK
     public uint nAddBackPackPosIndex;
 
     public MSGS2C_MOYIN_EQUIP()
-        : base((byte)19)
+        : base(19)
     {
         nStatus = 0;
         nEquipID = 0;
@@ -116,7 +116,7 @@ public class MSGS2C_MOYIN_UNEQUIP : MSGS2C_BACKPACK
     public int nBackPackIndex; // 解除装备后，装备放在那个背包位置
 
     public MSGS2C_MOYIN_UNEQUIP()
-        : base((byte)20)
+        : base(20)
     {
         nStatus = 0;
         nID = 0;
@@ -144,7 +144,7 @@ public class MSGS2C_ADDGOOD : MSGS2C_BACKPACK
 	public byte[] data;
 
     public MSGS2C_ADDGOOD()
-        : base((byte)1)
+        : base(1)
 	{
 		girdIndex = 0;
 		num = 0;
@@ -171,7 +171,7 @@ public class MSGS2C_EQUIP : MSGS2C_BACKPACK
     public int nAddBackPackPosIndex;
 
     public MSGS2C_EQUIP()
-        : base((byte)2)
+        : base(2)
     {
         nStatus = 0;
         nEquipID = 0;
@@ -198,7 +198,7 @@ public class MSGS2C_UNEQUIP : MSGS2C_BACKPACK
     public int nBackPackIndex; // 解除装备后，装备放在那个背包位置
 
     public MSGS2C_UNEQUIP()
-        : base((byte)3)
+        : base(3)
 	{
 		nStatus = 0;
 	}
@@ -218,7 +218,7 @@ public class MSGS2C_AMOUNTCHANGED : MSGS2C_BACKPACK
     [Member(3)]
     public byte ucNotShow;//是否需要客户端飘屏显示更新数量
     public MSGS2C_AMOUNTCHANGED()
-        : base((byte)4)
+        : base(4)
 	{
 		nContainerType = 0;
 		nID = 0;
@@ -233,7 +233,7 @@ public class MSGS2C_AMOUNTCHANGED : MSGS2C_BACKPACK
 	[Member(1)]
 	public uint nID;
     public MSGS2C_REMOVEGOOD()
-        : base((byte)5)
+        : base(5)
 	{
 		nContainerType = 0;
 		nID = 0;
@@ -253,7 +253,7 @@ public class MSGS2C_PICKUP : MSGS2C_BACKPACK
     public uint nAmount;
 
     public MSGS2C_PICKUP()
-        : base((byte)6)
+        : base(6)
 	{
 	}
 };
@@ -268,7 +268,7 @@ public class MSGS2C_CONTAINER_SIZE : MSGS2C_BACKPACK
 	[Member(1)]
 	public byte nMaxPosIndex;	// 最大PosIndex
     public MSGS2C_CONTAINER_SIZE()
-        : base((byte)9)
+        : base(9)
 	{
 		nType = 0;
 		nMaxPosIndex = 0;
@@ -288,7 +288,7 @@ public class MSGS2C_CONTAINER_UNLOCKING : MSGS2C_BACKPACK
     public int nEndTime;
 
     public MSGS2C_CONTAINER_UNLOCKING()
-        : base((byte)10)
+        : base(10)
 	{
 		nType = 0;
 		nPosIndex = 0;

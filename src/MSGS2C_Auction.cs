@@ -3,7 +3,7 @@
 /// </summary>
 public class MSGS2C_AUCTION : MSGLOGIC2C
 {
-	public MSGS2C_AUCTION() : this((byte)0)
+	public MSGS2C_AUCTION() : this(0)
 	{
 	}
 

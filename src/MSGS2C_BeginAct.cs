@@ -3,7 +3,7 @@
 /// </summary>
 public class MSGS2C_BEGINACT : MSGLOGIC2C
 {
-	public MSGS2C_BEGINACT() : this((byte)0)
+	public MSGS2C_BEGINACT() : this(0)
 	{
 	}
 
@@ -20,7 +20,7 @@ public class MSGS2C_BEGINACT : MSGLOGIC2C
 /// </summary>
 public class MSGS2C_BEGINACT_INFO : MSGS2C_BEGINACT
 {
-	public MSGS2C_BEGINACT_INFO() : base((byte)1)
+	public MSGS2C_BEGINACT_INFO() : base(1)
 	{
 		nInfoID = 0;
 		nRank = 0;
@@ -89,7 +89,7 @@ public class BeginPartyTarget
 }
 public class MSGS2C_BEGINACT_REWARD : MSGS2C_BEGINACT
 {
-	public MSGS2C_BEGINACT_REWARD() : base((byte)2)
+	public MSGS2C_BEGINACT_REWARD() : base(2)
 	{
 		nInfoID = 0;
 		nListID = 0;
@@ -106,7 +106,7 @@ public class MSGS2C_BEGINACT_REWARD : MSGS2C_BEGINACT
 /// </summary>
 public class MSGS2C_BEGINACT_RANKINFO : MSGS2C_BEGINACT
 {
-	public MSGS2C_BEGINACT_RANKINFO() : base((byte)3)
+	public MSGS2C_BEGINACT_RANKINFO() : base(3)
 	{
 		nInfoID = 0;
 		nRank = 0;
@@ -152,7 +152,7 @@ public class BeginActRankinfo
 /// </summary>
 public class MSGS2C_BEGINACT_REDPOINT : MSGS2C_BEGINACT
 {
-	public MSGS2C_BEGINACT_REDPOINT() : base((byte)4)
+	public MSGS2C_BEGINACT_REDPOINT() : base(4)
 	{
 		num = 0;
 	}

@@ -3,7 +3,7 @@
 /// </summary>
 public class MSGS2C_ENCHANT : MSGLOGIC2C
 {
-	public MSGS2C_ENCHANT() : this((byte)0)
+	public MSGS2C_ENCHANT() : this(0)
 	{
 	}
 
@@ -20,7 +20,7 @@ public class MSGS2C_ENCHANT : MSGLOGIC2C
 /// </summary>
 public class MSGS2C_CENCHANT_RESULT : MSGS2C_ENCHANT
 {
-	public MSGS2C_CENCHANT_RESULT() : base((byte)1)
+	public MSGS2C_CENCHANT_RESULT() : base(1)
 	{
 		result = 0;
 	}

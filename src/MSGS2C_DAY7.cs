@@ -3,7 +3,7 @@
 /// </summary>
 public class MSGS2C_DAY7 : MSGLOGIC2C
 {
-	public MSGS2C_DAY7() : this((byte)0)
+	public MSGS2C_DAY7() : this(0)
 	{
 	}
 
@@ -20,7 +20,7 @@ public class MSGS2C_DAY7 : MSGLOGIC2C
 /// </summary>
 public class MSGS2C_DAY7_LIST : MSGS2C_DAY7
 {
-	public MSGS2C_DAY7_LIST() : base((byte)1)
+	public MSGS2C_DAY7_LIST() : base(1)
 	{
 		nUnlockDay = 0;
 		nDayID = 0;
@@ -98,7 +98,7 @@ public class TodayTarget
 /// </summary>
 public class MSGS2C_DAY7_REWARD : MSGS2C_DAY7
 {
-	public MSGS2C_DAY7_REWARD() : base((byte)2)
+	public MSGS2C_DAY7_REWARD() : base(2)
 	{
 		nDayID = 0;
 		nTargetID = 0;
@@ -112,7 +112,7 @@ public class MSGS2C_DAY7_REWARD : MSGS2C_DAY7
 }
 public class MSGS2C_DAY7_NOTIFY : MSGS2C_DAY7
 {
-	public MSGS2C_DAY7_NOTIFY() : base((byte)3)
+	public MSGS2C_DAY7_NOTIFY() : base(3)
 	{
 		nDayID = 0;
 		nTargetID = 0;
@@ -129,7 +129,7 @@ public class MSGS2C_DAY7_NOTIFY : MSGS2C_DAY7
 /// </summary>
 public class MSGS2C_DAY7_UPDATE : MSGS2C_DAY7
 {
-	public MSGS2C_DAY7_UPDATE() : base((byte)4)
+	public MSGS2C_DAY7_UPDATE() : base(4)
 	{
 		nDayID = 0;
 		nTargetID = 0;
@@ -147,7 +147,7 @@ public class MSGS2C_DAY7_UPDATE : MSGS2C_DAY7
 }
 public class MSGS2C_DAY7_UNLOCKDAY : MSGS2C_DAY7
 {
-	public MSGS2C_DAY7_UNLOCKDAY() : base((byte)5)
+	public MSGS2C_DAY7_UNLOCKDAY() : base(5)
 	{
 		nDay7UnlockDay = 0;
 	}
@@ -160,7 +160,7 @@ public class MSGS2C_DAY7_UNLOCKDAY : MSGS2C_DAY7
 /// </summary>
 public class MSGS2C_DAY7_REWARDDAYLIST : MSGS2C_DAY7
 {
-	public MSGS2C_DAY7_REWARDDAYLIST() : base((byte)6)
+	public MSGS2C_DAY7_REWARDDAYLIST() : base(6)
 	{
 	}
 

@@ -3,7 +3,7 @@
 /// </summary>
 public class MSGS2C_DRAWINGCHANGE : MSGS2C_BASEMSG
 {
-	public MSGS2C_DRAWINGCHANGE() : base((byte)195)
+	public MSGS2C_DRAWINGCHANGE() : base(195)
 	{
 	}
 }

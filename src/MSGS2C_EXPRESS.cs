@@ -17,7 +17,7 @@ public class MSGS2C_EXPRESS:MSGLOGIC2C
 
     #region Construction
 
-    public MSGS2C_EXPRESS():this((byte)0)
+    public MSGS2C_EXPRESS():this(0)
     {
     }
 

@@ -11,7 +11,7 @@ public class MSGS2C_GOODS_CHANGE_PROTECION : MSGS2C_BASEMSG
     public int nTargetID;
 
     public MSGS2C_GOODS_CHANGE_PROTECION()
-        : base((byte)203)
+        : base(203)
     {
         nTargetID = 0;
     }

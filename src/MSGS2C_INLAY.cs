@@ -11,7 +11,7 @@ public class MSGS2C_INLAY : MSGLOGIC2C
 
 	#region Construction
 
-    public MSGS2C_INLAY():this((byte)0)
+    public MSGS2C_INLAY():this(0)
     {
     }
 
@@ -39,7 +39,7 @@ public class MSGS2C_INLAY_RESULT : MSGS2C_INLAY
     /// enum.
     /// </summary>
     public MSGS2C_INLAY_RESULT()
-        : base((byte)GameConst.MSGTYPE_ASTGEM_INLAY)
+        : base(GameConst.MSGTYPE_ASTGEM_INLAY)
 	{
 		nOperType = 0;
 		nResult = 0;

@@ -21,7 +21,7 @@ public class MSGS2C_LEADERWAR : MSGLOGIC2C
     public byte msgtype;
 
     public MSGS2C_LEADERWAR()
-        : this((byte)0)
+        : this(0)
     {
     }
 
@@ -51,7 +51,7 @@ public class MSGS2C_LEADERWAR_STATINFO : MSGS2C_LEADERWAR
     [Member(3)]
     public worldBossResultInfo[] data; 
     public MSGS2C_LEADERWAR_STATINFO()
-        : base((byte)CDKP_LEADERWAR_STATINFO)
+        : base(CDKP_LEADERWAR_STATINFO)
 	{
 		nActivityID = 0;
         num = 0;
@@ -80,7 +80,7 @@ public class MSGS2C_LEADERWAR_HURTINFO : MSGS2C_LEADERWAR
     [Member(2)]
     public worldBossHurtInfo[] data;
     public MSGS2C_LEADERWAR_HURTINFO()
-        : base((byte)CDKP_LEADERWAR_HURTINFO)
+        : base(CDKP_LEADERWAR_HURTINFO)
 	{
 		self_damageoutput_value = 0;
         num = 0;
@@ -104,7 +104,7 @@ public class MSGS2C_LEADERWAR_ENTERREGION : MSGS2C_LEADERWAR
     [Member(1)]
     public worldBossJoin[] data;
     public MSGS2C_LEADERWAR_ENTERREGION()
-        : base((byte)CDKP_LEADERWAR_ENTERREGION)
+        : base(CDKP_LEADERWAR_ENTERREGION)
 	{
         num = 0;
 	}
@@ -124,7 +124,7 @@ public class MSGS2C_SETINTREST : MSGS2C_LEADERWAR
     [Member(1)]
     public byte bIsinterest;
     public MSGS2C_SETINTREST()
-        : base((byte)CDKP_SETINTREST)
+        : base(CDKP_SETINTREST)
     {
         ucIndex = 0;
     }
@@ -136,7 +136,7 @@ public class MSGS2C_BOSS_REFRESH : MSGS2C_LEADERWAR
     public uint ucIndex;
 
     public MSGS2C_BOSS_REFRESH()
-        : base((byte)CDKP_BOSS_REFRESH)
+        : base(CDKP_BOSS_REFRESH)
     {
         ucIndex = 0;
     }
@@ -152,7 +152,7 @@ public class MSGS2C_BOSS_STATUS : MSGS2C_LEADERWAR
     [Member(1)]
     public BossServerInfo[] data;
     public MSGS2C_BOSS_STATUS()
-        : base((byte)CDKP_BOSS_STATUS)
+        : base(CDKP_BOSS_STATUS)
     {
         num = 0;
     }
@@ -197,7 +197,7 @@ public class MSGS2C_BOSS_DEATHLOG : MSGS2C_LEADERWAR
     [Member(2)]
     public BossKillLog[] data;
     public MSGS2C_BOSS_DEATHLOG()
-        : base((byte)CDKP_BOSS_DEATHLOG)
+        : base(CDKP_BOSS_DEATHLOG)
     {
         num = 0;
     }
@@ -226,7 +226,7 @@ public class MSGS2C_BOSS_DROPLOG : MSGS2C_LEADERWAR
     public List<MyServerWorldLogInfo> showData = new List<MyServerWorldLogInfo>();
 
     public MSGS2C_BOSS_DROPLOG()
-        : base((byte)CDKP_BOSS_DROPLOG)
+        : base(CDKP_BOSS_DROPLOG)
     {
         msgIndex = 0;
         num = 0;

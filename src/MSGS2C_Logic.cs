@@ -635,7 +635,7 @@ public class MSGS2C_PRE_SPECIALQUESTLIST : MSGS2C_PRE
 	[MemberAttribute(6)]
 	public EverQuestList[] data;
 
-	public MSGS2C_PRE_SPECIALQUESTLIST() : base((byte)201)
+	public MSGS2C_PRE_SPECIALQUESTLIST() : base(201)
 	{
 		nID = 0;
 		szTitle = string.Empty;
@@ -719,7 +719,7 @@ public class MSGS2C_PRE_SPECIALQUEST_CLEAR : MSGS2C_PRE
 	/// <summary>
 	/// Same subtype as MSGS2C_PRE_SPECIALQUEST_TOTALREWARDSSTATE.
 	/// </summary>
-	public MSGS2C_PRE_SPECIALQUEST_CLEAR() : base((byte)5)
+	public MSGS2C_PRE_SPECIALQUEST_CLEAR() : base(5)
 	{
 	}
 }

@@ -9,7 +9,7 @@ public class MSGS2C_MALL : MSGLOGIC2C
     #endregion
     #region Construction
     public MSGS2C_MALL()
-        : this((byte)0)
+        : this(0)
     {
     }
     public MSGS2C_MALL(byte type)

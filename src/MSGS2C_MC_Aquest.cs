@@ -3,7 +3,7 @@
 /// </summary>
 public class MSGS2C_MC_AQUEST_LIST : MSGS2C_MC
 {
-	public MSGS2C_MC_AQUEST_LIST() : base((byte)38)
+	public MSGS2C_MC_AQUEST_LIST() : base(38)
 	{
 	}
 
@@ -18,7 +18,7 @@ public class MSGS2C_MC_AQUEST_LIST : MSGS2C_MC
 /// </summary>
 public class MSGS2C_MC_AQUEST_GETREWARD : MSGS2C_MC
 {
-	public MSGS2C_MC_AQUEST_GETREWARD() : base((byte)39)
+	public MSGS2C_MC_AQUEST_GETREWARD() : base(39)
 	{
 		nTargetPoint = 0;
 	}
@@ -28,7 +28,7 @@ public class MSGS2C_MC_AQUEST_GETREWARD : MSGS2C_MC
 }
 public class MSGS2C_MC_AQUEST_POINTUPDATE : MSGS2C_MC
 {
-	public MSGS2C_MC_AQUEST_POINTUPDATE() : base((byte)40)
+	public MSGS2C_MC_AQUEST_POINTUPDATE() : base(40)
 	{
 		nCurTotalPoint = 0;
 	}
@@ -38,7 +38,7 @@ public class MSGS2C_MC_AQUEST_POINTUPDATE : MSGS2C_MC
 }
 public class MSGS2C_MC_AQUEST_TARGETCOUNTUPDATE : MSGS2C_MC
 {
-	public MSGS2C_MC_AQUEST_TARGETCOUNTUPDATE() : base((byte)41)
+	public MSGS2C_MC_AQUEST_TARGETCOUNTUPDATE() : base(41)
 	{
 		nQuestType = 0;
 		nCurCount = 0;
@@ -55,7 +55,7 @@ public class MSGS2C_MC_AQUEST_TARGETCOUNTUPDATE : MSGS2C_MC
 /// </summary>
 public class MSGS2C_MC_AQUEST_CLEARPLAYERDATA : MSGS2C_MC
 {
-	public MSGS2C_MC_AQUEST_CLEARPLAYERDATA() : base((byte)42)
+	public MSGS2C_MC_AQUEST_CLEARPLAYERDATA() : base(42)
 	{
 	}
 }

@@ -3,7 +3,7 @@
 /// </summary>
 public class MSGS2C_MC_COLLECT_LIST : MSGS2C_MC
 {
-	public MSGS2C_MC_COLLECT_LIST() : base((byte)15)
+	public MSGS2C_MC_COLLECT_LIST() : base(15)
 	{
 		nStartTime = 0u;
 		nEndTime = 0u;
@@ -66,7 +66,7 @@ public class CollectActiveInfo
 /// </summary>
 public class MSGS2C_MC_COLLECT_EXCHANGE : MSGS2C_MC
 {
-	public MSGS2C_MC_COLLECT_EXCHANGE() : base((byte)16)
+	public MSGS2C_MC_COLLECT_EXCHANGE() : base(16)
 	{
 	}
 }

@@ -3,7 +3,7 @@
 /// </summary>
 public class MSGS2C_MC_SCRIPTUREINFO : MSGS2C_MC
 {
-	public MSGS2C_MC_SCRIPTUREINFO() : base((byte)17)
+	public MSGS2C_MC_SCRIPTUREINFO() : base(17)
 	{
 		sid = 0;
 		skillid = 0;
@@ -134,7 +134,7 @@ public class BeginElderActiveInfo
 /// </summary>
 public class MSGS2C_MC_SYNCSCRIPTURE : MSGS2C_MC
 {
-	public MSGS2C_MC_SYNCSCRIPTURE() : base((byte)18)
+	public MSGS2C_MC_SYNCSCRIPTURE() : base(18)
 	{
 		sid = 0;
 		did = 0;

@@ -3,7 +3,7 @@
 /// </summary>
 public class MSGS2C_MC_FFZ_RECEIVE : MSGS2C_MC
 {
-	public MSGS2C_MC_FFZ_RECEIVE() : base((byte)58)
+	public MSGS2C_MC_FFZ_RECEIVE() : base(58)
 	{
 		num = 0;
 	}
@@ -34,7 +34,7 @@ public class RollServerCards
 /// </summary>
 public class MSGS2C_MC_FFZ_COUNT : MSGS2C_MC
 {
-	public MSGS2C_MC_FFZ_COUNT() : base((byte)59)
+	public MSGS2C_MC_FFZ_COUNT() : base(59)
 	{
 		nCardNum = 0;
 		nMaxCount = 0;
@@ -63,7 +63,7 @@ public class MSGS2C_MC_FFZ_COUNT : MSGS2C_MC
 /// </summary>
 public class MSGS2C_MC__FFZ_GOODS_SHOW : MSGS2C_MC
 {
-	public MSGS2C_MC__FFZ_GOODS_SHOW() : base((byte)56)
+	public MSGS2C_MC__FFZ_GOODS_SHOW() : base(56)
 	{
 		num = 0;
 	}
@@ -92,7 +92,7 @@ public class RollServerGoods
 /// </summary>
 public class MSGS2C_MC__FFZ_CUMU_REWARD : MSGS2C_MC
 {
-	public MSGS2C_MC__FFZ_CUMU_REWARD() : base((byte)57)
+	public MSGS2C_MC__FFZ_CUMU_REWARD() : base(57)
 	{
 		num = 0;
 		nStartTime = 0u;

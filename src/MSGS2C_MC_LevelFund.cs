@@ -3,7 +3,7 @@
 /// </summary>
 public class MSGS2C_MC_LEVELFUND_RWDLIST : MSGS2C_MC
 {
-	public MSGS2C_MC_LEVELFUND_RWDLIST() : base((byte)7)
+	public MSGS2C_MC_LEVELFUND_RWDLIST() : base(7)
 	{
 		num = 0;
 	}
@@ -24,7 +24,7 @@ public class MSGS2C_MC_FSTRECHARGE_STATUS : MSGS2C_MC
 	/// This shares sub-type 7 with the level fund list above, so the two layouts are told apart by
 	/// something outside these classes.
 	/// </summary>
-	public MSGS2C_MC_FSTRECHARGE_STATUS() : base((byte)7)
+	public MSGS2C_MC_FSTRECHARGE_STATUS() : base(7)
 	{
 		status = 0;
 	}

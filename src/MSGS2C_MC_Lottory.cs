@@ -3,7 +3,7 @@
 /// </summary>
 public class MSGS2C_MC_LOTTERY_ALLINFO : MSGS2C_MC
 {
-	public MSGS2C_MC_LOTTERY_ALLINFO() : base((byte)27)
+	public MSGS2C_MC_LOTTERY_ALLINFO() : base(27)
 	{
 		nStartTime = 0;
 		nEndTime = 0;
@@ -63,7 +63,7 @@ public class MSGS2C_MC_LOTTERY_ALLINFO : MSGS2C_MC
 /// </summary>
 public class MSGS2C_MC_LOTTERY_RESULT : MSGS2C_MC
 {
-	public MSGS2C_MC_LOTTERY_RESULT() : base((byte)28)
+	public MSGS2C_MC_LOTTERY_RESULT() : base(28)
 	{
 		nGoodsIndex = 0;
 		nGoodsNum = 0;
@@ -88,7 +88,7 @@ public class MSGS2C_MC_LOTTERY_RESULT : MSGS2C_MC
 /// </summary>
 public class MSGS2C_MC_LOTTERY_RECORDLIST : MSGS2C_MC
 {
-	public MSGS2C_MC_LOTTERY_RECORDLIST() : base((byte)29)
+	public MSGS2C_MC_LOTTERY_RECORDLIST() : base(29)
 	{
 		num = 0;
 	}
@@ -123,7 +123,7 @@ public class Qm_lotteryLOG
 /// </summary>
 public class MSGS2C_MC_LOTTERY_ADD : MSGS2C_MC
 {
-	public MSGS2C_MC_LOTTERY_ADD() : base((byte)30)
+	public MSGS2C_MC_LOTTERY_ADD() : base(30)
 	{
 		rolename = string.Empty;
 		goodsindex = 0u;

@@ -3,7 +3,7 @@
 /// </summary>
 public class MSGS2C_MC_REALMONEYBUY_INFO : MSGS2C_MC
 {
-	public MSGS2C_MC_REALMONEYBUY_INFO() : base((byte)33)
+	public MSGS2C_MC_REALMONEYBUY_INFO() : base(33)
 	{
 		productId = 0;
 		fOrigPrice = 0f;
@@ -37,7 +37,7 @@ public class MSGS2C_MC_REALMONEYBUY_INFO : MSGS2C_MC
 /// </summary>
 public class MSGS2C_MC_REALMONEYBUY_UPDATE : MSGS2C_MC
 {
-	public MSGS2C_MC_REALMONEYBUY_UPDATE() : base((byte)34)
+	public MSGS2C_MC_REALMONEYBUY_UPDATE() : base(34)
 	{
 		buycount = 0;
 	}

@@ -3,7 +3,7 @@
 /// </summary>
 public class MSGS2C_MC_REALMONEY2_LIST : MSGS2C_MC
 {
-	public MSGS2C_MC_REALMONEY2_LIST() : base((byte)52)
+	public MSGS2C_MC_REALMONEY2_LIST() : base(52)
 	{
 		num = 0;
 		nEndTime = 0u;
@@ -47,7 +47,7 @@ public class SrealMoney2_List
 /// </summary>
 public class MSGS2C_MC_REALMONEY2_UPDATE : MSGS2C_MC
 {
-	public MSGS2C_MC_REALMONEY2_UPDATE() : base((byte)53)
+	public MSGS2C_MC_REALMONEY2_UPDATE() : base(53)
 	{
 		productId = 0;
 		buycount = 0;

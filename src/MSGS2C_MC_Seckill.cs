@@ -3,7 +3,7 @@
 /// </summary>
 public class MSGS2C_MC_SECKILL_LIST : MSGS2C_MC
 {
-	public MSGS2C_MC_SECKILL_LIST() : base((byte)35)
+	public MSGS2C_MC_SECKILL_LIST() : base(35)
 	{
 		num = 0;
 		nStartTime = 0u;
@@ -71,7 +71,7 @@ public class SeckillMallGoods
 /// </summary>
 public class MSGS2C_MC_SECKILL_UPDATE : MSGS2C_MC
 {
-	public MSGS2C_MC_SECKILL_UPDATE() : base((byte)36)
+	public MSGS2C_MC_SECKILL_UPDATE() : base(36)
 	{
 		nSysID = 0;
 		nServerRemainCount = 0;
@@ -88,7 +88,7 @@ public class MSGS2C_MC_SECKILL_UPDATE : MSGS2C_MC
 /// </summary>
 public class MSGS2C_MC_SECKILL_BUYRETURN : MSGS2C_MC
 {
-	public MSGS2C_MC_SECKILL_BUYRETURN() : base((byte)37)
+	public MSGS2C_MC_SECKILL_BUYRETURN() : base(37)
 	{
 		nSysID = 0;
 		nPlayerRemainCount = 0;

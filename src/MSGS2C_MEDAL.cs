@@ -3,7 +3,7 @@
 /// </summary>
 public class MSGS2C_MEDAL : MSGLOGIC2C
 {
-	public MSGS2C_MEDAL() : this((byte)0)
+	public MSGS2C_MEDAL() : this(0)
 	{
 	}
 
@@ -20,7 +20,7 @@ public class MSGS2C_MEDAL : MSGLOGIC2C
 /// </summary>
 public class MSGS2C_MEDAL_LEVELUP : MSGS2C_MEDAL
 {
-	public MSGS2C_MEDAL_LEVELUP() : base((byte)1)
+	public MSGS2C_MEDAL_LEVELUP() : base(1)
 	{
 		nMedalIdx = 0u;
 		nLevel = 0;

@@ -124,7 +124,7 @@ public class MSGS2C_MSERVERARENA_DAYTARGET_LIST : MSGS2C_MSERVERARENA
         for (int i = 0; i < num; i++)
         {
             if (data != null && data[i].targetid == nItemID)
-                return data[i] as KFZCDayTarget;
+                return data[i];
         }
         return null;
     }

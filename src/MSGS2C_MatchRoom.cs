@@ -31,7 +31,7 @@ public class MSGS2C_MATCHROOM : MSGLOGIC2C
         msgtype = type;
     }
 
-    public MSGS2C_MATCHROOM() : this((byte)0)
+    public MSGS2C_MATCHROOM() : this(0)
     {
     }
 };
@@ -50,7 +50,7 @@ public class MSGS2C_MATCHROOM_INVITE : MSGS2C_MATCHROOM
     public string Playername;
 
     public MSGS2C_MATCHROOM_INVITE()
-        : base((byte)MSGS2C_MATCHROOM.CDKP_MATCHROOM_INVITE)
+        : base(CDKP_MATCHROOM_INVITE)
     {
         index = 0;
         matchindex = 0;
@@ -64,7 +64,7 @@ public class MSGS2C_MATCHROOM_ENTER_SYN : MSGS2C_MATCHROOM
     [Member(1)]
     public int matchindex;
     public MSGS2C_MATCHROOM_ENTER_SYN()
-        : base((byte)MSGS2C_MATCHROOM.CDKP_MATCHROOM_ENTER)
+        : base(CDKP_MATCHROOM_ENTER)
     {
         index = 0;
         matchindex = 0;
@@ -78,7 +78,7 @@ public class MSGS2C_MATCHROOM_FAIL : MSGS2C_MATCHROOM
     /// Carries no payload beyond msgtype.
     /// </summary>
     public MSGS2C_MATCHROOM_FAIL()
-        : base((byte)MSGS2C_MATCHROOM.CDKP_MATCHROOM_ENTER_FAIL)
+        : base(CDKP_MATCHROOM_ENTER_FAIL)
     {
     }
 }
@@ -100,7 +100,7 @@ public class MSGS2C_UPDATE_TEAMWAR_MEMBERINFO : MSGS2C_MATCHROOM
     public uint nMaxHP;                               // 最大血量
 
     public MSGS2C_UPDATE_TEAMWAR_MEMBERINFO()
-        : base((byte)MSGS2C_MATCHROOM.CDKP_MATCHROOM_ENTER_TEAMINFO)
+        : base(CDKP_MATCHROOM_ENTER_TEAMINFO)
     {
         nMemberID = 0;
         ucLevel = 0;
@@ -117,7 +117,7 @@ public class MSGS2C_MATCHROOM_ENTER_SIGNLE : MSGS2C_MATCHROOM
     [Member(1)]
     public int matchindex;
     public MSGS2C_MATCHROOM_ENTER_SIGNLE()
-        : base((byte)MSGS2C_MATCHROOM.CDKP_MATCHROOM_ENTER_ONE)
+        : base(CDKP_MATCHROOM_ENTER_ONE)
     {
         index = 0;
         matchindex = 0;
@@ -160,7 +160,7 @@ public class MSGS2C_MATCHROOM_UPDATEENTERCHECK : MSGS2C_MATCHROOM
     public MatchPlayerInfo[] data;
 
     public MSGS2C_MATCHROOM_UPDATEENTERCHECK()
-        : base((byte)MSGS2C_MATCHROOM.CDKP_MATCHROOM_ENTERCHECK)
+        : base(CDKP_MATCHROOM_ENTERCHECK)
     {
         index = 0;
         matchindex = 0;
@@ -179,7 +179,7 @@ public class MSGS2C_SYNCMATCHINFO : MSGS2C_MATCHROOM
     public int time;
     [Member(2)]
     public int number;
-    public MSGS2C_SYNCMATCHINFO() : base((byte)MSGS2C_MATCHROOM.CDKP_MATCHROOM_SYNC)
+    public MSGS2C_SYNCMATCHINFO() : base(CDKP_MATCHROOM_SYNC)
     {
         index = 0;
         time = 0;
@@ -193,7 +193,7 @@ public class MSGS2C_ENDMATCHROOM : MSGS2C_MATCHROOM
     [Member(0)]
     public int matchindex;
     public MSGS2C_ENDMATCHROOM()
-        : base((byte)MSGS2C_MATCHROOM.CDKP_MATCHROOM_END)
+        : base(CDKP_MATCHROOM_END)
     {
         matchindex = 0;
     }
@@ -208,7 +208,7 @@ public class MSGS2C_MATCHROOM_CREATENOTIFY : MSGS2C_MATCHROOM
     [Member(2, 32)]
     public string szName;
     public MSGS2C_MATCHROOM_CREATENOTIFY()
-        : base((byte)MSGS2C_MATCHROOM.CDKP_MATCHROOM_CREATENOTIFY)
+        : base(CDKP_MATCHROOM_CREATENOTIFY)
     {
         index = 0;
         matchindex = 0;
@@ -231,7 +231,7 @@ public class MSGS2C_TEAMWAR_UPDATE_MEMBERINFO : MSGS2C_MATCHROOM
     public ulong nMaxHP;                             // 最大血量
 
     public MSGS2C_TEAMWAR_UPDATE_MEMBERINFO()
-        : base((byte)MSGS2C_MATCHROOM.CDKP_TEAMWAR_MATCH_MEMBERINFO)
+        : base(CDKP_TEAMWAR_MATCH_MEMBERINFO)
     {
         nMemberID = 0;
         ucLevel = 0;
@@ -282,7 +282,7 @@ public class MSGS2C_TEAMWAR_ADDMEMBERLIST : MSGS2C_MATCHROOM
     public TeamMember[] data;//玩家信息
 
     public MSGS2C_TEAMWAR_ADDMEMBERLIST()
-        : base((byte)MSGS2C_MATCHROOM.CDKP_TEAMWAR_MATCH_ADDMEMBERLIST)
+        : base(CDKP_TEAMWAR_MATCH_ADDMEMBERLIST)
     {
         num = 0;
     }
@@ -294,7 +294,7 @@ public class MSGS2C_TEAMWAR_DELMEMBER : MSGS2C_MATCHROOM
     [Member(0)]
     public uint userid;//玩家ID
     public MSGS2C_TEAMWAR_DELMEMBER()
-        : base((byte)MSGS2C_MATCHROOM.CDKP_TEAMWAR_MATCH_DELMEMBERLIST)
+        : base(CDKP_TEAMWAR_MATCH_DELMEMBERLIST)
     {
         userid = 0;
     }
@@ -307,7 +307,7 @@ public class MSGS2C_TEAMWAR_DELETETEAM : MSGS2C_MATCHROOM
     /// Carries no payload beyond msgtype.
     /// </summary>
     public MSGS2C_TEAMWAR_DELETETEAM()
-        : base((byte)MSGS2C_MATCHROOM.CDKP_TEAMWAR_DELETETEAM)
+        : base(CDKP_TEAMWAR_DELETETEAM)
     {
     }
 };

@@ -3,7 +3,7 @@
 /// </summary>
 public class MSGS2C_MC_REFRESH_GETACTIVITY : MSGS2C_MC
 {
-	public MSGS2C_MC_REFRESH_GETACTIVITY() : base((byte)54)
+	public MSGS2C_MC_REFRESH_GETACTIVITY() : base(54)
 	{
 		num = 0;
 	}

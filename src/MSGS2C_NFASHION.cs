@@ -9,12 +9,12 @@ public class MSGS2C_NFASHION : MSGLOGIC2C
     public byte msgtype;
 
     public MSGS2C_NFASHION()
-        : this((byte)0)
+        : this(0)
     {
     }
 
     public MSGS2C_NFASHION(byte type)
-        : base((byte)101)
+        : base(101)
     {
         msgtype = type;
     }
@@ -30,7 +30,7 @@ public class MSGS2C_NFASHION_ADDTIME : MSGS2C_NFASHION
     public int deltime;
 
     public MSGS2C_NFASHION_ADDTIME()
-        : base((byte)1)
+        : base(1)
     {
         index = 0;
         deltime = 0;
@@ -45,7 +45,7 @@ public class MSGS2C_NFASHION_DEL : MSGS2C_NFASHION
     public uint index;
 
     public MSGS2C_NFASHION_DEL()
-        : base((byte)2)
+        : base(2)
     {
         index = 0;
     }
@@ -61,7 +61,7 @@ public class MSGS2C_NFASHION_SETDEFAULTINDEX : MSGS2C_NFASHION
     public uint index;
 
     public MSGS2C_NFASHION_SETDEFAULTINDEX()
-        : base((byte)3)
+        : base(3)
     {
         playerid = 0;
         index = 0;

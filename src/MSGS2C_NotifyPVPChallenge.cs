@@ -7,7 +7,7 @@ public class MSGS2C_KNIGHT : MSGLOGIC2C
     public byte msgtype;
 
     public MSGS2C_KNIGHT()
-        : this((byte)0)
+        : this(0)
     {
     }
 

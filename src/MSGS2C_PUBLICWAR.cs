@@ -9,7 +9,7 @@ public class MSGS2C_PUBLICWAR : MSGLOGIC2C
     #endregion
 
     #region Construction
-    public MSGS2C_PUBLICWAR():this((byte)0)
+    public MSGS2C_PUBLICWAR():this(0)
     {
     }
 

@@ -15,7 +15,7 @@ public class MSGS2C_RELATION : MSGLOGIC2C
     /// The parameterless constructor chains with sub-type 0 so the decoder can create an instance
     /// before the fields are filled.
     /// </summary>
-    public MSGS2C_RELATION():this((byte)0)
+    public MSGS2C_RELATION():this(0)
     {
     }
     public MSGS2C_RELATION(byte type) : base((byte)S2CMsg.S2C_RELATION)

@@ -55,17 +55,17 @@ public class MSGS2C_RGNADDSHAPE : MSGS2C_BASEMSG
     {
         this.nTargetID = 0;
         this.nTargType = 0;
-        this.ucGMCreate = (byte)0;
+        this.ucGMCreate = 0;
         this.pos_x = 0;
         this.pos_z = 0;
         this.des_x = 0;
         this.des_z = 0;
-        this.speed = (float)0;
+        this.speed = 0;
         this.dir = 0;
         this.num = 0;
         this.nstate = 0;
         this.naction = 0;
-        this.ucBornCreate = (byte)0;
+        this.ucBornCreate = 0;
         this.iRegionID = 0;
     }
 }

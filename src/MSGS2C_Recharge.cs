@@ -3,7 +3,7 @@
 /// </summary>
 public class MSGS2C_RECHARGE : MSGLOGIC2C
 {
-	public MSGS2C_RECHARGE() : this((byte)0)
+	public MSGS2C_RECHARGE() : this(0)
 	{
 	}
 
@@ -20,7 +20,7 @@ public class MSGS2C_RECHARGE : MSGLOGIC2C
 /// </summary>
 public class MSGS2C_RECHARGE_ORDER : MSGS2C_RECHARGE
 {
-	public MSGS2C_RECHARGE_ORDER() : base((byte)1)
+	public MSGS2C_RECHARGE_ORDER() : base(1)
 	{
 	}
 

@@ -9,7 +9,7 @@ public class MSGS2C_SITDOWN : MSGLOGIC2C
 	#endregion
 
 	#region Construction
-    public MSGS2C_SITDOWN():this((byte)0)
+    public MSGS2C_SITDOWN():this(0)
     {
     }
     public MSGS2C_SITDOWN(byte type)
@@ -33,7 +33,7 @@ public class MSGS2C_SITDOWN_VALUE : MSGS2C_SITDOWN
     /// Experience and lilian gained from meditation.
     /// </summary>
     public MSGS2C_SITDOWN_VALUE()
-        : base((byte)GameConst.MSGTYPE_SITDOWN_VALUE)
+        : base(GameConst.MSGTYPE_SITDOWN_VALUE)
 	{
 		nExp = 0;
 		nLilian = 0;
@@ -54,7 +54,7 @@ public class MSGS2C_SITDOWN_TOTAL_TIME : MSGS2C_SITDOWN
     /// nTime is not reset in the constructor, so it keeps the default of 0.
     /// </summary>
     public MSGS2C_SITDOWN_TOTAL_TIME()
-        : base((byte)GameConst.MSGTYPE_SITDOWN_TOTAL_TIME)
+        : base(GameConst.MSGTYPE_SITDOWN_TOTAL_TIME)
 	{
 		nTotalTime = 0;
 	}
@@ -77,7 +77,7 @@ public class MSGS2C_SITDOWN_TO_DOUBLE_AREA : MSGS2C_SITDOWN
 	#region Construction
 
     public MSGS2C_SITDOWN_TO_DOUBLE_AREA()
-        : base((byte)GameConst.MSGTYPE_SITDOWN_TO_DOUBLE_AREA)
+        : base(GameConst.MSGTYPE_SITDOWN_TO_DOUBLE_AREA)
 	{
 		nDestMapID = 0;
 		nDestX = 0;
@@ -104,7 +104,7 @@ public class MSGS2C_SITDOWN_ACTIVITYEND : MSGS2C_SITDOWN
     /// Experience and lilian from meditating after an activity ends.
     /// </summary>
     public MSGS2C_SITDOWN_ACTIVITYEND()
-        : base((byte)GameConst.MSGTYPE_SITDOWN_ACTIVITYEND)
+        : base(GameConst.MSGTYPE_SITDOWN_ACTIVITYEND)
 	{
 		nActivityExp = 0;
 		nActivityLilian = 0;

@@ -9,7 +9,7 @@ public class MSGS2C_SYSSETTING : MSGLOGIC2C
 	#endregion
 
 	#region Construction
-    public MSGS2C_SYSSETTING():this((byte)0)
+    public MSGS2C_SYSSETTING():this(0)
     {
     }
     public MSGS2C_SYSSETTING(byte type)

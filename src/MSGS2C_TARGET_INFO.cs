@@ -17,7 +17,7 @@ public class MSGS2C_TARGET_INFO : MSGLOGIC2C
         msgtype = type;
     }
     public MSGS2C_TARGET_INFO()
-        : this((byte)0)
+        : this(0)
     {
     }
     #endregion

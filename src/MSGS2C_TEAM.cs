@@ -15,7 +15,7 @@ public class MSGS2C_TEAM : MSGLOGIC2C
 	{
 		byType = type;
 	}
-    public MSGS2C_TEAM():this((byte)0)
+    public MSGS2C_TEAM():this(0)
     {
     }
 	#endregion	

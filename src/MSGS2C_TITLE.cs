@@ -10,7 +10,7 @@ public class MSGS2C_TITLE : MSGLOGIC2C
 	#endregion
 
 	#region Construction
-    public MSGS2C_TITLE():this((byte)0)
+    public MSGS2C_TITLE():this(0)
     {
     }
 	public MSGS2C_TITLE(byte type) : base((byte)S2CMsg.S2C_TITLE)

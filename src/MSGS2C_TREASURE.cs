@@ -11,7 +11,7 @@ public class MSGS2C_TREASURE : MSGLOGIC2C
     #region Construction
 
     public MSGS2C_TREASURE()
-        : this((byte)0)
+        : this(0)
     {
     }
 

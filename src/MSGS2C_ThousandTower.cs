@@ -16,7 +16,7 @@ public class MSGS2C_THOUSAND : MSGLOGIC2C
     public byte msgtype;
 
     public MSGS2C_THOUSAND()
-        : this((byte)0)
+        : this(0)
     {
     }
 
@@ -49,7 +49,7 @@ public class MSGS2C_RIDES_FIGHTRESULT : MSGS2C_THOUSAND
     public List<ThousandTowerG> reward = new List<ThousandTowerG>();
 
     public MSGS2C_RIDES_FIGHTRESULT()
-        : base((byte)CDKP_S2C_FIGHTRESULT)
+        : base(CDKP_S2C_FIGHTRESULT)
     {
         curlayer = 0;
         result = 0;
@@ -100,7 +100,7 @@ public class MSGS2C_RIDES_NEXTLAYER : MSGS2C_THOUSAND
     [Member(1)]
     public byte needeffect;
     public MSGS2C_RIDES_NEXTLAYER()
-        : base((byte)CDKP_S2C_NEXTLAYER)
+        : base(CDKP_S2C_NEXTLAYER)
     {
         curLayer = 0;
         needeffect = 0;
@@ -114,7 +114,7 @@ public class MSGS2C_RIDES_RESETRESULT : MSGS2C_THOUSAND
     /// Carries no payload beyond msgtype.
     /// </summary>
     public MSGS2C_RIDES_RESETRESULT()
-        : base((byte)CDKP_S2C_RESET_RESULT)
+        : base(CDKP_S2C_RESET_RESULT)
     {
     }
 }
@@ -126,7 +126,7 @@ public class MSGS2C_RIDES_RAIDSRETURN : MSGS2C_THOUSAND
     public uint raidsenttime;
 
     public MSGS2C_RIDES_RAIDSRETURN()
-        : base((byte)CDKP_S2C_RAIDS_RETURN)
+        : base(CDKP_S2C_RAIDS_RETURN)
     {
         raidsenttime = 0;
     }
@@ -146,7 +146,7 @@ public class MSGS2C_THOUSAND_RAIDS_REWARDRESULT : MSGS2C_THOUSAND
     public byte packetormail;
 
     public MSGS2C_THOUSAND_RAIDS_REWARDRESULT()
-        : base((byte)CDKP_S2C_RAIDS_REWARDRESULT)
+        : base(CDKP_S2C_RAIDS_REWARDRESULT)
     {
         beginlayer = 0;
         endlayer = 0;

@@ -15,7 +15,7 @@ public class MSGS2C_VIEW : MSGLOGIC2C
 	{
 		msgtype=type;
 	}
-    public MSGS2C_VIEW():this((byte)0)
+    public MSGS2C_VIEW():this(0)
     {
     }
 	#endregion	

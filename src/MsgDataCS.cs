@@ -193,10 +193,10 @@ public class MSGC2S_NEWARENA : MSGC2LOGIC
     public MSGC2S_NEWARENA(Byte type)
         : base((Byte)(EClientMsgTypeLogic.client_msgtype_newarena))
     {
-        msgtype = (Byte)(type);
+        msgtype = type;
     }
     public MSGC2S_NEWARENA()
-        : this((byte)0)
+        : this(0)
     {
 
     }
@@ -1112,7 +1112,7 @@ public class MSGC2S_MSERVERARENA : MSGC2LOGIC
     /// </summary>
     public MSGC2S_MSERVERARENA(Byte type) : base((Byte)(EClientMsgTypeLogic.client_msgtype_mserverarena))
     {
-        msgtype = (Byte)(type);
+        msgtype = type;
     }
 }
 

@@ -180,7 +180,7 @@ public class MSGS2C_TANKBATTLE_SYNC_TEAMSTATUS : MSGS2C_TANKBATTLE
     [Member(3)]
     public int blueResourceNum = 0;
 
-    public MSGS2C_TANKBATTLE_SYNC_TEAMSTATUS() : base((byte)1)
+    public MSGS2C_TANKBATTLE_SYNC_TEAMSTATUS() : base(1)
     {
     }
 }
@@ -215,7 +215,7 @@ public class MSGS2C_TANKBATTLE_SYNC_ALLRESCIRCLESTATUS : MSGS2C_TANKBATTLE
     public ResourcesState[] data = null;
 
     public MSGS2C_TANKBATTLE_SYNC_ALLRESCIRCLESTATUS()
-        : base((byte)2)
+        : base(2)
     {
     }
 }
@@ -253,7 +253,7 @@ public class MSGS2C_RUNE_ADD : MSGS2C_TOTEM
     [Member(3)]
     public int curexp = 0;
 
-    public MSGS2C_RUNE_ADD() : base((byte)1)
+    public MSGS2C_RUNE_ADD() : base(1)
     {
     }
 }
@@ -269,7 +269,7 @@ public class MSGS2C_RUNE_UPDATE : MSGS2C_TOTEM
     [Member(2)]
     public int curexp = 0;
 
-    public MSGS2C_RUNE_UPDATE() : base((byte)2)
+    public MSGS2C_RUNE_UPDATE() : base(2)
     {
     }
 }
@@ -282,7 +282,7 @@ public class MSGS2C_RUNE_DEL : MSGS2C_TOTEM
     [Member(1)]
     public int[] data = null;
 
-    public MSGS2C_RUNE_DEL() : base((byte)3)
+    public MSGS2C_RUNE_DEL() : base(3)
     {
     }
 }
@@ -295,7 +295,7 @@ public class MSGS2C_TOTEM_UPDATEPOSINFO : MSGS2C_TOTEM
     [Member(1)]
     public int id = 0;
 
-    public MSGS2C_TOTEM_UPDATEPOSINFO() : base((byte)4)
+    public MSGS2C_TOTEM_UPDATEPOSINFO() : base(4)
     {
     }
 }
@@ -322,7 +322,7 @@ public class MSGS2C_TOTEM_LOTTERY : MSGS2C_TOTEM
 
     public System.Collections.Generic.List<TotemLoResult> rewar = null;
 
-    public MSGS2C_TOTEM_LOTTERY() : base((byte)5)
+    public MSGS2C_TOTEM_LOTTERY() : base(5)
     {
     }
 
@@ -366,7 +366,7 @@ public class MSGS2C_TOTEM_LOTTERY : MSGS2C_TOTEM
 
 public class MSGS2C_RUNE_DECOMPOSE : MSGS2C_TOTEM
 {
-    public MSGS2C_RUNE_DECOMPOSE() : base((byte)6)
+    public MSGS2C_RUNE_DECOMPOSE() : base(6)
     {
     }
 }
@@ -376,7 +376,7 @@ public class MSGS2C_RUNE_COMPOSE : MSGS2C_TOTEM
     [Member(0)]
     public int result = 0;
 
-    public MSGS2C_RUNE_COMPOSE() : base((byte)7)
+    public MSGS2C_RUNE_COMPOSE() : base(7)
     {
     }
 }
@@ -420,7 +420,7 @@ public class MSGS2C_PET_CHANGE_MODEL : MSGS2C_PET
     [Member(0)]
     public uint nModelID = 0u;
 
-    public MSGS2C_PET_CHANGE_MODEL() : base((byte)1)
+    public MSGS2C_PET_CHANGE_MODEL() : base(1)
     {
     }
 }
@@ -433,7 +433,7 @@ public class MSGS2C_PET_DEVOUR : MSGS2C_PET
     [Member(1)]
     public uint nCurExp = 0u;
 
-    public MSGS2C_PET_DEVOUR() : base((byte)2)
+    public MSGS2C_PET_DEVOUR() : base(2)
     {
     }
 }
@@ -443,7 +443,7 @@ public class MSGS2C_PET_ESSEDECOMPOSE : MSGS2C_PET
     [Member(0)]
     public uint nCurEsse = 0u;
 
-    public MSGS2C_PET_ESSEDECOMPOSE() : base((byte)3)
+    public MSGS2C_PET_ESSEDECOMPOSE() : base(3)
     {
     }
 }
@@ -459,7 +459,7 @@ public class MSGS2C_PET_EVOUNLOCK : MSGS2C_PET
     [Member(2)]
     public uint nCurEsse = 0u;
 
-    public MSGS2C_PET_EVOUNLOCK() : base((byte)4)
+    public MSGS2C_PET_EVOUNLOCK() : base(4)
     {
     }
 }
@@ -475,7 +475,7 @@ public class MSGS2C_PET_EVOLUTION : MSGS2C_PET
     [Member(2)]
     public uint nCurEsse = 0u;
 
-    public MSGS2C_PET_EVOLUTION() : base((byte)5)
+    public MSGS2C_PET_EVOLUTION() : base(5)
     {
     }
 }
@@ -488,7 +488,7 @@ public class MSGS2C_PET_FEED_SOUL : MSGS2C_PET
     [Member(1)]
     public int nCurCount = 0;
 
-    public MSGS2C_PET_FEED_SOUL() : base((byte)6)
+    public MSGS2C_PET_FEED_SOUL() : base(6)
     {
     }
 }
@@ -505,7 +505,7 @@ public class MSGS2C_PET_AUTODEVOUR : MSGS2C_PET
     [Member(2)]
     public uint nExp = 0u;
 
-    public MSGS2C_PET_AUTODEVOUR() : base((byte)8)
+    public MSGS2C_PET_AUTODEVOUR() : base(8)
     {
     }
 }
@@ -518,7 +518,7 @@ public class MSGS2C_PET_UPDATE_PROPERTY : MSGS2C_PET
     [Member(1)]
     public GenieProI[] data = null;
 
-    public MSGS2C_PET_UPDATE_PROPERTY() : base((byte)7)
+    public MSGS2C_PET_UPDATE_PROPERTY() : base(7)
     {
     }
 }
@@ -580,7 +580,7 @@ public class MSGS2C_PLAYERDELSKILL : MSGS2C_BASEMSG
     [Member(0)]
     public int nSkillID = 0;
 
-    public MSGS2C_PLAYERDELSKILL() : base((byte)36)
+    public MSGS2C_PLAYERDELSKILL() : base(36)
     {
     }
 }
@@ -627,7 +627,7 @@ public class MSGS2C_LEARN_SKILL : MSGS2C_SKILL
     [Member(1)]
     public int nNewLevel = 0;
 
-    public MSGS2C_LEARN_SKILL() : base((byte)5)
+    public MSGS2C_LEARN_SKILL() : base(5)
     {
     }
 }
@@ -658,7 +658,7 @@ public class MSGS2C_BEGINSKILL : MSGS2C_SKILL
     [Member(7)]
     public float nCasterFaceDir = 0;
 
-    public MSGS2C_BEGINSKILL() : base((byte)1)
+    public MSGS2C_BEGINSKILL() : base(1)
     {
     }
 }
@@ -734,7 +734,7 @@ public class MSGS2C_SKILLHURTRESULT : MSGS2C_SKILL
     [Member(20)]
     public uint nEleSkillIndex = 0u;
 
-    public MSGS2C_SKILLHURTRESULT() : base((byte)2)
+    public MSGS2C_SKILLHURTRESULT() : base(2)
     {
     }
 }
@@ -756,7 +756,7 @@ public class MSGS2C_SKILLUSEN : MSGS2C_SKILL
     [Member(4)]
     public SkillAttactTargets[] targets = null;
 
-    public MSGS2C_SKILLUSEN() : base((byte)1)
+    public MSGS2C_SKILLUSEN() : base(1)
     {
     }
 }
@@ -775,7 +775,7 @@ public class MSGS2C_SKILLEND : MSGS2C_SKILL
     [Member(3)]
     public uint nCasterID = 0u;
 
-    public MSGS2C_SKILLEND() : base((byte)4)
+    public MSGS2C_SKILLEND() : base(4)
     {
     }
 }
@@ -799,7 +799,7 @@ public class MSGS2C_CLEARSKILLCOOLDOWN : MSGS2C_BASEMSG
     public int nSkillID = 0;
 
     public MSGS2C_CLEARSKILLCOOLDOWN()
-        : base((byte)141)
+        : base(141)
     {
     }
 }
@@ -833,7 +833,7 @@ public class MSGS2C_FIREBASESKILL : MSGS2C_BASEMSG
     [Member(7)]
     public int nSkillLevel = 0;
 
-    public MSGS2C_FIREBASESKILL() : base((byte)166)
+    public MSGS2C_FIREBASESKILL() : base(166)
     {
     }
 }
@@ -889,7 +889,7 @@ public class MSGS2C_ATKBREAK : MSGS2C_BASEMSG
     [Member(14)]
     public byte[] data = null;
 
-    public MSGS2C_ATKBREAK() : base((byte)15)
+    public MSGS2C_ATKBREAK() : base(15)
     {
     }
 }
@@ -954,7 +954,7 @@ public class MSGS2C_MISC_UPDATE_ALL_SKILLCD_REDUCE : MSGS2C_MISC
 
 public class MSGS2C_MISC_SKILLCD_RESET : MSGS2C_MISC
 {
-    public MSGS2C_MISC_SKILLCD_RESET() : base((byte)110)
+    public MSGS2C_MISC_SKILLCD_RESET() : base(110)
     {
     }
 }
@@ -970,7 +970,7 @@ public class MSGS2C_QUESTADD : MSGS2C_NEWROLEQUEST
     [Member(2)]
     public byte[] data = null;
 
-    public MSGS2C_QUESTADD() : base((byte)6)
+    public MSGS2C_QUESTADD() : base(6)
     {
     }
 }
@@ -987,7 +987,7 @@ public class MSGS2C_QUESTCOMPLETE : MSGS2C_NEWROLEQUEST
     /// The constructor is private, so only code that can reach private constructors, such as
     /// reflection-based decoding, can create this message.
     /// </summary>
-    private MSGS2C_QUESTCOMPLETE() : base((byte)7)
+    private MSGS2C_QUESTCOMPLETE() : base(7)
     {
     }
 }
@@ -1000,7 +1000,7 @@ public class MSGS2C_QUESTREMOVE : MSGS2C_NEWROLEQUEST
     [Member(1)]
     public int nQuestID = 0;
 
-    public MSGS2C_QUESTREMOVE() : base((byte)8)
+    public MSGS2C_QUESTREMOVE() : base(8)
     {
     }
 }
@@ -1025,7 +1025,7 @@ public class MSGS2C_UPDATEQUESTVAR : MSGS2C_NEWROLEQUEST
     [Member(4, 32)]
     public string szValName = string.Empty;
 
-    public MSGS2C_UPDATEQUESTVAR() : base((byte)9)
+    public MSGS2C_UPDATEQUESTVAR() : base(9)
     {
     }
 }
@@ -1038,7 +1038,7 @@ public class MSGS2C_SHELLQUESTOUT : MSGS2C_NEWROLEQUEST
     [Member(1)]
     public int nQuestID = 0;
 
-    public MSGS2C_SHELLQUESTOUT() : base((byte)10)
+    public MSGS2C_SHELLQUESTOUT() : base(10)
     {
     }
 }
@@ -1051,7 +1051,7 @@ public class MSGS2C_QUESTFAILED : MSGS2C_NEWROLEQUEST
     [Member(1)]
     public int nQuestID = 0;
 
-    public MSGS2C_QUESTFAILED() : base((byte)11)
+    public MSGS2C_QUESTFAILED() : base(11)
     {
     }
 }
@@ -1077,7 +1077,7 @@ public class MSGS2C_QUESTADDGROUP : MSGS2C_NEWROLEQUEST
     /// <summary>
     /// Private constructor, as with MSGS2C_QUESTCOMPLETE.
     /// </summary>
-    private MSGS2C_QUESTADDGROUP() : base((byte)12)
+    private MSGS2C_QUESTADDGROUP() : base(12)
     {
     }
 }
@@ -1087,7 +1087,7 @@ public class MSGS2C_GROUPSHELLOUT : MSGS2C_NEWROLEQUEST
     [Member(0)]
     public int nGroupID = 0;
 
-    public MSGS2C_GROUPSHELLOUT() : base((byte)13)
+    public MSGS2C_GROUPSHELLOUT() : base(13)
     {
     }
 }
@@ -1125,7 +1125,7 @@ public class MSGS2C_QUESTDETAIL_V2 : MSGS2C_NEWROLEQUEST
     [Member(5)]
     public byte[] data = null;
 
-    public MSGS2C_QUESTDETAIL_V2() : base((byte)14)
+    public MSGS2C_QUESTDETAIL_V2() : base(14)
     {
     }
 }
@@ -1180,7 +1180,7 @@ public class MSGS2C_SCRIPT_MSGBOX : MSGS2C_SCRIPT
     [Member(7)]
     public byte[] data = null;
 
-    public MSGS2C_SCRIPT_MSGBOX() : base((byte)1)
+    public MSGS2C_SCRIPT_MSGBOX() : base(1)
     {
     }
 
@@ -1214,7 +1214,7 @@ public class MSGS2C_SCRIPT_OPEN_INTERFACE : MSGS2C_SCRIPT
     [Member(2)]
     public int nSubType2 = 0;
 
-    public MSGS2C_SCRIPT_OPEN_INTERFACE() : base((byte)6)
+    public MSGS2C_SCRIPT_OPEN_INTERFACE() : base(6)
     {
     }
 }
@@ -1254,7 +1254,7 @@ public class MSGS2C_SCRIPT_GETGOODSTIP : MSGS2C_SCRIPT
     [Member(9)]
     public ServerShowGood[] data = null;
 
-    public MSGS2C_SCRIPT_GETGOODSTIP() : base((byte)8)
+    public MSGS2C_SCRIPT_GETGOODSTIP() : base(8)
     {
     }
 }
@@ -1267,7 +1267,7 @@ public class MSGS2C_SCRIPT_CHANGE_MONEYPRO : MSGS2C_SCRIPT
     [Member(1)]
     public uint nProValue = 0u;
 
-    public MSGS2C_SCRIPT_CHANGE_MONEYPRO() : base((byte)9)
+    public MSGS2C_SCRIPT_CHANGE_MONEYPRO() : base(9)
     {
     }
 }
@@ -1305,7 +1305,7 @@ public class MSGS2C_SCRIPT_CHANGE_PRO : MSGS2C_SCRIPT
     public ulong nProValue = 0ul;
 
     public MSGS2C_SCRIPT_CHANGE_PRO()
-        : base((byte)2)
+        : base(2)
     {
     }
 }
@@ -1336,7 +1336,7 @@ public class MSGS2C_SCRIPT_EFFECT : MSGS2C_SCRIPT
     [Member(6)]
     public int bindPos = 3;
 
-    public MSGS2C_SCRIPT_EFFECT() : base((byte)3)
+    public MSGS2C_SCRIPT_EFFECT() : base(3)
     {
     }
 }
@@ -1355,7 +1355,7 @@ public class MSGS2C_SCRIPT_MONSTER_TALK : MSGS2C_SCRIPT
     [Member(3)]
     public int lastTime = 0;
 
-    public MSGS2C_SCRIPT_MONSTER_TALK() : base((byte)4)
+    public MSGS2C_SCRIPT_MONSTER_TALK() : base(4)
     {
     }
 }
@@ -1372,7 +1372,7 @@ public class MSGS2C_SCRIPT_CHANGE_CAMP : MSGS2C_SCRIPT
     public byte nCampValue = 0;
 
     public MSGS2C_SCRIPT_CHANGE_CAMP()
-        : base((byte)5)
+        : base(5)
     {
     }
 }

@@ -189,7 +189,7 @@ public class MSGS2C_MSERVERANSWER : MSGLOGIC2C
     /// the message will not name one.
     /// </summary>
     public MSGS2C_MSERVERANSWER()
-        : this((byte)0)
+        : this(0)
     {
     }
 
@@ -199,7 +199,7 @@ public class MSGS2C_MSERVERANSWER : MSGLOGIC2C
     public MSGS2C_MSERVERANSWER(byte type)
         : base((byte)eLogicCmd.MSERVERANSWER)
     {
-        this.msgtype = (byte)type;
+        this.msgtype = type;
     }
 
 }
@@ -345,14 +345,14 @@ public class MSGS2C_SEAL : MSGLOGIC2C
 
 
     public MSGS2C_SEAL()
-        : this((byte)0)
+        : this(0)
     {
     }
 
     public MSGS2C_SEAL(byte type)
         : base((byte)eLogicCmd.SEAL)
     {
-        this.msgtype = (byte)type;
+        this.msgtype = type;
     }
 
 }
@@ -435,14 +435,14 @@ public class MSGS2C_CHARM : MSGLOGIC2C
 
 
     public MSGS2C_CHARM()
-        : this((byte)0)
+        : this(0)
     {
     }
 
     public MSGS2C_CHARM(byte type)
         : base((byte)eLogicCmd.CHARM)
     {
-        this.msgtype = (byte)type;
+        this.msgtype = type;
     }
 
 }
@@ -483,14 +483,14 @@ public class MSGS2C_POKEDEX : MSGLOGIC2C
 
 
     public MSGS2C_POKEDEX()
-        : this((byte)0)
+        : this(0)
     {
     }
 
     public MSGS2C_POKEDEX(byte type)
         : base((byte)eLogicCmd.POKEDEX)
     {
-        this.msgtype = (byte)type;
+        this.msgtype = type;
     }
 }
 
@@ -614,14 +614,14 @@ public class MSGS2C_ELESKILL : MSGLOGIC2C
 
 
     public MSGS2C_ELESKILL()
-        : this((byte)0)
+        : this(0)
     {
     }
 
     public MSGS2C_ELESKILL(byte type)
         : base((byte)eLogicCmd.ELESKILL)
     {
-        this.msgtype = (byte)type;
+        this.msgtype = type;
     }
 
 }

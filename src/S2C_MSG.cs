@@ -7,7 +7,7 @@ public class MSGS2C_ORNAMENT_STEP : MSGS2C_ORNAMENT
     /// <summary>
     /// Subtype 2 under MSGS2C_ORNAMENT; the main type comes from that base.
     /// </summary>
-    public MSGS2C_ORNAMENT_STEP() : base((byte)2) { }
+    public MSGS2C_ORNAMENT_STEP() : base(2) { }
 }
 
 /*Class MSGS2C_FAMILY : Inherit MSGLOGIC2C*/
@@ -21,7 +21,7 @@ public class MSGS2C_FAMILY : MSGLOGIC2C
     /// <summary>
     /// The parameterless form chains to subtype 0, so a bare family message has msgsubtype 0.
     /// </summary>
-    public MSGS2C_FAMILY() : this((byte)0)
+    public MSGS2C_FAMILY() : this(0)
     {
         
     }
@@ -52,7 +52,7 @@ public class MSGS2C_FAMILY_FAMILYLIST : MSGS2C_FAMILY
 	/// <summary>
 	/// Subtype 1; num starts at 0 so an empty list has a matching count.
 	/// </summary>
-	public MSGS2C_FAMILY_FAMILYLIST() : base((byte)1)
+	public MSGS2C_FAMILY_FAMILYLIST() : base(1)
 	{
 		num = 0;
 	}
@@ -98,7 +98,7 @@ public class MSGS2C_FAMILY_REFRESHINFO : MSGS2C_FAMILY
     /// <summary>
     /// Subtype 2; fields not reset here keep their default values anyway.
     /// </summary>
-    public MSGS2C_FAMILY_REFRESHINFO() : base((byte)2)
+    public MSGS2C_FAMILY_REFRESHINFO() : base(2)
 	{
 		familyid = 0;
 		familylevel = 0;
@@ -123,7 +123,7 @@ public class MSGS2C_FAMILY_ADDMEMBERLIST : MSGS2C_FAMILY
 	public int num;
 	[Member(1)]
 	public TradeMemberInfo[] mInfos;
-	public MSGS2C_FAMILY_ADDMEMBERLIST() : base((byte)3)
+	public MSGS2C_FAMILY_ADDMEMBERLIST() : base(3)
 	{
 		num = 0;
 	}
@@ -170,7 +170,7 @@ public class TradeMemberInfo
 			}
 			// Global.ServerTime is divided by 1000 to get seconds before subtracting the offline
 			// stamp, e.g. 5,000,000 / 1000 = 5000, minus offlinetime 4400, gives 600.
-			return (uint)(((float)Global.ServerTime / 1000f) - offlinetime);
+			return (uint)((Global.ServerTime / 1000f) - offlinetime);
 		}
 	}
 }
@@ -180,7 +180,7 @@ public class MSGS2C_FAMILY_REFRESHFAMILYMEMBERINFO : MSGS2C_FAMILY
 {
 	[Member(0)]
 	public TradeMemberInfo menberInfo;
-	public MSGS2C_FAMILY_REFRESHFAMILYMEMBERINFO() : base((byte)4) {}
+	public MSGS2C_FAMILY_REFRESHFAMILYMEMBERINFO() : base(4) {}
 }
 
 /*Class MSGS2C_FAMILY_APPLYLIST : Inherit MSGS2C_FAMILY*/
@@ -193,7 +193,7 @@ public class MSGS2C_FAMILY_APPLYLIST : MSGS2C_FAMILY
 	public int num;
 	[Member(1)]
 	public TradeCensorInfo[] censorInfo;
-	public MSGS2C_FAMILY_APPLYLIST() : base((byte)5)
+	public MSGS2C_FAMILY_APPLYLIST() : base(5)
 	{
 		num = 0;
 	}
@@ -229,7 +229,7 @@ public class MSGS2C_FAMILY_HUNT_STATUS : MSGS2C_FAMILY
 	/// Subtype 53, placed out of order among the family subtypes; the number alone identifies the
 	/// message.
 	/// </summary>
-	public MSGS2C_FAMILY_HUNT_STATUS() : base((byte)53)
+	public MSGS2C_FAMILY_HUNT_STATUS() : base(53)
 	{
 		count = 0;
 		status = 0;
@@ -241,7 +241,7 @@ public class MSGS2C_FAMILY_ADDTO_APPLYLIST : MSGS2C_FAMILY
 {
 	[Member(0)]
 	public TradeCensorInfo cInfos;
-	public MSGS2C_FAMILY_ADDTO_APPLYLIST() : base((byte)6) {}
+	public MSGS2C_FAMILY_ADDTO_APPLYLIST() : base(6) {}
 }
 
 /*Class MSGS2C_FAMILY_REMOVEFROM_APPLYLIST : Inherit MSGS2C_FAMILY*/
@@ -249,7 +249,7 @@ public class MSGS2C_FAMILY_REMOVEFROM_APPLYLIST : MSGS2C_FAMILY
 {
 	[Member(0)]
 	public uint roleid;
-	public MSGS2C_FAMILY_REMOVEFROM_APPLYLIST() : base((byte)7)
+	public MSGS2C_FAMILY_REMOVEFROM_APPLYLIST() : base(7)
 	{
 		roleid = 0;
 	}
@@ -268,7 +268,7 @@ public class MSGS2C_FAMILY_INVITE : MSGS2C_FAMILY
 	public string szInviterName;
 	[Member(4)]
 	public byte famliyLevel;
-	public MSGS2C_FAMILY_INVITE() : base((byte)8) {}
+	public MSGS2C_FAMILY_INVITE() : base(8) {}
 }
 
 /*Class MSGS2C_FAMILY_DESTROY : Inherit MSGS2C_FAMILY*/
@@ -277,7 +277,7 @@ public class MSGS2C_FAMILY_DESTROY : MSGS2C_FAMILY
 	/// <summary>
 	/// Subtype 10, the same number as the family main type but used here only as a subtype.
 	/// </summary>
-	public MSGS2C_FAMILY_DESTROY() : base((byte)10) {}
+	public MSGS2C_FAMILY_DESTROY() : base(10) {}
 }
 
 /*Class MSGS2C_FAMILY_CLUMP : Inherit MSGS2C_FAMILY*/
@@ -291,7 +291,7 @@ public class MSGS2C_FAMILY_CLUMP : MSGS2C_FAMILY
 	public uint roleid;
 	[Member(3)]
 	public byte job;
-	public MSGS2C_FAMILY_CLUMP() : base((byte)26)
+	public MSGS2C_FAMILY_CLUMP() : base(26)
 	{
 		mapid = 0;
 		endtime = 0;
@@ -307,7 +307,7 @@ public class MSGS2C_FAMILY_QUESTCHANGESHAIKH : MSGS2C_FAMILY
 	public uint leaderid;
 	[Member(1)]
 	public string szLeaderName;
-	public MSGS2C_FAMILY_QUESTCHANGESHAIKH() : base((byte)11)
+	public MSGS2C_FAMILY_QUESTCHANGESHAIKH() : base(11)
 	{
 		leaderid = 0;
 	}
@@ -318,7 +318,7 @@ public class MSGS2C_FAMILY_MEMBERONLINE : MSGS2C_FAMILY
 {
 	[Member(0)]
 	public uint roleid;
-	public MSGS2C_FAMILY_MEMBERONLINE() : base((byte)12) {}
+	public MSGS2C_FAMILY_MEMBERONLINE() : base(12) {}
 }
 
 /*Class MSGS2C_FAMILY_MEMBEROFFLINE : Inherit MSGS2C_FAMILY*/
@@ -326,7 +326,7 @@ public class MSGS2C_FAMILY_MEMBEROFFLINE : MSGS2C_FAMILY
 {
 	[Member(0)]
 	public uint roleid;
-	public MSGS2C_FAMILY_MEMBEROFFLINE() : base((byte)13) {}
+	public MSGS2C_FAMILY_MEMBEROFFLINE() : base(13) {}
 }
 
 /*Class MSGS2C_FAMILY_REMOVEMEMBER : Inherit MSGS2C_FAMILY*/
@@ -334,7 +334,7 @@ public class MSGS2C_FAMILY_REMOVEMEMBER : MSGS2C_FAMILY
 {
 	[Member(0)]
 	public uint roleid;
-	public MSGS2C_FAMILY_REMOVEMEMBER() : base((byte)14)
+	public MSGS2C_FAMILY_REMOVEMEMBER() : base(14)
 	{
 		roleid = 0;
 	}
@@ -350,7 +350,7 @@ public class MSGS2C_FAMILY_CHANGENOTICE : MSGS2C_FAMILY
 	public int num;
 	[Member(1)]
 	public byte[] strNotice;
-	public MSGS2C_FAMILY_CHANGENOTICE() : base((byte)15)
+	public MSGS2C_FAMILY_CHANGENOTICE() : base(15)
 	{
 		num = 0;
 	}
@@ -380,7 +380,7 @@ public class MSGS2C_FAMILY_BUILDINGLIST : MSGS2C_FAMILY
 	public int num;
 	[Member(1)]
 	public TradeBuildInfo[] builds;
-	public MSGS2C_FAMILY_BUILDINGLIST() : base((byte)16)
+	public MSGS2C_FAMILY_BUILDINGLIST() : base(16)
 	{
 		num = 0;
 	}
@@ -400,7 +400,7 @@ public class MSGS2C_FAMILY_BUILDLEVELCHANGE : MSGS2C_FAMILY
 {
 	[Member(0)]
 	public TradeBuildInfo bInfo;
-	public MSGS2C_FAMILY_BUILDLEVELCHANGE() : base((byte)17) {}
+	public MSGS2C_FAMILY_BUILDLEVELCHANGE() : base(17) {}
 }
 
 /*Class MSGS2C_FAMILY_APPLYRESULT : Inherit MSGS2C_FAMILY*/
@@ -408,7 +408,7 @@ public class MSGS2C_FAMILY_APPLYRESULT : MSGS2C_FAMILY
 {
 	[Member(0)]
 	public uint familyid;
-	public MSGS2C_FAMILY_APPLYRESULT() : base((byte)22)
+	public MSGS2C_FAMILY_APPLYRESULT() : base(22)
 	{
 		familyid = 0;
 	}
@@ -424,7 +424,7 @@ public class MSGS2C_FAMILY_RECORDLOGLIST : MSGS2C_FAMILY
 	public int num;
 	[Member(1)]
 	public byte[] data;
-	public MSGS2C_FAMILY_RECORDLOGLIST() : base((byte)18)
+	public MSGS2C_FAMILY_RECORDLOGLIST() : base(18)
 	{
 		num = 0;
 	}
@@ -437,7 +437,7 @@ public class MSGS2C_FAMILY_ADDRECORDLOG : MSGS2C_FAMILY
 	public int num;
 	[Member(1)]
 	public byte[] data;
-	public MSGS2C_FAMILY_ADDRECORDLOG() : base((byte)19) {}
+	public MSGS2C_FAMILY_ADDRECORDLOG() : base(19) {}
 }
 
 /*Class MSGS2C_FAMILY_CREATERESULT : Inherit MSGS2C_FAMILY*/
@@ -447,7 +447,7 @@ public class MSGS2C_FAMILY_CREATERESULT : MSGS2C_FAMILY
 	public byte result;
 	[Member(1)]
 	public uint familyid;
-	public MSGS2C_FAMILY_CREATERESULT() : base((byte)20)
+	public MSGS2C_FAMILY_CREATERESULT() : base(20)
 	{
 		result = 0;
 	}
@@ -458,7 +458,7 @@ public class MSGS2C_FAMILY_FAMILY_JOINRESULT : MSGS2C_FAMILY
 {
 	[Member(0)]
 	public uint familyid;
-	public MSGS2C_FAMILY_FAMILY_JOINRESULT() : base((byte)21) {}
+	public MSGS2C_FAMILY_FAMILY_JOINRESULT() : base(21) {}
 }
 
 /*Class MSGS2C_FAMILY_PRAYINFO : Inherit MSGS2C_FAMILY*/
@@ -472,7 +472,7 @@ public class MSGS2C_FAMILY_PRAYINFO : MSGS2C_FAMILY
 	public uint gemcount;
 	[Member(3)]
 	public byte mType;
-	public MSGS2C_FAMILY_PRAYINFO() : base((byte)23)
+	public MSGS2C_FAMILY_PRAYINFO() : base(23)
 	{
 		prayscore = 0;
 		goldcount = 0;
@@ -490,7 +490,7 @@ public class MSGS2C_FAMILY_SKILLLIST : MSGS2C_FAMILY
 	public int num;
 	[Member(1)]
 	public TradeServerskill[] data;
-	public MSGS2C_FAMILY_SKILLLIST() : base((byte)24)
+	public MSGS2C_FAMILY_SKILLLIST() : base(24)
 	{
 		num = 0;
 	}
@@ -501,7 +501,7 @@ public class MSGS2C_FAMILY_UPDATESKILL : MSGS2C_FAMILY
 {
 	[Member(0)]
 	public TradeServerskill upSkill;
-	public MSGS2C_FAMILY_UPDATESKILL() : base((byte)25)
+	public MSGS2C_FAMILY_UPDATESKILL() : base(25)
 	{
 		// Creates the skill object up front so upSkill is never null before it is filled.
 		upSkill = new TradeServerskill();
@@ -525,7 +525,7 @@ public class MSGS2C_FAMILY_WINEDATA : MSGS2C_FAMILY
 	public ulong cumuexp;
 	[Member(3)]
 	public int cumulilian;
-	public MSGS2C_FAMILY_WINEDATA() : base((byte)27)
+	public MSGS2C_FAMILY_WINEDATA() : base(27)
 	{
 		level = 0;
 		rewardfactor = 0;
@@ -545,7 +545,7 @@ public class MSGS2C_FAMILY_WINERESULT : MSGS2C_FAMILY
 	public ulong cumuexp;
 	[Member(3)]
 	public int cumulilian;
-	public MSGS2C_FAMILY_WINERESULT() : base((byte)28)
+	public MSGS2C_FAMILY_WINERESULT() : base(28)
 	{
 		maxplayernum = 0;
 		maxrewardfactor = 0;
@@ -563,7 +563,7 @@ public class MSGS2C_FAMILY_DICE : MSGS2C_FAMILY
 	public int nReplayGem;
 	[Member(2)]
 	public int nRewardType;
-	public MSGS2C_FAMILY_DICE() : base((byte)29)
+	public MSGS2C_FAMILY_DICE() : base(29)
 	{
 		nRandNumber = 0;
 		nReplayGem = 0;
@@ -581,7 +581,7 @@ public class MSG_LOGIC2C_FAMILYDICE_SCOREINFO : MSGS2C_FAMILY
 	/// <summary>
 	/// Subtype 30 under the family main type despite the LOGIC2C prefix in the class name.
 	/// </summary>
-	public MSG_LOGIC2C_FAMILYDICE_SCOREINFO() : base((byte)30) {}
+	public MSG_LOGIC2C_FAMILYDICE_SCOREINFO() : base(30) {}
 }
 
 /*Class MSGS2C_DICE_WEEKRETURN : Inherit MSGS2C_FAMILY*/
@@ -590,7 +590,7 @@ public class MSGS2C_DICE_WEEKRETURN : MSGS2C_FAMILY
 	/// <summary>
 	/// Subtype 38 sits among the family message numbers, not among the dice ones.
 	/// </summary>
-	public MSGS2C_DICE_WEEKRETURN() : base((byte)38) {}
+	public MSGS2C_DICE_WEEKRETURN() : base(38) {}
 }
 
 /*Class MSGS2C_FAMILY_DICE_STAGEREWARD : Inherit MSGS2C_FAMILY*/
@@ -600,7 +600,7 @@ public class MSGS2C_FAMILY_DICE_STAGEREWARD : MSGS2C_FAMILY
 	public byte stage;
 	[Member(1)]
 	public byte isget;
-	public MSGS2C_FAMILY_DICE_STAGEREWARD() : base((byte)32)
+	public MSGS2C_FAMILY_DICE_STAGEREWARD() : base(32)
 	{
 		stage = 0;
 		isget = 0;
@@ -610,7 +610,7 @@ public class MSGS2C_FAMILY_DICE_STAGEREWARD : MSGS2C_FAMILY
 /*Class MSGS2C_FAMILY_GETDAYREWARD : Inherit MSGS2C_FAMILY*/
 public class MSGS2C_FAMILY_GETDAYREWARD : MSGS2C_FAMILY
 {
-	public MSGS2C_FAMILY_GETDAYREWARD() : base((byte)33) {}
+	public MSGS2C_FAMILY_GETDAYREWARD() : base(33) {}
 }
 
 /*Class MSGS2C_FAMILY_HUNT_TOTALSTATE : Inherit MSGS2C_FAMILY*/
@@ -618,7 +618,7 @@ public class MSGS2C_FAMILY_HUNT_TOTALSTATE : MSGS2C_FAMILY
 {
 	[Member(0)]
 	public byte id;
-	public MSGS2C_FAMILY_HUNT_TOTALSTATE() : base((byte)34)
+	public MSGS2C_FAMILY_HUNT_TOTALSTATE() : base(34)
 	{
 		id = 0;
 	}
@@ -634,7 +634,7 @@ public class MSGS2C_FAMILY_HUNT_OPEN : MSGS2C_FAMILY
 	public uint num;
 	[Member(1)]
 	public OwnBossState[] data;
-	public MSGS2C_FAMILY_HUNT_OPEN() : base((byte)35)
+	public MSGS2C_FAMILY_HUNT_OPEN() : base(35)
 	{
 		num = 0;
 	}
@@ -654,13 +654,13 @@ public class MSGS2C_FAMILY_HUNT_STARTTIME : MSGS2C_FAMILY
 {
 	[Member(0)]
 	public uint starttime;
-	public MSGS2C_FAMILY_HUNT_STARTTIME() : base((byte)36) {}
+	public MSGS2C_FAMILY_HUNT_STARTTIME() : base(36) {}
 }
 
 /*Class MSGS2C_FAMILY_HUNT_STARTRESULT : Inherit MSGS2C_FAMILY*/
 public class MSGS2C_FAMILY_HUNT_STARTRESULT : MSGS2C_FAMILY
 {
-	public MSGS2C_FAMILY_HUNT_STARTRESULT() : base((byte)37) {}
+	public MSGS2C_FAMILY_HUNT_STARTRESULT() : base(37) {}
 }
 
 /*Class MSGS2C_FAMILY_ALLLIST : Inherit MSGS2C_FAMILY*/
@@ -673,7 +673,7 @@ public class MSGS2C_FAMILY_ALLLIST : MSGS2C_FAMILY
 	public int num;
 	[Member(1)]
 	public TradeSocialInfo[] data;
-	public MSGS2C_FAMILY_ALLLIST() : base((byte)39)
+	public MSGS2C_FAMILY_ALLLIST() : base(39)
 	{
 		num = 0;
 	}
@@ -725,7 +725,7 @@ public class MSGS2C_FAMILY_APPLY_ALLIANCE : MSGS2C_FAMILY
 	public uint srcfamilyid;
     [Member(1, 32)]
     public string srcfamilyname;
-    public MSGS2C_FAMILY_APPLY_ALLIANCE() : base((byte)40)
+    public MSGS2C_FAMILY_APPLY_ALLIANCE() : base(40)
 	{
 		srcfamilyid = 0;
 	}
@@ -746,7 +746,7 @@ public class MSGS2C_FAMILY_RELATION : MSGS2C_FAMILY
 	public int num;
 	[Member(3)]
 	public uint[] foeList;
-	public MSGS2C_FAMILY_RELATION() : base((byte)41)
+	public MSGS2C_FAMILY_RELATION() : base(41)
 	{
 		allianceid = 0;
 		alliancefamilyid = 0;
@@ -761,7 +761,7 @@ public class MSGS2C_FAMILY_ALLIANCEINFO : MSGS2C_FAMILY
 	public uint allianceid;
 	[Member(1)]
 	public uint alliancefamilyid;
-	public MSGS2C_FAMILY_ALLIANCEINFO() : base((byte)42)
+	public MSGS2C_FAMILY_ALLIANCEINFO() : base(42)
 	{
 		allianceid = 0;
 		alliancefamilyid = 0;
@@ -773,7 +773,7 @@ public class MSGS2C_FAMILY_ADD_ENMITY : MSGS2C_FAMILY
 {
 	[Member(0)]
 	public uint familyid;
-    private MSGS2C_FAMILY_ADD_ENMITY() : base((byte)43)
+    private MSGS2C_FAMILY_ADD_ENMITY() : base(43)
 	{
 		familyid = 0;
 	}
@@ -784,7 +784,7 @@ public class MSGS2C_FAMILY_DEL_ENMITY : MSGS2C_FAMILY
 {
 	[Member(0)]
 	public uint familyid;
-    public MSGS2C_FAMILY_DEL_ENMITY() : base((byte)44)
+    public MSGS2C_FAMILY_DEL_ENMITY() : base(44)
 	{
 		familyid = 0;
 	}
@@ -800,7 +800,7 @@ public class MSGS2C_FAMILY_VITALITY_LIST : MSGS2C_FAMILY
 	public int num;
 	[Member(1)]
 	public byte[] data;
-	public MSGS2C_FAMILY_VITALITY_LIST() : base((byte)45)
+	public MSGS2C_FAMILY_VITALITY_LIST() : base(45)
 	{
 		num = 0;
 	}
@@ -813,7 +813,7 @@ public class MSGS2C_FAMILY_VITALITY_REACH : MSGS2C_FAMILY
 	public int nVitalityID;
 	[Member(1)]
 	public int nCurPoint;
-	public MSGS2C_FAMILY_VITALITY_REACH() : base((byte)46)
+	public MSGS2C_FAMILY_VITALITY_REACH() : base(46)
 	{
 		nVitalityID = 0;
 		nCurPoint = 0;
@@ -825,7 +825,7 @@ public class MSGS2C_FAMILY_VITALITY_STAGE_REACH : MSGS2C_FAMILY
 {
 	[Member(0)]
 	public int nStageID;
-	public MSGS2C_FAMILY_VITALITY_STAGE_REACH() : base((byte)47)
+	public MSGS2C_FAMILY_VITALITY_STAGE_REACH() : base(47)
 	{
 		nStageID = 0;
 	}
@@ -838,7 +838,7 @@ public class MSGS2C_FAMILY_VITALITY_REWARD : MSGS2C_FAMILY
 	public int nVitalityID;
 	[Member(1)]
 	public int nType;
-	public MSGS2C_FAMILY_VITALITY_REWARD() : base((byte)48)
+	public MSGS2C_FAMILY_VITALITY_REWARD() : base(48)
 	{
 		nVitalityID = 0;
 		nType = 0;
@@ -852,7 +852,7 @@ public class MSGS2C_FAMILY_VITALITY_REFRESH : MSGS2C_FAMILY
 	public int nVitalityID;
 	[Member(1)]
 	public int nCurVal;
-	public MSGS2C_FAMILY_VITALITY_REFRESH() : base((byte)49)
+	public MSGS2C_FAMILY_VITALITY_REFRESH() : base(49)
 	{
 		nVitalityID = 0;
 		nCurVal = 0;
@@ -862,7 +862,7 @@ public class MSGS2C_FAMILY_VITALITY_REFRESH : MSGS2C_FAMILY
 /*Class MSGS2C_FAMILY_VITALITY_CLEAR : Inherit MSGS2C_FAMILY */
 public class MSGS2C_FAMILY_VITALITY_CLEAR : MSGS2C_FAMILY
 {
-	public MSGS2C_FAMILY_VITALITY_CLEAR() : base((byte)50) {}
+	public MSGS2C_FAMILY_VITALITY_CLEAR() : base(50) {}
 }
 
 /*Class MSGS2C_FAMILY_TURNTABLEQUEST : Inherit MSGS2C_FAMILY*/
@@ -870,7 +870,7 @@ public class MSGS2C_FAMILY_TURNTABLEQUEST : MSGS2C_FAMILY
 {
 	[Member(0)]
 	public uint nFamilyExp;
-	public MSGS2C_FAMILY_TURNTABLEQUEST() : base((byte)52)
+	public MSGS2C_FAMILY_TURNTABLEQUEST() : base(52)
 	{
 		nFamilyExp = 0;
 	}
@@ -882,7 +882,7 @@ public class MSGS2C_FAMILY_QFINSHQUEST : MSGS2C_FAMILY
 	/// <summary>
 	/// Subtype 54 with no fields.
 	/// </summary>
-	public MSGS2C_FAMILY_QFINSHQUEST() : base((byte)54) {}
+	public MSGS2C_FAMILY_QFINSHQUEST() : base(54) {}
 }
 
 /* Class MSGS2C_MISC_RECHARGE_GOODS : Inherit MSGS2C_MISC*/
@@ -968,7 +968,7 @@ public class MSGS2C_MISC_VITALITY_REFRESH : MSGS2C_MISC
 /*Class MSGS2C_MISC_VITALITY_CLEAR : Inherit MSGS2C_MISC*/
 public class MSGS2C_MISC_VITALITY_CLEAR : MSGS2C_MISC
 {
-	public MSGS2C_MISC_VITALITY_CLEAR() : base((byte)40) {}
+	public MSGS2C_MISC_VITALITY_CLEAR() : base(40) {}
 }
 
 /*Class MSGS2C_NEWMOVE : Inherit MSGLOGIC2C*/
@@ -979,7 +979,7 @@ public class MSGS2C_NEWMOVE : MSGLOGIC2C
     /// <summary>
     /// The parameterless form gives byType 0.
     /// </summary>
-    public MSGS2C_NEWMOVE() : this((byte)0)
+    public MSGS2C_NEWMOVE() : this(0)
 	{
 	}
     /// <summary>
@@ -1049,7 +1049,7 @@ public class MSGS2C_PLAYER_RELOGIN : MSGS2C_BASEMSG
 	/// <summary>
 	/// Main type 185 with no fields.
 	/// </summary>
-	public MSGS2C_PLAYER_RELOGIN() : base((byte)185) {}
+	public MSGS2C_PLAYER_RELOGIN() : base(185) {}
 };
 
 /*Class MSGS2C_POLISH : Inherit MSGLOGIC2C*/
@@ -1057,7 +1057,7 @@ public class MSGS2C_POLISH : MSGLOGIC2C
 {
 	[Member(0)]
 	public byte msgtype;
-    public MSGS2C_POLISH() : this((byte)0)
+    public MSGS2C_POLISH() : this(0)
 	{
 	}
 	/// <summary>
@@ -1080,7 +1080,7 @@ public class MSGS2C_POLISH_DRILL : MSGS2C_POLISH
 	public int addon_val;
 	[Member(3)]
 	public int addon_Num;
-	public MSGS2C_POLISH_DRILL() : base((byte)1)
+	public MSGS2C_POLISH_DRILL() : base(1)
 	{
 		goodid = 0;
 		addon_prop = 0;
@@ -1092,7 +1092,7 @@ public class MSGS2C_POLISH_DRILL : MSGS2C_POLISH
 /*Class MSGS2C_POLISH_GOODS : Inherit MSGS2C_POLISH*/
 public class MSGS2C_POLISH_GOODS : MSGS2C_POLISH
 {
-	public MSGS2C_POLISH_GOODS() : base((byte)2)
+	public MSGS2C_POLISH_GOODS() : base(2)
 	{
 	}
 }
@@ -1187,7 +1187,7 @@ public class MSGS2C_NG : MSGLOGIC2C
 {
 	[Member(0)]
 	public byte msgtype;
-    public MSGS2C_NG() : this((byte)0)
+    public MSGS2C_NG() : this(0)
 	{
 	}
 	/// <summary>
@@ -1246,7 +1246,7 @@ public class MSGS2C_WING : MSGLOGIC2C
 {
 	[Member(0)]
 	public byte msgtype;
-    public MSGS2C_WING() : this((byte)0)
+    public MSGS2C_WING() : this(0)
 	{
 	}
     /// <summary>
@@ -1365,7 +1365,7 @@ public class MSGS2C_MISC_OCCSTAGE_CONSTELLATION : MSGS2C_MISC
 	/// <summary>
 	/// Misc subtype 105 with no fields.
 	/// </summary>
-	public MSGS2C_MISC_OCCSTAGE_CONSTELLATION() : base((byte)105) {}
+	public MSGS2C_MISC_OCCSTAGE_CONSTELLATION() : base(105) {}
 }
 
 /*Class MSGS2C_MISC_FIVEOCCSTAGE_INFO : Inherit MSGS2C_MISC*/

@@ -6,7 +6,7 @@ public class MSGS2C_CRYSTAL : MSGLOGIC2C
     [Member(0)]
     public byte msgtype;
 
-    public MSGS2C_CRYSTAL() : this((byte)0)
+    public MSGS2C_CRYSTAL() : this(0)
     {
 
     }

@@ -6,7 +6,7 @@ public class MSGS2C_GODRAGE : MSGLOGIC2C
     [Member(0)]
     public byte msgtype;
 
-    public MSGS2C_GODRAGE() : this((byte)0)
+    public MSGS2C_GODRAGE() : this(0)
     {
         
     }
@@ -26,7 +26,7 @@ public class MSGS2C_GODRAGE_SETDEFAULT : MSGS2C_GODRAGE
     [Member(0)]
     public uint rageindex;
 
-    public MSGS2C_GODRAGE_SETDEFAULT() : base((byte)1)
+    public MSGS2C_GODRAGE_SETDEFAULT() : base(1)
     {
         rageindex = 0;
 
@@ -50,7 +50,7 @@ public class MSGS2C_GODRAGE_RANKUP : MSGS2C_GODRAGE
     /// <summary>
     /// ret is left at its default of zero rather than being set here.
     /// </summary>
-    public MSGS2C_GODRAGE_RANKUP() : base((byte)2)
+    public MSGS2C_GODRAGE_RANKUP() : base(2)
     {
         rageid = 0;
         starlv = 0;
@@ -67,7 +67,7 @@ public class MSGS2C_GODRAGE_ACTIVATION : MSGS2C_GODRAGE
     /// <summary>
     /// automaticly used to analysize serverpack
     /// </summary>
-    private MSGS2C_GODRAGE_ACTIVATION() : base((byte)3)
+    private MSGS2C_GODRAGE_ACTIVATION() : base(3)
     {
         rageindex = 0;
 
@@ -85,7 +85,7 @@ public class MSGS2C_GODRAGE_FRAGMENTCOUNT_UPDATE : MSGS2C_GODRAGE
     /// <summary>
     /// automaticly used to analysize serverpack
     /// </summary>
-    private MSGS2C_GODRAGE_FRAGMENTCOUNT_UPDATE() : base((byte)4)
+    private MSGS2C_GODRAGE_FRAGMENTCOUNT_UPDATE() : base(4)
     {
         fragmentid = 0;
         count = 0;
@@ -107,7 +107,7 @@ public class MSGS2C_GODRAGE_SETEP : MSGS2C_GODRAGE
     /// <summary>
     /// automaticly used to analysize serverpack
     /// </summary>
-    private MSGS2C_GODRAGE_SETEP() : base((byte)5)
+    private MSGS2C_GODRAGE_SETEP() : base(5)
     {
         unEp = 0;
     }

@@ -32,7 +32,7 @@ public class MSGS2C_LOGIC2C_SHAPEMOVE : MSGS2C_NEWMOVE
     /// Subtype 1 of the move family; each move message below uses a different subtype byte, such as
     /// 2, 7, 8 or 12.
     /// </summary>
-    public MSGS2C_LOGIC2C_SHAPEMOVE() : base((byte)1)
+    public MSGS2C_LOGIC2C_SHAPEMOVE() : base(1)
 	{
 		nTargetType = 0;
 		nTargetID = 0;
@@ -64,7 +64,7 @@ public class MSGS2C_LOGIC2CSHAPEBLOCKEDDOWN:MSGS2C_NEWMOVE
     public float fDestZ;
 
     public MSGS2C_LOGIC2CSHAPEBLOCKEDDOWN()
-        : base((byte)8)
+        : base(8)
     {
         nType = 0;
         nID = 0;
@@ -94,7 +94,7 @@ public class MSGS2C_LOGIC2CSHAPENEWBLOCKEDDOWN : MSGS2C_NEWMOVE
     public int nPosType;
 
     public MSGS2C_LOGIC2CSHAPENEWBLOCKEDDOWN()
-        : base((byte)12)
+        : base(12)
     {
         nType = 0;
         nID = 0;
@@ -121,7 +121,7 @@ public class MSGS2C_LOGIC2C_SHAPEMOVE_STOP : MSGS2C_NEWMOVE
 	[Member(4)]
 	public UInt64 unTime;
 
-	public MSGS2C_LOGIC2C_SHAPEMOVE_STOP() : base((byte)2)
+	public MSGS2C_LOGIC2C_SHAPEMOVE_STOP() : base(2)
 	{
 		nTargetType = 0;
 		nTargetID = 0;
@@ -148,7 +148,7 @@ public class MSGS2C_LOGIC2C_SHAPE_TELEPORT : MSGS2C_NEWMOVE
 	[Member(3)]
 	public float fDestZ;
 
-	public MSGS2C_LOGIC2C_SHAPE_TELEPORT() : base((byte)7)
+	public MSGS2C_LOGIC2C_SHAPE_TELEPORT() : base(7)
 	{
 		nType = 0;
 		nID = 0;

@@ -10,7 +10,7 @@ public class MSGS2C_RETRIEVE : MSGLOGIC2C
     [Member(0)]
     public byte msgtype;
 
-    public MSGS2C_RETRIEVE() : this((byte)0)
+    public MSGS2C_RETRIEVE() : this(0)
     {
         
     }
@@ -39,7 +39,7 @@ public class MSGS2C_RETRIEVE_ALLINFO : MSGS2C_RETRIEVE
     public byte[] data;
 
 
-    private MSGS2C_RETRIEVE_ALLINFO() : base((byte)1)
+    private MSGS2C_RETRIEVE_ALLINFO() : base(1)
     {
         num = 0;
     }
@@ -61,7 +61,7 @@ public class MSGS2C_RETRIEVE_UPDATEINFO : MSGS2C_RETRIEVE
     /// <summary>
     /// Subtype 2; all three counters start at zero until decoded.
     /// </summary>
-    public MSGS2C_RETRIEVE_UPDATEINFO() : base((byte)2)
+    public MSGS2C_RETRIEVE_UPDATEINFO() : base(2)
     {
         seqid = 0;
         remainnormalcount = 0;

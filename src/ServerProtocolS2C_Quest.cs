@@ -49,7 +49,7 @@ public class MSGS2C_PLAYERNPCQUESTINFO : MSGS2C_NEWROLEQUEST
     public QuestInfo[] QuestData;
 
 
-    public MSGS2C_PLAYERNPCQUESTINFO() : base((byte)1)
+    public MSGS2C_PLAYERNPCQUESTINFO() : base(1)
     {
         num = 0;
         npcID = 0;
@@ -130,7 +130,7 @@ public class MSGS2C_QUESTDETAIL : MSGS2C_NEWROLEQUEST
     [Member(21)]
     public RewardInfo[] rewards;
 
-    public MSGS2C_QUESTDETAIL() : base((byte)2)
+    public MSGS2C_QUESTDETAIL() : base(2)
     {
         groupID = 0;
         questID = 0;
@@ -230,7 +230,7 @@ public class MSGS2C_OPENNEWTALKBOX : MSGS2C_NEWROLEQUEST
     [Member(7)]
     public NewQuestInfo[] data;
 
-    public MSGS2C_OPENNEWTALKBOX() : base((byte)5)
+    public MSGS2C_OPENNEWTALKBOX() : base(5)
     {
         nScriptID = 0;
         nNpcID = 0;
@@ -275,7 +275,7 @@ public class MSGS2C_OPENNEWTALKBOXEX : MSGS2C_NEWROLEQUEST
     public NewQuestInfo[] data;
 
     public MSGS2C_OPENNEWTALKBOXEX()
-        : base((byte)15)
+        : base(15)
     {
         nScriptID = 0;
         nNpcID = 0;

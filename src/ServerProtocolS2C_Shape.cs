@@ -445,7 +445,7 @@ public class MSGS2C_SKILLATKDEAD : MSGS2C_SKILL
 	public UInt32 unDelayTime;
 
 
-	public MSGS2C_SKILLATKDEAD() : base((byte)3)
+	public MSGS2C_SKILLATKDEAD() : base(3)
 	{
 		nCasterType = 0;
 		nCasterID = 0;
@@ -522,7 +522,7 @@ public class MSGS2C_PROPERTY : MSGLOGIC2C
 	[Member(0)]
 	public byte msgtype;
 
-	public MSGS2C_PROPERTY() : this((byte)0)
+	public MSGS2C_PROPERTY() : this(0)
 	{
 		
 	}
@@ -686,7 +686,7 @@ public class MSGS2CPLAYREGIONMOVE : MSGS2C_BASEMSG
     public UInt32 movieid;
 
     public MSGS2CPLAYREGIONMOVE()
-        : base((byte)148)
+        : base(148)
     {
         mapid = 0;
         regionid = 0;
@@ -717,7 +717,7 @@ public class MSGS2C_UPDATESCRIPTVAR : MSGS2C_BASEMSG
 
 
     public MSGS2C_UPDATESCRIPTVAR()
-        : base((byte)163)
+        : base(163)
     {
         nType = 0;
     }
