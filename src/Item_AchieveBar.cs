@@ -36,7 +36,7 @@ public class Item_AchieveBar : MonoBehaviour
             {
                 max = 1;
             }
-            sliPoint.value = (float)value / (float)max;
+            sliPoint.value = value / (float)max;
         }
     }
 }

@@ -46,7 +46,7 @@ public class Item_ApplyPlayer : MonoBehaviour
         Label_Name.text = msg.szName;
         Label_Occ.text = Occupation.GetOccName(msg.byOccupation, msg.byOccStage);
 
-        PlayerIcon.spriteName = Helper.GetHeadIcon(msg.byOccupation, (int)msg.byOccStage);
+        PlayerIcon.spriteName = Helper.GetHeadIcon(msg.byOccupation, msg.byOccStage);
         Helper.ShowSupremeLvIcon(msg.dwLevel, Label_Lv, IconLv, new Vector3(-134f, -20, 0f), new Vector3(-99f, -20f, 0f), "Lv.");
     }
 

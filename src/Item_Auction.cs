@@ -52,7 +52,7 @@ public class Item_Auction : MonoBehaviour {
 
         labTotalPrice.text = info.TagMaxPrice.ToString();
         // Red when the player's gems cannot cover the total price.
-        labTotalPrice.color = (long)GameCurrency.GetCurrency(EMoneyList.EML_GEM) < info.TagMaxPrice ? Color.red : Color.white;
+        labTotalPrice.color = GameCurrency.GetCurrency(EMoneyList.EML_GEM) < info.TagMaxPrice ? Color.red : Color.white;
 
         // Unit prices below 1 are shown as "<1".
         labUnitPrice.text = info.unitPrice >= 1 ? info.unitPrice.ToString() : "<1";

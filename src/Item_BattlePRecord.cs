@@ -10,7 +10,7 @@ public class Item_BattlePRecord : MonoBehaviour
     public void SetData(BattlePlayerRecord info, bool bMVP)
     {
         gameObject.SetActive(true);
-        transform.FindChild("Icon").GetComponent<UISprite>().spriteName = Helper.GetHeadIcon(info.occ, (int)info.occStage);
+        transform.FindChild("Icon").GetComponent<UISprite>().spriteName = Helper.GetHeadIcon(info.occ, info.occStage);
         transform.FindChild("Lab_Name").GetComponent<UILabel>().text = info.name;
         transform.FindChild("Lab_Kill").GetComponent<UILabel>().text = info.kills.ToString();
         transform.FindChild("Lab_Dead").GetComponent<UILabel>().text = info.dies.ToString();

@@ -471,7 +471,7 @@ public class Item_BeStrong : MonoBehaviour
 			}
 		}
 
-		myFightPower = (int)UnitySingleton<DataManager>.Instance.GetKnightPower();
+		myFightPower = UnitySingleton<DataManager>.Instance.GetKnightPower();
 		labTarget.text = string.Format(UnitySingleton<DataManager>.Instance.GetString(myData.DescID), UnitySingleton<DataManager>.Instance.GetKnightName(showTargetInfo.Info_1));
 		labTarget.text += !result ?
 			"[ff0000](0/1)[-]" :
@@ -558,7 +558,7 @@ public class Item_BeStrong : MonoBehaviour
 	private bool SetElderData()
 	{
 		
-		int occupation = (int)UnitySingleton<PlayerManager>.Instance.MainPlayer.byOccupation;
+		int occupation = UnitySingleton<PlayerManager>.Instance.MainPlayer.byOccupation;
 		bool result = true;
 
 		for (int i = 0; i < myData.targets.Count; i++)

@@ -390,9 +390,9 @@ public class Item_DayTargetactive : MonoBehaviour
             else
             {
                 int tempTime = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetIntData(act.cooldownscriptvar);
-                if (tempTime > (long)Global.ServerTimeForSecond)
+                if (tempTime > Global.ServerTimeForSecond)
                 {
-                    RoomCountdown = (int)(tempTime - (long)Global.ServerTimeForSecond);
+                    RoomCountdown = (int)(tempTime - Global.ServerTimeForSecond);
                     ShowColdDown();
                     bUpdateCDT = true;
                 }

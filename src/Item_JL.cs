@@ -59,7 +59,7 @@ public class Item_JL : MonoBehaviour {
             return;
 
         UISagecraft.wantShowEquipID = curGoodID;
-        UISagecraft.wantShowItemId = (int)equipPos;
+        UISagecraft.wantShowItemId = equipPos;
         UISagecraft.IsRefreshUI = true;
     }
 

@@ -45,7 +45,7 @@ public class Item_KFTWQuest : MonoBehaviour
 			return;
 		}
 		// A max HP of 0 reads as dead instead of dividing by zero.
-		this.slider.value = ((tradeLeagueNpcState.ulMaxHP <= 0uL) ? 0f : ((float)tradeLeagueNpcState.ulHP / (float)tradeLeagueNpcState.ulMaxHP));
+		this.slider.value = ((tradeLeagueNpcState.ulMaxHP <= 0uL) ? 0f : (tradeLeagueNpcState.ulHP / (float)tradeLeagueNpcState.ulMaxHP));
 		this.slider.gameObject.SetActive(this.slider.value > 0f);
 		this.die.SetActive(this.slider.value <= 0f);
 		base.gameObject.SetActive(true);

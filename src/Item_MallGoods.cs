@@ -78,7 +78,7 @@ public class Item_MallGoods : MonoBehaviour
             {
                 // The ratio is truncated to a whole percent: 75 of 100 gives 75. That shows "25"
                 // off under locale 3 or 8, and 7.5 elsewhere.
-                int lv = (int)(((float)goods.dwNowPrice / (float)goods.dwOrigPrice) * 100.00f);
+                int lv = (int)((goods.dwNowPrice / (float)goods.dwOrigPrice) * 100.00f);
 
                 flag.gameObject.SetActive(true);
                 if (!string.IsNullOrEmpty(AppLocalization.Localization))

@@ -66,7 +66,7 @@ public class Item_MolMakeTag : MonoBehaviour {
 		// Children are stacked 80 units apart below the header, the first at -80.
 		for(int i=0; i<tagData.wts.Count; ++i)
 		{
-			Transform transS = GameObject.Instantiate(tranT) as Transform;
+			Transform transS = GameObject.Instantiate(tranT);
 			transS.FindChild("LabTag").GetComponent<UILabel>().text = UnitySingleton<DataManager>.Instance.GetString(tagData.wts[i].TagIndex);
 			transS.name = "Btn_T_"+tagData.Type+"_"+tagData.wts[i].MakeID;
 			transS.parent = tanTemp;

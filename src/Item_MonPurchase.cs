@@ -82,7 +82,7 @@ public class Item_MonPurchase : MonoBehaviour
 		{
 			if (info.data[j].nGoodsIndex != 0 && info.data[j].nGoodsNum != 0)
 			{
-				this.goodsList[j].SetData(UnitySingleton<GoodsManager>.Instance.GetGoods(info.data[j].nGoodsIndex), (long)info.data[j].nGoodsNum, false);
+				this.goodsList[j].SetData(UnitySingleton<GoodsManager>.Instance.GetGoods(info.data[j].nGoodsIndex), info.data[j].nGoodsNum, false);
 			}
 		}
 		base.gameObject.SetActive(true);

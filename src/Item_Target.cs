@@ -91,7 +91,7 @@ public class Item_Target : MonoBehaviour
 			receive.SetActive(info.nStatus == 1);
 			btn_Go.SetActive(info.nStatus == -1);
 			// Example: 3 of 5 gives slider 0.6 and "3/5".
-			target_Slider.value = (float)info.nCurVal / (float)info.nTargetVal;
+			target_Slider.value = info.nCurVal / (float)info.nTargetVal;
 			reduced_value.text = info.nCurVal + "/" + info.nTargetVal;
 		}
 	}

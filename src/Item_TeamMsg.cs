@@ -75,7 +75,7 @@ public class Item_TeamMsg : MonoBehaviour
         labName.transform.localPosition = knowlegInfo == null ? new Vector3(-185.9f, 25, 0) : new Vector3(-19, 25, 0);
         labName.text = curName = name;
         labOcc.text = Occupation.GetOccName(occ,occstage);
-        playerIcon.spriteName = Helper.GetHeadIcon(occ, (int)occstage);
+        playerIcon.spriteName = Helper.GetHeadIcon(occ, occstage);
         Helper.ShowSupremeLvIcon(lvl, labLv, iconLv, new Vector3(-72, -25, 0), new Vector3(-37f, -25, 0), "Lv.");
 
         captainIcon.SetActive(TeamManager.Instance.teamLeaderID == id);

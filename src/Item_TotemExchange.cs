@@ -43,7 +43,7 @@ public class Item_TotemExchange : MonoBehaviour {
         // Red while the player's m_ThousandOverLayer is below the required layer.
         labNeed.color = NeedLayer > UnitySingleton<PlayerManager>.Instance.MainPlayer.m_ThousandOverLayer ? Color.red : Color.green;
 
-        curRuneID = (int)teInfo.Index;
+        curRuneID = teInfo.Index;
         
         TotemRuneInfo ti = UnitySingleton<DataManager>.Instance.GetTotemRuneByIndex(curRuneID);
         if (ti != null)

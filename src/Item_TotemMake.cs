@@ -131,7 +131,7 @@ public class Item_TotemMake : MonoBehaviour
         isEnough = hasV >= mc.CostValue;
         // The held amount turns red when short, for example 30 held against 50 needed shows red
         // 30/50.
-        labNum.text = mc.CostValue > (long)hasV ? "[ff0000]" + hasV + "[-]/" + mc.CostValue : hasV + "/" + mc.CostValue;
+        labNum.text = mc.CostValue > hasV ? "[ff0000]" + hasV + "[-]/" + mc.CostValue : hasV + "/" + mc.CostValue;
         gameObject.SetActive(true);
     }
 }

@@ -42,7 +42,7 @@ public class Item_TotemMakeTag : MonoBehaviour {
 		for(int i=0;i<tagData.wts.Count;i++){
 			// Btn_T_ child acts as a template: one clone per recipe, and the template itself is
 			// destroyed once the loop ends.
-			Transform tran = (Transform)Transform.Instantiate(tranT);
+			Transform tran = Transform.Instantiate(tranT);
 			tran.FindChild("LabTag").GetComponent<UILabel>().text =  UnitySingleton<DataManager>.Instance.GetString( tagData.wts[i].TagIndex);
 			// Recipes with NeedTower 0 get no requirement line; unmet requirements are shown in
 			// red.

@@ -53,7 +53,7 @@ public class Item_TradeBattleR : MonoBehaviour
                 {
                     break;
                 }
-                this.Itemrewards[n].SetData(UnitySingleton<GoodsManager>.Instance.GetGoods(battleSRRewardInfo[i].goodIndex), (long)battleSRRewardInfo[i].goodNum, false);
+                this.Itemrewards[n].SetData(UnitySingleton<GoodsManager>.Instance.GetGoods(battleSRRewardInfo[i].goodIndex), battleSRRewardInfo[i].goodNum, false);
                 n++;
             }
         }
@@ -70,11 +70,11 @@ public class Item_TradeBattleR : MonoBehaviour
         // Buttons appear only on the row whose tier equals the current occupy count. The hand-out
         // button also requires that the reward is not yet handed out, that the player's family
         // owns the city, and that the player's main trade job is 3.
-        if ((long)UnitySingleton<TradeManager>.Instance.TradeWarOccupyCount == (long)this.RewardTimes)
+        if (UnitySingleton<TradeManager>.Instance.TradeWarOccupyCount == this.RewardTimes)
         {
             bool tradeWarRewardIsAllot = UnitySingleton<TradeManager>.Instance.TradeWarRewardIsAllot;
             this.objSendOver.SetActive(tradeWarRewardIsAllot);
-            this.objSend.SetActive(!tradeWarRewardIsAllot && UnitySingleton<TradeManager>.Instance.myTradeInfo != null && UnitySingleton<TradeManager>.Instance.myTradeInfo.familyid == UnitySingleton<TradeManager>.Instance.TradeWarOwnerFamilyID && (int)UnitySingleton<TradeManager>.Instance.GetMianTradeJob() == 3);
+            this.objSend.SetActive(!tradeWarRewardIsAllot && UnitySingleton<TradeManager>.Instance.myTradeInfo != null && UnitySingleton<TradeManager>.Instance.myTradeInfo.familyid == UnitySingleton<TradeManager>.Instance.TradeWarOwnerFamilyID && UnitySingleton<TradeManager>.Instance.GetMianTradeJob() == 3);
         }
         else
         {

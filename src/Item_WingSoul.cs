@@ -62,7 +62,7 @@ public class Item_WingSoul : MonoBehaviour
         uint haveNum = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetSameGoodsNum(rs.Stuffid);    //自己有的道具
         goodIndex = rs.Stuffid;
         itemG.SetData(UnitySingleton<GoodsManager>.Instance.GetGoods(rs.Stuffid));
-        itemG.SetNumShow((int)rs.StuffCount, (int)haveNum);
+        itemG.SetNumShow(rs.StuffCount, (int)haveNum);
 
         // Later checks overwrite errorType, so the last failure wins: level, then cap, then
         // material.

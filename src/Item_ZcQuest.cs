@@ -76,13 +76,13 @@ public class Item_ZcQuest : MonoBehaviour
         }
 
         labDes.text = string.Format(UnitySingleton<DataManager>.Instance.GetString(qInfo.needDes), qInfo.NeedValue);
-        endGoods.SetData(UnitySingleton<GoodsManager>.Instance.GetGoods(qInfo.RewardGoodsID), (long)qInfo.RewardHonor, false);
+        endGoods.SetData(UnitySingleton<GoodsManager>.Instance.GetGoods(qInfo.RewardGoodsID), qInfo.RewardHonor, false);
         needValue = qInfo.NeedValue;
 
         labSlider.text = msgInfo.curvalue + "/" + qInfo.NeedValue;
         // Float division, so 3 of 5 gives 0.6; a NeedValue of zero gives infinity or NaN rather
         // than an exception.
-        slider.value = (float)msgInfo.curvalue / (float)qInfo.NeedValue;
+        slider.value = msgInfo.curvalue / (float)qInfo.NeedValue;
 
         ShowState();
     }

@@ -146,7 +146,7 @@ public class Item_lotteryReward : MonoBehaviour {
                     Destroy(effect);
                     effect = null;
                 }
-                effect = GameObject.Instantiate(obj) as GameObject;
+                effect = GameObject.Instantiate(obj);
                 if (effect != null)
                 {
                     effect.transform.parent = this.transform;

@@ -111,7 +111,7 @@ public class UIAchievement : UIWindow
         for (int i = 0; i < firstList.Count; i++)
         {
             // New tabs are created on every Show; the previous ones are destroyed first.
-            Item_AchieveFBtn curBtn = GameObject.Instantiate(objFBtn).GetComponent<Item_AchieveFBtn>() as Item_AchieveFBtn;
+            Item_AchieveFBtn curBtn = GameObject.Instantiate(objFBtn).GetComponent<Item_AchieveFBtn>();
             curBtn.transform.parent = parentF;
             // Tabs stack 80 units apart from y 280.
             curBtn.transform.localPosition = new Vector3(0, 280 - 80 * i, 0);

@@ -409,7 +409,7 @@ public class UIActiveCopy : UIWindow
         if (act != null)   //如果开启
         {
             // When the activity's button state is 4, entry is allowed even with no attempts left.
-            if ((int)act.btnState != 4 && !numState)  //并且不是免费
+            if (act.btnState != 4 && !numState)  //并且不是免费
             {
                 UIManager.Instance.ShowTip(TIPS_TYPE._System, DataManager.Instance.GetString(531034));//"副本次数不足"
                 return false;

@@ -102,7 +102,7 @@ public class UIAddGoodsTip : UIWindow
 		{
 			// When the pool is empty, the template tip is cloned under "obj" with its position and
 			// scale reset.
-			UIOneTip newObj = Instantiate(tip0) as UIOneTip;
+			UIOneTip newObj = Instantiate(tip0);
 			newObj.transform.parent = transform.FindChild("obj");
 			newObj.transform.localPosition = Vector3.zero;
 			newObj.transform.localScale = Vector3.one;

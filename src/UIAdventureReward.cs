@@ -65,7 +65,7 @@ public class UIAdventureReward : UIWindow
         checkList.Clear();
         for (int i = 0; i < config.NpcList.Count; i++)
         {
-            GameObject go = GameObject.Instantiate(itemBtn) as GameObject;
+            GameObject go = GameObject.Instantiate(itemBtn);
             go.transform.parent = gridBtn.transform;
             go.transform.localPosition = new Vector3(0, -85f * i,0);
             go.transform.localScale = Vector3.one;

@@ -61,7 +61,7 @@ public class UIArenaMatch : UIWindow
         // ServerTime is in milliseconds and begintime in seconds, so a begin time 42 s ago gives
         // matchTime 42.
         matchTime = (int)(Global.ServerTime / 1000 - msgInfo.begintime);
-        transform.FindChild("Lab_Name").GetComponent<UILabel>().text = UnitySingleton<DataManager>.Instance.GetString(UnitySingleton<SceneManager>.Instance.GetMapName((int)roomID));
+        transform.FindChild("Lab_Name").GetComponent<UILabel>().text = UnitySingleton<DataManager>.Instance.GetString(UnitySingleton<SceneManager>.Instance.GetMapName(roomID));
         labTime.text = MySingleton<Helper>.Instance.SetLastTimeShow(matchTime, 2);
         // The room size of 6 is fixed here, not taken from the message.
         transform.FindChild("Lab_Num").GetComponent<UILabel>().text = msgInfo.playernum + " / " + 6;

@@ -57,7 +57,7 @@ public class UIArenaResult : UIWindow
 			if (info.winPerAdd > 0) {
 				labScore.text = string.Format(UnitySingleton<DataManager>.Instance.GetString(510626),info.scorechange,(int)(info.scorechange * info.winPerAdd * 0.01f));
 			    // The product is computed in integers before the float scaling.
-			    labExp.text = string.Format(UnitySingleton<DataManager>.Instance.GetString(510626),Helper.GetNumShowString(info.rewardexp, 2),Helper.GetNumShowString((ulong)((float)(info.rewardexp * (uint)info.winPerAdd)* 0.01f), 2));
+			    labExp.text = string.Format(UnitySingleton<DataManager>.Instance.GetString(510626),Helper.GetNumShowString(info.rewardexp, 2),Helper.GetNumShowString((ulong)(info.rewardexp * (uint)info.winPerAdd * 0.01f), 2));
 			}else {
 				labScore.text = info.scorechange.ToString();
 				labExp.text = Helper.GetNumShowString(info.rewardexp, 2);

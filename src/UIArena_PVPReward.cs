@@ -46,7 +46,7 @@ public class UIArena_PVPReward : MonoBehaviour
 		// Iterates in reverse, so the last config entry becomes Item_DayRewards1. The names are
 		// the grid's sort order.
 		for (int i = dayRewards.Count - 1;i >= 0 ;i--) {
-			GameObject rewardObj = GameObject.Instantiate(itemDayReward) as GameObject;
+			GameObject rewardObj = GameObject.Instantiate(itemDayReward);
 			rewardObj.name = "Item_DayRewards" + (dayRewards.Count - i);
 			rewardObj.transform.parent = grid.transform;
 			rewardObj.transform.localScale = Vector3.one;

@@ -97,7 +97,7 @@ public class UIAuction : UIWindow {
         {
             if (SBtnCheckList.ContainsKey("Item_SecondBtn" + buyInfo.buyType[i].Type))
                 continue;
-            GameObject item = GameObject.Instantiate(item_Sbtn) as GameObject;
+            GameObject item = GameObject.Instantiate(item_Sbtn);
             item.transform.parent = btnBuyTween;
             item.transform.localScale = Vector3.one;
             // Buttons stack downward 65 units apart, starting at y = -25.

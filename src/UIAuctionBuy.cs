@@ -344,7 +344,7 @@ public class UIAuctionBuy : MonoBehaviour
         {
             if (i >= sBtnList.Count)
             {
-                GameObject btn = GameObject.Instantiate(item_Btn) as GameObject;
+                GameObject btn = GameObject.Instantiate(item_Btn);
                 btn.transform.parent = grid_Btn.transform;
                 btn.transform.localPosition = Vector3.zero;
                 btn.transform.localScale = Vector3.one;

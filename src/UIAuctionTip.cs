@@ -59,7 +59,7 @@ public class UIAuctionTip : MonoBehaviour
     labName.text = goodsInfo.GetName() + " * " + sellNum; 
     // Float division decides whether to show "<1"; otherwise integer division gives the shown unit
     // price, e.g. 10 for 7 costs 1.
-    float unitPrice = (float)Price / (float)sellNum;
+    float unitPrice = Price / (float)sellNum;
     labPrice.text = unitPrice < 1 ? string.Format(UnitySingleton<DataManager>.Instance.GetString(531230), Price.ToString(),"<1"): string.Format(UnitySingleton<DataManager>.Instance.GetString(531230), Price.ToString(),Price / sellNum);
     int n = 0;
     switch (type)

@@ -63,7 +63,7 @@ public class UIAwakeStage : UIWindow
         {
             // Each step button is named "Stage_" plus its step ID so that clicks and the check
             // mark can find it.
-            GameObject go = GameObject.Instantiate(Stage.gameObject) as GameObject;
+            GameObject go = GameObject.Instantiate(Stage.gameObject);
             go.transform.parent = grid.transform;
             go.transform.localScale = Vector3.one;
             go.transform.localPosition = Vector3.zero;

@@ -962,7 +962,7 @@ public class UIAwakeSystem : UIWindow
         if (CurrConstellationInfo == null) return;
         // Enough items or enough experience each satisfy the cost. The missing-item tip refers
         // only to the item.
-        bool bEnough = ((long)(UnitySingleton<PlayerManager>.Instance.MainPlayer.GetSameGoodsNum(CurrConstellationInfo.UpCostGoodsIndex)) >= CurrConstellationInfo.UpCostGoodsCount);
+        bool bEnough = (UnitySingleton<PlayerManager>.Instance.MainPlayer.GetSameGoodsNum(CurrConstellationInfo.UpCostGoodsIndex) >= CurrConstellationInfo.UpCostGoodsCount);
         if (!bEnough) bEnough = (UnitySingleton<PlayerManager>.Instance.MainPlayer.GetCurExp() >= CurrConstellationInfo.UpCostExp);
         if (bEnough)
         {

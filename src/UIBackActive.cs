@@ -22,7 +22,7 @@ public class UIBackActive : MonoBehaviour {
     /// <summary>
     /// Six row objects, Item_ActBack1 to Item_ActBack6, reused by the wrap list.
     /// </summary>
-    Item_ActBack[] item_ActBack = new Item_ActBack[(int)MaxItemNum];
+    Item_ActBack[] item_ActBack = new Item_ActBack[MaxItemNum];
 
     List<_BackSInfo> showList = new List<_BackSInfo>();
     public static int Backtype = 0;          //消耗的钱得类型

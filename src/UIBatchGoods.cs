@@ -256,7 +256,7 @@ public class UIBatchGoods : MonoBehaviour
             return;
         CurGoodIndex = gIndex;
         // Buy mode has no goods ID, so the callback receives 0.
-        CurGoodID = (uint)0;
+        CurGoodID = 0;
         myDisposeType = (int)EGoodDisposeType.BuyGood;
         // 获取主角当前持有的该货币数量
         myPrice = GameCurrency.GetCurrency((EMoneyList)priceType);

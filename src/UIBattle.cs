@@ -105,7 +105,7 @@ public class UIBattle : UIWindow
                 // Renaming to "Room_<mapid>" is what _OnClick parses back into a map ID, so the
                 // prefix and format must match.
                 btnList[i].name = "Room_" + _binfo.mapid;
-                btnList[i].transform.FindChild("_Lab").GetComponent<UILabel>().text = UnitySingleton<DataManager>.Instance.GetString((int)_binfo.NameStringID);
+                btnList[i].transform.FindChild("_Lab").GetComponent<UILabel>().text = UnitySingleton<DataManager>.Instance.GetString(_binfo.NameStringID);
                 if (!BtnList.ContainsKey(btnList[i].name))
                 {
                     BtnList.Add(btnList[i].name, btnList[i].transform);
@@ -162,8 +162,8 @@ public class UIBattle : UIWindow
         // number is the total player count split into two teams; 10 shows "5V5", and an odd 9
         // shows "4V4".
         labPNum.text = (info.number / 2) + "V" + (info.number / 2);
-        labRule.text = UnitySingleton<DataManager>.Instance.GetString((int)info.ruleStringID);
-        labDes.text = UnitySingleton<DataManager>.Instance.GetString((int)info.DesStringID);
+        labRule.text = UnitySingleton<DataManager>.Instance.GetString(info.ruleStringID);
+        labDes.text = UnitySingleton<DataManager>.Instance.GetString(info.DesStringID);
 
 
         int _playLv = UnitySingleton<PlayerManager>.Instance.MainPlayer.byLevel;

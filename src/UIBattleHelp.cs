@@ -37,7 +37,7 @@ public class UIBattleHelp : UIWindow
         if (helpDescID > 0)
         {
             UILabel lab = transform.FindChild("Panel/Label_Tip").GetComponent<UILabel>();
-            lab.text = UnitySingleton<DataManager>.Instance.GetString((int)helpDescID);
+            lab.text = UnitySingleton<DataManager>.Instance.GetString(helpDescID);
             // Resets scroll position and clip offset, and stops any spring, so new text starts at
             // the top.
             transform.FindChild("Panel").localPosition = new Vector3(178, 10, 0);          

@@ -38,7 +38,7 @@ public class UIBattleMatch : UIWindow
         matchTime = (int)((uint)(Global.ServerTime / 1000) - info.begintime);
         transform.FindChild("Lab_Num").GetComponent<UILabel>().text = info.playernum + "/" + binfo.number;
         transform.FindChild("Lab_Lv").GetComponent<UILabel>().text = info.minlevel + "～" + info.maxlevel;
-        transform.FindChild("Lab_Name").GetComponent<UILabel>().text = UnitySingleton<DataManager>.Instance.GetString((int)binfo.NameStringID);
+        transform.FindChild("Lab_Name").GetComponent<UILabel>().text = UnitySingleton<DataManager>.Instance.GetString(binfo.NameStringID);
         labTime.text = MySingleton<Helper>.Instance.SetLastTimeShow(matchTime, 2);
     }
 

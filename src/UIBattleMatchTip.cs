@@ -30,7 +30,7 @@ public class UIBattleMatchTip : UIWindow
         }
 
         curMapID = msg.mapid;
-        string battleName = UnitySingleton<DataManager>.Instance.GetString((int)binfo.NameStringID) + "(" + msg.minlevel + "-" + msg.maxlevel + ")";
+        string battleName = UnitySingleton<DataManager>.Instance.GetString(binfo.NameStringID) + "(" + msg.minlevel + "-" + msg.maxlevel + ")";
 
         transform.FindChild("Lab_Tip").GetComponent<UILabel>().text = string.Format(UnitySingleton<DataManager>.Instance.GetString(150318), battleName);
         time = 60;

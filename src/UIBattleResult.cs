@@ -153,7 +153,7 @@ public class UIBattleResult : UIWindow
 
         for (int i = 0; i < redList.Count; ++i)
         {
-            GameObject obj = Instantiate(item_L) as GameObject;
+            GameObject obj = Instantiate(item_L);
             obj.transform.parent = grid1.transform;
             obj.transform.localPosition = Vector3.zero;
             obj.transform.localScale = Vector3.one;
@@ -162,7 +162,7 @@ public class UIBattleResult : UIWindow
 
         for (int i = 0; i < blueList.Count; ++i)
         {
-            GameObject obj = Instantiate(item_R) as GameObject;
+            GameObject obj = Instantiate(item_R);
             obj.transform.parent = grid2.transform;
             obj.transform.localPosition = Vector3.zero;
             obj.transform.localScale = Vector3.one;

@@ -156,7 +156,7 @@ public class UIBeginActive : UIWindow
         for (int i = 0; i < OpenserverParty.ApPartyInfoList.Count; i++)
         {
             string partyBtnName = "SecondPartyBtn_" + OpenserverParty.ApPartyInfoList[i].id;
-            GameObject tempSecondBtn = PartySBCheckList.ContainsKey(partyBtnName) ? PartySBCheckList[partyBtnName].gameObject : GameObject.Instantiate(SecondPartyBtn) as GameObject;
+            GameObject tempSecondBtn = PartySBCheckList.ContainsKey(partyBtnName) ? PartySBCheckList[partyBtnName].gameObject : GameObject.Instantiate(SecondPartyBtn);
             tempSecondBtn.transform.parent = btnPartyTween;
             tempSecondBtn.transform.localScale = Vector3.one;
             // Stacks the clones 65 units apart, e.g. the third entry (i = 2) sits at y = -130.
@@ -181,7 +181,7 @@ public class UIBeginActive : UIWindow
         for (int i = 0; i < ElderList.AeElderInfoList.Count; i++)
         {
             string elderBtnName = "SecondElderBtn_" + ElderList.AeElderInfoList[i].id;
-            GameObject tempSecondBtn = ElderSBCheckList.ContainsKey(elderBtnName) ? ElderSBCheckList[elderBtnName].gameObject : GameObject.Instantiate(SecondElderBtn) as GameObject;
+            GameObject tempSecondBtn = ElderSBCheckList.ContainsKey(elderBtnName) ? ElderSBCheckList[elderBtnName].gameObject : GameObject.Instantiate(SecondElderBtn);
             tempSecondBtn.transform.parent = btnElderTween;
             tempSecondBtn.transform.localScale = Vector3.one;
             tempSecondBtn.transform.localPosition = new Vector3(0, -65 * i, 0);

@@ -303,7 +303,7 @@ public class UIBeginGift : MonoBehaviour {
         reduced_value.text = alreadyGift + "/" + BeginGiftInfo.Count;
         // Example: 3 of 7 days claimed shows "3/7" and a slider at about 0.43; an empty gift list
         // divides by zero.
-        slider.value = (float)alreadyGift / (float)BeginGiftInfo.Count;
+        slider.value = alreadyGift / (float)BeginGiftInfo.Count;
 
         // 如果是第一天，不是领取
         if (todayID == 1 && !bIsAlready)

@@ -67,7 +67,7 @@ public class UIBlackList : MonoBehaviour {
         {
             if (i >= showList.Count)
             {
-                GameObject go = GameObject.Instantiate(this.itemBlack) as GameObject;
+                GameObject go = GameObject.Instantiate(this.itemBlack);
                 go.transform.parent = grid.transform;
                 go.transform.localScale = Vector3.one;
                 go.transform.localPosition = Vector3.zero;

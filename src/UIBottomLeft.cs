@@ -33,16 +33,16 @@ public class UIBottomLeft : UIWindow
 
         bInit = true;
 
-        BtnRole = (transform.FindChild("RoleBtn") as Transform).gameObject;
-        RedTip = (transform.FindChild("RoleBtn/Icon_red")as Transform).gameObject;
+        BtnRole = transform.FindChild("RoleBtn").gameObject;
+        RedTip = transform.FindChild("RoleBtn/Icon_red").gameObject;
 
-        bg1 = (transform.FindChild("Touch/bg") as Transform).GetComponent<UISprite>();
-        bg2 = (transform.FindChild("Touch/bg1") as Transform).GetComponent<UISprite>();
+        bg1 = transform.FindChild("Touch/bg").GetComponent<UISprite>();
+        bg2 = transform.FindChild("Touch/bg1").GetComponent<UISprite>();
 
-        ta1 = (transform.FindChild("Touch/bg") as Transform).GetComponent<TweenAlpha>();
-        ta2 = (transform.FindChild("Touch/bg1") as Transform).GetComponent<TweenAlpha>();
+        ta1 = transform.FindChild("Touch/bg").GetComponent<TweenAlpha>();
+        ta2 = transform.FindChild("Touch/bg1").GetComponent<TweenAlpha>();
 
-        trB = (transform.FindChild("RoleBtn/bg1") as Transform).GetComponent<TweenRotation>();
+        trB = transform.FindChild("RoleBtn/bg1").GetComponent<TweenRotation>();
     }
 
     public override void Show()

@@ -350,13 +350,13 @@ public class UIBottomRight : UIWindow
         ShowUIByRider();
         // On the bloody battle map the auto-fight button keeps whatever ShowUIByRider chose;
         // elsewhere function 6 decides whether it is usable.
-        if (SceneManager.CurServerSceneType == ServerSceneType.REGIONAI_TYPE_NORMALCOPY && (uint)SceneManager.CurMapID == UnitySingleton<DataManager>.Instance.miscConfig.bloodyBattleInfo.MapID)
+        if (SceneManager.CurServerSceneType == ServerSceneType.REGIONAI_TYPE_NORMALCOPY && SceneManager.CurMapID == UnitySingleton<DataManager>.Instance.miscConfig.bloodyBattleInfo.MapID)
         {
             int buffMultiple = 0;
             BasicBuff check = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetBuff(UnitySingleton<DataManager>.Instance.miscConfig.bloodyBattleInfo.BuffID);
             if (check != null)
             {
-                buffMultiple = (int)check.nMultiple;
+                buffMultiple = check.nMultiple;
             }
         }
         else

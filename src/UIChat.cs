@@ -1596,7 +1596,7 @@ public class UIChat : UIWindow
                 // 创建新的item
                 else
                 {
-                    tempItem = Instantiate(chatItem) as UIChatItem;
+                    tempItem = Instantiate(chatItem);
                     tempItem.SetData(ChatList[i], uiTab.transform);
                 }
                 index++;

@@ -177,7 +177,7 @@ public class UIChatVoice : MonoBehaviour
                 // any earlier channel.
                 etype = ECHATTYPE.CHAT_PRIVATE;
                 privateID = UISocialNew.SelectRoleID;
-                sName = UnitySingleton<DataManager>.Instance.GetSocialInfoName(UISocialNew.SelectType, (uint)privateID);
+                sName = UnitySingleton<DataManager>.Instance.GetSocialInfoName(UISocialNew.SelectType, privateID);
 
 
             }
@@ -187,7 +187,7 @@ public class UIChatVoice : MonoBehaviour
             }
             // SendChat with voice flag set checks whether this target may be talked to; recording
             // starts only if it accepts.
-            if (UIChat.SendChat(etype, null, sName, true, (uint)privateID))
+            if (UIChat.SendChat(etype, null, sName, true, privateID))
             {
                 VoiceManager.sdk.TryRecordStartRequest();
             }    

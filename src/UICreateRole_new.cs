@@ -157,7 +157,7 @@ public class UICreateRole_new : MonoBehaviour
         // 创建一个默认的自己
         UnitySingleton<PlayerManager>.Instance.MainPlayerID = 8888;
         UnitySingleton<PlayerManager>.Instance.CreatePlayer(8888, 180);
-        UnitySingleton<PlayerManager>.Instance.MainPlayer.byOccupation = (byte)newPlayer.byOccupation;
+        UnitySingleton<PlayerManager>.Instance.MainPlayer.byOccupation = newPlayer.byOccupation;
         // Hp 1 keeps the preview model alive for display. It is not a real stat.
         UnitySingleton<PlayerManager>.Instance.MainPlayer.Hp = 1;
         UnitySingleton<PlayerManager>.Instance.MainPlayer.byGender = newPlayer.byGender;

@@ -127,7 +127,7 @@ public class UIDPS : UIWindow
         {
             if(i>=listDetail.Count)
             {
-                GameObject go = GameObject.Instantiate(labDetail) as GameObject;
+                GameObject go = GameObject.Instantiate(labDetail);
 
                 go.transform.parent = grid.transform;
                 go.transform.localScale = Vector3.one;

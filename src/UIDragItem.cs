@@ -58,8 +58,8 @@ public class UIDragItem : MonoBehaviour
             {
                 // Dividing by the screen size gives viewport coordinates, clamped so the icon
                 // stays on screen.
-                mousePosition.x = Mathf.Clamp01(mousePosition.x / ((float) Screen.width));
-                mousePosition.y = Mathf.Clamp01(mousePosition.y / ((float) Screen.height));
+                mousePosition.x = Mathf.Clamp01(mousePosition.x / Screen.width);
+                mousePosition.y = Mathf.Clamp01(mousePosition.y / Screen.height);
                 this.mTrans.position = this.uiCamera.ViewportToWorldPoint(mousePosition);
                 if (this.uiCamera.orthographic)
                 {
@@ -71,8 +71,8 @@ public class UIDragItem : MonoBehaviour
             {
                 // Without a camera, the mouse position is measured from the screen centre and used
                 // as a local position.
-                mousePosition.x -= ((float) Screen.width) * 0.5f;
-                mousePosition.y -= ((float) Screen.height) * 0.5f;
+                mousePosition.x -= Screen.width * 0.5f;
+                mousePosition.y -= Screen.height * 0.5f;
                 this.mTrans.localPosition = Helper.ApplyHalfPixelOffset(mousePosition, this.mTrans.localScale);
                 this.mTrans.localPosition = new Vector3(this.mTrans.localPosition.x, this.mTrans.localPosition.y, this.localZ);
             }

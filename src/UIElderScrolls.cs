@@ -178,7 +178,7 @@ public class UIElderScrolls : UIWindow
             return;
         }
 
-        WantShowType = (int) tableData.ElderType;
+        WantShowType = tableData.ElderType;
         WantShowOpenElderID = tableData.ElderID;
 
         UIManager.Instance.Open(UI_ID_NAME.UIElderScrolls);

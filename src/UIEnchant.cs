@@ -221,7 +221,7 @@ public class UIEnchant : MonoBehaviour
             // beyond the current count are kept but hidden.
             if (showList.Count < i + 1)
             {
-                GameObject item = Instantiate(item_scheme) as GameObject;
+                GameObject item = Instantiate(item_scheme);
                 item.transform.parent = grid.transform;
                 item.transform.localPosition = Vector3.zero;
                 item.transform.localScale = Vector3.one;
@@ -459,8 +459,8 @@ public class UIEnchant : MonoBehaviour
     public void SendMsg()
     {
         MSGC2S_ENCHANT_OPT msg = new MSGC2S_ENCHANT_OPT();
-        msg.nSchemeID = (uint)goods_scheme.ID;
-        msg.nEquipID = (uint)goods_Equip.ID;
+        msg.nSchemeID = goods_scheme.ID;
+        msg.nEquipID = goods_Equip.ID;
         msg.nIsSenior = check.value ? (byte)1 : (byte)0;
         UnitySingleton<NetManager>.Instance.GetGameNet().Send(MySerializer.Serialize(msg));
     }

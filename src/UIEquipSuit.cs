@@ -108,7 +108,7 @@ public class UIEquipSuit : MonoBehaviour
         CurShowSuitType = SuitType;
 
         // Each tab is 160 units wide, so tier 3 puts the check mark at x = 320.
-        tranTogCheck.localPosition = new Vector3((CurShowSuitType - 1) * (int)160, 0);
+        tranTogCheck.localPosition = new Vector3((CurShowSuitType - 1) * 160, 0);
 
         gameObject.SetActive(true);
     }
@@ -260,7 +260,7 @@ public class UIEquipSuit : MonoBehaviour
             itemCost[0].SetData(UnitySingleton<GoodsManager>.Instance.GetGoods(occ.StuffID1));
             // Shows the required amount next to the amount owned. A shortfall adds the item to
             // NotEnoughStuffList.
-            itemCost[0].SetNumShow((int)ssc.StuffCount1, (int)count1);
+            itemCost[0].SetNumShow(ssc.StuffCount1, (int)count1);
             if (count1 < ssc.StuffCount1)
                 NotEnoughStuffList.Add(occ.StuffID1);
         }
@@ -271,7 +271,7 @@ public class UIEquipSuit : MonoBehaviour
             {
                 uint count2 = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetSameGoodsNum(occ.StuffID2);
                 itemCost[1].SetData(UnitySingleton<GoodsManager>.Instance.GetGoods(occ.StuffID2));
-                itemCost[1].SetNumShow((int)ssc.StuffCount2, (int)count2);
+                itemCost[1].SetNumShow(ssc.StuffCount2, (int)count2);
                 if (count2 < ssc.StuffCount2)
                     NotEnoughStuffList.Add(occ.StuffID2);
             }
@@ -279,7 +279,7 @@ public class UIEquipSuit : MonoBehaviour
             {
                 uint count3 = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetSameGoodsNum(occ.StuffID3);
                 itemCost[2].SetData(UnitySingleton<GoodsManager>.Instance.GetGoods(occ.StuffID3));
-                itemCost[2].SetNumShow((int)ssc.StuffCount3, (int)count3);
+                itemCost[2].SetNumShow(ssc.StuffCount3, (int)count3);
                 if (count3 < ssc.StuffCount3)
                     NotEnoughStuffList.Add(occ.StuffID3);
             }

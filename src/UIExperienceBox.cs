@@ -139,7 +139,7 @@ public class UIExperienceBox : UIWindow
                         SendGoldNum();
                         return;
                     }
-                    UnitySingleton<UIManager>.Instance.TryGoodsTip_Gold((int)costGold, 0, KeyType.ExpRoomBox, SendGoldNum);
+                    UnitySingleton<UIManager>.Instance.TryGoodsTip_Gold(costGold, 0, KeyType.ExpRoomBox, SendGoldNum);
                 }
                 break;
             case "Btn_Get_C":
@@ -151,7 +151,7 @@ public class UIExperienceBox : UIWindow
                         SendCrystalNum();             
                         return;
                     }
-                    UnitySingleton<UIManager>.Instance.TryGoodsTip_Coupon((int)costGem, 100575, KeyType.ExpRoomBox, SendCrystalNum);
+                    UnitySingleton<UIManager>.Instance.TryGoodsTip_Coupon(costGem, 100575, KeyType.ExpRoomBox, SendCrystalNum);
                 }
                 break;
             case "btn_CloseUI":

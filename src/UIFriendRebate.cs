@@ -156,7 +156,7 @@ public class UIFriendRebate : MonoBehaviour
 
         while (items.Count < showList.Count)
         {
-            GameObject obj = GameObject.Instantiate(itemTemplate) as GameObject;
+            GameObject obj = GameObject.Instantiate(itemTemplate);
             obj.transform.parent = grid.transform;
             obj.transform.localScale = Vector3.one;
             obj.name = "Item_Rebate" + items.Count;

@@ -610,7 +610,7 @@ public class UIGenieDecompose : MonoBehaviour
                 objSelect[i].SetActive(false);
                 continue;
             }
-            items[i].SetData(showList[realPos], (long)showList[realPos].Amount);
+            items[i].SetData(showList[realPos], showList[realPos].Amount);
 
             if (ShowType == 1)
             {

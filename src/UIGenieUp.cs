@@ -163,7 +163,7 @@ public class UIGenieUp : MonoBehaviour
         }
         else
         {
-            barExp.value = (float)player.GenieUpExp / (float)UpNeedExp;
+            barExp.value = player.GenieUpExp / (float)UpNeedExp;
         }
 
         List<GenieSkill> GenieSkillList = UnitySingleton<DataManager>.Instance.GetGenieFinalSkill();

@@ -522,13 +522,13 @@ public class Item_GJBP : MonoBehaviour
                     // The value grows linearly with level and is capped at 131601. The level
                     // product is divided by 700 as an integer, so at level 350 it is 40000 +
                     // 91601*350/700 = 85800.
-                    curE = 40000 + 91601 * (int)UnitySingleton<PlayerManager>.Instance.MainPlayer.byLevel / 700 <= 131601 ? 40000 + 91601 * (int)UnitySingleton<PlayerManager>.Instance.MainPlayer.byLevel / 700 : 131601;
+                    curE = 40000 + 91601 * UnitySingleton<PlayerManager>.Instance.MainPlayer.byLevel / 700 <= 131601 ? 40000 + 91601 * UnitySingleton<PlayerManager>.Instance.MainPlayer.byLevel / 700 : 131601;
                 }
                 else if (addInfo[i].Type == 6302)
                 {
                     // The same curve is used with base 26000, growth 52960 and cap 78960. At level
                     // 350 it gives 26000 + 26480 = 52480.
-                    curE = 26000 + 52960 * (int)UnitySingleton<PlayerManager>.Instance.MainPlayer.byLevel / 700 <= 78960 ? 26000 + 52960 * (int)UnitySingleton<PlayerManager>.Instance.MainPlayer.byLevel / 700 : 78960;
+                    curE = 26000 + 52960 * UnitySingleton<PlayerManager>.Instance.MainPlayer.byLevel / 700 <= 78960 ? 26000 + 52960 * UnitySingleton<PlayerManager>.Instance.MainPlayer.byLevel / 700 : 78960;
                 }
             }
             allStr += UnitySingleton<DataManager>.Instance.GetAddtionProFomatString(addInfo[i].Type, curE);

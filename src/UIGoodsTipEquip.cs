@@ -104,7 +104,7 @@ public class UIGoodsTipEquip : UIGoodsTipBase
             // Class error when the player's job stage is too low, or a specific class is required
             // and differs.
             if (UnitySingleton<PlayerManager>.Instance.MainPlayer.OccStage < gd.OccStagelimit
-                || (gd.OccLimit != 0 && (int)gd.OccLimit != (int)UnitySingleton<PlayerManager>.Instance.MainPlayer.byOccupation))
+                || (gd.OccLimit != 0 && gd.OccLimit != UnitySingleton<PlayerManager>.Instance.MainPlayer.byOccupation))
             {
                 EquipErrorType = 1;
                 //职业/转职期数不符
@@ -188,14 +188,14 @@ public class UIGoodsTipEquip : UIGoodsTipBase
             labScroe.text = "";
 
             itemGBP.SetData(null, gd.addInfo, gd.MaxUpgradeLevel > 0, gd.BaseDescID);
-            itemGJBP.SetData(gd.IsAngelArms, (int)gd.Quality, (int)gd.EquipPos, gd.StepLv);
+            itemGJBP.SetData(gd.IsAngelArms, gd.Quality, (int)gd.EquipPos, gd.StepLv);
             if (gd.Type == GOODS_TYPE.GT_ORNAMENT)
             {
-                itemGLP.ShowLegendPro((int)gd.Quality, (int)gd.EquipPos, gd.StepLv, 0, 1, (int)(gd.OrnamentPos), gd.StepLv);
+                itemGLP.ShowLegendPro(gd.Quality, (int)gd.EquipPos, gd.StepLv, 0, 1, (int)(gd.OrnamentPos), gd.StepLv);
             }
             else
             {
-                itemGLP.ShowLegendPro((int)gd.Quality, (int)gd.EquipPos, gd.StepLv, 0, 0);
+                itemGLP.ShowLegendPro(gd.Quality, (int)gd.EquipPos, gd.StepLv, 0, 0);
             }
 
      
@@ -464,7 +464,7 @@ public class UIGoodsTipEquip : UIGoodsTipBase
             // Points gained per step are 5 below job stage 2, else 6; the missing count is rounded
             // up, e.g. 12 missing at 5 per step gives 3.
             int PointPlus = UnitySingleton<PlayerManager>.Instance.MainPlayer.OccStage < 2 ? 5 : 6;
-            int RelivePlus = (int)(yongqiprice / PointPlus);
+            int RelivePlus = yongqiprice / PointPlus;
             if ((yongqiprice % PointPlus) > 0)
             {
                 RelivePlus++;

@@ -70,7 +70,7 @@ public class UIGoodsTipTherion : UIGoodsTipBase
         labName.text = gdata.GetName();
         itemGood.SetData(gdata);
         itemGBP.SetData(null, gdata.addInfo, gdata.MaxUpgradeLevel > 0, gdata.BaseDescID, 1);
-        itemGLP.ShowLegendPro((int)gdata.Quality, (int)gdata.EquipPos, gdata.StepLv, 1, 0, 0, 0);
+        itemGLP.ShowLegendPro(gdata.Quality, (int)gdata.EquipPos, gdata.StepLv, 1, 0, 0, 0);
         labBottemDesc.enabled = gdata.DescID > 0;
         if (gdata.DescID > 0)
         {
@@ -236,11 +236,11 @@ public class UIGoodsTipTherion : UIGoodsTipBase
     {
         // This branch runs when the spare points cannot cover every shortfall. It shows how many
         // levels are needed instead of offering to assign points.
-        if (totalNeedProPoint > (long)PlayerManager.Instance.MainPlayer.SurplusPropPoint)
+        if (totalNeedProPoint > PlayerManager.Instance.MainPlayer.SurplusPropPoint)
         {
             string pro = string.Empty;
             string equpProntInfo = string.Empty;
-            int lessPorpPoint = (int)(totalNeedProPoint - (long)PlayerManager.Instance.MainPlayer.SurplusPropPoint);
+            int lessPorpPoint = (int)(totalNeedProPoint - PlayerManager.Instance.MainPlayer.SurplusPropPoint);
 
             if (ProNeed[0] > 0)
             {

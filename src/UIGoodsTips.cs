@@ -539,15 +539,15 @@ public class UIGoodsTips : UIWindow
         uint nRageGift = 0;
         for (int pos = 0; pos < sMakeInfo.needCurrency.Count; pos++)
         {
-            if (sMakeInfo.needCurrency[pos].CostType == (int)CurrencyType.shihun)
+            if (sMakeInfo.needCurrency[pos].CostType == CurrencyType.shihun)
             {
                 nShiHun = (uint)sMakeInfo.needCurrency[pos].CostValue;
             }
-            if (sMakeInfo.needCurrency[pos].CostType == (int)CurrencyType.zhiyuan)
+            if (sMakeInfo.needCurrency[pos].CostType == CurrencyType.zhiyuan)
             {
                 nActGift = (uint)sMakeInfo.needCurrency[pos].CostValue;
             }
-            if (sMakeInfo.needCurrency[pos].CostType == (int)CurrencyType.rage)
+            if (sMakeInfo.needCurrency[pos].CostType == CurrencyType.rage)
             {
                 nRageGift = (uint)sMakeInfo.needCurrency[pos].CostValue;
             }
@@ -680,7 +680,7 @@ public class UIGoodsTips : UIWindow
     void SendEquipDown()
     {
         MSGC2S_UNEQUIP sMsg = new MSGC2S_UNEQUIP();
-        sMsg.nGoodID = (uint)gs.ID;
+        sMsg.nGoodID = gs.ID;
         sMsg.nPos = (uint)UnitySingleton<DataManager>.Instance.equipPos;
         UnitySingleton<NetManager>.Instance.GetGameNet().Send(MySerializer.Serialize(sMsg));
     }
@@ -689,7 +689,7 @@ public class UIGoodsTips : UIWindow
     {
         // The whole stack is sold.
         MSGC2S_SHOPSELL sMsg = new MSGC2S_SHOPSELL();
-        sMsg.nGoodsID = (uint)gs.ID;
+        sMsg.nGoodsID = gs.ID;
         sMsg.nGoodsNum = (uint)gs.Amount;
         UnitySingleton<NetManager>.Instance.GetGameNet().Send(MySerializer.Serialize(sMsg));
         Hide();
@@ -740,7 +740,7 @@ public class UIGoodsTips : UIWindow
     void SendEquip()
     {
         MSGC2S_EQUIP sMsg = new MSGC2S_EQUIP();
-        sMsg.nGoodID = (uint)gs.ID;
+        sMsg.nGoodID = gs.ID;
         sMsg.nBackPackPosIndex = gs.PackegPos;
         UnitySingleton<NetManager>.Instance.GetGameNet().Send(MySerializer.Serialize(sMsg));
     }
@@ -761,7 +761,7 @@ public class UIGoodsTips : UIWindow
         if (!UnitySingleton<PlayerManager>.Instance.MainPlayer.BInPeiShiEquip(gs.ID))
         {
             MSGC2S_ORNAMENT_EQUIP sMsg = new MSGC2S_ORNAMENT_EQUIP();
-            sMsg.nGoodID = (uint)gs.ID;
+            sMsg.nGoodID = gs.ID;
             sMsg.nBackPackPosIndex = (uint)gs.PackegPos;
             UnitySingleton<NetManager>.Instance.GetGameNet().Send(MySerializer.Serialize(sMsg));
         }
@@ -777,7 +777,7 @@ public class UIGoodsTips : UIWindow
         if (UnitySingleton<PlayerManager>.Instance.MainPlayer.BInPeiShiEquip(gs.ID))
         {
             MSGC2S_ORNAMENT_UNEQUIP sMsg = new MSGC2S_ORNAMENT_UNEQUIP();
-            sMsg.nGoodID = (uint)gs.ID;
+            sMsg.nGoodID = gs.ID;
             sMsg.nPos = (uint)(int)(gd.OrnamentPos);
             UnitySingleton<NetManager>.Instance.GetGameNet().Send(MySerializer.Serialize(sMsg));
         }

@@ -60,7 +60,7 @@ public class UIGuide : UIWindow
         {
             if (_finger == null)
             {
-                _finger = GameObject.Instantiate(mfinger) as GameObject;
+                _finger = GameObject.Instantiate(mfinger);
             }
 
             return _finger;
@@ -887,7 +887,7 @@ public class UIGuide : UIWindow
 
         if (asset != null && curData != null)
         {
-            obj = GameObject.Instantiate(asset) as GameObject;
+            obj = GameObject.Instantiate(asset);
             obj.transform.parent = instan;
             obj.transform.localPosition = Vector3.zero;
             // Effect scale depends on the step: 1 for step 1, 0.8 for steps 2 to 4, 80 otherwise.
@@ -953,7 +953,7 @@ public class UIGuide : UIWindow
         // position.
         UIManager.Instance.SortFBtn();
         Tran.SetActive(false);
-        functionObj = GameObject.Instantiate(Tran) as GameObject;
+        functionObj = GameObject.Instantiate(Tran);
         functionObj.transform.parent = Tran.transform.parent;
         //重置位置大小
         functionObj.transform.localScale = Vector3.one;
@@ -1047,7 +1047,7 @@ public class UIGuide : UIWindow
         UIManager.Instance.SortFBtn();
 
         //复制
-        functionObj = GameObject.Instantiate(Tran) as GameObject;
+        functionObj = GameObject.Instantiate(Tran);
         functionObj.transform.parent = Tran.transform.parent;
         //重置位置大小
         functionObj.transform.localScale = Vector3.one;

@@ -326,7 +326,7 @@ public class UIHeCheng : UIWindow
 
         if (cost_value > 0 )
         {
-            int needcost = num * (int)cost_value;
+            int needcost = num * cost_value;
 
             uint value = GameCurrency.GetCurrency((EMoneyList)cost_type);
             if (value < needcost)

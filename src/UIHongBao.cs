@@ -235,7 +235,7 @@ public class UIHongBao : UIWindow
 			// rows.
 			if(count >= item_list.Count)
 			{
-				GameObject tmp_obj = UnityEngine.Object.Instantiate (obj_item) as GameObject;
+				GameObject tmp_obj = UnityEngine.Object.Instantiate (obj_item);
 				tmp_obj.transform.parent = parent;
 				tmp_obj.transform.localScale = Vector3.one;
 				tmp_obj.transform.localPosition = Vector3.zero;
@@ -371,7 +371,7 @@ public class UIHongBaoInfo : MonoBehaviour
 			labNoGet.gameObject.SetActive (true);
 			labGet.gameObject.SetActive (false);
 		}
-		head.spriteName = Helper.GetHeadIcon (msg.occ, (int)msg.occstage);
+		head.spriteName = Helper.GetHeadIcon (msg.occ, msg.occstage);
 		labName.text = Name;
 
 		bool isover = false;
@@ -453,7 +453,7 @@ public class UIHongBaoInfo : MonoBehaviour
 		{
 			if(count >= item_list.Count)
 			{
-				GameObject tmp_obj = UnityEngine.Object.Instantiate (obj_item) as GameObject;
+				GameObject tmp_obj = UnityEngine.Object.Instantiate (obj_item);
 				tmp_obj.transform.parent = parent;
 				tmp_obj.transform.localScale = Vector3.one;
 				tmp_obj.transform.localPosition = Vector3.zero;

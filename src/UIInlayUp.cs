@@ -96,7 +96,7 @@ public class UIInlayUp : MonoBehaviour
        
         // ErrorType 1 means too few gems for the cost; TryToUp then opens the currency tip instead
         // of sending the request.
-        ErrorType = (long)GameCurrency.Gem >= iui.Gem ? 0 : 1;
+        ErrorType = GameCurrency.Gem >= iui.Gem ? 0 : 1;
         labCost.color = ErrorType == 1 ? Color.red : Color.white;
     }
 

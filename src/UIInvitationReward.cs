@@ -77,7 +77,7 @@ public class UIInvitationReward : UIWindow
         for (int i = 0; i < invConfig.list.Count; i++)
         {
             string btnName = "Btn_" + invConfig.list[i].ScriptEnum;
-            GameObject obj = checkList.ContainsKey(btnName) ? checkList[btnName] : GameObject.Instantiate(itemBtn) as GameObject;
+            GameObject obj = checkList.ContainsKey(btnName) ? checkList[btnName] : GameObject.Instantiate(itemBtn);
             obj.transform.parent = gridBtn.transform;
             obj.transform.localPosition = new Vector3(0, -85 * i, 0);
             obj.transform.localScale = Vector3.one;

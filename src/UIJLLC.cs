@@ -93,7 +93,7 @@ public class UIJLLC : UIWindow
         {
             if (showList.Count <= i)
             {
-                GameObject newIcon = GameObject.Instantiate(obj_btn) as GameObject;
+                GameObject newIcon = GameObject.Instantiate(obj_btn);
                 newIcon.transform.parent = grid.transform;
                 newIcon.transform.localPosition = Vector3.zero;
                 newIcon.transform.localScale = Vector3.one;

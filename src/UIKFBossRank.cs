@@ -134,7 +134,7 @@ public class UIKFBossRank : MonoBehaviour
 		int evilMaxBoom = UnitySingleton<DataManager>.Instance.GetEvilMaxBoom();
 		this.labSlider.text = intData.ToString() + "/" + evilMaxBoom.ToString();
 		// A zero or negative maximum leaves the bar empty instead of dividing by zero.
-		this.slider.value = ((evilMaxBoom > 0) ? ((float)intData / (float)evilMaxBoom) : 0f);
+		this.slider.value = ((evilMaxBoom > 0) ? (intData / (float)evilMaxBoom) : 0f);
 	}
 
 	public void ShowAddInfo()
@@ -196,7 +196,7 @@ public class UIKFBossRank : MonoBehaviour
 			{
 				this.item_KfbRank[i].SetData(this.showList[i], this.CurrPlayerSeverID);
 				// Rows sit 62 units apart, so slot i is at y = -62 * i.
-				this.item_KfbRank[i].transform.localPosition = new Vector3(0f, (float)(0 - i * 62), 0f);
+				this.item_KfbRank[i].transform.localPosition = new Vector3(0f, 0 - i * 62, 0f);
 			}
 		}
 		else
@@ -204,7 +204,7 @@ public class UIKFBossRank : MonoBehaviour
 			this.uiWrap.minIndex = 1 - this.showList.Count;
 			for (int j = 0; j < 9; j++)
 			{
-				this.item_KfbRank[j].transform.localPosition = new Vector3(0f, (float)(0 - j * 62), 0f);
+				this.item_KfbRank[j].transform.localPosition = new Vector3(0f, 0 - j * 62, 0f);
 				if (j >= this.showList.Count)
 				{
 					this.item_KfbRank[j].Hide();

@@ -78,7 +78,7 @@ public class UIKFInvite : MonoBehaviour
             {
                 item_KFInvite[refer].Show(showList[refer]);
                 // Rows are 180 units apart: row 2 at -360.
-                item_KFInvite[refer].transform.localPosition = new Vector3(0, (float)(0 - refer * 180), 0f);
+                item_KFInvite[refer].transform.localPosition = new Vector3(0, 0 - refer * 180, 0f);
 
             }       
         }
@@ -87,7 +87,7 @@ public class UIKFInvite : MonoBehaviour
             uiWrap.minIndex = 1 - showList.Count;
             for (int refer = 0; refer < MAXITEM; refer++)
             {
-                item_KFInvite[refer].transform.localPosition = new Vector3(0, (float)(0 - refer * 180), 0f);
+                item_KFInvite[refer].transform.localPosition = new Vector3(0, 0 - refer * 180, 0f);
 
                 if (refer >= showList.Count)
                 {

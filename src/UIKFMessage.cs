@@ -72,7 +72,7 @@ public class UIKFMessage : MonoBehaviour
             for (int refer = 0; refer < MAXITEM; refer++)
             {
                 item_KFMessage[refer].Show(showList[refer]);
-                item_KFMessage[refer].transform.localPosition = new Vector3(0f, (float)(0 - refer * 180), 0f);
+                item_KFMessage[refer].transform.localPosition = new Vector3(0f, 0 - refer * 180, 0f);
             }               
         }
         else
@@ -80,7 +80,7 @@ public class UIKFMessage : MonoBehaviour
             for (int refer = 0; refer < MAXITEM; refer++)
             {
                 // Rows are placed 180 units apart before showing, so row 3 sits at -540.
-                item_KFMessage[refer].transform.localPosition = new Vector3(0f, (float)(0 - refer * 180), 0f);
+                item_KFMessage[refer].transform.localPosition = new Vector3(0f, 0 - refer * 180, 0f);
                 if (refer >= showList.Count)
                 {
                     item_KFMessage[refer].Hide();

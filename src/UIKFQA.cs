@@ -250,7 +250,7 @@ public class UIKFQA : UIWindow
 
         // Once the remaining time drops to _ackTime or below, only one more pick is allowed. A
         // colour value of 0 keeps the current timer colour.
-        if ((float)_lastTime <= _statTime)
+        if (_lastTime <= _statTime)
         {
             _canChangeAnswer = KfqyAnswerState.CantChange;
             if (_statColor != 0)
@@ -258,7 +258,7 @@ public class UIKFQA : UIWindow
                 _currentTimeColor = MyColor.GetColor((EMyColor)_statColor);
             }
         }
-        else if ((float)_lastTime <= _ackTime)
+        else if (_lastTime <= _ackTime)
         {
             if (_canChangeAnswer == KfqyAnswerState.Unlimited)
             {
@@ -272,7 +272,7 @@ public class UIKFQA : UIWindow
 
         // Reminders repeat every _tipInterval seconds while the remaining time is above _statTime
         // and no more than _ackTime.
-        if ((float)_lastTime > _statTime && (float)_lastTime <= _ackTime)
+        if (_lastTime > _statTime && _lastTime <= _ackTime)
         {
             _tipIntervalTimer += Time.deltaTime;
             if (_tipIntervalTimer >= _tipInterval)

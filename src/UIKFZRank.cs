@@ -87,7 +87,7 @@ public class UIKFZRank : MonoBehaviour
 			for (int j = 0; j < MAXITEM; j++)
 			{
 				this.item_KFZRank[j].Show(this.showList[j]);
-				this.item_KFZRank[j].transform.localPosition = new Vector3(0f, (float)(0 - j * 100), 0f);
+				this.item_KFZRank[j].transform.localPosition = new Vector3(0f, 0 - j * 100, 0f);
 			}
 		}
 		else
@@ -95,7 +95,7 @@ public class UIKFZRank : MonoBehaviour
 			this.uiWrap.minIndex = 1 - this.showList.Count;
 			for (int k = 0; k < MAXITEM; k++)
 			{
-				this.item_KFZRank[k].transform.localPosition = new Vector3(0f, (float)(0 - k * 100), 0f);
+				this.item_KFZRank[k].transform.localPosition = new Vector3(0f, 0 - k * 100, 0f);
 				if (k >= this.showList.Count)
 				{
 					this.item_KFZRank[k].Hide();

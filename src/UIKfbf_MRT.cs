@@ -144,7 +144,7 @@ public class UIKfbf_MRT : MonoBehaviour
             {
                 if (CurrChoiceSeason - i > 0)
                 {
-                    GameObject go = GameObject.Instantiate(btnQ) as GameObject;
+                    GameObject go = GameObject.Instantiate(btnQ);
                     // The BtnQ_<season> name format is parsed by _OnClick and UpdateRedTip.
                     go.transform.name = "BtnQ_" + (CurrChoiceSeason - i);
                     go.transform.parent = SubPanel.transform;
@@ -206,7 +206,7 @@ public class UIKfbf_MRT : MonoBehaviour
         labMyInte.text = topMSG.score.ToString();
         // Zero matches gives a rate of 0 instead of dividing by zero. 1 win in 4 matches shows
         // 25%.
-        float odds = topMSG.paramcount <= 0 ? 0 : (float)topMSG.wincount / (float)topMSG.paramcount;
+        float odds = topMSG.paramcount <= 0 ? 0 : topMSG.wincount / (float)topMSG.paramcount;
         labMyOdds.text = Helper.DoubleToInt(odds * 100) + "%";
 
 

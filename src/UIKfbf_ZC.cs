@@ -65,7 +65,7 @@ public class UIKfbf_ZC : MonoBehaviour
         labScore.text = MyKFBattleFieldInfo.CurrKFIntegral.ToString();
         labHonour.text = string.Format(UnitySingleton<DataManager>.Instance.GetString(532010), MyKFBattleFieldInfo.CurrKFHonour);
         labNum.text = MyKFBattleFieldInfo.CurrRankAllNum.ToString();
-        float odds = MyKFBattleFieldInfo.CurrRankAllNum <= 0 ? 0 : (float)MyKFBattleFieldInfo.CurrRankWinNum / (float)MyKFBattleFieldInfo.CurrRankAllNum;
+        float odds = MyKFBattleFieldInfo.CurrRankAllNum <= 0 ? 0 : MyKFBattleFieldInfo.CurrRankWinNum / (float)MyKFBattleFieldInfo.CurrRankAllNum;
         labOdds.text = Helper.DoubleToInt(odds * 100) + "%";
         labWinLS.text = MyKFBattleFieldInfo.CurrRankWinLSNum.ToString();
         labCount.text = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetIntData(UnitySingleton<DataManager>.Instance.KfBattleFieldConfig.kfBattleFMiscInfo.shenyuCiSuVar).ToString();

@@ -134,7 +134,7 @@ public class UIKfbxzlb : MonoBehaviour
 			{
 				this.item_Kfbxzlb[i].Show(this.showList[i]);
 				// Rows sit 120 units apart.
-				this.item_Kfbxzlb[i].transform.localPosition = new Vector3(0f, (float)(0 - i * 120), 0f);
+				this.item_Kfbxzlb[i].transform.localPosition = new Vector3(0f, 0 - i * 120, 0f);
 			}
 		}
 		else
@@ -142,7 +142,7 @@ public class UIKfbxzlb : MonoBehaviour
 			this.uiWrap.minIndex = 1 - this.showList.Count;
 			for (int j = 0; j < MAXITEM; j++)
 			{
-				this.item_Kfbxzlb[j].transform.localPosition = new Vector3(0f, (float)(0 - j * 120), 0f);
+				this.item_Kfbxzlb[j].transform.localPosition = new Vector3(0f, 0 - j * 120, 0f);
 				if (j >= this.showList.Count)
 				{
 					this.item_Kfbxzlb[j].Hide();

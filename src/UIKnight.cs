@@ -33,7 +33,7 @@ public class UIKnight : MonoBehaviour
         // A Stuffid of zero or less means no item is required, so only the power check applies.
         if (info.Stuffid > 0)
         {
-            uint ownValue = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetSameGoodsNum((int)info.Stuffid);
+            uint ownValue = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetSameGoodsNum(info.Stuffid);
             if (ownValue < info.StuffCount)
             {
                 return;
@@ -126,7 +126,7 @@ public class UIKnight : MonoBehaviour
         {
             labFP.text = "[96ff00]" + Helper.GetNumShowString((ulong)Value, 1) + "[-]/" + Helper.GetNumShowString((ulong)info.NeedFightPower, 1);
         }
-        uint ownedCount = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetSameGoodsNum((int)info.Stuffid);
+        uint ownedCount = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetSameGoodsNum(info.Stuffid);
         // Lack of power takes priority, so the item shortage is recorded only when power is
         // already enough.
         if (ownedCount < info.StuffCount && ErrorType != 1)
@@ -134,7 +134,7 @@ public class UIKnight : MonoBehaviour
             ErrorType = 2;//物品
         }
 
-        itemG.SetData(UnitySingleton<GoodsManager>.Instance.GetGoods((int)info.Stuffid), 0, false);
+        itemG.SetData(UnitySingleton<GoodsManager>.Instance.GetGoods(info.Stuffid), 0, false);
         itemG.SetNumShow(info.StuffCount, (int)ownedCount);
         if (info.StuffCount <= 0)
         {
@@ -142,7 +142,7 @@ public class UIKnight : MonoBehaviour
         }
         else
         {
-            GoodsData Gdata = UnitySingleton<GoodsManager>.Instance.GetGoods((int)info.Stuffid);
+            GoodsData Gdata = UnitySingleton<GoodsManager>.Instance.GetGoods(info.Stuffid);
             labItem.text = Gdata != null ? UnitySingleton<DataManager>.Instance.GetString(Gdata.TextName) + "：" : string.Empty;
         }
         itemG.gameObject.SetActive(info.StuffCount > 0);

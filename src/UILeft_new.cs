@@ -332,7 +332,7 @@ public class UILeft_new : UIWindow
 			{
 				qusetScrolllist = UnitySingleton<QuestManager>.Instance.CheckScrListHaveQuest(NowJQQuest.GroupID);
 			}
-			((Component)panel_Quest).transform.localPosition = ((qusetScrolllist != null) ? new Vector3(148f, 27f, 0f) : new Vector3(148f, 110.3f, 0f));
+			panel_Quest.transform.localPosition = ((qusetScrolllist != null) ? new Vector3(148f, 27f, 0f) : new Vector3(148f, 110.3f, 0f));
 			panel_Quest.clipOffset = Vector2.zero;
 		}
 		if (bDriveThree)
@@ -343,7 +343,7 @@ public class UILeft_new : UIWindow
 			{
 				qusetScrolllist2 = UnitySingleton<QuestManager>.Instance.CheckScrListHaveQuest(NowZXQuest.GroupID);
 			}
-			((Component)panel_Quest).transform.localPosition = ((qusetScrolllist2 != null) ? new Vector3(148f, 27f, 0f) : new Vector3(148f, 110.3f, 0f));
+			panel_Quest.transform.localPosition = ((qusetScrolllist2 != null) ? new Vector3(148f, 27f, 0f) : new Vector3(148f, 110.3f, 0f));
 			panel_Quest.clipOffset = Vector2.zero;
 		}
 		if (useTime <= 0.01f)
@@ -466,7 +466,7 @@ public class UILeft_new : UIWindow
 				if (scCountDownTime <= 0)
 				{
 					lab_Down.text = string.Empty;
-					((Component)lab_Down).gameObject.SetActive(false);
+					lab_Down.gameObject.SetActive(false);
 					scbTimeGo = false;
 				}
 			}
@@ -541,105 +541,105 @@ public class UILeft_new : UIWindow
 		if (!bInit)
 		{
 			bInit = true;
-			objQuest = ((Component)base.transform.FindChild("Quest")).gameObject;
-			Btn_quest = ((Component)base.transform.FindChild("Btn_quest")).gameObject;
-			Btn_team = ((Component)base.transform.FindChild("Btn_team")).gameObject;
-			evaluate = ((Component)base.transform.FindChild("evaluate")).gameObject;
-			evaScore = ((Component)evaluate.transform.FindChild("Score")).GetComponent<UISprite>();
-			labEavTime = ((Component)evaluate.transform.FindChild("Lab_CultDown")).GetComponent<UILabel>();
-			gridQuest = ((Component)objQuest.transform.FindChild("Panel_Quest/Grid_Quest")).GetComponent<UIGrid>();
-			itemQuest = ((Component)objQuest.transform.FindChild("Panel_Quest/Item_Quest")).gameObject;
-			objTeam = ((Component)base.transform.FindChild("Panel_Team")).gameObject;
-			objTarget = ((Component)base.transform.FindChild("Panel_Room")).gameObject;
-			labRoomName = ((Component)objTarget.transform.FindChild("Lab_name")).GetComponent<UILabel>();
-			labRoomTip1 = ((Component)objTarget.transform.FindChild("Lab_Top")).GetComponent<UILabel>();
-			labRoomTip2 = ((Component)objTarget.transform.FindChild("Lab_Bottom")).GetComponent<UILabel>();
-			QuestBtnList = ((Component)base.transform.FindChild("QuestBtnList")).gameObject;
-			toggleQuest = ((Component)base.transform.FindChild("Btn_quest")).GetComponent<UIToggle>();
-			toggleTeam = ((Component)base.transform.FindChild("Btn_team")).GetComponent<UIToggle>();
-			labQBtn = ((Component)base.transform.FindChild("Btn_quest/Label")).GetComponent<UILabel>();
-			labTBtn = ((Component)base.transform.FindChild("Btn_team/Label")).GetComponent<UILabel>();
-			panel_Quest = ((Component)objQuest.transform.FindChild("Panel_Quest")).GetComponent<UIPanel>();
-			myScrollV = ((Component)objQuest.transform.FindChild("Panel_Quest")).GetComponent<UIScrollView>();
-			uimagic = ((Component)base.transform.FindChild("UIMagic")).GetComponent<UIMagicLeft>();
-			obj100Effect = ((Component)base.transform.FindChild("Quest/Effect")).gameObject;
-			objzhuXianEffect = ((Component)base.transform.FindChild("Quest/Effect_daruguangdian")).gameObject;
-			zhuXianEndEffect = ((Component)base.transform.FindChild("Quest/shantiao")).GetComponent<ParticleSystem>();
-			zhuXianEndEffectBao = ((Component)base.transform.FindChild("Quest/Fx_flashDots")).GetComponent<ParticleSystem>();
-			tp = ((Component)objzhuXianEffect.transform).GetComponent<TweenPosition>();
+			objQuest = base.transform.FindChild("Quest").gameObject;
+			Btn_quest = base.transform.FindChild("Btn_quest").gameObject;
+			Btn_team = base.transform.FindChild("Btn_team").gameObject;
+			evaluate = base.transform.FindChild("evaluate").gameObject;
+			evaScore = evaluate.transform.FindChild("Score").GetComponent<UISprite>();
+			labEavTime = evaluate.transform.FindChild("Lab_CultDown").GetComponent<UILabel>();
+			gridQuest = objQuest.transform.FindChild("Panel_Quest/Grid_Quest").GetComponent<UIGrid>();
+			itemQuest = objQuest.transform.FindChild("Panel_Quest/Item_Quest").gameObject;
+			objTeam = base.transform.FindChild("Panel_Team").gameObject;
+			objTarget = base.transform.FindChild("Panel_Room").gameObject;
+			labRoomName = objTarget.transform.FindChild("Lab_name").GetComponent<UILabel>();
+			labRoomTip1 = objTarget.transform.FindChild("Lab_Top").GetComponent<UILabel>();
+			labRoomTip2 = objTarget.transform.FindChild("Lab_Bottom").GetComponent<UILabel>();
+			QuestBtnList = base.transform.FindChild("QuestBtnList").gameObject;
+			toggleQuest = base.transform.FindChild("Btn_quest").GetComponent<UIToggle>();
+			toggleTeam = base.transform.FindChild("Btn_team").GetComponent<UIToggle>();
+			labQBtn = base.transform.FindChild("Btn_quest/Label").GetComponent<UILabel>();
+			labTBtn = base.transform.FindChild("Btn_team/Label").GetComponent<UILabel>();
+			panel_Quest = objQuest.transform.FindChild("Panel_Quest").GetComponent<UIPanel>();
+			myScrollV = objQuest.transform.FindChild("Panel_Quest").GetComponent<UIScrollView>();
+			uimagic = base.transform.FindChild("UIMagic").GetComponent<UIMagicLeft>();
+			obj100Effect = base.transform.FindChild("Quest/Effect").gameObject;
+			objzhuXianEffect = base.transform.FindChild("Quest/Effect_daruguangdian").gameObject;
+			zhuXianEndEffect = base.transform.FindChild("Quest/shantiao").GetComponent<ParticleSystem>();
+			zhuXianEndEffectBao = base.transform.FindChild("Quest/Fx_flashDots").GetComponent<ParticleSystem>();
+			tp = objzhuXianEffect.transform.GetComponent<TweenPosition>();
 			PlotInfo = base.transform.FindChild("Quest/PlotInfo");
-			plotBG = ((Component)((Component)PlotInfo).transform.FindChild("targetBG")).GetComponent<UISprite>();
-			plotTyp = ((Component)((Component)PlotInfo).transform.FindChild("Label_Type")).GetComponent<UILabel>();
-			plotNam = ((Component)((Component)PlotInfo).transform.FindChild("Label_Name")).GetComponent<UILabel>();
-			plotSlid = ((Component)((Component)PlotInfo).transform.FindChild("target_Slider")).GetComponent<UISlider>();
-			LeftQueEffectTo = ((Component)plotSlid).transform.FindChild("LeftQueEffectTo");
-			plotSdes = ((Component)((Component)PlotInfo).transform.FindChild("target_Slider/Reduced_value")).GetComponent<UILabel>();
-			item_Info = ((Component)objTeam.transform.FindChild("Item_Info")).gameObject;
-			item_No = ((Component)objTeam.transform.FindChild("Item_No")).gameObject;
-			item_Add = ((Component)objTeam.transform.FindChild("Item_Add")).gameObject;
-			btnLikiDuiwu = ((Component)objTeam.transform.FindChild("Btn_LikiDuiwu")).gameObject;
-			inviteRedTip = ((Component)base.transform.FindChild("Btn_team/RedTips")).gameObject;
-			objXuwu = ((Component)base.transform.FindChild("Panel_Xuwu")).gameObject;
-			Lab_Top = ((Component)objXuwu.transform.FindChild("Lab_Top")).GetComponent<UILabel>();
-			Lab_Bottom = ((Component)objXuwu.transform.FindChild("Lab_Bottom")).GetComponent<UILabel>();
-			XuwuBg2 = ((Component)objXuwu.transform.FindChild("bg2")).gameObject;
-			objXuwuNuqi = ((Component)base.transform.FindChild("Panel_XuwuNuqi")).gameObject;
-			slider = ((Component)objXuwuNuqi.transform.FindChild("Slider")).GetComponent<UISlider>();
-			sliDes = ((Component)((Component)slider).transform.FindChild("Reduced_value")).GetComponent<UILabel>();
-			XuwuCdtObj = ((Component)objXuwuNuqi.transform.FindChild("countdown")).gameObject;
-			objXuwuEffect = ((Component)objXuwuNuqi.transform.FindChild("Effect")).gameObject;
-			XuwuCdtLab = ((Component)XuwuCdtObj.transform.FindChild("Lab_Top")).GetComponent<UILabel>();
-			sFlyScore = ((Component)base.transform.FindChild("FlyeScore")).gameObject;
-			sFlyScSprite = ((Component)sFlyScore.transform.FindChild("Score")).GetComponent<UISprite>();
-			sFlyScLab = ((Component)sFlyScore.transform.FindChild("Lab_CultDown")).GetComponent<UILabel>();
-			sTp = ((Component)base.transform.FindChild("FlyeScore")).GetComponent<TweenPosition>();
-			objEffect = ((Component)base.transform.FindChild("ScoreEffect")).GetComponent<ParticleSystem>();
+			plotBG = PlotInfo.transform.FindChild("targetBG").GetComponent<UISprite>();
+			plotTyp = PlotInfo.transform.FindChild("Label_Type").GetComponent<UILabel>();
+			plotNam = PlotInfo.transform.FindChild("Label_Name").GetComponent<UILabel>();
+			plotSlid = PlotInfo.transform.FindChild("target_Slider").GetComponent<UISlider>();
+			LeftQueEffectTo = plotSlid.transform.FindChild("LeftQueEffectTo");
+			plotSdes = PlotInfo.transform.FindChild("target_Slider/Reduced_value").GetComponent<UILabel>();
+			item_Info = objTeam.transform.FindChild("Item_Info").gameObject;
+			item_No = objTeam.transform.FindChild("Item_No").gameObject;
+			item_Add = objTeam.transform.FindChild("Item_Add").gameObject;
+			btnLikiDuiwu = objTeam.transform.FindChild("Btn_LikiDuiwu").gameObject;
+			inviteRedTip = base.transform.FindChild("Btn_team/RedTips").gameObject;
+			objXuwu = base.transform.FindChild("Panel_Xuwu").gameObject;
+			Lab_Top = objXuwu.transform.FindChild("Lab_Top").GetComponent<UILabel>();
+			Lab_Bottom = objXuwu.transform.FindChild("Lab_Bottom").GetComponent<UILabel>();
+			XuwuBg2 = objXuwu.transform.FindChild("bg2").gameObject;
+			objXuwuNuqi = base.transform.FindChild("Panel_XuwuNuqi").gameObject;
+			slider = objXuwuNuqi.transform.FindChild("Slider").GetComponent<UISlider>();
+			sliDes = slider.transform.FindChild("Reduced_value").GetComponent<UILabel>();
+			XuwuCdtObj = objXuwuNuqi.transform.FindChild("countdown").gameObject;
+			objXuwuEffect = objXuwuNuqi.transform.FindChild("Effect").gameObject;
+			XuwuCdtLab = XuwuCdtObj.transform.FindChild("Lab_Top").GetComponent<UILabel>();
+			sFlyScore = base.transform.FindChild("FlyeScore").gameObject;
+			sFlyScSprite = sFlyScore.transform.FindChild("Score").GetComponent<UISprite>();
+			sFlyScLab = sFlyScore.transform.FindChild("Lab_CultDown").GetComponent<UILabel>();
+			sTp = base.transform.FindChild("FlyeScore").GetComponent<TweenPosition>();
+			objEffect = base.transform.FindChild("ScoreEffect").GetComponent<ParticleSystem>();
 			// The prefab holds exactly four team slots named Item_Team1..4 and Player1..4. The
 			// arrays of size 4 rely on this.
 			for (int i = 0; i < 4; i++)
 			{
-				itemTeam[i] = ((Component)item_Info.transform.FindChild("Item_Team" + (i + 1))).gameObject;
-				item_AddPlayer[i] = ((Component)item_Add.transform.FindChild("Player" + (i + 1))).GetComponent<UISprite>();
+				itemTeam[i] = item_Info.transform.FindChild("Item_Team" + (i + 1)).gameObject;
+				item_AddPlayer[i] = item_Add.transform.FindChild("Player" + (i + 1)).GetComponent<UISprite>();
 			}
-			labExAdd = ((Component)item_Add.transform.FindChild("Label_ExAdd")).GetComponent<UILabel>();
+			labExAdd = item_Add.transform.FindChild("Label_ExAdd").GetComponent<UILabel>();
 			// The slide tween is turned off so the panel does not move when it is first enabled.
-			tweenP = ((Component)base.transform).GetComponent<TweenPosition>();
-			((Behaviour)tweenP).enabled = false;
-			objElder = ((Component)objTarget.transform.FindChild("elder")).gameObject;
-			spElder = ((Component)objTarget.transform.FindChild("elder/icon")).GetComponent<UISprite>();
-			objElderPos = ((Component)objTarget.transform.FindChild("elderEffect")).gameObject;
-			tpElder = ((Component)objTarget.transform.FindChild("elderEffect/model")).GetComponent<TweenPosition>();
-			sp = ((Component)objTarget.transform.FindChild("elderEffect/model")).GetComponent<Spin>();
-			obj_SCSW = ((Component)objTarget.transform.FindChild("obj_SCSW")).gameObject;
-			lab_Down = ((Component)obj_SCSW.transform.FindChild("Lab_Down")).GetComponent<UILabel>();
-			rankInfo = ((Component)obj_SCSW.transform.FindChild("RankInfo")).gameObject;
-			Lab_ScRank = ((Component)rankInfo.transform.FindChild("Lab_Left")).GetComponent<UILabel>();
-			btn_SC_SW = ((Component)obj_SCSW.transform.FindChild("Btn_SC_SW")).gameObject;
-			SW_checkBG = ((Component)btn_SC_SW.transform.FindChild("check")).gameObject;
-			btn_SC_SH = ((Component)obj_SCSW.transform.FindChild("Btn_SC_SH")).gameObject;
-			SH_checkBG = ((Component)btn_SC_SH.transform.FindChild("check")).gameObject;
-			objRoomGrade = ((Component)base.transform.FindChild("RoomGrade")).gameObject;
-			lab_state = ((Component)objRoomGrade.transform.FindChild("Lab_state")).GetComponent<UILabel>();
-			KFQY = ((Component)base.transform.Find("Panel_KFQY")).gameObject;
-			lab_kfqy_Exp = ((Component)KFQY.transform.Find("Reward/Lab_Exp")).GetComponent<UILabel>();
-			lab_kfqy_Gold = ((Component)KFQY.transform.Find("Reward/Lab_Gold")).GetComponent<UILabel>();
-			lab_kfqy_LuckPoint = ((Component)KFQY.transform.Find("Reward/Lab_LuckyPoint")).GetComponent<UILabel>();
-			lab_kfqy_RenkTip = ((Component)KFQY.transform.Find("Rank/RankList/Frame/_Lab_Tip")).gameObject;
+			tweenP = base.transform.GetComponent<TweenPosition>();
+			tweenP.enabled = false;
+			objElder = objTarget.transform.FindChild("elder").gameObject;
+			spElder = objTarget.transform.FindChild("elder/icon").GetComponent<UISprite>();
+			objElderPos = objTarget.transform.FindChild("elderEffect").gameObject;
+			tpElder = objTarget.transform.FindChild("elderEffect/model").GetComponent<TweenPosition>();
+			sp = objTarget.transform.FindChild("elderEffect/model").GetComponent<Spin>();
+			obj_SCSW = objTarget.transform.FindChild("obj_SCSW").gameObject;
+			lab_Down = obj_SCSW.transform.FindChild("Lab_Down").GetComponent<UILabel>();
+			rankInfo = obj_SCSW.transform.FindChild("RankInfo").gameObject;
+			Lab_ScRank = rankInfo.transform.FindChild("Lab_Left").GetComponent<UILabel>();
+			btn_SC_SW = obj_SCSW.transform.FindChild("Btn_SC_SW").gameObject;
+			SW_checkBG = btn_SC_SW.transform.FindChild("check").gameObject;
+			btn_SC_SH = obj_SCSW.transform.FindChild("Btn_SC_SH").gameObject;
+			SH_checkBG = btn_SC_SH.transform.FindChild("check").gameObject;
+			objRoomGrade = base.transform.FindChild("RoomGrade").gameObject;
+			lab_state = objRoomGrade.transform.FindChild("Lab_state").GetComponent<UILabel>();
+			KFQY = base.transform.Find("Panel_KFQY").gameObject;
+			lab_kfqy_Exp = KFQY.transform.Find("Reward/Lab_Exp").GetComponent<UILabel>();
+			lab_kfqy_Gold = KFQY.transform.Find("Reward/Lab_Gold").GetComponent<UILabel>();
+			lab_kfqy_LuckPoint = KFQY.transform.Find("Reward/Lab_LuckyPoint").GetComponent<UILabel>();
+			lab_kfqy_RenkTip = KFQY.transform.Find("Rank/RankList/Frame/_Lab_Tip").gameObject;
 			Transform transform = KFQY.transform.Find("Rank/RankList/Panel");
-			kfqy_RankWrap = ((Component)transform).GetComponent<UIMyWrapContent>();
+			kfqy_RankWrap = transform.GetComponent<UIMyWrapContent>();
 			// The wrap content calls back into this window to fill rank rows as they scroll.
 			kfqy_RankWrap.onInitializeItem = KFQY_OnInitializedItem_Rank;
-			kfqy_RankPanel = ((Component)transform).GetComponent<UIPanel>();
-			kfqy_RankScroll = ((Component)transform).GetComponent<UIScrollView>();
-			kfqy_RankSpring = ((Component)transform).GetComponent<SpringPanel>();
+			kfqy_RankPanel = transform.GetComponent<UIPanel>();
+			kfqy_RankScroll = transform.GetComponent<UIScrollView>();
+			kfqy_RankSpring = transform.GetComponent<SpringPanel>();
 			// One rank item per wrap child, named QYRank_Item_0 upward.
 			// KFQY_OnInitializedItem_Rank parses the index back out of that name.
-			kfqy_LeftRank = new UIKFQY_Rank_Item[((Component)kfqy_RankWrap).transform.childCount];
+			kfqy_LeftRank = new UIKFQY_Rank_Item[kfqy_RankWrap.transform.childCount];
 			for (int j = 0; j < kfqy_LeftRank.Length; j++)
 			{
-				kfqy_LeftRank[j] = ((Component)transform.Find("QYRank_Item_" + j)).GetComponent<UIKFQY_Rank_Item>();
+				kfqy_LeftRank[j] = transform.Find("QYRank_Item_" + j).GetComponent<UIKFQY_Rank_Item>();
 			}
-			objLeftKFTradeRank = ((Component)base.transform.Find("LeftKFTradeRank")).GetComponent<UILeftKFTradeRank>();
+			objLeftKFTradeRank = base.transform.Find("LeftKFTradeRank").GetComponent<UILeftKFTradeRank>();
 		}
 	}
 
@@ -872,13 +872,13 @@ public class UILeft_new : UIWindow
 			}
 			// The highlight frame is moved under the clicked row. Toggling it off and on restarts
 			// its NGUI widget so it redraws at the new parent.
-			questCheck.parent = ((Component)((Component)gridQuest).transform.FindChild(name)).transform;
-			((Component)questCheck).GetComponent<UISprite>().width = 290;
-			((Component)questCheck).GetComponent<UISprite>().height = 65;
-			((Component)questCheck).transform.localPosition = new Vector3(147f, 8f, 0f);
-			((Component)questCheck).transform.localScale = Vector3.one;
-			((Component)questCheck).gameObject.SetActive(false);
-			((Component)questCheck).gameObject.SetActive(true);
+			questCheck.parent = gridQuest.transform.FindChild(name).transform;
+			questCheck.GetComponent<UISprite>().width = 290;
+			questCheck.GetComponent<UISprite>().height = 65;
+			questCheck.transform.localPosition = new Vector3(147f, 8f, 0f);
+			questCheck.transform.localScale = Vector3.one;
+			questCheck.gameObject.SetActive(false);
+			questCheck.gameObject.SetActive(true);
 			if (questByID != null)
 			{
 				// A deliverable quest with auto hand-in is submitted straight to the server, with
@@ -1061,13 +1061,13 @@ public class UILeft_new : UIWindow
 				{
 					questCheck = base.transform.FindChild("Quest/check");
 				}
-				questCheck.parent = ((Component)base.transform.FindChild("Quest/PlotInfo")).transform;
-				((Component)questCheck).GetComponent<UISprite>().width = 290;
-				((Component)questCheck).GetComponent<UISprite>().height = 80;
-				((Component)questCheck).transform.localPosition = new Vector3(147f, 0f, 0f);
-				((Component)questCheck).transform.localScale = Vector3.one;
-				((Component)questCheck).gameObject.SetActive(false);
-				((Component)questCheck).gameObject.SetActive(true);
+				questCheck.parent = base.transform.FindChild("Quest/PlotInfo").transform;
+				questCheck.GetComponent<UISprite>().width = 290;
+				questCheck.GetComponent<UISprite>().height = 80;
+				questCheck.transform.localPosition = new Vector3(147f, 0f, 0f);
+				questCheck.transform.localScale = Vector3.one;
+				questCheck.gameObject.SetActive(false);
+				questCheck.gameObject.SetActive(true);
 				QuestBtnList.SetActive(false);
 				UIElderScrolls.OpenElderByID(CurrElderID);
 				break;
@@ -1076,13 +1076,13 @@ public class UILeft_new : UIWindow
 				{
 					questCheck = base.transform.FindChild("Quest/check");
 				}
-				questCheck.parent = ((Component)base.transform.FindChild("Quest/PlotInfo")).transform;
-				((Component)questCheck).GetComponent<UISprite>().width = 290;
-				((Component)questCheck).GetComponent<UISprite>().height = 80;
-				((Component)questCheck).transform.localPosition = new Vector3(147f, 0f, 0f);
-				((Component)questCheck).transform.localScale = Vector3.one;
-				((Component)questCheck).gameObject.SetActive(false);
-				((Component)questCheck).gameObject.SetActive(true);
+				questCheck.parent = base.transform.FindChild("Quest/PlotInfo").transform;
+				questCheck.GetComponent<UISprite>().width = 290;
+				questCheck.GetComponent<UISprite>().height = 80;
+				questCheck.transform.localPosition = new Vector3(147f, 0f, 0f);
+				questCheck.transform.localScale = Vector3.one;
+				questCheck.gameObject.SetActive(false);
+				questCheck.gameObject.SetActive(true);
 				QuestBtnList.SetActive(false);
 				UIElderScrolls.OpenElderByID(CurrElderID);
 				break;
@@ -1188,7 +1188,7 @@ public class UILeft_new : UIWindow
 		objXuwuNuqi.SetActive(true);
 		XuwuCdtObj.SetActive(false);
 		sliDes.text = string.Format(UnitySingleton<DataManager>.Instance.GetString(531251), NuqiValue);
-		slider.value = (float)NuqiValue / 100f;
+		slider.value = NuqiValue / 100f;
 		if (NuqiValue >= 100)
 		{
 			objXuwuEffect.SetActive(true);
@@ -1203,7 +1203,7 @@ public class UILeft_new : UIWindow
 	{
 		// The server sends an absolute end time. It becomes seconds left against server time: 1000
 		// - 970 gives 30.
-		XuwuLastTime = (int)(time - (long)Global.ServerTimeForSecond);
+		XuwuLastTime = (int)(time - Global.ServerTimeForSecond);
 		_ShowXuwuCDT();
 		XuwuCdtObj.SetActive(true);
 		bTuichuXuwu = true;
@@ -1288,7 +1288,7 @@ public class UILeft_new : UIWindow
 		{
 			itemTeam[j].gameObject.SetActive(true);
 			itemTeam[j].GetComponent<Item_Team>().SetData(teamMember[j]);
-			((Object)itemTeam[j]).name = "Item_Team" + teamMember[j].dwUserID;
+			itemTeam[j].name = "Item_Team" + teamMember[j].dwUserID;
 		}
 		SetTeamAddInfo(teamMember);
 	}
@@ -1382,11 +1382,11 @@ public class UILeft_new : UIWindow
 	/// </summary>
 	private void HidePlotInfoObj()
 	{
-		((Component)PlotInfo).gameObject.SetActive(false);
+		PlotInfo.gameObject.SetActive(false);
 		obj100Effect.SetActive(false);
 		myScrollV.DisableSpring();
-		((Behaviour)((Component)((Component)panel_Quest).transform).GetComponent<SpringPanel>()).enabled = false;
-		((Component)panel_Quest).transform.localPosition = new Vector3(148f, 110.3f, 0f);
+		panel_Quest.transform.GetComponent<SpringPanel>().enabled = false;
+		panel_Quest.transform.localPosition = new Vector3(148f, 110.3f, 0f);
 		panel_Quest.clipOffset = Vector2.zero;
 		myScrollV.ResetPosition();
 	}
@@ -1411,8 +1411,8 @@ public class UILeft_new : UIWindow
 				return;
 			}
 			myScrollV.DisableSpring();
-			((Behaviour)((Component)((Component)panel_Quest).transform).GetComponent<SpringPanel>()).enabled = false;
-			((Component)panel_Quest).transform.localPosition = new Vector3(148f, 27f, 0f);
+			panel_Quest.transform.GetComponent<SpringPanel>().enabled = false;
+			panel_Quest.transform.localPosition = new Vector3(148f, 27f, 0f);
 			panel_Quest.clipOffset = Vector2.zero;
 			myScrollV.ResetPosition();
 			int scrollQuestLogNum = UnitySingleton<QuestManager>.Instance.GetScrollQuestLogNum(NowJQQuest.GroupID);
@@ -1431,8 +1431,8 @@ public class UILeft_new : UIWindow
 				return;
 			}
 			myScrollV.DisableSpring();
-			((Behaviour)((Component)((Component)panel_Quest).transform).GetComponent<SpringPanel>()).enabled = false;
-			((Component)panel_Quest).transform.localPosition = new Vector3(148f, 27f, 0f);
+			panel_Quest.transform.GetComponent<SpringPanel>().enabled = false;
+			panel_Quest.transform.localPosition = new Vector3(148f, 27f, 0f);
 			panel_Quest.clipOffset = Vector2.zero;
 			myScrollV.ResetPosition();
 			int scrollQuestLogNum2 = UnitySingleton<QuestManager>.Instance.GetScrollQuestLogNum(NowZXQuest.GroupID);
@@ -1522,8 +1522,8 @@ public class UILeft_new : UIWindow
 		{
 			GameObject gameObject = Object.Instantiate(itemQuest);
 			itemQuestList.Add(gameObject.GetComponent<Item_questLeft>());
-			((Object)gameObject.transform).name = "Item_VipDes_" + itemQuestList.Count;
-			gameObject.transform.parent = ((Component)gridQuest).transform;
+			gameObject.transform.name = "Item_VipDes_" + itemQuestList.Count;
+			gameObject.transform.parent = gridQuest.transform;
 			gameObject.transform.localPosition = Vector3.zero;
 			gameObject.transform.localScale = Vector3.one;
 			gameObject.SetActive(true);
@@ -1543,15 +1543,15 @@ public class UILeft_new : UIWindow
 			{
 				Debug.LogError("选择框为空，不应该为空，客户端检查界面");
 			}
-			else if (showList.Count > 0 && ((Component)gridQuest).transform.childCount > 0)
+			else if (showList.Count > 0 && gridQuest.transform.childCount > 0)
 			{
-				questCheck.parent = ((Component)gridQuest.GetChild(0)).transform;
-				((Component)questCheck).GetComponent<UISprite>().width = 290;
-				((Component)questCheck).GetComponent<UISprite>().height = 65;
-				((Component)questCheck).transform.localPosition = new Vector3(147f, 8f, 0f);
-				((Component)questCheck).transform.localScale = Vector3.one;
-				((Component)questCheck).gameObject.SetActive(false);
-				((Component)questCheck).gameObject.SetActive(true);
+				questCheck.parent = gridQuest.GetChild(0).transform;
+				questCheck.GetComponent<UISprite>().width = 290;
+				questCheck.GetComponent<UISprite>().height = 65;
+				questCheck.transform.localPosition = new Vector3(147f, 8f, 0f);
+				questCheck.transform.localScale = Vector3.one;
+				questCheck.gameObject.SetActive(false);
+				questCheck.gameObject.SetActive(true);
 			}
 		}
 		for (int i = 0; i < itemQuestList.Count; i++)
@@ -1846,12 +1846,12 @@ public class UILeft_new : UIWindow
 	/// </summary>
 	private void SetPlotInfo(string bgString, int typeID, int nameID, int currValue, int targetValue)
 	{
-		((Component)PlotInfo).gameObject.SetActive(true);
+		PlotInfo.gameObject.SetActive(true);
 		plotBG.spriteName = bgString;
 		plotTyp.text = UnitySingleton<DataManager>.Instance.GetString(typeID);
 		plotNam.text = string.Format(UnitySingleton<DataManager>.Instance.GetString(530510), UnitySingleton<DataManager>.Instance.GetString(nameID));
-		plotSlid.value = (float)currValue / (float)targetValue;
-		plotSdes.text = (int)((float)currValue / (float)targetValue * 100f) + "%";
+		plotSlid.value = currValue / (float)targetValue;
+		plotSdes.text = (int)(currValue / (float)targetValue * 100f) + "%";
 		if (currValue >= targetValue)
 		{
 			obj100Effect.SetActive(true);
@@ -1879,7 +1879,7 @@ public class UILeft_new : UIWindow
 	{
 		zhuXianEndEffect.Play();
 		objzhuXianEffect.SetActive(false);
-		((Component)zhuXianEndEffectBao).transform.localPosition = ((Component)LeftQueEffectTo).transform.localPosition + new Vector3(65f, 58f, 0f);
+		zhuXianEndEffectBao.transform.localPosition = LeftQueEffectTo.transform.localPosition + new Vector3(65f, 58f, 0f);
 		zhuXianEndEffectBao.Play();
 	}
 
@@ -1901,11 +1901,11 @@ public class UILeft_new : UIWindow
 		objzhuXianEffect.SetActive(false);
 		tp.from = LeftQueEffectFrom.localPosition;
 		// The 65, 58 offset aims at the same point HideFlyEffect uses for the burst.
-		tp.to = ((Component)LeftQueEffectTo).transform.localPosition + new Vector3(65f, 58f, 0f);
+		tp.to = LeftQueEffectTo.transform.localPosition + new Vector3(65f, 58f, 0f);
 		tp.SetOnFinished(HideFlyEffect);
 		tp.duration = 1.5f;
 		tp.ResetToBeginning();
-		((Behaviour)tp).enabled = true;
+		tp.enabled = true;
 		objzhuXianEffect.SetActive(true);
 	}
 
@@ -1972,7 +1972,7 @@ public class UILeft_new : UIWindow
 		btn_SC_SW.SetActive(RoomID == 403);
 		btn_SC_SH.SetActive(RoomID == 403);
 		labRoomName.text = UnitySingleton<DataManager>.Instance.GetRoomNameByRoomIndex(RoomID);
-		((Component)labRoomName).gameObject.SetActive(RoomID != 403);
+		labRoomName.gameObject.SetActive(RoomID != 403);
 		int targetCount = 0;
 		string tipText = string.Empty;
 		if (string.IsNullOrEmpty(desValue))
@@ -2036,11 +2036,11 @@ public class UILeft_new : UIWindow
 			labRoomTip2.text = tipText;
 			if (RoomID == 403)
 			{
-				((Component)labRoomTip2).gameObject.SetActive(CurrChoiceSC == 0);
+				labRoomTip2.gameObject.SetActive(CurrChoiceSC == 0);
 			}
 			else
 			{
-				((Component)labRoomTip2).gameObject.SetActive(true);
+				labRoomTip2.gameObject.SetActive(true);
 			}
 		}
 		else
@@ -2048,20 +2048,20 @@ public class UILeft_new : UIWindow
 			labRoomTip1.text = tipText;
 			if (RoomID == 403)
 			{
-				((Component)labRoomTip1).gameObject.SetActive(CurrChoiceSC == 0);
+				labRoomTip1.gameObject.SetActive(CurrChoiceSC == 0);
 			}
 			else
 			{
-				((Component)labRoomTip1).gameObject.SetActive(true);
+				labRoomTip1.gameObject.SetActive(true);
 			}
 		}
 		if (string.IsNullOrEmpty(labRoomTip2.text))
 		{
-			((Component)labRoomTip2).gameObject.SetActive(false);
+			labRoomTip2.gameObject.SetActive(false);
 		}
 		if (string.IsNullOrEmpty(labRoomTip1.text))
 		{
-			((Component)labRoomTip1).gameObject.SetActive(false);
+			labRoomTip1.gameObject.SetActive(false);
 		}
 		// Type-1 tips also become the auto-fight target: its name and the count parsed from
 		// desValue.
@@ -2209,16 +2209,16 @@ public class UILeft_new : UIWindow
 			SW_checkBG.SetActive(true);
 			SH_checkBG.SetActive(false);
 			rankInfo.SetActive(false);
-			((Component)labRoomTip2).gameObject.SetActive(!string.IsNullOrEmpty(labRoomTip2.text));
-			((Component)labRoomTip1).gameObject.SetActive(!string.IsNullOrEmpty(labRoomTip1.text));
+			labRoomTip2.gameObject.SetActive(!string.IsNullOrEmpty(labRoomTip2.text));
+			labRoomTip1.gameObject.SetActive(!string.IsNullOrEmpty(labRoomTip1.text));
 		}
 		else
 		{
 			SW_checkBG.SetActive(false);
 			SH_checkBG.SetActive(true);
 			rankInfo.SetActive(true);
-			((Component)labRoomTip2).gameObject.SetActive(false);
-			((Component)labRoomTip1).gameObject.SetActive(false);
+			labRoomTip2.gameObject.SetActive(false);
+			labRoomTip1.gameObject.SetActive(false);
 		}
 	}
 
@@ -2251,12 +2251,12 @@ public class UILeft_new : UIWindow
 			if (scCountDownTime <= 0)
 			{
 				lab_Down.text = string.Empty;
-				((Component)lab_Down).gameObject.SetActive(false);
+				lab_Down.gameObject.SetActive(false);
 				scbTimeGo = false;
 				return;
 			}
 			lab_Down.text = string.Format(UnitySingleton<DataManager>.Instance.GetString(532207), scCountDownTime);
-			((Component)lab_Down).gameObject.SetActive(true);
+			lab_Down.gameObject.SetActive(true);
 			useTime = 1f;
 			scbTimeGo = true;
 		}
@@ -2392,8 +2392,8 @@ public class UILeft_new : UIWindow
 	private void SetFlyModel()
 	{
 		objElderFly.SetActive(true);
-		((Component)tpElder).transform.localPosition = new Vector3(667f, 0f, -1000f);
-		objElderFly.transform.parent = ((Component)tpElder).transform;
+		tpElder.transform.localPosition = new Vector3(667f, 0f, -1000f);
+		objElderFly.transform.parent = tpElder.transform;
 		objElderFly.transform.localPosition = Vector3.zero;
 		objElderFly.transform.localScale = Vector3.one * 400f;
 		objElderFly.transform.localRotation = Quaternion.Euler(90f, 180f, 0f);
@@ -2408,7 +2408,7 @@ public class UILeft_new : UIWindow
 
 	private void Fly1()
 	{
-		((Behaviour)sp).enabled = true;
+		sp.enabled = true;
 		sp.rotationsPerSecond = new Vector3(0f, 1f, 0f);
 		UnitySingleton<App>.Instance.StartCoroutine(Wait());
 	}
@@ -2421,14 +2421,14 @@ public class UILeft_new : UIWindow
 
 	private void Fly2()
 	{
-		((Behaviour)sp).enabled = false;
-		((Component)tpElder).transform.localRotation = Quaternion.identity;
-		tpElder.from = ((Component)tpElder).transform.localPosition;
+		sp.enabled = false;
+		tpElder.transform.localRotation = Quaternion.identity;
+		tpElder.from = tpElder.transform.localPosition;
 		tpElder.to = new Vector3(0f, -120f, -1000f);
 		tpElder.SetOnFinished(FlyEnd2);
 		tpElder.duration = 0.8f;
 		tpElder.ResetToBeginning();
-		((Behaviour)tpElder).enabled = true;
+		tpElder.enabled = true;
 	}
 
 	/// <summary>
@@ -2472,10 +2472,10 @@ public class UILeft_new : UIWindow
 		else if (gridQuest != null)
 		{
 			click_time = 1.5f;
-			Transform child = ((Component)gridQuest).transform.GetChild(0);
-			if (child != null && ((Component)child).gameObject.activeSelf)
+			Transform child = gridQuest.transform.GetChild(0);
+			if (child != null && child.gameObject.activeSelf)
 			{
-				OnClick(((Object)child).name);
+				OnClick(child.name);
 			}
 		}
 	}
@@ -2537,14 +2537,14 @@ public class UILeft_new : UIWindow
 			{
 				KFQY_Rank_Data kFQY_Rank_Data = kfqy_rankList[j];
 				kfqy_LeftRank[j].SetData(kFQY_Rank_Data.rank, kFQY_Rank_Data.rolename.ToString(), kFQY_Rank_Data.occ, kFQY_Rank_Data.occstage, kFQY_Rank_Data.lucky);
-				((Component)kfqy_LeftRank[j]).transform.localPosition = new Vector3(0f, -36 * j, 0f);
+				kfqy_LeftRank[j].transform.localPosition = new Vector3(0f, -36 * j, 0f);
 			}
 		}
 		else
 		{
 			for (int k = 0; k < KFQY_RANKLIST_MAX; k++)
 			{
-				((Component)kfqy_LeftRank[k]).transform.localPosition = new Vector3(0f, -36 * k, 0f);
+				kfqy_LeftRank[k].transform.localPosition = new Vector3(0f, -36 * k, 0f);
 				if (k >= kfqy_rankList.Count)
 				{
 					kfqy_LeftRank[k].Hide();
@@ -2558,16 +2558,16 @@ public class UILeft_new : UIWindow
 		// offset.
 		kfqy_RankSpring.enabled = false;
 		kfqy_RankScroll.ResetPosition();
-		((Component)kfqy_RankPanel).transform.localPosition = new Vector3(145f, 45f, 0f);
+		kfqy_RankPanel.transform.localPosition = new Vector3(145f, 45f, 0f);
 		kfqy_RankPanel.clipOffset = new Vector2(0f, -40f);
 	}
 
 	private void KFQY_OnInitializedItem_Rank(UnityEngine.GameObject go, int warpIndex, int realIndex)
 	{
-		if (((UnityEngine.Object)go).name.StartsWith("QYRank_Item_"))
+		if (go.name.StartsWith("QYRank_Item_"))
 		{
 			int result = 0;
-			int.TryParse(((UnityEngine.Object)go).name.Replace("QYRank_Item_", string.Empty), out result);
+			int.TryParse(go.name.Replace("QYRank_Item_", string.Empty), out result);
 			// The wrap passes realIndex as a negative number. It is turned positive so it can
 			// index kfqy_rankList, and indexes past the end hide the row.
 			realIndex = Mathf.Abs(realIndex);

@@ -282,7 +282,7 @@ public class UILevelFund : MonoBehaviour
         }
         // Only the top-up difference, NeedCostGem, is checked against the gem balance, and the
         // confirm text changes depending on whether a tier is already owned.
-        if ((long)GameCurrency.Gem >= NeedCostGem)
+        if (GameCurrency.Gem >= NeedCostGem)
         {
             if (myCurUseGem > 0)
             {

@@ -66,7 +66,7 @@ public class UILoading : MonoBehaviour
             GameObject prefab = request.GetAsset<GameObject>();
             if (prefab != null)
             {
-                uiArenaLoading = (GameObject)Instantiate(prefab);
+                uiArenaLoading = Instantiate(prefab);
                 if (uiArenaLoading != null)
                 {
                     uiArenaLoading.transform.parent = this.transform;

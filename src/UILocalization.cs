@@ -54,7 +54,7 @@ public class UILocalization : MonoBehaviour
         ck = transform.FindChild("ck");
         for (int i = 0; i < lanInfo.lans.Count; i++)
         {
-            GameObject go = Instantiate(goBtn) as GameObject;
+            GameObject go = Instantiate(goBtn);
             // Button names carry the language type so that the click handler and SetCheck can map
             // a button back to its language.
             go.name = lanInfo.lans[i].type.ToString();

@@ -107,7 +107,7 @@ public class UILog : UIWindow
 				float nextTimeY = 0f;
 				if (dayIndex < 7)
 				{
-					nextTimeY = this.LogLable[dayIndex].transform.localPosition.y - (float)MySingleton<Helper>.Instance.GetLabLineCount(this.LogLable[dayIndex]) * this.LogLable[dayIndex].transform.localScale.y - 10f;
+					nextTimeY = this.LogLable[dayIndex].transform.localPosition.y - MySingleton<Helper>.Instance.GetLabLineCount(this.LogLable[dayIndex]) * this.LogLable[dayIndex].transform.localScale.y - 10f;
 				}
 				// Days beyond the seventh still advance dayIndex but are not drawn.
 				dayIndex++;

@@ -181,7 +181,7 @@ public class UIMall : UIWindow
         }
         for (int i = 0; i < mallTypeList.Count; i++)
         {
-            GameObject item = (GameObject)GameObject.Instantiate(item_Btn);
+            GameObject item = GameObject.Instantiate(item_Btn);
             // Category buttons are stacked 76.3 units apart, top to bottom.
             Vector3 pos = new Vector3(0, i * (-76.3f), 0);
             item.transform.parent = grid_Btn.transform;
@@ -191,7 +191,7 @@ public class UIMall : UIWindow
             // the two formats must match.
             item.name = "Item_Btn" + mallTypeList[i];
             item.SetActive(true);
-            item.transform.FindChild("_Lab").GetComponent<UILabel>().text = UnitySingleton<DataManager>.Instance.GetString(UnitySingleton<DataManager>.Instance.GetMallTypeStringID((byte)mallTypeList[i]));
+            item.transform.FindChild("_Lab").GetComponent<UILabel>().text = UnitySingleton<DataManager>.Instance.GetString(UnitySingleton<DataManager>.Instance.GetMallTypeStringID(mallTypeList[i]));
             if (!btnCheckedDic.ContainsKey(item.name))
             {
                 btnCheckedDic.Add(item.name, item.transform);
@@ -269,7 +269,7 @@ public class UIMall : UIWindow
             Vector3 pos = new Vector3();
             if (i >= goodsList.Count)
             {
-                GameObject item = (GameObject)GameObject.Instantiate(item_MallGoods);
+                GameObject item = GameObject.Instantiate(item_MallGoods);
                 item.transform.parent = parent;
                 item.transform.localScale = Vector3.one;
                 Item_MallGoods mallGoods = item.GetComponent<Item_MallGoods>();
@@ -364,7 +364,7 @@ public class UIMall : UIWindow
     {
         if (goods != null)
         {
-            this.nSrc = (int)goods.lSrc;
+            this.nSrc = goods.lSrc;
             this.posIndex = goods.lPosIdx;
             this.goodsIndex = (int)goods.lIdx;
             this.goodsType = goods.lType;
@@ -524,7 +524,7 @@ public class UIMall : UIWindow
         }
         else
         {
-            UnitySingleton<UIManager>.Instance.ShowTip(TIPS_TYPE._System, string.Format(UnitySingleton<DataManager>.Instance.GetString(95610), GameCurrency.GetCurrencyName((int)CostCurrency)));
+            UnitySingleton<UIManager>.Instance.ShowTip(TIPS_TYPE._System, string.Format(UnitySingleton<DataManager>.Instance.GetString(95610), GameCurrency.GetCurrencyName(CostCurrency)));
         }
     }
     #endregion
@@ -645,7 +645,7 @@ public class UIMall : UIWindow
         MSGC2S_MALL_BUY msg = new MSGC2S_MALL_BUY();
         msg.nSrc = nSrc;
         msg.nCount = curBuyNum;
-        msg.nMallType = (int)mallType;
+        msg.nMallType = mallType;
         msg.nPosIdx= posIndex;
         msg.dwCheckCode = dwCheckCode;
         UnitySingleton<NetManager>.Instance.SendMsg<MSGC2S_MALL_BUY>(msg);

@@ -1641,7 +1641,7 @@ public class UIManager : UnitySingleton<UIManager>, IManager
                         // priced, not just the shortfall.
                         if (tip_needIndex == OtherSetting.CouponGoodIndex)
                         {
-                            needCouponsValue = (uint)(price * needNum);
+                            needCouponsValue = price * needNum;
                         }
                         else
                         {
@@ -2205,7 +2205,7 @@ public class UIManager : UnitySingleton<UIManager>, IManager
         if (tmp == null) 
             return;
 
-        GameObject obj = GameObject.Instantiate(tmp) as GameObject;
+        GameObject obj = GameObject.Instantiate(tmp);
         if (obj == null) 
             return;
 
@@ -2991,7 +2991,7 @@ public class UIManager : UnitySingleton<UIManager>, IManager
 
         startActivityUI.Remove(ui_ID);
 
-        GameObject obj = GameObject.Instantiate(uirequest.GetAsset<GameObject>()) as GameObject;
+        GameObject obj = GameObject.Instantiate(uirequest.GetAsset<GameObject>());
         if (obj != null)
         {
             UIData uiConfig = obj.GetComponent<UIData>();
@@ -3240,7 +3240,7 @@ public class UIManager : UnitySingleton<UIManager>, IManager
             if (TouchPos.x > (0.06f * Screen.width) && TouchPos.x < Screen.width * 0.2f && TouchPos.y < Screen.height * 0.33f && TouchPos.y > Screen.height * (0.075) && t.phase == TouchPhase.Began)
             {
                 touchMoveID = t.fingerId;
-                touchStart = (Vector2)t.position;
+                touchStart = t.position;
                 ShowTouchDir(Vector3.zero);
             }
 
@@ -3644,7 +3644,7 @@ public class UIManager : UnitySingleton<UIManager>, IManager
 
         if (UnitySingleton<DataManager>.Instance.HasThisTalkMovie(id))
         {
-            if (FunctionUIOpen() && (bool)bFindWay)
+            if (FunctionUIOpen() && bFindWay)
             {
                 waitTalkMovie.Clear();
                 waitTalkMovie.id = id;
@@ -3680,7 +3680,7 @@ public class UIManager : UnitySingleton<UIManager>, IManager
         {
             if (UnitySingleton<DataManager>.Instance.HasThisTalkMovie(id))
             {
-                if (FunctionUIOpen() && (bool)bFindWay)
+                if (FunctionUIOpen() && bFindWay)
                 {
                     waitTalkMovie.Clear();
                     waitTalkMovie.id = id;
@@ -5082,7 +5082,7 @@ public class UIManager : UnitySingleton<UIManager>, IManager
             // puts on the main player's side, or dead. Any of these skips the entry.
             if (monsters[i].m_MonsterType != (byte)Monster.ENMONSTERTYPE.EEMTYPE_MONSTER
                 && monsters[i].m_MonsterType != (byte)Monster.ENMONSTERTYPE.EEMTYPE_GUARD
-                || (monsters[i].m_MonsterType == (byte)Monster.ENMONSTERTYPE.EEMTYPE_GUARD && Helper.ComperCamp((byte)mainCamp, (byte)monsters[i].m_btCamp))
+                || (monsters[i].m_MonsterType == (byte)Monster.ENMONSTERTYPE.EEMTYPE_GUARD && Helper.ComperCamp(mainCamp, monsters[i].m_btCamp))
                 || !monsters[i].IsAlive)
                 continue;
 

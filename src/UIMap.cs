@@ -773,7 +773,7 @@ public class UIMap : UIWindow
             int addN = realmN - itemNumber;
             for (int i = 0; i < addN; i++)
             {
-                GameObject go = UnityEngine.Object.Instantiate(tranMinPos.GetChild(0).gameObject) as GameObject;
+                GameObject go = UnityEngine.Object.Instantiate(tranMinPos.GetChild(0).gameObject);
                 go.transform.parent = tranMinPos;
                 go.transform.localScale = UnityEngine.Vector3.one;
             }
@@ -1207,7 +1207,7 @@ public class UIMap : UIWindow
         showList.Sort(SortPoint);
         int playerLv = UnitySingleton<PlayerManager>.Instance.MainPlayer.byLevel;
         //玩家物攻普攻防御
-        UInt64 palyerDef = (UInt64)(((float)UnitySingleton<PlayerManager>.Instance.MainPlayer.GetPlayerFightProperty((int)EFightingProperty.Property_defence)) * 1.15f + playerLv * 2);
+        UInt64 palyerDef = (UInt64)(UnitySingleton<PlayerManager>.Instance.MainPlayer.GetPlayerFightProperty((int)EFightingProperty.Property_defence) * 1.15f + playerLv * 2);
         int index = -1;
         // showList is sorted by ascending level here, so the scan runs from the highest level down
         // and stops at the first normal-map monster the player both meets in level and out-rates.
@@ -1617,7 +1617,7 @@ public class UIMap : UIWindow
             int addN = realmN - itemNumber;
             for (int i = 0; i < addN; i++)
             {
-                GameObject go = UnityEngine.Object.Instantiate(tranShapePos.GetChild(0).gameObject) as GameObject;
+                GameObject go = UnityEngine.Object.Instantiate(tranShapePos.GetChild(0).gameObject);
                 go.transform.parent = tranShapePos;
                 go.transform.localScale = UnityEngine.Vector3.one;
             }

@@ -172,7 +172,7 @@ public class UIMastery : MonoBehaviour
                 // The mastery type is taken from the item's position in the filtered list
                 // (1-based), not from its equip type.
                 zjType = i + 1;
-                var zjTypeInfo = UnitySingleton<DataManager>.Instance.GetOneZJTypeByType((int)zjType);
+                var zjTypeInfo = UnitySingleton<DataManager>.Instance.GetOneZJTypeByType(zjType);
 				if (zjTypeInfo == null)
 				{
 					// The scan stops at the first missing config entry, so any later items are
@@ -363,12 +363,12 @@ public class UIMastery : MonoBehaviour
             if (zjInfolist[0].lv == 0)
             {
                 labState.text = string.Format(UnitySingleton<DataManager>.Instance.GetString(900299), zjInfolist.Count - 1 - lvInfo.lv);
-                sprBar.fillAmount = (float)lvInfo.lv / (float)(zjInfolist.Count - 1);
+                sprBar.fillAmount = lvInfo.lv / (float)(zjInfolist.Count - 1);
             }
             else
             {
                 labState.text = string.Format(UnitySingleton<DataManager>.Instance.GetString(900299), zjInfolist.Count - lvInfo.lv);
-                sprBar.fillAmount = (float)lvInfo.lv / (float)zjInfolist.Count;
+                sprBar.fillAmount = lvInfo.lv / (float)zjInfolist.Count;
             }
             labBtn.text = UnitySingleton<DataManager>.Instance.GetString(900302);
         }

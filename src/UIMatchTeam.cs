@@ -139,7 +139,7 @@ public class UIMatchTeam : UIWindow
                 if(infoMSG.data[i].id == UnitySingleton<TeamManager>.Instance.teamLeaderID)
                 {
                     playerInfo[0].myselfIcon.SetActive(false);
-                    playerInfo[0].sprHead.spriteName =  Helper.GetHeadIcon(infoMSG.data[i].occ, (int)infoMSG.data[i].occstage);
+                    playerInfo[0].sprHead.spriteName =  Helper.GetHeadIcon(infoMSG.data[i].occ, infoMSG.data[i].occstage);
                     playerInfo[0].sprHead.gameObject.SetActive(true);
                     playerInfo[0].state.spriteName = "agree_btn_00";
                     playerInfo[0].state.gameObject.SetActive(true);
@@ -161,7 +161,7 @@ public class UIMatchTeam : UIWindow
                     }
                     
                     playerInfo[curPlayer].CaptainIcon.SetActive(false);
-                    playerInfo[curPlayer].sprHead.spriteName = Helper.GetHeadIcon(infoMSG.data[i].occ, (int)infoMSG.data[i].occstage);
+                    playerInfo[curPlayer].sprHead.spriteName = Helper.GetHeadIcon(infoMSG.data[i].occ, infoMSG.data[i].occstage);
                     playerInfo[curPlayer].sprHead.gameObject.SetActive(true);
                     // Members with result other than 1 show the declined or pending icon.
                     playerInfo[curPlayer].state.spriteName = infoMSG.data[i].result != 1 ? "close_btn_00" : "agree_btn_00";

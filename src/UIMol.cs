@@ -38,7 +38,7 @@ public class UIMol : UIWindow {
 			return ;
 		}
 		bInit = true;
-		tranCheck = transform.FindChild("Toggles/tranCheck") as Transform;
+		tranCheck = transform.FindChild("Toggles/tranCheck");
 		uiMi = transform.FindChild("UIMolInfo").GetComponent<UIMolInfo>();
 		uiMake = transform.FindChild("UIMolMake").GetComponent<UIMolMake>();
 		objInfoRed = transform.FindChild("Toggles/ToggleMolInfo/sprRedTip").gameObject;

@@ -286,7 +286,7 @@ public class UIMolInfo : MonoBehaviour
     {
         for (int i = 0; i < MaxItemNum; ++i)
         {
-            itemMolPos[i].SetData((int)i + 1);
+            itemMolPos[i].SetData(i + 1);
         }
     }
 

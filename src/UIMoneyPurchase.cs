@@ -173,7 +173,7 @@ public class UIMoneyPurchase : UIWindow
 				item_MonPur[i].Show(showList[i]);
 				// Views are spaced 420 units apart; the arrows appear only when there are more
 				// offers than views.
-				item_MonPur[i].transform.localPosition = new Vector3((int)i * 420, 0, 0);
+				item_MonPur[i].transform.localPosition = new Vector3(i * 420, 0, 0);
 			}
 			arrow1.SetActive(true);
 			arrow2.SetActive(true);
@@ -182,7 +182,7 @@ public class UIMoneyPurchase : UIWindow
 		{
 			for (int i = 0; i < MaxItem; ++i)
 			{
-				item_MonPur[i].transform.localPosition = new Vector3((int)i * 420, 0, 0);
+				item_MonPur[i].transform.localPosition = new Vector3(i * 420, 0, 0);
 				if (i >= showList.Count)
 				{
 					item_MonPur[i].Hide();

@@ -39,7 +39,7 @@ public class UIMorale : UIWindow
     public void ShowPetTired(int value)
     {
         this.InitCompent();
-        float fillRatio = (float)value / 1200f;
+        float fillRatio = value / 1200f;
         if (fillRatio > 1f)
         {
             fillRatio = 1f;
@@ -88,7 +88,7 @@ public class UIMorale : UIWindow
         }
         this.InitCompent();
         int pMorale = UnitySingleton<PlayerManager>.Instance.MainPlayer.pMorale;
-        float fillRatio = (float)pMorale / 100f;
+        float fillRatio = pMorale / 100f;
         if (fillRatio > 1f)
         {
             fillRatio = 1f;

@@ -113,7 +113,7 @@ public class UIMoyinQH : MonoBehaviour
 			for (int i = 0; i < MAXNUM; i++)
 			{
 				// Rows are stacked 62 units apart from the top.
-				this.item_MoyinQH[i].transform.localPosition = new Vector3(0f, (float)(0 - i * 62), 0f);
+				this.item_MoyinQH[i].transform.localPosition = new Vector3(0f, 0 - i * 62, 0f);
 				this.item_MoyinQH[i].gameObject.SetActive(true);
 			}
 		}
@@ -122,7 +122,7 @@ public class UIMoyinQH : MonoBehaviour
 			this.uiWrap.minIndex = 1 - this.showList.Count;
 			for (int j = 0; j < MAXNUM; j++)
 			{
-				this.item_MoyinQH[j].transform.localPosition = new Vector3(0f, (float)(0 - j * 62), 0f);
+				this.item_MoyinQH[j].transform.localPosition = new Vector3(0f, 0 - j * 62, 0f);
 				// With five or fewer entries, unused rows are hidden.
 				if (j >= this.showList.Count)
 				{

@@ -501,7 +501,7 @@ public class UIMySkillTalent : MonoBehaviour
         int missingCount = needNum - itemTalents.Count;
         for (int i = 0; i < missingCount; i++)
         {
-            Item_RTalent itemTalent = (Instantiate(InitTalent) as GameObject).GetComponent<Item_RTalent>();
+            Item_RTalent itemTalent = Instantiate(InitTalent).GetComponent<Item_RTalent>();
             // Scale is reset after re-parenting so the node keeps unit scale under the panel.
             itemTalent.transform.parent = panelTree.transform;
             itemTalent.transform.localScale = Vector3.one;

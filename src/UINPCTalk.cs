@@ -351,7 +351,7 @@ public class UINPCTalk : UIWindow
             {
                 if (i < goods.Length && goods[i].nGoodsIndex != 0)
                     itemGoods[i].SetData(UnitySingleton<GoodsManager>.Instance.GetGoods(
-                        goods[i].nGoodsIndex), (long)goods[i].nGoodsNum, false);
+                        goods[i].nGoodsIndex), goods[i].nGoodsNum, false);
                 else
                     itemGoods[i].ShowEmpty(null);
             }

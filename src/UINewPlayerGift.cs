@@ -75,7 +75,7 @@ public class UINewPlayerGift : UIWindow
             if (MsgNPlayerGiftInfo.goodsindex[i] != 0)
             {
                 Item_list[i].gameObject.SetActive(true);
-                Item_list[i].SetData(GoodsManager.Instance.GetGoods((int)MsgNPlayerGiftInfo.goodsindex[i]), MsgNPlayerGiftInfo.goodscount[i], false);
+                Item_list[i].SetData(GoodsManager.Instance.GetGoods(MsgNPlayerGiftInfo.goodsindex[i]), MsgNPlayerGiftInfo.goodscount[i], false);
             }
             else
             {

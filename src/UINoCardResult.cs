@@ -122,7 +122,7 @@ public class UINoCardResult : UIWindow
     {
         InitComponet();
         HideAllReward();
-        Lab_Name.text = UnitySingleton<DataManager>.Instance.GetRoomNameByRoomIndex((int)ShowDataMsg.nRoomIndex);
+        Lab_Name.text = UnitySingleton<DataManager>.Instance.GetRoomNameByRoomIndex(ShowDataMsg.nRoomIndex);
         win.SetActive(ShowDataMsg.ucRet == 1);
         lose.SetActive(ShowDataMsg.ucRet == 0);
         // The reward panel also appears on a loss when grade experience was earned, because a lost
@@ -152,7 +152,7 @@ public class UINoCardResult : UIWindow
             }
             if (ShowDataMsg.nCrossTime > 0)
             {
-                Rtime.transform.FindChild("LabDes").GetComponent<UILabel>().text = MySingleton<Helper>.Instance.SetLastTimeShow((int)(ShowDataMsg.nCrossTime), (int)2);
+                Rtime.transform.FindChild("LabDes").GetComponent<UILabel>().text = MySingleton<Helper>.Instance.SetLastTimeShow((int)(ShowDataMsg.nCrossTime), 2);
                 Rtime.SetActive(true);
             }
             if (ShowDataMsg.nKillMonsterCount > 0)
@@ -198,7 +198,7 @@ public class UINoCardResult : UIWindow
                 // throws an out-of-range exception.
                 for (int i = 0; i < ShowDataMsg.num; i++)
                 {
-                    goodsList[i].SetData(UnitySingleton<GoodsManager>.Instance.GetGoods((int)ShowDataMsg.data[i].nRewardGoodIndex), (long)ShowDataMsg.data[i].nRewardGoodCount);
+                    goodsList[i].SetData(UnitySingleton<GoodsManager>.Instance.GetGoods(ShowDataMsg.data[i].nRewardGoodIndex), ShowDataMsg.data[i].nRewardGoodCount);
                     goodsList[i].gameObject.SetActive(true);
                 }
                 Daoju.SetActive(true);

@@ -75,7 +75,7 @@ public class UINotic : UIWindow
         }
         for (int d = 0; d < noticeCount; d++)
         {
-            GameObject noticeEntry = Instantiate(notice) as GameObject;
+            GameObject noticeEntry = Instantiate(notice);
             noticeEntry.SetActive(true);
             // The entry name is its 1-based notice number, which _OnClick parses back.
             noticeEntry.name = (d + 1).ToString();

@@ -77,11 +77,11 @@ public class UINumSprite : MonoBehaviour
 			break;
 		// Centres the run on the origin: five characters at 31 each start at -62.
 		case UIWidget.Pivot.Center:
-			charX -= this.xOne * (float)(this.numCount - 1) * 0.5f;
+			charX -= this.xOne * (this.numCount - 1) * 0.5f;
 			break;
 		// Right pivot puts the last character at x = 0, so the first sits at -(count-1)*31.
 		case UIWidget.Pivot.Right:
-			charX -= this.xOne * (float)(this.numCount - 1);
+			charX -= this.xOne * (this.numCount - 1);
 			break;
 		}
 		for (int i = 0; i < 10; i++)

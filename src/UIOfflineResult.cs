@@ -59,7 +59,7 @@ public class UIOfflineResult : UIWindow
         {
             // The first time this summary is seen, the AncientRank hotkey is set and guide step
             // 1243 runs, so the guide fires only once.
-            if (PlayerManager.Instance.MainPlayer.HotKey[(int)HotkeyType.AncientRank] == 0)
+            if (PlayerManager.Instance.MainPlayer.HotKey[HotkeyType.AncientRank] == 0)
             {
                 PlayerManager.SendSetKey(HotkeyType.AncientRank, 1);
                 UIManager.Instance.OnGuideIndex(1243);

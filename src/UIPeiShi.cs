@@ -428,7 +428,7 @@ public class UIPeiShi : MonoBehaviour
                         {
                             // Opens the upgrade screen only when that function is unlocked; the
                             // reopen data sends the player back to the role package afterwards.
-                            if (DataManager.Instance.FunctionCanUse((int)FunctionID.PeiShiUpgrade))
+                            if (DataManager.Instance.FunctionCanUse(FunctionID.PeiShiUpgrade))
                             {
                                 UIRolePackage.wantShowUI = 4;
                                 UIManager.SetUIReOpenData(UI_ID_NAME.UIRolePackage, UI_ID_NAME.UIJLLC, null);
@@ -630,7 +630,7 @@ public class UIPeiShi : MonoBehaviour
     public static void CheckEquipRed()
     {
         HaveEquipTip = false;
-        if (!DataManager.Instance.FunctionCanUse((int)FunctionID.PeiShiEquip))
+        if (!DataManager.Instance.FunctionCanUse(FunctionID.PeiShiEquip))
             return;
         Player mPlayer = PlayerManager.Instance.MainPlayer;
         if (mPlayer == null)
@@ -653,7 +653,7 @@ public class UIPeiShi : MonoBehaviour
     public static void CheckAddRed()
     {
         HaveUpTip = false;
-        if (!DataManager.Instance.FunctionCanUse((int)FunctionID.PeiShiEquip))
+        if (!DataManager.Instance.FunctionCanUse(FunctionID.PeiShiEquip))
             return;
         Player mPlayer = PlayerManager.Instance.MainPlayer;
         if (mPlayer == null)
@@ -689,7 +689,7 @@ public class UIPeiShi : MonoBehaviour
     public static void CheckRedUpTip()
     {
         HaveAddTip = false;
-        if (!DataManager.Instance.FunctionCanUse((int)FunctionID.PeiShiEquip))
+        if (!DataManager.Instance.FunctionCanUse(FunctionID.PeiShiEquip))
             return;
         Player mPlayer = PlayerManager.Instance.MainPlayer;
         if (mPlayer == null)

@@ -206,7 +206,7 @@ public class UIPeiShiAdd : UIWindow
 		int currV = DataManager.Instance.GetPeiSLvNextValue(currGs.GetQuality(), (int)currGd.OrnamentPos, currGd.StepLv, currLv2);
 		labSlider.text = currnum + "/" + currV;
 		// A zero threshold shows an empty bar instead of dividing by zero.
-		slider.value = currV != 0 ? ((float)currnum / (float)currV) : 0;
+		slider.value = currV != 0 ? (currnum / (float)currV) : 0;
 
 		List<PropertyBase> addlist = currGd.addInfo;
 
@@ -251,7 +251,7 @@ public class UIPeiShiAdd : UIWindow
 		lab_Dou.text = (CurrMyPSAddChioceInfo.CheckDouble != 1) ? string.Empty : CurrMyPSAddChioceInfo.CurrExpConst.ToString();
 		// This recolours whatever text was just set. When doubling is off the text is empty, so
 		// only the colour wrapper is applied.
-		lab_Dou.text = ((long)GameCurrency.Gem < CurrMyPSAddChioceInfo.CurrExpConst) ? MyColor.GetColor(lab_Dou.text, EMyColor.Red) : MyColor.GetColor(lab_Dou.text, EMyColor.White);
+		lab_Dou.text = (GameCurrency.Gem < CurrMyPSAddChioceInfo.CurrExpConst) ? MyColor.GetColor(lab_Dou.text, EMyColor.Red) : MyColor.GetColor(lab_Dou.text, EMyColor.White);
 	}
 
 	public void UpdataAddExp()
@@ -264,7 +264,7 @@ public class UIPeiShiAdd : UIWindow
 
 		int currV = DataManager.Instance.GetPeiSLvNextValue(currGs.GetQuality(), (int)currGd.OrnamentPos, currGd.StepLv, currGs.GetAddValue(EGOODS_ADDON_PRO.EGAP_UPGRADE_LEVEL));
 		labSlider.text = currV1 + "/" + currV;
-		slider.value = currV != 0 ? ((float)currV1 / (float)currV) : 0;
+		slider.value = currV != 0 ? (currV1 / (float)currV) : 0;
 
 		// The next-level preview is shown only once the projected total reaches the threshold.
 		if (slider.value >= 1)
@@ -640,7 +640,7 @@ public class UIPeiShiAdd : UIWindow
 		// purchase prompt is shown instead of sending.
 		if (CurrMyPSAddChioceInfo.CheckDouble == 1)
 		{
-			if ((long)GameCurrency.Gem < CurrMyPSAddChioceInfo.CurrExpConst)
+			if (GameCurrency.Gem < CurrMyPSAddChioceInfo.CurrExpConst)
 			{
 				UIManager.Instance.ShowNoGoodTip(GameCurrency.GetCurrencyGoodsIndex((int)EMoneyList.EML_GEM), 0, null);
 				return;
@@ -689,7 +689,7 @@ public class UIPeiShiAdd : UIWindow
 			spr_Dou.SetActive(CurrMyPSAddChioceInfo.CheckDouble == 1);
 			spr_tsDou.localPosition = (CurrMyPSAddChioceInfo.CheckDouble == 1)? new UnityEngine.Vector3(0, 15, 0) : UnityEngine.Vector3.zero;
 			lab_Dou.text = (CurrMyPSAddChioceInfo.CheckDouble != 1)? string.Empty : CurrMyPSAddChioceInfo.CurrExpConst.ToString();
-			lab_Dou.text = ((long)GameCurrency.Gem < CurrMyPSAddChioceInfo.CurrExpConst)? MyColor.GetColor(lab_Dou.text, EMyColor.Red) : MyColor.GetColor(lab_Dou.text, EMyColor.White);
+			lab_Dou.text = (GameCurrency.Gem < CurrMyPSAddChioceInfo.CurrExpConst)? MyColor.GetColor(lab_Dou.text, EMyColor.Red) : MyColor.GetColor(lab_Dou.text, EMyColor.White);
 		}
 
 		if (bRefreshAllUI)

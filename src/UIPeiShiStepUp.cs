@@ -293,7 +293,7 @@ public class UIPeiShiStepUp : UIWindow
         uint havNum = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetSameGoodsNum(prup.GoodsIndex);
         // Example: holding 3 of a cost of 5 sets enough to the item index and shows a red 3
         // followed by /5.
-        enough = (havNum < prup.GoodsCount) ? (int)prup.GoodsIndex : 0;
+        enough = (havNum < prup.GoodsCount) ? prup.GoodsIndex : 0;
         string stringNeedNum = (havNum < prup.GoodsCount) ? MyColor.SetColor(havNum.ToString(), EMyColor.Red) : MyColor.SetColor(havNum.ToString(), EMyColor.Green);
         labUpGoodsNum.text = stringNeedNum + "/" + prup.GoodsCount;
     }

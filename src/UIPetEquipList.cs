@@ -54,7 +54,7 @@ public class UIPetEquipList : MonoBehaviour
 
 			for(int i = 0;i < needCount - hasCount;i++)
 			{
-				Item_PetGoodList mItem = (GameObject.Instantiate(temp) as GameObject).GetComponent<Item_PetGoodList>();
+				Item_PetGoodList mItem = GameObject.Instantiate(temp).GetComponent<Item_PetGoodList>();
 				goodsList.Add(mItem);
 				mItem.transform.name = "Item_PetGoods_" + (goodsList.Count - 1).ToString();
 				mItem.transform.parent = uiGrid.transform;

@@ -36,7 +36,7 @@ public class Item_QMBuffShow : MonoBehaviour
     public void SetData(ServerActiveBuffInfo bInfo)
     {
         InitComponent();
-        BuffLevel BL = UnitySingleton<DataManager>.Instance.GetBuffData((int)bInfo.buffID).GetLevel(1);
+        BuffLevel BL = UnitySingleton<DataManager>.Instance.GetBuffData(bInfo.buffID).GetLevel(1);
         time = 0;
         lastTime = 0;
         if (BL != null)

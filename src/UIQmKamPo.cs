@@ -252,7 +252,7 @@ public class UIQmKamPo : UIWindow
     {
         labSlider.text = CurLucky + "/" + MaxLucky;
         // The meter value is the current luck over maximum luck, so 30/120 fills a quarter.
-        slider.value = (float)CurLucky / (float)MaxLucky;
+        slider.value = CurLucky / (float)MaxLucky;
     }
 
     #region setData
@@ -279,7 +279,7 @@ public class UIQmKamPo : UIWindow
             }
             else
             {
-                GameObject obj = GameObject.Instantiate(NoticeItem) as GameObject;
+                GameObject obj = GameObject.Instantiate(NoticeItem);
 
                 obj.transform.parent = uiPan.transform;
                 obj.transform.localPosition = Vector3.zero;

@@ -369,7 +369,7 @@ public class UIQuest : UIWindow
                 // entries leave their slot hidden.
                 while (i >= showList.Count)
                 {
-                    go = GameObject.Instantiate(panel.transform.FindChild("Item_Quest").gameObject) as GameObject;
+                    go = GameObject.Instantiate(panel.transform.FindChild("Item_Quest").gameObject);
                     go.SetActive(false);
                     go.transform.parent = grid.transform;
                     go.transform.localPosition = Vector3.zero;

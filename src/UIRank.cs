@@ -135,7 +135,7 @@ public class Item_Rank : MonoBehaviour
 		{
 			// When the stored floor equals the tower count, the finished text replaces the floor
 			// number.
-			if ((long)UnitySingleton<DataManager>.Instance.thousandConfig.towerInfo.Count == (long)((ulong)info.dwValue))
+			if (UnitySingleton<DataManager>.Instance.thousandConfig.towerInfo.Count == (long)((ulong)info.dwValue))
 			{
 				valueText = UnitySingleton<DataManager>.Instance.GetString(510631);
 			}
@@ -464,7 +464,7 @@ public class UIRank : UIWindow
 		{
 			// Rows are reset to 93.6 spacing before ResetPosition so that recycling starts from
 			// the top.
-			this.itemRank[j].transform.localPosition = new Vector3(0f, -93.6f * (float)j, 0f);
+			this.itemRank[j].transform.localPosition = new Vector3(0f, -93.6f * j, 0f);
 		}
 		this.panel.ResetPosition();
 		// minIndex 1 - num lets realIndex run from 0 down to -(num-1); with num 50 that is 0 to
@@ -588,7 +588,7 @@ public class UIRank : UIWindow
 			t = dateTime.AddDays(1.0);
 		}
 		DateTime d = new DateTime(t.Year, t.Month, t.Day, (int)UnitySingleton<DataManager>.Instance.miscConfig.rankInfo.Hour, 0, 0);
-		this.titleTime = (float)(d.Ticks - dateTime.Ticks) / 1E+07f;
+		this.titleTime = (d.Ticks - dateTime.Ticks) / 1E+07f;
 	}
 
 	private void FixedUpdate()
@@ -687,7 +687,7 @@ public class UIRankTitle : MonoBehaviour
 		this.dataList = UnitySingleton<DataManager>.Instance.miscConfig.rankInfo.rankInfo;
 		for (int i = 0; i < 5; i++)
 		{
-			this.itemTitle[i].transform.localPosition = new Vector3(0f, -72f * (float)i, 0f);
+			this.itemTitle[i].transform.localPosition = new Vector3(0f, -72f * i, 0f);
 		}
 		this.panel.ResetPosition();
 		// As in the ranking list, minIndex 1 - count lets realIndex run down to -(count-1).

@@ -124,7 +124,7 @@ public class UIReborn : UIWindow
 			this.Lab_Place_.text = string.Format(UnitySingleton<DataManager>.Instance.GetString(90214), msg.reliveGem) + "\n";
 			// Either currency alone must cover the full cost. For example, with a cost of 50, 30
 			// gems and 40 coupons still count as unaffordable.
-			if ((long)GameCurrency.Gem < (long)msg.reliveGem && (long)GameCurrency.Coupons < (long)msg.reliveGem)
+			if (GameCurrency.Gem < msg.reliveGem && GameCurrency.Coupons < msg.reliveGem)
 			{
 				base.transform.FindChild("ObjNormal/Btn_Place/Background").GetComponent<UISprite>().spriteName = "button_26";
 				base.transform.FindChild("ObjShowPunish/Btn_Relive/bg").GetComponent<UISprite>().spriteName = "button_26";

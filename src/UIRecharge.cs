@@ -109,7 +109,7 @@ public class UIRecharge : MonoBehaviour {
         {
             if (i >= showList.Count)
             {
-                var go = Instantiate(itemGoods) as GameObject;
+                var go = Instantiate(itemGoods);
                 go.transform.parent = grid.transform;
                 go.transform.localPosition = Vector3.zero;
                 go.transform.localScale = Vector3.one;

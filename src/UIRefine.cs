@@ -74,7 +74,7 @@ public class UIRefine : MonoBehaviour {
     public static void CheckEquipCanRefine()
     {
         RedTip = false;
-        if (!UnitySingleton<DataManager>.Instance.FunctionCanUse((int)FunctionID.eEquipRefine))
+        if (!UnitySingleton<DataManager>.Instance.FunctionCanUse(FunctionID.eEquipRefine))
             return;
 
         Player player = PlayerManager.Instance.MainPlayer;
@@ -236,7 +236,7 @@ public class UIRefine : MonoBehaviour {
                 labGoodsName.text = good.GetName(true);
             }
             
-            int MaxShowPro = (int)lookGoods.GetAddValue(EGOODS_ADDON_PRO.EGAP_PLSH_HOLE);
+            int MaxShowPro = lookGoods.GetAddValue(EGOODS_ADDON_PRO.EGAP_PLSH_HOLE);
             // One stat slot always stays unlocked. For example, 4 open holes allow 3 locks.
             ThisMaxLockNum = MaxShowPro - 1;
             int id = -1;
@@ -265,7 +265,7 @@ public class UIRefine : MonoBehaviour {
                         continue;
                     id = instance;
 
-                    itemPros[id].SetData(CurRefineGoodID, false, recastList[i].Type, (int)recastList[i].Value, nowLockPro.Count < ThisMaxLockNum);
+                    itemPros[id].SetData(CurRefineGoodID, false, recastList[i].Type, recastList[i].Value, nowLockPro.Count < ThisMaxLockNum);
                     break;
                 }
             }
@@ -360,11 +360,11 @@ public class UIRefine : MonoBehaviour {
             return;
         }
         if (!StuffEnough && !nowCanFree){
-            UnitySingleton<UIManager>.Instance.ShowNoGoodTip((int)GRCI.StuffID);
+            UnitySingleton<UIManager>.Instance.ShowNoGoodTip(GRCI.StuffID);
             return;
         }
         if (UseUpType > 0 && !HaveEnoughUpGoods){
-            UnitySingleton<UIManager>.Instance.ShowNoGoodTip((int)UpGoodsID);
+            UnitySingleton<UIManager>.Instance.ShowNoGoodTip(UpGoodsID);
             return;
         }
         for (int i = 0; i < upMaxItemNum; i++){
@@ -496,7 +496,7 @@ public class UIRefine : MonoBehaviour {
         
         // addon_Num is 1-based. A value of 0 or above upMaxItemNum would index outside itemPros.
         itemPros[drillMsg.addon_Num - 1].SetData(CurRefineGoodID, false, drillMsg.addon_prop,
-           (int)drillMsg.addon_val, nowLockPro.Count < ThisMaxLockNum); ;
+           drillMsg.addon_val, nowLockPro.Count < ThisMaxLockNum); ;
         
         int ScroeNow = 0;
         isNotRefined = false;
@@ -509,7 +509,7 @@ public class UIRefine : MonoBehaviour {
         if (now != null)
         {
             // The new hole raises the lock limit, so it is read again from the equipped gear.
-            ThisMaxLockNum = (int)now.GetAddValue(EGOODS_ADDON_PRO.EGAP_PLSH_HOLE) - 1;
+            ThisMaxLockNum = now.GetAddValue(EGOODS_ADDON_PRO.EGAP_PLSH_HOLE) - 1;
         }
         labRefineScroe.text = ScroeNow.ToString();
         int ScroeChange = ScroeNow - curRecastPoint;

@@ -185,7 +185,7 @@ public class Item_RideJP : MonoBehaviour
         int CurUseNum = showType == 1 ? UnitySingleton<PlayerManager>.Instance.MainPlayer.GetRideSoulNum(rs.SoulID) : UnitySingleton<PlayerManager>.Instance.MainPlayer.GetGenieSoulNum(rs.SoulID);
 
         labNum.text = string.Format("{0}/{1}", CurUseNum, rs.MaxUseNum);
-        barNum.value = (float)CurUseNum / (float)rs.MaxUseNum;
+        barNum.value = CurUseNum / (float)rs.MaxUseNum;
         if (CurUseNum >= rs.MaxUseNum)
         {
             errorType = 1;

@@ -167,7 +167,7 @@ public class UIRideSystem : UIWindow
 		{
 			uint sameGoodsNum = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetSameGoodsNum(rideLevelInfo.Stuffid);
 			// Example: 3 owned against a cost of 5 leaves the badge off.
-			if ((ulong)sameGoodsNum < (ulong)rideLevelInfo.StuffCount)
+			if (sameGoodsNum < (ulong)rideLevelInfo.StuffCount)
 			{
 				return;
 			}
@@ -196,7 +196,7 @@ public class UIRideSystem : UIWindow
 				if (illusionLevelInfoByLevel != null && illusionLevelInfoByLevel.UpExp > 0u)
 				{
 					uint sameGoodsNum = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetSameGoodsNum(illusionLevelInfoByLevel.Stuffid);
-					if ((ulong)sameGoodsNum >= (ulong)illusionLevelInfoByLevel.StuffCount)
+					if (sameGoodsNum >= (ulong)illusionLevelInfoByLevel.StuffCount)
 					{
 						UIRideSystem.HaveIllusionUpRed = true;
 						return;
@@ -225,7 +225,7 @@ public class UIRideSystem : UIWindow
 				if (rildeIllusionlist[i].UnLockType == 2)
 				{
 					uint sameGoodsNum = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetSameGoodsNum(rildeIllusionlist[i].UnLockGoodsID);
-					if ((ulong)sameGoodsNum >= (ulong)rildeIllusionlist[i].UnLockGoodsNum)
+					if (sameGoodsNum >= (ulong)rildeIllusionlist[i].UnLockGoodsNum)
 					{
 						UIRideSystem.HaveIllusionUnLockTip = true;
 						return;
@@ -234,7 +234,7 @@ public class UIRideSystem : UIWindow
 				else
 				{
 					uint rideIllusionLevel = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetRideIllusionLevel(rildeIllusionlist[i].UnLockPreID);
-					if ((ulong)rideIllusionLevel >= (ulong)rildeIllusionlist[i].UnLockPreLv)
+					if (rideIllusionLevel >= (ulong)rildeIllusionlist[i].UnLockPreLv)
 					{
 						UIRideSystem.HaveIllusionUnLockTip = true;
 						return;
@@ -339,7 +339,7 @@ public class UIRideSystem : UIWindow
 		// ErrorType is recomputed on every refresh; TryToUp and TryAutoUp rely on it being
 		// current.
 		this.ErrorType = 0;
-		this.LabName.text = UnitySingleton<DataManager>.Instance.GetString((int)rideLevelInfo.NameIndex);
+		this.LabName.text = UnitySingleton<DataManager>.Instance.GetString(rideLevelInfo.NameIndex);
 		this.labLv.text = "LV." + rideLevelInfo.SLevel.ToString();
 		this.labstage.text = string.Format(UnitySingleton<DataManager>.Instance.GetString(101422), rideLevelInfo.Rank);
 		this.ShowMyRideModel(rideLevelInfo.Rank);
@@ -354,8 +354,8 @@ public class UIRideSystem : UIWindow
 			this.labCostNum.text = sameGoodsNum + "/" + rideLevelInfo.StuffCount;
 			this.labExp.text = myRideExp + "/" + rideLevelInfo.MaxPoint;
 			this.labNextStageTip.text = string.Format(UnitySingleton<DataManager>.Instance.GetString(501401), rideLevelInfo.UpRankLv);
-			this.UpStuffID = (int)rideLevelInfo.Stuffid;
-			if ((ulong)sameGoodsNum < (ulong)rideLevelInfo.StuffCount)
+			this.UpStuffID = rideLevelInfo.Stuffid;
+			if (sameGoodsNum < (ulong)rideLevelInfo.StuffCount)
 			{
 				this.ErrorType = 2;
 			}
@@ -392,7 +392,7 @@ public class UIRideSystem : UIWindow
 				else
 				{
 					// Delta shown is next-level minus current-level value for this stat type.
-					this.itemPro[i].SetData(type, proCurList[i].Value, (int)(rliNext.getProValueByIndex(type) - rliCur.getProValueByIndex(type)));
+					this.itemPro[i].SetData(type, proCurList[i].Value, rliNext.getProValueByIndex(type) - rliCur.getProValueByIndex(type));
 				}
 			}
 			else
@@ -418,7 +418,7 @@ public class UIRideSystem : UIWindow
 		// pick the pool.
 		this.ClearModel();
 		this.curshowModleRank = showR;
-		this.curRideModleName = UnitySingleton<DataManager>.Instance.GetModelName((int)rideModelInfo.ModelID);
+		this.curRideModleName = UnitySingleton<DataManager>.Instance.GetModelName(rideModelInfo.ModelID);
 		this.fScale = rideModelInfo.ModelScale;
 		this.posY = rideModelInfo.ModelPosY;
 		UnitySingleton<PoolManager>.Instance.TryGetPoolObjct(this.curRideModleName, AssetType.Model, new OnLoadPool(this.OnModelLoadEnd), true);

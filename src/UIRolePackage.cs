@@ -295,7 +295,7 @@ public class UIRolePackage : UIWindow
     /// </summary>
     internal static void SetGoWayInfo(GoWayInfo gwInfo)
     {
-        wantShowUI = (int)gwInfo.SpecialType;
+        wantShowUI = gwInfo.SpecialType;
 
         if (UnitySingleton<UIManager>.Instance.HasThisUI(UI_ID_NAME.UIRolePackage))
         {

@@ -120,11 +120,11 @@ public class UIRoomResult : UIWindow
 
         for (int i = 0; i < msg.rewards.Length; i++)
         {
-            if (!OpenPosList.Contains((int)msg.rewards[i].nPos))
+            if (!OpenPosList.Contains(msg.rewards[i].nPos))
             {
                 // Server positions are 1-based while the arrays are 0-based. Cards revealed here
                 // are shown without the check mark that marks the player's own picks.
-                _ShowOneCard((int)(msg.rewards[i].nPos - 1), (int)msg.rewards[i].nGoodsIndex, msg.rewards[i].nNumber, false);
+                _ShowOneCard(msg.rewards[i].nPos - 1, (int)msg.rewards[i].nGoodsIndex, msg.rewards[i].nNumber, false);
             }
         }
     }
@@ -142,8 +142,8 @@ public class UIRoomResult : UIWindow
     {
         labTip.text = string.Empty;
         objCost.SetActive(true);
-        _ShowOneCard((int)openOneMsg.ucPos - 1, (int)openOneMsg.nGoodsIndex, openOneMsg.nGoodsNumber, true);
-        OpenPosList.Add((int)openOneMsg.ucPos);
+        _ShowOneCard(openOneMsg.ucPos - 1, (int)openOneMsg.nGoodsIndex, openOneMsg.nGoodsNumber, true);
+        OpenPosList.Add(openOneMsg.ucPos);
 
         // A count of 4 means all four cards are open, so play goes straight to the final stage.
         if (openOneMsg.count == 4)
@@ -159,10 +159,10 @@ public class UIRoomResult : UIWindow
         {
             // count is used as an index into moneyCost for the price of the next pick; a zero cost
             // means no more picks can be bought.
-            if (moneyCost[(int)openOneMsg.count].costValue > 0)
+            if (moneyCost[openOneMsg.count].costValue > 0)
             {
-                sprCost.spriteName = GameCurrency.GetCurrencyIcon(moneyCost[(int)openOneMsg.count].costType);
-                labCost.text = moneyCost[(int)openOneMsg.count].costValue.ToString();
+                sprCost.spriteName = GameCurrency.GetCurrencyIcon(moneyCost[openOneMsg.count].costType);
+                labCost.text = moneyCost[openOneMsg.count].costValue.ToString();
                 labTip.text = string.Empty;
             }
             else

@@ -68,7 +68,7 @@ public class UISSEqShow : MonoBehaviour
         eqScore.text += string.Format(UnitySingleton<DataManager>.Instance.GetString(900129), mySSeq.EquipGrade);
 
         string sproName = string.Empty;
-        int SProTyep = UnitySingleton<DataManager>.Instance.GetShenShouProTypeBypos((int)mySSeq.EquipPos);
+        int SProTyep = UnitySingleton<DataManager>.Instance.GetShenShouProTypeBypos(mySSeq.EquipPos);
         // Base properties are joined with newlines; the newline is added only before the second
         // and later entries so no leading blank line appears.
         for (int i = 0; i < myData.addInfo.Count; i++)
@@ -81,7 +81,7 @@ public class UISSEqShow : MonoBehaviour
             // enhancement bonus appended, and only when the level is above zero.
             if (mySSeq.intensifyLevel > 0 && SProTyep == myData.addInfo[i].Type)
             {
-                sproName +="  "+ string.Format(UnitySingleton<DataManager>.Instance.GetString(501107), UnitySingleton<DataManager>.Instance.GetShenShouProValueByLv((int)mySSeq.EquipPos, (int)mySSeq.intensifyLevel));                
+                sproName +="  "+ string.Format(UnitySingleton<DataManager>.Instance.GetString(501107), UnitySingleton<DataManager>.Instance.GetShenShouProValueByLv(mySSeq.EquipPos, (int)mySSeq.intensifyLevel));                
             }
         }
         EqNorPro.text = sproName;

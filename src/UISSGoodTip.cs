@@ -64,7 +64,7 @@ public class UISSGoodTip : MonoBehaviour
         if (!myEQ.IsEquip)
         {
             ShenShouServerInfo SSif = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetSSInfos(UISSInfo.CurSSid);
-            SSEquipServer CurEq = SSif.GetEquipByPos((int)myEQ.EquipPos);
+            SSEquipServer CurEq = SSif.GetEquipByPos(myEQ.EquipPos);
             if (CurEq!=null)
             {
                 uiSSshow.transform.localPosition = new Vector3(170, 87);
@@ -89,7 +89,7 @@ public class UISSGoodTip : MonoBehaviour
             else
             {
                 ShenShouServerInfo SSif = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetSSInfos(UISSInfo.CurSSid);
-                SSEquipServer CurEq = SSif.GetEquipByPos((int)myEQ.EquipPos);
+                SSEquipServer CurEq = SSif.GetEquipByPos(myEQ.EquipPos);
                 // With the comparison card present the button column is pushed further right to
                 // clear both cards.
                 if (CurEq!=null)

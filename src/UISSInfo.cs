@@ -202,7 +202,7 @@ public class UISSInfo : MonoBehaviour
             }
             else if (tex != null && tex.name != ssIconName)
             {
-                DestroyImmediate((UnityEngine.Object)tex, true);
+                DestroyImmediate(tex, true);
             }
         }
     }
@@ -400,7 +400,7 @@ public class UISSInfo : MonoBehaviour
             int.TryParse(go.name.Replace("Item_Dogz", string.Empty), out index);
             // Example: with 8 beasts, realIndex -7 maps to showList[7]; anything past the end
             // hides the row.
-            int RealDateIndex = Mathf.Abs((int)realIndex);
+            int RealDateIndex = Mathf.Abs(realIndex);
             if (RealDateIndex > showList.Count - 1)
             {
                 items[index - 1].Hide();
@@ -420,22 +420,22 @@ public class UISSInfo : MonoBehaviour
             // The range 1-count..0 lets the wrap content scroll over every entry with six pooled
             // rows.
             uiMyWC.maxIndex = 0;
-            uiMyWC.minIndex = 1 - (int)showList.Count;
+            uiMyWC.minIndex = 1 - showList.Count;
 
             for (int i = 0; i < maxItemNum; i++)
             {
                 items[i].gameObject.SetActive(true);
-                items[i].transform.localPosition = new Vector3(0f, (float)(-uiMyWC.itemSize * i));
+                items[i].transform.localPosition = new Vector3(0f, -uiMyWC.itemSize * i);
                 items[i].SetData(showList[i]);
             }
             uiSV.ResetPosition();
         }
         else
         {
-            uiMyWC.minIndex = 1 - (int)showList.Count;
+            uiMyWC.minIndex = 1 - showList.Count;
             for (int i = 0; i < maxItemNum; i++)
             {
-                items[i].transform.localPosition = new Vector3(0f, (float)(-uiMyWC.itemSize * i));
+                items[i].transform.localPosition = new Vector3(0f, -uiMyWC.itemSize * i);
                 if (i >= showList.Count)
                 {
                     items[i].Hide();

@@ -90,7 +90,7 @@ public class UISagecraft : MonoBehaviour
                     prosperityEffect = null;
                 }
 
-                prosperityEffect = ((GameObject)Instantiate(effObj)).GetComponent<ParticleSystem>();
+                prosperityEffect = Instantiate(effObj).GetComponent<ParticleSystem>();
                 if (prosperityEffect != null)
                 {
                     prosperityEffect.transform.parent = this.transform;

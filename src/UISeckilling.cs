@@ -225,7 +225,7 @@ public class UISeckilling : UIWindow {
             GameObject go;
             Item_SeckGoods gos;
             if (i >= goodsList.Count) {
-                go = GameObject.Instantiate(itemSeckGoods) as GameObject;
+                go = GameObject.Instantiate(itemSeckGoods);
                 go.transform.parent = trans;
                 go.transform.localScale = Vector3.one;
                 go.transform.localPosition = Vector3.zero;
@@ -298,7 +298,7 @@ public class UISeckilling : UIWindow {
                 UnitySingleton<UIManager>.Instance.SetCurrency(0, goods.nPriceType);
             }
 
-            maxCanBuy = (int)goods.nPlayerRemainCount;
+            maxCanBuy = goods.nPlayerRemainCount;
             // Quantity starts at 1, or 0 when the player has none left, so the cost shows 0.
             curBuyNum = goods.nPlayerRemainCount == 0 ? 0 : 1;
             buyNum.value = curBuyNum.ToString();
@@ -333,7 +333,7 @@ public class UISeckilling : UIWindow {
                 // Only a purchase reply for the selected goods resets the quantity; server stock
                 // updates leave the player's input alone.
                 if (CurrWantBuyInfo != null && bPlayerReturn && CurrWantBuyInfo.nSysID == goods.nSysID) {
-                    maxCanBuy = (int)goods.nPlayerRemainCount;
+                    maxCanBuy = goods.nPlayerRemainCount;
                     curBuyNum = goods.nPlayerRemainCount == 0 ? 0 : 1;
                     buyNum.value = curBuyNum.ToString();
                     curBuyCost = goods.nNowPrice;
@@ -409,7 +409,7 @@ public class UISeckilling : UIWindow {
         // Coupon and Drawing purchases go through their own confirm tips, which call SendBuyMsg;
         // other currencies are checked against the stored balance here.
         if (CurrWantBuyInfo.nPriceType == (int)EMoneyList.ScoreCoupons) {
-            UnitySingleton<UIManager>.Instance.TryGoodsTip_Coupon((int)curBuyCost, 160105, KeyType.SeckliiMall, SendBuyMsg);
+            UnitySingleton<UIManager>.Instance.TryGoodsTip_Coupon(curBuyCost, 160105, KeyType.SeckliiMall, SendBuyMsg);
 
         } else if (CurrWantBuyInfo.nPriceType == (int)EMoneyList.Drawing) {
             UnitySingleton<UIManager>.Instance.TryGoodsTip_Gem(curBuyCost, SendBuyMsg);

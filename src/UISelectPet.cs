@@ -243,7 +243,7 @@ public class UISelectPet : UIWindow
             }
             else
             {
-                UnitySingleton<PoolManager>.Instance.BackPool(curModleAName, (GameObject)objModelA);
+                UnitySingleton<PoolManager>.Instance.BackPool(curModleAName, objModelA);
             }
             objModelA = null;
         }
@@ -256,7 +256,7 @@ public class UISelectPet : UIWindow
             }
             else
             {
-                UnitySingleton<PoolManager>.Instance.BackPool(curModleBName, (GameObject)objModelB);
+                UnitySingleton<PoolManager>.Instance.BackPool(curModleBName, objModelB);
             }
             objModelB = null;
         }

@@ -521,7 +521,7 @@ public class UIServerList : MonoBehaviour
             int createNum = num - ItemServerList.Count;
             for (int i = 0; i < createNum; i++)
             {
-                Item_MinServer item1 = Instantiate(itemBase) as Item_MinServer;
+                Item_MinServer item1 = Instantiate(itemBase);
                 ItemServerList.Add(item1);
                 item1.transform.parent = panelServer.transform;
                 item1.transform.localScale = Vector3.one;

@@ -106,7 +106,7 @@ public class UIShenShou : UIWindow
     {
         // The tab highlight moves 76 units per tab index, starting at y 251. Example: index 2
         // gives y 99.
-        check.transform.localPosition = new Vector3(-580f, (float)(251 - num * 76));
+        check.transform.localPosition = new Vector3(-580f, 251 - num * 76);
         check.gameObject.SetActive(true);
     }
 

@@ -26,7 +26,7 @@ public class UIShenge : MonoBehaviour
         {
             return;
         }
-        SpiritlistInfo config = UnitySingleton<DataManager>.Instance.GetSpiritInfo((int)MyServerMsg.nLevel);
+        SpiritlistInfo config = UnitySingleton<DataManager>.Instance.GetSpiritInfo(MyServerMsg.nLevel);
         if (config == null || config.LevelUpPoint == 0)
         {
             return;
@@ -110,7 +110,7 @@ public class UIShenge : MonoBehaviour
 
     private void SetUIData()
     {
-        SpiritlistInfo info = UnitySingleton<DataManager>.Instance.GetSpiritInfo((int)MyServerMsg.nLevel);
+        SpiritlistInfo info = UnitySingleton<DataManager>.Instance.GetSpiritInfo(MyServerMsg.nLevel);
         if (info == null)
         {
             StringEmpty();
@@ -160,7 +160,7 @@ public class UIShenge : MonoBehaviour
 
     public void TryToSendUpMsg()
     {
-        SpiritlistInfo info = UnitySingleton<DataManager>.Instance.GetSpiritInfo((int)MyServerMsg.nLevel);
+        SpiritlistInfo info = UnitySingleton<DataManager>.Instance.GetSpiritInfo(MyServerMsg.nLevel);
         if (info.LevelUpPoint == 0)
         {
             UnitySingleton<UIManager>.Instance.ShowTip(TIPS_TYPE._System, UnitySingleton<DataManager>.Instance.GetString(100102));

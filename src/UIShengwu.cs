@@ -393,7 +393,7 @@ public class UIShengwu : UIWindow
                     // is BLUE.
                     if (sSpropList[i].Type == curHLInfos[i].type && sSpropList[i].Value > 0)
                     {
-                        value = (int)((float)sSpropList[i].Value / (float)curHLInfos[i].MaxVa * 100);
+                        value = (int)(sSpropList[i].Value / (float)curHLInfos[i].MaxVa * 100);
                         // Percentage-type values are stored in tenths of a percent and divided by
                         // 10 with integer division. For example, 125 is shown as "12%".
                         if (IsFloatByType(sSpropList[i].Type))
@@ -745,7 +745,7 @@ public class UIShengwu : UIWindow
             }
             else
             {
-                item = (GameObject.Instantiate(obj) as GameObject).GetComponent<T>();
+                item = GameObject.Instantiate(obj).GetComponent<T>();
                 items.Add(item);
 
                 item.transform.parent = pa;
@@ -782,7 +782,7 @@ public class UIShengwu : UIWindow
             }
             else
             {
-                item = (GameObject.Instantiate(obj) as GameObject).GetComponent<T>();
+                item = GameObject.Instantiate(obj).GetComponent<T>();
                 items.Add(item);
 
                 item.transform.parent = pa;

@@ -31,10 +31,10 @@ public class UIShock : MonoBehaviour
 	public void ShowShock(int nFrequency, int nSecond)
 	{
 		this.roundnum = 0.2f;
-		this.shocktime = 1f * (float)nSecond / 1000f;
+		this.shocktime = 1f * nSecond / 1000f;
 		if (nFrequency != 0)
 		{
-			this.roundnum -= 1f * (float)nFrequency / 100f;
+			this.roundnum -= 1f * nFrequency / 100f;
 			if (this.roundnum <= 0f)
 			{
 				this.roundnum = 0.05f;

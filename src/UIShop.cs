@@ -174,7 +174,7 @@ public class UIShop : UIWindow
             {
                 // The first tag reuses the scene template; later ones are copies parented under
                 // the same table.
-                t = GameObject.Instantiate(tagItem) as ItemShopTag;
+                t = GameObject.Instantiate(tagItem);
             }
 
             // Name format ToggleBuy_index_shopID; _OnClick splits on '_' and takes the third part
@@ -378,7 +378,7 @@ public class UIShop : UIWindow
                 buyMsg.nShopID = ShopData.nShopID;
                 // The quantity sent is the chosen count; the confirmation text shows count times
                 // buyNum units.
-                buyMsg.ucIdx = (byte)CurSelectGoods.lIdx;
+                buyMsg.ucIdx = CurSelectGoods.lIdx;
                 buyMsg.dwIdx = CurSelectGoods.dwGoodsIndex;
                 buyMsg.unAmount = (uint)curBuyNum;
                 buyMsg.andUse = 0;

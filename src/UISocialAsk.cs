@@ -36,7 +36,7 @@ public class UISocialAsk:UIWindow
         // however long the request list is.
         for (int i = 0; i < 7;i++)
         {
-            items.Add(((Transform)uiWrap.transform.FindChild("ItemRole" + i)).GetComponent<UISocialAskItem>());
+            items.Add(uiWrap.transform.FindChild("ItemRole" + i).GetComponent<UISocialAskItem>());
             items[i].Hide(); 
         }
 

@@ -77,7 +77,7 @@ public class UISwHL : MonoBehaviour
                 {
                     allScore += GetOneHLScore(sSwPropList[x].Type, sSwPropList[x].Value);
                     // Percent of maximum, truncated, so 45 of 150 gives 30.
-                    nValue = (int)(((float)sSwPropList[x].Value / (float)temp[x].MaxVa) * 100);
+                    nValue = (int)((sSwPropList[x].Value / (float)temp[x].MaxVa) * 100);
                     if (IsFloatByType(sSwPropList[x].Type))
                     {
                         // Percent-type stats are stored in tenths, so 125 shows as 12%.

@@ -46,15 +46,15 @@ public class UISw_Item_Type : UISw_Item_Base
 						// Only the first two material entries are checked; an empty list checks none.
 						if(info.swInfoList[i].swhlList.Count >= 2)//读表，查看升级所需的材料，如果是两种材料，判断两种材料是否已满足条件
 						{
-							if((long)PlayerManager.Instance.MainPlayer.GetSameGoodsNum (info.swInfoList[i].swhlList[0].goodid) >=  info.swInfoList[i].swhlList[0].needNum  &&
-							   (long)PlayerManager.Instance.MainPlayer.GetSameGoodsNum (info.swInfoList[i].swhlList[1].goodid) >=  info.swInfoList[i].swhlList[1].needNum)
+							if(PlayerManager.Instance.MainPlayer.GetSameGoodsNum(info.swInfoList[i].swhlList[0].goodid) >=  info.swInfoList[i].swhlList[0].needNum  &&
+							   PlayerManager.Instance.MainPlayer.GetSameGoodsNum(info.swInfoList[i].swhlList[1].goodid) >=  info.swInfoList[i].swhlList[1].needNum)
 							{
 								isShowRed = true;
 							}
 						}
 						else if(info.swInfoList[i].swhlList.Count > 0)//只有一种材料需求，判断条件
 						{
-							if((long)PlayerManager.Instance.MainPlayer.GetSameGoodsNum (info.swInfoList[i].swhlList[0].goodid) >=  info.swInfoList[i].swhlList[0].needNum)
+							if(PlayerManager.Instance.MainPlayer.GetSameGoodsNum(info.swInfoList[i].swhlList[0].goodid) >=  info.swInfoList[i].swhlList[0].needNum)
 							{
 								isShowRed = true;
 							}
@@ -72,8 +72,8 @@ public class UISw_Item_Type : UISw_Item_Base
 								
 								if(swLvInfo.swqhList.Count >= 2)//货币数量需求的判断
 								{
-									if ((long)GameCurrency.GetCurrency (GetEMoneyListType (swLvInfo.swqhList [0].hbType)) >= swLvInfo.swqhList [0].nNum &&
-									    (long)GameCurrency.GetCurrency (GetEMoneyListType (swLvInfo.swqhList [1].hbType)) >= swLvInfo.swqhList [1].nNum) {
+									if (GameCurrency.GetCurrency(GetEMoneyListType(swLvInfo.swqhList[0].hbType)) >= swLvInfo.swqhList [0].nNum &&
+									    GameCurrency.GetCurrency(GetEMoneyListType(swLvInfo.swqhList[1].hbType)) >= swLvInfo.swqhList [1].nNum) {
 										isShowRed = true;
 									}
 								}
@@ -83,7 +83,7 @@ public class UISw_Item_Type : UISw_Item_Base
 									{
 										// Every pass tests entry 0, so the loop only repeats the
 										// same check.
-										if ((long)GameCurrency.GetCurrency (GetEMoneyListType (swLvInfo.swqhList [0].hbType)) >= swLvInfo.swqhList [0].nNum) {
+										if (GameCurrency.GetCurrency(GetEMoneyListType(swLvInfo.swqhList[0].hbType)) >= swLvInfo.swqhList [0].nNum) {
 											isShowRed = true;
 										}
 									}
@@ -112,7 +112,7 @@ public class UISw_Item_Type : UISw_Item_Base
 						}
 						if(info.swInfoList[i].jhType == 2)//材料解锁
 						{
-							if( (long)PlayerManager.Instance.MainPlayer.GetSameGoodsNum (info.swInfoList[i].goodid) >= info.swInfoList[i].needNum)
+							if(PlayerManager.Instance.MainPlayer.GetSameGoodsNum(info.swInfoList[i].goodid) >= info.swInfoList[i].needNum)
 							{
 								isShowRed = true;
 							}
@@ -126,7 +126,7 @@ public class UISw_Item_Type : UISw_Item_Base
 			transform.FindChild("Lab_Name").GetComponent<UILabel>().text =  DataManager.Instance.GetString( info.nameId );
 			gameObject.SetActive(true);
 			// Rows stack downward 100 units apart: index 2 gives y = -85 - 200 = -285.
-			transform.localPosition =  new Vector3((float)0, (float)(-85) - 100*(index) ,(float)(0));
+			transform.localPosition =  new Vector3(0, (float)(-85) - 100*(index) , 0);
 		}
 		else 
 		{

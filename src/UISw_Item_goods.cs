@@ -39,15 +39,15 @@ public class UISw_Item_goods : UISw_Item_Base
 					if(swLvInfo.swqhList.Count >= 2)//货币数量需求的判断
 					{
 						//如果是两种材料的话，判断两种材料的数量是否已经满足
-						if ((long)GameCurrency.GetCurrency (GetEMoneyListType (swLvInfo.swqhList [0].hbType)) >= swLvInfo.swqhList [0].nNum &&
-						    (long)GameCurrency.GetCurrency (GetEMoneyListType (swLvInfo.swqhList [1].hbType)) >= swLvInfo.swqhList [1].nNum) {
+						if (GameCurrency.GetCurrency(GetEMoneyListType(swLvInfo.swqhList[0].hbType)) >= swLvInfo.swqhList [0].nNum &&
+						    GameCurrency.GetCurrency(GetEMoneyListType(swLvInfo.swqhList[1].hbType)) >= swLvInfo.swqhList [1].nNum) {
 							isShowRed = true;
 						}
 					}
 					else if(swLvInfo.swqhList.Count > 0)
 					{
 						//一种材料，判断材料条件
-						if ((long)GameCurrency.GetCurrency (GetEMoneyListType (swLvInfo.swqhList [0].hbType)) >= swLvInfo.swqhList [0].nNum) {
+						if (GameCurrency.GetCurrency(GetEMoneyListType(swLvInfo.swqhList[0].hbType)) >= swLvInfo.swqhList [0].nNum) {
 							isShowRed = true;
 						}
 					}
@@ -62,8 +62,8 @@ public class UISw_Item_goods : UISw_Item_Base
 				// even at max level.
 				if(info.swhlList.Count >= 2)
 				{
-					if((long)PlayerManager.Instance.MainPlayer.GetSameGoodsNum (info.swhlList[0].goodid) >=  info.swhlList[0].needNum  &&
-					   (long)PlayerManager.Instance.MainPlayer.GetSameGoodsNum (info.swhlList[1].goodid) >=  info.swhlList[1].needNum)
+					if(PlayerManager.Instance.MainPlayer.GetSameGoodsNum(info.swhlList[0].goodid) >=  info.swhlList[0].needNum  &&
+					   PlayerManager.Instance.MainPlayer.GetSameGoodsNum(info.swhlList[1].goodid) >=  info.swhlList[1].needNum)
 					{
 						isShowRed = true;
 					}
@@ -72,7 +72,7 @@ public class UISw_Item_goods : UISw_Item_Base
 				{
 					for (int i = 0; i < info.swhlList.Count; i++) 
 					{
-						if((long)PlayerManager.Instance.MainPlayer.GetSameGoodsNum (info.swhlList[i].goodid) >=  info.swhlList[i].needNum )
+						if(PlayerManager.Instance.MainPlayer.GetSameGoodsNum(info.swhlList[i].goodid) >=  info.swhlList[i].needNum )
 						{
 							isShowRed = true;
 						}
@@ -93,7 +93,7 @@ public class UISw_Item_goods : UISw_Item_Base
 				}
 				if( info.jhType == 2 ) // 材料解锁
 				{
-					if( (long)PlayerManager.Instance.MainPlayer.GetSameGoodsNum (info.goodid) >=  info.needNum )
+					if(PlayerManager.Instance.MainPlayer.GetSameGoodsNum(info.goodid) >=  info.needNum )
 					{
 						isShowRed = true;
 					}
@@ -110,7 +110,7 @@ public class UISw_Item_goods : UISw_Item_Base
 			
 			gameObject.SetActive(true);
 			// The spacing is 80 units: index 2 gives y = -85 - 160 = -245.
-			transform.localPosition = new Vector3((float)0, (float)(-85) - 80 * (index) ,(float)(0));
+			transform.localPosition = new Vector3(0, (float)(-85) - 80 * (index) , 0);
 			
 		}
 		else 

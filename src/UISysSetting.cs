@@ -237,12 +237,12 @@ public class UISysSetting : UIWindow
         uint show = PlayerManager.Instance.MainPlayer.HotKey[7];
         // Flips hot key 7 from its current server value, not from the toggle; any value other than
         // 1 sends 1.
-        PlayerManager.SendSetKey((byte)7, show == 1 ? (uint)0 : 1);
+        PlayerManager.SendSetKey(7, show == 1 ? (uint)0 : 1);
     }
 
     public void ChangeMyPosShow()
     {
-        PlayerManager.SendSetKey((byte)20, tog_Area.value ? (uint)1 : 0);
+        PlayerManager.SendSetKey(20, tog_Area.value ? (uint)1 : 0);
     }
 
     public void ShowNoFunction()

@@ -110,7 +110,7 @@ public class Item_myTj : MonoBehaviour
     public void UpLevel()
     {
         MSGC2S_POKEDEX_LEVELUP msg = new MSGC2S_POKEDEX_LEVELUP();
-        msg.id = (uint)tjIndex;
+        msg.id = tjIndex;
         UnitySingleton<NetManager>.Instance.SendMsg(msg);
     }
 

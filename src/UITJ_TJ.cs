@@ -161,7 +161,7 @@ public class UITJ_TJ : MonoBehaviour
         int count = listPokedexList.Count - qualityGrid.transform.childCount;
         for (int i = 0; i < count; i++)
         {
-            GameObject itemBtn = GameObject.Instantiate(item_QualityBtn) as GameObject;
+            GameObject itemBtn = GameObject.Instantiate(item_QualityBtn);
             itemBtn.transform.parent = qualityGrid.transform;
             itemBtn.transform.localPosition = Vector3.zero;
             itemBtn.transform.localScale = Vector3.one;
@@ -269,7 +269,7 @@ public class UITJ_TJ : MonoBehaviour
         lab_Progress.text = shoujiNum + "/" + tuJianNum;
 
         // Guards against division by zero when a quality has no cards, e.g. 3/12 gives 0.25.
-        progressBar.value = tuJianNum > 0 ? (float)shoujiNum / (float)tuJianNum : 0;
+        progressBar.value = tuJianNum > 0 ? shoujiNum / (float)tuJianNum : 0;
     }
     void ShowStageAndSkill()
     {

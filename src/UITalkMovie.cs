@@ -62,19 +62,19 @@ public class UITalkMovie : UIWindow
 			return;
 		bInit = true;
 
-		box = (BoxCollider)transform.FindChild("bg").GetComponent<BoxCollider>();
+		box = transform.FindChild("bg").GetComponent<BoxCollider>();
 
 		npc = transform.FindChild("NPC").gameObject;
 		npc_R = transform.FindChild("NPC_R").gameObject;
-		labName = (UILabel)transform.FindChild("NPC/Label_Name").GetComponent<UILabel>();
-		labTip = (UILabel)transform.FindChild("NPC/Label_Tip").GetComponent<UILabel>();
-		texture = (UITexture)transform.FindChild("NPC/Texture").GetComponent<UITexture>();
-		tp = (TweenPosition)transform.FindChild("NPC/Texture").GetComponent<TweenPosition>();
+		labName = transform.FindChild("NPC/Label_Name").GetComponent<UILabel>();
+		labTip = transform.FindChild("NPC/Label_Tip").GetComponent<UILabel>();
+		texture = transform.FindChild("NPC/Texture").GetComponent<UITexture>();
+		tp = transform.FindChild("NPC/Texture").GetComponent<TweenPosition>();
 
-		labName_R = (UILabel)transform.FindChild("NPC_R/Label_Name").GetComponent<UILabel>();
-		labTip_R = (UILabel)transform.FindChild("NPC_R/Label_Tip").GetComponent<UILabel>();
-		texture_R = (UITexture)transform.FindChild("NPC_R/Texture").GetComponent<UITexture>();
-		tp_R = (TweenPosition)transform.FindChild("NPC_R/Texture").GetComponent<TweenPosition>();
+		labName_R = transform.FindChild("NPC_R/Label_Name").GetComponent<UILabel>();
+		labTip_R = transform.FindChild("NPC_R/Label_Tip").GetComponent<UILabel>();
+		texture_R = transform.FindChild("NPC_R/Texture").GetComponent<UITexture>();
+		tp_R = transform.FindChild("NPC_R/Texture").GetComponent<TweenPosition>();
 		finger = transform.FindChild("Finger").gameObject;
 		guideFinger = transform.FindChild("GuideFinger").gameObject;
 

@@ -395,7 +395,7 @@ public class UITeamAdmin : UIWindow
         UISprite tempIconLv = notTeam.transform.FindChild("IconLv").gameObject.GetComponent<UISprite>();
         Helper.ShowSupremeLvIcon((uint)mainPlayerInfo.byLevel, tempLabelLv, tempIconLv, new Vector3(-72, -25, 0), new Vector3(-37, -25, 0), "Lv.");
 
-        notTeam.transform.FindChild("PlayerIcon").gameObject.GetComponent<UISprite>().spriteName = Helper.GetHeadIcon(mainPlayerInfo.byOccupation, (int)mainPlayerInfo.OccStage);
+        notTeam.transform.FindChild("PlayerIcon").gameObject.GetComponent<UISprite>().spriteName = Helper.GetHeadIcon(mainPlayerInfo.byOccupation, mainPlayerInfo.OccStage);
         notTeam.SetActive(true);
     }
 
@@ -459,7 +459,7 @@ public class UITeamAdmin : UIWindow
             // by buyData.
             if (MyVip.VipRealLV > 0)
             {
-                useLimit += (int)UnitySingleton<PlayerManager>.Instance.MainPlayer.GetIntData(acInfo.buyData);
+                useLimit += UnitySingleton<PlayerManager>.Instance.MainPlayer.GetIntData(acInfo.buyData);
             }
 
             // The cooldown check is skipped when the room has no cooldown variable or when value
@@ -482,7 +482,7 @@ public class UITeamAdmin : UIWindow
             int cooldTime = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetIntData(acInfo.cooldownscriptvar);
             // The stored cooldown is an end time in seconds, compared with server seconds. While
             // it lies in the future, the player is offered to clear it for GemNum.
-            if (cooldTime > (long)Global.ServerTimeForSecond)
+            if (cooldTime > Global.ServerTimeForSecond)
             {
                 UnitySingleton<UIManager>.Instance.ShowMyMessageTip
                     (MessageTipType.MessageCanel,

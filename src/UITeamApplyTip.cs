@@ -40,7 +40,7 @@ public class UITeamApplyTip : UIWindow
         List<MSGS2C_QUESTIFAGREED2JOINTEAM> listTeamInfo = UnitySingleton<TeamManager>.Instance.teamInvite;
         for(int i = 0 ; i < listTeamInfo.Count ; i++)
         {
-            GameObject go = Instantiate(Item_TeamInfo) as GameObject;
+            GameObject go = Instantiate(Item_TeamInfo);
             go.transform.parent = Grid.transform;
             go.transform.localScale = Vector3.one;
             go.transform.localPosition= Vector3.zero;

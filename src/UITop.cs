@@ -392,7 +392,7 @@ public class UITop : UIWindow
         if (curHp < 1)
             curSliderValue = 0;
         else
-            curSliderValue = curHp % hpBarValue != 0 ? (float)(curHp % hpBarValue) / (float)hpBarValue : 1;
+            curSliderValue = curHp % hpBarValue != 0 ? curHp % hpBarValue / (float)hpBarValue : 1;
         // Switching to another target, or HP going up, skips the drain animation and draws the
         // bars directly.
         if (curShowMID != UnitySingleton<UIManager>.Instance.SelectObject.ID)

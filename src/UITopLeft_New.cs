@@ -186,7 +186,7 @@ public class UITopLeft_New : UIWindow
         if (PlayerManager.Instance.MainPlayer == null)
             return;
 
-        sprHead.spriteName = Helper.GetHeadIcon(PlayerManager.Instance.MainPlayer.byOccupation, (int)PlayerManager.Instance.MainPlayer.OccStage);
+        sprHead.spriteName = Helper.GetHeadIcon(PlayerManager.Instance.MainPlayer.byOccupation, PlayerManager.Instance.MainPlayer.OccStage);
         labLv.text = Helper.SupremeLvNum(PlayerManager.Instance.MainPlayer.byLevel).ToString();
         sprLvIcon.spriteName = PlayerManager.Instance.MainPlayer.OccStage < 4 ? "help_bg" : "4zhuan_bg";
         labOcc.text = Occupation.GetOccName(PlayerManager.Instance.MainPlayer.byOccupation, PlayerManager.Instance.MainPlayer.OccStage);
@@ -251,7 +251,7 @@ public class UITopLeft_New : UIWindow
 
     public void UpdateOccIcon()
     {
-        sprHead.spriteName = Helper.GetHeadIcon(PlayerManager.Instance.MainPlayer.byOccupation, (int)PlayerManager.Instance.MainPlayer.OccStage);
+        sprHead.spriteName = Helper.GetHeadIcon(PlayerManager.Instance.MainPlayer.byOccupation, PlayerManager.Instance.MainPlayer.OccStage);
     }
 
     public void UpdateHpBar()
@@ -295,7 +295,7 @@ public class UITopLeft_New : UIWindow
         }
         else
         {
-            sprHead.spriteName = Helper.GetHeadIcon(PlayerManager.Instance.MainPlayer.byOccupation, (int)PlayerManager.Instance.MainPlayer.OccStage);
+            sprHead.spriteName = Helper.GetHeadIcon(PlayerManager.Instance.MainPlayer.byOccupation, PlayerManager.Instance.MainPlayer.OccStage);
         }
     }
 
@@ -386,7 +386,7 @@ public class UITopLeft_New : UIWindow
         CheckPreGift();
         // The button shows only when the scene type is 0. Any other scene type hides it and stops
         // the end countdown, but a pending start countdown keeps its flag.
-        if (nowGiftMsg == null||(int)SceneManager.CurServerSceneType!=0)
+        if (nowGiftMsg == null|| SceneManager.CurServerSceneType != 0)
         {
             btnPreGift.SetActive(false);
             bUpdateEndTime = false;
@@ -442,7 +442,7 @@ public class UITopLeft_New : UIWindow
         }
         //#0021570:圣痕自动使用，某些等级下HP满时依然能打怪
 		//[加成血量]=[等级血量]*加成万分比+[等级血量]
-        float SHHP = SHLvInfo.SHp  * ((GetOnSHProByID(6454) + skillVaule)/10000f) + (float)SHLvInfo.SHp;
+        float SHHP = SHLvInfo.SHp  * ((GetOnSHProByID(6454) + skillVaule)/10000f) + SHLvInfo.SHp;
         // Fill ratio of current SHHP to the boosted maximum. Example: SHp 10000, bonus 500 plus
         // skill 300 gives 10000*0.08+10000 = 10800, so an SHHP of 5400 fills half the bar.
         sprSHValue.fillAmount = PlayerManager.Instance.MainPlayer.SHHP / SHHP;
@@ -452,9 +452,9 @@ public class UITopLeft_New : UIWindow
     {
         for (int i = 0; i < starInfos.SHProInfo.Count; i++)
         {
-            if (id == starInfos.SHProInfo[(int)i].type)
+            if (id == starInfos.SHProInfo[i].type)
             {
-                return starInfos.SHProInfo[(int)i].value;
+                return starInfos.SHProInfo[i].value;
             }
         }
         return 0;

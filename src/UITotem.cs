@@ -259,7 +259,7 @@ public class UITotem : UIWindow {
         // Moves the tab highlight 90 units per tab, using the enum value minus 1; e.g. value 3
         // gives y = -180. This relies on the enum order matching the tab order.
         tranCheck.transform.localPosition =
-            new Vector3(0, (int)(-90 * (int)(rTYpe - 1)), 0);
+            new Vector3(0, -90 * (int)(rTYpe - 1), 0);
         switch (CurShowUIType) 
         {
             case TotemUIType.TotemEQ:

@@ -78,7 +78,7 @@ public class UITradeBattle : UIWindow
         }
         if (familyid == UnitySingleton<TradeManager>.Instance.TradeWarOwnerFamilyID)
         {
-            UITradeBattle.HaveAllotTip = (UnitySingleton<TradeManager>.Instance.myTradeInfo != null && UnitySingleton<TradeManager>.Instance.myTradeInfo.familyid == UnitySingleton<TradeManager>.Instance.TradeWarOwnerFamilyID && !UnitySingleton<TradeManager>.Instance.TradeWarRewardIsAllot && UnitySingleton<TradeManager>.Instance.TradeWarOccupyCount > 1u && (int)UnitySingleton<TradeManager>.Instance.GetMianTradeJob() == 3);
+            UITradeBattle.HaveAllotTip = (UnitySingleton<TradeManager>.Instance.myTradeInfo != null && UnitySingleton<TradeManager>.Instance.myTradeInfo.familyid == UnitySingleton<TradeManager>.Instance.TradeWarOwnerFamilyID && !UnitySingleton<TradeManager>.Instance.TradeWarRewardIsAllot && UnitySingleton<TradeManager>.Instance.TradeWarOccupyCount > 1u && UnitySingleton<TradeManager>.Instance.GetMianTradeJob() == 3);
             if (UnitySingleton<PlayerManager>.Instance.MainPlayer.GetIntData("FVFDailyRwd") == 0)
             {
                 UITradeBattle.HaveDailyTip = true;
@@ -148,11 +148,11 @@ public class UITradeBattle : UIWindow
             }
             if (tradeBattleDailyReward[i].type == 1 && ownerFilled < 2)
             {
-                this.GoodOwners[ownerFilled++].SetData(UnitySingleton<GoodsManager>.Instance.GetGoods(tradeBattleDailyReward[i].goodIndex), (long)tradeBattleDailyReward[i].goodNum, false);
+                this.GoodOwners[ownerFilled++].SetData(UnitySingleton<GoodsManager>.Instance.GetGoods(tradeBattleDailyReward[i].goodIndex), tradeBattleDailyReward[i].goodNum, false);
             }
             if (tradeBattleDailyReward[i].type == 2 && dailyFilled < 3)
             {
-                this.itemDailyGoods[dailyFilled++].SetData(UnitySingleton<GoodsManager>.Instance.GetGoods(tradeBattleDailyReward[i].goodIndex), (long)tradeBattleDailyReward[i].goodNum, false);
+                this.itemDailyGoods[dailyFilled++].SetData(UnitySingleton<GoodsManager>.Instance.GetGoods(tradeBattleDailyReward[i].goodIndex), tradeBattleDailyReward[i].goodNum, false);
             }
         }
         for (int j = ownerFilled; j < 2; j++)
@@ -268,7 +268,7 @@ public class UITradeBattle : UIWindow
                 {
                     break;
                 }
-                this.itemEnds[filledCount].SetData(UnitySingleton<GoodsManager>.Instance.GetGoods(killOwenrRewardInfo[i].goodIndex), (long)killOwenrRewardInfo[i].goodNum, false);
+                this.itemEnds[filledCount].SetData(UnitySingleton<GoodsManager>.Instance.GetGoods(killOwenrRewardInfo[i].goodIndex), killOwenrRewardInfo[i].goodNum, false);
                 filledCount++;
             }
         }
@@ -314,11 +314,11 @@ public class UITradeBattle : UIWindow
             offset += 4u;
             uint recordLen = 0u;
             uint recordId = 0u;
-            while ((ulong)offset < (ulong)endOffset)
+            while (offset < (ulong)endOffset)
             {
                 // Stops if fewer than 8 bytes remain for a record header, so reads never run past
                 // the buffer.
-                if ((ulong)offset + 8uL > (ulong)buffer.Length)
+                if (offset + 8uL > (ulong)buffer.Length)
                 {
                     break;
                 }
@@ -332,7 +332,7 @@ public class UITradeBattle : UIWindow
                     break;
                 }
                 // Stops if the stated length runs past the buffer.
-                if ((ulong)recordLen > (ulong)buffer.Length - (ulong)offset)
+                if (recordLen > (ulong)buffer.Length - offset)
                 {
                     break;
                 }

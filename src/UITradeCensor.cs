@@ -124,7 +124,7 @@ public class UITradeCensor : MonoBehaviour
                 items[refer].SetData(showList[refer]);
                 // Rows stack downward by itemSize: row 3 sits at -3 * itemSize.
                 int currzero = -myWrap.itemSize * refer;
-                items[refer].transform.localPosition = new Vector3(0f, (float)currzero, 0f);
+                items[refer].transform.localPosition = new Vector3(0f, currzero, 0f);
             }
             panelView.ResetPosition();
         }
@@ -135,7 +135,7 @@ public class UITradeCensor : MonoBehaviour
             for (int refer = 0; refer < MaxItemNum; refer++)
             {
                 int currzero = -myWrap.itemSize * refer;
-                items[refer].transform.localPosition = new Vector3(0f, (float)currzero, 0f);
+                items[refer].transform.localPosition = new Vector3(0f, currzero, 0f);
                 if (refer >= showList.Count)
                 {
                     items[refer].Hide();

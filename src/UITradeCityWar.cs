@@ -120,7 +120,7 @@ public class UITradeCityWar : UIWindow
             labState.text = UnitySingleton<DataManager>.Instance.GetString(102121);
             // The sum is done in long so that a war already over yields a negative value rather
             // than a wrapped uint. It is then clamped to 0 below.
-            activeStateTime = (int)((long)UnitySingleton<TradeManager>.Instance.TradeWarTime2 + UnitySingleton<DataManager>.Instance.GetTradeWarLastTime() - (long)nowTime);
+            activeStateTime = (int)(UnitySingleton<TradeManager>.Instance.TradeWarTime2 + UnitySingleton<DataManager>.Instance.GetTradeWarLastTime() - nowTime);
         }
 
         if(activeStateTime < 0)
@@ -271,7 +271,7 @@ public class UITradeCityWar : UIWindow
 
                 ECBINARYDATAWITHCLIENT type = (ECBINARYDATAWITHCLIENT)rid;
                 byte[] data = new byte[rsize];
-                Array.Copy(sendbuf, (long)offset, data, 0L, (long)rsize);
+                Array.Copy(sendbuf, offset, data, 0L, rsize);
 
                 switch (type)
                 {

@@ -98,7 +98,7 @@ public class UITradeOccupiedTip : UIWindow
                 // Server time is in milliseconds and createTime in seconds, e.g. 3,600,000 ms with
                 // createTime 3,000 gives 600 s, which is 10 minutes.
                 showTime = (uint)(Global.ServerTime / 1000) - curOne.createTime;
-                uint minutes = (uint)(showTime / 60);
+                uint minutes = showTime / 60;
                 // The format is applied twice: the name is filled in now and "{0}" is kept so the
                 // minutes can be added later.
                 strCrateOccBase = string.Format(DataManager.Instance.GetString(101334), curOne.familyname,"{0}");
@@ -153,7 +153,7 @@ public class UITradeOccupiedTip : UIWindow
             // The label is rewritten only on whole minutes, e.g. at 660 s it shows 11.
             if (showTime % 60 == 0)
             {
-                uint minutes = (uint)(showTime / 60);
+                uint minutes = showTime / 60;
                 labCurOccTime.text = string.Format(strCrateOccBase, minutes);
             }
         }

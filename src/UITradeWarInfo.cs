@@ -38,9 +38,9 @@ public class UITradeWarInfo : UIWindow
         // Seconds left are the TradeWarTime2 base plus the configured activity length, minus the
         // server time converted from milliseconds to seconds. For example, 1000 + 1800 - 2500
         // leaves 300 seconds.
-        activeEndTime = (int)((long)UnitySingleton<TradeManager>.Instance.TradeWarTime2 +
+        activeEndTime = (int)(UnitySingleton<TradeManager>.Instance.TradeWarTime2 +
                                 UnitySingleton<DataManager>.Instance.miscConfig.TradeWarInfo.ActiveLastTime - 
-                                (long)(uint)(Global.ServerTime/1000));
+                                (uint)(Global.ServerTime / 1000));
 
         bTimeGo = true;
 

@@ -218,7 +218,7 @@ public class UIUpgrade : MonoBehaviour
             itemCost.SetData(UnitySingleton<GoodsManager>.Instance.GetGoods(GameCurrency.GetCurrencyGoodsIndex(EquipUpInfo.nPriceType)), 1);
             // This runs only when nCurProfic < nMaxProfic. For example, 30/120 gives a bar value
             // of 0.25.
-            proExp.value = (float)EquipUpInfo.nCurProfic / (float)EquipUpInfo.nMaxProfic;
+            proExp.value = EquipUpInfo.nCurProfic / (float)EquipUpInfo.nMaxProfic;
             labCost.text = Helper.GetNumShowString((ulong)EquipUpInfo.nPrice);
             if (!GameCurrency.GetCurrencyEnough((EMoneyList)EquipUpInfo.nPriceType, EquipUpInfo.nPrice))
             {

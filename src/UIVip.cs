@@ -246,7 +246,7 @@ public class UIVip : UIWindow
 		btnPageDown.SetActive(true);
 		objRecharge.SetActive(true);
 		objUpgrade.SetActive(true);
-		sliRroportion.value = (float)mainPlayerVip / (float)targetVipInfo.Value;
+		sliRroportion.value = mainPlayerVip / (float)targetVipInfo.Value;
 		labReduced.text = mainPlayerVip + "/" + targetVipInfo.Value;
 		labRecharge.text = (targetVipInfo.Value - mainPlayerVip).ToString();
 		labUpgrade.text = string.Format(UnitySingleton<DataManager>.Instance.GetString(190015), (vipLevel + 1).ToString());
@@ -291,7 +291,7 @@ public class UIVip : UIWindow
 					// its format string.
 					itemVips[i].Show(string.Format(UnitySingleton<DataManager>.Instance.GetString(infoByCurrLv.vipDes[i].DesID), infoByCurrLv.vipDes[i].DesStr.Split('\uff0c')));
 					// Rows sit 41.6 units apart; row 3 is at y = -124.8.
-					itemVips[i].transform.localPosition = new Vector3(0f, -41.6f * (float)i, 0f);
+					itemVips[i].transform.localPosition = new Vector3(0f, -41.6f * i, 0f);
 				}
 				else
 				{
@@ -322,7 +322,7 @@ public class UIVip : UIWindow
 			gameObject.transform.parent = uiGrid.transform;
 			// This position uses the loop index, not the pool index; ShowVipDesc sets the final
 			// position right after.
-			gameObject.transform.localPosition = new Vector3(0f, -41.6f * (float)i, 0f);
+			gameObject.transform.localPosition = new Vector3(0f, -41.6f * i, 0f);
 			gameObject.transform.localScale = Vector3.one;
 			gameObject.SetActive(true);
 		}
@@ -370,6 +370,6 @@ public class UIVip : UIWindow
 		float num = Mathf.Abs(uiPanel.clipOffset.y);
 		VipInfo infoByCurrLv = UnitySingleton<DataManager>.Instance.GetInfoByCurrLv(currentPage);
 		arrowUp.SetActive(num >= 18.5f);
-		arrowDown.SetActive(num < 18.5f || num < (float)(infoByCurrLv.vipDes.Count * 41 - 400));
+		arrowDown.SetActive(num < 18.5f || num < infoByCurrLv.vipDes.Count * 41 - 400);
 	}
 }

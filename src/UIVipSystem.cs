@@ -391,7 +391,7 @@ public class UIVipSystem : MonoBehaviour
         int addNum = needNum - itemVips_Yes.Count;
         for (int i = 0; i < addNum; i++)
         {
-            GameObject go = GameObject.Instantiate(vipDesItem_Yes) as GameObject;
+            GameObject go = GameObject.Instantiate(vipDesItem_Yes);
             itemVips_Yes.Add(go.GetComponent<Item_Vip>());
             go.transform.name = "Item_VipDes_" + itemVips_Yes.Count;
             go.transform.parent = uiPanel_Yes.transform;
@@ -404,7 +404,7 @@ public class UIVipSystem : MonoBehaviour
         int addNum = needNum - itemVips_No.Count;
         for (int i = 0; i < addNum; i++)
         {
-            GameObject go = GameObject.Instantiate(vipDesItem_No) as GameObject;
+            GameObject go = GameObject.Instantiate(vipDesItem_No);
             itemVips_No.Add(go.GetComponent<Item_Vip>());
             go.transform.name = "Item_VipDes_" + itemVips_No.Count;
             go.transform.parent = grid_No.transform;

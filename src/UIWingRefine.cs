@@ -102,7 +102,7 @@ public class UIWingRefine : MonoBehaviour
         int raRate = MyEquipWing.GetAddValue(EGOODS_ADDON_PRO.EGAP_WING_RAISERATE);
         // Raise rate is in hundredths of a percent. Example: raRate 500 gives 0.05 × 7447 × 20 ≈
         // 7447 extra HP, which selects the cost tier.
-        int addHp = hpPro + (int)(((float)raRate / 10000.0f) * 7447 * 20);
+        int addHp = hpPro + (int)((raRate / 10000.0f) * 7447 * 20);
 
         WingRefineCast curWingCast = curWingInfo.GetWingCast(addHp);
         if (curWingCast == null)
@@ -152,7 +152,7 @@ public class UIWingRefine : MonoBehaviour
                if (hasNum < curWingCast.StuffCount)
                {
                    errorType = 2;
-                   needCostID = (int)curWingCast.StuffID;
+                   needCostID = curWingCast.StuffID;
                    // NGUI colour tags: "[ff0000]" colours the owned count red, and "[-]" ends the
                    // colour.
                    labCostNum.text = string.Format(UnitySingleton<DataManager>.Instance.GetString(101419), "[ff0000]" + hasNum + "[-]/" + curWingCast.StuffCount); 

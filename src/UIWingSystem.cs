@@ -125,7 +125,7 @@ public class UIWingSystem : UIWindow
 		this.CurShowType = wut;
 		// The checkmark moves down 90 units for each tab. For example, WMake(1) gives y=0 and
 		// WJL(4) gives y=-270. This relies on the enum order matching the toggle order.
-		this.tranCheck.localPosition = new Vector3(0f, (float)(-90 * ((int)wut - 1)), 0f);
+		this.tranCheck.localPosition = new Vector3(0f, -90 * ((int)wut - 1), 0f);
 		switch (wut)
 		{
 		case UIWingSystem.WingUIType.WMake:

@@ -146,7 +146,7 @@ public class UIWingSystemJL : MonoBehaviour
 					GoodsData goods = UnitySingleton<GoodsManager>.Instance.GetGoods((int)needGoodsListByType[j].gdID);
 					// For one attribute, owning enough of a single cost item is enough to set the
 					// dot.
-					if ((float)UnitySingleton<PlayerManager>.Instance.MainPlayer.GetSameGoodsNum(goods.GoodsName) >= needGoodsListByType[j].addValue)
+					if (UnitySingleton<PlayerManager>.Instance.MainPlayer.GetSameGoodsNum(goods.GoodsName) >= needGoodsListByType[j].addValue)
 					{
 						UIWingSystemJL.HaveRedTip = true;
 					}
@@ -157,7 +157,7 @@ public class UIWingSystemJL : MonoBehaviour
 			if (list[i].curLv == 0u)
 			{
 				GoodsData goods2 = UnitySingleton<GoodsManager>.Instance.GetGoods(wJLProList[i].jhIndex);
-				if ((long)UnitySingleton<PlayerManager>.Instance.MainPlayer.GetSameGoodsNum(goods2.GoodsName) >= (long)wJLProList[i].nNum)
+				if (UnitySingleton<PlayerManager>.Instance.MainPlayer.GetSameGoodsNum(goods2.GoodsName) >= wJLProList[i].nNum)
 				{
 					UIWingSystemJL.HaveRedTip = true;
 				}
@@ -378,7 +378,7 @@ public class UIWingSystemJL : MonoBehaviour
 			// Guards against dividing by zero when a level needs no experience.
 			if (this.curLvInfo.nExp != 0uL)
 			{
-				this.pbExp.value = 1f * (float)this.curSProinfo.curExp / (float)this.curLvInfo.nExp;
+				this.pbExp.value = 1f * this.curSProinfo.curExp / this.curLvInfo.nExp;
 			}
 			else
 			{
@@ -395,7 +395,7 @@ public class UIWingSystemJL : MonoBehaviour
 			}
 			this.jhGood.SetData(goods, 0L, false);
 			uint sameGoodsNum = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetSameGoodsNum(goods.GoodsName);
-			if ((long)sameGoodsNum >= (long)this.curProinfo.nNum)
+			if (sameGoodsNum >= this.curProinfo.nNum)
 			{
 				this.labJhGoodNum.text = string.Format(sameGoodsNum + "/" + this.curProinfo.nNum, new object[0]);
 			}
@@ -593,7 +593,7 @@ public class UIWingSystemJL : MonoBehaviour
 		}
 		// The count is looked up by item ID here, whereas CheckRedTip and SetCurProInfo look it up
 		// by item name.
-		if ((long)UnitySingleton<PlayerManager>.Instance.MainPlayer.GetSameGoodsNum(this.curProinfo.jhIndex) < (long)this.curProinfo.nNum)
+		if (UnitySingleton<PlayerManager>.Instance.MainPlayer.GetSameGoodsNum(this.curProinfo.jhIndex) < this.curProinfo.nNum)
 		{
 			UnitySingleton<UIManager>.Instance.ShowTip(TIPS_TYPE._System, UnitySingleton<DataManager>.Instance.GetString(900344));
 			return;
@@ -620,7 +620,7 @@ public class UIWingSystemJL : MonoBehaviour
 		}
 		// The level comes from the last redraw, so an auto run stops only after the server data
 		// has been refreshed.
-		if ((long)this.curSProinfo.curLv >= (long)this.curProinfo.maxLv)
+		if (this.curSProinfo.curLv >= this.curProinfo.maxLv)
 		{
 			UnitySingleton<UIManager>.Instance.ShowTip(TIPS_TYPE._System, UnitySingleton<DataManager>.Instance.GetString(900343));
 			this.IsClickedAotu = false;

@@ -378,7 +378,7 @@ public class UIWorldBoss : UIWindow
                     {
                         labXWInfo.text = string.Format(UnitySingleton<DataManager>.Instance.GetString(500058), xwCost.stuffCout);
                         uint stuffNum = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetSameGoodsNum(xwCost.stuffID);
-                        XUStuffID = (int)xwCost.stuffID;
+                        XUStuffID = xwCost.stuffID;
                         labXWCostInfo.text = string.Empty;
                         itemXW.SetData(UnitySingleton<GoodsManager>.Instance.GetGoods(xwCost.stuffID));
                         itemXW.SetNumShow(xwCost.stuffCout, (int)stuffNum);
@@ -455,7 +455,7 @@ public class UIWorldBoss : UIWindow
                     {
                         labXWInfo.text = string.Format(UnitySingleton<DataManager>.Instance.GetString(500227), grBOSSCost.stuffCout);
                         uint stuffNum = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetSameGoodsNum(grBOSSCost.stuffID);
-                        XUStuffID = (int)grBOSSCost.stuffID;
+                        XUStuffID = grBOSSCost.stuffID;
                         labXWCostInfo.text = string.Empty;
                         itemXW.SetData(UnitySingleton<GoodsManager>.Instance.GetGoods(grBOSSCost.stuffID));
                         itemXW.SetNumShow(grBOSSCost.stuffCout, (int)stuffNum);
@@ -489,7 +489,7 @@ public class UIWorldBoss : UIWindow
                     {
                         labXWInfo.text = string.Format(UnitySingleton<DataManager>.Instance.GetString(900292), slCost.stuffCout);
                         uint stuffNum = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetSameGoodsNum(slCost.stuffID);
-                        XUStuffID = (int)slCost.stuffID;
+                        XUStuffID = slCost.stuffID;
                         labXWCostInfo.text = string.Empty;
                         itemXW.SetData(UnitySingleton<GoodsManager>.Instance.GetGoods(slCost.stuffID));
                         itemXW.SetNumShow(slCost.stuffCout, (int)stuffNum);

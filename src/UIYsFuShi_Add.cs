@@ -109,9 +109,9 @@ public class UIYsFuShi_Add : MonoBehaviour
                 int liupoNum = ysInfo.GetUpInfoByLv(ThisGD.YsRuneLv).cost;
                 CurCurrencyNum = GameCurrency.GetCurrency(EMoneyList.ECOIN_ELE_RUNE);
                 // Compared as long so a large uint count is not cast into a negative int.
-                lab_Num.text = ((long)CurCurrencyNum) < liupoNum ? "[ff0000]" + CurCurrencyNum + "[-]/" + liupoNum :
+                lab_Num.text = CurCurrencyNum < liupoNum ? "[ff0000]" + CurCurrencyNum + "[-]/" + liupoNum :
                     "[96ff00]" + CurCurrencyNum + "[-]/" + liupoNum;
-                SJState = ((long)CurCurrencyNum) < liupoNum ? 1 : 0;
+                SJState = CurCurrencyNum < liupoNum ? 1 : 0;
                 objShengJi.SetActive(true);
             }
         }
@@ -136,7 +136,7 @@ public class UIYsFuShi_Add : MonoBehaviour
                         // The server request carries both the rune and the elemental skill that
                         // holds it.
                         uint skillid = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetYsSkillIDbyRuneID(ThisGD.YsRuneID);
-                        MSGC2S_ELESKILL_INTENSIFY msg = new MSGC2S_ELESKILL_INTENSIFY() { skillid = (uint)skillid, runeid = ThisGD.YsRuneID };
+                        MSGC2S_ELESKILL_INTENSIFY msg = new MSGC2S_ELESKILL_INTENSIFY() { skillid = skillid, runeid = ThisGD.YsRuneID };
                         UnitySingleton<NetManager>.Instance.SendMsg(msg);
                         break;
                     case 1:

@@ -198,7 +198,7 @@ public class UIYsSkill : MonoBehaviour
 			// back, so the "eTypeBtn" prefix must stay in step.
 			this.qualityGrid.transform.GetChild(j).name = "eTypeBtn" + ysSkillTypeInfo[j].elementType;
 			// Buttons are laid out by hand 159 units apart, e.g. the third button sits at x = 318.
-			this.qualityGrid.transform.GetChild(j).localPosition = new Vector3((float)(j * 159), 0f, 0f);
+			this.qualityGrid.transform.GetChild(j).localPosition = new Vector3(j * 159, 0f, 0f);
 			this.eTypeList.Add(ysSkillTypeInfo[j].elementType);
 			// Add throws if two config entries share an element type.
 			this.eTypePos.Add(ysSkillTypeInfo[j].elementType, this.qualityGrid.transform.GetChild(j));
@@ -268,14 +268,14 @@ public class UIYsSkill : MonoBehaviour
 			{
 				this.item_YsSkillGoodsList[i].gameObject.SetActive(true);
 				this.SetGoodsItemData(i, i);
-				this.item_YsSkillGoodsList[i].transform.localPosition = new Vector3(0f, (float)(-(float)this.myGoodWrap.itemSize * (float)i), 0f);
+				this.item_YsSkillGoodsList[i].transform.localPosition = new Vector3(0f, (float)(-(float)this.myGoodWrap.itemSize * i), 0f);
 			}
 		}
 		else
 		{
 			for (int j = 0; j < MaxItemGoodNum; j++)
 			{
-				this.item_YsSkillGoodsList[j].transform.localPosition = new Vector3(0f, (float)(-(float)this.myGoodWrap.itemSize * (float)j), 0f);
+				this.item_YsSkillGoodsList[j].transform.localPosition = new Vector3(0f, (float)(-(float)this.myGoodWrap.itemSize * j), 0f);
 				if (j >= this.MaxItemLine)
 				{
 					this.item_YsSkillGoodsList[j].Hide();
@@ -368,7 +368,7 @@ public class UIYsSkill : MonoBehaviour
 				// The second argument is true when the type has more than five skills.
 				this.item_YsSkill[i].Show(this.showSkillList[i], this.showSkillList.Count > 5);
 				// Rows are stacked 90 units apart, e.g. the fourth row sits at y = -270.
-				this.item_YsSkill[i].transform.localPosition = new Vector3(0f, (float)(0 - i * 90), 0f);
+				this.item_YsSkill[i].transform.localPosition = new Vector3(0f, 0 - i * 90, 0f);
 			}
 		}
 		else
@@ -376,7 +376,7 @@ public class UIYsSkill : MonoBehaviour
 			this.uiSkillWrap.minIndex = 1 - this.showSkillList.Count;
 			for (int j = 0; j < MaxItemSkillNum; j++)
 			{
-				this.item_YsSkill[j].transform.localPosition = new Vector3(0f, (float)(0 - j * 90), 0f);
+				this.item_YsSkill[j].transform.localPosition = new Vector3(0f, 0 - j * 90, 0f);
 				if (j >= this.showSkillList.Count)
 				{
 					this.item_YsSkill[j].Hide();

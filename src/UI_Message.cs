@@ -318,7 +318,7 @@ public class UI_Message : UIWindow
                         Msg.cClientForce = 1;
                         // Uses the static cPkState, which must be set before this prompt is
                         // queued.
-                        Msg.cPKState = (byte)cPkState;
+                        Msg.cPKState = cPkState;
                         NetManager.Instance.GetGameNet().Send(MySerializer.Serialize(Msg));
                     }
                     break;

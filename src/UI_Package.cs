@@ -299,7 +299,7 @@ public class UI_Package : UIWindow
                 // Keeps only goods whose auction state is non-zero and whose type is neither zero,
                 // consumable nor quest, with a non-zero recommended price.
                 if (!(curGoodsList[i].GetAuctionState()!=0)||
-					(int)gd.Type == 0 ||
+					gd.Type == 0 ||
 					gd.Type == GOODS_TYPE.GT_CONSUMABLE ||  
 					gd.Type == GOODS_TYPE.GT_QUEST ||
 					gd.RecPrice == 0

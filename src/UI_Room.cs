@@ -95,7 +95,7 @@ public class UI_Room : UIWindow
             // renamed and reused, and surplus buttons are never hidden.
             if (showList.Count <= i)
             {
-                GameObject newIcon = GameObject.Instantiate(obj_btn) as GameObject;
+                GameObject newIcon = GameObject.Instantiate(obj_btn);
                 newIcon.transform.parent = gird.transform;
                 newIcon.transform.localPosition = Vector3.zero;
                 newIcon.transform.localScale = Vector3.one;

@@ -149,7 +149,7 @@ public class UIshenghen : UIWindow
                     Destroy(effect.gameObject);
                     effect = null;
                 }
-                effect = (Instantiate(goEffect) as GameObject).GetComponent<ParticleSystem>();
+                effect = Instantiate(goEffect).GetComponent<ParticleSystem>();
                 if (null != effect)
                 {
                     effect.transform.parent = this.transform;
@@ -216,7 +216,7 @@ public class UIshenghen : UIWindow
             {
                 items[i].gameObject.SetActive(true);
                 // Rows are stacked downward one itemSize apart.
-                items[i].transform.localPosition = new Vector3(0f, (float)(-uiWC.itemSize * i), 0f);
+                items[i].transform.localPosition = new Vector3(0f, -uiWC.itemSize * i, 0f);
 				
                 SetItemData(i, i);
             }
@@ -225,7 +225,7 @@ public class UIshenghen : UIWindow
         {
             for (int i = 0; i < MaxItemNum; i++)
             {
-                items[i].transform.localPosition = new Vector3(0f, (float)(-uiWC.itemSize * i), 0f);
+                items[i].transform.localPosition = new Vector3(0f, -uiWC.itemSize * i, 0f);
                 if (i >= MaxItemLine)
                 {
                     items[i].Hide();

@@ -38,7 +38,7 @@ public class UItotemMake : MonoBehaviour {
 		List<MolComTag> lstTag = UnitySingleton<DataManager>.Instance.GetTotemMakeTagList();
 		Transform tranO = uiTable.transform.FindChild("Btn_O_");
 		for(int i =0;i<lstTag.Count;i++){
-			Transform tran = (Transform)Transform.Instantiate(tranO);
+			Transform tran = Transform.Instantiate(tranO);
 			Item_TotemMakeTag comTag = tran.GetComponent<Item_TotemMakeTag>();
 			comTag.SetData(lstTag[i]);
 			tran.parent = uiTable.transform;
