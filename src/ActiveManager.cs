@@ -644,7 +644,7 @@ public class ActiveManager : UnitySingleton<ActiveManager>, IManager
             return string.Empty;
 
         int maxCount = GetActiveMaxCount(id);
-        int useCount = (int)UnitySingleton<PlayerManager>.Instance.MainPlayer.GetIntData(activeInfo.Script);
+        int useCount = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetIntData(activeInfo.Script);
 
         // maxCount -1 means unlimited and shows a fixed string instead of a fraction.
         if (maxCount == -1)
@@ -688,7 +688,7 @@ public class ActiveManager : UnitySingleton<ActiveManager>, IManager
             return str;
 
         int maxCount = GetActiveMaxCount(id);
-        int useCount = (int)UnitySingleton<PlayerManager>.Instance.MainPlayer.GetIntData(activeInfo.Script);
+        int useCount = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetIntData(activeInfo.Script);
 
         if (maxCount == -1 || activeInfo.VipIndex == 0)
         {

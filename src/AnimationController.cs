@@ -293,14 +293,14 @@ public class AnimationController : MonoBehaviour
         bFirstPlayed = true;
         if (isRide)
         {
-            animatorRide.CrossFade(DataManager.GetActionHash(id), time, layer, (float)norTime);
+            animatorRide.CrossFade(DataManager.GetActionHash(id), time, layer, norTime);
         }
         else
         {
             // Records the requested ID so OnAnimationChange can tell when the animator has really
             // entered it.
             setRealyActionID = id;
-            animator.CrossFade(DataManager.GetActionHash(id), time, layer, (float)norTime);
+            animator.CrossFade(DataManager.GetActionHash(id), time, layer, norTime);
         }
     }
 

@@ -322,7 +322,7 @@ public class AppLocalization
     private static void OnLoadedUIAtlas(AssetBundleLoadAssetOperation requst)
     {
         // A load that yields no object adds nothing.
-        GameObject obj = requst.GetAsset<GameObject>() as GameObject;
+        GameObject obj = requst.GetAsset<GameObject>();
         if (obj != null)
         {
             var jk2 = obj.GetComponent<UIAtlas>();

@@ -1484,7 +1484,7 @@ public class BaseObject : MonoBehaviour
             RoleTitleInfo info = UnitySingleton<DataManager>.Instance.GetRoleTitleByID((int)((Player)this).ShowTitleID);
             if (info != null)
             {
-                szSpritName1 = (info.SpiritName != string.Empty) ? info.SpiritName : MyColor.GetColor(info.NameIndex, (EMyColor)(int)info.Quality);
+                szSpritName1 = (info.SpiritName != string.Empty) ? info.SpiritName : MyColor.GetColor(info.NameIndex, (EMyColor)info.Quality);
             }
 
             string szSpritName2 = string.Empty;
@@ -1743,7 +1743,7 @@ public class BaseObject : MonoBehaviour
             RoleTitleInfo info = UnitySingleton<DataManager>.Instance.GetRoleTitleByID((int)((Player)this).ShowTitleID);
             if (info != null)
             {
-                szSpritName1 = (info.SpiritName != string.Empty) ? info.SpiritName : MyColor.GetColor(info.NameIndex, (EMyColor)(int)info.Quality);
+                szSpritName1 = (info.SpiritName != string.Empty) ? info.SpiritName : MyColor.GetColor(info.NameIndex, (EMyColor)info.Quality);
             }
 
             string szSpritName2 = string.Empty;
@@ -1803,7 +1803,7 @@ public class BaseObject : MonoBehaviour
         RoleTitleInfo info = UnitySingleton<DataManager>.Instance.GetRoleTitleByID((int)UnitySingleton<PlayerManager>.Instance.MainPlayer.ShowTitleID);
         if (info != null)
         {
-            szSpritName1 = (info.SpiritName != string.Empty) ? info.SpiritName : MyColor.GetColor(info.NameIndex, (EMyColor)(int)info.Quality);
+            szSpritName1 = (info.SpiritName != string.Empty) ? info.SpiritName : MyColor.GetColor(info.NameIndex, (EMyColor)info.Quality);
         }
 
         string szSpritName2 = string.Empty;

@@ -3,6 +3,6 @@
 /// </summary>
 public enum BatchType
 {
-    use = (int)EGoodDisposeType.UseGood,
-    decompose = (int)EGoodDisposeType.TrowGood,
+    use = EGoodDisposeType.UseGood,
+    decompose = EGoodDisposeType.TrowGood,
 }

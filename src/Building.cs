@@ -343,7 +343,7 @@ public partial class Building : Role
 	{
 		// The model tier is picked from HP as a whole percent, truncated. Hp 250 of maxHp 1000
 		// gives 25; Hp 999 of 1000 gives 99, not 100.
-		float hpPercent = (float)this.Hp * 100f / (float)this.maxHp;
+		float hpPercent = this.Hp * 100f / this.maxHp;
 		switch (this.CurrentState)
 		{
 		case EBuildingState.EBS_RIDESTATE:
@@ -1688,8 +1688,8 @@ public partial class Building : Role
 		{
 			// For a timed update, speed is distance over duration. For example, 3 units in 500 ms
 			// gives 3 / 0.5 = 6 units per second, and the blend lasts 0.5 s.
-			this.fspeed = Vector3.Distance(pos, base.transform.localPosition) / (1f * ((float)time / 1000f));
-			this.uppostime = (float)time / 1000f;
+			this.fspeed = Vector3.Distance(pos, base.transform.localPosition) / (1f * (time / 1000f));
+			this.uppostime = time / 1000f;
 		}
 		else
 		{

@@ -948,7 +948,7 @@ public class Item_CloudBuy : MonoBehaviour
         // large values do not overflow int.
         System.DateTime timeClient = Helper.GetServerUTCTime(cbli.rewardtime * 1000L);
         labTime.text = timeClient.ToString("yyyy-MM-dd HH:mm:ss");
-        itemBigReward.SetData(UnitySingleton<GoodsManager>.Instance.GetGoods((int)cbli.speindex), (long)cbli.specount, false);
+        itemBigReward.SetData(UnitySingleton<GoodsManager>.Instance.GetGoods((int)cbli.speindex), cbli.specount, false);
     }
     public void Hide()
     {

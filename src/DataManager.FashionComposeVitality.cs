@@ -138,7 +138,7 @@ public partial class DataManager : UnitySingleton<DataManager>, IManager
             }
             int needcount = 0;
             int cur_star = UnitySingleton<PlayerManager>.Instance.MainPlayer.fashionData.GetMyFashionStar(_list[i]);
-            int goodscount = (int)UnitySingleton<PlayerManager>.Instance.MainPlayer.GetSameGoodsNum((int)fashion.GoodsIndex);
+            int goodscount = (int)UnitySingleton<PlayerManager>.Instance.MainPlayer.GetSameGoodsNum(fashion.GoodsIndex);
             int curExtra = UnitySingleton<PlayerManager>.Instance.MainPlayer.fashionData.ExtraLv;
             FashionStar star = fashion.GetStar(cur_star + 1);
             if (star == null)
@@ -746,7 +746,7 @@ public partial class DataManager : UnitySingleton<DataManager>, IManager
             // The remaining seconds are the expiry time minus the current server time. The loop
             // keeps the copy that lasts longest; first forces the first copy to be taken even when
             // every remaining time is negative.
-            long now_time = definedTime - (long)Global.ServerTimeForSecond;//需要的时间-当前时间
+            long now_time = definedTime - Global.ServerTimeForSecond;//需要的时间-当前时间
             if (Time < now_time || first)
             {
                 Time = now_time;
@@ -776,7 +776,7 @@ public partial class DataManager : UnitySingleton<DataManager>, IManager
         foreach (var value in _list)//重新定义了一个循环变量 value
         {
             int definedTime = value.GetAddValue(EGOODS_ADDON_PRO.EGAP_ACTUAL_TIMEOUT);
-            long now_time = definedTime - (long)Global.ServerTimeForSecond;
+            long now_time = definedTime - Global.ServerTimeForSecond;
             // A remaining time of zero or less is counted as not yet activated.
             if (now_time <= 0)
             {

@@ -1047,7 +1047,7 @@ public partial class DataManager : UnitySingleton<DataManager>, IManager
             // The fallback reads EGAP_ECAT_SKILL_EFFECT_CHANGE under type 729. The skill line is
             // still dropped further down if that value is also 0.
             skillType = 729;
-            skillvalue = goods.GetAddValue((EGOODS_ADDON_PRO)EGOODS_ADDON_PRO.EGAP_ECAT_SKILL_EFFECT_CHANGE);
+            skillvalue = goods.GetAddValue(EGOODS_ADDON_PRO.EGAP_ECAT_SKILL_EFFECT_CHANGE);
             str = GetEnchantSkillString(skillId, skillType, skillvalue.ToString());
         }
 
@@ -1076,7 +1076,7 @@ public partial class DataManager : UnitySingleton<DataManager>, IManager
         // recreated here, so a second load adds to the existing entries.
         for(int i = 0; i < forgingConfig.outList.Count;i++)
         {
-            int occ = (int)forgingConfig.outList[i].Occ;
+            int occ = forgingConfig.outList[i].Occ;
 
             if (!forgingEquipList.ContainsKey(occ))
             {

@@ -827,7 +827,7 @@ public partial class DataManager : UnitySingleton<DataManager>, IManager
     }
     public int GetFlashCurrencytype()
     {
-        return (int)AwakeConfig.UpCostType;
+        return AwakeConfig.UpCostType;
     }
     public int GetFirstOccLv()
     {
@@ -835,7 +835,7 @@ public partial class DataManager : UnitySingleton<DataManager>, IManager
     }
     public int GetFlashCurrencyNum()
     {
-        return (int)AwakeConfig.UpCostVal;
+        return AwakeConfig.UpCostVal;
     }
     public int GetFirstSkillUpDesID()
     {

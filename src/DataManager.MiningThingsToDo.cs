@@ -622,7 +622,7 @@ public partial class DataManager : UnitySingleton<DataManager>,IManager
         {
             // Bounds are inclusive on both ends. The first matching range wins, so overlapping
             // ranges resolve by list order.
-            if ((long)miscConfig.TradeWarInfo.tokenInfo[i].Mincount <= tokenNum && tokenNum <= (long)miscConfig.TradeWarInfo.tokenInfo[i].Maxcount)
+            if (miscConfig.TradeWarInfo.tokenInfo[i].Mincount <= tokenNum && tokenNum <= miscConfig.TradeWarInfo.tokenInfo[i].Maxcount)
             {
                 return string.Format(GetString(miscConfig.TradeWarInfo.tokenInfo[i].DescID),miscConfig.TradeWarInfo.tokenInfo[i].DescStr);
             }

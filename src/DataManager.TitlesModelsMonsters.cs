@@ -1228,7 +1228,7 @@ public partial class DataManager : UnitySingleton<DataManager>, IManager
     {
         if (this.MonsterList.ContainsKey(_name))
         {
-            return (MONSTER_KIND)(int)(this.MonsterList[_name].baseProperty.Kind);
+            return (MONSTER_KIND)this.MonsterList[_name].baseProperty.Kind;
         }
         else
         {

@@ -3,5 +3,5 @@
 /// </summary>
 public enum EPlayerAttribute
 {
-    ECOIN_POKEDEX = (int)EMoneyList.ECOIN_POKEDEX,
+    ECOIN_POKEDEX = EMoneyList.ECOIN_POKEDEX,
 }

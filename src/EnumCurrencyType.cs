@@ -3,6 +3,6 @@
 /// </summary>
 public enum EnumCurrencyType
 {
-    Gold = (int)EMoneyList.EML_GOLD,
-    Gem = (int)EMoneyList.EML_GEM,
+    Gold = EMoneyList.EML_GOLD,
+    Gem = EMoneyList.EML_GEM,
 }

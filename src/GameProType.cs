@@ -4,7 +4,7 @@
 /// </summary>
 public enum GameProType
 {
-	PET_EXTRA_ATK = (int)EGOODS_ADDON_PRO.EGAP_PET_ATK,
-	S_Genie_Extra_Atk = (int)EGOODS_ADDON_PRO.EGAP_PET_MIN_ATK,
-	Max_Genie_Extra_Atk = (int)EGOODS_ADDON_PRO.EGAP_PET_MAX_ATK
+	PET_EXTRA_ATK = EGOODS_ADDON_PRO.EGAP_PET_ATK,
+	S_Genie_Extra_Atk = EGOODS_ADDON_PRO.EGAP_PET_MIN_ATK,
+	Max_Genie_Extra_Atk = EGOODS_ADDON_PRO.EGAP_PET_MAX_ATK
 }

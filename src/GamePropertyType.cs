@@ -3,5 +3,5 @@
 /// </summary>
 public enum GamePropertyType
 {
-    ATK = (int)EGOODS_ADDON_PRO.EGAP_BASE_ATK,
+    ATK = EGOODS_ADDON_PRO.EGAP_BASE_ATK,
 }

@@ -143,7 +143,7 @@ public int PackegPos
     // Does nothing when the addon is absent; this never adds new addon types.
     if (Addons.ContainsKey(type))
     {
-      if ((int)_value >= 0)
+      if (_value >= 0)
       {
         Addons[type].Value = _value;
       }
@@ -185,7 +185,7 @@ public int PackegPos
 			OrgName = goodsdata.GoodsName;
 			GoodIndex = goodsdata.GoodIndex;
 			DisName = goodsdata.GetName();
-			InlayStoneType = (int)goodsdata.StoneType;
+			InlayStoneType = goodsdata.StoneType;
 		}
 		else
 		{
@@ -210,7 +210,7 @@ public int PackegPos
     {
       GoodIndex = goodsdata.GoodIndex;
       DisName = goodsdata.GetName();
-      InlayStoneType = (int)goodsdata.StoneType;
+      InlayStoneType = goodsdata.StoneType;
     }
     else
     {
@@ -318,11 +318,11 @@ public int PackegPos
 	      }
 	      // For types 2514 and 2515 the stored value is replaced by the item data's pet value
 	      // before power is counted, so Addons keeps that value and not the one from the server.
-	      if((int)_p.Type == 2514)
+	      if(_p.Type == 2514)
 	      {
 		      _p.Value = goodsdata.GetAddValue(EGOODS_ADDON_PRO.EGAP_PET_EXP);
 	      }
-	      if ((int)_p.Type == 2515)
+	      if (_p.Type == 2515)
 	      {
 		      _p.Value = goodsdata.GetAddValue(EGOODS_ADDON_PRO.EGAP_PET_ESSE);
 	      }

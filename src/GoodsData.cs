@@ -527,7 +527,7 @@ public class GoodsData
         }
         // The per-property float powers are summed first and rounded up once. Example: 1.2 + 2.3
         // gives 4, not 5.
-        return (int)Mathf.CeilToInt(fFightPoint);
+        return Mathf.CeilToInt(fFightPoint);
     }
     /// <summary>
     /// 返回指定装备的属性名

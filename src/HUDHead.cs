@@ -87,7 +87,7 @@ public class HUDHead : MonoBehaviour
             // The bar is positioned under the caller's parent first, then moved under this head
             // keeping that placement, and shifted left by half its background width so it centres
             // on that point; a 120-wide background moves it 60 left.
-            sliHpBar.transform.localPosition -= new Vector3((float)(sliHpBar.backgroundWidget.width / 2), 0f, 0f);
+            sliHpBar.transform.localPosition -= new Vector3(sliHpBar.backgroundWidget.width / 2, 0f, 0f);
         }
     }
 

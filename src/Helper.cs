@@ -1373,7 +1373,7 @@ public class Helper : MySingleton<Helper>
 	/// <returns></returns>
 	public Vector3 GetStature(byte stature)
     {
-        float hs = Mathf.SmoothStep(0.9f, 1.1f, (float)stature / 200.0f);
+        float hs = Mathf.SmoothStep(0.9f, 1.1f, stature / 200.0f);
         return new Vector3(hs, hs, hs);
     }
     #endregion
@@ -1637,7 +1637,7 @@ public class Helper : MySingleton<Helper>
                 if (LOG.LogError) Debug.LogError("GetByte error.");
                 break;
         }
-        return (byte)((Byte)(m & (x >> 8 - start - length)));
+        return (Byte)(m & (x >> 8 - start - length));
     }
     /// <summary>
     /// 设置对象内的值
@@ -1703,7 +1703,7 @@ public class Helper : MySingleton<Helper>
             if (type == 0)
                 return string.Format(UnitySingleton<DataManager>.Instance.GetString(500001), (num / 1000));
             else if (type == 1)
-                return string.Format(UnitySingleton<DataManager>.Instance.GetString(510622), (float) (num )/ 1000.0f);
+                return string.Format(UnitySingleton<DataManager>.Instance.GetString(510622), num / 1000.0f);
             else if (type == 2)
                 return string.Format(UnitySingleton<DataManager>.Instance.GetString(500003), (num / 1000));
         }
@@ -1715,7 +1715,7 @@ public class Helper : MySingleton<Helper>
             if (type == 0)
                 return string.Format(UnitySingleton<DataManager>.Instance.GetString(500002), (num / 1000000));
             else if (type == 1)
-                return string.Format(UnitySingleton<DataManager>.Instance.GetString(510623), (float) (num )/ 1000000.0f);
+                return string.Format(UnitySingleton<DataManager>.Instance.GetString(510623), num / 1000000.0f);
             else if (type == 2)
                 return string.Format(UnitySingleton<DataManager>.Instance.GetString(500004), (num / 1000000));
         }
@@ -1727,7 +1727,7 @@ public class Helper : MySingleton<Helper>
             if (type == 0)
                 return string.Format(UnitySingleton<DataManager>.Instance.GetString(1000031), (num / 1000000000));
             else if (type == 1)
-                return string.Format(UnitySingleton<DataManager>.Instance.GetString(1000033), (float) (num )/ 1000000000.0f);
+                return string.Format(UnitySingleton<DataManager>.Instance.GetString(1000033), num / 1000000000.0f);
             else if (type == 2)
                 return string.Format(UnitySingleton<DataManager>.Instance.GetString(1000032), (num / 1000000000));
         }
@@ -2674,12 +2674,12 @@ public class Helper : MySingleton<Helper>
 			UTF32 = UInt32.MaxValue;
 			return 0;
 		}
-		UInt16 first = (UInt16)Unicode[index];
+		UInt16 first = Unicode[index];
 		if (first >= 0xD800 && first <= 0xDFFF)
 		{
 			if (first < 0xDC00 && (index + 2) <= Unicode.Length)
 			{
-				UInt16 second = (UInt16)Unicode[index + 1];
+				UInt16 second = Unicode[index + 1];
 				if (second >= 0xDC00 && second <= 0xDFFF)
 				{
 					UTF32 = (uint)((second & 0x3ff) + ((first & 0x3ff) + 64 << 10));
@@ -3290,7 +3290,7 @@ public class Helper : MySingleton<Helper>
         
         tranPro.FindChild("Label_Occ").GetComponent<UILabel>().text = Occupation.GetOccName(p.byOccupation, p.OccStage);
 
-        tranPro.FindChild("sprIcon").GetComponent<UISprite>().spriteName = GetHeadIcon(p.byOccupation, (int)p.OccStage);
+        tranPro.FindChild("sprIcon").GetComponent<UISprite>().spriteName = GetHeadIcon(p.byOccupation, p.OccStage);
         if (showProp2)
         {
             SetProp_2(tranPro, p);

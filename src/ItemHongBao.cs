@@ -22,7 +22,7 @@ public class ItemHongBao: MonoBehaviour
         
         if (info !=null)
         {
-            head.spriteName = Helper.GetHeadIcon(info.occ, (int)info.occstage);
+            head.spriteName = Helper.GetHeadIcon(info.occ, info.occstage);
             id = info.Index;
             labName.text = info.szName;
             // Prefers localized text when a language id is set, falling back to the sender's free

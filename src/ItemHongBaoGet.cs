@@ -23,7 +23,7 @@ public class ItemHongBaoGet: MonoBehaviour
         {
             return;
         }
-        head.spriteName = Helper.GetHeadIcon(info.occ, (int)info.occstage);
+        head.spriteName = Helper.GetHeadIcon(info.occ, info.occstage);
         win.enabled = info.IsBest;
 	    labName.text = info.name;
 	    labCount.text = info.value.ToString();

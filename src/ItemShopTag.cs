@@ -30,7 +30,7 @@ public class ItemShopTag : MonoBehaviour
                 }
                 else
                 {
-                    itemgo = GameObject.Instantiate(simpelgo) as GameObject;
+                    itemgo = GameObject.Instantiate(simpelgo);
                 }
                 myTran[i] = itemgo.transform;
                 itemgo.transform.parent = TraSGrid;

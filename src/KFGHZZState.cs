@@ -4,5 +4,5 @@
 /// </summary>
 public enum KFGHZZState
 {
-    Attacking = (int)ETradeLeagueTimeState.ETLTState_BeginFight,
+    Attacking = ETradeLeagueTimeState.ETLTState_BeginFight,
 }

@@ -65,7 +65,7 @@ public class MYVoiceSDK : VoiceBaseSDK
     {
         base.RecordStopRequest();
         // Integer Random.Range excludes 50, so the reported length is 3000–49000 in steps of 1000.
-        OnRecordStop((int)(1000 * UnityEngine.Random.Range(3, 50)), string.Empty);
+        OnRecordStop(1000 * UnityEngine.Random.Range(3, 50), string.Empty);
     }
 
     /// <summary>

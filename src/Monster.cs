@@ -448,7 +448,7 @@ public class Monster : Role
             // With a server time in milliseconds, e.g. 12 units over 2000 ms gives speed 6 and 2
             // seconds of smoothing.
             fspeed = Vector3.Distance(pos, transform.localPosition) / (1 * time / 1000.0f);
-            uppostime = (float)time / 1000.0f;
+            uppostime = time / 1000.0f;
         }
         else
         {
@@ -532,7 +532,7 @@ public class Monster : Role
         if (haveHpBar)
         {
             // maxHp of zero would give an infinite or NaN fill value.
-            UpdateHpBar(((float)Hp / (float)maxHp));
+            UpdateHpBar((Hp / (float)maxHp));
         }
     }
 
@@ -594,7 +594,7 @@ public class Monster : Role
                 BindHandL = BindHandL_EFFECT.FindChild("Weapon_L");
                 BindHandR = BindHandR_EFFECT.FindChild("Weapon_R");
             }
-            objWeapon = Instantiate(res) as GameObject;
+            objWeapon = Instantiate(res);
             if (objWeapon != null)
             {
                 Helper.SetTransform(objWeapon.transform, GetWeaponBind(RoleState.STATE_FIGHT, GetMonsterEquip(2)),

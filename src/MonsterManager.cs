@@ -182,7 +182,7 @@ public class MonsterManager : UnitySingleton<MonsterManager>, IManager
     public Monster GetMonster(string oldname, int type)
     {
         if (oldID != 0 && GetMonster(oldID) != null && type == 3 &&
-            GetMonster(oldID).OrgName.Equals(oldname) && GetMonster(oldID).m_MonsterType == (long)type)
+            GetMonster(oldID).OrgName.Equals(oldname) && GetMonster(oldID).m_MonsterType == type)
         {
             return GetMonster(oldID);
         }
@@ -190,7 +190,7 @@ public class MonsterManager : UnitySingleton<MonsterManager>, IManager
         while (IE.MoveNext())
         {
             Monster monst = (Monster)IE.Value;
-            if (monst.OrgName.Equals(oldname) && monst.m_MonsterType == (long)type)
+            if (monst.OrgName.Equals(oldname) && monst.m_MonsterType == type)
             {
                 oldID = monst.ID;
                 return monst;
@@ -325,7 +325,7 @@ public class MonsterManager : UnitySingleton<MonsterManager>, IManager
                 continue;
             }
             // Unity's overloaded null check also catches destroyed monsters left in the cache.
-            if ((Monster)(GetSelectMonster[i]) == null)
+            if (GetSelectMonster[i] == null)
             {
                 continue;
             }

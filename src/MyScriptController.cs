@@ -524,7 +524,7 @@ public class MyScriptController : MonoBehaviour
 	/// modelID 0 means the model comes from the monster data looked up by name; the scale always
 	/// comes from there.
 	/// </summary>
-	Monster CreateMonster(uint id, int modelID, string name, float px, float pz, float rot = 0f, float scale = 1f, byte born = (byte)0)
+	Monster CreateMonster(uint id, int modelID, string name, float px, float pz, float rot = 0f, float scale = 1f, byte born = 0)
 	{
 		GameObject monster = UnitySingleton<PoolManager>.Instance.GetPool("empobj").GetObject();
 		monster.transform.parent = App.scriptEffect.transform;
@@ -534,7 +534,7 @@ public class MyScriptController : MonoBehaviour
 		mon.SetBornState(born);
 		mon.fScale = UnitySingleton<DataManager>.Instance.GetMonster(name).baseProperty.fScale;
 		mon.OrgName = name;
-		mon.GraphicsID = modelID == 0 ? (int)UnitySingleton<DataManager>.Instance.GetMonster(name).baseProperty.ModelID : modelID;
+		mon.GraphicsID = modelID == 0 ? UnitySingleton<DataManager>.Instance.GetMonster(name).baseProperty.ModelID : modelID;
 		mon.cHide = false;
 		mon.SetIsAlive(true);
 		mon.Init(id);

@@ -67,14 +67,14 @@ public partial class NetManager : UnitySingleton<NetManager>,IManager
             {
                 if (UnitySingleton<UIManager>.Instance.HasThisUI(UI_ID_NAME.UIWorldBOSS))
                 {
-                    UIWorldBoss.killLog = (MSGS2C_BOSS_DEATHLOG)bossDeathLogMsg;
+                    UIWorldBoss.killLog = bossDeathLogMsg;
                 }
             }
             else
             {
                 if (UnitySingleton<UIManager>.Instance.HasThisUI(UI_ID_NAME.UIKFBoss))
                 {
-                    UIKFBoss.killLog = (MSGS2C_BOSS_DEATHLOG)bossDeathLogMsg;
+                    UIKFBoss.killLog = bossDeathLogMsg;
                 }
             }
         }
@@ -191,10 +191,10 @@ public partial class NetManager : UnitySingleton<NetManager>,IManager
     void OnSetDefulteShenMo(CmdInfo cmd)
     {
         MSGS2C_GODRAGE_SETDEFAULT setDefaultMsg = MySerializer.Deserialize<MSGS2C_GODRAGE_SETDEFAULT>(cmd.body);
-        UnitySingleton<PlayerManager>.Instance.MainPlayer.SetDefaultShenMo((uint)setDefaultMsg.rageindex);
+        UnitySingleton<PlayerManager>.Instance.MainPlayer.SetDefaultShenMo(setDefaultMsg.rageindex);
         if (UnitySingleton<UIManager>.Instance.HasThisUI(UI_ID_NAME.UIDeityDemon))
         {
-            UIDeityDemon.defaultDeityID = (uint)setDefaultMsg.rageindex;
+            UIDeityDemon.defaultDeityID = setDefaultMsg.rageindex;
         }
     }
 
@@ -203,16 +203,16 @@ public partial class NetManager : UnitySingleton<NetManager>,IManager
         MSGS2C_GODRAGE_RANKUP upmsg = MySerializer.Deserialize<MSGS2C_GODRAGE_RANKUP>(cmd.body);
         // SetShenMoUp's return value decides which window flag is set. True sets UpID for a full
         // refresh, and false sets changeInfoID for an info-only refresh.
-        bool needRefresh = UnitySingleton<PlayerManager>.Instance.MainPlayer.SetShenMoUp((uint)upmsg.rageid, (int)upmsg.starlv, (int)upmsg.bpoint);
+        bool needRefresh = UnitySingleton<PlayerManager>.Instance.MainPlayer.SetShenMoUp(upmsg.rageid, upmsg.starlv, upmsg.bpoint);
         if (UnitySingleton<UIManager>.Instance.HasThisUI(UI_ID_NAME.UIDeityDemon))
         {
             if (needRefresh)
             {
-                UIDeityDemon.UpID = (uint)upmsg.rageid;
+                UIDeityDemon.UpID = upmsg.rageid;
             }
             else
             {
-                UIDeityDemon.changeInfoID = (uint)upmsg.rageid;
+                UIDeityDemon.changeInfoID = upmsg.rageid;
             }
         }
     }
@@ -220,11 +220,11 @@ public partial class NetManager : UnitySingleton<NetManager>,IManager
     void OnShenMoActive(CmdInfo cmd)
     {
         MSGS2C_GODRAGE_ACTIVATION activeMsg = MySerializer.Deserialize<MSGS2C_GODRAGE_ACTIVATION>(cmd.body);
-        UnitySingleton<PlayerManager>.Instance.MainPlayer.SetShenMoactive((uint)activeMsg.rageindex);
+        UnitySingleton<PlayerManager>.Instance.MainPlayer.SetShenMoactive(activeMsg.rageindex);
         UnitySingleton<UIManager>.Instance.ShowTip(TIPS_TYPE._System, UnitySingleton<DataManager>.Instance.GetString(100285));
         if (UnitySingleton<UIManager>.Instance.HasThisUI(UI_ID_NAME.UIDeityDemon))
         {
-            UIDeityDemon.ActiveDeityID = (uint)activeMsg.rageindex;
+            UIDeityDemon.ActiveDeityID = activeMsg.rageindex;
         }
     }
 
@@ -235,7 +235,7 @@ public partial class NetManager : UnitySingleton<NetManager>,IManager
         // main player exists. The red-tip checks below still run in that case.
         if (UnitySingleton<PlayerManager>.Instance.MainPlayer != null)
         {
-            UnitySingleton<PlayerManager>.Instance.MainPlayer.SetShenMoFragment((uint)changeFragmentMsg.fragmentid, (uint)changeFragmentMsg.count);
+            UnitySingleton<PlayerManager>.Instance.MainPlayer.SetShenMoFragment(changeFragmentMsg.fragmentid, changeFragmentMsg.count);
         }
         UIDeityDemon.CheckHaveDeityDemonCanActive();
         UnitySingleton<UIManager>.Instance.ShowAllUIRedTip();

@@ -607,7 +607,7 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
         if (msgInfo != null)
         {
             GoodsData pinfo = UnitySingleton<GoodsManager>.Instance.GetGoods(msgInfo.nBaseIndex);
-            UIAddGoodsTip.AddFlyEffect(pinfo.IconName, (int)pinfo.Quality, pinfo.GetName(true));
+            UIAddGoodsTip.AddFlyEffect(pinfo.IconName, pinfo.Quality, pinfo.GetName(true));
           
         }
 
@@ -759,7 +759,7 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
             // A nonzero ucNotShow stores the item without the fly tip.
             if (msgInfo.ucNotShow == 0)
             {
-                UIAddGoodsTip.AddFlyEffect(pinfo.IconName, (int)pinfo.Quality, pinfo.GetName(true));
+                UIAddGoodsTip.AddFlyEffect(pinfo.IconName, pinfo.Quality, pinfo.GetName(true));
             }
                      
         }
@@ -981,7 +981,7 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
         if (msgInfo != null)
         {
             GoodsData pinfo = UnitySingleton<GoodsManager>.Instance.GetGoods(msgInfo.baseIndex);
-            UIAddGoodsTip.AddFlyEffect(pinfo.IconName, (int)pinfo.Quality, pinfo.GetName(true));
+            UIAddGoodsTip.AddFlyEffect(pinfo.IconName, pinfo.Quality, pinfo.GetName(true));
         }
 
         UITotemList.bRefreshRuneCount = true;

@@ -186,9 +186,9 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
 				// The visible player object, if any, gets the new title and a head-info redraw.
 				// The main player's own record is updated below whether or not it is currently in
 				// view.
-				if (UnitySingleton<PlayerManager>.Instance.GetPlayer ((uint)msg.nPlayerID) != null) {
-						UnitySingleton<PlayerManager>.Instance.GetPlayer ((uint)msg.nPlayerID).ShowTitleID = msg.nTitleID;
-						UnitySingleton<PlayerManager>.Instance.GetPlayer ((uint)msg.nPlayerID).UpDateHeadInfo ();
+				if (UnitySingleton<PlayerManager>.Instance.GetPlayer (msg.nPlayerID) != null) {
+						UnitySingleton<PlayerManager>.Instance.GetPlayer (msg.nPlayerID).ShowTitleID = msg.nTitleID;
+						UnitySingleton<PlayerManager>.Instance.GetPlayer (msg.nPlayerID).UpDateHeadInfo ();
 						if (msg.nPlayerID == UnitySingleton<PlayerManager>.Instance.MainPlayerID) {
 								UnitySingleton<PlayerManager>.Instance.MainPlayer.ShowTitleID = msg.nTitleID;
 						}
@@ -220,12 +220,12 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
 				// also counted as new, so a repeated activation does not reopen the new-title
 				// popup.
 				if (UnitySingleton<PlayerManager>.Instance.MainPlayer.activationTitleList.ContainsKey (msg.nTitleID))
-						UnitySingleton<PlayerManager>.Instance.MainPlayer.activationTitleList [(int)msg.nTitleID] = msg.nDueTime;
+						UnitySingleton<PlayerManager>.Instance.MainPlayer.activationTitleList [msg.nTitleID] = msg.nDueTime;
 		
 				if (!UnitySingleton<PlayerManager>.Instance.MainPlayer.activationTitleList.ContainsKey (msg.nTitleID)) {
-						UnitySingleton<PlayerManager>.Instance.MainPlayer.activationTitleList.Add ((int)msg.nTitleID, msg.nDueTime);
+						UnitySingleton<PlayerManager>.Instance.MainPlayer.activationTitleList.Add (msg.nTitleID, msg.nDueTime);
 						UnitySingleton<DataManager>.Instance.GetNewTitle.Add ((uint)msg.nTitleID);
-						UITitleSystem.NewTitleList.Add ((int)msg.nTitleID);
+						UITitleSystem.NewTitleList.Add (msg.nTitleID);
 						
 						// The popup is opened only if it is not already up, so several activations
 						// in a row share one window.
@@ -234,7 +234,7 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
 				}
 		
 				// Reported for every activation, new or refreshed.
-				SDKManager.EventHonorInfo ((int)msg.nTitleID, UnitySingleton<DataManager>.Instance.GetTitleNameWithID ((int)msg.nTitleID));
+				SDKManager.EventHonorInfo (msg.nTitleID, UnitySingleton<DataManager>.Instance.GetTitleNameWithID (msg.nTitleID));
 		
 				if (UnitySingleton<UIManager>.Instance.HasThisUI (UI_ID_NAME.UITitleSystem))
 						UITitleSystem.bRefresh = true;
@@ -244,8 +244,8 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
 		{
 				MSGS2C_TITLE_DELETE msg = MySerializer.Deserialize<MSGS2C_TITLE_DELETE> (cmd.body);
 		
-				if (UnitySingleton<PlayerManager>.Instance.MainPlayer.activationTitleList.ContainsKey ((int)msg.nTitleID))
-						UnitySingleton<PlayerManager>.Instance.MainPlayer.activationTitleList.Remove ((int)msg.nTitleID);
+				if (UnitySingleton<PlayerManager>.Instance.MainPlayer.activationTitleList.ContainsKey (msg.nTitleID))
+						UnitySingleton<PlayerManager>.Instance.MainPlayer.activationTitleList.Remove (msg.nTitleID);
 		  		
 				// Deleting the title currently shown resets the shown id to 0, the same value used
 				// for no title.

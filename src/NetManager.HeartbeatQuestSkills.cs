@@ -191,7 +191,7 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
                     if (!UIGuide.bShowGuide)
                     {
                         UnitySingleton<UIManager>.Instance.AddTalkMovie(q.m_nQuestCanAcceptTalk,
-                        q.GroupID, q.m_nQuestID, 4, (int)data.qNpcID, true);
+                        q.GroupID, q.m_nQuestID, 4, data.qNpcID, true);
                     }
                 }
                 else

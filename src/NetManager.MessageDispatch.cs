@@ -976,7 +976,7 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
         MSGS2C_NEWFVF_UPDATEOFFICAL msg = MySerializer.Deserialize<MSGS2C_NEWFVF_UPDATEOFFICAL>(cmd.body);
         // Stored by position, so a later update for the same position overwrites the earlier
         // official.
-        UnitySingleton<TradeManager>.Instance.TradeWaroffcials[(uint)msg.info.ucPos] = msg.info;
+        UnitySingleton<TradeManager>.Instance.TradeWaroffcials[msg.info.ucPos] = msg.info;
         if (UnitySingleton<UIManager>.Instance.HasThisUI(UI_ID_NAME.UITradeBattle))
         {
             UITradeCityWar.refreshOffical = true;

@@ -834,7 +834,7 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
         if (role != null)
         {
             // The duration arrives in milliseconds. For example, 1500 becomes 1.5 seconds.
-            role.PlayerMoveUp(msg.nBeginY, msg.nEndY, (float)msg.nLastTime / 1000.0f);
+            role.PlayerMoveUp(msg.nBeginY, msg.nEndY, msg.nLastTime / 1000.0f);
         }
     }
     /// <summary>

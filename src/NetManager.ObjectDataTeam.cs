@@ -170,7 +170,7 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
 				offset += 4u;
 				// Record type 1000 ends the list even if the header offset has not been reached
 				// yet.
-				if ((ulong)recordType == 1000uL)
+				if (recordType == 1000uL)
 				{
 					break;
 				}
@@ -212,7 +212,7 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
 		{
 			// A region ID of 0 means "any region". Otherwise monsters from a region other than the
 			// current one are dropped and never created.
-			if ((ulong)SceneManager.CurRegionID == (ulong)((long)iRegionID) || iRegionID == 0)
+			if (SceneManager.CurRegionID == (ulong)((long)iRegionID) || iRegionID == 0)
 			{
 				UnitySingleton<MonsterManager>.Instance.CreateMonster(objID, this.decode_data);
 				// CreateMonster is expected to register objID, because GetMonster's result is

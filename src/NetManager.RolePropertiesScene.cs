@@ -265,7 +265,7 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
                 }
                 if (msgpc.data != null)
                 {
-                    for (int i = 0; i < (int)(msgpc.data.Length); i++)
+                    for (int i = 0; i < msgpc.data.Length; i++)
                     {
                         UInt64 tmpCurNum = 0;
                         UInt64 tmpCurNum2 = 0;
@@ -288,7 +288,7 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
                                             if (msgpc.data[i]._value > tempvalue)
                                             {
                                                 float tmpfvalue = msgpc.data[i]._value - tempvalue;
-                                                decimal ndata = (decimal)Math.Round((decimal)tmpfvalue, 2);
+                                                decimal ndata = Math.Round((decimal)tmpfvalue, 2);
                                                 UnitySingleton<UIManager>.Instance.ShowProTip(string.Format(UnitySingleton<DataManager>.Instance.GetString(ac.baseInfo[j].lanID), ndata));
                                             }
                                         }
@@ -346,7 +346,7 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
                                 _target.SetPlayerFightProperty(msgpc.data[i].type, (UInt32)msgpc.data[i]._value);
                                 break;
                             case FightShapePropType.FSPT_SPEED:
-                                _target.Speed = (float)(UInt32)msgpc.data[i]._value;
+                                _target.Speed = (UInt32)msgpc.data[i]._value;
                                 _target.SetPlayerFightPropertyF(msgpc.data[i].type, msgpc.data[i]._value);
                                 break;
                             default:
@@ -490,7 +490,7 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
     public void OnMsgPlayerLvUp(CmdInfo cmd)
     {
         MSGS2C_PLAYERLEVELUP msg = MySerializer.Deserialize<MSGS2C_PLAYERLEVELUP>(cmd.body);
-        if (UnitySingleton<PlayerManager>.Instance.MainPlayerID == (uint)msg.nPlayerID)
+        if (UnitySingleton<PlayerManager>.Instance.MainPlayerID == msg.nPlayerID)
         {
             UnitySingleton<PlayerManager>.Instance.MainPlayer.PlayerLvUp(msg);
             UnitySingleton<UIManager>.Instance.ShowMainEffect(464, new Vector3(0f, 270f, 0f), 3f
@@ -767,12 +767,12 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
     public void OnAddShapeAround(CmdInfo cmd)
     {
         MSGS2C_ADDSHAPEINDEXARROUND msg = MySerializer.Deserialize<MSGS2C_ADDSHAPEINDEXARROUND>(cmd.body);
-        MySingleton<ObjectManager>.Instance.ClearRoleListByType((sbyte)msg.type);
+        MySingleton<ObjectManager>.Instance.ClearRoleListByType(msg.type);
         if (msg.data == null)
         {
             return;
         }
-        for (int i = 0; i < (UInt32)msg.num; i++)
+        for (int i = 0; i < msg.num; i++)
         {
             if (i >= msg.data.Length)
             {
@@ -782,7 +782,7 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
             {
                 continue;
             }
-            MySingleton<ObjectManager>.Instance.AddInRoleListByType((sbyte)msg.type, msg.data[i]);
+            MySingleton<ObjectManager>.Instance.AddInRoleListByType(msg.type, msg.data[i]);
             MySingleton<ObjectManager>.Instance.AddInQuestRoleList(msg.data[i]);
         }
     }

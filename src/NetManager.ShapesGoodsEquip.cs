@@ -328,13 +328,13 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
             StartCoroutine(ShowTip(cmd,msg,str));
             return;
         }
-        UnitySingleton<UIManager>.Instance.ShowTip((TIPS_TYPE)msg.notifyType, str, (int)msg.stringid,cmd);
+        UnitySingleton<UIManager>.Instance.ShowTip((TIPS_TYPE)msg.notifyType, str, msg.stringid, cmd);
     }
 
     IEnumerator ShowTip(CmdInfo cmd, MSGS2C_STRINGTABLEFORMATNOTIFY msg,string str)
     {
         yield return new WaitForSeconds(msg.delaysec);
-        UnitySingleton<UIManager>.Instance.ShowTip((TIPS_TYPE)msg.notifyType, str, (int)msg.stringid, cmd);
+        UnitySingleton<UIManager>.Instance.ShowTip((TIPS_TYPE)msg.notifyType, str, msg.stringid, cmd);
     }
 
 	public void OnProgressBar(CmdInfo cmd)

@@ -122,7 +122,7 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
         {
             // The server sends the duration in milliseconds and ServerPlayAction takes seconds.
             // For example, 1500 ms becomes 1.5f. needLoop is true only when it equals 1.
-            role.ServerPlayAction((int)cmd1.nActionID, cmd1.needLoop == 1 ? true : false, (float)cmd1.millisecond / 1000f);
+            role.ServerPlayAction((int)cmd1.nActionID, cmd1.needLoop == 1 ? true : false, cmd1.millisecond / 1000f);
         }
     }
 

@@ -200,7 +200,7 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
 
             case (int)WINDOWSEFFECT_TYPE.WINDOWSEFFECT_SLOW:
                 //放慢时间
-                App.SetTimeScale((float)Resq.nTime / 1000f, (float)Resq.nPara1 / 1000f, (float)Resq.nPara2 / 1000f);
+                App.SetTimeScale(Resq.nTime / 1000f, Resq.nPara1 / 1000f, Resq.nPara2 / 1000f);
                 break;
         }
     }

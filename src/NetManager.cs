@@ -722,7 +722,7 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
         gameNet.SetHasLogin(false);
         gameNet.SendNoCRC(MySerializer.Serialize(msg));
         // Throws if keyOffset plus 4 is past the end of msg.key.
-        uint key = System.BitConverter.ToUInt32(msg.key, (int)msg.keyOffset);
+        uint key = System.BitConverter.ToUInt32(msg.key, msg.keyOffset);
         gameNet.SetGatewayInitOK(key, msg.msgOffset);
         SDKManager.SendTTLoginLog();
     }
@@ -762,7 +762,7 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
             Debug.Log("gameNet ip :" + ip + ":" + sport);
         GameServerIp = ip;
         GameServerProt = sport;
-        gameNet.Connect(ip, (int)sport);
+        gameNet.Connect(ip, sport);
     }
 
 

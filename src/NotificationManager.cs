@@ -94,7 +94,7 @@ public class NotificationManager : UnitySingleton<NotificationManager>, IManager
     /// <param name="ta"></param>
     public void OnReadNotificationConfig(UnityEngine.Object ta)
     {
-        noConfig = (NotificationConfig)(ta as NotificationConfig);
+        noConfig = ta as NotificationConfig;
     }
 
     public List<NotificationInfo> GetNotificationList()

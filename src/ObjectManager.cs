@@ -139,7 +139,7 @@ public class ObjectManager : MySingleton<ObjectManager>
 		case (uint)ObjectType.NTYPE_PLAYER:
 		case (uint)ObjectType.NTYPE_AI_PLAYER:
 			{
-				UnitySingleton<PlayerManager>.Instance.DelPlayer((uint)id);
+				UnitySingleton<PlayerManager>.Instance.DelPlayer(id);
 			}
 			break;
 		case (uint)ObjectType.NTYPE_MONSTER:
@@ -369,7 +369,7 @@ public class ObjectManager : MySingleton<ObjectManager>
 			{
 				AroundRole data = new AroundRole();
 				data.type = (uint)PlayerList[i].Type;
-				data.id = (uint)PlayerList[i].ID;
+				data.id = PlayerList[i].ID;
 
 				m_DelRoleList.Add(data);
 			}
@@ -390,7 +390,7 @@ public class ObjectManager : MySingleton<ObjectManager>
 			{
 				AroundRole data = new AroundRole();
 				data.type = (uint)MonsterList[i].Type;
-				data.id = (uint)MonsterList[i].ID;
+				data.id = MonsterList[i].ID;
 
 				m_DelRoleList.Add(data);
 			}
@@ -413,7 +413,7 @@ public class ObjectManager : MySingleton<ObjectManager>
 			{
 				AroundRole data = new AroundRole();
 				data.type = (uint)GoodsList[i].GetGoods().Type;
-				data.id = (uint)GoodsList[i].GetGoods().ID;
+				data.id = GoodsList[i].GetGoods().ID;
 				
 				m_DelRoleList.Add(data);
 			}
@@ -434,7 +434,7 @@ public class ObjectManager : MySingleton<ObjectManager>
 			{
 				AroundRole data = new AroundRole();
 				data.type = (uint)summonList[i].Type;
-				data.id = (uint)summonList[i].ID;
+				data.id = summonList[i].ID;
 				
 				m_DelRoleList.Add(data);
 			}
@@ -456,7 +456,7 @@ public class ObjectManager : MySingleton<ObjectManager>
             {
                 AroundRole data = new AroundRole();
                 data.type = (uint)buldingList[i].Type;
-                data.id = (uint)buldingList[i].ID;
+                data.id = buldingList[i].ID;
 
                 m_DelRoleList.Add(data);
             }
@@ -567,7 +567,7 @@ public class ObjectManager : MySingleton<ObjectManager>
 
 					AroundRole data = new AroundRole();
 					data.type = (uint)PlayerList2[i].Type;
-					data.id = (uint)PlayerList2[i].ID;
+					data.id = PlayerList2[i].ID;
 
 					if(!bInOneThreeList(data))
 					{
@@ -590,7 +590,7 @@ public class ObjectManager : MySingleton<ObjectManager>
 					
 					AroundRole data = new AroundRole();
 					data.type = (uint)MonsterList[i].Type;
-					data.id = (uint)MonsterList[i].ID;
+					data.id = MonsterList[i].ID;
 					
 					if(!bInOneThreeList(data))
 					{
@@ -613,7 +613,7 @@ public class ObjectManager : MySingleton<ObjectManager>
 					
 					AroundRole data = new AroundRole();
 					data.type = (uint)summonList[i].Type;
-					data.id = (uint)summonList[i].ID;
+					data.id = summonList[i].ID;
 					
 					if(!bInOneThreeList(data))
 					{
@@ -636,7 +636,7 @@ public class ObjectManager : MySingleton<ObjectManager>
 
                     AroundRole data = new AroundRole();
                     data.type = (uint)buldingList[i].Type;
-                    data.id = (uint)buldingList[i].ID;
+                    data.id = buldingList[i].ID;
 
                     if (!bInOneThreeList(data))
                     {
@@ -661,7 +661,7 @@ public class ObjectManager : MySingleton<ObjectManager>
 		MSGC2S_QUESTSHAPEINFO quest = new MSGC2S_QUESTSHAPEINFO();
 		quest.num = _list.Count;
 		quest.data = new QuestData[quest.num];
-		quest.detail = (byte)0;
+		quest.detail = 0;
 		
 		for(int i = 0; i < _list.Count; i++)
 		{

@@ -207,7 +207,7 @@ public class OccstageupStageInfo
     /// </summary>
     public int myDesLab()
     {
-        switch ((byte)UnitySingleton<PlayerManager>.Instance.MainPlayer.byOccupation)
+        switch (UnitySingleton<PlayerManager>.Instance.MainPlayer.byOccupation)
         {
             case 1: return DesLabOcc1;
             case 2: return DesLabOcc2;
@@ -224,7 +224,7 @@ public class OccstageupStageInfo
     {
         for (int i = 0; i < StageSkillList.Count; i++)
         {
-            if (StageSkillList[i].Occ == (byte)UnitySingleton<PlayerManager>.Instance.MainPlayer.byOccupation)
+            if (StageSkillList[i].Occ == UnitySingleton<PlayerManager>.Instance.MainPlayer.byOccupation)
             {
                 return StageSkillList[i];
             }

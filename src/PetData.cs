@@ -86,7 +86,7 @@ public class PetData : IObjectData
         TalentPoint = bin.ReadUInt();
 
         // Counts are read as signed ints; zero or negative yields no entries.
-        int size = (int)bin.ReadInt();
+        int size = bin.ReadInt();
         for (int i = 0; i < size; i++)
         {
             PetTalentAddInfo petSkillInfo = new PetTalentAddInfo();

@@ -195,7 +195,7 @@ public class UIPetDecompostion : MonoBehaviour
             // partly filled smallest drug rounded up. For example, with drug values 1000, 100 and
             // 10 and 2345 total: 2 of the first, 3 of the second, and 45/10 rounds up to 5 of the
             // third.
-            int allExp = (int)pData.CurExp + UnitySingleton<DataManager>.Instance.GetPetLevelExp(pData.Index, (int)pData.level);
+            int allExp = (int)pData.CurExp + UnitySingleton<DataManager>.Instance.GetPetLevelExp(pData.Index, pData.level);
             int drugAmount = allExp / UnitySingleton<DataManager>.Instance.PetDrugExp[0];
             UpdateDecompostionGoods(34005, drugAmount);
             allExp = allExp % UnitySingleton<DataManager>.Instance.PetDrugExp[0];
@@ -206,7 +206,7 @@ public class UIPetDecompostion : MonoBehaviour
 
             // The last step rounds up, so the refunded experience can be slightly more than the
             // pet had.
-            drugAmount = Mathf.CeilToInt((float)allExp / (float)UnitySingleton<DataManager>.Instance.PetDrugExp[2]);
+            drugAmount = Mathf.CeilToInt(allExp / (float)UnitySingleton<DataManager>.Instance.PetDrugExp[2]);
             UpdateDecompostionGoods(34003, drugAmount);
         }
 

@@ -18,10 +18,10 @@ public partial class Player : Role
         GameObject res = requst.GetAsset<GameObject>();
         if (res!=null)
         {
-            objWeapon = GameObject.Instantiate(res) as GameObject;
+            objWeapon = GameObject.Instantiate(res);
             if (objWeapon !=null)
             {
-                Helper.SetTransform(objWeapon.transform, GetWeaponBind((int)byOccupation), "MyWeapon");
+                Helper.SetTransform(objWeapon.transform, GetWeaponBind(byOccupation), "MyWeapon");
                 MeshRenderer mr = objWeapon.GetComponentInChildren<MeshRenderer>(true);
                 if (mr !=null)
                 {
@@ -93,7 +93,7 @@ public partial class Player : Role
         GameObject res = requst.GetAsset<GameObject>();
         if (res != null && BindWing != null)
         {
-            objWings = UnityEngine.Object.Instantiate(res) as GameObject;
+            objWings = UnityEngine.Object.Instantiate(res);
             if (objWings != null)
             {
                 Helper.SetTransform(objWings.transform, BindWing, "mYwING");
@@ -937,7 +937,7 @@ public partial class Player : Role
         }
         if (ID == UnitySingleton<PlayerManager>.Instance.MainPlayerID)//更新玩家身上的装备
         {
-            UnitySingleton<UIManager>.Instance.EquipPeiShiEquipment((EQUIP_PeiShiPOS)pos);
+            UnitySingleton<UIManager>.Instance.EquipPeiShiEquipment(pos);
         }
     }
 
@@ -961,7 +961,7 @@ public partial class Player : Role
         }
         if (ID == UnitySingleton<PlayerManager>.Instance.MainPlayerID)
         {
-            UnitySingleton<UIManager>.Instance.EquipPeiShiEquipment((EQUIP_PeiShiPOS)pos);
+            UnitySingleton<UIManager>.Instance.EquipPeiShiEquipment(pos);
         }
     }
 

@@ -313,7 +313,7 @@ public partial class Player : Role
         {
             // Only hotkey slots 1 to 6 are drawn from; slot 0 is the default attack used when none
             // of them qualifies.
-            uint sid = HotKey[(int)i + 1];
+            uint sid = HotKey[i + 1];
             if (sid > 0 && _CheckSkillCanUse((int)sid))
             {
                 int now = UnitySingleton<DataManager>.Instance.GetSkillRandoms((int)sid);
@@ -752,7 +752,7 @@ public partial class Player : Role
         }
         // Server time and the skill stamp are in milliseconds, and the result is returned in
         // seconds. Example: cooldown 5000, 1200 elapsed gives 3.8.
-        float pass = (float)(Global.ServerTime - skill.SkillLastTime);
+        float pass = Global.ServerTime - skill.SkillLastTime;
         ulong cd_time = 0;
         // While the main player fights automatically, a separate auto cooldown replaces the normal
         // one when it is set above zero.
@@ -768,7 +768,7 @@ public partial class Player : Role
         {
             return 0.0f;
         }
-        return ((float)cd_time - pass) / 1000f;
+        return (cd_time - pass) / 1000f;
     }
 
     public void SetAutoFight(bool bauto, bool bTempStop = false)
@@ -1364,10 +1364,10 @@ public partial class Player : Role
         // Guards against building the model twice while loading or once done.
         if (IsModelState(ModelState.Creating) || IsModelState(ModelState.Normal))
             return;
-        if ((int)specialType != 0 || Global.MainCreateType == CreateType.CreatePlayer || UnitySingleton<PlayerManager>.Instance.NeedShow(ID))
+        if (specialType != 0 || Global.MainCreateType == CreateType.CreatePlayer || UnitySingleton<PlayerManager>.Instance.NeedShow(ID))
         {
             // The shown count rises only once per role, and special roles are not counted.
-            if (!ShowInManager && (int)specialType == 0)
+            if (!ShowInManager && specialType == 0)
             {
                 ShowInManager = true;
                 UnitySingleton<PlayerManager>.Instance.CurShowNum++;

@@ -252,7 +252,7 @@ public partial class Player : Role
         {
             // Example: Hp 300 of maxHp 1200 gives 25. The maxHp > 0 guard prevents a divide by
             // zero.
-            float fPercent = (float)Hp * 100 / (float)maxHp;//血量百分比
+            float fPercent = (float)Hp * 100 / maxHp;//血量百分比
 
             if (fPercent < LocalSetting.SysSetting.AutoHP)
             {
@@ -287,7 +287,7 @@ public partial class Player : Role
 
         if (MaxMP > 0)
         {
-            float fPercent = (float)wMp * 100 / (float)MaxMP;//蓝量百分比
+            float fPercent = (float)wMp * 100 / MaxMP;//蓝量百分比
 
             if (fPercent < LocalSetting.SysSetting.AutoMP)
             {
@@ -357,8 +357,8 @@ public partial class Player : Role
         uint yinbi = GameCurrency.GetCurrency(EMoneyList.EML_GOLD);
         // Buys as many as the gold allows. Example: 1050 gold at price 100 gives 10. The long cast
         // keeps uint gold from wrapping.
-        int buyCount = (int)((long)yinbi / (long)pQuickBuyGoods.price);
-        int yinbixiaohao = (int)((long)pQuickBuyGoods.price * (int)buyCount);
+        int buyCount = (int)(yinbi / pQuickBuyGoods.price);
+        int yinbixiaohao = (int)((long)pQuickBuyGoods.price * buyCount);
         pQuickBuyGoods.isHP = isHP;
         if (buyCount <= 0)
         {

@@ -453,7 +453,7 @@ public partial class Player : Role
         // match is updated.
         for (int i = 0; i < AllSSEquipList.Count; i++)
         {
-            if ((uint)AllSSEquipList[i].SSID != iMsg.nID) 
+            if (AllSSEquipList[i].SSID != iMsg.nID) 
                 continue;
 
             if (AllSSEquipList[i].baseIndex != iMsg.nBaseIndex)

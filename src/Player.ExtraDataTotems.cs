@@ -237,7 +237,7 @@ public partial class Player : Role
             this._devilSealedEffectGo = null;
         }
 
-        this._devilSealedEffectGo = GameObject.Instantiate(go) as GameObject;
+        this._devilSealedEffectGo = GameObject.Instantiate(go);
         
         if (null != this._devilSealedEffectGo)
         {

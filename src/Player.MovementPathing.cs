@@ -380,8 +380,8 @@ public partial class Player : Role
                                         MSGC2S_QUERYQUESTDETAIL qDMsg = new MSGC2S_QUERYQUESTDETAIL();
                                         qDMsg.groupID = (uint)this.tragetquest.CurQuestGroupID;
                                         qDMsg.questID = (uint)this.tragetquest.CurQuestID;
-                                        qDMsg.npcID = (uint)0;
-                                        qDMsg.nType = (uint)1;
+                                        qDMsg.npcID = 0;
+                                        qDMsg.nType = 1;
                                         UnitySingleton<NetManager>.Instance.GetGameNet().Send(MySerializer.Serialize(qDMsg));
 
                                         UnitySingleton<NetManager>.Instance.n_gid = tragetquest.CurQuestGroupID;

@@ -373,7 +373,7 @@ public partial class Player : Role
 		for (EQUIP_POS pos2 = EQUIP_POS.EPOS_WEAPON; pos2 < EQUIP_POS.EPOS_COUNT; pos2++)
 		{
 			Goods equipment = GetEquipment(pos2);
-			if (equipment != null && (long)equipment.ID == goodsid)
+			if (equipment != null && equipment.ID == goodsid)
 			{
 				pos = 2;
 				return equipment;
@@ -383,7 +383,7 @@ public partial class Player : Role
 		for (EQUIP_PeiShiPOS pos3 = EQUIP_PeiShiPOS.ORNAMENT_POS_MASK; pos3 < EQUIP_PeiShiPOS.ORNAMENT_POS_COUNT; pos3++)
 		{
 			Goods peiShiEquipmentByPos = GetPeiShiEquipmentByPos(pos3);
-			if (peiShiEquipmentByPos != null && (long)peiShiEquipmentByPos.ID == goodsid)
+			if (peiShiEquipmentByPos != null && peiShiEquipmentByPos.ID == goodsid)
 			{
 				pos = 2;
 				return peiShiEquipmentByPos;
@@ -393,7 +393,7 @@ public partial class Player : Role
 		for (MOYIN_POS pos4 = MOYIN_POS.MOYIN_POS_WEAPON; pos4 < MOYIN_POS.MOYIN_POS_COUNT; pos4++)
 		{
 			Goods moYinEquipmentByPos = GetMoYinEquipmentByPos(pos4);
-			if (moYinEquipmentByPos != null && (long)moYinEquipmentByPos.ID == goodsid)
+			if (moYinEquipmentByPos != null && moYinEquipmentByPos.ID == goodsid)
 			{
 				pos = 2;
 				return moYinEquipmentByPos;
@@ -1113,7 +1113,7 @@ public partial class Player : Role
 	{
 		for (int i = 0; i < pets.Count; i++)
 		{
-			if ((long)pets[i].Index == index)
+			if (pets[i].Index == index)
 			{
 				return i;
 			}

@@ -988,7 +988,7 @@ public partial class Player : Role
         GameCurrency.Coupons = c_serializer.ReadUInt();
         GameCurrency.Gem = c_serializer.ReadUInt();
         // Extra currencies are stored by their position in the stream, from index 0 up.
-        int Num = (int)c_serializer.ReadInt();
+        int Num = c_serializer.ReadInt();
         for (int i = 0; i < Num; i++)
         {
             GameCurrency.SetCurrency(i, c_serializer.ReadUInt());
@@ -1010,7 +1010,7 @@ public partial class Player : Role
     {
         BinarySerializer c_serializer = new BinarySerializer(data, 0);
         activationTitleList.Clear();
-        int titleCount = (int)c_serializer.ReadInt();
+        int titleCount = c_serializer.ReadInt();
         for (int i = 0; i < titleCount; i++)
         {
             uint titleID = c_serializer.ReadUInt();
@@ -1034,17 +1034,17 @@ public partial class Player : Role
         achieveValue.Clear();
         AhieveTypeCPoint.Clear();
         achieveFinishNum = 0;
-        int entryCount = (int)c_serializer.ReadInt();
+        int entryCount = c_serializer.ReadInt();
         for (int i = 0; i < entryCount; i++)
         {
-            int ScriptEnum = (int)c_serializer.ReadInt();
-            int Num = (int)c_serializer.ReadInt();
+            int ScriptEnum = c_serializer.ReadInt();
+            int Num = c_serializer.ReadInt();
             if (Num > 0)
             {
                 for (int j = 0; j < Num; j++)
                 {
-                    int QueueIdx = (int)c_serializer.ReadInt();
-                    int States = (int)c_serializer.ReadInt();
+                    int QueueIdx = c_serializer.ReadInt();
+                    int States = c_serializer.ReadInt();
                     if (States == (int)AchieveStates.eHaveFinish)
                     {
                         // Reward key packs script and queue as script*100+queue, so a queue index
@@ -1069,12 +1069,12 @@ public partial class Player : Role
             }
             else if (LOG.LogError) Debug.LogError("成就解码ScriptEnum重复:" + ScriptEnum);
         }
-        entryCount = (int)c_serializer.ReadInt();
+        entryCount = c_serializer.ReadInt();
         for (int i = 0; i < entryCount; i++)
         {
 
-            int ScriptIdx = (int)c_serializer.ReadInt();
-            int Value = (int)c_serializer.ReadInt();
+            int ScriptIdx = c_serializer.ReadInt();
+            int Value = c_serializer.ReadInt();
             if (!achieveValue.ContainsKey(ScriptIdx))
             {
                 achieveValue.Add(ScriptIdx, Value);
@@ -1082,10 +1082,10 @@ public partial class Player : Role
             else if (LOG.LogError) Debug.LogError("成就解码ScriptIdx重复:" + ScriptIdx);
         }
 
-        entryCount = (int)c_serializer.ReadInt();
+        entryCount = c_serializer.ReadInt();
         for (int i = 0; i < entryCount; i++)
         {
-            int ScriptIdx = (int)c_serializer.ReadInt();
+            int ScriptIdx = c_serializer.ReadInt();
             if (!achieveCondValue.ContainsKey(ScriptIdx))
                 achieveCondValue.Add(ScriptIdx, new Dictionary<int, int>());
             int DicNum = c_serializer.ReadInt();
@@ -1175,7 +1175,7 @@ public partial class Player : Role
     {
         ListTradeBoardInfo.Clear();
         BinarySerializer c_serializer = new BinarySerializer(data, 0);
-        int messageCount = (int)c_serializer.ReadInt();
+        int messageCount = c_serializer.ReadInt();
         for (int i = 0; i < messageCount; i++)
         {
             TradeBoardInfo temp = new TradeBoardInfo();
@@ -1193,7 +1193,7 @@ public partial class Player : Role
     {
         playerWingWitInfo.Clear();
         BinarySerializer c_serializer = new BinarySerializer(data, 0);
-        int typeCount = (int)c_serializer.ReadInt();
+        int typeCount = c_serializer.ReadInt();
         for (int i = 0; i < typeCount; i++)
         {
             uint type = c_serializer.ReadUInt();
@@ -1234,7 +1234,7 @@ public partial class Player : Role
         WingSystemUpLevel = c_serializer.ReadUInt();
         // Exp is a 64-bit value in the stream, unlike the 32-bit level before it.
         WingSystemUpExp = c_serializer.ReadULong();
-        int Num = (int)c_serializer.ReadInt();
+        int Num = c_serializer.ReadInt();
         dicWingSoul.Clear();
         for (int i = 0; i < Num; i++)
         {
@@ -1264,7 +1264,7 @@ public partial class Player : Role
     public void DeserializeWingSysJinLian(byte[] data)
     {
         BinarySerializer c_serializer = new BinarySerializer(data, 0);
-        uint Num = (uint)c_serializer.ReadUInt();
+        uint Num = c_serializer.ReadUInt();
         mySerWIList.Clear();
         for (int i = 0; i < Num; i++)
         {

@@ -796,7 +796,7 @@ public partial class Player : Role
             }
         }
         // 0 means the rune is not socketed in any skill.
-        return (uint)0;
+        return 0;
     }
 
     public void GetYsSkillIDAndPosbyRuneID(uint runeID,ref uint skillID,ref int pos)

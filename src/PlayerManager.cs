@@ -73,7 +73,7 @@ public class PlayerManager : UnitySingleton<PlayerManager> ,IManager
 	/// </summary>
 	public Player CreatePlayerClone(uint playerID, Player player, RoleState state = RoleState.STATE_PEACE, ModelSpecialType sType = ModelSpecialType.None, float rot = 180f, bool NeedUpdatePos = true, bool isForCheckInfo = false, Dictionary<EFashionPos, uint> fashion = null)
 	{
-		GameObject go = (GameObject)UnitySingleton<PoolManager>.Instance.GetPool("empobj").GetObject();
+		GameObject go = UnitySingleton<PoolManager>.Instance.GetPool("empobj").GetObject();
 		go.SetActive(true);
 		go.name = "P_" + playerID;
 		go.layer = LayerMask.NameToLayer("Player");
@@ -141,7 +141,7 @@ public class PlayerManager : UnitySingleton<PlayerManager> ,IManager
 	/// </summary>
 	public void CreateArenaStatue()
 	{
-		GameObject go = (GameObject)UnitySingleton<PoolManager>.Instance.GetPool("empobj").GetObject();
+		GameObject go = UnitySingleton<PoolManager>.Instance.GetPool("empobj").GetObject();
 		go.SetActive(true);
 		uint playerID = 7777;
 		go.name = "S_" + playerID;
@@ -237,7 +237,7 @@ public class PlayerManager : UnitySingleton<PlayerManager> ,IManager
 	{
 		if (!InPlayerList(id))
 		{
-			GameObject go = (GameObject)UnitySingleton<PoolManager>.Instance.GetPool("empobj").GetObject();
+			GameObject go = UnitySingleton<PoolManager>.Instance.GetPool("empobj").GetObject();
 			go.SetActive(true);
 			go.name = "P_" + id;
 			go.transform.parent = App.DynamicObject.transform;

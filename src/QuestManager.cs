@@ -216,7 +216,7 @@ class QuestManager : UnitySingleton<QuestManager>, IManager
                 // Types 0 and BRANCH need only the level. FAMILY also needs the trade quest
                 // counter to be below QuestCount. Any type of 100 or more other than FAMILY passes
                 // without a level check.
-                if (((int)qInfo.nQuestType == 0 && qLv <= mideLv) //经验任务
+                if ((qInfo.nQuestType == 0 && qLv <= mideLv) //经验任务
                      ||
                     (qInfo.nQuestType == EQuestType.QUESTTYPE_BRANCH && qLv <= mideLv) //普通任务
                     ||
@@ -235,7 +235,7 @@ class QuestManager : UnitySingleton<QuestManager>, IManager
                     {
                         // Types 0 and BRANCH are one-off: any log entry hides them. Other types
                         // stay available until nAlreadyDoneTimes reaches nQuestRedoTime.
-                        if(qInfo.nQuestType == EQuestType.QUESTTYPE_BRANCH || (int)qInfo.nQuestType == 0)
+                        if(qInfo.nQuestType == EQuestType.QUESTTYPE_BRANCH || qInfo.nQuestType == 0)
                         {
                             continue;
                         }
@@ -349,7 +349,7 @@ class QuestManager : UnitySingleton<QuestManager>, IManager
                         continue;
                     // Types 0, BRANCH and JOB have no level check here, unlike in GetNPCQuestShow.
                     // Only FAMILY and CARRIAGE are limited by level.
-                    if ((int)qInfo.nQuestType == 0 //经验任务
+                    if (qInfo.nQuestType == 0 //经验任务
                         || (qInfo.nQuestType == EQuestType.QUESTTYPE_FAMILY && qLv <= mLv) //商会任务
                         || (qInfo.nQuestType == EQuestType.QUESTTYPE_CARRIAGE && qLv <= mLv)
                         || qInfo.nQuestType == EQuestType.QUESTTYPE_BRANCH ||       //活动任务类型
@@ -363,7 +363,7 @@ class QuestManager : UnitySingleton<QuestManager>, IManager
                         QuestLogItem qlog = GetQuestLog(qInfo.QuestID, qInfo.groupID);
                         if (qlog != null)
                         {
-                            if(qInfo.nQuestType == EQuestType.QUESTTYPE_BRANCH || (int)qInfo.nQuestType == 0)
+                            if(qInfo.nQuestType == EQuestType.QUESTTYPE_BRANCH || qInfo.nQuestType == 0)
                                 continue;
                             if (qlog.nAlreadyDoneTimes >= qInfo.nQuestRedoTime)
                                 continue;
@@ -396,7 +396,7 @@ class QuestManager : UnitySingleton<QuestManager>, IManager
                         }
                         // A FAMILY quest needs the player to belong to a trade; a main trade ID of
                         // 0 blocks it.
-                        if (qInfo.nQuestType == EQuestType.QUESTTYPE_FAMILY && TradeManager.Instance.GetMainTradeID() == (uint)0)
+                        if (qInfo.nQuestType == EQuestType.QUESTTYPE_FAMILY && TradeManager.Instance.GetMainTradeID() == 0)
                         {
                             ispde = false;
                         }
@@ -1023,7 +1023,7 @@ class QuestManager : UnitySingleton<QuestManager>, IManager
             // JOB. Other types still walk to the NPC that gives the quest.
             if ( PlayerManager.Instance.MainPlayer.byLevel < qInfo.nQuestLevel)
             {
-                if ((int)qInfo.nQuestType == 0 || qInfo.nQuestType == EQuestType.QUESTTYPE_BRANCH || qInfo.nQuestType == EQuestType.QUESTTYPE_JOB)
+                if (qInfo.nQuestType == 0 || qInfo.nQuestType == EQuestType.QUESTTYPE_BRANCH || qInfo.nQuestType == EQuestType.QUESTTYPE_JOB)
                 {
                     UIManager.Instance.ShowStrongerUI(UIStrongerType.Stronger);
                     return;
@@ -1177,13 +1177,13 @@ class QuestManager : UnitySingleton<QuestManager>, IManager
             case PayType.PAY_TYPE_EXP_FORMULA: ret = (long)(Mathf.Pow(mLevel, 2.5f) * value); break;
 
             case PayType.PAY_TYPE_GOLD: ret = value; break;
-            case PayType.PAY_TYPE_GOLD_FORMULA: ret = (long)(mLevel * value); break;
+            case PayType.PAY_TYPE_GOLD_FORMULA: ret = mLevel * value; break;
 
             case PayType.PAY_TYPE_LILIAN: ret = value; break;
-            case PayType.PAY_TYPE_LILIAN_FORMULA: ret = (long)(mLevel * value); break;
+            case PayType.PAY_TYPE_LILIAN_FORMULA: ret = mLevel * value; break;
 
             case PayType.PAY_TYPE_FAMILY: ret = value; break;
-            case PayType.PAY_TYPE_FAMILY_FORMULA: ret = (long)(mLevel * value); break;
+            case PayType.PAY_TYPE_FAMILY_FORMULA: ret = mLevel * value; break;
     
             case PayType.PAY_TYPE_MINT: ret = value; break;
         }
@@ -1493,7 +1493,7 @@ class QuestManager : UnitySingleton<QuestManager>, IManager
             for (int j = 0; j < rewardCount; j++)
             {
                 byte rewardID = xe.ReadByte();
-                info.rewardList.Add((int)rewardID);
+                info.rewardList.Add(rewardID);
             }
             adventureList.Add(info);
         }
@@ -1509,7 +1509,7 @@ class QuestManager : UnitySingleton<QuestManager>, IManager
                 // effect and tip. A decrease or no change only stores the values.
                 if (msg.curstar > adventureList[i].star)
                 {
-                    adventureList[i].rewardList.Add((int)msg.curstar);
+                    adventureList[i].rewardList.Add(msg.curstar);
                     EffectManager.Instance.PlaySimpleOnRole(195, PlayerManager.Instance.MainPlayer, (int)EBodyPart.EBIND_ROOT, 2.0f, false);
                     UIManager.Instance.ShowTip(TIPS_TYPE._System, string.Format(DataManager.Instance.GetString(150796), DataManager.Instance.GetString(DataManager.Instance.GetAdventureNPC(msg.id).nameIndex), msg.curstar));
                 }
@@ -1547,13 +1547,13 @@ class QuestManager : UnitySingleton<QuestManager>, IManager
                 // A state of 0 adds the star back as claimable. Any other state removes it.
                 if (msg.state == 0)
                 {
-                    adventureList[i].rewardList.Add((int)msg.star);
+                    adventureList[i].rewardList.Add(msg.star);
                 }
                 else
                 {
-                    if (adventureList[i].rewardList.Contains((int)msg.star))
+                    if (adventureList[i].rewardList.Contains(msg.star))
                     {
-                        adventureList[i].rewardList.Remove((int)msg.star);
+                        adventureList[i].rewardList.Remove(msg.star);
                     }
                 }      
             }

@@ -786,7 +786,7 @@ public class Role : ShapObject
         else
         {
             // Peace mode allows attacking only temporary PK opponents.
-            if ((int)eAttackModel == (int)EPKState.PKSTATE_PEACE)
+            if (eAttackModel == (int)EPKState.PKSTATE_PEACE)
             {
                 if (ObjectManager.Instance.ContainsTempPK(ply.ID))
                 {
@@ -1955,7 +1955,7 @@ public class Role : ShapObject
             {
                 return 0;
             }
-            fill = (float)wHp * 1f / maxHp;
+            fill = wHp * 1f / maxHp;
         }
         return fill;
     }
@@ -2216,7 +2216,7 @@ public class Role : ShapObject
     {
         // Dividing by MaxHP gives infinity or NaN when MaxHP is 0. Below 20% HP while alive, the
         // dying overlay is opened or updated.
-        float fill = (float)((float)Hp * 1f / MaxHP);
+        float fill = (float)(Hp * 1f / MaxHP);
         if (fill < 0.2f && IsAlive)
         {
             if (!UIManager.Instance.HasThisUI(UI_ID_NAME.UIDying))

@@ -3,5 +3,5 @@
 /// </summary>
 public enum STATE
 {
-    NSTATE_SITDOWN_USE = (int)RoleState.STATE_SITDOWN,
+    NSTATE_SITDOWN_USE = RoleState.STATE_SITDOWN,
 }

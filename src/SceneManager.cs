@@ -401,7 +401,7 @@ public class SceneManager : UnitySingleton<SceneManager>, IManager
 
         // The arena snapshot is requested only on map 401 and only if none is cached; on any other
         // map the cached statue is dropped, so returning to 401 fetches it again.
-        if (CurMapID == (uint)401)
+        if (CurMapID == 401)
         {
             if (UnitySingleton<PlayerManager>.Instance.ArenaStatue == null)
             {

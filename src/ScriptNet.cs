@@ -676,7 +676,7 @@ public class MSGS2C_ASKANSWERINFO : MSGS2C_ASKANSWER
             for (int i = 0; i < answerCount; i++)
             {
                 AnswerInfo answer = new AnswerInfo();
-                answer.id = (uint)stream.ReadUInt();
+                answer.id = stream.ReadUInt();
                 answer.text = stream.ReadString();
                 this.answers.Add(answer);
             }

@@ -223,7 +223,7 @@ public class UIPetShowModel : UIWindow
         {
             if (effectPet != null)
                 GameObject.Destroy(effectPet);
-            effectPet = (GameObject)GameObject.Instantiate(tempEffect);
+            effectPet = GameObject.Instantiate(tempEffect);
             effectPet.transform.parent = transform;
             effectPet.transform.localPosition = new Vector3(0, 0, -100);
             effectPet.transform.localScale = Vector3.one;

@@ -440,7 +440,7 @@ public class SoundManager : UnitySingleton<SoundManager>, IManager
         if (objCamera == null)
         {
             //找一个camera来挂
-            if ((GameObject)null == GameObject.FindWithTag("MainCamera"))
+            if (null == GameObject.FindWithTag("MainCamera"))
                 return;
             objCamera = GameObject.FindWithTag("MainCamera").transform;
         }
@@ -507,7 +507,7 @@ public class SoundManager : UnitySingleton<SoundManager>, IManager
 
     void _Down(string soundName, Transform objSound, bool bLoop, bool Force)
     {
-        StartCoroutine(AssetBundleManager.loader.LoadSound(soundName, bLoop, (bool)Force, new LoadedHanderSound(_LoadSound)));
+        StartCoroutine(AssetBundleManager.loader.LoadSound(soundName, bLoop, Force, new LoadedHanderSound(_LoadSound)));
     }
     /// <summary>
     /// Callback for the async load. Conditions may have changed during the load, so the same play
@@ -531,7 +531,7 @@ public class SoundManager : UnitySingleton<SoundManager>, IManager
             return;
         }
 
-        AudioClip temClip = (AudioClip)GameObject.Instantiate(soundRequest.GetAsset<AudioClip>());
+        AudioClip temClip = GameObject.Instantiate(soundRequest.GetAsset<AudioClip>());
 
         if (bLoop == true)
         {

@@ -227,7 +227,7 @@ public class Summon : Role
         {
             // Example: 3 units in time 500 gives fspeed 6 and uppostime 0.5.
             fspeed = Vector3.Distance(pos, transform.localPosition) / (1 * (float)time / 1000.0f);
-            uppostime = (float)time / 1000.0f;
+            uppostime = time / 1000.0f;
         }
         else
         {

@@ -3,5 +3,5 @@
 /// </summary>
 public enum TODAYOCC
 {
-    TY_MAGESOLDIER = (int)EOCCUPATION.OC_MAGE,
+    TY_MAGESOLDIER = EOCCUPATION.OC_MAGE,
 }

@@ -94,7 +94,7 @@ public class Team_ApplyTeam : MonoBehaviour
             // loop runs.
             UnityEngine.Object.Destroy(BtnInfoGrid.transform.GetChild(iii).gameObject);
         }
-        GameObject TIBtn = (GameObject)UnityEngine.Object.Instantiate(Item_BtnInfo.gameObject);
+        GameObject TIBtn = UnityEngine.Object.Instantiate(Item_BtnInfo.gameObject);
         TIBtn.transform.parent = BtnInfoGrid.transform;
         TIBtn.transform.localScale = Vector3.one;
         TIBtn.transform.localPosition = Vector3.zero;
@@ -105,7 +105,7 @@ public class Team_ApplyTeam : MonoBehaviour
         for (int i = 0; i < TlTArr.Count; i++)
         {
             int index = i;
-            TIBtn = (GameObject)UnityEngine.Object.Instantiate(Item_BtnInfo.gameObject);
+            TIBtn = UnityEngine.Object.Instantiate(Item_BtnInfo.gameObject);
             TIBtn.transform.parent = BtnInfoGrid.transform;
             TIBtn.transform.localScale = Vector3.one;
             TIBtn.transform.localPosition = Vector3.zero;
@@ -150,7 +150,7 @@ public class Team_ApplyTeam : MonoBehaviour
         labTip.SetActive(TempList.Count == 0);
         for (int i = 0; i < TempList.Count; i++)
         {
-            GameObject TInfo = (GameObject)UnityEngine.Object.Instantiate(Item_TeamInfo.gameObject);
+            GameObject TInfo = UnityEngine.Object.Instantiate(Item_TeamInfo.gameObject);
             TInfo.transform.parent = TeamInfoGrid.transform;
             TInfo.transform.localScale = Vector3.one;
             TInfo.transform.localPosition = Vector3.zero;

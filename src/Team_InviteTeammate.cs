@@ -45,7 +45,7 @@ public class Team_InviteTeammate : MonoBehaviour
         Label_Name.text = szName = data.szName;
         Label_Occ.text = Occupation.GetOccName(data.byOccupation,data.byOccStage);
         Helper.ShowSupremeLvIcon(data.byLevel, Label_Lv, IconLv, new Vector3(-68, -20, 0), new Vector3(-33, -20f, 0), "Lv.");
-        PlayerIcon.spriteName = Helper.GetHeadIcon(data.byOccupation, (int)data.byOccStage);
+        PlayerIcon.spriteName = Helper.GetHeadIcon(data.byOccupation, data.byOccStage);
         gameObject.SetActive(true);
     }
 

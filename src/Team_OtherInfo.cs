@@ -180,7 +180,7 @@ public class Team_OtherInfo : MonoBehaviour
         }
         for (int i = 0; i < teamListData.Count; i++)
         {
-            GameObject go = UnityEngine.Object.Instantiate(TiInfo.gameObject) as GameObject;
+            GameObject go = UnityEngine.Object.Instantiate(TiInfo.gameObject);
             go.transform.parent = TuG.transform;
             go.transform.localScale = Vector3.one;
             go.transform.localPosition = Vector3.zero;
@@ -244,7 +244,7 @@ public class Team_OtherInfo : MonoBehaviour
         TeamTargetInfo info = UnitySingleton<DataManager>.Instance.GetTeamInfoByType(type);
         choiceInfo = info;
         LabTime.text = info.limitDes != 0 ? UnitySingleton<DataManager>.Instance.GetString(info.limitDes) : string.Empty;
-        int mainLv = (int)UnitySingleton<PlayerManager>.Instance.MainPlayer.byLevel;
+        int mainLv = UnitySingleton<PlayerManager>.Instance.MainPlayer.byLevel;
   
         // A delta of zero or less uses the fixed table limit; otherwise the range is worked out
         // from the player's level by CurrTeamMinLv and CurrTeamMaxLv.
@@ -276,7 +276,7 @@ public class Team_OtherInfo : MonoBehaviour
 
         if (type == 0)
         {
-            int minDataLv = (int)UnitySingleton<DataManager>.Instance.GetTeamSysMinLv();
+            int minDataLv = UnitySingleton<DataManager>.Instance.GetTeamSysMinLv();
             if (choicelv < minDataLv)
             {
                 return minDataLv.ToString();
@@ -285,7 +285,7 @@ public class Team_OtherInfo : MonoBehaviour
         }
         else
         {
-            int maxDataLv = (int)UnitySingleton<DataManager>.Instance.GetTeamSysMaxLv();
+            int maxDataLv = UnitySingleton<DataManager>.Instance.GetTeamSysMaxLv();
             if (choicelv > maxDataLv)
             {
                 return maxDataLv.ToString();
@@ -343,7 +343,7 @@ public class Team_OtherInfo : MonoBehaviour
         }
         for (int i = 0; i < UnitySingleton<TeamManager>.Instance.teamquest.Count; i++)
         {
-            GameObject go = UnityEngine.Object.Instantiate(AiInfo.gameObject) as GameObject;
+            GameObject go = UnityEngine.Object.Instantiate(AiInfo.gameObject);
             go.transform.parent = AuG.transform;
             go.transform.localScale = Vector3.one;
             go.transform.localPosition = Vector3.zero;
@@ -365,7 +365,7 @@ public class Team_OtherInfo : MonoBehaviour
         }
         for (int i = 0; i < mateListData.Count; i++)
         {
-            GameObject go = UnityEngine.Object.Instantiate(objInvite.gameObject) as GameObject;
+            GameObject go = UnityEngine.Object.Instantiate(objInvite.gameObject);
             go.transform.parent = IuG.transform;
             go.transform.localScale = Vector3.one;
             go.transform.localPosition = Vector3.zero;
@@ -388,7 +388,7 @@ public class Team_OtherInfo : MonoBehaviour
         {
             bReflApply = false;
             InitCompent();
-            Check_Set.value = (int)UnitySingleton<PlayerManager>.Instance.MainPlayer.TeamApplyKey == 1 ? true : false;
+            Check_Set.value = UnitySingleton<PlayerManager>.Instance.MainPlayer.TeamApplyKey == 1 ? true : false;
         }
         if (bRefAns)
         {

@@ -273,7 +273,7 @@ public class YAYAVoiceSDK : VoiceBaseSDK
         // A null response is reported as result 9999 with empty text and URL, so the base class
         // always gets a send result.
         if (data != null)
-            OnSendResult((int)data.result, data.textMsg, data.url, data.voiceDurationTime, 160400);
+            OnSendResult(data.result, data.textMsg, data.url, data.voiceDurationTime, 160400);
         else
             OnSendResult(9999, string.Empty, string.Empty, 0, 160400);
     }
@@ -293,7 +293,7 @@ public class YAYAVoiceSDK : VoiceBaseSDK
     void OnImChatFriendResp(ImChatFriendResp data)
     {
         if (data != null)
-            OnSendResult((int)data.result, data.text, data.audiourl, data.audiotime, 160400);
+            OnSendResult(data.result, data.text, data.audiourl, data.audiotime, 160400);
         else
             OnSendResult(9999, string.Empty, string.Empty, 0, 160400);
     }
@@ -327,7 +327,7 @@ public class YAYAVoiceSDK : VoiceBaseSDK
             {
                 if (data == null || data.result != 0)
                 {
-                    OnSendResult(data == null ? 9999 : (int)data.result, string.Empty, string.Empty, 0, 160400);
+                    OnSendResult(data == null ? 9999 : data.result, string.Empty, string.Empty, 0, 160400);
                     return;
                 }
                 myID_yuwaID[userID] = data.yunvaId;
