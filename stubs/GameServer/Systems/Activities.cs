@@ -119,22 +119,22 @@ namespace ServerStandIn
 
         public override void Handle(Client c, byte param, byte type, byte[] body)
         {
-            if ((param, (int)type) == Of<MSGC2S_RETRIEVE_GETREWARD>())
+            if ((param, type) == Of<MSGC2S_RETRIEVE_GETREWARD>())
             {
                 Retrieve(c, MySerializer.Deserialize<MSGC2S_RETRIEVE_GETREWARD>(body));
                 return;
             }
-            if ((param, (int)type) == Of<MSGC2S_QUESTASKANSWER>())
+            if ((param, type) == Of<MSGC2S_QUESTASKANSWER>())
             {
                 Ask(c);
                 return;
             }
-            if ((param, (int)type) == Of<MSGC2S_ASKANSWERCHOOSE>())
+            if ((param, type) == Of<MSGC2S_ASKANSWERCHOOSE>())
             {
                 Answer(c, MySerializer.Deserialize<MSGC2S_ASKANSWERCHOOSE>(body));
                 return;
             }
-            if ((param, (int)type) == Of<MSGC2S_MISC_VITALITYREWARD>())
+            if ((param, type) == Of<MSGC2S_MISC_VITALITYREWARD>())
             {
                 MSGC2S_MISC_VITALITYREWARD m = MySerializer.Deserialize<MSGC2S_MISC_VITALITYREWARD>(body);
                 XElement step = Step(c.Role, c.Tables, m.nScriptIdx);

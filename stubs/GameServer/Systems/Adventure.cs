@@ -68,7 +68,7 @@ namespace ServerStandIn
         {
             RoleRecord role = Today(c.Role);
             XElement table = c.Tables.Get("adventure");
-            if ((param, (int)type) == Of<MSGC2S_MISC_ADVENTURE_PATHWAYNPC>())
+            if ((param, type) == Of<MSGC2S_MISC_ADVENTURE_PATHWAYNPC>())
             {
                 int id = MySerializer.Deserialize<MSGC2S_MISC_ADVENTURE_PATHWAYNPC>(body).id;
                 XElement npc = Npc(c, id);

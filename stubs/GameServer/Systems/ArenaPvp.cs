@@ -44,7 +44,7 @@ namespace ServerStandIn
 
         public override void Handle(Client c, byte param, byte type, byte[] body)
         {
-            if ((param, (int)type) == Of<MSGC2S_PVP_GETREWARD>())
+            if ((param, type) == Of<MSGC2S_PVP_GETREWARD>())
                 Reward(c);
             if (param == Of<MSGC2S_PVP_GETMAININFO>().Param)
             {

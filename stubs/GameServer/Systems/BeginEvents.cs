@@ -68,7 +68,7 @@ namespace ServerStandIn
 
         public override void Handle(Client c, byte param, byte type, byte[] body)
         {
-            if ((param, (int)type) == Of<MSGC2S_BEGINACT_QUERYINFO>())
+            if ((param, type) == Of<MSGC2S_BEGINACT_QUERYINFO>())
             {
                 MSGC2S_BEGINACT_QUERYINFO q = MySerializer.Deserialize<MSGC2S_BEGINACT_QUERYINFO>(body);
                 if (q.ucRank == 1)
@@ -77,12 +77,12 @@ namespace ServerStandIn
                     PartyInfo(c, q.nInfoID);
                 return;
             }
-            if ((param, (int)type) == Of<MSGC2S_BEGINACT_REWARD>())
+            if ((param, type) == Of<MSGC2S_BEGINACT_REWARD>())
             {
                 PartyReward(c, MySerializer.Deserialize<MSGC2S_BEGINACT_REWARD>(body));
                 return;
             }
-            if ((param, (int)type) == Of<MSGC2S_MISC_AREAGIFT_GET>())
+            if ((param, type) == Of<MSGC2S_MISC_AREAGIFT_GET>())
             {
                 int day = MySerializer.Deserialize<MSGC2S_MISC_AREAGIFT_GET>(body).day;
                 XElement row = c.Tables.Row("BeginGift", "Day", "DayID", day);

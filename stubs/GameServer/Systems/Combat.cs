@@ -57,13 +57,13 @@ namespace ServerStandIn
 
         public override void Handle(Client c, byte param, byte type, byte[] body)
         {
-            if ((param, (int)type) == Of<MSGC2S_USESKILL>())
+            if ((param, type) == Of<MSGC2S_USESKILL>())
                 UseSkill(c, MySerializer.Deserialize<MSGC2S_USESKILL>(body));
-            else if ((param, (int)type) == Of<MSGC2S_RELIVE_SELECT>())
+            else if ((param, type) == Of<MSGC2S_RELIVE_SELECT>())
                 Relive(c, MySerializer.Deserialize<MSGC2S_RELIVE_SELECT>(body).type);
-            else if ((param, (int)type) == Of<MSGC2S_PICKUP>())
+            else if ((param, type) == Of<MSGC2S_PICKUP>())
                 PickUp(c, MySerializer.Deserialize<MSGC2S_PICKUP>(body));
-            else if ((param, (int)type) == Of<MSGC2S_STOPLEADSKILL>())
+            else if ((param, type) == Of<MSGC2S_STOPLEADSKILL>())
                 StopLead(c);
             else
                 ShowBuffs(c);

@@ -28,9 +28,9 @@ namespace ServerStandIn
 
         public override void Handle(Client c, byte param, byte type, byte[] body)
         {
-            if ((param, (int)type) == Of<MSGC2S_EQUIP_SPLIT>())
+            if ((param, type) == Of<MSGC2S_EQUIP_SPLIT>())
                 Bag.Decompose(c, MySerializer.Deserialize<MSGC2S_EQUIP_SPLIT>(body).nGoodsID);
-            else if ((param, (int)type) == Of<MSGC2S_MISC_EQUIP_FOUNDRY>())
+            else if ((param, type) == Of<MSGC2S_MISC_EQUIP_FOUNDRY>())
                 Forge(c, MySerializer.Deserialize<MSGC2S_MISC_EQUIP_FOUNDRY>(body));
             else
                 Compose(c, MySerializer.Deserialize<MSGC2S_GOODSFREECOMPOSE>(body));

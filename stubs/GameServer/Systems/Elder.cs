@@ -48,7 +48,7 @@ namespace ServerStandIn
 
         public override void Handle(Client c, byte param, byte type, byte[] body)
         {
-            if ((param, (int)type) == Of<MSGC2S_ELDER_EQUIP>())
+            if ((param, type) == Of<MSGC2S_ELDER_EQUIP>())
                 Equip(c, MySerializer.Deserialize<MSGC2S_ELDER_EQUIP>(body));
             else
                 LevelUp(c, MySerializer.Deserialize<MSGC2S_ELDER_POTENLEVELUP>(body));

@@ -50,7 +50,7 @@ namespace ServerStandIn
         public override void Handle(Client c, byte param, byte type, byte[] body)
         {
             RoleRecord r = c.Role;
-            if ((param, (int)type) == Of<MSGC2S_NEWFASHION_DECOMPOSE>())
+            if ((param, type) == Of<MSGC2S_NEWFASHION_DECOMPOSE>())
             {
                 Decompose(c, MySerializer.Deserialize<MSGC2S_NEWFASHION_DECOMPOSE>(body).fasions);
                 return;
@@ -65,7 +65,7 @@ namespace ServerStandIn
             int pos = Tables.Int(row, "EPos");
             string piece = (string)Bag.RowByIndex(c, Tables.Int(row, "GoodsIndex"))?.Attribute("OrigName");
             bool owned = r.Fashions.TryGetValue(index, out int star);
-            if ((param, (int)type) == Of<MSGC2S_NEWFASHION_BUY>())
+            if ((param, type) == Of<MSGC2S_NEWFASHION_BUY>())
             {
                 if (Tables.Int(row, "CanBuy") != 1 || owned && (piece == null || Bag.FreePos(r.Items, r.BagSize) < 0)
                     || !Wallet.Pay(c, (EMoneyList)Tables.Int(row, "PriceType"), (uint)Tables.Int(row, "Price")))
@@ -82,7 +82,7 @@ namespace ServerStandIn
                     c.Send(new MSGS2C_NEWFASHION_RANKUP { index = index, star = 1 });
                 }
             }
-            else if ((param, (int)type) == Of<MSGC2S_NEWFASHION_RANKUP>())
+            else if ((param, type) == Of<MSGC2S_NEWFASHION_RANKUP>())
             {
                 XElement next = Tables.Child(row, "RankUp", "Star", star + 1);
                 if (next == null || !Bag.TakeByName(c, piece, Tables.Int(next, "NeedCount")))
@@ -96,7 +96,7 @@ namespace ServerStandIn
             }
             else
             {
-                bool wear = (param, (int)type) == Of<MSGC2S_NEWFASHION_WEAR>();
+                bool wear = (param, type) == Of<MSGC2S_NEWFASHION_WEAR>();
                 if (!r.Fashions.ContainsKey(index) || !wear && (!r.FashionWorn.TryGetValue(pos, out uint worn) || worn != index))
                 {
                     Log.Info(c.Name, "fashion " + index + ": not owned or not worn");

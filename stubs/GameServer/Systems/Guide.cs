@@ -46,12 +46,12 @@ namespace ServerStandIn
 
         public override void Handle(Client c, byte param, byte type, byte[] body)
         {
-            if ((param, (int)type) == Of<MSGC2S_MISC_NEWFUNC_ACHIEVE>())
+            if ((param, type) == Of<MSGC2S_MISC_NEWFUNC_ACHIEVE>())
             {
                 Claim(c, (int)MySerializer.Deserialize<MSGC2S_MISC_NEWFUNC_ACHIEVE>(body).nID);
                 return;
             }
-            if ((param, (int)type) == Of<MSGC2S_MISC_GUIDEACTIVE>())
+            if ((param, type) == Of<MSGC2S_MISC_GUIDEACTIVE>())
             {
                 Activate(c, MySerializer.Deserialize<MSGC2S_MISC_GUIDEACTIVE>(body).index);
                 return;

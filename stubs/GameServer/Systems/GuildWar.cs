@@ -38,7 +38,7 @@ namespace ServerStandIn
 
         public override void Handle(Client c, byte param, byte type, byte[] body)
         {
-            if ((param, (int)type) == Of<MSGC2S_MISC_WORLDLEVEL>())
+            if ((param, type) == Of<MSGC2S_MISC_WORLDLEVEL>())
             {
                 MSGS2C_MISC_WORLDLEVEL w = new MSGS2C_MISC_WORLDLEVEL();
                 w.nWorldLevel = (uint)Math.Round(c.Store.AllRoles().Select(r => r.Level).OrderByDescending(l => l).Take(WorldLevelRoles).DefaultIfEmpty(1).Average());

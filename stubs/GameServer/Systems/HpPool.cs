@@ -30,7 +30,7 @@ namespace ServerStandIn
 
         public override void Handle(Client c, byte param, byte type, byte[] body)
         {
-            if ((param, (int)type) == Of<MSGC2S_SETRESTOREHPPROP>())
+            if ((param, type) == Of<MSGC2S_SETRESTOREHPPROP>())
             {
                 c.Role.HpReserveAt = MySerializer.Deserialize<MSGC2S_SETRESTOREHPPROP>(body).value;
                 Log.Info(c.Name, "health reserve refills below " + c.Role.HpReserveAt + "%");

@@ -42,7 +42,7 @@ namespace ServerStandIn
 
         public override void Handle(Client c, byte param, byte type, byte[] body)
         {
-            if ((param, (int)type) == Of<MSGC2S_MISC_LOTTERY_RECORD>())
+            if ((param, type) == Of<MSGC2S_MISC_LOTTERY_RECORD>())
             {
                 MSGS2C_MISC_LOTTERY_LOG log = new MSGS2C_MISC_LOTTERY_LOG();
                 log.data = c.Role.LotteryLog.Select(d => new LotteryRecord { lottime = d.Time, lottype = d.Board, qualityid = d.Quality, nameindex = d.NameIndex, count = d.Count }).ToArray();

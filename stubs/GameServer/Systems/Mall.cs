@@ -28,7 +28,7 @@ namespace ServerStandIn
         public override void Handle(Client c, byte param, byte type, byte[] body)
         {
             List<XElement> goods = Shop.Setup("Mall").Elements("Goods").ToList();
-            if ((param, (int)type) == Of<MSGC2S_MALL_OPEN>())
+            if ((param, type) == Of<MSGC2S_MALL_OPEN>())
             {
                 MSGS2C_MALL_OPEN open = new MSGS2C_MALL_OPEN();
                 open.data = goods.Select((g, i) => new MallGoods

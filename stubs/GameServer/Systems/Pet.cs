@@ -51,7 +51,7 @@ namespace ServerStandIn
         public override void Handle(Client c, byte param, byte type, byte[] body)
         {
             RoleRecord r = c.Role;
-            if ((param, (int)type) == Of<MSGC2S_PET_FEED_SOUL>())
+            if ((param, type) == Of<MSGC2S_PET_FEED_SOUL>())
             {
                 uint soulId = MySerializer.Deserialize<MSGC2S_PET_FEED_SOUL>(body).nSoulID;
                 XElement soul = c.Tables.Row("petgenie", "PetSoul", "SoulID", soulId);
@@ -61,9 +61,9 @@ namespace ServerStandIn
                     c.Send(new MSGS2C_PET_FEED_SOUL { nSoulID = soulId, nCurCount = n });
                 return;
             }
-            if ((param, (int)type) == Of<MSGC2S_PET_DEVOUR>() || (param, (int)type) == Of<MSGC2S_PET_ESSEDECOMPOSE>())
+            if ((param, type) == Of<MSGC2S_PET_DEVOUR>() || (param, type) == Of<MSGC2S_PET_ESSEDECOMPOSE>())
             {
-                Feed(c, (param, (int)type) == Of<MSGC2S_PET_DEVOUR>(), MySerializer.Deserialize<MSGC2S_PET_DEVOUR>(body).nGoodList);
+                Feed(c, (param, type) == Of<MSGC2S_PET_DEVOUR>(), MySerializer.Deserialize<MSGC2S_PET_DEVOUR>(body).nGoodList);
                 return;
             }
             uint id = MySerializer.Deserialize<MSGC2S_PET_EVOLUTION>(body).nEvoID;
@@ -74,7 +74,7 @@ namespace ServerStandIn
                 Log.Info(c.Name, "genie form " + id + ": not in petgenie");
                 return;
             }
-            if ((param, (int)type) == Of<MSGC2S_PET_EVOLUTION>())
+            if ((param, type) == Of<MSGC2S_PET_EVOLUTION>())
             {
                 XElement adv = evo.Elements("Adv").FirstOrDefault(e => Tables.Int(e, "Level") == level);
                 uint need = adv == null ? 0 : (uint)Tables.Int(adv, "MaxEsse");
@@ -87,7 +87,7 @@ namespace ServerStandIn
                 r.GenieEvos[id] = level + 1;
                 c.Send(new MSGS2C_PET_EVOLUTION { nEvoID = id, nLevel = level + 1, nCurEsse = r.GenieEssence });
             }
-            else if ((param, (int)type) == Of<MSGC2S_PET_EVOUNLOCK>())
+            else if ((param, type) == Of<MSGC2S_PET_EVOUNLOCK>())
             {
                 r.GenieEvos.TryGetValue((uint)Tables.Int(evo, "UnLockPreID"), out uint pre);
                 if (level > 0 || Tables.Int(evo, "UnLockType") != 1 || pre < Tables.Int(evo, "UnLockPreLv"))

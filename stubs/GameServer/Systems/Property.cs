@@ -64,7 +64,7 @@ namespace ServerStandIn
 
         public override void Handle(Client c, byte param, byte type, byte[] body)
         {
-            if ((param, (int)type) == Of<MSGC2S_KNIGHT_ACTIVATION>())
+            if ((param, type) == Of<MSGC2S_KNIGHT_ACTIVATION>())
             {
                 Knight(c);
                 return;
@@ -72,9 +72,9 @@ namespace ServerStandIn
             MSGC2S_PROPERTY_ASSIGNPOINT req = MySerializer.Deserialize<MSGC2S_PROPERTY_ASSIGNPOINT>(body);
             RoleRecord r = c.Role;
             MsgAddPiointInfo[] adds = req.mInfo ?? new MsgAddPiointInfo[0];
-            if (adds.Sum(a => (long)a.nPoint) > r.PropPoints)
+            if (adds.Sum(a => a.nPoint) > r.PropPoints)
             {
-                Log.Info(c.Name, "assign points: " + adds.Sum(a => (long)a.nPoint) + " asked, " + r.PropPoints + " free");
+                Log.Info(c.Name, "assign points: " + adds.Sum(a => a.nPoint) + " asked, " + r.PropPoints + " free");
                 return;
             }
             foreach (MsgAddPiointInfo a in adds)

@@ -25,7 +25,7 @@ namespace ServerStandIn
 
         public override void Handle(Client c, byte param, byte type, byte[] body)
         {
-            if ((param, (int)type) == Of<MSGC2S_SCRIPT_MSGBOX>())
+            if ((param, type) == Of<MSGC2S_SCRIPT_MSGBOX>())
             {
                 MSGC2S_SCRIPT_MSGBOX box = MySerializer.Deserialize<MSGC2S_SCRIPT_MSGBOX>(body);
                 Log.Info(c.Name, "message box of script " + box.nScriptID + " answered " + box.nReturn + ": no script waits on it, no answer");

@@ -40,7 +40,7 @@ namespace ServerStandIn
 
         public override void Handle(Client c, byte param, byte type, byte[] body)
         {
-            if ((param, (int)type) == Of<MSGC2S_SHOPOPEN>())
+            if ((param, type) == Of<MSGC2S_SHOPOPEN>())
             {
                 int id = MySerializer.Deserialize<MSGC2S_SHOPOPEN>(body).nShopID;
                 XElement shop = Find(id);
@@ -65,7 +65,7 @@ namespace ServerStandIn
                 Log.Info(c.Name, "shop " + id + ": " + open.num + " goods");
                 return;
             }
-            if ((param, (int)type) == Of<MSGC2S_MISC_GOODS_REBUY>())
+            if ((param, type) == Of<MSGC2S_MISC_GOODS_REBUY>())
             {
                 Rebuy(c, MySerializer.Deserialize<MSGC2S_MISC_GOODS_REBUY>(body).nGoodID);
                 return;

@@ -40,7 +40,7 @@ namespace ServerStandIn
 
         public override void Handle(Client c, byte param, byte type, byte[] body)
         {
-            if ((param, (int)type) == Of<MSGC2S_FUBEN_JOIN>())
+            if ((param, type) == Of<MSGC2S_FUBEN_JOIN>())
             {
                 int floor = MySerializer.Deserialize<MSGC2S_FUBEN_JOIN>(body).number;
                 if (Floor(c, floor) == null || floor > c.Role.SkyFloors + 1 || !CopyRoom.CanEnter(c, Room))

@@ -35,7 +35,7 @@ namespace ServerStandIn
         {
             SpiritRecord s = Today(c.Role);
             int up = 0;
-            if ((param, (int)type) == Of<MSGC2S_MISC_SPIRIT_LEVEL_UP>())
+            if ((param, type) == Of<MSGC2S_MISC_SPIRIT_LEVEL_UP>())
             {
                 XElement row = c.Tables.Row("spiritlist", "SpiritInfo", "Level", s.Level);
                 int cost = row == null ? 0 : Tables.Int(row, "LevelUpPoint");

@@ -54,7 +54,7 @@ namespace ServerStandIn
 
         public override void Handle(Client c, byte param, byte type, byte[] body)
         {
-            if ((param, (int)type) == Of<MSGC2S_NG_RESET>())
+            if ((param, type) == Of<MSGC2S_NG_RESET>())
                 Reset(c, MySerializer.Deserialize<MSGC2S_NG_RESET>(body).nCostFlag);
             else
                 Add(c, MySerializer.Deserialize<MSGC2S_NG_ADD_POINT>(body));

@@ -38,7 +38,7 @@ namespace ServerStandIn
         public override void Handle(Client c, byte param, byte type, byte[] body)
         {
             RoleRecord r = c.Role;
-            bool use = (param, (int)type) == Of<MSGC2S_TITLE_SETDEFAULT>();
+            bool use = (param, type) == Of<MSGC2S_TITLE_SETDEFAULT>();
             uint id = use ? (uint)MySerializer.Deserialize<MSGC2S_TITLE_SETDEFAULT>(body).nTitleID : MySerializer.Deserialize<MSGC2S_TITLE_SETSHOW>(body).nTitleID;
             if (id != 0 && !r.Titles.Contains(id))
             {

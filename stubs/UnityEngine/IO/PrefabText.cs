@@ -225,7 +225,7 @@ namespace UnityEngine
             {
                 // A reference: the path of the object below the line's own ("." for itself), as the editor's wiring would give.
                 GameObject target = value == "." ? c.gameObject : c.transform.Find(value).gameObject;
-                field.SetValue(c, field.FieldType == typeof(GameObject) ? target : (object)target.GetComponent(field.FieldType));
+                field.SetValue(c, field.FieldType == typeof(GameObject) ? target : target.GetComponent(field.FieldType));
                 return;
             }
             if (field != null && !field.IsInitOnly)
