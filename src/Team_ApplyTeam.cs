@@ -88,11 +88,11 @@ public class Team_ApplyTeam : MonoBehaviour
             }
         }
         int iC = BtnInfoGrid.transform.childCount;
-        for (int iii = 0; iii < iC; iii++)
+        for (int childIndex = 0; childIndex < iC; childIndex++)
         {
             // Destroy is deferred to frame end, so the old children are still counted while the
             // loop runs.
-            UnityEngine.Object.Destroy(BtnInfoGrid.transform.GetChild(iii).gameObject);
+            UnityEngine.Object.Destroy(BtnInfoGrid.transform.GetChild(childIndex).gameObject);
         }
         GameObject TIBtn = UnityEngine.Object.Instantiate(Item_BtnInfo.gameObject);
         TIBtn.transform.parent = BtnInfoGrid.transform;

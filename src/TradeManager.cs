@@ -1218,13 +1218,13 @@ public class TradeManager : UnitySingleton<TradeManager>,IManager
     public List<TradeMemberInfo> GetTradeMemberWithOutMain()
     {
         uint mID = UnitySingleton<PlayerManager>.Instance.MainPlayerID;
-        List<TradeMemberInfo> llll = new List<TradeMemberInfo>();
+        List<TradeMemberInfo> otherMembers = new List<TradeMemberInfo>();
         for (int i = 0; i < myMembers.Count; i++)
         {
             if (myMembers[i].roleid != mID)
-                llll.Add(myMembers[i]);
+                otherMembers.Add(myMembers[i]);
         }
-        return llll;
+        return otherMembers;
     }
 
     public TradeMemberInfo GetTradeMemberByID(uint mID)

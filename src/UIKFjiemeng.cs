@@ -142,7 +142,7 @@ public class UIKFjiemeng : MonoBehaviour {
 		objNoTM.SetActive(true);
 		lWInfo = UnitySingleton<TradeManager>.Instance.myTradeLWInfo;
 		//合作盟
-		String sss = "";
+		String allyInfo = "";
 		if(lWInfo!=null)
 		{
 			TradeLeagueWarInfo TAinfo = UnitySingleton<TradeManager>.Instance.GetTradeLeagueInfoByID(lWInfo.nUnionID);
@@ -150,17 +150,17 @@ public class UIKFjiemeng : MonoBehaviour {
 			// back as an empty entry.
 			if(TAinfo.nFamilyID!=0)
 			{
-				sss += TAinfo.cFamilyName + "\n";
-				sss += TAinfo.cServerName + "\n";
-				sss += TAinfo.nFamilyLevel + "\n";
-				sss += TAinfo.nFamilyNowCount + "/" + TAinfo.nFamilyAllCount + "\n";
-				sss += TAinfo.cChairName + "\n";
-				sss += UnitySingleton<TradeManager>.Instance.GetKFttLevelDes(TAinfo.nGrade);
+				allyInfo += TAinfo.cFamilyName + "\n";
+				allyInfo += TAinfo.cServerName + "\n";
+				allyInfo += TAinfo.nFamilyLevel + "\n";
+				allyInfo += TAinfo.nFamilyNowCount + "/" + TAinfo.nFamilyAllCount + "\n";
+				allyInfo += TAinfo.cChairName + "\n";
+				allyInfo += UnitySingleton<TradeManager>.Instance.GetKFttLevelDes(TAinfo.nGrade);
 				objHaveTM.SetActive(true);
 				objNoTM.SetActive(false);
 			}
 		}
-		labTaInfo.text = sss;
+		labTaInfo.text = allyInfo;
 	}
 	
 	void ShowRank()

@@ -883,8 +883,8 @@ public class UIQuest : UIWindow
 
         // Shows the clan progress as done out of the configured QuestCount.
         int familyQuestsDone = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetIntData("familyDQ");
-        int ddd = UnitySingleton<TradeManager>.Instance.tradeConfig.QuestCount;
-        GlabGuildQuestNum.text = string.Format(UnitySingleton<DataManager>.Instance.GetString(530531), familyQuestsDone, ddd);
+        int questCount = UnitySingleton<TradeManager>.Instance.tradeConfig.QuestCount;
+        GlabGuildQuestNum.text = string.Format(UnitySingleton<DataManager>.Instance.GetString(530531), familyQuestsDone, questCount);
         Glabname.text = UnitySingleton<DataManager>.Instance.GetString(Gq.m_nQuestName);
         if (Gq.m_pQuestPay == null)
         {

@@ -340,7 +340,7 @@ public class UIVipSystem : MonoBehaviour
                 titleDes_Yes.text = string.Empty;
             }
             CreateItem(info.vipDes.Count);
-            int tttt = 0;
+            int rowNumber = 0;
             for (int i = 0; i < itemVips_Yes.Count; i++)
             {
                 if (i < info.vipDes.Count)
@@ -361,14 +361,14 @@ public class UIVipSystem : MonoBehaviour
                     }
 					else if (i % 2 == 0)
                     {
-                        // tttt is increased only on even indexes, so both items of a row share the
+                        // rowNumber is increased only on even indexes, so both items of a row share the
                         // same row number.
-                        tttt++;
-                        itemVips_Yes[i].transform.localPosition = new Vector3(-478, 68-tttt*45, 0);
+                        rowNumber++;
+                        itemVips_Yes[i].transform.localPosition = new Vector3(-478, 68-rowNumber*45, 0);
                     }
 					else
                     {
-                        itemVips_Yes[i].transform.localPosition = new Vector3(25, 68-tttt*45, 0);
+                        itemVips_Yes[i].transform.localPosition = new Vector3(25, 68-rowNumber*45, 0);
                     }
                 }
                 else
