@@ -419,14 +419,14 @@ public class BaseNet
                     if (LOG.LogError)
                         Debug.LogError("数据长度小于2");
                     buffState = 0;
-                    return;
+                    break;
                 }
                 else if (dataSize > MAX_BUFLEN)
                 {
                     if (LOG.LogError)
                         Debug.LogError("数据长度大于64K");
                     buffState = 0;
-                    return;
+                    break;
                 }
                 else if (dataSize + Offset > dataLength)
                 {

@@ -52,4 +52,27 @@ public class MySerializerTests
         Assert.Equal(3, back.num);
         Assert.Equal(new byte[] { 9, 8, 7 }, back.data);
     }
+
+    [Fact]
+    public void MessagesBeforeABadHeaderAreNotHandledAgainOnTheNextRead()
+    {
+        GameNet net = new GameNet();
+        byte[] recv = (byte[])typeof(BaseNet).GetField("RecvBuff", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(net);
+        GameTimeTimerUserCmd time = new GameTimeTimerUserCmd();
+        time.qwGameTime = 1000000000;
+        byte[] body = MySerializer.Serialize(time);
+        BitConverter.GetBytes(body.Length).CopyTo(recv, 0);
+        body.CopyTo(recv, 4);
+        // A header of length 0 after the time message.
+        BitConverter.GetBytes(0).CopyTo(recv, 4 + body.Length);
+        net.ReadData(8 + body.Length);
+
+        time.qwGameTime = 5000000000;
+        body = MySerializer.Serialize(time);
+        BitConverter.GetBytes(body.Length).CopyTo(recv, 0);
+        body.CopyTo(recv, 4);
+        net.ReadData(4 + body.Length);
+
+        Assert.InRange(Global.ServerTime, 5000000000ul, 5000600000ul);
+    }
 }
