@@ -101,8 +101,8 @@ public partial class Player : Role
             ulong lifetime = reader.ReadULong();
             int duration = reader.ReadInt();
 
-            // The id is read to keep the stream aligned, but it is not passed to the buff.
-            BasicBuff buff = new BasicBuff(buffLV, buffparam, lifetime, duration);
+            // The param is read to keep the stream aligned, but it is not passed to the buff.
+            BasicBuff buff = new BasicBuff(buffID, buffLV, lifetime, duration);
             BuffAdd(buff);
         }
     }
