@@ -235,7 +235,7 @@ public class GodsTwilghtStageRankListReturnCmd : RelationUserCmd
 
     public GodsTwilghtStageRankListReturnCmd()
     {
-        byParam = (byte)rankUserCmd_parameter.QUERY_GODSTWILGHTSTAGERANKLIST_USER_RANK_PARA;
+        byParam = (byte)rankUserCmd_parameter.QUERY_GODSTWILGHTSTAGERANKLIST_USER_RETURN_RANK_PARA;
         stage = 0;
         num = 0;
     }
