@@ -378,7 +378,7 @@ public class MSG_LOGIC2C_MISC_CLOSEWEBPAGE : MSGS2C_MISC
     public int id;
 
     public MSG_LOGIC2C_MISC_CLOSEWEBPAGE()
-        : base(34)
+        : base(35)
     {
         this.id = 0;
     }
