@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml.Serialization;
 using UnityEngine;
 
@@ -323,7 +324,7 @@ public class AssetsData
 
 	public void SetVersion(DateTime date)
 	{
-		Vesion = date.ToString();
+		Vesion = date.ToString(CultureInfo.InvariantCulture);
 	}
 
 	public void Clone(AssetsData a)
@@ -343,7 +344,7 @@ public class AssetsData
 			return false;
 		}
 
-		return DateTime.Parse(opeLeft.Vesion) > DateTime.Parse(opeRight.Vesion);
+		return DateTime.Parse(opeLeft.Vesion, CultureInfo.InvariantCulture) > DateTime.Parse(opeRight.Vesion, CultureInfo.InvariantCulture);
 	}
 
 	public static bool operator <(AssetsData opeLeft, AssetsData opeRight)
@@ -353,7 +354,7 @@ public class AssetsData
 			return false;
 		}
 		
-		return DateTime.Parse(opeLeft.Vesion) < DateTime.Parse(opeRight.Vesion);
+		return DateTime.Parse(opeLeft.Vesion, CultureInfo.InvariantCulture) < DateTime.Parse(opeRight.Vesion, CultureInfo.InvariantCulture);
 	}
 }
 

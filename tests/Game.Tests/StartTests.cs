@@ -29,4 +29,29 @@ public class StartTests
         Assert.NotNull(login.GetComponent<UILoginCtrl>());
         Assert.Contains("Toggle_XY", GamePlayer.Dump("_UIRoot/Center/UILogin"));
     }
+
+    [Fact]
+    public void AnAssetVersionWrittenUnderOneCultureIsComparedRightUnderAnother()
+    {
+        System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+        try
+        {
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("en-US");
+            AssetsXml list = new AssetsXml();
+            AssetsData old = new AssetsData();
+            old.Name = "da.first.unity3d";
+            old.SetVersion(new DateTime(2024, 1, 2));
+            list.AssetsList.Add(old);
+            AssetsData newer = new AssetsData();
+            newer.Name = "da.first.unity3d";
+            newer.SetVersion(new DateTime(2024, 2, 1));
+
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("en-GB");
+            Assert.Equal(1, list.UpdateAsset(newer));
+        }
+        finally
+        {
+            System.Globalization.CultureInfo.CurrentCulture = culture;
+        }
+    }
 }
