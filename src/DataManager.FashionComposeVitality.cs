@@ -1085,14 +1085,12 @@ public partial class DataManager : UnitySingleton<DataManager>, IManager
 
         MyDayActiveInfo mdai = new MyDayActiveInfo();
         mdai.scriptidx = vitalityID;
+        mdai.curval = 0;
         if (CurDoN != -1)
         {
             mdai.curval = CurDoN;
         }
         mdai.state = state;
-        mdai.curval = 0;
-        // This assignment runs last, so curval is always 0 for a newly added entry, whatever
-        // CurDoN was; the CurDoN branch above has no lasting effect.
         CurVitalityInfo.Add(mdai);
     }
 

@@ -117,3 +117,17 @@ public class WelfareTests : IClassFixture<WelfareTests.Newcomer>
         Assert.DoesNotContain("EXCEPTION", output);
     }
 }
+
+/// <summary>The day's vitality entries as the client keeps them, with no world.</summary>
+public class VitalityEntryTests
+{
+    [Fact]
+    public void AnEntryFirstHeardOfWhenReachedKeepsItsCount()
+    {
+        DataManager data = UnitySingleton<DataManager>.Instance;
+        data.UpdateVitality(9001, 1, 3);
+
+        Assert.Equal(3, data.GetMyDayActiveInfo(9001).curval);
+        Assert.Equal(1, data.GetMyDayActiveInfo(9001).state);
+    }
+}
