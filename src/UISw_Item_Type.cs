@@ -9,8 +9,7 @@ public class UISw_Item_Type : UISw_Item_Base
 	
 	/// <summary>
 	/// Fills one category row. The red hint turns on when any relic in the category can be unlocked
-	/// or upgraded; a relic that is already at max level clears it for that relic only if nothing
-	/// later in the loop sets it again.
+	/// or upgraded; a relic that is already at max level adds nothing to it.
 	/// </summary>
 	public override void SetData(int typeID, int index, ShengWuType info)
 	{
@@ -43,6 +42,7 @@ public class UISw_Item_Type : UISw_Item_Base
 					ShengWuInfo  tempInfo = info.swInfoList[i];
 					if( serverInfo.GetIsLock() )  //已解锁
 					{
+						bool wasShowRed = isShowRed;
 						// Only the first two material entries are checked; an empty list checks none.
 						if(info.swInfoList[i].swhlList.Count >= 2)//读表，查看升级所需的材料，如果是两种材料，判断两种材料是否已满足条件
 						{
@@ -65,8 +65,8 @@ public class UISw_Item_Type : UISw_Item_Base
 						
 						if(swLvInfo != null)
 						{
-							// Reaching max level overwrites the flag set by the material check
-							// above.
+							// Reaching max level drops only what this relic's material check
+							// above set.
 							if( swLvInfo.lv < tempInfo.maxLv )//等级不满级
 							{
 								
@@ -91,7 +91,7 @@ public class UISw_Item_Type : UISw_Item_Base
 							}
 							else//等级满级
 							{
-								isShowRed = false;
+								isShowRed = wasShowRed;
 							}
 						}
 					}

@@ -197,3 +197,32 @@ public class SpiritComposeTests : IClassFixture<SpiritComposeTests.Materials>
         Assert.DoesNotContain("EXCEPTION", output);
     }
 }
+
+/// <summary>The relic window's category row, over one relic that can level up and one already at its top level.</summary>
+public class RelicCategoryTests : IClassFixture<RelicCategoryTests.Levelled>
+{
+    /// <summary>Arden with relic 101 at level 2 (250 relic currency to the next), relic 102 at its top level 2, and 300 of that currency.</summary>
+    public class Levelled : World
+    {
+        public Levelled() : base(HeroWith("\"Currencies\":{\"17\":300},\"Relics\":{\"101\":2,\"102\":2}")) { }
+    }
+
+    readonly Levelled world;
+
+    public RelicCategoryTests(Levelled world)
+    {
+        this.world = world;
+    }
+
+    [Fact]
+    public void TheCategoryShowsItsRedDot_WhenALaterRelicIsAtItsTopLevel()
+    {
+        const string Relic = "_UIRoot/Center/UIShengWu";
+        string output = world.Run("call _UIRoot/Bottom/UIBottom UIBottom_new _OnClick Btn_HeadShow\nwait 1\n"
+            + "call _UIRoot/Center/UIRoleMain UIRoleMainCtrl _OnClick Btn_Shengwu\nwait 1\ndump " + Relic + "/panel_Btn/Tabel\n"
+            + "call _UIRoot/Center/UIRoleMain UIRoleMainCtrl Hide\n");
+
+        Assert.Matches(@"Btn_1\(Clone\)\r?\n\s+SprRed", output);
+        Assert.DoesNotContain("EXCEPTION", output);
+    }
+}
