@@ -392,8 +392,8 @@ public class UIRideIllusion : MonoBehaviour
         else
         {
             uint CurOwnLevel = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetRideIllusionLevel(rii.UnLockPreID);
-            // Compares the owned level of UnLockPreID with UnLockPreID itself.
-            ActiveErrorType = (CurOwnLevel >= rii.UnLockPreID) ? 0 : 2;
+            // The owned level of UnLockPreID must reach UnLockPreLv.
+            ActiveErrorType = (CurOwnLevel >= rii.UnLockPreLv) ? 0 : 2;
             labGetTip.text = UnitySingleton<DataManager>.Instance.GetString(rii.UnLockTip);
         }
         objActiveRed.SetActive(ActiveErrorType == 0);
