@@ -125,6 +125,7 @@ public class Team_OtherInfo : MonoBehaviour
                 if (teamListData[i].Type == 1)
                 {
                     teamListData.RemoveAt(i);
+                    i--;
                 }
             }
         }
@@ -171,6 +172,8 @@ public class Team_OtherInfo : MonoBehaviour
                 // slot at 20:00 with LastTime 3600 and server time 20:30 gives timeSec -1800,
                 // which is kept by the check above.
                 teamListData.RemoveAt(i);
+                i--;
+                break;
             }
         }
         int tuCount = TuG.transform.childCount;
