@@ -163,7 +163,7 @@ public class UIOfflineResult : UIWindow
 
     void SetReliveCost(DateTime starTime)
     {
-        // Coupons and gems use the same text id, one line each, joined by a newline only when both
+        // Coupons and gems have a text each, one line each, joined by a newline only when both
         // appear.
         if (resultMsg._totalcostgem > 0 || resultMsg._totalcostcoupons >0 )
         {
@@ -179,7 +179,7 @@ public class UIOfflineResult : UIWindow
                 {
                     labAliveGost.text += "\n";
                 }
-                labAliveGost.text += string.Format(DataManager.Instance.GetString(500114), starTime.ToString("MM-dd"), resultMsg._totalcostgem);
+                labAliveGost.text += string.Format(DataManager.Instance.GetString(500115), starTime.ToString("MM-dd"), resultMsg._totalcostgem);
             }
         }
         else
