@@ -133,25 +133,27 @@ public class UIExpRoomBuy : UIWindow
             wantShowType = 1;
 
 
+        bool bShow;
         if(wantShowType == 1)//强力
         {
-            ShowPower();
+            bShow = ShowPower();
         }
         else if (wantShowType == 3)//古物
         {
-            ShowGuWu();
+            bShow = ShowGuWu();
         }
         else //祝福
         {
-            ShowBlessing();
+            bShow = ShowBlessing();
         }
 
-        // Each Show* method may already have hidden the window, but base.Show still runs
-        // afterwards.
+        // A Show* method that hid the window returns false, and the window stays closed.
+        if(!bShow)
+            return;
         base.Show();
     }
 
-    void ShowPower()
+    bool ShowPower()
     {
         labShowName.text = UnitySingleton<DataManager>.Instance.GetString(531037);
 
@@ -163,7 +165,7 @@ public class UIExpRoomBuy : UIWindow
         {
             Debug.LogError("当前副本配置表中，不能显示强力界面，请检查是否是配置错误，RoomIndex："+ UnitySingleton<DataManager>.Instance.PlayerRoomIndex);
             Hide();
-            return;
+            return false;
         }
 
 
@@ -181,9 +183,10 @@ public class UIExpRoomBuy : UIWindow
 
         labGoldNum.text = goldNum.ToString();
         labGemNum.text = gemNum.ToString();
+        return true;
     }
 
-    void ShowGuWu()
+    bool ShowGuWu()
     {
         labShowName.text = UnitySingleton<DataManager>.Instance.GetString(900210);
 
@@ -193,7 +196,7 @@ public class UIExpRoomBuy : UIWindow
         {
             Debug.LogError("当前副本配置表中，不能显示鼓舞界面，请检查是否是配置错误，RoomIndex：" + UnitySingleton<DataManager>.Instance.PlayerRoomIndex);
             Hide();
-            return;
+            return false;
         }
 
         Power.SetActive(false);
@@ -213,10 +216,11 @@ public class UIExpRoomBuy : UIWindow
             labGNum.text = 10.ToString();
 
             Hide();
-            return;
+            return false;
         }
 
         labGNum.text = bugNum.ToString();
+        return true;
     }
 
     void ShowPowerChick()
@@ -225,7 +229,7 @@ public class UIExpRoomBuy : UIWindow
         Chick2.SetActive(powerChick == 2);
     }
 
-    void ShowBlessing()
+    bool ShowBlessing()
     {
         labShowName.text = UnitySingleton<DataManager>.Instance.GetString(531074);
         AcCopyInfo info = UnitySingleton<DataManager>.Instance.GetMyActiveRoomInfo();
@@ -234,7 +238,7 @@ public class UIExpRoomBuy : UIWindow
         {
             Debug.LogError("当前副本配置表中，不能显示强力界面，请检查是否是配置错误，RoomIndex：" + UnitySingleton<DataManager>.Instance.PlayerRoomIndex);
             Hide();
-            return;
+            return false;
         }
 
 
@@ -308,6 +312,7 @@ public class UIExpRoomBuy : UIWindow
 
         Btn_UseD.SetActive(getNum != 0);
         Btn_BuyD.SetActive(!(getNum != 0));
+        return true;
     }
 
     public override void Hide()
