@@ -117,8 +117,8 @@ public class UIGenieUp : MonoBehaviour
         {
             bTipTimeGo = false;
             objUpTip.SetActive(false);
+            CloseRideJP();
         }
-        CloseRideJP();
         gameObject.SetActive(false);
     }
 
