@@ -90,6 +90,8 @@ public class UITJ_DH : MonoBehaviour
 
         SetCheckGoods();
 
+        // A step that found no card to sell hid the panel and cleared the selection.
+        if (CurrCheckID == 0) { return; }
         gameObject.SetActive(true);
     }
 
