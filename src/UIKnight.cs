@@ -227,8 +227,8 @@ public class UIKnight : MonoBehaviour
         }
         uiWrap.minIndex = minIndex;
         uiWrap.maxIndex = maxIndex;
-        uiWrap.WrapContentForce();
         uiWrap.onInitializeItem = OnInitializeItem;
+        uiWrap.WrapContentForce();
     }
 
     /// <summary>
