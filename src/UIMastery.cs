@@ -407,7 +407,7 @@ public class UIMastery : MonoBehaviour
                 }
 
                 int lv = good.GetAddValue(EGOODS_ADDON_PRO.EGAP_SPEC_LEVEL);
-                var nextInfo = tInfo.GetZJLvInfoBylv(lv);
+                var nextInfo = tInfo != null ? tInfo.GetZJLvInfoBylv(lv) : null;
                 if (nextInfo == null)
                 {
                     showGood.redtip = false;
@@ -415,7 +415,7 @@ public class UIMastery : MonoBehaviour
 
                 // Red only if the currency covers the cost of the current level entry, the item is
                 // below maxLv and the island barrier is met.
-                if (have >= nextInfo.ndVaule && lv < tInfo.maxLv && nextInfo.barrier <= UnitySingleton<PlayerManager>.Instance.MainPlayer.GetIntData("MiracleIslandMumber"))
+                if (nextInfo != null && have >= nextInfo.ndVaule && lv < tInfo.maxLv && nextInfo.barrier <= UnitySingleton<PlayerManager>.Instance.MainPlayer.GetIntData("MiracleIslandMumber"))
                 {
                     showGood.redtip = true;
                 }
@@ -480,13 +480,13 @@ public class UIMastery : MonoBehaviour
                     showList[i].redtip = false;
                 }
 
-                var zj = tInfo.GetZJLvInfoBylv(showList[i].good.GetAddValue(EGOODS_ADDON_PRO.EGAP_SPEC_LEVEL));
+                var zj = tInfo != null ? tInfo.GetZJLvInfoBylv(showList[i].good.GetAddValue(EGOODS_ADDON_PRO.EGAP_SPEC_LEVEL)) : null;
                 if (zj == null)
                 {
                     showList[i].redtip = false;
                 }
 
-                if (GameCurrency.GetCurrency(EMoneyList.EML_SPCE_GOLD) >= zj.ndVaule &&
+                if (zj != null && GameCurrency.GetCurrency(EMoneyList.EML_SPCE_GOLD) >= zj.ndVaule &&
                 showList[i].good.GetAddValue(EGOODS_ADDON_PRO.EGAP_SPEC_LEVEL) < tInfo.maxLv &&
                 zj.barrier <= UnitySingleton<PlayerManager>.Instance.MainPlayer.GetIntData("MiracleIslandMumber"))
                 {
