@@ -216,6 +216,7 @@ public class UIShenShouQH : MonoBehaviour {
         }
         //无装备
         else {
+            curEqid = 0;
             curIntensifyEq.SetgoodEmpty();
             addSS.SetActive(true);
             SetShowEmpty();
