@@ -103,16 +103,15 @@ public class UISocialNew : MonoBehaviour
     }
 
     /// <summary>
-    /// Clears the private field directly, bypassing the setter, so no check-box update is queued;
-    /// the chat redraws only if id was the selected player.
+    /// Clears the selection through the setter, redrawing the chat and the check box, only if id
+    /// was the selected player.
     /// </summary>
     public static void TryUpdateChat(uint id)
     {
         if (selectRoleID == id)
         {
-            up_private_chat = true;
+            SelectRoleID = 0;
         }
-        selectRoleID = 0;
     }
 
     /// <summary>

@@ -155,6 +155,27 @@ public class SocialTests : IClassFixture<SocialTests.Two>
     }
 
     [Fact]
+    public void DeletingAnotherFriendKeepsTheChosenOne_SoALineStillGoesToHim()
+    {
+        const string Panel = Social + "/PSocial";
+        world.Run("call _UIRoot/Bottom/UIBottom UIBottom_new _OnClick Btn_Social\nwait 1\ncall " + Social + " UISocialMail _OnClick T_AddF\nwait 2\n"
+            + "call " + Social + "/PAddF UISocialAdd _OnClick btnDoAll\nwait 2\ncall " + Social + " UISocialMail _OnClick btnClose\n");
+        world.Other.Run("call _UIRoot/Bottom/UIBottom UIBottom_new _OnClick BtnChat\nwait 1\ncall _UIRoot/Center/UISocialAsk UISocialAsk _OnClick btnYesAll\nwait 2\n"
+            + "call _UIRoot/Center/UISocialAsk UISocialAsk _OnClick btnClose\n");
+        // The friends sorted, the one offline longest first: Cara in the second row, Bryn (online) in the first.
+        string output = world.Run("call _UIRoot/Bottom/UIBottom UIBottom_new _OnClick Btn_Social\nwait 1\ncall " + Panel + " UISocialNew _OnClick T_HY\nwait 1\n"
+            + "call " + Panel + " UISocialNew _OnCheckRole " + Panel + "/RoleList/Wrap/ItemRole1\ncall " + Panel + " UISocialNew _OnCheckRoleInfo " + Panel + "/RoleList/Wrap/ItemRole0\n"
+            + "call " + Panel + " UISocialNew _OnClick p_del_hy\nwait 0.5\ncall _UIRoot/Center/UIMessageTip UI_Message _OnClick ButtonB\nwait 2\n"
+            + "type " + Panel + "/Input Are you there\ncall " + Panel + " UISocialNew _OnClick Send\nwait 0.2\ndump _UIRoot/Center/UINormalTip\nwait 1\n"
+            + "call " + Social + " UISocialMail _OnClick btnClose\n");
+
+        Assert.Contains("'Arden' and 'Bryn' are no longer friends", world.Game.ServerLog);
+        Assert.Contains("private line to 'Cara', who is not online: not sent", world.Game.ServerLog);
+        Assert.DoesNotContain("Choose someone to talk to first.", output);
+        Assert.DoesNotContain("EXCEPTION", output);
+    }
+
+    [Fact]
     public void ADeletedMailIsGone_AlsoAfterLoggingInAgain()
     {
         const string Mail = "call _UIRoot/Right/UIRight UIRight _OnClick Btn_Mail\nwait 2\n";
