@@ -226,10 +226,13 @@ public class UITradeTarget : MonoBehaviour
         // would give Infinity or NaN.
         sliReward.value = 1f * UnitySingleton<TradeManager>.Instance.CurGameVitality / UnitySingleton<TradeManager>.Instance.CurGameMaxVitality;
         labCurPoint.text = string.Format(UnitySingleton<DataManager>.Instance.GetString(100437), UnitySingleton<TradeManager>.Instance.CurGameVitality);
-        // All four reward icons are hidden here on every refresh.
+        // Each reward icon is set up from the stage in its place, or hidden when there is none.
         for (int i = 0; i < 4; i++)
         {
-            rewards[i].Hide();
+            if (i < UnitySingleton<TradeManager>.Instance.vitalityStage.Count)
+                rewards[i].SetData(UnitySingleton<TradeManager>.Instance.vitalityStage[i]);
+            else
+                rewards[i].Hide();
         }
     }
 
