@@ -212,6 +212,7 @@ public class UIShengwu : UIWindow
                             }
                             if (sInfo.GetIsLock())
                             {
+                                bool bWasRet = bRet;
                                 // The refine cost has either one or two goods entries. With two,
                                 // both must be affordable.
                                 if (swTypeList[i].swInfoList[j].swhlList.Count >= 2)
@@ -230,7 +231,7 @@ public class UIShengwu : UIWindow
                                 if(slInfo != null)
                                 {
                                     // At max level there is no upgrade cost to check, and the flag
-                                    // is set to false for this relic.
+                                    // drops only what this relic's refine check set.
                                     if (slInfo.lv < info.maxLv)
                                     {
                                         if (slInfo.swqhList.Count >= 2)
@@ -247,7 +248,7 @@ public class UIShengwu : UIWindow
                                     }
                                     else
                                     {
-                                        bRet = false;
+                                        bRet = bWasRet;
                                     }
                                 }
                             }

@@ -198,7 +198,7 @@ public class SpiritComposeTests : IClassFixture<SpiritComposeTests.Materials>
     }
 }
 
-/// <summary>The relic window's category row, over one relic that can level up and one already at its top level.</summary>
+/// <summary>The relic window's category row and the role window's relic button, over one relic that can level up and one already at its top level.</summary>
 public class RelicCategoryTests : IClassFixture<RelicCategoryTests.Levelled>
 {
     /// <summary>Arden with relic 101 at level 2 (250 relic currency to the next), relic 102 at its top level 2, and 300 of that currency.</summary>
@@ -215,14 +215,15 @@ public class RelicCategoryTests : IClassFixture<RelicCategoryTests.Levelled>
     }
 
     [Fact]
-    public void TheCategoryShowsItsRedDot_WhenALaterRelicIsAtItsTopLevel()
+    public void TheCategoryAndTheRelicButtonShowTheirRedDots_WhenALaterRelicIsAtItsTopLevel()
     {
         const string Relic = "_UIRoot/Center/UIShengWu";
-        string output = world.Run("call _UIRoot/Bottom/UIBottom UIBottom_new _OnClick Btn_HeadShow\nwait 1\n"
+        string output = world.Run("call _UIRoot/Bottom/UIBottom UIBottom_new _OnClick Btn_HeadShow\nwait 1\ndump _UIRoot/Center/UIRoleMain/Tog/Btn_Shengwu\n"
             + "call _UIRoot/Center/UIRoleMain UIRoleMainCtrl _OnClick Btn_Shengwu\nwait 1\ndump " + Relic + "/panel_Btn/Tabel\n"
             + "call _UIRoot/Center/UIRoleMain UIRoleMainCtrl Hide\n");
 
         Assert.Matches(@"Btn_1\(Clone\)\r?\n\s+SprRed", output);
+        Assert.Matches(@"Btn_Shengwu\r?\n\s+RedTip", output);
         Assert.DoesNotContain("EXCEPTION", output);
     }
 }
