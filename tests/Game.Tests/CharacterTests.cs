@@ -50,11 +50,13 @@ public class CharacterTests : IClassFixture<CharacterTests.Grown>
         string output = Run(OpenMain + "call " + Sheet + " UIRoleProperty OnClick Btn_AddProperty\nwait 0.5\n"
             + Add + "AddPoint 30\n" + Add + "CancelAuto\n" + Add + "AddPoint 30\n" + Add + "CancelAuto\n" + Add + "AddPoint 32\n" + Add + "CancelAuto\n"
             + Add + "SendAddMsg\nwait 1\ndump " + Sheet + "\ncall " + Sheet + " UIRoleProperty OnClick Btn_ShowKnight\nwait 0.5\n"
+            + "dump " + Sheet + "/UIKnight/Panel\n"
             + "call " + Sheet + "/UIKnight UIKnight TryToSendUp\nwait 1\ndump _UIRoot/Center/UIOccSuccess/LabDes\n"
             + "call _UIRoot/Center/UIOccSuccess UIOccSuccess Hide\ncall " + Sheet + "/UIKnight UIKnight TryToSendUp\n" + Tip + CloseMain,
             "assign points: 1+2, 3+1, 7 left", "Your power is too low for the next knight rank.");
         Assert.Matches("LabelName  \\[label \"Strength\"\\]\\s+LabelPro  \\[label \"7\"\\]", output);
         Assert.Contains("Label_FightPower  [label \"34\"]", output);
+        Assert.Contains("LabName  [label \"Squire\"]", output);
         Assert.Contains("LabDes  [label \"You are now a Squire.\"]", output);
         Assert.Contains("knight rank 1", world.Game.ServerLog);
     }
