@@ -360,7 +360,7 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
         UnitySingleton<QuestManager>.Instance.GetQuestByID(data.nQuestID, data.nGroupID).mQuestState = EQuestState.QUEST_STATE_FAILED;
         UnitySingleton<UIManager>.Instance.UpdateQuest();
         UnitySingleton<MonsterManager>.Instance.UpdateMonsterHeadIcon();
-        UnitySingleton<UIManager>.Instance.OnGuide(GuideTriggerType.TaskFail, data.nQuestID, data.nGroupID);
+        UnitySingleton<UIManager>.Instance.OnGuide(GuideTriggerType.TaskFail, data.nGroupID, data.nQuestID);
     }
 
     private void OnQuestAddGroup(CmdInfo cmd)
