@@ -305,7 +305,7 @@ public class MSGS2C_FAMILY_QUESTCHANGESHAIKH : MSGS2C_FAMILY
 {
 	[Member(0)]
 	public uint leaderid;
-	[Member(1)]
+	[Member(1, 32)]
 	public string szLeaderName;
 	public MSGS2C_FAMILY_QUESTCHANGESHAIKH() : base(11)
 	{

@@ -54,6 +54,18 @@ public class MySerializerTests
     }
 
     [Fact]
+    public void FamilyLeaderChangeTakesTheFixed32ByteNameOfItsFamily()
+    {
+        MSGS2C_FAMILY_QUESTCHANGESHAIKH msg = new MSGS2C_FAMILY_QUESTCHANGESHAIKH();
+        msg.leaderid = 7;
+        msg.szLeaderName = "Bryn";
+
+        byte[] bytes = MySerializer.Serialize(msg);
+        Assert.Equal(6 + 1 + 4 + 32, bytes.Length);
+        Assert.Equal("Bryn", MySerializer.Deserialize<MSGS2C_FAMILY_QUESTCHANGESHAIKH>(bytes).szLeaderName);
+    }
+
+    [Fact]
     public void MessagesBeforeABadHeaderAreNotHandledAgainOnTheNextRead()
     {
         GameNet net = new GameNet();
