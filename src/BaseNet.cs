@@ -705,6 +705,7 @@ public class BaseNet
                 Debug.LogError("登陆流程：消息发送回调异常:" + e.ToString());
             TestLog.Print("Exception SendCallback: " + e.Data.ToString());
             Quit();
+            sendDone.Set();
         }
     }
 
