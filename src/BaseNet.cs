@@ -330,6 +330,7 @@ public class BaseNet
             }
             if (LOG.LogError)
                 Debug.LogError((this is GameNet) + " Exception " + e);
+            Quit();
         }
     }
     /// <summary>
