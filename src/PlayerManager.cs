@@ -352,8 +352,8 @@ public class PlayerManager : UnitySingleton<PlayerManager> ,IManager
 	}
 
 	/// <summary>
-	/// Keeps the farthest valid target within range, because selectDis is replaced whenever d is
-	/// larger; ties keep the earlier player.
+	/// Keeps the nearest valid target within range, because selectDis is replaced whenever d is
+	/// smaller; ties keep the earlier player.
 	/// </summary>
 	public Player GetPlayersToSelect(float distance, uint dID)
 	{
@@ -377,7 +377,7 @@ public class PlayerManager : UnitySingleton<PlayerManager> ,IManager
                             player = play;
 							selectDis = d;
 						}
-						else if (selectDis < d)
+						else if (d < selectDis)
 						{
 							player = play;
                             selectDis = d;

@@ -292,16 +292,25 @@ public class LevelTwentyTwoTests : IClassFixture<LevelTwentyTwoTests.Away>
     }
 }
 
-/// <summary>PK mode and the weapon skills want, between two level-10 roles: Arden wears a sword, Bryn nothing.</summary>
+/// <summary>PK mode and the weapon skills want, between level-10 roles: Arden wears a sword, Bryn nothing; Cato stands farther off than Bryn.</summary>
 public class PkTests : IClassFixture<PkTests.Two>
 {
-    public class Two : World
+    public class Two : World, IDisposable
     {
-        public readonly GameSession.PlayerRun Other;
+        public readonly GameSession.PlayerRun Other, Third;
 
-        public Two() : base(HeroWith(CombatTests.Sword).Replace("\"Level\":1,", "\"Level\":10,"))
+        public Two() : base(HeroWith(CombatTests.Sword).Replace("\"Level\":1,", "\"Level\":10,").Replace("\"MaxMp\":100}]}]}", "\"MaxMp\":100}]},{\"Id\":1003,\"Name\":\"cato1\",\"Password\":\"pw1\",\"Roles\":["
+            + SecondRole.Replace("100002", "100003").Replace("Bryn", "Cato").Replace("\"Level\":1,", "\"Level\":10,").Replace("\"X\":18,", "\"X\":22,") + "]}]}"))
         {
             Other = Second();
+            Third = Game.StartPlayer(Speed, "persistent3");
+            Enter(Third, "cato1", "pw1");
+        }
+
+        void IDisposable.Dispose()
+        {
+            Third.Dispose();
+            Dispose();
         }
     }
 
@@ -325,6 +334,7 @@ public class PkTests : IClassFixture<PkTests.Two>
         Assert.Contains("PK mode PKSTATE_FREE", world.Game.ServerLog);
         Assert.Contains("PK mode PKSTATE_IDLE", world.Game.ServerLog);
         Assert.Contains("bg  [sprite ziyou_zhuantai]", output);
+        // The change of target takes the nearest player in range: Bryn, 2 away, not Cato, 6 away.
         Assert.Contains("LabelName  [label \"Bryn\"]", output);
         Assert.Contains("That target cannot be attacked.", output);
         Assert.DoesNotContain("hits Bryn", world.Game.ServerLog);
