@@ -393,16 +393,13 @@ public class Item_ZLInfo : MonoBehaviour
         friZL.text=string.Format(UnitySingleton<DataManager>.Instance.GetString(900070),powerValue);
         myZL.text=string.Format(UnitySingleton<DataManager>.Instance.GetString(900071),myPw);
     }
-    /// <summary>
-    /// The medal level here is read from MainPlayer and not CheckPlayer, unlike the other systems.
-    /// </summary>
     void SetMedelData()
     {
         int medelNum=0;
         bool bIsTrue=true;
         for(int i=0;i<comFT.TypeInfo.Count;i++)
         {
-            medelNum=UnitySingleton<PlayerManager>.Instance.MainPlayer.GetActivateMedalLv((uint)(comFT.TypeInfo[i].info_1));
+            medelNum=UnitySingleton<PlayerManager>.Instance.CheckPlayer.GetActivateMedalLv((uint)(comFT.TypeInfo[i].info_1));
             if(medelNum<comFT.TypeInfo[i].info_2)
             {
                 fInfos=comFT.TypeInfo[i];
