@@ -498,7 +498,10 @@ public class UITradeBoss : UIWindow {
 
         if (refreshRewardState)
         {
-            SetRewardState();
+            if (myRankInfo != null)
+            {
+                SetRewardState();
+            }
             refreshRewardState = false;
         }
         UpdateTimeShow();
