@@ -396,6 +396,7 @@ public class Team_OtherInfo : MonoBehaviour
         if (bRefAns)
         {
             bRefAns = false;
+            InitCompent();
             UITeamAdmin.bRefreTip = true;
             AuG.repositionNow = true;
         }
