@@ -635,6 +635,8 @@ public class Item_Good : MonoBehaviour
         InitCompent();
         curType = ItemType.Pet;
 
+        isEmpty = false;
+        sprIcon.enabled = true;
         sprIcon.spriteName = pData.baseinfo.IconName;
         Helper.SetPetQualityName(sprQuan, pData.baseinfo.BaseQuality);
         sprBL.enabled = false;
@@ -653,6 +655,8 @@ public class Item_Good : MonoBehaviour
     {
         curType = ItemType.Pet;
         InitCompent();
+        isEmpty = false;
+        sprIcon.enabled = true;
         // Icon comes from the pet table by index, while quality and level come from the player's
         // pet data.
         sprIcon.spriteName = UnitySingleton<DataManager>.Instance.GetPetInfoByIndex(pData.Index).baseinfo.IconName;

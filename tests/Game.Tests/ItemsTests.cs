@@ -174,4 +174,35 @@ public class ItemsTests : IClassFixture<ItemsTests.Stocked>
         Assert.Matches(Slot("1", "9"), output);
         Assert.DoesNotContain("EXCEPTION", output);
     }
+
+    /// <summary>A goods slot (Item_Good and the widgets it finds), made here: the slot's own logic needs no world.</summary>
+    static Item_Good NewSlot()
+    {
+        UnityEngine.GameObject slot = new UnityEngine.GameObject("Item_Goods");
+        foreach (string name in new[] { "SprIcon", "sprQuan", "SprTL", "SprBL", "SprBR" })
+            new UnityEngine.GameObject(name, typeof(UISprite)).transform.parent = slot.transform;
+        foreach (string name in new[] { "Lab_BR", "Lab_TR" })
+            new UnityEngine.GameObject(name, typeof(UILabel)).transform.parent = slot.transform;
+        return slot.AddComponent<Item_Good>();
+    }
+
+    [Fact]
+    public void ASlotShownEmptyShowsThePetPutInIt_AndTakesATap()
+    {
+        Item_Good pet = NewSlot();
+        try
+        {
+            bool tapped = false;
+            pet.InitEvent(null, slot => tapped = true);
+            pet.ShowEmpty();
+            pet.SetData(new OnePetInfo());
+            pet.OnClick();
+            Assert.True(pet.transform.FindChild("SprIcon").GetComponent<UISprite>().enabled);
+            Assert.True(tapped);
+        }
+        finally
+        {
+            UnityEngine.Object.DestroyImmediate(pet.gameObject);
+        }
+    }
 }
