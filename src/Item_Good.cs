@@ -898,7 +898,7 @@ public class Item_Good : MonoBehaviour
                         }
                         break;
                     case GoodsPosType.UIShengWuFenJie:
-                        if (goods.ID > 0)
+                        if (GID > 0)
                             Item_swGoods.goodID = GID;
                         break;
                     case GoodsPosType.UIYsSkillBB:

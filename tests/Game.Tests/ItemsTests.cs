@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -187,9 +188,9 @@ public class ItemsTests : IClassFixture<ItemsTests.Stocked>
     }
 
     [Fact]
-    public void ASlotShownEmptyShowsThePetPutInIt_AndTakesATap()
+    public void ASlotShownEmptyShowsThePetPutInIt_AndARelicDecomposeSlotOfTableGoodsTakesATap()
     {
-        Item_Good pet = NewSlot();
+        Item_Good pet = NewSlot(), relic = NewSlot();
         try
         {
             bool tapped = false;
@@ -199,10 +200,17 @@ public class ItemsTests : IClassFixture<ItemsTests.Stocked>
             pet.OnClick();
             Assert.True(pet.transform.FindChild("SprIcon").GetComponent<UISprite>().enabled);
             Assert.True(tapped);
+
+            // Goods from the table alone (no item of the bag behind them): the tap selects nothing.
+            relic.Init(GoodsPosType.UIShengWuFenJie);
+            relic.SetData(new GoodsData { additionIndex = new Dictionary<EGOODS_ADDON_PRO, PropertyBase>() });
+            relic.OnClick();
+            Assert.Equal(0u, Item_swGoods.goodID);
         }
         finally
         {
             UnityEngine.Object.DestroyImmediate(pet.gameObject);
+            UnityEngine.Object.DestroyImmediate(relic.gameObject);
         }
     }
 }
