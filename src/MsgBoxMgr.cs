@@ -498,6 +498,7 @@ public class MsgBoxMgr : BaseCtrl
         msgMsg.StrText = strText;
 
         msgMsg.BtnTip1 = btnTip1.GetHashCode();
+        msgMsg.BtnTip2 = btnTip2.GetHashCode();
 
         msgMsg.ParArray = pars;
 
@@ -519,6 +520,7 @@ public class MsgBoxMgr : BaseCtrl
         msgMsg.Reset();
         msgMsg.StrText = strText;
         msgMsg.BtnTip1 = btnTip1.GetHashCode();
+        msgMsg.BtnTip2 = btnTip2.GetHashCode();
         msgMsg.ParArray = pars;
         Ctrl_UIMsg.startTime = NetManager.ConvertTimeSpan(System.DateTime.Now.ToUniversalTime() - new System.DateTime(1970, 1, 1));
         // This writes to UI_ArenaFail rather than UI_SelectBeiShi, so only the arena-fail UI
