@@ -621,9 +621,9 @@ public class MsgBoxMgr : BaseCtrl
 
     public StrParam MsgToStr(uint msgid, params object[] pars)
     {
-        // This reuses and overwrites the COMMON slot's text and parameters without Reset, which
-        // would change a COMMON box that is pending but not yet shown.
-        ShowMsgBoxPar msgMsg = MsgList[(int)SHOWMSGBOX_TYPE.COMMON];
+        // The text and parameters go in a par of their own, so a COMMON box that is pending but not
+        // yet shown keeps its own.
+        ShowMsgBoxPar msgMsg = new ShowMsgBoxPar();
         msgMsg.StrText = MessageManager.Get(msgid).vText;
         msgMsg.ParArray = pars;
 
