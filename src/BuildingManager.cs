@@ -319,7 +319,7 @@ public class BuildingManager : UnitySingleton<BuildingManager>, IManager
     }
 
     /// <summary>
-    /// Picks the farthest building inside the radius, not the nearest. The player's own ride,
+    /// Picks the nearest building inside the radius. The player's own ride,
     /// already selected buildings and those the main player cannot attack in the current mode are
     /// excluded. Returns null when none qualify.
     /// </summary>
@@ -353,7 +353,7 @@ public class BuildingManager : UnitySingleton<BuildingManager>, IManager
                         m = mm;
                         maxDis = dis;
                     }
-                    else if (maxDis < dis)
+                    else if (dis < maxDis)
                     {
                         m = mm;
                         maxDis = dis;
