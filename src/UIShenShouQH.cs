@@ -250,13 +250,14 @@ public class UIShenShouQH : MonoBehaviour {
                 return 1;
             else if (deA.EquipPos == deB.EquipPos)
                 return deA.SSID <= deB.SSID ? 1 : -1;
+            return -1;
         }
-        return 0;
+        return 1;
     }
 
     int SortItem(SSEquipServer deA, SSEquipServer deB) {
-        // The current equipment sorts ahead of everything else; pairs that include it in any other
-        // way compare as 0.
+        // The current equipment sorts ahead of everything else; only it compared with itself
+        // gives 0.
         if ((curQHEq == deA) && (curQHEq != deB))
             return -1;
         else if ((curQHEq != deA) && (curQHEq != deB)) {
@@ -268,8 +269,12 @@ public class UIShenShouQH : MonoBehaviour {
                 else if (deA.EquipPos == deB.EquipPos) {
                     return deA.SSID <= deB.SSID ? 1 : -1;
                 }
+                return -1;
             }
+            return 1;
         }
+        else if ((curQHEq != deA) && (curQHEq == deB))
+            return 1;
 
         return 0;
     }

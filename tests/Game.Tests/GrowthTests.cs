@@ -133,11 +133,13 @@ public class GrowthTests : IClassFixture<GrowthTests.Grown>
 /// <summary>The beasts' full gear bag: its corner tip, whose button opens the strengthen tab of the assisting beast over the pieces.</summary>
 public class BeastBagTests : IClassFixture<BeastBagTests.Full>
 {
-    /// <summary>Arden with beast 1 assisting and the 84 pieces of gear that fill its bag, of two kinds.</summary>
+    /// <summary>Arden with beasts 1 and 2 assisting, each wearing a piece of either kind (slots 1 and 2), and the 84 pieces of
+    /// gear that fill its bag, of the same two kinds.</summary>
     public class Full : World
     {
-        public Full() : base(HeroWith("\"Beasts\":[{\"Id\":1,\"Open\":true,\"Use\":true}],\"BeastGear\":["
-            + string.Join(",", Enumerable.Range(0, 84).Select(i => "{\"Id\":" + (1000 + i) + ",\"Index\":" + (36401 + i % 2) + "}")) + "]")) { }
+        public Full() : base(HeroWith("\"Beasts\":[{\"Id\":1,\"Open\":true,\"Use\":true},{\"Id\":2,\"Open\":true,\"Use\":true}],\"BeastGear\":["
+            + string.Join(",", Enumerable.Range(0, 84).Select(i => "{\"Id\":" + (1000 + i) + ",\"Index\":" + (36401 + i % 2) + "}")) + ","
+            + string.Join(",", Enumerable.Range(0, 4).Select(i => "{\"Id\":" + (2001 + i) + ",\"Index\":" + (36401 + i % 2) + ",\"Beast\":" + (1 + i / 2) + "}")) + "]")) { }
     }
 
     readonly Full world;
@@ -151,11 +153,13 @@ public class BeastBagTests : IClassFixture<BeastBagTests.Full>
     public void AFullBagIsToldInTheCorner_AndItsButtonShowsThePiecesToFeed()
     {
         string output = world.Run("dump _UIRoot/BottomRight/UIEquipTip\ncall _UIRoot/BottomRight/UIEquipTip UIGtip_BR UseGoods\nwait 2\n"
-            + "dump _UIRoot/Center/UIshenshou/UI_intensify/panel_packbag/Item_goodsList1\n");
+            + "dump _UIRoot/Center/UIshenshou/UI_intensify/panel_packbag/Item_goodsList1\ndump _UIRoot/Center/UIshenshou/UI_intensify/ScrollView/Item_eq2/Lab_name\n");
 
         Assert.Contains("LabeName  [label \"Your beast gear bag is full\"]", output);
         // The bag's sort puts pieces of one kind side by side, each equal to itself (a sort that found one unequal threw).
         Assert.Matches(@"Item_SSgood1\r?\n\s+SprIcon  \[sprite Goods_3640[12]\]", output);
+        // The worn pieces are listed by slot, both slot 1 pieces first (a sort that kept the beasts' order listed them in turns).
+        Assert.Contains("Lab_name  [label \"[55ff55]Dragon Scale[-]\"]", output);
         Assert.DoesNotContain("EXCEPTION", output);
     }
 }
