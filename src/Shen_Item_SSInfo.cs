@@ -429,7 +429,8 @@ public class UISSEquipBag : MonoBehaviour
     /// <summary>
     /// Checks whether the chosen slot already has gear or the bag has an item for it that meets the
     /// slot's minimum quality; if neither, a no-goods tip is shown. The bag is then re-sorted with
-    /// that slot first and redrawn. pos 0 just re-sorts without a slot preference.
+    /// that slot first and redrawn. pos 0 just re-sorts without a slot preference. A slot with no
+    /// quality entry for the current beast is skipped, as SetCurSSUseEq skips it.
     /// </summary>
     public void SetCurOnclick(int pos)
     {
@@ -438,13 +439,12 @@ public class UISSEquipBag : MonoBehaviour
         if (pos > 0)
         {
             SSCanEqQuality canEq = UnitySingleton<DataManager>.Instance.GetSSCanEqQuality(UISSInfo.CurSSid, pos);
+            if (canEq == null) return;
             SSEquipServer sseqServer = UnitySingleton<PlayerManager>.Instance.MainPlayer.GetSSUseEqInfoByPos(UISSInfo.CurSSid, pos);
             if (sseqServer != null)
             {
                 result = true;
             }
-            // canEq is read without a null check, so every slot passed here must have a quality
-            // entry for the current beast.
             limitColor = canEq.limit;
             for (int i = 0; i < curBagList.Count; i++)
             {
