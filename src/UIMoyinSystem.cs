@@ -110,13 +110,11 @@ public class UIMoyinSystem : MonoBehaviour
             case "Btn_ZL":
                 uiMoyinZL.Show();
                 break;
-            // Btn_TZ opens the FJ panel and Btn_FJ opens the TZ panel; the pairing follows the
-            // fields as written.
             case "Btn_TZ":
-                uiMoyinFJ.Show();
+                uiMoyinTZ.Show();
                 break;
             case "Btn_FJ":
-                uiMoyinTZ.Show();
+                uiMoyinFJ.Show();
                 break;
             case "Btn_HC":
                 break;
