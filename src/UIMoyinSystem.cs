@@ -253,13 +253,13 @@ public class UIMoyinSystem : MonoBehaviour
     }
 
     /// <summary>
-    /// Loads the goods from row LinePos into row object itemPos. The loop tries five slots, but
-    /// with OneLineCount 4 the fifth index is the next row's first good, as long as it exists.
+    /// Loads the goods from row LinePos into row object itemPos: up to OneLineCount of them, fewer
+    /// on the last row.
     /// </summary>
     private void SetItemData(int itemPos, int LinePos)
     {
         List<Goods> tempList = new List<Goods>();
-        for (int i = 0; i < 5; i++)
+        for (int i = 0; i < OneLineCount; i++)
         {
             if (OneLineCount * LinePos + i < myMoYinShowList.Count)
             {
