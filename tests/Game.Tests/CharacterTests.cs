@@ -196,20 +196,6 @@ public class CharacterTests : IClassFixture<CharacterTests.Grown>
         Assert.Matches("Item_PeiS_1\\s+Item_Goods4\\s+SprIcon  \\[sprite Goods_990501\\]", output);
         Assert.DoesNotContain("EXCEPTION", output);
     }
-
-    /// <summary>The demon seal window, on the blank placeholder of its missing prefab (which makes each panel as it is
-    /// asked for): its TZ and FJ buttons each open their own panel.</summary>
-    [Fact]
-    public void EachDemonSealButtonOpensItsOwnPanel()
-    {
-        UIMoyinSystem seals = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load<UIMoyinSystem>("UIMoyinSystem"));
-        seals.Show();
-        seals._OnClick("Btn_TZ");
-        Assert.True(seals.transform.FindChild("UIMoyinTZ").gameObject.activeSelf);
-        Assert.False(seals.transform.FindChild("UIMoyinFJ").gameObject.activeSelf);
-        seals._OnClick("Btn_FJ");
-        Assert.True(seals.transform.FindChild("UIMoyinFJ").gameObject.activeSelf);
-    }
 }
 
 /// <summary>

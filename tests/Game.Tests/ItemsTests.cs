@@ -175,7 +175,12 @@ public class ItemsTests : IClassFixture<ItemsTests.Stocked>
         Assert.Matches(Slot("1", "9"), output);
         Assert.DoesNotContain("EXCEPTION", output);
     }
+}
 
+/// <summary>Goods slots made in the test's own engine (the collection of the other tests that use it), without a world.</summary>
+[Collection("Engine")]
+public class GoodsSlotTests
+{
     /// <summary>A goods slot (Item_Good and the widgets it finds), made here: the slot's own logic needs no world.</summary>
     static Item_Good NewSlot()
     {
